@@ -1,0 +1,43 @@
+using Cysharp.Threading.Tasks;
+using Obmelia.PlayScene.Mission.HeroineNeedItemMission;
+using GameDatabase.Enums;
+using GameDatabase.Model;
+using System.Collections.Generic;
+using DialogueTuples = System.Collections.Generic.List<(SheetNames.DialogueID dialogueID, System.Func<bool> istrue)>;
+
+namespace Obmelia.PlayScene.Mission
+{
+    public class TakaneFishBowlMission : HeroineNeedItemMission.HeroineNeedItemMission, INeedFishMission
+    {
+        public new const MissionID PrevMission = MissionID.Takane_Find_Ring;
+        public const int NeedFavor = 70;
+        public CharacterPatternID _patternID;
+
+        public override string MissionName { get; } = TextDatabase.GetText(SheetNames.TextID.Mission_TakaneFishbowlMission);
+        public override CharacterID CharacterID => CharacterID.Takane;
+
+
+        public override List<NeedItemData> NeedItems => new()
+        {
+            new NeedItemData() { ItemID = ItemID.Ruby, Count = 1 },
+        };
+
+        public List<NeedFishData> NeedFishDatas { get; } = new()
+        {
+            new() { FishID = FishID.Ghost, Count = 1 }
+        };
+
+        public override int BaseIncreaseFavor => NeedFavor;
+        public override EventID StartEvent => EventID.Mission_Takane_FishBowl_Start;
+
+        public override EventID EndEvent => EventID.Mission_Takane_Fishbowl_End;
+        public override bool CanSet => IsCanTakanePhoneCall(PrevMission);
+        public override async UniTask Play()
+        {
+            await Complete();
+
+        }
+
+        public override bool Activate() => IsCanTakanePhoneCall(PrevMission);
+    }
+}

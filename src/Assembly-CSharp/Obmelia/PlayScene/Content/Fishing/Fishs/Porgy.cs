@@ -1,0 +1,11 @@
+using System.Numerics;
+using UnityEngine;
+
+namespace Obmelia.PlayScene.Content.Fishing
+{
+    public class Porgy : Fish
+    {
+        public FishData _fishData;
+        public override FishData FishData => _fishData;
+    }
+}

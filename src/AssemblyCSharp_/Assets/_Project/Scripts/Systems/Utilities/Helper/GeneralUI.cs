@@ -1,0 +1,124 @@
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.Events;
+using UnityEngine.UI;
+
+public class AdvButton : MonoBehaviour, IPointerClickHandler, IPointerEnterHandler, IPointerExitHandler, IPointerDownHandler, IPointerUpHandler
+{
+    public bool _interactable;
+    public bool _isHighlight;
+    public bool _isPointerDown;
+
+    public virtual bool Interactable
+    {
+        get => _interactable;
+        set
+        {
+            _interactable = value;
+            if (value)
+            {
+                OnInteractable.Invoke();
+            }
+            else
+            {
+                OnNotInteractable.Invoke();
+                SetHighlightState(false);
+            }
+        }
+    }
+
+    public virtual void SetHighlightState(bool isHighlight)
+    {
+        if (isHighlight)
+        {
+            OnHover.Invoke();
+        }
+        else
+        {
+            OnLeave.Invoke();
+        }
+
+        _isHighlight = isHighlight;
+    }
+
+    public virtual void SetPointerDownState(bool isPointerDown)
+    {
+        _isPointerDown = isPointerDown;
+    }
+
+    public UnityEvent OnClick, OnHover, OnLeave, OnInteractable, OnNotInteractable;
+    public virtual void OnPointerClick(PointerEventData eventData) { if (Interactable && eventData.button == PointerEventData.InputButton.Left) OnClick.Invoke(); }
+    public virtual void OnPointerEnter(PointerEventData eventData)
+    {
+        SetHighlightState(true && Interactable);
+    }
+    public virtual void OnPointerExit(PointerEventData eventData)
+    {
+        SetHighlightState(false);
+    }
+    public void OnPointerDown(PointerEventData eventData)
+    {
+        SetPointerDownState(Interactable && eventData.button == PointerEventData.InputButton.Left);
+    }
+    public void OnPointerUp(PointerEventData eventData)
+    {
+        SetPointerDownState(false);
+    }
+
+    public virtual void OnDisable()
+    {
+        SetPointerDownState(false);
+        _isHighlight = false;
+    }
+}
+
+public class GeneralAdvButton : AdvButton
+{
+    public Text Text;
+
+    public override void OnPointerClick(PointerEventData eventData)
+    {
+        base.OnPointerClick(eventData);
+    }
+    public override void OnPointerEnter(PointerEventData eventData)
+    {
+        base.OnPointerEnter(eventData);
+    }
+    public override void OnPointerExit(PointerEventData eventData)
+    {
+        base.OnPointerExit(eventData);
+    }
+    public override void OnDisable()
+    {
+        base.OnDisable();
+    }
+}
+
+public class PrototypeAdvButton : AdvButton
+{
+    [SerializeField] public Animator _animator;
+
+    public override bool Interactable
+    {
+        get => _interactable;
+        set
+        {
+            base.Interactable = value;
+            var button = GetComponent<Button>();
+            if (button != null)
+                button.Select();
+        }
+    }
+
+    public override void SetHighlightState(bool isHighlight)
+    {
+        base.SetHighlightState(isHighlight);
+        _animator.SetBool("highlight", isHighlight);
+    }
+
+    public override void SetPointerDownState(bool isPointerDown)
+    {
+        base.SetPointerDownState(isPointerDown);
+        _animator.SetBool("pressed", isPointerDown);
+    }
+}

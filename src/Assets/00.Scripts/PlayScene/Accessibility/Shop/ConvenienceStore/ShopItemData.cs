@@ -1,0 +1,16 @@
+namespace Obmelia.PlayScene.Shop.ConvenienceStore
+{
+    public struct ShopItemData
+    {
+        public ItemID ItemID;
+        public int Price;
+        public int Stock;
+
+        public ShopItemData(ItemID itemID, int price, int stock)
+        {
+            ItemID = itemID;
+            Price = price;
+            Stock = stock;
+        }
+    }
+}

@@ -1,0 +1,172 @@
+using Cysharp.Threading.Tasks;
+using Obmelia.Input;
+using Obmelia.Localization;
+using Obmelia.Definition;
+using Obmelia.UI;
+using System.Collections.Generic;
+using UnityEngine;
+using static Obmelia.InstanceManager;
+using static Obmelia.FontDefinition;
+using Cysharp.Text;
+using Obmelia.Timeline;
+using Obmelia.Utils;
+using TMPro;
+
+using static Obmelia.PlayerInfo;
+using Obmelia.SO;
+
+namespace Obmelia.PlayScene.Date
+{
+    public class AsamiRestaurantDate : MonoBehaviourDateBase
+    {
+        //========================================
+        // Subclass
+        //========================================
+        //========================================
+        // Public Fields(Inspector)
+        //========================================
+        [SerializeField] public AudioClip    _bgm;
+        
+        //========================================
+        // Public Properties
+        //========================================
+        public override CharacterID DateCharacter => CharacterID.Asami;
+
+        public override string AskPopupMessage => GetText(LocalizationID.DATE_ASAMI_02);
+        public override List<DialogueData> DialogueDatas
+        => new()
+        {
+            DialogueData.Create
+            (
+                IsPlayerAnim: false,
+                Name: LocalizationID.PLAYER_NAME,
+                Body: LocalizationID.DATE_ASAMI_18,
+                VoiceIndex: 0
+            ),
+
+            DialogueData.Create
+            (
+                IsPlayerAnim: true,
+                Name: LocalizationID.ASAMI_NAME,
+                Body: LocalizationID.DATE_ASAMI_19,
+                VoiceIndex: 0
+            ),
+
+            DialogueData.Create
+            (
+                IsPlayerAnim: false,
+                Name: LocalizationID.PLAYER_NAME,
+                Body: LocalizationID.DATE_ASAMI_20,
+                VoiceIndex: 1
+            ),
+
+            DialogueData.Create
+            (
+                IsPlayerAnim: true,
+                Name: LocalizationID.ASAMI_NAME,
+                Body: LocalizationID.DATE_ASAMI_21,
+                VoiceIndex: 1
+            ),
+
+            DialogueData.Create
+            (
+                IsPlayerAnim: false,
+                Name: LocalizationID.PLAYER_NAME,
+                Body: LocalizationID.DATE_ASAMI_22,
+                VoiceIndex: 2
+            ),
+
+            DialogueData.Create
+            (
+                IsPlayerAnim: true,
+                Name: LocalizationID.ASAMI_NAME,
+                Body: LocalizationID.DATE_ASAMI_23,
+                VoiceIndex: 2
+            ),
+
+            DialogueData.Create
+            (
+                IsPlayerAnim: false,
+                Name: LocalizationID.PLAYER_NAME,
+                Body: LocalizationID.DATE_ASAMI_24,
+                VoiceIndex: 3
+            ),
+        };
+
+        public List<DialogueData> EndDialogueDatas
+        => new()
+        {
+            DialogueData.Create
+            (
+                IsPlayerAnim: false,
+                Name: LocalizationID.PLAYER_NAME,
+                Body: LocalizationID.DATE_ASAMI_25,
+                VoiceIndex: 0
+            ),
+
+            DialogueData.Create
+            (
+                IsPlayerAnim: true,
+                Name: LocalizationID.ASAMI_NAME,
+                Body: LocalizationID.DATE_ASAMI_26,
+                VoiceIndex: 0
+            ),
+
+            DialogueData.Create
+            (
+                IsPlayerAnim: false,
+                Name: LocalizationID.PLAYER_NAME,
+                Body: LocalizationID.DATE_ASAMI_27,
+                VoiceIndex: 1
+            ),
+
+            DialogueData.Create
+            (
+                IsPlayerAnim: true,
+                Name: LocalizationID.ASAMI_NAME,
+                Body: LocalizationID.DATE_ASAMI_28,
+                VoiceIndex: 1
+            ),
+
+            DialogueData.Create
+            (
+                IsPlayerAnim: false,
+                Name: LocalizationID.PLAYER_NAME,
+                Body: LocalizationID.DATE_ASAMI_29,
+                VoiceIndex: 2
+            ),
+        };
+
+        public override int NeedGold => 50;
+        public override int IncreaseFavor => 15;
+
+        //========================================
+        // Private Fields
+        //========================================
+        //========================================
+        // Unity Event Method
+        //========================================
+        //========================================
+        // Public Method
+        //========================================
+        public override async UniTask Play()
+        {
+            await base.Play();
+        }
+
+        public async UniTask Phase1() { await StartDiscussion(); }
+
+        public async UniTask Phase2() { await BeforeHand();}
+
+        public static async UniTask PhaseEnd()
+        {
+            GameInstance.DateResult = GameInstance.DateType.Success; 
+        }
+    }
+    //========================================
+    // Public Type
+    //========================================
+    //========================================
+    // Private Type
+    //========================================
+}

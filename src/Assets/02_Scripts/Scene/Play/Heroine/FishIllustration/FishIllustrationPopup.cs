@@ -1,0 +1,97 @@
+using Cysharp.Threading.Tasks;
+using DG.Tweening;
+using Obmelia;
+using Obmelia.Settings;
+using Obmelia.PlayScene.Content;
+using Obmelia.PlayScene.Content.Fishing;
+using Obmelia.SaveData;
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace Obmelia.PlayScene
+{
+    public class FishIllustrationPopup : ClosableUI, IInitializable<FishIllustration>, IInitializable<FishID>, ILocalizable
+    {
+        [SerializeField] private Button _closeButton;
+
+        [Space]
+        [SerializeField] private Text _nameText;
+        [SerializeField] private GameObject _irochiIcon;
+        [SerializeField] private Image _fishImage;
+
+        [Space]
+        [SerializeField] private Text _sellPriceText;
+
+        [Space]
+        [SerializeField] private Text _catchPointTitleText;
+        [SerializeField] private SerializedDictionary<FishCatchPoint, Sprite> _catchPointSprites = new();
+        [SerializeField] private Image _catchPointImage;
+        [SerializeField] private Text _catchPointText;
+
+        [SerializeField] private Text _sizeTitleText;
+        [SerializeField] private SerializedDictionary<FishSize, Sprite> _fishSizeSprites = new();
+        [SerializeField] private Image _sizeImage;
+        [SerializeField] private Text _sizeText;
+
+        [SerializeField] private Text _rankTitleText;
+        [SerializeField] private SerializedDictionary<FishRank, Sprite> _rankSprites = new();
+        [SerializeField] private Image _rankImage;
+
+        public FishIllustration _fishIllustration;
+
+        public void Init(FishIllustration fishIllustration)
+        {
+            _fishIllustration = fishIllustration;
+
+            _closeButton.onClick.AddListener(() => _fishIllustration.HidePopup());
+        }
+
+        public void Init(FishID fishID)
+        {
+            this.gameObject.SetActive(true);
+
+            var master = FishMaster.Instance;
+            var playData = GameManager.PlayData.HeroineSheet.PlayData;
+            var fishData = master.GetFish(fishID);
+            var fishRank = playData.GetCalculateFishRank(fishID);
+
+            // 魚属性.
+            var infos = new (Image image, Text text, Sprite sprite)[]
+            {
+                (_catchPointImage, _catchPointText, _catchPointSprites[fishData.CatchPoint]),
+                (_sizeImage, _sizeText, _fishSizeSprites[fishData.Size]),
+                (_rankImage, null, _rankSprites[fishRank]),
+            };
+            foreach (var (image, text, sprite) in infos)
+            {
+                image.sprite = sprite;
+
+                if (text != null)
+                    text.text = sprite.name;
+            }
+
+            // いろち表示.
+            _irochiIcon.SetActive(playData.IsImmigrantFish(fishData.FishID));
+
+            // 魚画像設定.
+            IllustrationHelper.ApplyFishSprite(fishData, _fishImage);
+
+            // 販売額.
+            _sellPriceText.text = fishData.SellPrice.ToPriceExpression();
+        }
+
+        public async UniTask ApplyLocalizeData()
+        {
+            _catchPointTitleText.text = LocalizedAssetLoader.LocalizeText("HeroineFishPage_CatchPointTitle");
+            _sizeTitleText.text = LocalizedAssetLoader.LocalizeText("HeroineFishPage_SizeTitle");
+            _rankTitleText.text = LocalizedAssetLoader.LocalizeText("HeroineFishPage_RankTitle");
+        }
+
+        public override void OnCloseRequest()
+        {
+            _fishIllustration.HidePopup();
+
+            base.OnCloseRequest();
+        }
+    }
+}

@@ -1,0 +1,13 @@
+using Cysharp.Threading.Tasks;
+using DG.Tweening;
+using UnityEngine;
+using UnityEngine.Serialization;
+
+namespace Obmelia.PlayScene.Content.Fishing
+{
+    public class Eel2 : Fish
+    {
+        public FishData _fishData;
+        public override FishData FishData => _fishData;
+    }
+}

@@ -1,0 +1,15 @@
+using System;
+using Cysharp.Threading.Tasks;
+using DG.Tweening;
+using UnityEngine;
+using UnityEngine.Serialization;
+using Random = UnityEngine.Random;
+
+namespace Obmelia.PlayScene.Content.Fishing
+{
+    public class Marlin : Fish
+    {
+        public FishData _fishData;
+        public override FishData FishData => _fishData;
+    }
+}

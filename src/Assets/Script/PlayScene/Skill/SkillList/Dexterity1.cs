@@ -1,0 +1,55 @@
+using Spine;
+
+namespace Obmelia.PlayScene.Skill
+{
+    public class Dexterity1: SkillBase
+    {
+        public override string Name
+        {
+            get { return "灵巧等级Ⅰ"; }
+        }
+
+        public const int IncreaseFishGoldPercentage = 5;
+        public override string Description
+        {
+            get { return $"钓上来的鱼获得的金币数量+{IncreaseFishGoldPercentage}%"; }
+        }
+
+        public override int NeedGold
+        {
+            get { return 0; }
+        }
+        
+        public override string IconName
+        {
+            get
+            {
+                return "Dexterity";
+            }
+        }
+
+        public override bool Activate()
+        {
+            if (base.Activate() == false)
+                return false;
+
+            return true;
+        }
+
+        public override bool Deactivate()
+        {
+            if (base.Deactivate() == false)
+                return false;
+
+            return true;
+        }
+
+        public override bool LevelUp()
+        {
+            if (base.LevelUp() == false)
+                return false;
+
+            return true;
+        }
+    }
+}

@@ -1,0 +1,22 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace Obmelia.PlayScene.Item
+{
+	public abstract class VitalityFishItem : FishItem, IUseItem
+	{
+		public override string Description => "飼育してる魚に使うと、たまに稀少な子を出産・成長させられるかも。";
+
+		public virtual int IncreaseVitalityAmount => 10;
+		
+		public bool Use()
+		{
+			float seconds = 120;
+			
+			GameController.Instance.BreedCenter.SingleFarmMgr.ChgDisplayIntervalTime(-seconds, true);
+			GameController.Instance.ItemMgr.Remove(_id, 1);
+
+			return true;
+		}
+	}
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+namespace Obmelia.PlayScene.MioHome
+{
+    public abstract class MioHomeRoom : Sector, IInitializable<MioHome>
+    {
+        public MioHome _mioHome;
+        
+        public virtual void Init(MioHome mioHome) => _mioHome = mioHome;
+    }
+}

@@ -1,0 +1,15 @@
+namespace Obmelia.PlayScene
+{
+    public class SpotUI : ClosableUI, IInitializable
+    {
+        public void Init()
+        {
+            Close();
+        }
+
+        public override void OnCloseRequest()
+        {
+            Close();
+        }
+    }
+}

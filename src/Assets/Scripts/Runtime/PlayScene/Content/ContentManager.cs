@@ -1,0 +1,139 @@
+using System.Collections.Generic;
+using System.Runtime.CompilerServices;
+using Cysharp.Threading.Tasks;
+using Obmelia.PlayScene.Content;
+using Obmelia.PlayScene.Content.Peep;
+using Obmelia.UI;
+using Evlevex.PlayScene;
+using UnityEngine;
+using Evlevex.Utility;
+using Evlevex.Definition;
+using Obmelia.Infrastructure;
+
+#nullable enable
+
+#pragma warning disable 0067
+
+namespace Obmelia.PlayScene
+{
+    public class ContentManager : OdinSingleton<ContentManager>, IInitializable, ILocalizable, ITimelyProcess, ITimelyRefresh
+    {
+        [SerializeField]
+        public Dictionary<ContentID, IContent> _contents = new();
+        // [저장 O] 진행 중 콘텐츠 ID
+        public ContentID _currentContentID = new();
+
+
+        public ContentID CurrentContentID
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get
+            {
+                return _currentContentID;
+            }
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            set
+            {
+                _currentContentID = value;
+
+                if(_currentContentID == ContentID.Null)
+                    PlayerController.I.CursorModeMove();
+                else
+                    PlayerController.I.CursorModeSelect();
+            }
+        }
+
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public void Init()
+        {
+            _contents.Clear();
+
+            Random contentRandom = RandomManager.GetRandom(RandomManager.Type.Contents, $"{ContentID.PeepHouse}");
+
+            _contents.Add(ContentID.PeepHouse, new PeepHouse(ContentID.PeepHouse, -18f, 0f, new RectTransformOffset(0f, 0f, 0f, 0f), new Vector2(3.75f, 6.35f), contentRandom));
+            _contents.Add(ContentID.Cafe, new Cafe(ContentID.Cafe, 18f, 0f, new RectTransformOffset(0f, 0f, 0f, 0f), new Vector2(5.25f, 4.2f)));
+            _contents.Add(ContentID.Arcade, new Arcade(ContentID.Arcade, 0f, 8.5f));
+            _contents.Add(ContentID.Stage, new Stage(ContentID.Stage, -30f, 8.5f));
+            _contents.Add(ContentID.SealGacha, new SealGacha(ContentID.SealGacha, 30f, 8.5f));
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public void ResetSubject()
+        {
+            foreach(IContent concreteContent in _contents.Values)
+                ResetContent(concreteContent.ID);
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public async UniTask ApplyLocalizeData()
+        {
+            foreach(IContent content in _contents.Values)
+                await content.ApplyLocalization();
+
+            PlayScenePopUpManager.I.ApplyLocalization();
+
+            PlayUI.I.InfoPanel.ApplyLocalization();
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public void ApplyPlayData()
+        {
+            CurrentContentID = new ContentID(PlayDataManager.I.CurrentContentID);
+        }
+        /// <summary>
+        /// 콘텐츠를 초기화합니다.<br/>
+        /// 주의: 안에서 니젤 초기화 데이터를 건드려지 않게 조심해야 함(더 보고 싶으면 Main으로 가주세요!)
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public bool ResetContent(ContentID contentID)
+        {
+            if(OdinSingleton<NizeModel>.I.IsNizeActive)
+                return false;
+
+            MainManager.I.AddGlucose(PlayScenePopUpManager.I._smallPinkLoadingPopUpID, "콘텐츠 변경");
+
+            CurrentContentID = ContentID.Null;
+
+            MainManager.I.RecoverGlucoseAsync(PlayScenePopUpManager.I._smallPinkLoadingPopUpID, "콘텐츠 변경").Forget();
+
+            foreach(IContent content in _contents.Values)
+                content.ResetContent();
+
+            return true;
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public void PlayContent(ContentID contentID) => _contents[contentID].PlayContent();
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public void EndPlayingContent() => CostManager.I.UseCost(CostID.Level, 1);
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public void TimelyProcess()
+        {
+            if(TutorialManager.I.LockPlayScene)
+                return;
+
+            if(CurrentContentID == ContentID.Null)
+                return;
+
+            if(_contents.TryGetValue(CurrentContentID, out IContent content))
+                content.TimelyProcess();
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public void RefreshTimely()
+        {
+            if(TutorialManager.I.LockPlayScene)
+                return;
+
+            if(CurrentContentID == ContentID.Null)
+                return;
+
+            if(_contents.TryGetValue(CurrentContentID, out IContent content))
+                content.RefreshTimely();
+        }
+    }
+
+}

@@ -1,0 +1,20 @@
+using UnityEngine;
+using UnityEngine.UI;
+using DG.Tweening;
+using Cysharp.Threading.Tasks;
+using Obmelia.PlayScene.Player;
+using Obmelia.PlayScene.Player.Movements;
+using Obmelia.PlayScene.CharacterScheduler;
+using Obmelia.PlayScene.HintDisplayer;
+using Obmelia.PlayScene.InteractionDisplayer;
+using Obmelia.ItemDb;
+using Obmelia.FsmDb;
+using UI.PlayScene;
+using Steamworks;
+
+namespace Obmelia.PlayScene.Item { // Start Namespace: Obmelia.PlayScene.Item
+    public class RatatouilleRecipe : RecipeItemBase {
+        public override string IconName { get => IconNames.Ratatouille; }
+        public override ItemID CookID { get => ItemID.Ratatouille; }
+    }
+} // End Namespace: Obmelia.PlayScene.Item

@@ -1,0 +1,12 @@
+namespace Obmelia.PlayScene.Skill
+{
+    public class IncreaseAllHeroineFavor1 : SkillBase
+    {
+        public const int IncreaseFavorAmount = 2;
+        public override string Name { get; }
+        public override string Description { get; }
+        public override int NeedGold { get; }
+        public override string IconName { get; }
+        public override bool LevelUp() { return false; }
+    }
+}

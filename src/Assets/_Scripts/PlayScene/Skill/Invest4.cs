@@ -1,0 +1,14 @@
+namespace Obmelia.PlayScene.Skill
+{
+    public class Invest4 : SkillBase
+    {
+        public const int DailyGetGold = 500;
+        public override string Name { get; }
+        public override string Description { get; }
+        public override int NeedGold { get; }
+        public override string IconName { get; }
+        public override bool Activate() { return false; }
+        public override bool Deactivate() { return false; }
+        public override bool LevelUp() { return false; }
+    }
+}

@@ -1,0 +1,10 @@
+namespace Obmelia.PlayScene.Skill
+{
+    public class NoHouseWorkPlayerRoom : SkillBase
+    {
+        public override string Name { get; }
+        public override string Description { get; }
+        public override int NeedGold { get; }
+        public override string IconName { get; }
+    }
+}

@@ -1,0 +1,97 @@
+namespace Obmelia.PlayScene.Event
+{
+    using System;
+    
+    using Cysharp.Threading.Tasks;
+    using UnityEngine;
+
+    using Sound;
+
+    using static Table.MasterMemory.MapObjectsTable;
+    
+    public class AsamiClamChowderEnd : MonoBehaviourEventBase
+    {
+        [SerializeField] public GameObject _eventKitchen;
+        [SerializeField] public GameObject _standAsami;
+        [SerializeField] public GameObject _standPlayer;
+        [SerializeField] public GameObject _dirtyObject;
+        [SerializeField] public GameObject _sitAsami;
+        [SerializeField] public GameObject _sitSmileAsami;
+        [SerializeField] public GameObject _sitPlayer;
+        [SerializeField] public GameObject _chowder;
+        [SerializeField] public GameObject[] _chairs;
+        
+        [Space]
+        [SerializeField] public GameObject[] _timelyRefreshes;
+        
+        public readonly Vector3 StandPosition = new(0, 3.26f, 0f);
+        public readonly Vector3 SitPosition = new(0, 2.27f, 0f);
+        
+        public override bool CanSet => NowDay == new EventID(DayCategory.AsamiClamChowderEnd, 1);
+        
+        public override void Init(EventID eventID)
+        {
+            base.Init(eventID);
+        }
+
+        public override bool Activate()
+        {
+            bool result = base.Activate();
+
+            if (result == false)
+            {
+                return result;
+            }
+            
+            TimelyRefresh(_timelyRefreshes);
+            
+            return result;
+        }
+        
+        public override bool Deactivate()
+        {
+            bool result = base.Deactivate();
+            
+            if (result == false)
+            {
+                return result;
+            }
+            
+            return result;
+        }
+
+        public override async UniTask Play(bool isGallery)
+        {
+            if (isGallery == false)
+            {
+                await WaitNextFrame();
+                await PlayDirection();
+            }
+        }
+
+        public async UniTask PlayDirection()
+        {
+            await UniTask.Delay(TimeSpan.FromSeconds(2.5f));
+
+            SoundManager.Instance.PlayClip(41, SoundManager.Channel.SE, _transform);
+
+            await UniTask.Delay(TimeSpan.FromSeconds(2f));
+            
+            await FinishDirection();
+        }
+        
+        public async UniTask FinishDirection()
+        {
+            await UniTask.Delay(TimeSpan.FromSeconds(3.5f));
+            
+            await UniTask.Delay(TimeSpan.FromSeconds(0.33f));
+            
+            GameManager.Instance.SpecialEvent("AsamiClamChowders");
+        }
+        
+        public static async UniTask WaitNextFrame()
+        {
+            await UniTask.Yield();
+        }
+    }
+}

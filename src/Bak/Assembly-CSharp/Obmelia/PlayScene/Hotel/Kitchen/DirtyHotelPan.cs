@@ -1,0 +1,79 @@
+using Cysharp.Threading.Tasks;
+using UnityEngine;
+using UnityEngine.EventSystems;
+
+namespace Obmelia.PlayScene.Hotel.Kitchen
+{
+    public class DirtyHotelPan : MonoBehaviour, IShowable, IInitializable<HotelPan>, IPointerEnterHandler, IPointerExitHandler, IPointerClickHandler
+    {
+        [SerializeField] public SpriteRenderer _spriteRenderer;
+        [SerializeField] public Sprite _normalSprite;
+        [SerializeField] public Sprite _highlightSprite;
+        [Space]
+        [SerializeField] public InteractBubble _bubble;
+
+        public HotelPan _hotelPan;
+
+        public bool _interactable;
+
+        public bool Interactable
+        {
+            get => _interactable;
+            set
+            {
+                if (value)
+                {
+                    if (gameObject.activeSelf == false) return;
+
+                    _interactable = true;
+                }
+                else
+                {
+                    _interactable = false;
+
+                    OnPointerExit(null);
+                }
+            }
+        }
+
+        public void Init(HotelPan hotelPan)
+        {
+            _hotelPan = hotelPan;
+        }
+
+        public void Show()
+        {
+            gameObject.SetActive(true);
+        }
+
+        public void Hide()
+        {
+            gameObject.SetActive(false);
+        }
+
+        public void OnPointerEnter(PointerEventData eventData)
+        {
+            if (_interactable == false) return;
+
+            _spriteRenderer.sprite = _highlightSprite;
+        }
+
+        public void OnPointerExit(PointerEventData eventData)
+        {
+            if (_interactable == false) return;
+
+            _spriteRenderer.sprite = _normalSprite;
+        }
+
+
+        public async void OnPointerClick(PointerEventData eventData)
+        {
+            if (_interactable == false) return;
+
+            if (await _bubble.Play() == false) return;
+
+            ToolMiniGameRunner.ID = MiniGameID.NullID;
+            _hotelPan._clickCallback?.Invoke();
+        }
+    }
+}

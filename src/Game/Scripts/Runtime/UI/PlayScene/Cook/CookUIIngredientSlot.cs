@@ -1,0 +1,19 @@
+using Obmelia.PlayScene.Item;
+using UnityEngine;
+using UnityEngine.UI;
+
+#nullable disable
+
+namespace Obmelia.PlayScene
+{
+    public class CookUIIngredientSlot : MonoBehaviour, IInitializable<CookIngredientData>
+    {
+        [SerializeField] public Image _image;
+        [SerializeField] public Text _iHaveText;
+
+        public void Init(CookIngredientData data)
+        {
+            _image.sprite = DataManager.ItemData[data.RequiredItemID].Sprite;
+        }
+    }
+}

@@ -1,0 +1,68 @@
+using Cysharp.Threading.Tasks;
+using DG.Tweening;
+using Sirenix.OdinInspector;
+using Sirenix.Serialization;
+using Spine.Unity;
+using System;
+using UnityEngine;
+using UnityEngine.Assertions;
+using UnityEngine.EventSystems;
+using UnityEngine.Events;
+using UnityEngine.Playables;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+
+namespace Obmelia.PlayScene.Event
+{
+    public abstract class MonoBehaviourEventBase : MonoBehaviour, IEvent, IInitializable<EventID>
+    {
+        public EventID EventID;
+
+        public abstract bool Activate();
+
+        public abstract bool Deactivate();
+
+        public abstract UniTask Play(bool isGallery);
+
+        public virtual string GalleryName => null;
+
+        /// <summary>갤러리 씬에서 해당 이벤트(튜토리얼, 플래시백, 합창 등)을 등록할 수 있는가 체크합니다.<br/>
+        /// GalleryHandler에게 사용됩니다.</summary>
+        public virtual bool CanSet => true;
+        
+        public virtual void Init(EventID eventID)
+        {
+            EventID = eventID;
+        }
+
+        public void CheckReference(UnityEngine.Object obj, string name)
+        {
+            if (obj == null)
+            {
+                string debugString = $"MonobehaviourEventType : <color=red>{GetType()}</color>" 
+                    + $"\nInvalid Reference : <color=red>{name}</color>"
+                    + $"\nID : <color=red>{EventID}</color>";
+
+                Debug.LogError(debugString, this);
+            }
+        }
+
+        public bool IsGallery()
+        {
+            if(SceneHandlerBase.Instance is GalleryHandler gallery)
+                return gallery.EventLoader != null;
+
+            return false;
+        }
+
+        public virtual async UniTask<bool> Complete()
+        {
+            if(IsGallery())
+            {
+                GalleryController.CheckAllEventCompleted();
+            }
+
+            return true;
+        }
+    }
+}

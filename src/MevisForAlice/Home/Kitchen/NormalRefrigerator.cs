@@ -1,0 +1,17 @@
+using UnityEngine;
+
+namespace Obmelia.PlayScene.Home.Kitchen
+{
+    public class NormalRefrigerator : MonoBehaviour, IShowable
+    {
+        public void Show()
+        {
+            gameObject.SetActive(true);
+        }
+
+        public void Hide()
+        {
+            gameObject.SetActive(false);
+        }
+    }
+}

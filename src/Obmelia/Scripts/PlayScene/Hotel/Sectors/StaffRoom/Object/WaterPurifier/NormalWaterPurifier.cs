@@ -1,0 +1,16 @@
+using UnityEngine;
+using UnityEngine.Assertions;
+using UnityEngine.EventSystems;
+
+namespace Obmelia.PlayScene.Hotel.StaffRoom
+{
+    public class NormalWaterPurifier : MonoBehaviour, IShowable
+    {
+        public void Show()
+        {
+        }
+        public void Hide()
+        {
+        }
+    }
+}

@@ -1,0 +1,45 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace Obmelia.PlayScene
+{
+    /// <summary>
+    /// 시간대 갱신 UI입니다.
+    /// </summary>
+    public class TimelyRefreshUI : MonoBehaviour, ITimelyRefresh
+    {
+        #region Properties
+
+        /// <summary>
+        /// 스프라이트를 표시할 이미지입니다.
+        /// </summary>
+        [SerializeField]
+        public Image _image;
+
+        /// <summary>
+        /// 유지되는 동안의 시간대별 스프라이트들입니다.
+        /// </summary>
+        [SerializeField]
+        public SerializedDictionary<TimeID, Sprite> _timeSprites;
+
+        /// <summary>
+        /// 스프라이트입니다.
+        /// </summary>
+        public Sprite Sprite => _timeSprites.GetValueOrDefault(TridentIns.Instance.ObmeliaStateMachine.TimeState.GetCurrentData().Time);
+        
+        #endregion // Properties
+
+        #region Methods
+            
+        #region ITimelyRefresh
+
+        /// <inheritdoc cref="ITimelyRefresh.RefreshTimely"/>
+        public void RefreshTimely()
+        {
+            _image.sprite = Sprite;
+        }
+        #endregion // ITimelyRefresh
+
+        #endregion // Methods
+    }
+}

@@ -1,0 +1,36 @@
+using Obmelia;
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace Obmelia
+{
+    // ロードスロット
+    public class LoadSlot : AdvButton, IInitializable<SaveSlotData>
+    {
+        [UnityEngine.SerializeField]
+        public UnityEngine.GameObject _autoSavePanel; // オートセーブ項目
+        [UnityEngine.SerializeField]
+        public UnityEngine.GameObject _emptyPanel; // データが無いときに表示するパネル
+        [UnityEngine.SerializeField]
+        [UnityEngine.Space]
+        public UnityEngine.GameObject _contentPanel; // データが有るときに表示するパネル
+        [UnityEngine.SerializeField]
+        public UnityEngine.UI.Text _slotIndexText; // スロット番号のテキスト
+        [UnityEngine.SerializeField]
+        public UnityEngine.UI.Text _nameText; // 称号のテキスト
+        [UnityEngine.SerializeField]
+        public UnityEngine.UI.Text _dayText; // 日にちのテキスト
+        [UnityEngine.SerializeField]
+        public UnityEngine.UI.Text _haveGoldText; // 所持金のテキスト
+        [UnityEngine.SerializeField]
+        public UnityEngine.UI.Text _savedTimeText; // 保存された時間のテキスト
+        [UnityEngine.SerializeField]
+        [UnityEngine.Space]
+        public SoundPlayerBase _soundPlayer; // サウンドプレイヤー
+
+        // 初期化
+        public void Init(SaveSlotData data)
+        {
+        }
+    }
+}

@@ -1,0 +1,23 @@
+using System.Runtime.CompilerServices;
+using Cysharp.Threading.Tasks;
+using UnityEngine;
+
+public abstract class ClosableUI : MonoBehaviour, IClosableUI
+{
+    [MethodImpl(MethodImplOptions.AggressiveInlining)]
+    public virtual UniTask OpenUI()
+    {
+        return UniTask.CompletedTask;
+    }
+
+    [MethodImpl(MethodImplOptions.AggressiveInlining)]
+    public virtual UniTask CloseUI()
+    {
+        return UniTask.CompletedTask;
+    }
+
+    [MethodImpl(MethodImplOptions.AggressiveInlining)]
+    public virtual void OnCloseRequest()
+    {
+    }
+}

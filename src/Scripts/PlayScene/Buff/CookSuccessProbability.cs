@@ -1,0 +1,9 @@
+using Obmelia.UI.LocalizingText;
+
+namespace Obmelia.PlayScene.Buff
+{
+    public class CookSuccessProbability : BuffBase
+    {
+        public override string Name => "CookSuccessProbability".ToTerm();
+    }
+}

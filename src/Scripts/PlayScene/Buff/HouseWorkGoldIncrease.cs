@@ -1,0 +1,9 @@
+using Obmelia.UI.LocalizingText;
+
+namespace Obmelia.PlayScene.Buff
+{
+    public class HouseWorkGoldIncrease : BuffBase
+    {
+        public override string Name => "HouseWorkGoldIncrease".ToTerm();
+    }
+}

@@ -1,0 +1,70 @@
+using Obmelia.GameSystem;
+using Obmelia.PlayScene.Home.MiniGame;
+using UnityEngine;
+
+namespace Obmelia.PlayScene.Home.Kitchen
+{
+    public class Refrigerator : SpotObject, IInitializable, ISubscriber, ITimelyRefresh
+    {
+        [SerializeField] public NormalRefrigerator _normalRefrigerator;
+        [SerializeField] public OpenedRefrigerator _openedRefrigerator;
+
+        public bool NeedClean => !(Save.HomeMiniGame.IsGameCleared(MiniGameID.MsRefrigerator) && B.GetPercentage(Percentage));
+        public bool IsUsingRefrigerator => _openedRefrigerator.gameObject.activeInHierarchy;
+
+        public override bool Interactable
+        {
+            get => N;
+            set
+            {
+                N = value;
+
+                _normalRefrigerator.gameObject.SetActive(VisibleKitchen);
+
+                if (B.GetCurrentEventID() == GoEventID.KitchenClean) { value = false; }
+
+                if (IsUsingRefrigerator && value) { _openedRefrigerator.Interactable = true; return; }
+
+                _normalRefrigerator.Interactable = value;
+            }
+        }
+
+        #region Core
+        public void Init() => _openedRefrigerator.Hide();
+
+        public void SubscribeObserver()
+        {
+            MiniGameManager.Publisher.OnMiniGameClearedEvent.Subscribe(OnMiniGameCleared);
+        }
+
+        public void OnMiniGameCleared(MiniGameID miniGameID)
+        {
+            if (miniGameID != MiniGameID.MsRefrigerator) { return; }
+
+            Show();
+        }
+        #endregion
+
+        #region Show and Hide
+        public override void Show()
+        {
+            if (IsUsingRefrigerator) { _openedRefrigerator.Show(); _normalRefrigerator.gameObject.SetActive(false); }
+            else { _normalRefrigerator.Show(); }
+        }
+
+        public override void Hide()
+        {
+            _openedRefrigerator.Hide();
+
+            _normalRefrigerator.Hide();
+        }
+        #endregion
+
+        #region Refresh
+        public void RefreshTimely()
+        {
+            _openedRefrigerator.Hide();
+        }
+        #endregion
+    }
+}

@@ -1,0 +1,110 @@
+using System;
+using Cysharp.Threading.Tasks;
+using UnityEngine;
+using UnityEngine.EventSystems;
+
+namespace Obmelia.PlayScene.Home.AsamiRoom
+{
+    public class MessFoxPlush : MonoBehaviour, IShowable, IInitializable<FoxPlush>, IPointerEnterHandler,
+        IPointerExitHandler, IPointerClickHandler
+    {
+        [SerializeField] public SpriteRenderer _spriteRenderer;
+        [SerializeField] public SerializedDictionary<TimeID, Sprite> _normalSprites;
+        [SerializeField] public SerializedDictionary<TimeID, Sprite> _highlightSprites;
+
+        [Space]
+        [SerializeField] public InteractBubble _bubble;
+
+
+        public FoxPlush _foxPlush;
+        public Sprite NormalSprite => _normalSprites[DataManager.Instance.PlayerDataModule.CurrentTime];
+        public Sprite HighlightSprite => _highlightSprites[DataManager.Instance.PlayerDataModule.CurrentTime];
+
+        public bool _interactable;
+
+        public bool Interactable
+        {
+            get => _interactable;
+            set => _interactable = value;
+        }
+
+        public void Init(FoxPlush foxPlush)
+        {
+            _foxPlush = foxPlush;
+        }
+
+        public void Show()
+        {
+            gameObject.SetActive(true);
+            _spriteRenderer.sprite = NormalSprite;
+        }
+
+        public void Hide()
+        {
+            gameObject.SetActive(false);
+        }
+
+        #region Trigger
+
+        #region Hover
+
+        public void OnPointerEnter(PointerEventData eventData)
+        {
+            if (Interactable is false)
+                return;
+
+            _spriteRenderer.sprite = HighlightSprite;
+        }
+
+        public void OnPointerExit(PointerEventData eventData)
+        {
+            if (Interactable is false)
+                return;
+
+            _spriteRenderer.sprite = NormalSprite;
+        }
+
+        #endregion
+
+        #region Click
+
+        public async void OnPointerClick(PointerEventData eventData)
+        {
+            if (Interactable is false)
+                return;
+
+            var currentTime = DataManager.Instance.PlayerDataModule.CurrentTime;
+
+            var trigger = currentTime switch
+            {
+                TimeID.AsamiRoom_AsamiBed__Morning =>
+                    await CutSceneTools.StartCutSceneAndWait(ObmeliaConstants.Cutscene.AsamiPloush__Morning_01),
+
+                TimeID.AsamiRoom_AsamiBed__Afternoon =>
+                    await CutSceneTools.StartCutSceneAndWait(ObmeliaConstants.Cutscene.AsamiPloush__Afternoon_01),
+
+                TimeID.AsamiRoom_AsamiBed__Evening =>
+                    await CutSceneTools.StartCutSceneAndWait(ObmeliaConstants.Cutscene.AsamiPloush__Evening_01),
+
+                _ => false
+            };
+
+            if (trigger)
+            {
+                ConversationManager.Instance.SetStateAndSave(_bubble, ConversationState.Cleaned);
+                _foxPlush.Show();
+            }
+            else
+            {
+                return;
+            }
+
+            Hide();
+            EventManager.Notify(EventManager.EventKey.OnMessyRoutineCleaned, _foxPlush);
+        }
+
+        #endregion
+
+        #endregion
+    }
+}

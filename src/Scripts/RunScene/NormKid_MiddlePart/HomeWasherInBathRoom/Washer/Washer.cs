@@ -1,0 +1,64 @@
+using Cysharp.Threading.Tasks;
+using DG.Tweening;
+using UnityEngine;
+
+namespace Obmelia.PlayScene.Home.BathRoom
+{
+    public class Washer : SpotObject, IInitializable, ISubscriber, ITimelyRefresh
+    {
+        [SerializeField] public NormalWasher _normalWasher;
+        [SerializeField] public DirtyWasher _dirtyWasher;
+
+        public bool NeedClean => _dirtyWasher.gameObject.activeSelf;
+
+        public bool IsUsingWasher => false;
+
+        #region Properties
+
+        public override bool Interactable
+        {
+            get => _interactable;
+            set
+            {
+                _interactable = value;
+            }
+        }
+
+        #endregion
+
+        public void Init()
+        {
+            _dirtyWasher.Init(this);
+
+            SubscribeObserver();
+        }
+
+        public void SubscribeObserver()
+        {
+            MiniGameManager._observer.Subscribe(MiniGameID.DirtyWasher, miniGameID =>
+            {
+                _normalWasher.Hide();
+                _dirtyWasher.Show();
+            });
+        }
+
+        public override void Show()
+        {
+            _dirtyWasher.Show();
+        }
+
+        public override void Hide()
+        {
+            _normalWasher.Hide();
+            _dirtyWasher.Hide();
+        }
+
+        #region TimelyRefresh
+
+        public void RefreshTimely()
+        {
+        }
+
+        #endregion
+    }
+}

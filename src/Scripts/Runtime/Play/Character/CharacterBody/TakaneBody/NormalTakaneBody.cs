@@ -1,0 +1,6 @@
+namespace Obmelia.PlayScene
+{
+    public class NormalTakaneBody : TakaneBody
+    {
+    }
+}

@@ -1,0 +1,8 @@
+using LocalizeAsset = Obmelia.Localize.LocalizeAsset;
+
+namespace Obmelia.PlayScene
+{
+    public class SleepTakaneBody : SleepBodyBase
+    {
+    }
+}

@@ -1,0 +1,25 @@
+using UnityEngine;
+
+namespace Obmelia.PlayScene
+{
+    public class HotelMapSpot : MapSpot
+    {
+        [SerializeField] public InteractBubble _hotelWorkBubble;
+
+        public override bool Interactable
+        {
+            get
+            {
+                return base.Interactable;
+            }
+
+            set
+            {
+                base.Interactable = value;
+
+                // Work ing?
+                _hotelWorkBubble.DisplayReady(WorkManager.I.IsWorkCategoryStart(WorkCategoryID.Hotel));
+            }
+        }
+    }
+}
