@@ -124,9 +124,9 @@ namespace Obmelia
             await ChangeLanguage(Language);
             
             // 音量設定初期化Dictionary
-            ES3SoundVolumeKeys.Add(SoundType.Bgm, nameof(SoundType.Bgm));
-            ES3SoundVolumeKeys.Add(SoundType.Se, nameof(SoundType.Se));
-            ES3SoundVolumeKeys.Add(SoundType.Voice, nameof(SoundType.Voice));
+            ES3SoundVolumeKeys[SoundType.Bgm] = nameof(SoundType.Bgm);
+            ES3SoundVolumeKeys[SoundType.Se] = nameof(SoundType.Se);
+            ES3SoundVolumeKeys[SoundType.Voice] = nameof(SoundType.Voice);
             
             // 音量の初期化適応
             ChangeSoundVolume(SoundType.Bgm, ES3.Load(nameof(SoundType.Bgm), 0.5f));
@@ -140,6 +140,17 @@ namespace Obmelia
             ShowMosaic = ES3.Load(nameof(ShowMosaic), false);
         }
 
+        // Keeps the options for the next start (read back by LoadOptionSetting)
+        public static void SaveOptionSetting()
+        {
+            ES3.Save(ES3LanguageKey, language.ToString());
+            ES3.Save(nameof(MasterVolume), masterVolume);
+            foreach (var pair in ES3SoundVolumeKeys)
+                if (SoundVolumes.TryGetValue(pair.Key, out var volume)) ES3.Save(pair.Value, volume);
+            ES3.Save(ES3ScreenModeKey, screenMode);
+            ES3.Save(nameof(ShowMosaic), showMosaic);
+        }
+
         /// <summary>
         /// 言語の読み込み
         /// </summary>
@@ -148,7 +159,7 @@ namespace Obmelia
         {
             if (ES3.KeyExists(ES3LanguageKey))
             {
-                if (System.Enum.TryParse(ES3.Load<string>(ES3LanguageKey), out Language language))
+                if (global::System.Enum.TryParse(ES3.Load<string>(ES3LanguageKey), out Language language))
                 {
                     return language;
                 }
@@ -236,12 +247,12 @@ namespace Obmelia
             switch (screenMode)
             {
                 case ScreenMode.FullScreen:
-                    Screen.fullScreenMode = FullScreenMode.FullScreenWindow;
-                    Screen.fullScreen = true;
+                    UnityEngine.Screen.fullScreenMode = FullScreenMode.FullScreenWindow;
+                    UnityEngine.Screen.fullScreen = true;
                     break;
                 case ScreenMode.Window:
-                    Screen.fullScreenMode = FullScreenMode.Windowed;
-                    Screen.fullScreen = false;
+                    UnityEngine.Screen.fullScreenMode = FullScreenMode.Windowed;
+                    UnityEngine.Screen.fullScreen = false;
                     break;
             }
         }

@@ -3,13 +3,14 @@ using System.Collections.Generic;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Utage;
 
 namespace Obmelia.PlayScene
 {
     public class HeroineDialogueUI : ClosableUI, IInitializable, 
-        IInitializable<DialogueData>, IInitializable<List<DialogueData>>
+        IInitializable<DialogueData>, IInitializable<List<DialogueData>>, IPointerClickHandler
     {
         [SerializeField] public GameObject _mainPanel;
 
@@ -63,9 +64,9 @@ namespace Obmelia.PlayScene
         public void SetUI(DialogueData data)
         {   
             _sequence = Play();
+            _startText = data.Text;
             string text = TableManager.Instance.GetGlobalization("Dialogue", _startText);
             _text.Text = text;
-            _startText = data.Text;
         }
 
         public override async UniTask OpenUI()
@@ -130,10 +131,10 @@ namespace Obmelia.PlayScene
 
             _sequence = Play();
 
+            _startText = data.Text;
+
             string text = TableManager.Instance.GetGlobalization("Dialogue", _startText);
             _text.Text = text;
-
-            _startText = data.Text;
         }
 
         public Sequence Play()
@@ -152,5 +153,53 @@ namespace Obmelia.PlayScene
             string text = TableManager.Instance.GetGlobalization("Dialogue", _startText);
             _text.Text = text;
         }
+
+        #region Dialogue flow
+        public bool _nextRequested;
+        public bool _isTalking;
+
+        public UniTask StartDialogue(DialogueData data, bool autoClose = true) => StartDialogue(new List<DialogueData> { data }, autoClose);
+
+        // Shows the lines one by one; a click (or Return/Space) finishes the fade, the next click goes on
+        public async UniTask StartDialogue(List<DialogueData> datas, bool autoClose = true)
+        {
+            _isTalking = true;
+            _canvasGroup.alpha = 0;
+            await OpenUI();
+            foreach (var data in datas)
+            {
+                if (!_isTalking) return;
+                SetUI(data);
+                _nextRequested = false;
+                await UniTask.WaitUntil(() => !_isTalking || (_nextRequested && State == DialogueState.End));
+            }
+            if (autoClose) EndDialogue();
+        }
+
+        public void EndDialogue()
+        {
+            _isTalking = false;
+            _sequence?.Kill();
+            _datas?.Clear();
+            CloseUI().Forget();
+        }
+
+        public void OnPointerClick(PointerEventData eventData)
+        {
+            if (!SkipSequence()) _nextRequested = true;
+        }
+
+        public void Update()
+        {
+            if (_isTalking && (UnityEngine.Input.GetKeyDown(KeyCode.Return) || UnityEngine.Input.GetKeyDown(KeyCode.Space)))
+                OnPointerClick(null);
+        }
+
+        public UniTask ApplyLocalizeData()
+        {
+            if (_startText != null) ApplyText();
+            return UniTask.CompletedTask;
+        }
+        #endregion
     }
 }

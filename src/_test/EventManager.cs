@@ -8,7 +8,7 @@ using UnityEngine;
 
 namespace Obmelia.PlayScene
 {
-    public class EventManager : OdinSingleton<EventManager>, IInitializable
+    public partial class EventManager : OdinSingleton<EventManager>, IInitializable
     {
         [SerializeField] public Transform EventParent;
 
@@ -35,11 +35,11 @@ namespace Obmelia.PlayScene
                 _isEventMode = value;
                 if (_isEventMode)
                 {
-                    UIManager.I.Play.SetEventUIVisible(true);
+                    SetEventUIVisible(true);
                 }
                 else
                 {
-                    UIManager.I.Play.SetEventUIVisible(false);
+                    SetEventUIVisible(false);
                 }
             }
         }
@@ -71,6 +71,7 @@ namespace Obmelia.PlayScene
         {
             foreach(var data in PlayData.I.EventData)
             {
+                Ensure(data.EventID);
                 _concreteEvents[data.EventID].SetState(data.EventState);
             }
         }
@@ -126,17 +127,18 @@ namespace Obmelia.PlayScene
         public async UniTask PlayEvent(EventID eventID)
         {
             IsEventMode = true;
-            SpotManager.I.IsEventShowing = true;
+            IsEventShowing = true;
 
             _playingEventID = eventID;
 
+            Ensure(eventID);
             await _concreteEvents[eventID].Play();
         }
 
         public async UniTask PlayGallery(EventID eventID)
         {
             IsEventMode = true;
-            SpotManager.I.IsEventShowing = true;
+            IsEventShowing = true;
 
             await _concreteEvents[eventID].Play();
         }
@@ -145,7 +147,7 @@ namespace Obmelia.PlayScene
         {
             if(_concreteEvents[eventID].State == EventState.Complete)
             {
-                PopupManager.I.ClosePopup();
+                PopupManager.I?.ClosePopup();
 
                 return false;
             }
@@ -156,7 +158,7 @@ namespace Obmelia.PlayScene
 
             _onEventComplete.Publish(eventID);
 
-            PopupManager.I.ClosePopup();
+            PopupManager.I?.ClosePopup();
 
             return true;
         }
@@ -172,7 +174,7 @@ namespace Obmelia.PlayScene
         public void ActivateEvent()
         {
             IsEventMode = false;
-            SpotManager.I.IsEventShowing = false;
+            IsEventShowing = false;
         }
 
         public bool KeyEvent<T>(EventID eventID) where T : Event.IAutoStartEvent

@@ -4,8 +4,10 @@ using UnityEngine;
 
 namespace Obmelia.PlayScene
 {
-    public class ItemManager : OdinSingleton<ItemManager>, IInitializable, ITimelyProcess
+    public partial class ItemManager : OdinSingleton<ItemManager>, IInitializable, ITimelyProcess
     {
+        public static ItemManager I => Instance;
+
         public Dictionary<ItemID, Item.IItem> _concreteItems;
         public Observable<ItemID> _onItemIHaveIncrease;
         public Observable<ItemID> _onItemIHaveDecrease;
@@ -21,7 +23,7 @@ namespace Obmelia.PlayScene
             {
                 _concreteItems = new Dictionary<ItemID, Item.IItem>();
             }
-            var items = FindObjectsByType<Item.IItem>(FindObjectsInactive.Include,FindObjectsSortMode.None);
+            var items = Item.ItemBase.All.Values;
 
             foreach(var item in items)
             {
@@ -54,15 +56,6 @@ namespace Obmelia.PlayScene
             }
 
             _onItemIHaveChange.Publish(ItemID.PearlPupa);
-
-            MapObjectManager.I.HideCookItemForCook();
-
-            MapObjectManager.I.RefreshInactiveAnkorages();
-
-            MapObjectManager.I.RefreshOpenedHowlingCave();
-            MapObjectManager.I.RefreshInteractedCoatScarecrow();
-            MapObjectManager.I.RefreshInteractedArmorScarecrow();
-            MapObjectManager.I.RefreshInteractedGrowRune();
         }
 
         public bool IsNoShowInInventory(ItemID itemID)
@@ -72,17 +65,17 @@ namespace Obmelia.PlayScene
 
         public bool IsGiftItem(ItemID itemID)
         {
-            return _concreteItems[itemID] is Item.GiftItem;
+            return _concreteItems[itemID] is Item.IGiftItem;
         }
 
         public bool IsUseItem(ItemID itemID)
         {
-            return _concreteItems[itemID] is Item.UseItem;
+            return _concreteItems[itemID] is Item.IUseItem;
         }
 
         public int GiftIncreaseAmount(ItemID itemID)
         {
-            return ((Item.GiftItem)_concreteItems[itemID]).CalcuIncreasePlayerAmount();
+            return ((Item.IGiftItem)_concreteItems[itemID]).CalcuIncreasePlayerAmount();
         }
 
         public string Name(ItemID itemID)
@@ -110,12 +103,8 @@ namespace Obmelia.PlayScene
         public Sprite Icon(ItemID itemID) => GD.GetIcon(IconName(itemID));
         public Sprite BadgeImage(ItemID itemID)
         {
-            return _concreteItems[itemID] switch
-            {
-                Item.BottleOfiaru or Item.BottleOfMilk => GD.GetIcon(IconKey.ic_Bottle_Of_Milk_Badge),
-                Item.SpecialIaruBottle => GD.GetIcon(IconKey.ic_Item_Bottle_Of_Iaru_Badge),
-                _ => null
-            };
+            var badge = _concreteItems[itemID].BadgeName;
+            return string.IsNullOrEmpty(badge) ? null : GD.GetIcon(badge);
         }
 
         #region Handle Item I Have
@@ -148,7 +137,7 @@ namespace Obmelia.PlayScene
 
         public bool Use(ItemID itemID)
         {
-            var item = _concreteItems[itemID] as Item.UseItem;
+            var item = _concreteItems[itemID] as Item.IUseItem;
 
             return item.Use();
         }
@@ -180,33 +169,33 @@ namespace Obmelia.PlayScene
 
         public bool IsCookItem(ItemID itemID)
         {
-            return _concreteItems[itemID] is Item.CookItem;
+            return _concreteItems[itemID] is Item.ICookItem;
         }
 
         public bool IsRecipeItem(ItemID itemID)
         {
-            return _concreteItems[itemID] is Item.RecipeItem;
+            return _concreteItems[itemID] is Item.IRecipeItem;
         }
 
         public ItemID GetRecipeCookItem(ItemID recipeID)
         {
-            var item = _concreteItems[recipeID] as Item.RecipeItem;
+            var item = _concreteItems[recipeID] as Item.IRecipeItem;
 
-            return item.MakeCookItemID;
+            return item.CookID;
         }
 
         public List<Item.CookIngredientData> NeedToCookIngredients(ItemID cookItemID)
         {
             var originCookItemID = cookItemID;
 
-            if (_concreteItems[cookItemID] is Item.RecipeItem)
+            if (_concreteItems[cookItemID] is Item.IRecipeItem)
             {
                 originCookItemID = GetRecipeCookItem(cookItemID);
             }
 
-            var item = _concreteItems[originCookItemID] as Item.CookItem;
+            var item = _concreteItems[originCookItemID] as Item.ICookItem;
 
-            return item.Ingredients;
+            return item.NeedIngredients;
         }
 
         public int HaveIngregdient(Item.CookIngredientData data)
@@ -246,7 +235,7 @@ namespace Obmelia.PlayScene
                 ItemManager.I.DecreaseIHave(data.ItemID, data.Amount * amount);
             }
 
-            var item = _concreteItems[cookItemID] as Item.CookItem;
+            var item = _concreteItems[cookItemID] as Item.ICookItem;
 
             return item.MakeCookItem(amount);
         }

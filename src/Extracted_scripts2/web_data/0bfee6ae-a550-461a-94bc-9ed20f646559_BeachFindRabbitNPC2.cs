@@ -9,7 +9,7 @@ using UnityEngine.SceneManagement;
 
 namespace Obmelia.PlayScene.Beach.MainSector
 {
-    public class BeachFindRabbitNPC2 : SpotObject, ITimelyRefresh, IPointerEnterHandler, IPointerExitHandler, IPointerClickHandler
+    public partial class BeachFindRabbitNPC2 : SpotObject, ITimelyRefresh, IPointerEnterHandler, IPointerExitHandler, IPointerClickHandler
     {
         [SerializeField]
         public GameObject _bubble;

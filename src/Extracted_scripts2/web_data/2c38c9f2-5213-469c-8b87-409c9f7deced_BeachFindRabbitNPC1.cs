@@ -9,7 +9,7 @@ using UnityEngine.SceneManagement;
 
 namespace Obmelia.PlayScene.Beach.MainSector
 {
-    public class BeachFindRabbitNPC1 : SpotObject, ITimelyRefresh, IPointerEnterHandler, IPointerExitHandler, IPointerClickHandler
+    public partial class BeachFindRabbitNPC1 : SpotObject, ITimelyRefresh, IPointerEnterHandler, IPointerExitHandler, IPointerClickHandler
     {
         [SerializeField]
         public GameObject _bubble;

@@ -1,4 +1,3 @@
-using GPMGameServices;
 using Obmelia.Common;
 using Obmelia.PlayScene.Beach.MainSector;
 using Obmelia.PlayScene.Common;
@@ -7,7 +6,7 @@ using UnityEngine.EventSystems;
 
 namespace Obmelia.PlayScene.Beach.FishingSector
 {
-    public class FishingSectorOldMan : SpotObject, IInitializable, ITimelyRefresh, IPointerEnterHandler, IPointerExitHandler, IPointerClickHandler
+    public partial class FishingSectorOldMan : SpotObject, IInitializable, ITimelyRefresh, IPointerEnterHandler, IPointerExitHandler, IPointerClickHandler
     {
         [SerializeField]
         public FisherHouseUI _fisherHouseUI;

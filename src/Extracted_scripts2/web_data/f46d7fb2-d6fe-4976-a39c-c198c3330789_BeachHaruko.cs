@@ -1,7 +1,5 @@
 using System;
 using System.Collections.Generic;
-using GPMGameServices;
-using HedgehogTeam.EasyJoystick;
 using Obmelia.Common;
 using Obmelia.PlayScene.Common;
 using Obmelia.UI;
@@ -11,7 +9,7 @@ using UnityEngine.SceneManagement;
 
 namespace Obmelia.PlayScene.Beach.MainSector
 {
-    public class BeachHaruko : SpotObject, IInitializable, ITimelyRefresh, IPointerEnterHandler, IPointerExitHandler, IPointerClickHandler
+    public partial class BeachHaruko : SpotObject, IInitializable, ITimelyRefresh, IPointerEnterHandler, IPointerExitHandler, IPointerClickHandler
     {
         [SerializeField]
         public GameObject _bubble;

@@ -3,7 +3,7 @@ namespace Obmelia.PlayScene.CharacterPattern
     using System;
     using UnityEngine;
 
-    public abstract class CharacterPatternBase : MonoBehaviour, ICharacterPattern, IInitializable<CharacterPatternID>
+    public abstract partial class CharacterPatternBase : MonoBehaviour, ICharacterPattern, IInitializable<CharacterPatternID>
     {
         [SerializeField] public CharacterBodyBase _characterBody;
 
@@ -37,7 +37,7 @@ namespace Obmelia.PlayScene.CharacterPattern
         {
             return true;
         }
-        public abstract bool Set();
+        public virtual bool Set() => true;
 
         public virtual bool Unset()
         {

@@ -1,13 +1,12 @@
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
-using GPGSupports;
 using Obmelia.PlayScene.Cost;
 using Evlevex.PlayScene;
 using Steamworks.Data;
 
 namespace Obmelia.PlayScene
 {
-    public struct CostAmountModifyData
+    public partial struct CostAmountModifyData
     {
         public int PrevAmount;
         public int AfterAmount;
@@ -20,7 +19,7 @@ namespace Obmelia.PlayScene
         }
     }
 
-    public class CostManager : OdinSingleton<CostManager>, IInitializable, ITimelyProcess, IDailyProcess
+    public partial class CostManager : OdinSingleton<CostManager>, IInitializable, ITimelyProcess, IDailyProcess
     {
         public Dictionary<CostID, CostBase> _concreteCosts = new Dictionary<CostID, CostBase>();
 
@@ -40,10 +39,11 @@ namespace Obmelia.PlayScene
         {
             _concreteCosts = new Dictionary<CostID, CostBase>();
 
-            _concreteCosts.Add(CostID.Level, new Level(CostID.Level, initHaveCost: 1, calculable: 2));
-            _concreteCosts.Add(CostID.SP, new SP(CostID.SP, maxCost: 1000, calculable: 0));
-            _concreteCosts.Add(CostID.Time, new Time(CostID.Time, maxCost: 150, calculable: 1.1f));
-            _concreteCosts.Add(CostID.Attraction, new Attraction(CostID.Attraction, maxCost: 2000, calculable: 1.1f));
+            _concreteCosts.Add(CostID.Gold, new Gold());
+            _concreteCosts.Add(CostID.AP, new AP());
+            _concreteCosts.Add(CostID.Vitality, new Vitality());
+            foreach (KeyValuePair<CostID, CostBase> cost in _concreteCosts)
+                cost.Value.Init(cost.Key);
         
             ResetSubject();
         }
@@ -89,7 +89,7 @@ namespace Obmelia.PlayScene
             bool result = cost.RefreshHaveCost();
 
             if(result && _onCostAmountModified.TryGetValue(costID, out Observable<CostAmountModifyData> subject))
-                subject.Value = new CostAmountModifyData(cost.PrevHaveAmount, cost.HaveAmount);
+                subject.Value = new CostAmountModifyData(cost.PrevHaveAmount, cost.HaveAmount) { Type = costID };
 
             return result;
         }
@@ -102,7 +102,7 @@ namespace Obmelia.PlayScene
             bool result = cost.GainCost(amount);
 
             if(result && _onCostAmountModified.TryGetValue(costID, out Observable<CostAmountModifyData> subject))
-                subject.Value = new CostAmountModifyData(cost.PrevHaveAmount, cost.HaveAmount);
+                subject.Value = new CostAmountModifyData(cost.PrevHaveAmount, cost.HaveAmount) { Type = costID };
 
             return result;
         }
@@ -115,7 +115,7 @@ namespace Obmelia.PlayScene
             bool result = cost.UseCost(amount);
 
             if(result && _onCostAmountModified.TryGetValue(costID, out Observable<CostAmountModifyData> subject))
-                subject.Value = new CostAmountModifyData(cost.PrevHaveAmount, cost.HaveAmount);
+                subject.Value = new CostAmountModifyData(cost.PrevHaveAmount, cost.HaveAmount) { Type = costID };
 
             return result;
         }

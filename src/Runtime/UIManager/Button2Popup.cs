@@ -1,6 +1,7 @@
 using System.Runtime.CompilerServices;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
+using Obmelia;
 using UnityEngine;
 using UnityEngine.UI;
 using static Sequences;
@@ -44,7 +45,7 @@ public class Button2Popup : ClosableUI, IInitializable, IInitializable<Button2Po
         _button1.OnClickAsync(() => { _button1.ButtonData.OnClick?.Invoke(); return UniTask.CompletedTask; });
         _button2.OnClickAsync(() => { _button2.ButtonData.OnClick?.Invoke(); return UniTask.CompletedTask; });
 
-        _button1.ButtonData = _button2.ButtonData = new ButtonData(DQStr.Empty, () => UI.Confirmation.CloseUI());
+        _button1.ButtonData = _button2.ButtonData = new ButtonData(DQStr.Empty, () => CloseUI());
     }
 
     [MethodImpl(MethodImplOptions.AggressiveInlining)]

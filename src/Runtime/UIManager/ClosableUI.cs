@@ -4,6 +4,11 @@ using UnityEngine;
 
 public abstract class ClosableUI : MonoBehaviour, IClosableUI
 {
+    public Obmelia.PlayScene.ClosableUIState _currState;
+
+    public ClosableUI _ui => this;
+    public bool IsOpened => gameObject.activeInHierarchy;
+
     [MethodImpl(MethodImplOptions.AggressiveInlining)]
     public virtual UniTask OpenUI()
     {

@@ -2,6 +2,7 @@ using System;
 using System.Runtime.CompilerServices;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
+using Obmelia;
 using UnityEngine;
 using UnityEngine.UI;
 using static Sequences;

@@ -67,7 +67,7 @@ public class SelectionPopup : ClosableUI, IInitializable, IInitializable<Selecti
             button.OnClickAsync((button) =>
             {
                 button.ButtonData.OnClick?.Invoke();
-                UI.Selection.CloseUI().Forget();
+                CloseUI().Forget();
 
                 return UniTask.CompletedTask;
             });

@@ -28,6 +28,7 @@ namespace Obmelia.PlayScene
 
         public void Init()
         {
+            foreach (var pair in _spots) pair.Value.Init(pair.Key);
             ApplyLocalizeData().Forget();
             ApplyPlayData();
             SubscribeObserver();
@@ -95,12 +96,12 @@ namespace Obmelia.PlayScene
 
         public string Name(SpotID spotID)
         {
-            return _spots[spotID].Name();
+            return _spots[spotID].Name;
         }
 
         public string Name(SpotID spotID, int sectorID)
         {
-            return _spots[spotID].Name(sectorID);
+            return _spots[spotID].GetSectorName(sectorID);
         }
 
         public bool CanEnter(SpotID spotID)
@@ -312,13 +313,13 @@ namespace Obmelia.PlayScene
 
         public void ShowCurrentSpot()
         {
-            Spot currentSpot = _spots[CurrentSpot];
+            if (!_spots.TryGetValue(CurrentSpot, out Spot currentSpot)) return;
             currentSpot.OnSpotEnter();
         }
 
         public void HideCurrentSpot()
         {
-            Spot currentSpot = _spots[CurrentSpot];
+            if (!_spots.TryGetValue(CurrentSpot, out Spot currentSpot)) return;
             currentSpot.OnSpotExit();
         }
 
@@ -381,7 +382,7 @@ namespace Obmelia.PlayScene
                 spot.SetSpotVisualActive(false);
             }
 
-            _spots[CurrentSpot].SetSpotVisualActive(true);
+            if (_spots.TryGetValue(CurrentSpot, out Spot current)) current.SetSpotVisualActive(true);
         }
     }
 }

@@ -1,5 +1,6 @@
 using System.Runtime.CompilerServices;
 using Cysharp.Threading.Tasks;
+using Obmelia.Platform;
 using static Obmelia.RuntimePlatformMode;
 
 namespace Obmelia
@@ -69,7 +70,7 @@ namespace Obmelia
         [MethodImpl(MethodImplOptions.AggressiveInlining)]
         public static void AddAchievementValue<T>(string name, T value)
         {
-            _platformAchievement?.AchievementAddition(name, value);
+            _platformAchievement?.AddAchievementValue(name, value);
         }
 
         /// <summary>
@@ -80,7 +81,7 @@ namespace Obmelia
         [MethodImpl(MethodImplOptions.AggressiveInlining)]
         public static void SetAchievementValue<T>(string name, T value)
         {
-            _platformAchievement?.AchievementSetting(name, value);
+            _platformAchievement?.SetAchievementValue(name, value);
         }
 
         /// <summary>
@@ -93,7 +94,7 @@ namespace Obmelia
         [MethodImpl(MethodImplOptions.AggressiveInlining)]
         public static T GetAchievementValue<T>(string name)
         {
-            return _platformAchievement != null ? _platformAchievement.AchievementCheck<T>(name) : default;
+            return _platformAchievement != null ? _platformAchievement.GetAchievementValue<T>(name) : default;
         }
 
         /// <summary>
@@ -103,7 +104,7 @@ namespace Obmelia
         [MethodImpl(MethodImplOptions.AggressiveInlining)]
         public static void UnlockAchievement(string name)
         {
-            _platformAchievement?.AchievementUnlock(name);
+            _platformAchievement?.UnlockAchievement(name);
         }
 
         /// <summary>
@@ -113,7 +114,7 @@ namespace Obmelia
         [MethodImpl(MethodImplOptions.AggressiveInlining)]
         public static void EarnAchievement(string name)
         {
-            _platformAchievement?.AchievementEarn(name);
+            _platformAchievement?.EarnAchievement(name);
         }
 
         /// <summary>
@@ -122,7 +123,7 @@ namespace Obmelia
         [MethodImpl(MethodImplOptions.AggressiveInlining)]
         public static void ResetAllAchievementValue()
         {
-            _platformAchievement?.AllAchievementReset();
+            _platformAchievement?.ResetAllAchievement();
         }
 
         /// <summary>

@@ -1,3 +1,5 @@
+using System;
+using System.IO;
 using Cysharp.Threading.Tasks;
 using Steamworks;
 using Obmelia.Common;
@@ -9,7 +11,7 @@ namespace Obmelia.Platform
     {
         public const uint AppId = 0u;
         public bool IsLoggedOn => SteamClient.IsValid;
-        public string LocalSaveDirectory { get; } = ObmeliaConst.ROOTDIRECTORY + "\\Saves";
+        public string LocalSaveDirectory => Data.Folder;
         public async UniTask Connect()
         {
             await SteamClient.InitAsync(AppId);
@@ -23,17 +25,17 @@ namespace Obmelia.Platform
 
         public bool AddAchievementValue<T>(string name, T value)
         {
-            return SteamUserStats.AddStat(name, (float)(object)value);
+            return SteamUserStats.AddStat(name, Convert.ToSingle(value));
         }
 
         public bool SetAchievementValue<T>(string name, T value)
         {
-            return SteamUserStats.SetStat(name, (int)(object)value);
+            return SteamUserStats.SetStat(name, Convert.ToInt32(value));
         }
 
         public T GetAchievementValue<T>(string name)
         {
-            return (T)(object)SteamUserStats.GetStatFloat(name);
+            return (T)Convert.ChangeType(SteamUserStats.GetStatFloat(name), typeof(T));
         }
         
         public bool UnlockAchievement(string name)
@@ -73,12 +75,15 @@ namespace Obmelia.Platform
         {
             bool ret = true;
             var pathList = FindSaveFilePath("");
+            if (pathList == "") ret = Directory.CreateDirectory(LocalSaveDirectory).Exists;
             return ret;
         }
 
+        // The path of a save file (or of the save folder for ""), "" if it does not exist
         public string FindSaveFilePath(string fileName)
         {
-            return "";
+            var path = Path.Combine(LocalSaveDirectory, fileName);
+            return File.Exists(path) || Directory.Exists(path) ? path : "";
         }
     }
 }

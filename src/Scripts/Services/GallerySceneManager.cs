@@ -9,10 +9,14 @@ namespace Obmelia
 {
     public class GallerySceneHandler : OdinSingleton<GallerySceneHandler>, ISceneHandler
     {
+        [SerializeField] public GalleryUI _galleryUI;
+
         #region UNITY_SCENE
 
         public async UniTask OnSceneLoad()
         {
+            _galleryUI.Init();
+            await _galleryUI.OpenUI();
         }
 
         public async UniTask OnSceneUnload()

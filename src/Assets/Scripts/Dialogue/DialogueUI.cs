@@ -3,17 +3,21 @@ using DG.Tweening;
 using System;
 using System.Collections.Generic;
 using UnityEngine;
+using UnityEngine.EventSystems;
+using Obmelia.PlayScene.Date;
 using UnityEngine.UI;
 using Utage;
 
 namespace Obmelia.PlayScene
 {
-    public struct DialogueData
+    public class DialogueData
     {
         public string Talker;
         public string HalfBodyName;
         public string Text;
         public DialogueOption Option;
+
+        public DialogueData() { }
 
         public DialogueData(string talker, string text)
         {
@@ -43,10 +47,48 @@ namespace Obmelia.PlayScene
             Text = text;
             Option = option;
         }
+
+        #region Fields used by dates, missions and heroine talk
+        public CharacterID CharacterID;
+        public CharacterPatternID PatternID;
+        public DialogueEmotion dialogueEmotion;
+        public DialogueType Type;
+        public bool IsPlayerTalk;
+        public bool LoveState;
+        public List<EventID> TriggerEvents;
+        public float displayTime;
+        public float invalidTime;
+        public float nextTime;
+        public int voicebit;
+        public bool DisplayHeartMat;
+        public List<EventID> ConditionIDs = new();
+
+        public CharacterID characterID { get => CharacterID; set => CharacterID = value; }
+        public CharacterID Character => CharacterID;
+        public DialogueEmotion Emotion => dialogueEmotion;
+        public string Name => Talker;
+        public string dialogue { get => Text; set => Text = value; }
+        public string Dialog => Text;
+        public string DialogueContent { get => Text; set => Text = value; }
+
+        public static DialogueData Create(bool IsPlayerAnim, LocalizationID Name, LocalizationID Body, int VoiceIndex)
+            => new DialogueData(LocalizeManager.LocalizeText(Name.ToString()), Body.ToString()) { IsPlayerTalk = IsPlayerAnim, voicebit = VoiceIndex };
+
+        // Activates the events this line triggers
+        public void TriggerDialogue()
+        {
+            if (TriggerEvents == null || EventManager.Instance == null) return;
+            foreach (var eventID in TriggerEvents)
+                EventManager.Instance.ActivateEvent(eventID);
+        }
+
+        // Takes the line from the scenario text table by its key
+        public void ConstructDialogueDataScrBin(string key) => Text = key;
+        #endregion
     }
     
     public class DialogueUI : ClosableUI, IInitializable, 
-        IInitializable<DialogueData>, IInitializable<List<DialogueData>>
+        IInitializable<DialogueData>, IInitializable<List<DialogueData>>, IPointerClickHandler
     {
         [SerializeField] public GameObject _mainPanel;
 
@@ -102,19 +144,19 @@ namespace Obmelia.PlayScene
 
         public void SetUI(DialogueData data)
         {
-            if (data.Talker.IsNullOrEmpty())
+            if (string.IsNullOrEmpty(data.Talker))
             {
                 _namePanel.SetActive(false);
             }
             else
             {
                 _namePanel.SetActive(true);
-                _nameText.SetText(data.Talker);
+                _nameText.text = data.Talker;
             }
             _sequence = Play();
+            _startText = data.Text;
             string text = TableManager.Instance.GetGlobalization("Dialogue", _startText);
             _text.Text = text;
-            _startText = data.Text;
         }
 
         public override async UniTask OpenUI()
@@ -176,22 +218,22 @@ namespace Obmelia.PlayScene
 
             _datas.RemoveAt(0);
 
-            if (data.Talker.IsNullOrEmpty())
+            if (string.IsNullOrEmpty(data.Talker))
             {
                 _namePanel.SetActive(false);
             }
             else
             {
                 _namePanel.SetActive(true);
-                _nameText.SetText(data.Talker);
+                _nameText.text = data.Talker;
             }
 
             _sequence = Play();
 
+            _startText = data.Text;
+
             string text = TableManager.Instance.GetGlobalization("Dialogue", _startText);
             _text.Text = text;
-
-            _startText = data.Text;
         }
 
         public Sequence Play()
@@ -211,5 +253,52 @@ namespace Obmelia.PlayScene
             string text = TableManager.Instance.GetGlobalization("Dialogue", _startText);
             _text.Text = text;
         }
+
+        #region Dialogue flow
+        public bool _nextRequested;
+        public bool _isTalking;
+
+        public UniTask StartDialogue(DialogueData data, bool autoClose = true) => StartDialogue(new List<DialogueData> { data }, autoClose);
+
+        // Shows the lines one by one; a click (or Return/Space) finishes the fade, the next click goes on
+        public async UniTask StartDialogue(List<DialogueData> datas, bool autoClose = true)
+        {
+            _isTalking = true;
+            await OpenUI();
+            foreach (var data in datas)
+            {
+                if (!_isTalking) return;
+                SetUI(data);
+                _nextRequested = false;
+                await UniTask.WaitUntil(() => !_isTalking || (_nextRequested && State == DialogueState.End));
+            }
+            if (autoClose) EndDialogue();
+        }
+
+        public void EndDialogue()
+        {
+            _isTalking = false;
+            _sequence?.Kill();
+            _datas?.Clear();
+            CloseUI().Forget();
+        }
+
+        public void OnPointerClick(PointerEventData eventData)
+        {
+            if (!SkipSequence()) _nextRequested = true;
+        }
+
+        public void Update()
+        {
+            if (_isTalking && (UnityEngine.Input.GetKeyDown(KeyCode.Return) || UnityEngine.Input.GetKeyDown(KeyCode.Space)))
+                OnPointerClick(null);
+        }
+
+        public UniTask ApplyLocalizeData()
+        {
+            if (_startText != null) ApplyText();
+            return UniTask.CompletedTask;
+        }
+        #endregion
     }
 }

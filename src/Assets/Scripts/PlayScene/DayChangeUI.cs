@@ -1,14 +1,13 @@
 using System;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
-using Obmelia.MyUtils;
 using UnityEngine;
 using UnityEngine.Serialization;
 using UnityEngine.UI;
 
 namespace Obmelia.PlayScene
 {
-    public class DayChangeUI : MonoBehaviour, IInitializable
+    public partial class DayChangeUI : MonoBehaviour, IInitializable
     {
         [SerializeField] public CanvasGroup _canvasGroup;
         

@@ -6,7 +6,7 @@ using UnityEngine.UI;
 
 namespace Obmelia.PlayScene
 {
-    public class TimeChangeUI : MonoBehaviour, IInitializable
+    public partial class TimeChangeUI : MonoBehaviour, IInitializable
     {
         [SerializeField] public CanvasGroup _canvasGroup;
 

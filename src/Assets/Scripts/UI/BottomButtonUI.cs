@@ -4,7 +4,6 @@ using Obmelia.PlayScene;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
-using Obmelia.InGameInfo;
 
 namespace Obmelia.PlayScene.CommonUI
 {
@@ -26,40 +25,32 @@ namespace Obmelia.PlayScene.CommonUI
 
             _inventoryButton.Button.onClick.AddListener(() =>
             {
-                if (TimeManager.Instance.IsChangingTime)
+                if (TimeManager.Instance.IsGoingNextTime || TimeManager.Instance.IsGoingNextDay)
                     return;
 
-                SectorUIManager.Instance.HideItemInventoryButton();
-                ItemInventoryManager.Instance.ShowItemInventory();
+                Hide();
+                CommonUIManager.Instance.ShowInventory();
             });
             _heroineInfoButton.Button.onClick.AddListener(() =>
             {
-                if (TimeManager.Instance.IsChangingTime)
+                if (TimeManager.Instance.IsGoingNextTime || TimeManager.Instance.IsGoingNextDay)
                     return;
 
-                HeroineInfoManager.Instance.Open();
+                CommonUIManager.Instance.ShowHeroineInfo();
                 Hide();
             });
             _missionButton.Button.onClick.AddListener(async () =>
             {
-                if (TimeManager.Instance.IsChangingTime)
+                if (TimeManager.Instance.IsGoingNextTime || TimeManager.Instance.IsGoingNextDay)
                     return;
 
                 Hide();
-                await MissionViewUIManager.Instance.Show();
+                CommonUIManager.Instance.ShowMissionUI();
             });
-            _fishIllustrationButton.Button.onClick.AddListener(async () =>
+            _fishIllustrationButton.Button.onClick.AddListener(() =>
             {
-                var mainScene = PlayScene.Instance;
-                
-                bool isShow = await PopupManager.Instance.ShowAsyncNotSkipAble(_("FishIllustration.Popup.Text"), 2f);
-                if (!isShow)
-                    return;
-                
-                await SaveManager.SaveAsync(SaveType.System);
-                await FlowchartManager.Instance.RunBlockAsync("FishIllustration", mainScene, latest : true);
-
-                mainScene.ChangeScene(SceneType.GameMenu, new GameMenuParameter{Index = 32}, beSaveSceneStack : false);
+                Hide();
+                CommonUIManager.Instance.ShowFishIllustration();
             });
 
             ApplyLocalizeData().Forget();
@@ -97,6 +88,27 @@ namespace Obmelia.PlayScene.CommonUI
         {
             _fishIllustrationButton.SetBadge(isActive);
         }
+
+        public void SetActive(bool isActive)
+        {
+            if (isActive) Show();
+            else Hide();
+        }
+
+        public void SetActiveUIButton(UIType uiType, bool isActive)
+        {
+            if (uiType == UIType.FishIllustrationUI)
+                SetActiveFishIllustrationButton(isActive);
+        }
+
+        public void SetActiveInventoryBadge(bool isActive) => SetInventoryBadge(isActive);
+
+        public void SetActiveMissionBadge(bool isActive) => SetMissionBadge(isActive);
+
+        public void SetActiveFishIllustrationBadge(bool isActive) => SetFishIllustrationBadge(isActive);
+
+        // Localized text of a key
+        public static string _(string key) => LocalizeManager.LocalizeText(key);
 
         public void Show()
         {

@@ -6,7 +6,7 @@ using UnityEngine.EventSystems;
 
 namespace Obmelia.PlayScene.LightHouse.Backyard
 {
-    public class Ando : SpotObject, ITimelyRefresh, IPointerEnterHandler, IPointerExitHandler, IPointerClickHandler
+    public partial class Ando : SpotObject, ITimelyRefresh, IPointerEnterHandler, IPointerExitHandler, IPointerClickHandler
     {
         public bool _interactable;
 

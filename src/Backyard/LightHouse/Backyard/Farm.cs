@@ -4,7 +4,7 @@ using UnityEngine.EventSystems;
 
 namespace Obmelia.PlayScene.LightHouse.Backyard
 {
-    public class Farm : SpotObject, IInitializable<FarmHandler, FarmID>, ISubscriber, ITimelyRefresh, IPointerEnterHandler, IPointerExitHandler, IPointerClickHandler
+    public partial class Farm : SpotObject, IInitializable<FarmHandler, FarmID>, ISubscriber, ITimelyRefresh, IPointerEnterHandler, IPointerExitHandler, IPointerClickHandler
     {
         [SerializeField] public SpriteRenderer _spriteRenderer;
         [SerializeField] public SpriteRenderer _swapSpriteRenderer;

@@ -61,7 +61,7 @@ namespace Obmelia.PlayScene.LightHouse.Outside
 
                 if (index != swardID) continue;
                 
-                swarm.transform.position = Input.mousePosition;
+                swarm.transform.position = UnityEngine.Input.mousePosition;
                 swarm.SetActive(true);
 
                 bool isLastSwarmClear = Data.LastCleanCount + 1 == MaxCleanCount;

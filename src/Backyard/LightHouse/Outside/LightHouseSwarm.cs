@@ -3,7 +3,7 @@ using UnityEngine.EventSystems;
 
 namespace Obmelia.PlayScene.LightHouse.Outside
 {
-    public class LightHouseSwarm : SpotObject, IInitializable<int, LightHouseCleaning>, IPointerEnterHandler, IPointerExitHandler, IPointerClickHandler
+    public partial class LightHouseSwarm : SpotObject, IInitializable<int, LightHouseCleaning>, IPointerEnterHandler, IPointerExitHandler, IPointerClickHandler
     {
         [SerializeField] public GameObject _bubble;
         

@@ -2,7 +2,6 @@ using System.Runtime.CompilerServices;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
 using Obmelia.PlayScene.Content;
-using Evlevex.Databox;
 using Evlevex.PlayScene;
 using TMPro;
 using UnityEngine;
@@ -10,7 +9,7 @@ using UnityEngine.UI;
 
 namespace Obmelia.PlayScene
 {
-    public class SealGachaUI : ClosableUI, IInitializable<SealGacha>
+    public partial class SealGachaUI : ClosableUI, IInitializable<SealGacha>
     {
         [SerializeField]
         public CanvasGroup _canvasGroup = default;

@@ -7,7 +7,7 @@ using UnityEngine;
 
 namespace Obmelia.PlayScene
 {
-    public struct RewardData
+    public partial struct RewardData
     {
         public RewardType Type;
         public int SubType;

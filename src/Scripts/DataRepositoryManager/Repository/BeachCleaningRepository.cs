@@ -7,6 +7,9 @@ namespace Obmelia
     {
         public List<int> CleanedTrashIDs = new();
         public bool CleanCompleted = false;
+        public int CleaningCount = 0;
+        public int MaxCleaningCount = 0;
+        public bool TodayCleaned = false;
 
         [MethodImpl(MethodImplOptions.AggressiveInlining)]
         public IDTO Clone()
@@ -15,6 +18,9 @@ namespace Obmelia
 
             dto.CleanedTrashIDs = new(CleanedTrashIDs);
             dto.CleanCompleted = CleanCompleted;
+            dto.CleaningCount = CleaningCount;
+            dto.MaxCleaningCount = MaxCleaningCount;
+            dto.TodayCleaned = TodayCleaned;
 
             return dto;
         }

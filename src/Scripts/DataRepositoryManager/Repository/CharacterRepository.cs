@@ -1,4 +1,10 @@
+using CysharpExtension;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
 using Obmelia;
+using Obmelia.PlayScene;
+using System;
+using System.Collections.Generic;
 using System.Runtime.CompilerServices;
 
 namespace Obmelia
@@ -8,6 +14,29 @@ namespace Obmelia
         public CharacterID id;
         public int Affection = 0;
         public int Levels = 1;
+        public bool Initialized;
+
+        public CharacterPatternID CharacterPatternID;
+        [JsonIgnore] public Func<Character, CharacterSectorID> SectorID;
+        public SetPointID SetPointID;
+        public SpotID Spot = SpotID.None;
+        public int sector = 0;
+        public string NickName = "";
+        public string Detail = "";
+        public string HeroineSummary = "";
+        public int DailyNum = 0;
+        public int TodayGiftCount = 0;
+        public int TodayTalkCount = 0;
+        public int Favor = 0;
+        public int FavorLimit = 0;
+        public int FavorLimitLow = 0;
+        public int Libido = 0;
+        public EventID EventID = EventID.None;
+        public DateID DateID = DateID.None;
+        public MissionID MissionID = MissionID.None;
+        public CharacterID LastMissionCharacterID = CharacterID.None;
+
+        [JsonIgnore] public CharacterID characterID => id;
 
         public CharacterID ID
         {
@@ -22,6 +51,26 @@ namespace Obmelia
             dto.id = id;
             dto.Affection = Affection;
             dto.Levels = Levels;
+            dto.Initialized = Initialized;
+            dto.CharacterPatternID = CharacterPatternID;
+            dto.SectorID = SectorID;
+            dto.SetPointID = SetPointID;
+            dto.Spot = Spot;
+            dto.sector = sector;
+            dto.NickName = NickName;
+            dto.Detail = Detail;
+            dto.HeroineSummary = HeroineSummary;
+            dto.DailyNum = DailyNum;
+            dto.TodayGiftCount = TodayGiftCount;
+            dto.TodayTalkCount = TodayTalkCount;
+            dto.Favor = Favor;
+            dto.FavorLimit = FavorLimit;
+            dto.FavorLimitLow = FavorLimitLow;
+            dto.Libido = Libido;
+            dto.EventID = EventID;
+            dto.DateID = DateID;
+            dto.MissionID = MissionID;
+            dto.LastMissionCharacterID = LastMissionCharacterID;
 
             return dto;
         }
@@ -60,8 +109,39 @@ namespace Obmelia
         }
     }
 
+    // The live heroine entries; a manager's Add keeps an entry that came from a save.
+    public class CharacterTable : Dictionary<CharacterID, CharacterDTO>
+    {
+        public CharacterTable(IDictionary<CharacterID, CharacterDTO> entries) : base(entries) { }
+
+        public CharacterDTO LookUp(CharacterID id) => TryGetValue(id, out var dto) ? dto : null;
+
+        public new void Add(CharacterID id, CharacterDTO dto)
+        {
+            if (TryGetValue(id, out var saved) && saved.Initialized)
+            {
+                // master data and scene hooks are not saved: take them from the new entry
+                saved.SectorID = dto.SectorID;
+                saved.FavorLimit = dto.FavorLimit;
+                saved.FavorLimitLow = dto.FavorLimitLow;
+                return;
+            }
+            dto.id = id;
+            dto.Initialized = true;
+            this[id] = dto;
+        }
+    }
+
     public class CharacterRepository : RepositoryBase<CharacterDTO, CharacterID>
     {
+        public CharacterTable Table => data as CharacterTable ?? (CharacterTable)(data = new CharacterTable(data));
+
+        public override void LoadData(JToken token)
+        {
+            base.LoadData(token);
+            data = new CharacterTable(data);
+        }
+
         [MethodImpl(MethodImplOptions.AggressiveInlining)]
         public override void ShowAllData()
         {

@@ -1,4 +1,8 @@
+using System;
 using System.Collections.Generic;
+using Newtonsoft.Json;
+using Obmelia.PlayScene;
+using UnityEngine;
 using System.Runtime.CompilerServices;
 
 namespace Obmelia
@@ -7,6 +11,13 @@ namespace Obmelia
     {
         public List<int> CleanedSwarmIDs = new();
         public bool CleanCompleted = false;
+        public int LastCleanCount = 0;
+
+        // scene-side state, not saved
+        [JsonIgnore] public Dictionary<int, Transform> CleanPointTranCache = new();
+        [JsonIgnore] public Action ClearLeftObjects = delegate { };
+        [JsonIgnore] public List<DialogueData> NightDialogue = new();
+        [JsonIgnore] public List<DialogueData> NoSprayDialogue = new();
 
         [MethodImpl(MethodImplOptions.AggressiveInlining)]
         public IDTO Clone()
@@ -15,6 +26,11 @@ namespace Obmelia
 
             dto.CleanedSwarmIDs = new(CleanedSwarmIDs);
             dto.CleanCompleted = CleanCompleted;
+            dto.LastCleanCount = LastCleanCount;
+            dto.CleanPointTranCache = CleanPointTranCache;
+            dto.ClearLeftObjects = ClearLeftObjects;
+            dto.NightDialogue = NightDialogue;
+            dto.NoSprayDialogue = NoSprayDialogue;
 
             return dto;
         }

@@ -7,6 +7,7 @@ namespace Obmelia
         public MiniGameID id;
         public bool Available = false;
         public bool IsReserved = false;
+        public bool IsComplete = false;
 
         public MiniGameID ID
         {
@@ -21,6 +22,7 @@ namespace Obmelia
             dto.id = id;
             dto.Available = Available;
             dto.IsReserved = IsReserved;
+            dto.IsComplete = IsComplete;
             return dto;
         }
     }

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Runtime.CompilerServices;
 
 namespace Obmelia
@@ -10,6 +11,7 @@ namespace Obmelia
         public int CurrentSector = 0;
         public int TodayNapCount = 0;
         public int TodayEmaWishCount = 0;
+        public List<int> StorySceneFlags = new();
 
         [MethodImpl(MethodImplOptions.AggressiveInlining)]
         public IDTO Clone()
@@ -22,6 +24,7 @@ namespace Obmelia
             dto.CurrentSector = CurrentSector;
             dto.TodayNapCount = TodayNapCount;
             dto.TodayEmaWishCount = TodayEmaWishCount;
+            dto.StorySceneFlags = new(StorySceneFlags);
 
             return dto;
         }

@@ -1,3 +1,4 @@
+using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
@@ -16,7 +17,7 @@ namespace Obmelia
         public void UpdateData(T dto);
     }
 
-    public interface IRepository<T, K> : IRepository where T : class, IDTO<K> where K : System.Enum
+    public interface IRepository<T, K> : IRepository where T : class, IDTO<K> where K : global::System.Enum
     {
         public Dictionary<K, T> GetData();
         public T GetData(K id);
@@ -49,14 +50,16 @@ namespace Obmelia
             if (data == null)
             {
                 SELREVANDebug.Log($"{typeof(T).Name} | First Load Init Data!!");
+                this.data = new T();
                 return;
             }
+            this.data = RepositoryJson.Read<T>(data) ?? new T();
         }
 
         [MethodImpl(MethodImplOptions.AggressiveInlining)]
         public virtual string GetSaveData()
         {
-            return null;
+            return JsonConvert.SerializeObject(data);
         }
         #endregion
 
@@ -68,7 +71,7 @@ namespace Obmelia
         }
     }
 
-    public abstract class RepositoryBase<T, K> : IRepository<T, K> where T : class, IDTO<K>, new() where K : System.Enum
+    public abstract class RepositoryBase<T, K> : IRepository<T, K> where T : class, IDTO<K>, new() where K : global::System.Enum
     {
         #region Data
         public Dictionary<K, T> data = new();
@@ -128,17 +131,24 @@ namespace Obmelia
         [MethodImpl(MethodImplOptions.AggressiveInlining)]
         public virtual void LoadData(JToken data)
         {
+            // one default entry per ID, then the saved entries over them
+            this.data = new();
+            foreach (K id in global::System.Enum.GetValues(typeof(K)))
+                this.data[id] = new JObject { ["id"] = JToken.FromObject(id) }.ToObject<T>();
             if (data == null)
             {
                 SELREVANDebug.Log($"{typeof(T).Name} | First Load Init Data!!");
                 return;
             }
+            var saved = RepositoryJson.Read<Dictionary<K, T>>(data);
+            if (saved != null)
+                foreach (var pair in saved) this.data[pair.Key] = pair.Value;
         }
 
         [MethodImpl(MethodImplOptions.AggressiveInlining)]
         public string GetSaveData()
         {
-            return null;
+            return JsonConvert.SerializeObject(data);
         }
         #endregion
 
@@ -153,5 +163,15 @@ namespace Obmelia
             }
         }
 
+    }
+
+    // A repository's save entry is a JSON string (or an inline JSON object).
+    public static class RepositoryJson
+    {
+        public static R Read<R>(JToken token) where R : class
+        {
+            if (token.Type == JTokenType.String) return JsonConvert.DeserializeObject<R>((string)token);
+            return token.Type == JTokenType.Null ? null : token.ToObject<R>();
+        }
     }
 }

@@ -7,6 +7,8 @@ namespace Obmelia
     {
         public List<int> CleanedTrashIDs = new();
         public bool CleanCompleted = false;
+        public int CleanCount = 0;
+        public List<int> ShrineTrashIDs = new();
 
         [MethodImpl(MethodImplOptions.AggressiveInlining)]
         public IDTO Clone()
@@ -15,6 +17,8 @@ namespace Obmelia
 
             dto.CleanedTrashIDs = new(CleanedTrashIDs);
             dto.CleanCompleted = CleanCompleted;
+            dto.CleanCount = CleanCount;
+            dto.ShrineTrashIDs = new(ShrineTrashIDs);
 
             return dto;
         }

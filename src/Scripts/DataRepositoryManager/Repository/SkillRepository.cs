@@ -7,6 +7,15 @@ namespace Obmelia
     {
         public SkillID id;
         public int Level;
+        public bool Locked;
+        public int Cooldown;
+
+        [Newtonsoft.Json.JsonIgnore]
+        public bool Learned
+        {
+            get => Level > 0;
+            set => Level = value ? System.Math.Max(Level, 1) : 0;
+        }
 
         public SkillID ID
         {
@@ -20,6 +29,8 @@ namespace Obmelia
 
             dto.id = id;
             dto.Level = Level;
+            dto.Locked = Locked;
+            dto.Cooldown = Cooldown;
 
             return dto;
         }

@@ -60,13 +60,16 @@ namespace Obmelia
         public async UniTask StartScenario(string label, CancellationToken ct)
         {
             await UniTask.Yield();
+            BeforeScenarioProcess();
             Engine.JumpScenario( label );
+            // plays until the scenario ends
+            await UniTask.WaitUntil(() => !Engine.IsPlaying, cancellationToken: ct);
+            AfterScenarioProcess();
         }
         
         public async UniTask StartScenario(string label)
         {
-            await UniTask.Yield();
-            Engine.JumpScenario( label );
+            await StartScenario( label, CancellationToken.None );
         }
 
         public void BeforeScenarioProcess()
@@ -76,7 +79,7 @@ namespace Obmelia
             IsScenarioSceneLoad = false;
             OnScenarioStart?.Invoke();
             
-            LocalizeManager.Instance.Init();
+            LocalizeManager.Init().Forget();
         }
 
         public void AfterScenarioProcess()

@@ -30,6 +30,30 @@ namespace Obmelia.PlayScene.CommonUI
             _inputField.characterLimit = NameLengthLimit;
         }
 
+        // Opens the popup and waits until the player submits a name
+        public async UniTask StartProcess()
+        {
+            bool submitted = false;
+            void Submit() => submitted = true;
+
+            Init();
+            _submitButton.OnClick.AddListener(Submit);
+            _mainPanel.SetActive(true);
+            await OpenUI();
+            await UniTask.WaitUntil(() => submitted);
+            _submitButton.OnClick.RemoveListener(Submit);
+            await CloseUI();
+            _mainPanel.SetActive(false);
+        }
+
+        public async UniTask ApplyLocalizeData()
+        {
+            await Localize.SetTextAsync(_titleText, LocalizeKeys.INPUT_NAME_TITLE);
+            await Localize.SetTextAsync(_guideText, LocalizeKeys.INPUT_NAME_GUIDE);
+            await Localize.SetTextAsync(_announceText, LocalizeKeys.INPUT_NAME_ANNOUNCE);
+            await Localize.SetTextAsync(_submitButtonText, LocalizeKeys.INPUT_NAME_SUBMIT_BUTTON_TEXT);
+        }
+
         [MethodImpl(MethodImplOptions.NoInlining)]
         public override async UniTask OpenUI()
         {
@@ -46,7 +70,7 @@ namespace Obmelia.PlayScene.CommonUI
 
                 _announceText.gameObject.SetActive(!hasName);
 
-                _submitButton.interactable = hasName;
+                _submitButton.Interactable = hasName;
                 _submitButtonText.color    = hasName ? Color.white : Color.gray;
             }
         }
@@ -85,7 +109,7 @@ namespace Obmelia.PlayScene.CommonUI
 
             Analytics.SetUserName(name);
 
-            _submitButton.interactable = hasName;
+            _submitButton.Interactable = hasName;
             _submitButtonText.color    = hasName ? Color.white : Color.gray;
         }
     }

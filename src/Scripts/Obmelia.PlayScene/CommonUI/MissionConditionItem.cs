@@ -18,7 +18,7 @@ namespace Obmelia.PlayScene.CommonUI
         }
     }
 
-    public class MissionConditionItem : MonoBehaviour, IInitializable<MissionConditionData>
+    public partial class MissionConditionItem : MonoBehaviour, IInitializable<MissionConditionData>
     {
         [SerializeField] public GameObject _normalPanel;
         [SerializeField] public GameObject _donePanel;

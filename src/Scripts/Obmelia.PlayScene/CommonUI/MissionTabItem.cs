@@ -37,7 +37,7 @@ namespace Obmelia.PlayScene.CommonUI
         public void Init(MissionUI missionUI)
         {
             _missionUI = missionUI;
-            name       = $"{DataManager.Mission.TableDict[_data.MissionID].name} Tab";
+            name       = $"{DataManager.Mission.TableDict[_data.MissionID].name}Tab";
 
             var uimanager = _missionUI._canvasGroup.GetComponentInParent<UIManager>();
             _button.onClick.AddListener(() =>

@@ -11,7 +11,7 @@ using UnityEngine.UI;
 
 namespace Obmelia.PlayScene.CommonUI
 {
-    public class MissionUI : ClosableUI, IInitializable, ISubscriber, ILocalizable
+    public partial class MissionUI : ClosableUI, IInitializable, ISubscriber, ILocalizable
     {
         public enum State
         {
@@ -64,7 +64,7 @@ namespace Obmelia.PlayScene.CommonUI
                       )
                        .ForEach(missionID =>
                         {
-                            MissionTabItem tabItem = TabItemPool.Get(pool => new(pool));
+                            MissionTabItem tabItem = TabItemPool.Get();
 
                             MissionTabData tabData = new MissionTabData()
                             {
@@ -72,8 +72,8 @@ namespace Obmelia.PlayScene.CommonUI
                                 MissionID = missionID,
                             };
 
-                            tabItem.Init(this);
                             tabItem.Init(tabData);
+                            tabItem.Init(this);
                             tabItem.UpdateBG();
                             tabItem.transform.SetParent(_tabItemParent, false);
 
@@ -94,9 +94,9 @@ namespace Obmelia.PlayScene.CommonUI
             foreach (var item in ActiveTabItems)
                 item.UpdateBG();
 
-            await UniTask.WhenAll(_treasureContentPanel.ApplyLocalize(),
-                                  _heroineContentPanel.ApplyLocalize(),
-                                  _contentPanel.ApplyLocalize());
+            await UniTask.WhenAll(_treasureContentPanel.ApplyLocalizeData(),
+                                  _heroineContentPanel.ApplyLocalizeData(),
+                                  _contentPanel.ApplyLocalizeData());
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -178,15 +178,15 @@ namespace Obmelia.PlayScene.CommonUI
         [MethodImpl(MethodImplOptions.NoInlining)]
         public override void OnCloseRequest()
         {
-            var gameUI   = FindObjectOfType<GameUI>(true);
-            var missionUIButton = gameUI._missionButton;
-            var hlight = missionUIButton.GetComponentInChildren<HighlightSkeletonGraphic>();
+            var gameUI   = FindObjectOfType<BottomButtonUI>(true);
+            var missionUIButton = gameUI?._missionButton;
+            var hlight = missionUIButton?.GetComponentInChildren<HighlightSkeletonGraphic>();
             
-            hlight.StopLoop();
+            hlight?.StopLoop();
             
             base.OnCloseRequest();
             _updatedMissionIDs.Clear();
-            hlight.TryPlayLoop();
+            hlight?.TryPlayLoop();
 
             if(_selectedMissionTabItem == null)
                 return;

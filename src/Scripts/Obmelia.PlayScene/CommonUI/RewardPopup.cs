@@ -56,13 +56,13 @@ namespace Obmelia.PlayScene.CommonUI
         {
             foreach (var data in datas)
             {
-                RewardSlot slot = SlotPool.Get(pool => new(pool));
+                RewardSlot slot = SlotPool.Get();
 
                 slot.Init(data);
                 slot.transform.SetParent(_slotParent, false);
                 ActiveSlots.Add(slot);
 
-                data.Item.UsedCount[ItemUseType.Explore]++;
+                data.Grant();
             }
         }
 

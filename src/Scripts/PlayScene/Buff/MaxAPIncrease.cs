@@ -1,5 +1,5 @@
 using Cysharp.Threading.Tasks;
-using Obmelia.PlayScene.Heroine;
+using static Obmelia.PlayScene.Heroine;
 using Obmelia.UI.LocalizingText;
 
 namespace Obmelia.PlayScene.Buff

@@ -1,4 +1,3 @@
-using Obmelia.Character;
 namespace Obmelia.PlayScene.CharacterPattern
 {
     public class TakanePattern_Home_Shower : TakanePattern

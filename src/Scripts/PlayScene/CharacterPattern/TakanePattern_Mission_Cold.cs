@@ -1,5 +1,4 @@
-using Obmelia.Character;
-using Obmelia.PlayScene.Heroine;
+using static Obmelia.PlayScene.Heroine;
 
 namespace Obmelia.PlayScene.CharacterPattern
 {

@@ -1,4 +1,3 @@
-using Obmelia.Character;
 using Obmelia.PlayScene.Mission;
 
 namespace Obmelia.PlayScene.CharacterPattern

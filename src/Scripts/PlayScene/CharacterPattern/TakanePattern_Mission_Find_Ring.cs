@@ -1,4 +1,3 @@
-using Obmelia.Character;
 namespace Obmelia.PlayScene.CharacterPattern
 {
     public class TakanePattern_Mission_Find_Ring : TakanePattern

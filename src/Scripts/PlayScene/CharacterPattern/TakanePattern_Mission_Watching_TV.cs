@@ -1,6 +1,5 @@
 using Cysharp.Threading.Tasks;
-using Obmelia.Character;
-using Obmelia.PlayScene.Heroine;
+using static Obmelia.PlayScene.Heroine;
 using Obmelia.PlayScene.Placement;
 using UnityEngine;
 namespace Obmelia.PlayScene.CharacterPattern

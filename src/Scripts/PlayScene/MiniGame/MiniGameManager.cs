@@ -6,13 +6,12 @@ using DG.Tweening;
 using GPM.UserData;
 using Obmelia.Common;
 using Obmelia.PlayScene.Home;
-using Obmelia.UI;
 using UnityEngine;
 using UnityEngine.Rendering;
 
 namespace Obmelia.PlayScene
 {
-    public class MiniGameManager : OdinSingleton<MiniGameManager>, IInitializable
+    public partial class MiniGameManager : OdinSingleton<MiniGameManager>, IInitializable
     {
         //미니게임별 데이터.
         [SerializeField] public Dictionary<MiniGameID, IMiniGame> _miniGames;
@@ -246,7 +245,7 @@ namespace Obmelia.PlayScene
         {
             return new List<DialogueData>
             {
-                new(characterID, "팝업_제목이_없는_팝업_운과matqwe.나비".GetLocalization())
+                new(characterID.ToString(), "팝업_제목이_없는_팝업_운과matqwe.나비".GetLocalization())
             };
         }
 
@@ -265,7 +264,7 @@ namespace Obmelia.PlayScene
         }
     }
 
-    public struct MissionSummaryData
+    public partial class MissionSummaryData
     {
         public string Name;
         public List<MissionProgressData> ProgressDatas;

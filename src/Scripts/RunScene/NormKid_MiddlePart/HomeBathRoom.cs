@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
-using Obmelia.PlayScene.Character;
 using UnityEngine;
 
 namespace Obmelia.PlayScene.Home.BathRoom

@@ -2,15 +2,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using DG.Tweening;
 using Cysharp.Threading.Tasks;
-using Obmelia.PlayScene.Player;
-using Obmelia.PlayScene.Player.Movements;
-using Obmelia.PlayScene.CharacterScheduler;
-using Obmelia.PlayScene.HintDisplayer;
-using Obmelia.PlayScene.InteractionDisplayer;
-using Obmelia.ItemDb;
-using Obmelia.FsmDb;
-using UI.PlayScene;
-using Obmelia.PlayMakerExtension;
 using Steamworks;
 
 namespace Obmelia.PlayScene.Item { // Start Namespace: Obmelia.PlayScene.Item
@@ -20,6 +11,7 @@ namespace Obmelia.PlayScene.Item { // Start Namespace: Obmelia.PlayScene.Item
         public override string Description { get => "体力ゲージを25回復する。"; }
         public override string IconName { get => IconNames.StaminaY; }
         public bool Use() {
+            if (DecreaseIHave(1) == 0) return false;
             obmelia.RecoverVitality(IncreaseVitalityAmount);
             GlobalFlagGroup.GlobalFlags.UseStamina.Id = ItemID;
             GlobalFlagGroup.GlobalFlags.UseStamina.Value = true;

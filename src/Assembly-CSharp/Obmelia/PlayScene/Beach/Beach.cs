@@ -2,7 +2,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Com.LuisPC.ProCamera2D;
+using Com.LuisPedroFonseca.ProCamera2D;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
 using Newtonsoft.Json;
@@ -12,7 +12,7 @@ using static Obmelia.PlayScene.Beach.FishingSector.BeachFishingSector;
 
 namespace Obmelia.PlayScene.Beach
 {
-    public class Beach : Spot, ISubscriber, ILocalizable, ITimelyRefresh, IDailyRefresh
+    public partial class Beach : Spot, ISubscriber, ILocalizable, ITimelyRefresh, IDailyRefresh
     {
         [SerializeField]
         public SerializedDictionary<SectorID, BeachSector> _sectors;

@@ -9,7 +9,7 @@ using static Obmelia.PlayScene.Beach.FishingSector.BeachFishingSector;
 
 namespace Obmelia.PlayScene.Beach
 {
-    public abstract class BeachSector : Sector, IInitializable<Beach, SectorID>
+    public abstract partial class BeachSector : Sector, IInitializable<Beach, SectorID>
     {
         public Beach _beach;
         public SectorID _sectorID;

@@ -21,29 +21,35 @@ namespace Obmelia.PlayScene
 
         public ItemID ItemID
         {
-            get
-            {
-                return default;
-            }
-            set
-            {
-            }
+            get => _itemID;
+            set => _itemID = value;
         }
         
         public void Init(ItemID itemID)
         {
+            ItemID = itemID;
+            var empty = itemID == ItemID.None;
+            _emptyImage.gameObject.SetActive(empty);
+            _image.gameObject.SetActive(!empty);
+            _amountText.text = empty ? "" : ItemManager.Instance._concreteItems[itemID].HaveCount.ToString();
+            if (!empty) _image.sprite = ItemManager.Instance.Icon(itemID);
+            Interactable = !empty;
+            Unselect();
         }
         
         public void SetBadge(bool isActive)
         {
+            _badgeImage.gameObject.SetActive(isActive);
         }
         
         public void Select()
         {
+            _selectImage.gameObject.SetActive(true);
         }
         
         public void Unselect()
         {
+            _selectImage.gameObject.SetActive(false);
         }
         
         public InventorySlot()

@@ -16,13 +16,25 @@ namespace Obmelia.PlayScene
 
         public Sequence _sequence;
 
-        public UniTask Show(string message, float duration)
+        // Fades in, stays for the duration, fades out
+        public async UniTask Show(string message, float duration)
         {
-            return default;
+            _text.text = message;
+            _canvasGroup.alpha = 0f;
+
+            _sequence?.Kill();
+            _sequence = DOTween.Sequence()
+                .Append(_canvasGroup.DOFade(1f, 0.2f))
+                .AppendInterval(duration)
+                .Append(_canvasGroup.DOFade(0f, 0.2f));
+
+            await _sequence.AsyncWaitForCompletion();
         }
         
         public void Hide()
         {
+            _sequence?.Kill();
+            _canvasGroup.alpha = 0f;
         }
     }
 }

@@ -3,7 +3,7 @@ using UnityEngine.UI;
 
 namespace Obmelia.PlayScene
 {
-    public struct RewardSlotData
+    public partial struct RewardSlotData
     {
         public Sprite Sprite;
         public int Amount;
@@ -15,7 +15,7 @@ namespace Obmelia.PlayScene
         }
     }
 
-    public class RewardSlot : MonoBehaviour, IInitializable<RewardSlotData>
+    public partial class RewardSlot : MonoBehaviour, IInitializable<RewardSlotData>
     {
         [SerializeField]
         public UnityEngine.UI.Image _image;
@@ -24,6 +24,7 @@ namespace Obmelia.PlayScene
 
         public void Init(RewardSlotData data)
         {
+            SetReward(data);
         }
     }
 }

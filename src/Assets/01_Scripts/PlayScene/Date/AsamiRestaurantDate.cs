@@ -1,19 +1,11 @@
 using Cysharp.Threading.Tasks;
-using Obmelia.Input;
-using Obmelia.Localization;
-using Obmelia.Definition;
 using Obmelia.UI;
 using System.Collections.Generic;
 using UnityEngine;
 using static Obmelia.InstanceManager;
-using static Obmelia.FontDefinition;
 using Cysharp.Text;
-using Obmelia.Timeline;
-using Obmelia.Utils;
 using TMPro;
 
-using static Obmelia.PlayerInfo;
-using Obmelia.SO;
 
 namespace Obmelia.PlayScene.Date
 {

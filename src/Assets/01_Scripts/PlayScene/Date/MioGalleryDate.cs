@@ -1,15 +1,10 @@
 using Cysharp.Threading.Tasks;
-using Obmelia.Input;
-using Obmelia.Localization;
-using Obmelia.Definition;
 using Obmelia.UI;
 using System.Collections.Generic;
 using UnityEngine;
 using static Obmelia.InstanceManager;
-using static Obmelia.FontDefinition;
 using static Obmelia.SoundManager;
 using Cysharp.Text;
-using Obmelia.Utils;
 
 namespace Obmelia.PlayScene.Date
 {

@@ -1,4 +1,3 @@
-using GameSystem.UI;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.Events;

@@ -8,7 +8,7 @@ using Random = UnityEngine.Random;
 
 namespace Obmelia.PlayScene.MiniGame.RunDishWasher
 {
-    public class RunDishWasher : MiniGameBase, IRefreshable
+    public partial class RunDishWasher : MiniGameBase, IRefreshable
     {
         [Space]
         [SerializeField] public DishWasherCover _cover;
@@ -109,7 +109,7 @@ namespace Obmelia.PlayScene.MiniGame.RunDishWasher
             if(_currentRemainTime <= 0)
             {
                 State.Success();
-                Clear().Forget();
+                ClearMiniGame();
             }
         }
 

@@ -8,7 +8,7 @@ using UnityEngine.Events;
 
 namespace Obmelia.PlayScene.MiniGame.RunWasher
 {
-    public class RunWasher : MiniGameBase, IRefreshable
+    public partial class RunWasher : MiniGameBase, IRefreshable
     {
         [Space]
         [SerializeField] public Dictionary<WasherOptionID, WasherOptionItem>
@@ -72,7 +72,7 @@ namespace Obmelia.PlayScene.MiniGame.RunWasher
         {
             if(IsClear() == true)
             {
-                Clear().Forget();
+                ClearMiniGame();
             }
         }
 

@@ -7,7 +7,7 @@ using UnityEngine.UI;
 
 namespace Obmelia.PlayScene.MiniGame.RunWasher
 {
-    public class WasherOptionItem : MonoBehaviour,
+    public partial class WasherOptionItem : MonoBehaviour,
         IInitializable<RunWasher, WasherOptionID>,
         IInitializable<WasherOptionData>
     {

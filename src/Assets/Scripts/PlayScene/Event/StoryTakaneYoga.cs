@@ -1,4 +1,4 @@
-using Com.LuisPC.ProCamera2D;
+using Com.LuisPedroFonseca.ProCamera2D;
 using Cysharp.Threading.Tasks;
 using UnityEngine;
 using UnityEngine.SceneManagement;

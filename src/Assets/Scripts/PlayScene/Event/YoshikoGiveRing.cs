@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using Com.LuisPC.ProCamera2D;
+using Com.LuisPedroFonseca.ProCamera2D;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
 using UnityEngine;

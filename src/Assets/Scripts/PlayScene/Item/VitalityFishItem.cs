@@ -11,10 +11,8 @@ namespace Obmelia.PlayScene.Item
 		
 		public bool Use()
 		{
-			float seconds = 120;
-			
-			GameController.Instance.BreedCenter.SingleFarmMgr.ChgDisplayIntervalTime(-seconds, true);
-			GameController.Instance.ItemMgr.Remove(_id, 1);
+			if (DecreaseIHave(1) == 0) return false;
+			obmelia.RecoverVitality(IncreaseVitalityAmount);
 
 			return true;
 		}

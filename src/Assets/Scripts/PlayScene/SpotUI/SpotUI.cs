@@ -1,6 +1,6 @@
 namespace Obmelia.PlayScene
 {
-    public class SpotUI : ClosableUI, IInitializable
+    public partial class SpotUI : ClosableUI, IInitializable
     {
         public void Init()
         {

@@ -6,7 +6,7 @@ using Object = UnityEngine.Object;
 
 namespace Obmelia.PlayScene
 {
-    public class SpotUIManager : OdinSingleton<SpotUIManager>
+    public partial class SpotUIManager : OdinSingleton<SpotUIManager>
     {
         [SerializeField] public SpotUI _spotUI;
 
@@ -17,10 +17,20 @@ namespace Obmelia.PlayScene
 
         public void SetCurrentSpotText(string spotName)
         {
+            _spotNameText.text = spotName;
         }
 
         public void SetSectorUIDatas(List<ButtonUIData> sectorUIDatas)
         {
+            for (int i = 0; i < _sectorButtons.Count; i++)
+            {
+                _sectorButtons[i].gameObject.SetActive(i < sectorUIDatas.Count);
+                if (i >= sectorUIDatas.Count) continue;
+                _sectorButtons[i].Init(sectorUIDatas[i]);
+                var onSelect = sectorUIDatas[i].OnSelect;
+                _sectorButtons[i]._button.onClick.RemoveAllListeners();
+                _sectorButtons[i]._button.onClick.AddListener(() => onSelect?.Invoke());
+            }
         }
 
         public void ShowSpotUI()

@@ -8,7 +8,7 @@ using UnityEngine.UI;
 
 namespace Obmelia.PlayScene
 {
-    public class GiftInfo : MonoBehaviour, IInitializable<GiftUI>, IInitializable<CharacterID, ItemID>, ILocalizable
+    public partial class GiftInfo : MonoBehaviour, IInitializable<GiftUI>, IInitializable<CharacterID, ItemID>, ILocalizable
     {
         [SerializeField] public Text _itemNameText;
         [SerializeField] public Image _itemImage;
@@ -38,6 +38,7 @@ namespace Obmelia.PlayScene
             _itemNameText.text = itemInfo._itemLocalTable._name;
             _itemImage.sprite = Addressables.LoadAssetAsync<Sprite>(itemInfo._itemImageName).WaitForCompletion();
             _itemDescriptionText.text = itemInfo._itemLocalTable._description;
+            _giftButton.OnClickEvent.RemoveAllListeners();
             _giftButton.OnClickEvent.AddListener(() =>
             {
                 SaveManager.Instance.AddFavor(characterID, itemID);

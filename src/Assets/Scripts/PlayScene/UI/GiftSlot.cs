@@ -3,7 +3,7 @@ using UnityEngine.UI;
 
 namespace Obmelia.PlayScene
 {
-    public class GiftSlot : AdvButton, IInitializable<ItemID>
+    public partial class GiftSlot : AdvButton, IInitializable<ItemID>
     {
         [SerializeField] public Image _selectImage;
         [SerializeField] public Image _disableImage;

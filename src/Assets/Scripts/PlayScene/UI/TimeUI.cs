@@ -3,36 +3,49 @@ using UnityEngine.UI;
 
 namespace Obmelia.PlayScene
 {
-    public class TimeUI : MonoBehaviour, IInitializable, IPlayDataApply
+    public class TimeUI : MonoBehaviour, IInitializable, IPlayDataApply, ISubscriber
     {
         [SerializeField] public Text _dayText;
         [SerializeField] public Slider _timeSlider;
         [SerializeField] public Button _nextTimeButton;
 
+        // Subscribed once, whether the play scene or CommonUIManager asks first
+        public bool _isSubscribed;
+
         public void Init()
         {
-            _dayText.SetText(DataController.Data.PlayData.DayCount + "일차");
-            _timeSlider.SetValueWithoutNotify(TimeController.CurTimeID - 1);
+            _dayText.text = TimeManager.Instance.CurrentDay + "일차";
+            _timeSlider.SetValueWithoutNotify((int)TimeManager.CurrentTimeID - 1);
         }
 
         public void SubscribeObserver()
         {
-            TimeController.Instance.Subscribe(TimeEventType.ChangeTime, (TimeID timeID) => UpdateTime());
-            TimeController.Instance.Subscribe(TimeEventType.ChangeDay, (int dayCount) => UpdateDay());
-            PlayManager.Instance.Subscribe(PlayEventType.ChangeVirtual, UpdateTime);
-            PlayManager.Instance.Subscribe(PlayEventType.ChangeVirtual, UpdateDay);
-            GameManager.Instance.Subscribe(GameEventType.InGameEnter, UpdateDay);
-            _nextTimeButton.onClick.AddListener(async () =>
+            if (_isSubscribed) return;
+            _isSubscribed = true;
+            TimeManager.Instance.OnTimeChanged.Subscribe(new Observer<TimeID> { _name = nameof(TimeUI), _action = (TimeID timeID) => UpdateTime() });
+            TimeManager.Instance.OnDayChanged.Subscribe(new Observer<int> { _name = nameof(TimeUI), _action = (int dayCount) => UpdateDay() });
+            _nextTimeButton.onClick.AddListener(() =>
             {
-                PlayManager.Instance.StartSkipTimeRoutine();
-                TimeController.Instance.SkipTime(TimeController.CurTimeID + 1);
+                TimeManager.UpdatePreventGoNextTime();
+                if (TimeManager.Instance.IsGoingNextTime || TimeManager.Instance.IsGoingNextDay) return;
+                TimeManager.Instance.SkipTime(TimeManager.CurrentTimeID + 1);
             });
         }
 
         public void ApplyPlayData()
         {
-            _dayText.SetText(DataController.Data.PlayData.DayCount + "일차");
-            _timeSlider.SetValueWithoutNotify(TimeController.CurTimeID - 1);
+            _dayText.text = TimeManager.Instance.CurrentDay + "일차";
+            _timeSlider.SetValueWithoutNotify((int)TimeManager.CurrentTimeID - 1);
+        }
+
+        public void ApplyLocalizeData()
+        {
+            UpdateDay();
+        }
+
+        public void SetActiveTimeUI(bool isActive)
+        {
+            gameObject.SetActive(isActive);
         }
 
         public void SetActiveSkipButton(bool isActive)
@@ -41,12 +54,12 @@ namespace Obmelia.PlayScene
         }
         public void UpdateTime()
         {
-            _timeSlider.SetValueWithoutNotify(TimeController.CurTimeID - 1);
+            _timeSlider.SetValueWithoutNotify((int)TimeManager.CurrentTimeID - 1);
         }
 
         public void UpdateDay()
         {
-            _dayText.SetText(DataController.Data.PlayData.DayCount + "일차");
+            _dayText.text = TimeManager.Instance.CurrentDay + "일차";
         }
     }
 }

@@ -18,7 +18,21 @@ namespace Obmelia
 
         public void Init() => InitGeneralVFX();
 
-        public void InitGeneralVFX() { }
+        public static EffectManager I => Instance;
+        public static EffectManager Inst => Instance;
+
+        // One pool per general effect, filled from the effect table
+        public void InitGeneralVFX()
+        {
+            if (_generalVfxs == null) return;
+            foreach (var pair in _generalVfxs)
+            {
+                if (generalEffectPools.ContainsKey(pair.Key)) continue;
+                var pool = new ObjectPool<EffectBase>();
+                pool.Init(pair.Value, _effectParent, _effectParent);
+                generalEffectPools[pair.Key] = pool;
+            }
+        }
 
         public async void PlayGeneralVFX(GeneralVFX generalVFX, Vector3 position)
         {
@@ -28,7 +42,7 @@ namespace Obmelia
 
             if (newEffect.IsLoop == false)
             {
-                await Task.Delay(TimeSpan.FromSeconds(newEffect.Duration), this.GetCancellationTokenOnDestroy());
+                await UniTask.Delay(TimeSpan.FromSeconds(newEffect.Duration), cancellationToken: this.GetCancellationTokenOnDestroy());
 
                 generalEffectPools[generalVFX].ReturnObject(newEffect);
             }

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using Cysharp.Threading.Tasks;
 using Sirenix.OdinInspector;
 using Sirenix.Serialization;
@@ -7,6 +8,16 @@ namespace Obmelia
 {
     public static class ObmeliaExtensions
     {
-        public static TData GetRandomData<TData>(this List<RandomData<TData>> randomDatas) => default;
+        // Picks one entry with a chance proportional to its weight
+        public static TData GetRandomData<TData>(this List<RandomData<TData>> randomDatas)
+        {
+            float pick = UnityEngine.Random.Range(0f, randomDatas.Sum(data => data.Weight));
+            foreach (var data in randomDatas)
+            {
+                if (pick < data.Weight) return data.Data;
+                pick -= data.Weight;
+            }
+            return randomDatas.Count > 0 ? randomDatas[^1].Data : default;
+        }
     }
 }

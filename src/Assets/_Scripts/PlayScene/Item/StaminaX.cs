@@ -2,15 +2,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using DG.Tweening;
 using Cysharp.Threading.Tasks;
-using Obmelia.PlayScene.Player;
-using Obmelia.PlayScene.Player.Movements;
-using Obmelia.PlayScene.CharacterScheduler;
-using Obmelia.PlayScene.HintDisplayer;
-using Obmelia.PlayScene.InteractionDisplayer;
-using Obmelia.ItemDb;
-using Obmelia.FsmDb;
-using UI.PlayScene;
-using Obmelia.PlayMakerExtension;
 using Steamworks;
 
 namespace Obmelia.PlayScene.Item { // Start Namespace: Obmelia.PlayScene.Item
@@ -21,6 +12,7 @@ namespace Obmelia.PlayScene.Item { // Start Namespace: Obmelia.PlayScene.Item
         public override string IconName { get => IconNames.StaminaX; }
 
         public bool Use() {
+            if (DecreaseIHave(1) == 0) return false;
             obmelia.RecoverVitality(IncreaseVitalityAmount);
             GlobalFlagGroup.GlobalFlags.UseStamina.Id = ItemID;
             GlobalFlagGroup.GlobalFlags.UseStamina.Value = true;

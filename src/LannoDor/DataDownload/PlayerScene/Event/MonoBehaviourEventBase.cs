@@ -14,15 +14,15 @@ using UnityEngine.UI;
 
 namespace Obmelia.PlayScene.Event
 {
-    public abstract class MonoBehaviourEventBase : MonoBehaviour, IEvent, IInitializable<EventID>
+    public abstract partial class MonoBehaviourEventBase : MonoBehaviour, IEvent, IInitializable<EventID>
     {
         public EventID EventID;
 
-        public abstract bool Activate();
+        public virtual bool Activate() => ActivateDefault();
 
-        public abstract bool Deactivate();
+        public virtual bool Deactivate() => DeactivateDefault();
 
-        public abstract UniTask Play(bool isGallery);
+        public virtual UniTask Play(bool isGallery) => PlayScenario(isGallery);
 
         public virtual string GalleryName => null;
 
@@ -49,10 +49,7 @@ namespace Obmelia.PlayScene.Event
 
         public bool IsGallery()
         {
-            if(SceneHandlerBase.Instance is GalleryHandler gallery)
-                return gallery.EventLoader != null;
-
-            return false;
+            return GallerySceneHandler.Instance != null;
         }
 
         public virtual async UniTask<bool> Complete()

@@ -198,15 +198,17 @@ namespace Obmelia.PlayScene.Content.Fishing
 
                 item = GetFishData(fishID).ItemID;
 
-                MonoBehaviourSingleton<PlayerDataHandler>.I.PlayerData.fishingProgress.fishCounts.get_or_default(fishID)++;
-                MonoBehaviourSingleton<PlayerDataHandler>.I.PlayerData.items.get_or_default(item) += amount;
+                var log = DataRepositoryManager.Instance.GetFishingData(fishID);
+                log.CatchAmount++;
+                DataRepositoryManager.Instance.UpdateFishingData(log);
+                ItemManager.Instance.IncreaseIHave(item, amount);
 
                 _onFishCatch.OnNext(fishID);
                 _onFishCatch.OnNext(FishID.AmountCaught);
                 _onFishCatch.OnNext(FishID.AmountCaughtGarbage);
                 _onFishCatch.OnNext(FishID.AmountCaughtFish);
 
-                MonoBehaviourSingleton<PlayerDataHandler>.I.SaveData();
+                GameManager.Instance.SaveGame();
 
                 result = true;
             }

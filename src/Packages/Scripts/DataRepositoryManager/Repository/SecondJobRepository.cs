@@ -7,6 +7,9 @@ namespace Obmelia
         public CostID id;
         public int Amount = 0;
 
+        public CostDTO() { }
+        public CostDTO(CostID id, int amount) { this.id = id; Amount = amount; }
+
         public CostID ID
         {
             [MethodImpl(MethodImplOptions.AggressiveInlining)]
@@ -25,5 +28,15 @@ namespace Obmelia
         }
     }
 
-    public class CostRepository : RepositoryBase<CostDTO, CostID> { }
+    public class CostRepository : RepositoryBase<CostDTO, CostID>
+    {
+        // A new game starts with full action points and vitality
+        public override void LoadData(Newtonsoft.Json.Linq.JToken data)
+        {
+            base.LoadData(data);
+            if (data != null) return;
+            this.data[CostID.AP].Amount = PlayScene.Cost.AP.BaseMaxAmount;
+            this.data[CostID.Vitality].Amount = PlayScene.Cost.Vitality.BaseMaxAmount;
+        }
+    }
 }

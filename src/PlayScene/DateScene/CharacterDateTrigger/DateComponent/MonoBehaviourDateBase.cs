@@ -10,7 +10,7 @@ namespace Obmelia.PlayScene.Date
     /// <summary>
     /// デートの抽象クラス
     /// </summary>
-    public abstract class MonoBehaviourDateBase : MonoBehaviour, IDate, IInitializable<DateID>
+    public abstract partial class MonoBehaviourDateBase : MonoBehaviour, IDate, IInitializable<DateID>
     {
         #region DateID
         public DateID DateID;
@@ -65,6 +65,6 @@ namespace Obmelia.PlayScene.Date
             return true;
         }
 
-        public abstract UniTask Play();
+        public virtual UniTask Play() => PlayDefault();
     }
 }

@@ -3,15 +3,15 @@ using System.Runtime.CompilerServices;
 
 namespace Obmelia.PlayScene.Event
 {
-    public abstract class EventBase : IEvent, IInitializable<EventID>
+    public abstract partial class EventBase : IEvent, IInitializable<EventID>
     {
         public EventID EventID;
 
-        public abstract UniTask Play(bool isGallery);
+        public virtual UniTask Play(bool isGallery) => EventPlayer.PlayScenario(EventID, isGallery, GalleryName);
 
-        public abstract bool Activate();
+        public virtual bool Activate() => EventPlayer.Activate(EventID);
 
-        public abstract bool Deactivate();
+        public virtual bool Deactivate() => EventPlayer.Deactivate(EventID);
 
         public virtual string GalleryName => EventID.Name();
 

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Threading;
 using CI.QuickSave;
 using Cysharp.Threading.Tasks;
 using UnityEngine;
@@ -84,5 +85,102 @@ namespace Obmelia
         {
             SoundPooler.Instance.SetVolume(soundType, volume);
         }
+
+        #region Shortcuts used by other scenes
+        public enum Channel
+        {
+            BGM,
+            SE,
+            Ambience,
+            Voice,
+        }
+
+        public static SoundManager I => Instance;
+        public static SoundManager Inst => Instance;
+        public static SoundManager Master => Instance;
+
+        // Numbered clips played by PlayClip
+        [SerializeField] public List<AudioClip> _clips = new();
+
+        public AudioClip _loopSfxClip;
+
+        public static SoundType ToSoundType(Channel channel) => channel switch
+        {
+            Channel.BGM => SoundType.BGM,
+            Channel.Ambience => SoundType.Ambience,
+            Channel.Voice => SoundType.Voice,
+            _ => SoundType.SFX,
+        };
+
+        // The emitter position does not matter to the 2D mixer
+        public void PlayClip(int clipIndex, Channel channel, Transform emitter)
+        {
+            if (clipIndex >= 0 && clipIndex < _clips.Count && _clips[clipIndex] != null)
+                Play(ToSoundType(channel), _clips[clipIndex]);
+        }
+
+        // A clip from Resources by its path or name
+        public void Play(string clipPath)
+        {
+            var clip = Resources.Load<AudioClip>(clipPath);
+            if (clip != null) Play(SoundType.SFX, clip);
+        }
+
+        public void PlaySFX(string clipName) => Play(clipName);
+
+        // A numbered clip by its name, else a clip from Resources
+        public static AudioClip FindClip(string clipName)
+            => Instance._clips.Find(clip => clip != null && clip.name == clipName) ?? Resources.Load<AudioClip>(clipName);
+
+        public static void Play(AudioClip clip) => Instance.Play(SoundType.SFX, clip);
+
+        public void PreLoad(params AudioClip[] clips) { }
+
+        public void PlayOneShot(AudioClip clip) => Play(SoundType.SFX, clip);
+
+        public void PlaySE(AudioClip clip, float pitchRandom = 0f)
+            => SoundPooler.Instance.PlaySound(SoundType.SFX, clip, 1f + UnityEngine.Random.Range(-pitchRandom, pitchRandom));
+
+        public void StartSound(AudioClip clip) => Play(SoundType.SFX, clip, true);
+
+        public void StopSound(AudioClip clip) => Stop(SoundType.SFX, clip);
+
+        // Stops the current BGM (fading it out over fadeDuration when smooth) and plays the new one
+        public async UniTask PlayBGM(AudioClip clip, float fadeDuration = 0f, bool loop = true, bool smooth = false, CancellationToken token = default)
+        {
+            var pooler = SoundPooler.Instance;
+            if (pooler.ActiveAudioSources.TryGetValue(SoundType.BGM, out var sources))
+                foreach (var source in sources.ToArray())
+                    if (source.isPlaying && source.clip != clip) Stop(SoundType.BGM, source.clip, smooth);
+
+            if (fadeDuration > 0f)
+                await UniTask.Delay(TimeSpan.FromSeconds(fadeDuration), cancellationToken: token);
+
+            Play(SoundType.BGM, clip, loop);
+        }
+
+        public static void PlaySfx(AudioClip clip) => Instance.Play(SoundType.SFX, clip);
+
+        public static void PlayOneShotSfx(AudioClip clip) => Instance.Play(SoundType.SFX, clip);
+
+        public static void SoundPlay(string clipName) => Instance.Play(clipName);
+
+        // Loops an effect (one at a time) with its volume scaled to 0..1
+        public static void PlayLoopVolumeScaleSfx(AudioClip clip, float volumeScale)
+        {
+            StopLoopSfx();
+            Instance._loopSfxClip = clip;
+            Instance.Play(SoundType.SFX, clip, true);
+            var source = SoundPooler.Instance.GetPlayingSource(SoundType.SFX, clip);
+            if (source != null) source.volume = Mathf.Clamp01(volumeScale);
+        }
+
+        public static void StopLoopSfx()
+        {
+            if (Instance._loopSfxClip == null) return;
+            Instance.Stop(SoundType.SFX, Instance._loopSfxClip);
+            Instance._loopSfxClip = null;
+        }
+        #endregion
     }
 }

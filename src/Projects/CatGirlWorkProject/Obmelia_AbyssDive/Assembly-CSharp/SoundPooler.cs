@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using DG.Tweening;
 using UnityEngine;
+using UnityEngine.Audio;
 using System;
 using System.Threading.Tasks;
 
@@ -212,7 +213,7 @@ namespace Obmelia
                 {
                     source.Stop();
                 }
-                await Task.Yield();
+                await Cysharp.Threading.Tasks.UniTask.Yield();
             }
         }
 
@@ -282,5 +283,12 @@ namespace Obmelia
                 AudioSourceSequences[source].Play();
             }
         }
+
+        // The mixer whose groups (named after SoundType) the pools play through; held here in this build
+        [SerializeField] public AudioMixer audioMixer;
+        public SoundPooler gameManager => this;
+
+        public AudioSource GetPlayingSource(SoundType soundType, AudioClip audioClip)
+            => ActiveAudioSources.TryGetValue(soundType, out var sources) ? sources.LastOrDefault(x => x.clip == audioClip && x.isPlaying) : null;
     }
 }

@@ -52,9 +52,9 @@ namespace Obmelia
             
             SetActiveRaycaster(false);
             
-            _loadUI.Initialize();
-            _galleryUI.Initialize();
-            _optionUI.Initialize();
+            _loadUI.Init();
+            _galleryUI.Init();
+            _optionUI.Init();
             
             _warningPanel.SetActive(false);
             _logoPanel.SetActive(true);

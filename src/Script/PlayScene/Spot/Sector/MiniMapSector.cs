@@ -5,7 +5,7 @@ using DG.Tweening;
 
 namespace Obmelia.PlayScene
 {
-    public class MiniMapSector : AdvButton
+    public partial class MiniMapSector : AdvButton
     {
         [SerializeField] public Image _selectImage;
 

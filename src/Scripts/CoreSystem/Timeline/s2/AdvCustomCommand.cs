@@ -3,7 +3,7 @@ using UnityEngine;
 namespace Utage
 {
     //メッセージで自分に渡されたものとぴったり同じかチェック
-    public abstract class AdvCustomCommand : AdvCommand, System.IEquatable<AdvCommandSendMessage>
+    public abstract partial class AdvCustomCommand : AdvCommand, System.IEquatable<AdvCommandSendMessage>
     {
         public bool Equals(AdvCommandSendMessage other)
         {

@@ -63,7 +63,7 @@ namespace Obmelia.PlayScene.CommonUI.Mission
                 return;
             }
 
-            MissionID missionID = new MissionID(this._halfBody._missionID);
+            MissionID missionID = (MissionID)this._halfBody._missionID;
             foreach (var conditionItem in this.ActiveConditionItems)
             {
                 conditionItem.SetText(missionID);

@@ -7,7 +7,7 @@ namespace Obmelia.PlayScene.MiniGame.SpaceShip
     /// <summary>
     /// 미니 게임_우주선
     /// </summary>
-    public class SpaceShip : MiniGameBase
+    public partial class SpaceShip : MiniGameBase
     {
         [Space(10)]
         [SerializeField] public SpaceShipBullet _bulletPrefab;

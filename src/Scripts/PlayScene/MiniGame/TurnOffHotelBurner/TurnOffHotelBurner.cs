@@ -9,7 +9,7 @@ namespace Obmelia.PlayScene.MiniGame.TurnOffHotelBurner
     /// <summary>
     /// 미니 게임_호텔 버너 끄기
     /// </summary>
-    public class TurnOffHotelBurner : MiniGameBase, IRefreshable
+    public partial class TurnOffHotelBurner : MiniGameBase, IRefreshable
     {
         [Space(10)]
         [SerializeField] public List<HotelBurnerValve> _valves;

@@ -6,7 +6,7 @@ using Random = UnityEngine.Random;
 
 namespace Obmelia.PlayScene.MiniGame.UFO
 {
-    public class UFO : MiniGameBase
+    public partial class UFO : MiniGameBase
     {
         //===========================================================
         //              BIND PROPERTIES IN INSPECTOR

@@ -7,7 +7,7 @@ using Random = UnityEngine.Random;
 
 namespace Obmelia.PlayScene.MiniGame.WashingDish
 {
-    public class WashingDish : MiniGameBase, IRefreshable
+    public partial class WashingDish : MiniGameBase, IRefreshable
     {
         //===========================================================
         //              BIND PROPERTIES IN INSPECTOR

@@ -4,7 +4,7 @@ using UnityEngine.Serialization;
 
 namespace Obmelia.PlayScene
 {
-    public class CharacterBubble : MonoBehaviour, IInitializable<CharacterBubbleType>
+    public partial class CharacterBubble : MonoBehaviour, IInitializable<CharacterBubbleType>
     {
         [SerializeField] public SpriteRenderer _bubbleSpriteRenderer;
         [SerializeField, Space] public SerializedDictionary<CharacterBubbleType, GameObject> _typeObjects;

@@ -8,7 +8,7 @@ using UnityEngine.Serialization;
 
 namespace Obmelia.PlayScene
 {
-    public class CharacterManager : OdinSingleton<CharacterManager>, IInitializable, IDailyProcess
+    public partial class CharacterManager : OdinSingleton<CharacterManager>, IInitializable, IDailyProcess
     {
         public enum SetCharacterSpecialAction
         {

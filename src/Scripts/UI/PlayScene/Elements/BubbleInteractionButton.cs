@@ -1,10 +1,13 @@
 using UnityEngine;
+using UnityEngine.UI;
 using DG.Tweening;
 
 namespace Obmelia.PlayScene
 {
     public class BubbleInteractionButton : InteractionButton
     {
+        [SerializeField] public Image _bubble;
+
         public override bool Interactable
         {
             get => _bubble.raycastTarget;

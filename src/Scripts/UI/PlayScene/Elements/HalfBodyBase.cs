@@ -2,7 +2,7 @@ using UnityEngine;
 
 namespace Obmelia.PlayScene
 {
-    public abstract class HalfBodyBase : MonoBehaviour
+    public abstract partial class HalfBodyBase : MonoBehaviour
     {
         public virtual void SetEmotion(HalfBodyEmotion emotion)
         {

@@ -1,5 +1,6 @@
 using System;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using DG.Tweening;
 
@@ -9,7 +10,7 @@ namespace Obmelia.PlayScene
     {
         public string Name;
 
-        public Action OnClick;
+        public Action<InteractionUIData> OnClick;
         public bool Available;
         public bool Show;
 
@@ -18,16 +19,60 @@ namespace Obmelia.PlayScene
         {
             Name = name;
 
-            OnClick = onClick;
+            OnClick = _ => onClick?.Invoke();
             Available = available;
             Show = show;
         }
+
+        public string ButtonText
+        {
+            get => Name;
+            set => Name = value;
+        }
+
+        // The entry last picked from a preset menu (heroine interactions)
+        public static InteractionUIData LastSelected;
+
+        static InteractionUIData Preset(string key, bool available = true)
+            => new InteractionUIData { Name = key, OnClick = data => LastSelected = data, Available = available, Show = true };
+
+        public static InteractionUIData ChangeInteraction => Preset("Interaction.Change");
+        public static InteractionUIData HousekeepingDad => Preset("Interaction.HousekeepingDad");
+        public static InteractionUIData ImpossibleDad => Preset("Interaction.ImpossibleDad", available: false);
     }
     public class InteractionButton : AdvButton
     {
         
         [SerializeField] public RectTransform RectTransform;
         [SerializeField] public Text _text;
+        [SerializeField] public Image _buttonImage;
+
+        public struct SelectionState
+        {
+            public InteractionUIData Data;
+        }
+
+        public SelectionState State;
+
+        public event Action<InteractionButton> onPointerClick;
+
+        // The rect whose position places the menu entries
+        public RectTransform swapRectTransform => RectTransform;
+
+        public void Init(InteractionUIData data)
+        {
+            State.Data = data;
+            onPointerClick = null;
+            Text = LocalizeManager.LocalizeText(data.Name);
+            Interactable = data.Available;
+            gameObject.SetActive(data.Show);
+        }
+
+        public override void OnPointerClick(PointerEventData eventData)
+        {
+            base.OnPointerClick(eventData);
+            if (Interactable) onPointerClick?.Invoke(this);
+        }
 
 
         public string Text 

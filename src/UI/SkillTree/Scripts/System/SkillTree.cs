@@ -22,7 +22,7 @@ namespace Obmelia.PlayScene
         }
     }
 
-    public class SkillTree : MonoBehaviour, IInitializable<SkillUI, SkillTabID>, IPlayDataApply
+    public partial class SkillTree : MonoBehaviour, IInitializable<SkillUI, SkillTabID>, IPlayDataApply
     {
         [SerializeField] public SerializedDictionary<SkillID, SkillSlot> _skillSlots;
 

@@ -6,7 +6,7 @@ using UnityEngine;
 
 namespace Obmelia.PlayScene.Mission
 {
-    public abstract class MissionBase : IMission, IInitializable<MissionID>
+    public abstract partial class MissionBase : IMission, IInitializable<MissionID>
     {
         public MissionID _id;
 
@@ -46,7 +46,7 @@ namespace Obmelia.PlayScene.Mission
         }
 
 
-        public abstract UniTask Play();
+        public virtual UniTask Play() => MissionFlow.Play(_id);
 
 
         public virtual async UniTask<bool> Complete()

@@ -1,4 +1,3 @@
-using Obmelia.SaveData;
 using Cysharp.Threading.Tasks;
 using SheetNames;
 using UnityEngine;
@@ -35,7 +34,7 @@ namespace Obmelia.PlayScene.Mission
         }
 
 
-        public abstract UniTask Play();
+        public virtual UniTask Play() => MissionFlow.Play(_id);
 
 
         public virtual async UniTask<bool> Complete()

@@ -7,14 +7,14 @@ namespace Obmelia.PlayScene
     /// <summary>
     /// 섹터 정보입니다.
     /// </summary>
-    public abstract class Sector : MonoBehaviour, ISector, IEnterable, IShowable
+    public abstract partial class Sector : MonoBehaviour, ISector, IEnterable, IShowable
     {
         #region Properties
 
         /// <summary>
         /// 섹터 상태입니다.
         /// </summary>
-        public Dictionary<int, int> _sectorState;
+        public Dictionary<int, int> _sectorState = new();
 
         /// <summary>
         /// 섹터 이름입니다.

@@ -6,7 +6,7 @@ namespace Obmelia.PlayScene
     /// <summary>
     /// 빛나는 오브젝트 기본 클래스입니다.
     /// </summary>
-    public abstract class ShiningObjectBase : SpotObject, 
+    public abstract partial class ShiningObjectBase : SpotObject, 
         IShiningObject, IInitializable<ShiningObjectData>
         , IPointerEnterHandler, IPointerExitHandler, IPointerClickHandler
     {
@@ -91,6 +91,7 @@ namespace Obmelia.PlayScene
         public void OnPointerClick(PointerEventData eventData)
         {
             Debug.Log("OnPointerClick");
+            ShiningObjectHandler.Click(this);
         }
 
         #endregion // IPointerClickHandler

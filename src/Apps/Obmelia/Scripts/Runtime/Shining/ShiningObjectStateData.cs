@@ -5,7 +5,7 @@ namespace Obmelia.PlayScene
     /// <summary>
     /// 빛나는 오브젝트의 상태 데이터입니다.
     /// </summary>
-    public struct ShiningObjectStateData
+    public partial struct ShiningObjectStateData
     {
         #region Fields
 

@@ -7,7 +7,7 @@ namespace Obmelia.PlayScene
     /// <summary>
     /// 장소 정보입니다.
     /// </summary>
-    public abstract class Spot : MonoBehaviour, IInitializable<SpotID>, IEnterable
+    public abstract partial class Spot : MonoBehaviour, IInitializable<SpotID>, IEnterable
     {
         #region Properties
 

@@ -5,7 +5,7 @@ namespace Obmelia.PlayScene
     /// <summary>
     /// 상태에 따른 오브젝트 정보입니다.
     /// </summary>
-    public class SpotObject : MonoBehaviour, IInteractable, IShowable
+    public partial class SpotObject : MonoBehaviour, IInteractable, IShowable
     {
         #region Properties
 

@@ -5,7 +5,7 @@ namespace Obmelia.PlayScene
     /// <summary>
     /// 보물 오브젝트 정보입니다.
     /// </summary>
-    public class TreasureObject : TreasureObjectBase
+    public partial class TreasureObject : TreasureObjectBase
     {
         #region Fields
 

@@ -1,3 +1,4 @@
+using Cysharp.Threading.Tasks;
 using UnityEngine;
 using UnityEngine.EventSystems;
 
@@ -99,6 +100,7 @@ namespace Obmelia.PlayScene
         public void OnPointerClick(PointerEventData eventData)
         {
             Debug.Log("OnPointerClick");
+            TreasureObjectHandler.Click(this).Forget();
         }
         #endregion // IPointerClickHandler
         

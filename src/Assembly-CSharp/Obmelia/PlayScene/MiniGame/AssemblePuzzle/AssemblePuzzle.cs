@@ -6,7 +6,7 @@ using UnityEngine;
 
 namespace Obmelia.PlayScene.MiniGame.AssemblePuzzle
 {
-    public class AssemblePuzzle : MiniGameBase, IRefreshable
+    public partial class AssemblePuzzle : MiniGameBase, IRefreshable
     {
         [Space][SerializeField] public Dictionary<SlotImageID, Sprite> _slotSprites;
         [Space][SerializeField] public Dictionary<SlotImageID, PuzzleSlot> _slots;

@@ -8,7 +8,7 @@ using UnityEngine.UI;
 
 namespace Obmelia.PlayScene.MiniGame.CleanBed
 {
-    public class CleanBed : MiniGameBase, IRefreshable
+    public partial class CleanBed : MiniGameBase, IRefreshable
     {
         [Space][SerializeField] public GraphicRaycaster _graphicRaycaster;
 

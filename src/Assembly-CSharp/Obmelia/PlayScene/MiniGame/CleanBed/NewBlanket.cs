@@ -4,7 +4,7 @@ using UnityEngine.UI;
 
 namespace Obmelia.PlayScene.MiniGame.CleanBed
 {
-    public class NewBlanket : MonoBehaviour, IInitializable<CleanBed>, IPointerEnterHandler, IPointerExitHandler,
+    public partial class NewBlanket : MonoBehaviour, IInitializable<CleanBed>, IPointerEnterHandler, IPointerExitHandler,
         IPointerDownHandler
     {
         [SerializeField] public Image _image;

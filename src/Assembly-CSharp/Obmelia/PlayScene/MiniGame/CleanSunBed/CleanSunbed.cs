@@ -6,7 +6,7 @@ using UnityEngine;
 
 namespace Obmelia.PlayScene.MiniGame.CleanSunBed
 {
-    public class CleanSunbed : MiniGameBase, IRefreshable
+    public partial class CleanSunbed : MiniGameBase, IRefreshable
     {
         [Space]
         [SerializeField]

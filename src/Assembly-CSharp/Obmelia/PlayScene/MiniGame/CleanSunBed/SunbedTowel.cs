@@ -4,7 +4,7 @@ using UnityEngine.UI;
 
 namespace Obmelia.PlayScene.MiniGame.CleanSunBed
 {
-    public class SunbedTowel : MonoBehaviour, IInitializable<CleanSunbed>, IPointerDownHandler, IPointerEnterHandler, IPointerExitHandler
+    public partial class SunbedTowel : MonoBehaviour, IInitializable<CleanSunbed>, IPointerDownHandler, IPointerEnterHandler, IPointerExitHandler
     {
         [SerializeField]
         public RectTransform _rectTransform;

@@ -6,7 +6,7 @@ using UnityEngine.UI;
 
 namespace Obmelia.PlayScene.MiniGame.CleanTable
 {
-    public class CleanTable : MiniGameBase, IRefreshable
+    public partial class CleanTable : MiniGameBase, IRefreshable
     {
         [Space]
         [SerializeField]
@@ -64,7 +64,7 @@ namespace Obmelia.PlayScene.MiniGame.CleanTable
             
             foreach (var trash in _trashes.Values)
             {
-                IsInTrashCans.Add(trash.ID, false);
+                IsInTrashCans[trash.ID] = false;
             }
         }
         

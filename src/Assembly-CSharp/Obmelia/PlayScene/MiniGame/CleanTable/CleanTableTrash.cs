@@ -3,11 +3,10 @@ using UnityEngine.EventSystems;
 
 using UnityEngine.UI;
 using Cysharp.Threading.Tasks;
-using DataSheet;
 
 namespace Obmelia.PlayScene.MiniGame.CleanTable
 {
-    public class CleanTableTrash : MonoBehaviour, IInitializable<CleanTable, int>, IInitializable<TrashImageID>, IPointerDownHandler
+    public partial class CleanTableTrash : MonoBehaviour, IInitializable<CleanTable, int>, IInitializable<TrashImageID>, IPointerDownHandler
     {
         [SerializeField]
         public RectTransform _rectTransform;

@@ -3,7 +3,7 @@ using UnityEngine.EventSystems;
 
 namespace Obmelia.PlayScene.MiniGame.CleanTable
 {
-    public class TrashCan : MonoBehaviour, IInitializable<CleanTable>, IPointerEnterHandler, IPointerExitHandler
+    public partial class TrashCan : MonoBehaviour, IInitializable<CleanTable>, IPointerEnterHandler, IPointerExitHandler
     {
         public CleanTable _cleanTable;
         

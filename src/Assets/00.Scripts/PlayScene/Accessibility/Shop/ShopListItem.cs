@@ -5,7 +5,7 @@ using UnityEngine.UI;
 
 namespace Obmelia.PlayScene.Shop
 {
-    public abstract class ShopListItem : AdvButton, IInitializable<ShopBase, int, ItemID>, ILocalizable, IRefreshable
+    public abstract partial class ShopListItem : AdvButton, IInitializable<ShopBase, int, ItemID>, ILocalizable, IRefreshable
     {
         [SerializeField] public Image _itemImage;
         [SerializeField] public Image[] _badgeImages;

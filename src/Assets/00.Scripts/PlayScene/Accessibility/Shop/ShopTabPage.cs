@@ -7,7 +7,7 @@ using UnityEngine.UI;
 
 namespace Obmelia.PlayScene.Shop
 {
-    public class ShopTabPage : MonoBehaviour, IInitializable<ShopBase, int>, ILocalizable, IRefreshable
+    public partial class ShopTabPage : MonoBehaviour, IInitializable<ShopBase, int>, ILocalizable, IRefreshable
     {
         [SerializeField] public ShopListItem _listItem;
         [SerializeField] public RectTransform _listItemParent;
@@ -111,6 +111,7 @@ namespace Obmelia.PlayScene.Shop
 
                     var itemID = tabItems[i];
                     listItem.Init(_shop, _tabID, itemID);
+                    listItem.name = itemID.ToString();
                     ActiveListItems.Add(listItem);
                 });
             }

@@ -7,7 +7,7 @@ using UnityEngine.UI;
 
 namespace Obmelia.PlayScene.Shop
 {
-    public class ShopUI : ClosableUI, IInitializable<ShopBase>, ILocalizable
+    public partial class ShopUI : ClosableUI, IInitializable<ShopBase>, ILocalizable
     {
         [SerializeField] public CanvasGroup _canvasGroup;
         [SerializeField] public Image _dimImage;
@@ -82,6 +82,7 @@ namespace Obmelia.PlayScene.Shop
             SetCloseSequence();
             _sequence.Play();
             await _sequence.AsyncWaitForCompletion();
+            gameObject.SetActive(false);
         }
         #endregion UI CONTROL
 

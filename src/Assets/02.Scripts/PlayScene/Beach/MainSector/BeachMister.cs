@@ -5,7 +5,7 @@ using UnityEngine.EventSystems;
 
 namespace Obmelia.PlayScene.Beach.MainSector
 {
-    public class BeachMister : SpotObject, IInitializable, ITimelyRefresh, IPointerEnterHandler, IPointerExitHandler, IPointerClickHandler
+    public partial class BeachMister : SpotObject, IInitializable, ITimelyRefresh, IPointerEnterHandler, IPointerExitHandler, IPointerClickHandler
     {
         [SerializeField] public GameObject _bubble;
 

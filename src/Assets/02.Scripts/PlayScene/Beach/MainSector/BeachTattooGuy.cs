@@ -3,7 +3,7 @@ using UnityEngine;
 
 namespace Obmelia.PlayScene.Beach.MainSector
 {
-    public class BeachTattooGuy : SpotObject, IInitializable, ITimelyRefresh
+    public partial class BeachTattooGuy : SpotObject, IInitializable, ITimelyRefresh
     {
         public void Init()
         {

@@ -3,7 +3,7 @@ using UnityEngine;
 
 namespace Obmelia.PlayScene.Beach.MainSector
 {
-    public class BeachWatermelonMan : SpotObject, ITimelyRefresh
+    public partial class BeachWatermelonMan : SpotObject, ITimelyRefresh
     {
         public override void Show()
         {

@@ -1,11 +1,10 @@
-using Data;
 using Sirenix.OdinInspector;
 using UnityEngine;
 using UnityEngine.EventSystems;
 
 namespace Obmelia.PlayScene.Beach.MainSector
 {
-    public class BikiniGirl : SpotObject, IInitializable<int>
+    public partial class BikiniGirl : SpotObject, IInitializable<int>
     {
         [SerializeField] public SpriteRenderer _spriteRenderer;
         

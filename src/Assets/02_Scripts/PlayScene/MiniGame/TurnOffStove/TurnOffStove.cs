@@ -8,7 +8,7 @@ namespace Obmelia.PlayScene.MiniGame.TurnOffStove
     /// <summary>
     /// 미니 게임_가스레인지 끄기
     /// </summary>
-    public class TurnOffStove : MiniGameBase, IRefreshable
+    public partial class TurnOffStove : MiniGameBase, IRefreshable
     {
         [Space(10)]
         [SerializeField] public Button _turnOffButton;

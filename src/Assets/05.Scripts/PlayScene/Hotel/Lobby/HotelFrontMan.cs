@@ -6,7 +6,7 @@ using UnityEngine.EventSystems;
 
 namespace Obmelia.PlayScene.Hotel.Lobby
 {
-    public class HotelFrontMan : SpotObject, IInitializable, ITimelyRefresh, IPointerEnterHandler, IPointerExitHandler, IPointerClickHandler
+    public partial class HotelFrontMan : SpotObject, IInitializable, ITimelyRefresh, IPointerEnterHandler, IPointerExitHandler, IPointerClickHandler
     {
         #region Cache
         [SerializeField] public GameObject _bubble;

@@ -6,7 +6,7 @@ using Random = UnityEngine.Random;
 
 namespace Obmelia.PlayScene.Content.Fishing
 {
-    public class FishingBait : MonoBehaviour, IInitializable, ITimelyRefresh
+    public partial class FishingBait : MonoBehaviour, IInitializable, ITimelyRefresh
     {
         [SerializeField] public SpriteRenderer _baitSpriteRenderer;
 

@@ -6,7 +6,7 @@ using Random = UnityEngine.Random;
 
 namespace Obmelia.PlayScene.CharacterPattern
 {
-  public class AsamiPattern_Mission_Galaxy_Star : AsamiPattern
+  public partial class AsamiPattern_Mission_Galaxy_Star : AsamiPattern
   {
     public override CharacterPatternType Type => CharacterPatternType.Mission;
     

@@ -116,7 +116,7 @@ namespace Obmelia.PlayScene.CharacterPattern
     }
   }
 
-  public class MioPattern_Home_LivingRoom : MioPattern
+  public partial class MioPattern_Home_LivingRoom : MioPattern
   {
     public override SpotID Spot => SpotID.Home_LivingRoom;
 

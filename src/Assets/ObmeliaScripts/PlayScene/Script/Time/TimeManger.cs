@@ -1,8 +1,6 @@
 using System;
-using LordeNex;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
-using MyToyBox;
 using UnityEngine;
 using UnityEngine.Assertions;
 using UnityEngine.Serialization;
@@ -10,7 +8,7 @@ using UnityEngine.UI;
 
 namespace Obmelia.PlayScene
 {
-    public class TimeManager : OdinSingleton<TimeManager>,IInitializable
+    public partial class TimeManager : OdinSingleton<TimeManager>,IInitializable
     {
         [SerializeField]
         public TimeChangeUI _timeChangeUI;
@@ -69,8 +67,9 @@ namespace Obmelia.PlayScene
         // Saveデータの時間と日にセットする
         public void ApplyPlayData()
         {
-            CurrentDay = GManager.instance._playData.CurrentDay;
-            CurrentTime = GManager.instance._playData.CurrentTime;
+            var timeData = DataRepositoryManager.Instance.GetTimeData();
+            CurrentDay = Math.Max(1, timeData.Day);
+            CurrentTime = timeData.Time == TimeID.None ? TimeID.Morning : timeData.Time;
             
             IsGoingNextTime = false;
             IsGoingNextDay = false;
@@ -105,6 +104,7 @@ namespace Obmelia.PlayScene
         public void DailyProcess()
         {
             IsGoingNextDay = true;
+            ProcessDaily();
         }
 
         public async void GoNextTime()
@@ -132,6 +132,7 @@ namespace Obmelia.PlayScene
         public void TimelyProcess()
         {
             IsGoingNextTime = false;
+            ProcessTimely();
         }
 
         public void RefreshTime()
@@ -151,8 +152,19 @@ namespace Obmelia.PlayScene
             return PreventGoNextDay;
         }
 
+        // Time can't be skipped while an event plays; the time skip button follows
         public static void UpdatePreventGoNextTime()
         {
+            if (Instance == null) return;
+            bool prevent = EventManager.Instance != null && EventManager.Instance.IsEventMode;
+            // a skip asked during the event is dropped once it ends
+            if (!prevent && Instance.PreventGoNextTime) Instance.IsGoingNextTime = Instance.IsGoingNextDay = false;
+            Instance.PreventGoNextTime = prevent;
+            Instance.PreventGoNextDay = prevent;
+            if (CommonUIManager.Instance != null && CommonUIManager.Instance._timeUI != null)
+                CommonUIManager.Instance.SetActiveTimeSkipButton(!prevent);
+            else if (FindObjectOfType<TimeUI>() is { } timeUI)
+                timeUI.SetActiveSkipButton(!prevent);
         }
 
         public bool Empty()

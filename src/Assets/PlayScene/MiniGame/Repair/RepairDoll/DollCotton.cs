@@ -7,7 +7,7 @@ using UnityEngine.UI;
 
 namespace Obmelia.PlayScene.MiniGame.RepairDoll
 {
-    public class DollCotton : MonoBehaviour,
+    public partial class DollCotton : MonoBehaviour,
         IInitializable<RepairDoll>,
         IInitializable<int>,
         IInitializable<CottonImageID>,

@@ -4,7 +4,7 @@ using UnityEngine;
 
 namespace Obmelia.PlayScene
 {
-    public class GiftSlotLine : MonoBehaviour, IInitializable<GiftUI, List<ItemID>>
+    public partial class GiftSlotLine : MonoBehaviour, IInitializable<GiftUI, List<ItemID>>
     {
         [SerializeField] public CanvasGroup CanvasGroup;
         [SerializeField] public GiftSlot[] _slots;
@@ -20,8 +20,8 @@ namespace Obmelia.PlayScene
                 _slots[index].Init(itemIDs[index]);
                 _slots[index].OnClickEvent.AddListener(() =>
                 {
-                    giftUI.giftInfo.Init(giftUI._currentCharacterLine._characterID, _slots[index].ItemID);
-                    giftUI.giftInfo._giftButton.OnClickEvent.AddListener(() =>
+                    giftUI._giftInfo.Init(giftUI._giftCharacter, _slots[index].ItemID);
+                    giftUI._giftInfo._giftButton.OnClickEvent.AddListener(() =>
                     {
                         for (int _i = 0; _i < giftUI._gotItemSlots.Length; _i++)
                         {

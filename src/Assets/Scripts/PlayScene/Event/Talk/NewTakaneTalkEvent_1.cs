@@ -1,11 +1,10 @@
 namespace Obmelia.PlayScene.Event.Talk {
     using Cysharp.Threading.Tasks;
     using DG.Tweening;
-    using Obmelia.PlayScene.Chat;
     using Spine.Unity;
     using UnityEngine;
 
-    public class NewTakaneTalkEvent_1 : NewTalkEventBase
+    public partial class NewTakaneTalkEvent_1 : NewTalkEventBase
     {
         #region UNITY INSPECTOR
 

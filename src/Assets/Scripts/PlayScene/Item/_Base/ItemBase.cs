@@ -1,8 +1,7 @@
-using Obmelia.PlayScene.Character;
 
 namespace Obmelia.PlayScene.Item
 {
-	public abstract class ItemBase : IItem, IInitializable<ItemID>
+	public abstract partial class ItemBase : IItem, IInitializable<ItemID>
 	{
 		public ItemID _id;
 		public abstract string Name { get; }

@@ -3,7 +3,6 @@ using System.Text;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
 using GPGraphics2D;
-using ProCamera2D;
 using Obmelia.GamePlay.Character;
 using Obmelia.GamePlay.SpineGraphics;
 using Obmelia.GamePlay.Sprite;

@@ -3,12 +3,8 @@ using System.Runtime.CompilerServices;
 using Cysharp.Threading.Tasks;
 using Obmelia.PlayScene.Content;
 using Obmelia.PlayScene.Content.Peep;
-using Obmelia.UI;
 using Evlevex.PlayScene;
 using UnityEngine;
-using Evlevex.Utility;
-using Evlevex.Definition;
-using Obmelia.Infrastructure;
 
 #nullable enable
 
@@ -44,18 +40,27 @@ namespace Obmelia.PlayScene
         }
 
 
+        public static ContentManager I => Instance;
+
+        // The content picked to play next (e.g. by the seal gacha or a date)
+        public IContent? CurrentSelectedContent { get; set; }
+
+        public void PlaySelectedContent() => CurrentSelectedContent?.PlayContent();
+
+        public IContent? CurrentContent => _contents.TryGetValue(CurrentContentID, out IContent content) ? content : null;
+
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void Init()
         {
             _contents.Clear();
 
-            Random contentRandom = RandomManager.GetRandom(RandomManager.Type.Contents, $"{ContentID.PeepHouse}");
+            var contentRandom = RandomManager.GetRandom(RandomManager.Type.Contents, $"{ContentID.PeepHouse}");
 
             _contents.Add(ContentID.PeepHouse, new PeepHouse(ContentID.PeepHouse, -18f, 0f, new RectTransformOffset(0f, 0f, 0f, 0f), new Vector2(3.75f, 6.35f), contentRandom));
             _contents.Add(ContentID.Cafe, new Cafe(ContentID.Cafe, 18f, 0f, new RectTransformOffset(0f, 0f, 0f, 0f), new Vector2(5.25f, 4.2f)));
             _contents.Add(ContentID.Arcade, new Arcade(ContentID.Arcade, 0f, 8.5f));
             _contents.Add(ContentID.Stage, new Stage(ContentID.Stage, -30f, 8.5f));
-            _contents.Add(ContentID.SealGacha, new SealGacha(ContentID.SealGacha, 30f, 8.5f));
+            _contents.Add(ContentID.SealGacha, FindObjectOfType<SealGacha>(true));
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -88,7 +93,7 @@ namespace Obmelia.PlayScene
         [MethodImpl(MethodImplOptions.NoInlining)]
         public bool ResetContent(ContentID contentID)
         {
-            if(OdinSingleton<NizeModel>.I.IsNizeActive)
+            if(OdinSingleton<NizeModel>.Instance.IsNizeActive)
                 return false;
 
             MainManager.I.AddGlucose(PlayScenePopUpManager.I._smallPinkLoadingPopUpID, "콘텐츠 변경");
@@ -107,7 +112,7 @@ namespace Obmelia.PlayScene
         public void PlayContent(ContentID contentID) => _contents[contentID].PlayContent();
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public void EndPlayingContent() => CostManager.I.UseCost(CostID.Level, 1);
+        public void EndPlayingContent() => CostManager.Instance.UseCost(CostID.Level, 1);
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void TimelyProcess()

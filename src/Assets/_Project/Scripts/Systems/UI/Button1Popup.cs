@@ -131,6 +131,13 @@ public class Button1Popup : ClosableUI, IInitializable, IInitializable<Button1Po
 
         return _sequence;
     }
+    // Shows or hides the popup and lets it take clicks
+    public void SetUIEnable(bool isEnable)
+    {
+        gameObject.SetActive(isEnable);
+        _canvasGroup.blocksRaycasts = isEnable;
+    }
+
     public void SetActiveAfterSequence()
     {
         _dimImageButton.interactable = true;

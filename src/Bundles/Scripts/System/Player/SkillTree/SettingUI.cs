@@ -37,10 +37,36 @@ namespace Obmelia.PlayScene
 
         #region Public Methods
 
+        public bool _isInit;
+
         public void Init()
         {
-            
+            if (_isInit) return;
+            _isInit = true;
+            _saveButton?.onClick.AddListener(() => CommonUIManager.Instance.ShowSaveUI());
+            _optionButton?.onClick.AddListener(OnOptionButtonClick);
+            _goTitleButton?.onClick.AddListener(OnGoTitleButtonClick);
         }
+
+        public void ShowUI()
+        {
+            Init();
+            OpenUI().Forget();
+        }
+
+        public override UniTask OpenUI()
+        {
+            gameObject.SetActive(true);
+            return UniTask.CompletedTask;
+        }
+
+        public override UniTask CloseUI()
+        {
+            gameObject.SetActive(false);
+            return UniTask.CompletedTask;
+        }
+
+        public override void OnCloseRequest() => CloseUI().Forget();
         
         public async UniTask ApplyLocalizeData()
         {
@@ -58,7 +84,15 @@ namespace Obmelia.PlayScene
         
         public void OnGoTitleButtonClick()
         {
-            OpenUI();
+            GoTitle().Forget();
+        }
+
+        // Leaves the play scene: the back-to-title callbacks (SaveManager.OnBackToTitle) run, then the title loads
+        public async UniTask GoTitle()
+        {
+            await CloseUI();
+            DelegateManager.BackToTitle?.Invoke();
+            await SceneChangerContainer.Instance.ChangeScene(Constants.SceneIndex.TITLE_SCENE);
         }
 
         public static async void OnTestButtonClick()

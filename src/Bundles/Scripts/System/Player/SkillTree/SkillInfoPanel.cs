@@ -5,7 +5,7 @@ using UnityEngine.UI;
 
 namespace Obmelia.PlayScene
 {
-    public class SkillInfoPanel : ClosableUI, IInitializable<SkillUI>, IInitializable<SkillSlot>, ILocalizable
+    public partial class SkillInfoPanel : ClosableUI, IInitializable<SkillUI>, IInitializable<SkillSlot>, ILocalizable
     {
         #region Types
 

@@ -3,7 +3,7 @@ using UnityEngine.UI;
 
 namespace Obmelia.PlayScene
 {
-    public class SkillSlot : MonoBehaviour, IInitializable<SkillTree, SkillID>
+    public partial class SkillSlot : MonoBehaviour, IInitializable<SkillTree, SkillID>
     {
         #region Types
 

@@ -5,7 +5,7 @@ using UnityEngine.UI;
 
 namespace Obmelia.PlayScene
 {
-    public class SkillTreePanel : MonoBehaviour, IInitializable<SkillUI>, IPlayDataApply, ILocalizable
+    public partial class SkillTreePanel : MonoBehaviour, IInitializable<SkillUI>, IPlayDataApply, ILocalizable
     {
         [SerializeField] public SerializedDictionary<SkillTabID, SkillTab> _skillTabs;
         [SerializeField] public SerializedDictionary<SkillTabID, SkillTree> _skillTrees;

@@ -11,7 +11,7 @@ using TaskAwaiter = System.Runtime.CompilerServices.TaskAwaiter;
 
 namespace Obmelia.PlayScene
 {
-    public class SkillUI : ClosableUI, IInitializable, IPlayDataApply, ILocalizable
+    public partial class SkillUI : ClosableUI, IInitializable, IPlayDataApply, ILocalizable
     {
         [SerializeField] public CanvasGroup _canvasGroup;
         [SerializeField] public TabController _tabController;

@@ -8,7 +8,7 @@ using System.Runtime.CompilerServices;
 
 namespace Obmelia.PlayScene
 {
-    public abstract class CharacterBodyBase : MonoBehaviour, ICharacterBody, IInitializable<CharacterID>
+    public abstract partial class CharacterBodyBase : MonoBehaviour, ICharacterBody, IInitializable<CharacterID>
     {
         [SerializeField]
         public CharacterBubble _bubble;

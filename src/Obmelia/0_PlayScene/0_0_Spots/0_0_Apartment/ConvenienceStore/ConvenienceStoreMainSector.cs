@@ -260,6 +260,8 @@ namespace Obmelia.PlayScene.ConvenienceStore.MainSector
             {
                 return;
             }
+
+            ShopManager.Inst.ConvenienceStore.Open();
         }
     }
 }

@@ -71,6 +71,8 @@ namespace Obmelia.PlayScene.ConvenienceStore.MainSector
             {
                 return;
             }
+
+            Content.SealGacha.Current?.PlayContent();
         }
     }
 }

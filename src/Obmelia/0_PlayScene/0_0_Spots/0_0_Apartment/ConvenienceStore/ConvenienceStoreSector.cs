@@ -4,7 +4,7 @@ using UnityEngine;
 
 namespace Obmelia.PlayScene.ConvenienceStore
 {
-    public abstract class ConvenienceStoreSector : Sector, IInitializable<ConvenienceStore>
+    public abstract partial class ConvenienceStoreSector : Sector, IInitializable<ConvenienceStore>
     {
         public ConvenienceStore _convenienceStore;
 

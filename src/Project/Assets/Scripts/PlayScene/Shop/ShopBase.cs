@@ -1,10 +1,9 @@
 using Obmelia.PlayScene.Item;
-using Obmelia.Databases;
 using UnityEngine;
 
 namespace Obmelia.PlayScene.Shop
 {
-    public abstract class ShopBase : MonoBehaviour, IInitializable<ShopID>, ISubscriber, IShowable
+    public abstract partial class ShopBase : MonoBehaviour, IInitializable<ShopID>, ISubscriber, IShowable
     {
         [SerializeField] public ShopUI _shopUI;
 

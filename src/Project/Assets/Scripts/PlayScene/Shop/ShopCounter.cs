@@ -1,8 +1,3 @@
-using Obmelia.Audios;
-using Obmelia.Databases;
-using Obmelia.GameSystem;
-using Obmelia.GameSystem.Fonts;
-using Obmelia.Languages;
 using Obmelia.PlayScene.Item;
 using System;
 using Cysharp.Threading.Tasks;
@@ -11,7 +6,7 @@ using UnityEngine.UI;
 
 namespace Obmelia.PlayScene.Shop
 {
-    public abstract class ShopCounter : MonoBehaviour, IInitializable<ShopBase, ShopTabPage, int>, IInitializable<ItemID>, ILocalizable
+    public abstract partial class ShopCounter : MonoBehaviour, IInitializable<ShopBase, ShopTabPage, int>, IInitializable<ItemID>, ILocalizable
     {
         [SerializeField] public Text _itemNameText;
         [SerializeField] public Image _itemImage;

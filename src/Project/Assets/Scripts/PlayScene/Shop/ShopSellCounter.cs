@@ -1,5 +1,3 @@
-using Obmelia.Audios;
-using Obmelia.Databases;
 using Obmelia.PlayScene.Item;
 using System;
 using Cysharp.Threading.Tasks;

@@ -15,6 +15,14 @@ namespace Obmelia.PlayScene.Content
             set => _contentID = value;
         }
 
+        public bool IsEnd { get; set; }
+
+        public virtual void PlayContent()
+        {
+            IsEnd = false;
+            StartContent();
+        }
+
         public virtual void Init(ContentID contentID)
         {
             ID = contentID;

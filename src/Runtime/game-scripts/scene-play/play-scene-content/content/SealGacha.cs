@@ -5,7 +5,7 @@ using UnityEngine;
 
 namespace Obmelia.PlayScene.Content
 {
-    public class SealGacha : ContentBase
+    public partial class SealGacha : ContentBase
     {
         [SerializeField]
         public SealGachaUI _sealGachaUI;

@@ -1,6 +1,6 @@
 namespace Obmelia.PlayScene.Cost
 {
-    public abstract class CostBase : ICost, IInitializable<CostID>
+    public abstract partial class CostBase : ICost, IInitializable<CostID>
     {
         public CostID _costID;
         

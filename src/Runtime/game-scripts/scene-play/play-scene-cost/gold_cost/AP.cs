@@ -6,7 +6,7 @@ namespace Obmelia.PlayScene.Cost
     {
         public const int BaseMaxAmount = 3;
         public override string Name => _costID.ToString();
-        public override int MaxAmount => BaseMaxAmount;
+        public override int MaxAmount => BaseMaxAmount + Core.Limit;
 
         public override bool Use(int amount)
         {

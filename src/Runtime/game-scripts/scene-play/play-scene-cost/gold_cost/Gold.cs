@@ -12,8 +12,11 @@ namespace Obmelia.PlayScene.Cost
             return success;
         }
 
+        // Income of the day from the skills' daily gold buff
         public void DailyProcess()
         {
+            int income = Buff.BuffManager.Instance.Value(BuffID.DailyGetGold);
+            if (income > 0) Gain(income);
         }
     }
 }

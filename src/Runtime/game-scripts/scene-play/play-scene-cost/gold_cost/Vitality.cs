@@ -8,8 +8,10 @@ namespace Obmelia.PlayScene.Cost
         public const int BaseDailyIncreaseAmount = 50;
         
         public override string Name => _costID.ToString();
-        public override int MaxAmount => BaseMaxAmount;
+        public override int MaxAmount => BaseMaxAmount + Core.Limit;
         public int DailyIncreaseAmount => BaseDailyIncreaseAmount;
+
+        public static bool FillVitality() => CostManager.Instance.RefreshCostAmount(CostID.Vitality);
 
         public override bool Gain(int amount)
         {
@@ -17,8 +19,10 @@ namespace Obmelia.PlayScene.Cost
             return success;
         }
 
+        // A night's sleep restores the vitality
         public void DailyProcess()
         {
+            Gain(DailyIncreaseAmount);
         }
     }
 }

@@ -7,7 +7,7 @@ namespace Obmelia.PlayScene.Date
     /// <summary>
     /// 高音剧场约会
     /// </summary>
-    public class TakaneTheaterDate : MonoBehaviourDateBase
+    public partial class TakaneTheaterDate : MonoBehaviourDateBase
     {
         /// <summary>
         /// 约会BGM

@@ -7,7 +7,7 @@ using UnityEngine.UI;
 
 namespace Obmelia.PlayScene.MiniGame.CleanBasin
 {
-    public class CleanBasin : MiniGameBase, IRefreshable
+    public partial class CleanBasin : MiniGameBase, IRefreshable
     {
 
         [Space(20)]

@@ -4,7 +4,7 @@ using UnityEngine.UI;
 
 namespace Obmelia.PlayScene.MiniGame.CleanBasin
 {
-    public class Towel : MonoBehaviour, IInitializable<CleanBasin>, IPointerDownHandler, IPointerEnterHandler, IPointerExitHandler
+    public partial class Towel : MonoBehaviour, IInitializable<CleanBasin>, IPointerDownHandler, IPointerEnterHandler, IPointerExitHandler
     {
         [SerializeField] public RectTransform _rectTransform;
         [SerializeField] public Image _image;

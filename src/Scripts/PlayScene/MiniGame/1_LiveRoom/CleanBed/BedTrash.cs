@@ -4,7 +4,7 @@ using UnityEngine.UI;
 
 namespace Obmelia.PlayScene.MiniGame.CleanBed
 {
-    public class BedTrash : MonoBehaviour, IInitializable<CleanBed>, IPointerEnterHandler, IPointerExitHandler, IPointerDownHandler
+    public partial class BedTrash : MonoBehaviour, IInitializable<CleanBed>, IPointerEnterHandler, IPointerExitHandler, IPointerDownHandler
     {
         [SerializeField] public Image _image;
 

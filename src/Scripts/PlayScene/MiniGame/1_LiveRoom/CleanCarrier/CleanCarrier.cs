@@ -5,7 +5,7 @@ using UnityEngine.UI;
 
 namespace Obmelia.PlayScene.MiniGame.CleanCarrier
 {
-    public class CleanCarrier : MiniGameBase, IRefreshable
+    public partial class CleanCarrier : MiniGameBase, IRefreshable
     {
         [SerializeField] public GraphicRaycaster _graphicRaycaster;
 

@@ -3,7 +3,7 @@ using UnityEngine.EventSystems;
 
 namespace Obmelia.PlayScene.MiniGame.CleanCarrier
 {
-    public class Suitcase : MonoBehaviour, IInitializable<CleanCarrier, SuitcaseID, int>, IPointerDownHandler
+    public partial class Suitcase : MonoBehaviour, IInitializable<CleanCarrier, SuitcaseID, int>, IPointerDownHandler
     {
         [SerializeField] public RectTransform _rectTransform;
         [SerializeField] public GameObject _dragPoint;

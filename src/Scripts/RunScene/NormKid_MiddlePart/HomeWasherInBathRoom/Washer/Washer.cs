@@ -4,7 +4,7 @@ using UnityEngine;
 
 namespace Obmelia.PlayScene.Home.BathRoom
 {
-    public class Washer : SpotObject, IInitializable, ISubscriber, ITimelyRefresh
+    public partial class Washer : SpotObject, IInitializable, ISubscriber, ITimelyRefresh
     {
         [SerializeField] public NormalWasher _normalWasher;
         [SerializeField] public DirtyWasher _dirtyWasher;

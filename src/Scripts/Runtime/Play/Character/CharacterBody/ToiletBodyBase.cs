@@ -1,6 +1,6 @@
 namespace Obmelia.PlayScene
 {
-    public abstract class ToiletBodyBase : CharacterBodyBase
+    public abstract partial class ToiletBodyBase : CharacterBodyBase
     {
         public override bool Interactable => false;
         public override string HalfBodyName => BodyName;

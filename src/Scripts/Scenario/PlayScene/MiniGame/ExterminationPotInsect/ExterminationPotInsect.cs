@@ -7,7 +7,7 @@ using Obmelia.Sound;
 
 namespace Obmelia.PlayScene.MiniGame.ExterminationPotInsect
 {
-    public class ExterminationPotInsect : MiniGameBase, IRefreshable
+    public partial class ExterminationPotInsect : MiniGameBase, IRefreshable
     {
         [Space]
         [SerializeField] public List<PotInsect> _insects = default;

@@ -6,7 +6,7 @@ using DG.Tweening;
 
 namespace Obmelia.PlayScene.MiniGame.FillTubeAir
 {
-    public class FillTubeAir : MiniGameBase, IRefreshable
+    public partial class FillTubeAir : MiniGameBase, IRefreshable
     {
         [Space]
         [SerializeField] public TubeAirInjector _tubeAirInjector = default;

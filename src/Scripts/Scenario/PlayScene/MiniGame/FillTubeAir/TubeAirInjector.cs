@@ -4,7 +4,7 @@ using UnityEngine.UI;
 
 namespace Obmelia.PlayScene.MiniGame.FillTubeAir
 {
-    public class TubeAirInjector : MonoBehaviour, IInitializable<FillTubeAir>, IPointerDownHandler, IPointerEnterHandler, IPointerExitHandler
+    public partial class TubeAirInjector : MonoBehaviour, IInitializable<FillTubeAir>, IPointerDownHandler, IPointerEnterHandler, IPointerExitHandler
     {
         [SerializeField] public Image _image = default;
         [SerializeField] public Sprite _normalImage = default;

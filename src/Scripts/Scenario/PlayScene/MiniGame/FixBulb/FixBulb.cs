@@ -8,7 +8,7 @@ using UnityEngine.EventSystems;
 
 namespace Obmelia.PlayScene.MiniGame.FixBulb
 {
-    public class FixBulb : MiniGameBase, IRefreshable
+    public partial class FixBulb : MiniGameBase, IRefreshable
     {
         // 外部参照
         [Space]

@@ -1,6 +1,7 @@
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
+using Obmelia.Sound;
 
 namespace Obmelia.PlayScene.MiniGame.FixBulb
 {

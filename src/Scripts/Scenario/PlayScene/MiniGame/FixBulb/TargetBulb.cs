@@ -3,7 +3,6 @@ using UnityEngine.EventSystems;
 using UnityEngine.Video;
 using UnityEngine.UI;
 using DG.Tweening;
-using Obmelia.Master;
 using Obmelia.MasterData;
 using Obmelia.Sound;
 

@@ -6,6 +6,7 @@ namespace Obmelia.PlayScene.Item
     {
         public ItemID ItemID;
         public int Amount;
+        public ItemID RequiredItemID => ItemID;
 
         public CookIngredientData(ItemID itemID, int amount)
         {
@@ -28,12 +29,8 @@ namespace Obmelia.PlayScene.Item
 
             if (item != null && item.Amount >= 1)
             {
-                foreach (var data in NeedIngredients)
-                {
-                    owner.ConsumeItem(data.ItemID, data.Amount);
-                }
-
-                owner.GetItem(ItemID).Add();
+                // eating a dish uses it up (the ingredients were used when it was cooked)
+                owner.ConsumeItem(ItemID, 1);
 
                 return true;
             }

@@ -1,4 +1,3 @@
-using Obmelia.LiveData;
 using System.Collections.Generic;
 
 namespace Obmelia.PlayScene.Item

@@ -5,7 +5,7 @@ using UnityEngine.UI;
 
 namespace Obmelia.PlayScene.MiniGame.FixTV
 {
-    public class TVStartLine : MonoBehaviour, IInitializable<FixTV, int>, IInitializable<LineColor>, IPointerDownHandler
+    public partial class TVStartLine : MonoBehaviour, IInitializable<FixTV, int>, IInitializable<LineColor>, IPointerDownHandler
     {
         [SerializeField] public Image        _image;
         [SerializeField] public Image        _stretchImage;

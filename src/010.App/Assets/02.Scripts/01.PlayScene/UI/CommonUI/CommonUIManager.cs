@@ -313,7 +313,7 @@ namespace Obmelia.PlayScene
 
         public async UniTask StartDialogue ( DialogueData data , bool autoClose = true )
         {
-            await _dialogueUI.StartDialogue ( data , autoClose ).ToUniTask ();
+            await _dialogueUI.StartDialogue ( data , autoClose );
         }
 
         public async UniTask StartDialogue ( List < DialogueData > datas , bool autoClose = true )
@@ -331,7 +331,7 @@ namespace Obmelia.PlayScene
 
         public async UniTask StartHeroineDialogue ( DialogueData data , bool autoClose = true )
         {
-            await _heroineDialogueUI.StartDialogue ( data , autoClose ).ToUniTask ();
+            await _heroineDialogueUI.StartDialogue ( data , autoClose );
         }
 
         public async UniTask StartHeroineDialogue ( List < DialogueData > datas , bool autoClose = true )
@@ -390,7 +390,7 @@ namespace Obmelia.PlayScene
         }
         public void HideHalfBody ()
         {
-            _halfBodyUI.HideHalfBody ();
+            _halfBodyUI.Hide ();
         }
 
         #endregion

@@ -1,6 +1,6 @@
 namespace Obmelia.PlayScene.Shop.ConvenienceStore
 {
-    public struct ShopItemData
+    public partial class ShopItemData
     {
         public ItemID ItemID;
         public int Price;

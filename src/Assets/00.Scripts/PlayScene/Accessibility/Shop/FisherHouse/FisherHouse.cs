@@ -4,7 +4,7 @@ using UnityEngine.UI;
 
 namespace Obmelia.PlayScene.Shop.FisherHouse
 {
-    public class FisherHouse : ShopBase
+    public partial class FisherHouse : ShopBase
     {
         [SerializeField] public Text _goldText;
         public Dictionary<TabID, ItemID[]> _tabItems;

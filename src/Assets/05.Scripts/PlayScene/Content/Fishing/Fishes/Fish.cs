@@ -43,11 +43,7 @@ namespace Obmelia.PlayScene.Content.Fishing
         public float _waitTime;
         public FishState _state;
 
-        public FishID ID
-        {
-            get => _id;
-            set => _id = value;
-        }
+        public ref FishID ID => ref _id;
 
         public Transform Transform => transform;
 

@@ -7,7 +7,7 @@ using UnityEngine.Events;
 
 namespace Obmelia.PlayScene.MiniGame.RunWasher
 {
-    public class RunButton : AdvButton, IInitializable
+    public partial class RunButton : AdvButton, IInitializable
     {
         [SerializeField]
         public Image _image;
@@ -75,7 +75,7 @@ namespace Obmelia.PlayScene.MiniGame.RunWasher
         }
     }
 
-    public struct WasherOptionData
+    public partial struct WasherOptionData
     {
         public int Value;
         public int ProfitValue;

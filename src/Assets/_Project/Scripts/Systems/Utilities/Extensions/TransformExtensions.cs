@@ -3,6 +3,8 @@ using UnityEngine;
 
 public static class TransformExtensions
 {
+    public static Transform[] Children(this Transform tr) => tr.GetChildren();
+
     [MethodImpl(MethodImplOptions.NoInlining)] public static Transform[] GetChildren(this Transform tr)
     {
         Transform[] transforms = new Transform[tr.childCount];

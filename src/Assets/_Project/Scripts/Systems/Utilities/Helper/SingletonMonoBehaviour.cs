@@ -32,6 +32,7 @@ public class MonoBehaviourSingleton<T> : MonoBehaviour where T : class
         [MethodImpl(MethodImplOptions.NoInlining)]
         get => _instance;
     }
+    public static T I => _instance;
 
 }
 

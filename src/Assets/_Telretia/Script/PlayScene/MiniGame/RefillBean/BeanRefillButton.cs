@@ -5,7 +5,7 @@ using UnityEngine.UI;
 
 namespace Obmelia.PlayScene.MiniGame.RefillBean
 {
-    public class BeanRefillButton : MonoBehaviour, IInitializable<RefillBean>, IPointerDownHandler, IPointerEnterHandler, IPointerExitHandler
+    public partial class BeanRefillButton : MonoBehaviour, IInitializable<RefillBean>, IPointerDownHandler, IPointerEnterHandler, IPointerExitHandler
     {
         [SerializeField]
         public Image _image = default;

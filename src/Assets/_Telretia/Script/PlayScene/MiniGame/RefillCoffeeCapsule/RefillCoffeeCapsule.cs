@@ -8,7 +8,6 @@ using Obmelia.PlayScene.Navigation.ViewPoint;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
-using static Obmelia.Common.Util;
 
 namespace Obmelia.PlayScene.MiniGame.RefillCoffeeCapsule
 {

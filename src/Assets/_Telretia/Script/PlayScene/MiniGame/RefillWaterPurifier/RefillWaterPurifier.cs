@@ -7,7 +7,7 @@ using UnityEngine;
 
 namespace Obmelia.PlayScene.MiniGame.RefillWaterPurifier
 {
-    public class RefillWaterPurifier : MiniGameBase, IRefreshable
+    public partial class RefillWaterPurifier : MiniGameBase, IRefreshable
     {
         [Space]
         [SerializeField]

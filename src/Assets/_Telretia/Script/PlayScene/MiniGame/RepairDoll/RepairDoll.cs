@@ -9,7 +9,7 @@ using UnityEngine;
 
 namespace Obmelia.PlayScene.MiniGame.RepairDoll
 {
-    public class RepairDoll : MiniGameBase, IRefreshable
+    public partial class RepairDoll : MiniGameBase, IRefreshable
     {
         [Space]
         [SerializeField]

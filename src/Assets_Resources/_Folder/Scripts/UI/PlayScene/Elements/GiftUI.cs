@@ -7,7 +7,7 @@ using System.Linq;
 
 namespace Obmelia.PlayScene
 {
-    public class GiftUI : ClosableUI, IInitializable, IInitializable<CharacterID>, ILocalizable
+    public partial class GiftUI : ClosableUI, IInitializable, IInitializable<CharacterID>, ILocalizable
     {
         [SerializeField] public CanvasGroup _canvasGroup;
         [SerializeField] public Image _dimImage;
@@ -33,13 +33,13 @@ namespace Obmelia.PlayScene
 
         public void Init()
         {
-            Init(GameManager.GiftCharacter);
+            Init(_giftCharacter);
         }
         public void Init(CharacterID characterID)
         {
             _giftCharacter = characterID;
 
-            var giftItemDataDictionary = GameManager.UserData.GetItems(ItemCategory.Gift);
+            var giftItemDataDictionary = GetGiftItems();
 
             var items = giftItemDataDictionary.Where(keyValuePair => keyValuePair.Value.Count > 0)
                                               .Select(keyValuePair => keyValuePair.Key);
@@ -47,20 +47,14 @@ namespace Obmelia.PlayScene
 
 
             var slotLine = SlotLinePool.Get();
-            slotLine.Init(items);
+            slotLine.Init(this, items.ToList());
 
             ActiveSlotLines.Add(slotLine);
         }
 
         public async UniTask ApplyLocalizeData()
         {
-            Localization localization;
-
-
-            var localizationUI = UIManager.Instance._globalLocalizeUI.Instance.Localization;
-
-            localization = await localizationUI.GetLocalization(LocalSheet.PlayScene, $"{_giftCharacter.ToString()}_Empty");
-            _emptyInfoText.text = localization.Text.Replace("\\p", "\n");
+            _emptyInfoText.text = LocalizeManager.LocalizeText($"{_giftCharacter.ToString()}_Empty").Replace("\\p", "\n");
         }
         public override async UniTask OpenUI()
         {
@@ -129,7 +123,7 @@ namespace Obmelia.PlayScene
                 Select(ActiveSlotLines[0].Slots[0]);
 
 
-                var getItems = GameManager.UserData.GetItems(ItemCategory.Gift);
+                var getItems = GetGiftItems();
                 var unExistsItems = getItems.Where(keyValuePair => keyValuePair.Value.Count <= 0);
                 var unExistsItemIDs = unExistsItems.Select(keyValuePair => keyValuePair.Key);
 

@@ -1,14 +1,12 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Core;
-using Core.Util;
 using Cysharp.Threading.Tasks;
 using UnityEngine;
 
 namespace Obmelia.PlayScene.MiniGame.CleanStaffRoomTable
 {
-    public class CleanStaffRoomTable : MiniGameBase, IRefreshable
+    public partial class CleanStaffRoomTable : MiniGameBase, IRefreshable
     {
         [Space] [SerializeField] public RectTransform _tableRectTransform;
         [SerializeField] public Dictionary<int, StaffRoomTableTrash> _trashes = new();

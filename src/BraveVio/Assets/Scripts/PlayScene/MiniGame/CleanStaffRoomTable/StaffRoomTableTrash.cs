@@ -4,7 +4,7 @@ using UnityEngine.UI;
 
 namespace Obmelia.PlayScene.MiniGame.CleanStaffRoomTable
 {
-    public class StaffRoomTableTrash : MonoBehaviour, IInitializable<CleanStaffRoomTable, int>, IInitializable<TrashImageID>, IPointerDownHandler
+    public partial class StaffRoomTableTrash : MonoBehaviour, IInitializable<CleanStaffRoomTable, int>, IInitializable<TrashImageID>, IPointerDownHandler
     {
         [SerializeField] public RectTransform _rectTransform;
         public RectTransform RectTransform => _rectTransform;

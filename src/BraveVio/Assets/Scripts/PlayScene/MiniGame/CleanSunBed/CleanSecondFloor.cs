@@ -1,4 +1,3 @@
-using Core;
 
 namespace Obmelia.PlayScene.MiniGame.CleanSunBed
 {

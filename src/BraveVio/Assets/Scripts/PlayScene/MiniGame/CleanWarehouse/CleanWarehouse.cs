@@ -1,15 +1,13 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Core;
-using Core.Util;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
 using UnityEngine;
 
 namespace Obmelia.PlayScene.MiniGame.CleanWarehouse
 {
-    public class CleanWarehouse : MiniGameBase, IRefreshable
+    public partial class CleanWarehouse : MiniGameBase, IRefreshable
     {
         [Space] [SerializeField] public RectTransform _floorRectTransform;
         [SerializeField] public Dictionary<int, WarehouseTrash> _trashes = new();

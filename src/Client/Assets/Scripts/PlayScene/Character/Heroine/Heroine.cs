@@ -5,7 +5,7 @@ using UnityEngine.EventSystems;
 
 namespace Obmelia.PlayScene
 {
-    public class Heroine : Character, IPointerEnterHandler, IPointerExitHandler, IPointerDownHandler
+    public partial class Heroine : Character, IPointerEnterHandler, IPointerExitHandler, IPointerDownHandler
     {
         [MethodImpl(MethodImplOptions.NoInlining)]
         public override void Init(CharacterID characterID)

@@ -6,7 +6,7 @@ using UnityEngine.UI;
 namespace Obmelia.PlayScene
 {
     // 하우스 일거리 게임 완료 시 화면 설정
-    public class HouseWorkResultUI : MonoBehaviour, IInitializable
+    public partial class HouseWorkResultUI : MonoBehaviour, IInitializable
     {
         [SerializeField]
         public GameObject _mainanel;

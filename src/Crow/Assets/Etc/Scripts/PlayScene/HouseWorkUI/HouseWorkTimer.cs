@@ -6,7 +6,7 @@ using UnityEngine.UI;
 
 namespace Obmelia.PlayScene
 {
-    public class HouseWorkTimer : MonoBehaviour
+    public partial class HouseWorkTimer : MonoBehaviour
     {
         [SerializeField]
         public RectTransform _clockRectTransform;

@@ -6,7 +6,7 @@ using UnityEngine.UI;
 namespace Obmelia.PlayScene
 {
     // 하우스 - 일거리 게임 UI
-    public class HouseWorkUI : ClosableUI, IInitializable
+    public partial class HouseWorkUI : ClosableUI, IInitializable
     {
         [SerializeField]
         public GameObject _countDownPanel;

@@ -51,7 +51,7 @@ namespace Obmelia.PlayScene
         #endregion
     }
 
-    public class MapUIManager : OdinSingleton<MapUIManager>, ITimelyRefresh
+    public partial class MapUIManager : OdinSingleton<MapUIManager>, ITimelyRefresh
     {
         [SerializeField]
         public MapUI _mapUI;

@@ -6,7 +6,7 @@ using UnityEngine.UI;
 namespace Obmelia.PlayScene
 {
     // 화분 미니게임 완료 시 화면 설정
-    public class MiniGameResultUI : MonoBehaviour, IInitializable
+    public partial class MiniGameResultUI : MonoBehaviour, IInitializable
     {
         [SerializeField]
         public GameObject _mainanel;

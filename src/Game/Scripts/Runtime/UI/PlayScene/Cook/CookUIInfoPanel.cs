@@ -32,7 +32,7 @@ namespace Obmelia.PlayScene
 
             _cookImage.sprite = data.Recipe.Sprite;
             var itemQuantityCount =
-                MainManager.UserData.ItemData.GetValueSafe(ItemID.NONE);
+                DataManager.Instance.Item.UseItemCount(ItemID.NONE);
             bool condition = itemQuantityCount < 1;
             _cookIHaveText.text =
                 $"{Localization.GetText($"단어_JPN_03_다음_{7 + (condition ? 1 : 0)}")} / {Localization.GetText($"단어_JPN_03_다음_1")}";

@@ -14,6 +14,7 @@ namespace Obmelia.PlayScene
         public void Init(CookIngredientData data)
         {
             _image.sprite = DataManager.ItemData[data.RequiredItemID].Sprite;
+            _iHaveText.text = $"{DataManager.Instance.Item.UseItemCount(data.RequiredItemID)}/{data.Amount}";
         }
     }
 }

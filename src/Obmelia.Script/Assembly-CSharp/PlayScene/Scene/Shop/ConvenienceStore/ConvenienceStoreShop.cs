@@ -8,7 +8,7 @@ using UnityEngine;
 
 namespace Obmelia.PlayScene.Shop.ConvenienceStore
 {
-    public class ConvenienceStoreShop : ShopBase
+    public partial class ConvenienceStoreShop : ShopBase
     {
         [SerializeField]
         public Text _goldText;

@@ -20,11 +20,17 @@ namespace Obmelia
         // 初期化
         public void Init(OptionUI optionUI, bool showMosaic)
         {
+            _optionUI = optionUI;
+            _showMosaic = showMosaic;
+            Interactable = true;
+            OnClick.AddListener(() => _optionUI.SelectShowMosaic(_showMosaic));
         }
 
         // ハイライトを設定する
         public override void SetHighlightState(bool isHighlight)
         {
+            base.SetHighlightState(isHighlight);
+            if (_hoverImage != null) _hoverImage.gameObject.SetActive(isHighlight);
         }
     }
 }

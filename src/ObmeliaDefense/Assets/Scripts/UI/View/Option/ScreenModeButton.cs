@@ -28,16 +28,24 @@ namespace Obmelia
         // 初期化
         public void Init(OptionUI optionUI, ScreenMode screenMode)
         {
+            _optionUI = optionUI;
+            _screenMode = screenMode;
+            Interactable = true;
+            OnClick.AddListener(() => _optionUI.SelectScreenMode(_screenMode));
         }
 
         // ローカライズデータを適用
         public async UniTask ApplyLocalizeData()
         {
+            OptionUI.SetText(_text, ScreenModeLocalizeKey[_screenMode]);
+            await UniTask.CompletedTask;
         }
 
         // ハイライトを設定する
         public override void SetHighlightState(bool isHighlight)
         {
+            base.SetHighlightState(isHighlight);
+            if (_hoverImage != null) _hoverImage.gameObject.SetActive(isHighlight);
         }
     }
 }

@@ -31,6 +31,16 @@ namespace Obmelia
         // 初期化
         public void Init(SaveSlotData data)
         {
+            bool hasData = data != null;
+            if (_emptyPanel != null) _emptyPanel.SetActive(!hasData);
+            if (_contentPanel != null) _contentPanel.SetActive(hasData);
+            if (!hasData) return;
+
+            if (_slotIndexText != null) _slotIndexText.text = $"{data.SlotID + 1}";
+            if (_nameText != null) _nameText.text = data.Name;
+            if (_dayText != null) _dayText.text = $"Day {data.Day}";
+            if (_haveGoldText != null) _haveGoldText.text = $"{data.Gold:n0}";
+            if (_savedTimeText != null) _savedTimeText.text = $"{data.SaveTime:yyyy/MM/dd HH:mm}";
         }
     }
 }

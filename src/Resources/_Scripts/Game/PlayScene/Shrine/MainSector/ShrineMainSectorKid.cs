@@ -8,7 +8,7 @@ using UnityEngine.EventSystems;
 
 namespace Obmelia.PlayScene.Shrine.MainSector
 {
-    public class ShrineMainSectorKid : SpotObject, IInitializable, ITimelyRefresh, IPointerEnterHandler, IPointerExitHandler, IPointerClickHandler
+    public partial class ShrineMainSectorKid : SpotObject, IInitializable, ITimelyRefresh, IPointerEnterHandler, IPointerExitHandler, IPointerClickHandler
     {
         [SerializeField] public GameObject _bubble;
         public bool _interactable;

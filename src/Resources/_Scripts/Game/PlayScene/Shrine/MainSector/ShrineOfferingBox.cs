@@ -1,6 +1,5 @@
 using Obmelia.Common;
 using Obmelia.UI;
-using Obmelia.UI.Tutorial;
 using System.Linq;
 using System.Runtime.CompilerServices;
 using UnityEngine;
@@ -9,7 +8,7 @@ using UnityEngine.EventSystems;
 
 namespace Obmelia.PlayScene.Shrine.MainSector
 {
-    public class ShrineOfferingBox : SpotObject, IInitializable
+    public partial class ShrineOfferingBox : SpotObject, IInitializable
     {
         [SerializeField] public SpriteRenderer _spriteRenderer;
         [SerializeField] public SerializedDictionary<TimeID, Sprite> _normalSprites;

@@ -4,7 +4,7 @@ using Obmelia.PlayScene.Dialogue;
 
 namespace Obmelia.PlayScene
 {
-    public class HouseworkTakaneBody : HouseworkCharacterBodyBase
+    public partial class HouseworkTakaneBody : HouseworkCharacterBodyBase
     {
         public override string HalfBodyName => GetHalfBodyNameBySmallDice();
 

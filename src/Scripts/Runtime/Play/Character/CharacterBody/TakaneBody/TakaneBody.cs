@@ -5,7 +5,7 @@ using Spine.Unity;
 
 namespace Obmelia.PlayScene
 {
-    public abstract class TakaneBody : CharacterBodyBase
+    public abstract partial class TakaneBody : CharacterBodyBase
     {
         public override string HalfBodyName => $"TakaneNormalHalfBody{(int)HalfBodyExpressionID + 1}";
         public override List<DialogueData> GiftReactionDialogueDatas =>

@@ -2,7 +2,7 @@ using UnityEngine;
 
 namespace Obmelia.PlayScene.Content.Fishing
 {
-    public abstract class FishBody : MonoBehaviour, IFishBody, IInitializable, ITimelyRefresh
+    public abstract partial class FishBody : MonoBehaviour, IFishBody, IInitializable, ITimelyRefresh
     {
         public float _width;
         public float _size;

@@ -1,3 +1,5 @@
+using System;
+using Cysharp.Threading.Tasks;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.Events;
@@ -46,8 +48,26 @@ public class AdvButton : MonoBehaviour, IPointerClickHandler, IPointerEnterHandl
         _isPointerDown = isPointerDown;
     }
 
-    public UnityEvent OnClick, OnHover, OnLeave, OnInteractable, OnNotInteractable;
-    public virtual void OnPointerClick(PointerEventData eventData) { if (Interactable && eventData.button == PointerEventData.InputButton.Left) OnClick.Invoke(); }
+    public UnityEvent OnClick = new(), OnHover = new(), OnLeave = new(), OnInteractable = new(), OnNotInteractable = new();
+    public virtual void OnPointerClick(PointerEventData eventData) { if (Interactable && eventData.button == PointerEventData.InputButton.Left) { OnClick.Invoke(); _onClickAsync?.Invoke(this).Forget(); } }
+
+    #region Button data and async click
+    public AdvButtonBinding ButtonData;
+    public Func<AdvButton, UniTask> _onClickAsync;
+
+    public UnityEvent OnClickEvent => OnClick;
+    public Button Button => GetComponent<Button>();
+
+    public bool interactable
+    {
+        get => Interactable;
+        set => Interactable = value;
+    }
+
+    // Sets the async click handler (replaces the previous one)
+    public void OnClickAsync(Func<UniTask> onClick) => _onClickAsync = _ => onClick();
+    public void OnClickAsync(Func<AdvButton, UniTask> onClick) => _onClickAsync = onClick;
+    #endregion
     public virtual void OnPointerEnter(PointerEventData eventData)
     {
         SetHighlightState(true && Interactable);
@@ -121,4 +141,20 @@ public class PrototypeAdvButton : AdvButton
         base.SetPointerDownState(isPointerDown);
         _animator.SetBool("pressed", isPointerDown);
     }
+}
+
+public delegate void AdvButtonClick(InputField inputField = null);
+
+// What an AdvButton shows and does; built from ButtonData (plain click) or InputFieldButtonData (click with the popup's input field)
+public struct AdvButtonBinding
+{
+    public string Text;
+    public AdvButtonClick OnClick;
+    public bool Interactable;
+
+    public static implicit operator AdvButtonBinding(ButtonData data)
+        => new AdvButtonBinding { Text = data.Text, OnClick = data.OnClick == null ? null : _ => data.OnClick(), Interactable = data.Interactable };
+
+    public static implicit operator AdvButtonBinding(InputFieldButtonData data)
+        => new AdvButtonBinding { Text = data.Text, OnClick = data.OnClick == null ? null : field => data.OnClick(field), Interactable = data.Interactable };
 }

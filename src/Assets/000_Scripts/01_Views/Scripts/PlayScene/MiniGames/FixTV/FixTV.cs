@@ -7,7 +7,7 @@ using UnityEngine.EventSystems;
 
 namespace Obmelia.PlayScene.MiniGame.FixTV
 {
-	public class FixTV : MiniGameBase, IRefreshable
+	public partial class FixTV : MiniGameBase, IRefreshable
 	{
 		/// <summary>
 		///  캔버스

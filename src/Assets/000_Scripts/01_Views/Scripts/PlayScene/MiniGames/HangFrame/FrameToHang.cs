@@ -4,7 +4,7 @@ using UnityEngine.UI;
 
 namespace Obmelia.PlayScene.MiniGame.HangFrame
 {
-	public class FrameToHang : MonoBehaviour, IInitializable<HangFrame, int>, IInitializable<FrameID>, IPointerDownHandler
+	public partial class FrameToHang : MonoBehaviour, IInitializable<HangFrame, int>, IInitializable<FrameID>, IPointerDownHandler
 	{
 		/// <summary>
 		/// 리트랜스폼

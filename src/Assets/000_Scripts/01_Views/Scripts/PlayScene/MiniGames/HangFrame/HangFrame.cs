@@ -10,7 +10,7 @@ using UnityEngine.UI;
 
 namespace Obmelia.PlayScene.MiniGame.HangFrame
 {
-	public class HangFrame : MiniGameBase, IRefreshable
+	public partial class HangFrame : MiniGameBase, IRefreshable
 	{
 		/// <summary>
 		/// Gr캐스트 레이 캐스터

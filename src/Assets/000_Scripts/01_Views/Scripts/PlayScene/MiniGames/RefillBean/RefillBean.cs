@@ -5,7 +5,7 @@ using UnityEngine.UI;
 
 namespace Obmelia.PlayScene.MiniGame.RefillBean
 {
-	public class RefillBean : MiniGameBase, IRefreshable
+	public partial class RefillBean : MiniGameBase, IRefreshable
 	{
 		/// <summary>
 		/// 비누리필버튼
@@ -67,7 +67,7 @@ namespace Obmelia.PlayScene.MiniGame.RefillBean
 			base.Init(miniGameID);
 
 			//초기화
-			_beanRefillButton.Init(miniGameID);
+			_beanRefillButton.Init(this);
 		}
 
 		public override async UniTask Ready()

@@ -4,7 +4,7 @@ using ValvoMex.PlayScene;
 using ValvoMex.PlayScene.Dialogue;
 using Obmelia.PlayScene.FishingPoint;
 using Obmelia.PlayScene.Global;
-using Obmelia.PlayScene.Heroine;
+using static Obmelia.PlayScene.Heroine;
 using Obmelia.PlayScene.Mission.Branch;
 using Obmelia.PlayScene.Mission.HeroineNeedItemMission;
 using Obmelia.PlayScene.Mission.Reward;

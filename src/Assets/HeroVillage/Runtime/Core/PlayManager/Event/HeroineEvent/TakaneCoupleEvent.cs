@@ -1,5 +1,4 @@
 using Cysharp.Threading.Tasks;
-using Obmelia.PlayScene.Character;
 using UnityEngine;
 using UnityEngine.UI;
 

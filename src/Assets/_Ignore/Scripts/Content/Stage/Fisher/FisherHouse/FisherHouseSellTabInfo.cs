@@ -47,11 +47,11 @@ namespace Obmelia.PlayScene
         {
             if (_sellAmount > 1)
             {
-                _priceText.text = $"{_sellAmount}마리<size=30>({_sellAmount * _fishData._price})</size>";
+                _priceText.text = $"{_sellAmount}마리<size=30>({_sellAmount * _fishData.SellPrice})</size>";
             }
             else
             {
-                _priceText.text = $"1마리 당 <size=30>{_fishData._price}</size> 어폐 획득";
+                _priceText.text = $"1마리 당 <size=30>{_fishData.SellPrice}</size> 어폐 획득";
             }
             
         }

@@ -8,7 +8,7 @@ using UnityEngine.UI;
 
 namespace Obmelia.PlayScene
 {
-    public class FisherHouseUI : ClosableUI
+    public partial class FisherHouseUI : ClosableUI
     {
         [SerializeField] public TabController _tabController;
 

@@ -9,7 +9,7 @@ using Random = UnityEngine.Random;
 
 namespace Obmelia.PlayScene.MiniGame.EnterPassword
 {
-    public class EnterPassword : MiniGameBase, IRefreshable
+    public partial class EnterPassword : MiniGameBase, IRefreshable
     {
         [Space]
         [SerializeField] public GameObject _correctPanel;
@@ -144,7 +144,7 @@ namespace Obmelia.PlayScene.MiniGame.EnterPassword
 
             _correctPasswordText.text = $"PASSWORD: {_correctPassword.ToString()}";
 
-            return this;
+            return true;
         }
 
         public void MakeTransparent(Text text)

@@ -9,8 +9,8 @@ namespace Obmelia.PlayScene.MiniGame.EnterPassword
     {
         public void Init(EnterPassword enterPassword, int id)
         {
-            onClick.RemoveAllListeners();
-            onClick.AddListener(() => enterPassword.EnterNumber(id));
+            OnClick.RemoveAllListeners();
+            OnClick.AddListener(() => enterPassword.EnterNumber(id));
         }
     }
 }

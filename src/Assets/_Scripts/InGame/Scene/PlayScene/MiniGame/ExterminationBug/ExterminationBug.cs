@@ -25,7 +25,7 @@ namespace Obmelia.PlayScene.MiniGame.ExterminationBug
 
     #endregion
 
-    public class ExterminationBug : MiniGameBase, IRefreshable
+    public partial class ExterminationBug : MiniGameBase, IRefreshable
     {
         [Space]
         [SerializeField] public List<Bug> _bugs;
@@ -161,7 +161,7 @@ namespace Obmelia.PlayScene.MiniGame.ExterminationBug
 
             _bugs.ForEach(bug => bug.gameObject.SetActive(false));
 
-            return this;
+            return true;
         }
 
         #endregion

@@ -131,7 +131,7 @@ namespace Obmelia.PlayScene.MiniGame.ExterminationInsect
             _insectSequence = GetInsectSequence();
             _insectSequence.Play();
 
-            return this;
+            return true;
         }
         
         #endregion

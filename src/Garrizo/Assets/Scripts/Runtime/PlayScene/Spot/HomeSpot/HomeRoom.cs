@@ -3,7 +3,7 @@ using Obmelia.PlayScene.Hotel;
 
 namespace Obmelia.PlayScene.Home
 {
-    public abstract class HomeRoom : Sector, IInitializable<Home, RoomID>
+    public abstract partial class HomeRoom : Sector, IInitializable<Home, RoomID>
     {
         public Home _home;
         public RoomID _roomID;

@@ -78,7 +78,7 @@ namespace Obmelia.PlayScene.MiniGame
                 })
                 .Append(this._contentRectTransform.DOLocalMoveX(
                     originalPosition.x,
-                    100f));
+                    0.5f));
 
             return sequence;
         }
@@ -109,7 +109,7 @@ namespace Obmelia.PlayScene.MiniGame
                 .Append(this._contentRectTransform
                 .DOLocalMoveX(
                     400f,
-                    100f))
+                    0.5f))
                 .AppendCallback(() =>
                 {
                     this._contentRectTransform.localPosition = new Vector2(

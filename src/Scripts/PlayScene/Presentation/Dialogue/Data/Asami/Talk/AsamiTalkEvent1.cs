@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using Obmelia.Characters;
+using Obmelia.PlayScene.Event;
 
 namespace Obmelia.PlayScene.Presentation.Dialogue.Data.Asami.Talk
 {

@@ -1,6 +1,5 @@
 #nullable enable
 
-using Obmelia.PlayScene.Guidance;
 
 namespace Obmelia.PlayScene.Skill
 {

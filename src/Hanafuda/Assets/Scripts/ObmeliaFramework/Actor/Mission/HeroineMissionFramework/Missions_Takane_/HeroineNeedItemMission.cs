@@ -5,7 +5,7 @@ using UnityEngine;
 
 namespace Obmelia.PlayScene.Mission.HeroineNeedItemMission
 {
-    public struct NeedItemData
+    public partial struct NeedItemData
     {
         public ItemID ItemID;
         public int Amount;
@@ -21,7 +21,7 @@ namespace Obmelia.PlayScene.Mission.HeroineNeedItemMission
         }
     }
     
-    public abstract class HeroineNeedItemMission : MissionBase, IHeroineMission
+    public abstract partial class HeroineNeedItemMission : MissionBase, IHeroineMission
     {
         public MissionSummaryData _summaryData;
         

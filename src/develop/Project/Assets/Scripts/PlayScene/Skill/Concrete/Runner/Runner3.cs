@@ -1,5 +1,6 @@
 #nullable enable
 using Obmelia.PlayScene.Status;
+using Obmelia.PlayScene.Cost;
 
 namespace Obmelia.PlayScene.Skill
 {

@@ -1,7 +1,7 @@
 #nullable enable
 namespace Obmelia.PlayScene.Skill
 {
-    public abstract class SkillBase : ISkill, IInitializable<SkillID>
+    public abstract partial class SkillBase : ISkill, IInitializable<SkillID>
     {
         public SkillID _id;
 

@@ -1,5 +1,4 @@
 #nullable enable
-using Obmelia.Databases;
 
 namespace Obmelia.PlayScene.Skill
 {

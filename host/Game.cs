@@ -1,0 +1,109 @@
+using System;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Text;
+using Cysharp.Threading.Tasks;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+
+namespace Obmelia.Host
+{
+    // Starts the game as the Unity player would and turns typed commands into input and frames.
+    public class Game
+    {
+        // Frames run after each command, so the game can react
+        public float SettleSeconds = 1f;
+
+        public Game(string dataPath = null)
+        {
+            dataPath ??= Path.Combine(Path.GetTempPath(), "obmelia-" + Environment.ProcessId);
+            Directory.CreateDirectory(dataPath);
+            Application.SetDataPath(dataPath);
+            Resources.Root = Path.Combine(AppContext.BaseDirectory, "Resources");
+            SceneManager.SceneBuilder = Scenes.Build;
+        }
+
+        // The boot scene: the persistent systems, the platform, the options, then the data check
+        public void Boot()
+        {
+            Scenes.BuildSystem();
+            FrameLoop.RunFrames(1);
+            PlatformConnector.Connect().Forget();
+            OptionManager.LoadOptionSetting().Forget();
+            PlaySceneHandler.DataCheck();
+            FrameLoop.RunSeconds(SettleSeconds);
+        }
+
+        public string Execute(string line)
+        {
+            var parts = line.Trim().Split(' ', 3, StringSplitOptions.RemoveEmptyEntries);
+            if (parts.Length == 0) return "";
+            try
+            {
+                switch (parts[0])
+                {
+                    case "click":
+                        PointerInput.Click(Require(parts[1]));
+                        break;
+                    case "hover":
+                        PointerInput.Hover(Require(parts[1]));
+                        break;
+                    case "drag":
+                        PointerInput.Drag(Require(parts[1]), Require(parts[2]));
+                        break;
+                    case "type":
+                        Require(parts[1]).GetComponent<InputField>().SetTextAndSubmit(parts.Length > 2 ? parts[2] : "");
+                        break;
+                    case "key":
+                        Input.PressKey(Enum.Parse<KeyCode>(parts[1], true));
+                        break;
+                    case "wait":
+                        FrameLoop.RunSeconds(float.Parse(parts[1], CultureInfo.InvariantCulture));
+                        return "";
+                    case "look":
+                        return Look();
+                    default:
+                        return $"unknown command: {parts[0]}\n";
+                }
+            }
+            catch (Exception e) when (e is not OutOfMemoryException)
+            {
+                return $"error: {e.Message}\n";
+            }
+            FrameLoop.RunSeconds(SettleSeconds);
+            return "";
+        }
+
+        // The "screen": the texts and buttons of the active objects, by path
+        public static string Look()
+        {
+            var sb = new StringBuilder();
+            foreach (var go in AllActive())
+            {
+                var text = go.GetComponent<Text>()?.text ?? go.GetComponent<TMPro.TMP_Text>()?.text;
+                var input = go.GetComponent<InputField>();
+                if (input != null) sb.AppendLine($"{PathOf(go)} [input] {input.text}");
+                else if (go.GetComponent<Button>() != null || go.GetComponent<AdvButton>() != null) sb.AppendLine($"{PathOf(go)} [button]");
+                else if (!string.IsNullOrEmpty(text)) sb.AppendLine($"{PathOf(go)}: {text}");
+            }
+            return sb.ToString();
+        }
+
+        static GameObject[] AllActive() =>
+            UnityEngine.Object.FindObjectsByType<Transform>(FindObjectsInactive.Exclude, FindObjectsSortMode.None)
+                .Select(t => t.gameObject).Where(g => g.activeInHierarchy).OrderBy(PathOf).ToArray();
+
+        public static string PathOf(GameObject go) =>
+            go.transform.parent == null ? go.name : PathOf(go.transform.parent.gameObject) + "/" + go.name;
+
+        // Finds an object by its path ("Canvas/Title/NewGame"), active ones first
+        public static GameObject Require(string path) =>
+            AllActive().FirstOrDefault(g => PathOf(g) == path)
+            ?? UnityEngine.Object.FindObjectsByType<Transform>(FindObjectsInactive.Include, FindObjectsSortMode.None)
+                .Select(t => t.gameObject).FirstOrDefault(g => PathOf(g) == path)
+            ?? throw new ArgumentException($"no object at {path}");
+    }
+}

@@ -1,0 +1,7 @@
+namespace Obmelia.PlayScene
+{
+    // Extra settings a dialogue line may carry (none are read yet)
+    public class DialogueOption
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace Obmelia.PlayScene
+{
+    public enum DialogueState
+    {
+        Start,
+        Play,
+        End,
+    }
+}

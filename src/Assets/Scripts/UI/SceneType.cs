@@ -1,0 +1,8 @@
+namespace Obmelia.PlayScene
+{
+    public enum SceneType
+    {
+        GameMenu,
+        Tutorial,
+    }
+}

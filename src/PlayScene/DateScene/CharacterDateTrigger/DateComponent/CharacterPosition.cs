@@ -1,0 +1,11 @@
+namespace Obmelia.PlayScene
+{
+    // Stand positions of a character illustration in talks and dates.
+    public enum CharacterPosition
+    {
+        Left,
+        Center,
+        Right,
+        Center_Back,
+    }
+}

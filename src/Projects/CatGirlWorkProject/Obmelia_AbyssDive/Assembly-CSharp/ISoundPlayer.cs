@@ -1,0 +1,7 @@
+namespace Obmelia
+{
+    // Marks a component that plays sounds through SoundManager
+    public interface ISoundPlayer
+    {
+    }
+}

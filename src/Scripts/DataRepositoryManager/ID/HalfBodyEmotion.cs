@@ -1,0 +1,7 @@
+namespace Obmelia.PlayScene
+{
+    public enum HalfBodyEmotion
+    {
+        Normal, Basic,
+    }
+}

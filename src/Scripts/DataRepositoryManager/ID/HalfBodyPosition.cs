@@ -1,0 +1,7 @@
+namespace Obmelia.PlayScene
+{
+    public enum HalfBodyPosition
+    {
+        Left, Center, Right,
+    }
+}

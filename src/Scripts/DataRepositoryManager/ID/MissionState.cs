@@ -1,0 +1,7 @@
+namespace Obmelia
+{
+    public enum MissionState
+    {
+        None, Activated, Running, Doing, Clear, Completed, Rewarded,
+    }
+}

@@ -1,0 +1,7 @@
+namespace Obmelia
+{
+    public enum NpcID
+    {
+        None, Rabbit,
+    }
+}

@@ -1,0 +1,7 @@
+namespace Obmelia.PlayScene
+{
+    public enum ScreenID
+    {
+        Menu, MissionMap, clearance, monologue,
+    }
+}

@@ -1,0 +1,7 @@
+namespace Obmelia
+{
+    public enum SubHeroineID
+    {
+        None, Yoshiko, Ema, Hiyori,
+    }
+}

@@ -1,0 +1,14 @@
+namespace Obmelia
+{
+    public enum InputButtonID
+    {
+        None,
+        Up,
+        Down,
+        Left,
+        Right,
+        Confirm,
+        Back,
+        Esc,
+    }
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+
+namespace Obmelia.Common
+{
+    public static class ObmeliaConst
+    {
+        // Root of the files the game writes
+        public static string ROOTDIRECTORY => Application.persistentDataPath;
+    }
+}

@@ -1,0 +1,193 @@
+using Obmelia.PlayScene;
+using Obmelia.PlayScene.LightHouse.Backyard;
+using Xunit;
+
+namespace Obmelia.Tests
+{
+    public class ItemShopTests
+    {
+        const string Inventory = "Main/Canvas/Inventory";
+        const string Store = "Main/Canvas/Shops/ConvenienceStore";
+        const string Fisher = "Main/Canvas/Shops/FisherHouse";
+        const string Plots = "Main/Objects/LightHouseBackyard";
+
+        static Host.Game Play(int gold = 0, int ap = 3, int vitality = 30)
+        {
+            var game = TestHost.StartPlay();
+            CostManager.Instance.SetCost(CostID.Gold, gold);
+            CostManager.Instance.SetCost(CostID.AP, ap);
+            CostManager.Instance.SetCost(CostID.Vitality, vitality);
+            return game;
+        }
+
+        static int Have(ItemID id) => ItemManager.Instance._concreteItems[id].HaveCount;
+        static void Give(ItemID id, int amount) => ItemManager.Instance.IncreaseIHave(id, amount);
+        static int Cost(CostID id) => CostManager.Instance.GetHaveAmount(id);
+
+        [Fact]
+        public void Inventory_ShowsHeldItemsAndTheirDetail()
+        {
+            var game = Play();
+            Give(ItemID.Tuna, 2);
+            CommonUIManager.Instance.ShowInventory();
+            game.Run("wait 1", $"click {Inventory}/Lines/Line1/Slot1");
+
+            var screen = game.Run("look");
+            Assert.Contains($"{Inventory}/Lines/Line1/Slot1/Amount: 2", screen);
+            Assert.Contains($"{Inventory}/Popup/Name: {ItemManager.Instance.Name(ItemID.Tuna)}", screen);
+        }
+
+        [Fact]
+        public void UseItem_StaminaRestoresVitalityAndIsUsedUp()
+        {
+            var game = Play(vitality: 10);
+            Give(ItemID.StaminaX, 1);
+            CommonUIManager.Instance.ShowInventory();
+            game.Run("wait 1", $"click {Inventory}/Prev", $"click {Inventory}/Lines/Line1/Slot1", $"click {Inventory}/Popup/Use");
+
+            Assert.Equal(20, Cost(CostID.Vitality));
+            Assert.Equal(0, Have(ItemID.StaminaX));
+        }
+
+        [Fact]
+        public void TrackAmounts_DecreaseStopsAtWhatIsHeldAndIsSaved()
+        {
+            Play();
+            Give(ItemID.Rice, 3);
+            Assert.Equal(3, ItemManager.Instance.DecreaseIHave(ItemID.Rice, 5));
+            Assert.Equal(0, DataRepositoryManager.Instance.GetItemData(ItemID.Rice).IHave);
+            Assert.False(ItemManager.Instance.IncreaseIHave(ItemID.Rice, 0));
+        }
+
+        [Fact]
+        public void Cook_UsesApAndIngredientsAndMakesTheDish()
+        {
+            var game = Play(ap: 2);
+            Give(ItemID.SquidPorridgeRecipe, 1);
+            Give(ItemID.Detector, 1);
+            Give(ItemID.CookingOil, 1);
+            game.Run("click Main/Canvas/CookButton", "wait 1", "click Main/Canvas/CookUI/List/Items/SquidPorridge", "click Main/Canvas/CookUI/Cook", "wait 5");
+
+            Assert.Equal(1, Have(ItemID.SquidPorridge));
+            Assert.Equal(0, Have(ItemID.Detector));
+            Assert.Equal(0, Have(ItemID.CookingOil));
+            Assert.Equal(1, Cost(CostID.AP));
+        }
+
+        [Fact]
+        public void Cook_WithoutIngredientsIsRefused()
+        {
+            var game = Play(ap: 2);
+            Give(ItemID.SquidPorridgeRecipe, 1);
+            Give(ItemID.CookingOil, 1);
+            game.Run("click Main/Canvas/CookButton", "wait 1", "click Main/Canvas/CookUI/Cook", "wait 5");
+
+            Assert.Equal(0, Have(ItemID.SquidPorridge));
+            Assert.Equal(1, Have(ItemID.CookingOil));
+            Assert.Equal(2, Cost(CostID.AP));
+        }
+
+        [Fact]
+        public void Shop_BuysTheChosenAmountAtTheCounter()
+        {
+            var game = Play(gold: 1000);
+            game.Run("click Main/Objects/ConvenienceStore/Counter", "wait 1", $"click {Store}/Pages/Buy/List/Rice",
+                $"click {Store}/Pages/Buy/Counter/Plus", $"click {Store}/Pages/Buy/Counter/Buy");
+
+            Assert.Equal(2, Have(ItemID.Rice));
+            Assert.Equal(900, Cost(CostID.Gold));
+        }
+
+        [Fact]
+        public void Shop_NotEnoughGoldRefusesAndCloses()
+        {
+            var game = Play(gold: 10);
+            game.Run("click Main/Objects/ConvenienceStore/Counter", "wait 1", $"click {Store}/Pages/Buy/List/Rice", $"click {Store}/Pages/Buy/Counter/Buy");
+            Assert.Equal(0, Have(ItemID.Rice));
+            Assert.Equal(10, Cost(CostID.Gold));
+
+            game.Run($"click {Store}/Back", "wait 1");
+            Assert.DoesNotContain(Store, game.Run("look"));
+        }
+
+        [Fact]
+        public void Shop_StoryTabSellsTheStoryItem()
+        {
+            var game = Play(gold: 5000);
+            var debt = PlayScene.Shop.ConvenienceStore.GameDefine.ShopAdmTable[PlayScene.Shop.ShopID.Convenience][2].ShopItems[0];
+            game.Run("click Main/Objects/ConvenienceStore/Counter", "wait 1", $"click {Store}/Tabs/Story", "wait 1",
+                $"click {Store}/Pages/Story/List/{debt.item}", $"click {Store}/Pages/Story/Counter/Buy");
+
+            Assert.Equal(1, Have(debt.item));
+            Assert.Equal(5000 - debt._price, Cost(CostID.Gold));
+        }
+
+        [Fact]
+        public void FisherHouse_SellsFishForGold()
+        {
+            var game = Play();
+            Give(ItemID.Tuna, 3);
+            var price = ItemManager.Instance.Price(ItemID.Tuna);
+            game.Run("click Main/Canvas/FisherHouseButton", "wait 1", $"click {Fisher}/Pages/Sell/List/Tuna",
+                $"click {Fisher}/Pages/Sell/Counter/Plus", $"click {Fisher}/Pages/Sell/Counter/Sell");
+
+            Assert.Equal(1, Have(ItemID.Tuna));
+            Assert.Equal(2 * price, Cost(CostID.Gold));
+        }
+
+        [Fact]
+        public void SealGacha_PaysAndGrantsTheReward()
+        {
+            var game = Play(gold: 1000);
+            game.Run("click Main/Objects/ConvenienceStore/SealBread", "wait 15");
+
+            // 100 gold paid; the bread held a sticker, gold (100..1000) or favour
+            var seals = 0;
+            for (var id = ItemID.SealA; id <= ItemID.SealH; id++) seals += Have(id);
+            var favor = DataRepositoryManager.Instance.GetCharacterData(CharacterID.Primary)?.Affection ?? 0;
+            Assert.Contains(Cost(CostID.Gold), new[] { 900, 1000, 1100, 1400, 1900 });
+            Assert.Equal(1, (seals == 1 ? 1 : 0) + (Cost(CostID.Gold) > 900 ? 1 : 0) + (favor > 0 ? 1 : 0));
+            Assert.True(ShopManager.Inst._sealGacha._sealGachaUI.IsGachaEnd);
+        }
+
+        [Fact]
+        public void SealGacha_WithoutGoldGivesNothing()
+        {
+            var game = Play(gold: 50);
+            game.Run("click Main/Objects/ConvenienceStore/SealBread", "wait 3");
+
+            Assert.Equal(50, Cost(CostID.Gold));
+            Assert.True(ShopManager.Inst._sealGacha._sealGachaUI.IsGachaEnd);
+        }
+
+        [Fact]
+        public void Farm_SeedsGrowsAndHarvests()
+        {
+            var game = Play(vitality: 20);
+            game.Run($"click {Plots}/Farm01");
+            var plot = DataRepositoryManager.Instance.GetFarmData(FarmID.Farm01);
+            Assert.Equal(FarmState.Seeded, plot.State);
+            Assert.Equal(15, Cost(CostID.Vitality));
+
+            TimeManager.Instance.CurrentDay++;
+            FarmHandler.Instance.DailyGrowProcess();
+            game.Run($"click {Plots}/Farm01");
+
+            Assert.True(Have(plot.CropID) >= 1);
+            Assert.Equal(FarmState.Empty, DataRepositoryManager.Instance.GetFarmData(FarmID.Farm01).State);
+        }
+
+        [Fact]
+        public void Farm_GoldBuysTheNextPlotOnlyWhenEnough()
+        {
+            var game = Play(gold: 500);
+            game.Run($"click {Plots}/Farm02");
+            Assert.False(FarmHandler.Instance.IsAvailable(FarmID.Farm02));
+
+            CostManager.Instance.SetCost(CostID.Gold, 1500);
+            game.Run($"click {Plots}/Farm02");
+            Assert.True(FarmHandler.Instance.IsAvailable(FarmID.Farm02));
+            Assert.Equal(500, Cost(CostID.Gold));
+        }
+    }
+}

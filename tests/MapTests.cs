@@ -1,0 +1,144 @@
+using Obmelia.PlayScene;
+using Obmelia.PlayScene.Home;
+using UnityEngine;
+using Xunit;
+
+namespace Obmelia.Tests
+{
+    public class MapTests
+    {
+        const string MapUI = "Main/Canvas/MapUI";
+
+        static Host.Game EnterHome()
+        {
+            var game = TestHost.StartPlay();
+            game.Run("click Main/Canvas/MapButton", $"click {MapUI}/Home", "wait 1");
+            return game;
+        }
+
+        static Home Home => (Home)SpotManager.Instance._spots[SpotID.Home];
+        static GameObject MapWindow => MapUIManager.Instance._mapUI.gameObject;
+
+        [Fact]
+        public void Map_OpensAndClickingAMarkerEntersTheSpot()
+        {
+            var game = TestHost.StartPlay();
+            game.Run("click Main/Canvas/MapButton");
+            Assert.True(MapWindow.activeSelf);
+
+            SpotID entered = SpotID.None;
+            SpotManager.Instance._onSpotEnter.Subscribe(id => entered = id);
+            game.Run($"click {MapUI}/Home", "wait 1");
+
+            Assert.Equal(SpotID.Home, entered);
+            Assert.Equal(SpotID.Home, SpotManager.Instance.CurrentSpot);
+            Assert.True(Home.gameObject.activeSelf);
+            Assert.False(MapWindow.activeSelf);
+        }
+
+        [Fact]
+        public void EnteringHome_ShowsItsFirstRoomAndTheSpotTitle()
+        {
+            var game = EnterHome();
+
+            Assert.Equal(RoomID.AsamiRoom, Home.CurrentRoom);
+            Assert.True(Home._rooms[RoomID.AsamiRoom].gameObject.activeSelf);
+            Assert.Equal("집 - Asami's Room", SpotUIManager.Instance._spotNameText.text);
+            Assert.Contains("Asami's Room", game.Run("look"));
+        }
+
+        [Fact]
+        public void MoveSector_ChangesTheRoomAndNotifies()
+        {
+            var game = EnterHome();
+            int changed = -1;
+            SpotManager.Instance._onSectorChangeEnd.Subscribe(id => changed = id);
+
+            SpotManager.Instance.MoveSector((int)RoomID.BathRoom).Forget();
+            game.Run("wait 1");
+
+            Assert.Equal((int)RoomID.BathRoom, changed);
+            Assert.Equal(RoomID.BathRoom, Home.CurrentRoom);
+            Assert.True(Home._rooms[RoomID.BathRoom].gameObject.activeSelf);
+            Assert.False(Home._rooms[RoomID.AsamiRoom].gameObject.activeSelf);
+            Assert.Equal("집 - 욕실", SpotUIManager.Instance._spotNameText.text);
+
+            game.Run("click Main/Spots/Home/BathRoom/Door", "wait 1");
+            Assert.Equal(RoomID.AsamiRoom, Home.CurrentRoom);
+            Assert.Equal((int)RoomID.AsamiRoom, changed);
+        }
+
+        [Fact]
+        public void MiniMapRoomButtonMovesThere()
+        {
+            var game = EnterHome();
+
+            game.Run("click Main/Spots/Home/MiniMap/BathRoom", "wait 1");
+
+            Assert.Equal(RoomID.BathRoom, Home.CurrentRoom);
+            Assert.Equal(RoomID.AsamiRoom, Home.PrevRoom);
+            Assert.Equal((int)RoomID.BathRoom, SpotManager.Instance.CurrentSector);
+            Assert.False(Home._rooms[RoomID.AsamiRoom].gameObject.activeSelf);
+        }
+
+        [Fact]
+        public void TimePassing_SwapsTheRoomVisuals()
+        {
+            var game = EnterHome();
+            var window = Home._rooms[RoomID.AsamiRoom].GetComponentInChildren<TimelyRefresh>(true);
+            var before = TimeManager.Instance.CurrentTime;
+
+            TimeManager.Instance.GoNextTime();
+            game.Run("wait 5");
+
+            Assert.NotEqual(before, TimeManager.Instance.CurrentTime);
+            Assert.Equal("Window" + TimeManager.Instance.CurrentTime, window._spriteRenderer.sprite.name);
+        }
+
+        [Fact]
+        public void RoomRefusesEntryWhileTheHomeIsStuck()
+        {
+            EnterHome();
+            HomeManager.Instance.SimpleDeadloop = true;
+            try
+            {
+                Assert.False(Home.CanMoveSector((int)RoomID.AsamiRoom));
+                Assert.False(string.IsNullOrEmpty(Home.CannotMoveSectorReason((int)RoomID.AsamiRoom)));
+            }
+            finally { HomeManager.Instance.SimpleDeadloop = false; }
+            Assert.True(Home.CanMoveSector((int)RoomID.AsamiRoom));
+        }
+
+        [Fact]
+        public void SectorStateIsKeptPerRoom()
+        {
+            EnterHome();
+            var spots = SpotManager.Instance;
+
+            Assert.True(spots.SetSpotSectorState(SpotID.Home, (int)RoomID.AsamiRoom, (int)SectorStateID.Dirty, 2));
+
+            Assert.Equal(2, spots.GetSpotSectorState(SpotID.Home, (int)RoomID.AsamiRoom, (int)SectorStateID.Dirty));
+            Assert.Equal(0, spots.GetSpotSectorState(SpotID.Home, (int)RoomID.AsamiRoom, (int)SectorStateID.Clean));
+            Assert.Equal(0, spots.GetSpotSectorState(SpotID.Home, (int)RoomID.Kitchen, (int)SectorStateID.Dirty));
+        }
+
+        [Fact]
+        public void MissionsAndEventsLightTheMarkerAlarm()
+        {
+            TestHost.StartPlay();
+            var spots = SpotManager.Instance;
+            var alert = MapUIManager.Instance._spotMarkers[SpotID.Home]._alert;
+            var mission = (MissionID)1;
+            var evt = (EventID)1;
+
+            spots.SetMission(SpotID.Home, 0, mission);
+            spots.SetEvent(SpotID.Home, 0, evt);
+            Assert.True(alert.activeSelf);
+
+            spots.UnsetMission(SpotID.Home, 0, mission);
+            Assert.True(alert.activeSelf);
+            spots.UnsetEvent(SpotID.Home, 0, evt);
+            Assert.False(alert.activeSelf);
+        }
+    }
+}

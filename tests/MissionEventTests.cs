@@ -1,0 +1,161 @@
+using System.Linq;
+using Cysharp.Threading.Tasks;
+using Obmelia.PlayScene;
+using Obmelia.PlayScene.Event;
+using Xunit;
+
+namespace Obmelia.Tests
+{
+    // Missions (list, heroine requests, the shrine treasure story, rewards) and the event driver
+    public class MissionEventTests
+    {
+        const string Next = "click Main/Canvas/TimeUI/NextTime";
+
+        static MissionManager Missions => MissionManager.Instance;
+
+        // Clicks through the scenario texts shown
+        static void Read(Host.Game game, int lines)
+        {
+            for (int i = 0; i < lines; i++) game.Run("wait 0.5", "key Return");
+            game.Run("wait 2");
+        }
+
+        static Host.Game StartStory()
+        {
+            var game = TestHost.StartPlay();
+            game.Run(Next, "wait 2");
+            Read(game, 6);
+            return game;
+        }
+
+        [Fact]
+        public void TreasureStory_BeginsWithANewGame_AndItsStepsPlayWhenTimePasses()
+        {
+            var game = TestHost.StartPlay();
+            Assert.Equal(MissionState.Activated, MissionManager.GetState(MissionID.Treasure_Start));
+
+            game.Run(Next, "wait 2");
+            Read(game, 6);
+
+            Assert.True(Missions.HasFinished(MissionID.Treasure_Start));
+            Assert.True(Missions.HasFinished(MissionID.Treasure_Meet_Haruko));
+            var gallery = ScenarioManager.Instance.Engine.DataManager.SettingDataManager.Scenes.List;
+            Assert.True(gallery.First(g => g.Category == "EVENT_Mission_Treasure_Meet_Haruko").Enabled);
+            // the next step waits for Ema to join the party
+            Assert.Equal(MissionState.None, MissionManager.GetState(MissionID.Treasure_Fix_Ema));
+        }
+
+        [Fact]
+        public void MissionList_ShowsStartedMissionsButNotHiddenSteps_AndTheSelectedMissionsConditions()
+        {
+            var game = StartStory();
+
+            game.Run("click Main/Canvas/MissionButton", "wait 1");
+            var screen = Host.Game.Look();
+            Assert.Contains("Treasure_Meet_HarukoTab", screen);
+            Assert.DoesNotContain("Treasure_StartTab", screen);
+
+            game.Run("click Main/Canvas/MissionUI/Panel/Tabs/Treasure_Meet_HarukoTab", "wait 1");
+            screen = Host.Game.Look();
+            Assert.Contains("TreasureContent/Name: Mission.Treasure_Meet_Haruko", screen);
+            Assert.Contains("Mission.Treasure_Meet_Haruko.Goal", screen);
+            Assert.True(Host.Game.Require("Main/Canvas/MissionUI/Panel/TreasureContent/Conditions/ConditionPrefab(Clone)/Done").activeInHierarchy);
+        }
+
+        [Fact]
+        public void TreasureFixEma_NeedsThreeWoodPiecesAndATalk_ThenTheStoryGoesOn()
+        {
+            var game = StartStory();
+            var ema = DataRepositoryManager.Instance.GetCharacterData(CharacterID.Ema);
+            ema.Initialized = true;
+            DataRepositoryManager.Instance.UpdateCharacterData(ema);
+            SpotManager.Instance.CurrentSector = 7;
+            game.Run(Next, "wait 2");
+            Read(game, 3);
+            Assert.True(MissionManager.IsRunning(MissionID.Treasure_Fix_Ema));
+
+            GameSystem.Instance.HeroineManager.StartTalk();
+            game.Run("wait 1");
+            Assert.False(Missions.HasFinished(MissionID.Treasure_Fix_Ema));
+
+            ItemManager.Instance.IncreaseIHave(ItemID.Special_Wood_Piece, 3);
+            GameSystem.Instance.HeroineManager.StartTalk();
+            game.Run("wait 2");
+            Assert.True(Missions.HasFinished(MissionID.Treasure_Fix_Ema));
+            Assert.NotEqual(MissionState.None, MissionManager.GetState(MissionID.Treasure_Noti_End_1));
+        }
+
+        [Fact]
+        public void ClamChowder_StartsWithEnoughFavour_CompletesOnlyWithTheCatch_AndGivesItsRewards()
+        {
+            var game = TestHost.StartPlay();
+            Missions.SetMissionState(MissionID.Asami_Borrow_Money, MissionState.Clear);
+            var asami = DataRepositoryManager.Instance.GetCharacterData(CharacterID.Asami);
+            asami.Affection = 50;
+            DataRepositoryManager.Instance.UpdateCharacterData(asami);
+            game.Run(Next, "wait 2");
+            Read(game, 6);
+            Assert.Equal(MissionState.Activated, MissionManager.GetState(MissionID.Asami_Clam_Chowder));
+
+            bool? completed = null;
+            async UniTask Complete() => completed = await Missions.CompleteMission(MissionID.Asami_Clam_Chowder);
+            Complete().Forget();
+            game.Run("wait 1");
+            Assert.False(completed);
+
+            var clams = DataRepositoryManager.Instance.GetFishingData(FishID.FishClam);
+            clams.CatchAmount = 8;
+            DataRepositoryManager.Instance.UpdateFishingData(clams);
+            int chocolates = DataRepositoryManager.Instance.GetItemData(ItemID.EtcLoveChoco).IHave;
+            Complete().Forget();
+            Read(game, 1);
+
+            Assert.True(completed);
+            Assert.Equal(MissionState.Rewarded, MissionManager.GetState(MissionID.Asami_Clam_Chowder));
+            Assert.Equal(0, DataRepositoryManager.Instance.GetFishingData(FishID.FishClam).CatchAmount);
+            Assert.Equal(chocolates + 2, DataRepositoryManager.Instance.GetItemData(ItemID.EtcLoveChoco).IHave);
+            Assert.True(Host.Game.Require("Main/Canvas/RewardPopup").activeInHierarchy);
+            game.Run("click Main/Canvas/RewardPopup/Panel/Content/Close", "wait 1");
+            Assert.False(Host.Game.Require("Main/Canvas/RewardPopup").activeInHierarchy);
+        }
+
+        [Fact]
+        public void FindRabbit_BeginsAtTheNextSlot_AndEndsWhenThePlayerTalksToTheParty()
+        {
+            var game = TestHost.StartPlay();
+            game.Run(Next, "wait 2");
+            Read(game, 6);
+            Assert.Equal(MissionState.Activated, MissionManager.GetState(MissionID.Mio_Find_Rabbit_1));
+            game.Run(Next, "wait 2");
+            Assert.Equal(MissionState.Running, MissionManager.GetState(MissionID.Mio_Find_Rabbit_1));
+
+            GameSystem.Instance.HeroineManager.Talk(CharacterID.Mio);
+            Read(game, 2);
+
+            Assert.True(Missions.HasFinished(MissionID.Mio_Find_Rabbit_1));
+            Assert.Equal(1, GameSystem.Instance.GameData.EditCharacterData(CharacterID.Mio).ClothesCode);
+            Assert.Equal(EventState.Complete, EventManager.Instance.GetState(EventID.Mission_Mio_Find_Rabbit_1));
+        }
+
+        [Fact]
+        public void SceneEvent_Activated_PlaysItsScenario_ThenCompletes()
+        {
+            var game = TestHost.StartPlay();
+            var events = EventManager.Instance;
+            var id = EventID.Mission_Takane_LivingRoomTV_Start;
+            events.ActivateEvent(id);
+            Assert.True(events.IsActivated(id));
+            Assert.Equal(EventStatus.Doing, WorldEventManager.IsHavingEvent(id));
+
+            events.PlayEvent(id).Forget();
+            game.Run("wait 1");
+            Assert.True(events.IsEventMode);
+            Read(game, 1);
+
+            Assert.Equal(EventState.Complete, events.GetState(id));
+            Assert.False(events.IsActivated(id));
+            Assert.False(events.IsEventMode);
+            Assert.Equal(EventStatus.After, WorldEventManager.IsHavingEvent(id));
+        }
+    }
+}

@@ -1,0 +1,153 @@
+using System.Linq;
+using GPM.UI.Components;
+using Obmelia.Host;
+using Obmelia.PlayScene;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Utage;
+using Xunit;
+
+namespace Obmelia.Tests
+{
+    // B1: boot, title, new game, play scene, gallery, narration, extra modes, loading screen
+    public class StartTests
+    {
+        static Constants.SceneIndex Current => SceneChangerContainer.Instance.CurrentScene;
+
+        [Fact]
+        public void Boot_LoadsTheShippedDataThenShowsTheTitle()
+        {
+            TestHost.Start();
+
+            Assert.Contains("GALLERY_EVENT", AdvScenarioData.Shared.Labels);
+            Assert.Equal(Constants.SceneIndex.TITLE_SCENE, Current);
+            Assert.True(GameObject.Find("Title/Canvas/Logo").activeSelf);
+            Assert.False(GameObject.Find("Title/Canvas/Menu").activeSelf);
+        }
+
+        [Fact]
+        public void Title_AnyKeyShowsTheMenuAndPlaysTheMusic()
+        {
+            var game = TestHost.Start();
+            game.Run("wait 2");
+            Assert.DoesNotContain("NewGame", Game.Look());
+
+            game.Run("key Return", "wait 6");
+
+            var screen = Game.Look();
+            Assert.Contains("Title/Canvas/Menu/NewGame [button]", screen);
+            Assert.Contains("Title/Canvas/Menu/Exit [button]", screen);
+            Assert.False(GameObject.Find("Title/Canvas/Logo") != null);
+            Assert.Contains(SoundPooler.Instance.ActiveAudioSources[SoundType.BGM], s => s.isPlaying && s.clip.name == "TitleBgm");
+        }
+
+        [Fact]
+        public void NewGame_TypedNameIsSavedAndThePlaySceneStarts()
+        {
+            var game = TestHost.StartPlay("Yuki");
+
+            Assert.Equal(Constants.SceneIndex.MAIN_SCENE, Current);
+            Assert.Equal("Yuki", DataManager.Account.UserName);
+            Assert.True(PlayManager.Instance.IsReady);
+            Assert.Equal("Yuki", ScenarioManager.Instance.Engine.Param.GetParameter(ScenarioParamter.PlayerNameID));
+        }
+
+        [Fact]
+        public void NamePopup_EmptyNameKeepsSubmitDisabledAndFallsBackToTheDefault()
+        {
+            var game = TestHost.Start();
+            game.Run("key Return", "wait 6", "click Title/Canvas/Menu/NewGame", "type Title/Canvas/Popups/InputNamePopup/Panel/NameField  ");
+
+            Assert.Equal(AdvPersonaLocalizeKeys.NAME, DataManager.Account.UserName);
+            game.Run("click Title/Canvas/Popups/InputNamePopup/Panel/Submit", "wait 2");
+            Assert.Equal(Constants.SceneIndex.TITLE_SCENE, Current);
+
+            game.Run("type Title/Canvas/Popups/InputNamePopup/Panel/NameField Mika", "click Title/Canvas/Popups/InputNamePopup/Panel/Submit", "wait 3");
+            Assert.Equal(Constants.SceneIndex.MAIN_SCENE, Current);
+        }
+
+        [Fact]
+        public void NewGame_SecondStartKeepsTheAccountAndSkipsThePopup()
+        {
+            var dataPath = TestHost.NewDataPath();
+            TestHost.Start(dataPath).Run("key Return", "wait 6", "click Title/Canvas/Menu/NewGame",
+                "type Title/Canvas/Popups/InputNamePopup/Panel/NameField Yuki", "click Title/Canvas/Popups/InputNamePopup/Panel/Submit", "wait 3");
+
+            var game = TestHost.Start(dataPath);
+            game.Run("key Return", "wait 6", "click Title/Canvas/Menu/NewGame", "wait 3");
+
+            Assert.Equal(Constants.SceneIndex.MAIN_SCENE, Current);
+            Assert.Equal("Yuki", DataManager.Account.UserName);
+        }
+
+        [Fact]
+        public void PlayScene_EnablesItsRaycastersAndUI()
+        {
+            TestHost.StartPlay();
+
+            Assert.All(PlaySceneHandler.Instance._raycasters, r => Assert.True(r.enabled));
+            Assert.True(PlaySceneHandler.Instance._uiParent.activeSelf);
+            Assert.Equal(ActionFrameHandler.FrameRenderingQuality.High, ActionFrameHandler.Quality);
+        }
+
+        [Fact]
+        public void Gallery_PendingEventPlaysItsScenarioThenTheGalleryOpens()
+        {
+            var game = TestHost.Start();
+            game.Run("key Return", "wait 6");
+            EventMessageHandler.Instance.Servers[0].EventProvider.CurrentEventID.Value = EventID.Asami1000;
+
+            game.Run("click Title/Canvas/Menu/Gallery");
+            Assert.True(ScenarioManager.Instance.IsPlaying);
+            for (int i = 0; i < 20 && ScenarioManager.Instance.IsPlaying; i++) game.Run("key Return");
+
+            Assert.False(ScenarioManager.Instance.IsPlaying);
+            Assert.Equal(Constants.SceneIndex.GALLERY_SCENE, Current);
+        }
+
+        [Fact]
+        public void Gallery_NoPendingEventGoesStraightToTheGallery()
+        {
+            var game = TestHost.Start();
+            game.Run("key Return", "wait 6", "click Title/Canvas/Menu/Gallery", "wait 2");
+
+            Assert.False(ScenarioManager.Instance.IsPlaying);
+            Assert.Equal(Constants.SceneIndex.GALLERY_SCENE, Current);
+        }
+
+        [Fact]
+        public void Narration_ChangesSceneAndShowsItsText()
+        {
+            var game = TestHost.Start();
+            ScenarioManager.Instance.PlayNarration("Three days later").Forget();
+            game.Run("wait 2");
+
+            Assert.Equal(Constants.SceneIndex.NARRATION_SCENE, Current);
+            Assert.Contains("Three days later", Game.Look());
+        }
+
+        [Fact]
+        public void ExtraModes_EnterTheirMode()
+        {
+            TestHost.Start().Run("key Return", "wait 6");
+
+            TitleSceneHandler.Instance.EndlessModeRunNotTask();
+            Assert.Equal("EndlessMain", TitleSceneHandler.Instance.jumpScriptManager.CurrentMode);
+        }
+
+        [Fact]
+        public void LoadingScreen_CoversTheSceneChangeThenHides()
+        {
+            var game = TestHost.Start();
+            var loading = Object.FindAnyObjectByType<FadeLoadingUI>();
+            game.Run("key Return", "wait 6");
+
+            SceneChangerContainer.Instance.ChangeScene(Constants.SceneIndex.GALLERY_SCENE).Forget();
+            FrameLoop.RunFrames(2);
+            Assert.True(loading._mainPanel.activeSelf);
+
+            game.Run("wait 2");
+            Assert.False(loading._mainPanel.activeSelf);
+        }
+    }
+}

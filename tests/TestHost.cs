@@ -1,0 +1,43 @@
+using System;
+using System.IO;
+using Obmelia.Host;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Obmelia.Tests
+{
+    // Starts the program as the host does, on a fresh data folder, and types commands into it.
+    public static class TestHost
+    {
+        public static Game Start(string dataPath = null)
+        {
+            FrameLoop.Reset();
+            Singleton<DataRepositoryManager>._instance = null;
+            Singleton<ModelManager>._instance = null;
+            var game = new Game(dataPath ?? NewDataPath());
+            game.Boot();
+            return game;
+        }
+
+        public static string NewDataPath() => Path.Combine(Path.GetTempPath(), "obmelia-test-" + Guid.NewGuid().ToString("N"));
+
+        // Runs the commands one by one and returns what the last one printed
+        public static string Run(this Game game, params string[] commands)
+        {
+            string output = "";
+            foreach (var command in commands) output = game.Execute(command);
+            return output;
+        }
+
+        // Boot -> title -> New Game -> name -> play scene
+        public static Game StartPlay(string name = "Yuki")
+        {
+            var game = Start();
+            game.Run("key Return", "wait 6", "click Title/Canvas/Menu/NewGame", $"type Title/Canvas/Popups/InputNamePopup/Panel/NameField {name}",
+                "click Title/Canvas/Popups/InputNamePopup/Panel/Submit", "wait 3");
+            return game;
+        }
+    }
+}

@@ -1,0 +1,164 @@
+using System;
+using Cysharp.Threading.Tasks;
+using Obmelia.PlayScene;
+using Xunit;
+
+namespace Obmelia.Tests
+{
+    // Time of day and sleep, the costs (gold, AP, vitality), the skill tree and the dates
+    public class TimeSkillTests
+    {
+        const string Next = "click Main/Canvas/TimeUI/NextTime";
+
+        static Host.Game Start(out TimeManager time)
+        {
+            var game = TestHost.StartPlay();
+            time = TimeManager.Instance;
+            return game;
+        }
+
+        static CostManager Costs => CostManager.Instance;
+
+        static void Sleep(Host.Game game, TimeManager time)
+        {
+            while (time.CurrentTime != TimeID.Night) game.Run(Next, "wait 2");
+            game.Run(Next, "wait 4");
+        }
+
+        [Fact]
+        public void NextTime_AdvancesOneSlotAndIsSaved()
+        {
+            var game = Start(out var time);
+            Assert.Equal((1, TimeID.Morning), (time.CurrentDay, time.CurrentTime));
+
+            game.Run(Next, "wait 2");
+
+            Assert.Equal(TimeID.Noon, time.CurrentTime);
+            Assert.Equal(TimeID.Noon, DataRepositoryManager.Instance.GetTimeData().Time);
+            Assert.Equal(1f, Host.Game.Require("Main/Canvas/TimeUI/TimeSlider").GetComponent<UnityEngine.UI.Slider>().value);
+        }
+
+        [Fact]
+        public void NextTimeAtNight_SleepsToTheNextMorningAndRestoresVitality()
+        {
+            var game = Start(out var time);
+            Assert.True(Costs.UseCost(CostID.Vitality, 30));
+
+            Sleep(game, time);
+
+            Assert.Equal((2, TimeID.Morning), (time.CurrentDay, time.CurrentTime));
+            Assert.Contains("2일차", Host.Game.Look());
+            Assert.Equal(Costs.GetMaxAmount(CostID.Vitality), Costs.GetHaveAmount(CostID.Vitality));
+            Assert.False(time.IsGoingNextDay);
+        }
+
+        [Fact]
+        public void NextTime_IsBlockedWhileAnEventPlays()
+        {
+            var game = Start(out var time);
+            EventManager.Instance._isEventMode = true;
+
+            game.Run(Next, "wait 2");
+
+            Assert.Equal(TimeID.Morning, time.CurrentTime);
+            Assert.False(Host.Game.Require("Main/Canvas/TimeUI/NextTime").GetComponent<UnityEngine.UI.Button>().interactable);
+        }
+
+        [Fact]
+        public void GetDate_CountsTheWeekFromSunday()
+        {
+            Start(out var time);
+            Assert.Equal(DayOfWeek.Sunday, time.GetDate(1));
+            Assert.Equal(DayOfWeek.Saturday, time.GetDate(7));
+            Assert.Equal(DayOfWeek.Sunday, time.GetDate(8));
+        }
+
+        [Fact]
+        public void UseCost_RefusesWhatIsNotThere()
+        {
+            Start(out _);
+            Costs.SetCost(CostID.Gold, 100);
+
+            Assert.False(Costs.UseCost(CostID.Gold, 150));
+            Assert.Equal(100, Costs.GetHaveAmount(CostID.Gold));
+            Assert.True(Costs.UseCost(CostID.Gold, 60));
+            Assert.Equal(40, DataRepositoryManager.Instance.GetCostData(CostID.Gold).Amount);
+            Assert.True(Costs.GainCost(CostID.AP, 10));
+            Assert.Equal(Obmelia.PlayScene.Cost.AP.BaseMaxAmount, Costs.GetHaveAmount(CostID.AP));
+        }
+
+        [Fact]
+        public void SpentAP_RefillsOnTheNextTimeSlot()
+        {
+            var game = Start(out var time);
+            Assert.True(Costs.UseCost(CostID.AP, Obmelia.PlayScene.Cost.AP.BaseMaxAmount));
+            Assert.False(Costs.UseCost(CostID.AP, 1));
+
+            game.Run(Next, "wait 2");
+
+            Assert.Equal(1, Costs.GetHaveAmount(CostID.AP));
+        }
+
+        [Fact]
+        public void LearnInvest_PaysAndBringsDailyGold()
+        {
+            var game = Start(out var time);
+            Costs.SetCost(CostID.Gold, 1000);
+
+            game.Run("click Main/Canvas/SkillButton", "click Main/Canvas/SkillUI/Tabs/Work",
+                "click Main/Canvas/SkillUI/Trees/Work/Invest1", "click Main/Canvas/SkillUI/Info/Learn");
+
+            Assert.True(SkillManager.Instance.IsLearned(SkillID.Invest1));
+            Assert.Equal(0, Costs.GetHaveAmount(CostID.Gold));
+            Sleep(game, time);
+            Assert.Equal(Obmelia.PlayScene.Skill.Invest1.DailyGetGold, Costs.GetHaveAmount(CostID.Gold));
+        }
+
+        [Fact]
+        public void Learn_RefusedWithoutGoldOrParentSkill()
+        {
+            var game = Start(out _);
+            Costs.SetCost(CostID.Gold, 999);
+
+            game.Run("click Main/Canvas/SkillButton", "click Main/Canvas/SkillUI/Tabs/Work",
+                "click Main/Canvas/SkillUI/Trees/Work/Invest1", "click Main/Canvas/SkillUI/Info/Learn");
+            Assert.False(SkillManager.Instance.IsLearned(SkillID.Invest1));
+
+            Costs.SetCost(CostID.Gold, 5000);
+            game.Run("click Main/Canvas/SkillUI/Trees/Work/Invest2", "click Main/Canvas/SkillUI/Info/Learn");
+            Assert.False(SkillManager.Instance.IsLearned(SkillID.Invest2));
+            Assert.Equal(5000, Costs.GetHaveAmount(CostID.Gold));
+        }
+
+        [Fact]
+        public void Date_AskedPlayedAndCompleted()
+        {
+            var game = Start(out _);
+            Costs.SetCost(CostID.Gold, 1000);
+            var result = DateManager.Instance.AskDate(DateID.MioPasta);
+            game.Run("wait 1");
+            Assert.Contains("Main/Canvas/DateScene/Ask/Message: 秋山さんとスパゲッティ", Host.Game.Look());
+
+            game.Run("click Main/Canvas/DateScene/Ask/Yes", "wait 4");
+            for (int i = 0; i < 20 && result.Status == UniTaskStatus.Pending; i++)
+                game.Run("click Main/Canvas/DateScene/Panel/Next", "wait 2");
+
+            Assert.NotEqual(UniTaskStatus.Pending, result.Status);
+            Assert.Equal(1, DataRepositoryManager.Instance.GetDateData(DateID.MioPasta).DoCount);
+            Assert.Equal(1000, Costs.GetHaveAmount(CostID.Gold));
+        }
+
+        [Fact]
+        public void Date_RefusedWhenTheGoldIsShort()
+        {
+            var game = Start(out _);
+            Costs.SetCost(CostID.Gold, 100);
+            var result = DateManager.Instance.AskDate(DateID.MioPasta);
+            game.Run("wait 1", "click Main/Canvas/DateScene/Panel/Next", "wait 1");
+
+            Assert.NotEqual(UniTaskStatus.Pending, result.Status);
+            Assert.False(result.GetAwaiter().GetResult());
+            Assert.Equal(0, DataRepositoryManager.Instance.GetDateData(DateID.MioPasta).DoCount);
+        }
+    }
+}
