@@ -31,6 +31,9 @@ namespace Obmelia.Host
             Label(mapButton.transform, "Label", "Map");
             mapButton.onClick.AddListener(() => MapUIManager.Instance.ShowMapUI());
 
+            // moves between spots wait for open popups (the common UI may have built the popup manager already)
+            if (parts.Root.GetComponentInChildren<PopupManager>(true) == null) Add<PopupManager>(parts.Root.transform, "PopupManager");
+
             parts.Manager._managers.AddRange(new MonoBehaviour[] { spotManager, spotUIManager, mapUIManager });
         }
 

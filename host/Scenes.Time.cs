@@ -120,7 +120,7 @@ namespace Obmelia.Host
             SkillDataLoader.LoadAsync();
             var ui = Add<SkillUI>(canvas, "SkillUI");
             ui._canvasGroup = ui.gameObject.AddComponent<CanvasGroup>();
-            ui._tabController = ui.gameObject.AddComponent<TabController>();
+            ui._tabController = ui.gameObject.AddComponent<Gpm.Ui.TabController>();
             ui._titleText = Label(ui.transform, "Title", "");
             ui._goldText = Label(ui.transform, "Gold", "");
             ui._closeButton = Add<Button>(ui.transform, "Close");

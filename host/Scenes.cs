@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using Cysharp.Threading.Tasks;
 using GPM.UI;
 using Obmelia.PlayScene.CommonUI;
 using UnityEngine;
@@ -18,10 +19,11 @@ namespace Obmelia.Host
             switch (name)
             {
                 case nameof(Constants.SceneIndex.TITLE_SCENE): Title(); break;
-                case nameof(Constants.SceneIndex.MAIN_SCENE): Main(); break;
+                case nameof(Constants.SceneIndex.MAIN_SCENE): Play(); break;
                 case nameof(Constants.SceneIndex.GALLERY_SCENE): Gallery(); break;
                 case nameof(Constants.SceneIndex.SCENARIO_SCENE): Scenario(); break;
                 case nameof(Constants.SceneIndex.NARRATION_SCENE): Narration(); break;
+                case Obmelia.PlayScene.Beach.FishingSector.FishingTutorial.SceneName: FishingTutorialScene(); break;
             }
         }
 
@@ -155,7 +157,7 @@ namespace Obmelia.Host
 
         #region Play
 
-        static void Main()
+        static void Play()
         {
             var root = Root("Main");
             var canvas = Canvas(root.transform, "Canvas");

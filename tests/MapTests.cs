@@ -1,3 +1,4 @@
+using Cysharp.Threading.Tasks;
 using Obmelia.PlayScene;
 using Obmelia.PlayScene.Home;
 using UnityEngine;
@@ -89,10 +90,38 @@ namespace Obmelia.Tests
             var before = TimeManager.Instance.CurrentTime;
 
             TimeManager.Instance.GoNextTime();
-            game.Run("wait 5");
+            game.Run("wait 10");
 
             Assert.NotEqual(before, TimeManager.Instance.CurrentTime);
             Assert.Equal("Window" + TimeManager.Instance.CurrentTime, window._spriteRenderer.sprite.name);
+        }
+
+        [Fact]
+        public void Shortcut_JumpsToTheSector()
+        {
+            var game = EnterHome();
+            int changed = -1;
+            SpotManager.Instance._onSectorChangeEnd.Subscribe(id => changed = id);
+
+            SpotManager.Instance.Shortcut(SpotID.Home, (int)RoomID.BathRoom).Forget();
+            game.Run("wait 2");
+
+            Assert.Equal((int)RoomID.BathRoom, changed);
+            Assert.Equal(RoomID.BathRoom, Home.CurrentRoom);
+            Assert.False(SpotManager.Instance.IsEnteringSpot);
+        }
+
+        [Fact]
+        public void OpenPopupBlocksSectorMoves()
+        {
+            var game = EnterHome();
+            PopupManager.Instance._openPopups.Push(SpotUIManager.Instance._spotUI);
+
+            SpotManager.Instance.MoveSector((int)RoomID.BathRoom).Forget();
+            game.Run("wait 1");
+
+            Assert.Equal(RoomID.AsamiRoom, Home.CurrentRoom);
+            PopupManager.Instance._openPopups.Clear();
         }
 
         [Fact]

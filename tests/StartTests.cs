@@ -1,7 +1,9 @@
 using System.Linq;
+using Cysharp.Threading.Tasks;
 using GPM.UI.Components;
 using Obmelia.Host;
 using Obmelia.PlayScene;
+using Obmelia.PlayScene.CommonUI;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Utage;

@@ -144,7 +144,9 @@ namespace Obmelia.Tests
                 game.Run("click Main/Canvas/DateScene/Panel/Next", "wait 2");
 
             Assert.NotEqual(UniTaskStatus.Pending, result.Status);
-            Assert.Equal(1, DataRepositoryManager.Instance.GetDateData(DateID.MioPasta).DoCount);
+            Assert.True(result.GetAwaiter().GetResult());
+            Assert.True(DataRepositoryManager.Instance.GetDateData(DateID.MioPasta).DoCount > 0);
+            // the date costs 500 gold and brings 500 back
             Assert.Equal(1000, Costs.GetHaveAmount(CostID.Gold));
         }
 

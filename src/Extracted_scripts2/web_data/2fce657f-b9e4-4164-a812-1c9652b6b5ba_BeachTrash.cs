@@ -6,7 +6,7 @@ using UnityEngine.UI;
 
 namespace Obmelia.PlayScene.Beach.MainSector
 {
-    public class BeachTrash : SpotObject, IInitializable<int, BeachCleaning>
+    public partial class BeachTrash : SpotObject, IInitializable<int, BeachCleaning>
     {
         public BeachCleaning _cleaning;
         public int _hideCleanCount;

@@ -9,7 +9,7 @@ using Random = UnityEngine.Random;
 
 namespace Obmelia.PlayScene.Beach.MainSector
 {
-    public class BeachCleaning : MonoBehaviour, IInitializable<Beach>, IPlayDataApply, IDailyRefresh
+    public partial class BeachCleaning : MonoBehaviour, IInitializable<Beach>, IPlayDataApply, IDailyRefresh
     {
         [SerializeField]
         public BeachLevelTrash[] _eachLevelTrashes;
@@ -130,7 +130,7 @@ namespace Obmelia.PlayScene.Beach.MainSector
 
                         PlayerManager.Instance.InventoryManager.AddItemById(90);
                         var tween =
-                            EffectCanvas.GetRewardEffectWholeScreen(new List<Item>()
+                            EffectCanvas.GetRewardEffectWholeScreen(new List<Item.IItem>()
                             {
                                 PlayerManager.Instance.InventoryManager.GetItemById(100 + PlayerManager.Instance.PlayDataManager.Data.CleaningData.CleaningLevel),
                                 PlayerManager.Instance.InventoryManager.GetItemById(90),

@@ -63,14 +63,14 @@ namespace Obmelia.PlayScene
         [MethodImpl(MethodImplOptions.NoInlining)]
         public async UniTask PlayDate(DateID dateID)
         {
-            if(OdinSingleton<NizeModel>.Instance.MessageID == "nizeTutorial_startDate" || (OdinSingleton<NizeModel>.Instance.InputID == "nizeTutorial_playDate_no" || OdinSingleton<NizeModel>.Instance.InputID == "nizeTutorial_playDate_maybe") && dateID == DateID.Arian)
+            if(OdinSingleton<NizeModel>.Instance != null && (OdinSingleton<NizeModel>.Instance.MessageID == "nizeTutorial_startDate" || (OdinSingleton<NizeModel>.Instance.InputID == "nizeTutorial_playDate_no" || OdinSingleton<NizeModel>.Instance.InputID == "nizeTutorial_playDate_maybe") && dateID == DateID.Arian))
                 OdinSingleton<NizeModel>.Instance.EndNizeTutoSpritePose();
 
             IDate date = _dates[dateID];
 
             await date.InitStory();
 
-            ContentManager.I.ResetContent(ContentID.PeepHouse);
+            if (ContentManager.I != null) ContentManager.I.ResetContent(ContentID.PeepHouse);
 
             MainManager.I.InDate = true;
 
@@ -80,8 +80,8 @@ namespace Obmelia.PlayScene
 
             MainManager.I.InDate = false;
 
-            ContentManager.I.CurrentSelectedContent = ContentManager.I._contents[ContentID.PeepHouse];
-            PlayerController.I.CursorModeMove();
+            if (ContentManager.I != null) ContentManager.I.CurrentSelectedContent = ContentManager.I._contents[ContentID.PeepHouse];
+            if (PlayerController.I != null) PlayerController.I.CursorModeMove();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

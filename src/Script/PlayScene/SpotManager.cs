@@ -173,7 +173,7 @@ namespace Obmelia.PlayScene
                 return;
             }
 
-            if (await PlaySceneManager.Instance.ProcessBlockPopup())
+            if (await PlayManager.Instance.ProcessBlockPopup())
             {
                 return;
             }
@@ -205,7 +205,7 @@ namespace Obmelia.PlayScene
                 return;
             }
 
-            if (await PlaySceneManager.Instance.ProcessBlockPopup())
+            if (await PlayManager.Instance.ProcessBlockPopup())
             {
                 return;
             }
@@ -230,7 +230,7 @@ namespace Obmelia.PlayScene
 
         public async UniTask MoveSector(int sectorID)
         {
-            if (PlaySceneManager.Instance.IsBlockClick != BlockClickType.Passable)
+            if (PlayManager.Instance.IsBlockClick != BlockClickType.Passable)
             {
                 PopupManager.Instance.ShowAlertPopup("Change sector failed",
                     "Reason - Block click").Forget();
@@ -258,7 +258,7 @@ namespace Obmelia.PlayScene
 
                 return;
             }
-            if (await PlaySceneManager.Instance.ProcessBlockPopup())
+            if (await PlayManager.Instance.ProcessBlockPopup())
             {
                 PopupManager.Instance.ShowAlertPopup("Change sector failed",
                     "Reason - Block popup").Forget();
@@ -279,7 +279,7 @@ namespace Obmelia.PlayScene
 
         public async UniTask Shortcut(SpotID spotID, int sectorID)
         {
-            if (PlaySceneManager.Instance.IsBlockClick != BlockClickType.Passable)
+            if (PlayManager.Instance.IsBlockClick != BlockClickType.Passable)
             {
                 PopupManager.Instance.ShowAlertPopup("Shortcut failed",
                     "Reason - Block click").Forget();

@@ -212,10 +212,10 @@ namespace Obmelia.PlayScene
                 return false;
             }
 
-            if (PlaySceneManager.Instance.DarkSquareBelt.IsActivatedBelt == false)
+            if (PlayManager.Instance.DarkSquareBelt.IsActivatedBelt == false)
             {
                 await new PopupData().Info(LocalizeKey.AlertLocal, LocalizeKey.TreasureFail1_Local);
-                await PlaySceneManager.Instance.DarkSquareBelt.GoBottomBelt();
+                await PlayManager.Instance.DarkSquareBelt.GoBottomBelt();
 
                 return false;
             }

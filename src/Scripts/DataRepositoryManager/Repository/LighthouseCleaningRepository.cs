@@ -1,13 +1,12 @@
 using System;
 using System.Collections.Generic;
 using Newtonsoft.Json;
-using Obmelia.PlayScene;
 using UnityEngine;
 using System.Runtime.CompilerServices;
 
 namespace Obmelia
 {
-    public class LighthouseCleaningDTO : IDTO
+    public partial class LighthouseCleaningDTO : IDTO
     {
         public List<int> CleanedSwarmIDs = new();
         public bool CleanCompleted = false;
@@ -16,8 +15,6 @@ namespace Obmelia
         // scene-side state, not saved
         [JsonIgnore] public Dictionary<int, Transform> CleanPointTranCache = new();
         [JsonIgnore] public Action ClearLeftObjects = delegate { };
-        [JsonIgnore] public List<DialogueData> NightDialogue = new();
-        [JsonIgnore] public List<DialogueData> NoSprayDialogue = new();
 
         [MethodImpl(MethodImplOptions.AggressiveInlining)]
         public IDTO Clone()
@@ -29,8 +26,6 @@ namespace Obmelia
             dto.LastCleanCount = LastCleanCount;
             dto.CleanPointTranCache = CleanPointTranCache;
             dto.ClearLeftObjects = ClearLeftObjects;
-            dto.NightDialogue = NightDialogue;
-            dto.NoSprayDialogue = NoSprayDialogue;
 
             return dto;
         }

@@ -3,11 +3,10 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Runtime.CompilerServices;
 using Newtonsoft.Json;
-using Obmelia.PlayScene;
 
 namespace Obmelia
 {
-    public class MissionDTO : IDTO<MissionID>
+    public partial class MissionDTO : IDTO<MissionID>
     {
         public MissionID id;
         public MissionState State;
@@ -18,7 +17,6 @@ namespace Obmelia
         public string _missionName = "";
 
         // scene-side data, not saved
-        [JsonIgnore] public RewardSlotData[] Rewards = Array.Empty<RewardSlotData>();
         [JsonIgnore] public List<object> Properties = new();
 
         public MissionDTO() { }
@@ -30,7 +28,7 @@ namespace Obmelia
             if (stored == null) { id = missionID; return; }
             id = stored.id; State = stored.State; CompleteDay = stored.CompleteDay; Datas = stored.Datas;
             CharacterID = stored.CharacterID; _relatedSubjectId = stored._relatedSubjectId; _missionName = stored._missionName;
-            Rewards = stored.Rewards; Properties = stored.Properties;
+            Properties = stored.Properties;
         }
 
         [JsonIgnore] public MissionID _missionId => id;
@@ -49,7 +47,6 @@ namespace Obmelia
             set => State = value ? MissionState.Clear : MissionState.Activated;
         }
 
-        public RewardSlotData[] GetRewards(MissionID missionID) => new MissionDTO(missionID).Rewards;
         public CharacterID GetCharacterID(MissionID missionID) => new MissionDTO(missionID).CharacterID;
         public string GetHalfBody(MissionID missionID) => $"{GetCharacterID(missionID)}@ms_1@0@0";
 
@@ -90,7 +87,6 @@ namespace Obmelia
             dto.CharacterID = CharacterID;
             dto._relatedSubjectId = _relatedSubjectId;
             dto._missionName = _missionName;
-            dto.Rewards = Rewards;
             dto.Properties = new(Properties);
             return dto;
         }

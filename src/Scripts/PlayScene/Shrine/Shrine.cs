@@ -10,7 +10,7 @@ using UnityEngine.UI;
 
 namespace Obmelia.PlayScene.Shrine
 {
-    public class Shrine : Spot, ILocalizable, ITimelyRefresh
+    public partial class Shrine : Spot, ILocalizable, ITimelyRefresh
     {
         [SerializeField]
         public SerializedDictionary<SectorID, ShrineSector> _sectors;

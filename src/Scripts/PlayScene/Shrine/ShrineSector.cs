@@ -3,7 +3,7 @@ using UnityEngine;
 
 namespace Obmelia.PlayScene.Shrine
 {
-    public abstract class ShrineSector : Sector, IInitializable<Shrine, SectorID>
+    public abstract partial class ShrineSector : Sector, IInitializable<Shrine, SectorID>
     {
         public Shrine _shrine;
         public SectorID _sectorID;

@@ -7,7 +7,7 @@ using UnityEngine.UI;
 
 namespace Obmelia.PlayScene
 {
-    public class FishingResultUI : ClosableUI, IInitializable, IInitializable<FishID>, ILocalizable, ITimelyRefresh
+    public partial class FishingResultUI : ClosableUI, IInitializable, IInitializable<FishID>, ILocalizable, ITimelyRefresh
     {
         public enum State { None = -1, Showing = 1 }
 

@@ -7,7 +7,7 @@ using UnityEngine.UI;
 
 namespace Obmelia.PlayScene
 {
-    public class FishingUI : ClosableUI, IInitializable<Fishing>
+    public partial class FishingUI : ClosableUI, IInitializable<Fishing>
     {
         [SerializeField] public CanvasGroup _canvasGroup;
         [SerializeField] public GameObject _mainPanel;

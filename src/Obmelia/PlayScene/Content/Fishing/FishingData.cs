@@ -6,7 +6,7 @@ namespace Obmelia.PlayScene.Content.Fishing
     using System.Linq;
     using UnityEngine;
     
-    public class FishingData : MonoBehaviour
+    public partial class FishingData : MonoBehaviour
     {
         [SerializeField]
         public List<FishID> _availablefishIDs;

@@ -7,9 +7,4 @@ namespace Obmelia.PlayScene
     {
         public static void Log(object message, string channel = null) => Debug.Log(channel == null ? message : $"[{channel}] {message}");
     }
-
-    public enum BlockClickType
-    {
-        Passable, Blocked,
-    }
 }

@@ -35,8 +35,8 @@ namespace Obmelia
         {
             base.LoadData(data);
             if (data != null) return;
-            this.data[CostID.AP].Amount = PlayScene.Cost.AP.BaseMaxAmount;
-            this.data[CostID.Vitality].Amount = PlayScene.Cost.Vitality.BaseMaxAmount;
+            this.data[CostID.AP].Amount = 3; // AP.BaseMaxAmount
+            this.data[CostID.Vitality].Amount = 50; // Vitality.BaseMaxAmount
         }
     }
 }

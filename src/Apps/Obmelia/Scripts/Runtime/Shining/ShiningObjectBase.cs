@@ -91,7 +91,7 @@ namespace Obmelia.PlayScene
         public void OnPointerClick(PointerEventData eventData)
         {
             Debug.Log("OnPointerClick");
-            ShiningObjectHandler.Click(this);
+            if (ShiningObjectHandler._shiningObjectDatas != null) ShiningObjectHandler.Click(this);
         }
 
         #endregion // IPointerClickHandler

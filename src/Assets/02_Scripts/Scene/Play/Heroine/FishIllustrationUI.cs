@@ -9,23 +9,23 @@ using UnityEngine.UI;
 
 namespace Obmelia.PlayScene
 {
-    public class FishIllustration : ClosableUI, IInitializable, ISubscriber, ILocalizable
+    public partial class FishIllustration : ClosableUI, IInitializable, ISubscriber, ILocalizable
     {
-        [SerializeField] private CanvasGroup _canvasGroup;
-        [SerializeField] private Image _dimImage;
-        [SerializeField] private Button _closeButton;
+        [SerializeField] public CanvasGroup _canvasGroup;
+        [SerializeField] public Image _dimImage;
+        [SerializeField] public Button _closeButton;
 
         [Space]
-        [SerializeField] private Text _titleText;
-        [SerializeField] private Text _progressText;
+        [SerializeField] public Text _titleText;
+        [SerializeField] public Text _progressText;
 
         [Space]
-        [SerializeField] private FishIllustrationSlotLine _slotLinePrefab;
-        [SerializeField] private RectTransform _lineParent;
-        [SerializeField] private Transform _linePoolParent;
+        [SerializeField] public FishIllustrationSlotLine _slotLinePrefab;
+        [SerializeField] public RectTransform _lineParent;
+        [SerializeField] public Transform _linePoolParent;
 
         [Space]
-        [SerializeField] private FishIllustrationPopup _fishIllustrationPopup;
+        [SerializeField] public FishIllustrationPopup _fishIllustrationPopup;
 
         public readonly ObjectPool<FishIllustrationSlotLine> SlotLinePool = new(nameof(_slotLinePrefab), objectWillReturn: v =>
         {
@@ -183,7 +183,7 @@ namespace Obmelia.PlayScene
 
         public bool Refresh()
         {
-            var playData = GameManager.PlayData.HeroineSheet.PlayData;
+            var playData = FishMaster.Instance.PlayData;
 
             var allList = playData.ReactiveAllFishIDList.Value.AsEnumerable()
                 .Where(v => v != FishID.Unknown);

@@ -161,7 +161,7 @@ namespace Obmelia.PlayScene.Content.Fishing
 
         public override void EndContent()
         {
-            ContentManager.Instance.CurrentContent.IsEnd = true;
+            IsEnd = true;
             Managers.AudioManager.PlayBGM("General_LOOP");
         }
 
@@ -293,7 +293,7 @@ namespace Obmelia.PlayScene.Content.Fishing
 
         public void RefreshTimely()
         {
-            var contentValues = ContentManager.Instance.CurrentContent.Values;
+            var contentValues = Values;
 
             contentValues.Clear();
 

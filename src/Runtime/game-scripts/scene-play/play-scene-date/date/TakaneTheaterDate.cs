@@ -215,7 +215,7 @@ namespace Obmelia.PlayScene.Date
             await Game.Manager.ScreenEffectManager.BlackFadeIn(1f);
             Game.Manager.UIManager.ClosePopupUI<PlaySceneMenuUI>();
             Game.Manager.DialogueManager.Close();
-            await Game.Manager.ScreenEffectManager.CameraTransition(PlaySceneManager.CameraFocusLive);
+            await Game.Manager.ScreenEffectManager.CameraTransition(PlayManager.CameraFocusLive);
         }
 
         public async UniTask OpenGratherWheel()

@@ -4,38 +4,37 @@ using Obmelia;
 using Obmelia.Settings;
 using Obmelia.PlayScene.Content;
 using Obmelia.PlayScene.Content.Fishing;
-using Obmelia.SaveData;
 using UnityEngine;
 using UnityEngine.UI;
 
 namespace Obmelia.PlayScene
 {
-    public class FishIllustrationPopup : ClosableUI, IInitializable<FishIllustration>, IInitializable<FishID>, ILocalizable
+    public partial class FishIllustrationPopup : ClosableUI, IInitializable<FishIllustration>, IInitializable<FishID>, ILocalizable
     {
-        [SerializeField] private Button _closeButton;
+        [SerializeField] public Button _closeButton;
 
         [Space]
-        [SerializeField] private Text _nameText;
-        [SerializeField] private GameObject _irochiIcon;
-        [SerializeField] private Image _fishImage;
+        [SerializeField] public Text _nameText;
+        [SerializeField] public GameObject _irochiIcon;
+        [SerializeField] public Image _fishImage;
 
         [Space]
-        [SerializeField] private Text _sellPriceText;
+        [SerializeField] public Text _sellPriceText;
 
         [Space]
-        [SerializeField] private Text _catchPointTitleText;
-        [SerializeField] private SerializedDictionary<FishCatchPoint, Sprite> _catchPointSprites = new();
-        [SerializeField] private Image _catchPointImage;
-        [SerializeField] private Text _catchPointText;
+        [SerializeField] public Text _catchPointTitleText;
+        [SerializeField] public SerializedDictionary<FishCatchPoint, Sprite> _catchPointSprites = new();
+        [SerializeField] public Image _catchPointImage;
+        [SerializeField] public Text _catchPointText;
 
-        [SerializeField] private Text _sizeTitleText;
-        [SerializeField] private SerializedDictionary<FishSize, Sprite> _fishSizeSprites = new();
-        [SerializeField] private Image _sizeImage;
-        [SerializeField] private Text _sizeText;
+        [SerializeField] public Text _sizeTitleText;
+        [SerializeField] public SerializedDictionary<FishSize, Sprite> _fishSizeSprites = new();
+        [SerializeField] public Image _sizeImage;
+        [SerializeField] public Text _sizeText;
 
-        [SerializeField] private Text _rankTitleText;
-        [SerializeField] private SerializedDictionary<FishRank, Sprite> _rankSprites = new();
-        [SerializeField] private Image _rankImage;
+        [SerializeField] public Text _rankTitleText;
+        [SerializeField] public SerializedDictionary<FishRank, Sprite> _rankSprites = new();
+        [SerializeField] public Image _rankImage;
 
         public FishIllustration _fishIllustration;
 
@@ -51,7 +50,7 @@ namespace Obmelia.PlayScene
             this.gameObject.SetActive(true);
 
             var master = FishMaster.Instance;
-            var playData = GameManager.PlayData.HeroineSheet.PlayData;
+            var playData = FishMaster.Instance.PlayData;
             var fishData = master.GetFish(fishID);
             var fishRank = playData.GetCalculateFishRank(fishID);
 

@@ -6,13 +6,13 @@ using UnityEngine.UI;
 
 namespace Obmelia.PlayScene
 {
-    public class FishIllustrationSlot : AdvButton, IInitializable<FishID>
+    public partial class FishIllustrationSlot : AdvButton, IInitializable<FishID>
     {
-        [SerializeField] private Image _selectImage;
+        [SerializeField] public Image _selectImage;
 
         [Space]
-        [SerializeField] private Image _badgeImage;
-        [SerializeField] private Image _image;
+        [SerializeField] public Image _badgeImage;
+        [SerializeField] public Image _image;
 
         public FishID _fishID = FishID.Unknown;
         public FishID FishID { get => _fishID; set => Init(value); }

@@ -9,7 +9,7 @@ namespace Obmelia.PlayScene
     {
         [SerializeField] public CanvasGroup CanvasGroup;
 
-        [SerializeField] private FishIllustrationSlot[] _slots;
+        [SerializeField] public FishIllustrationSlot[] _slots;
         public int SlotCount => _slots.Length;
 
         public void Init(FishIllustration fishIllustration, List<FishID> fishIDs)
@@ -21,6 +21,7 @@ namespace Obmelia.PlayScene
                 _slots[i].Init(FishID.Unknown);
                 _slots[i].gameObject.SetActive(true);
 
+                _slots[i].onPointerDown.RemoveAllListeners();
                 _slots[i].onPointerDown.AddListener(() => fishIllustration.ShowPopup(_slots[index]));
             }
 

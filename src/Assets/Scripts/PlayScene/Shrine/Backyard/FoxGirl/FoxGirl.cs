@@ -2,9 +2,6 @@ using System;
 using System.Collections.Generic;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
-using DG.Tweening.Core;
-using DG.Tweening.Core.Easing;
-using DG.Tweening.Plugins.Options;
 using Obmelia.PlayScene.Shrine;
 using Spine.Unity;
 using UnityEngine;
@@ -13,7 +10,7 @@ using Random = UnityEngine.Random;
 
 namespace Obmelia.PlayScene.Shrine.Backyard.FoxGirl
 {
-    public class FoxGirl : SpotObject, ITimelyRefresh, IPointerEnterHandler, IPointerExitHandler, IPointerClickHandler
+    public partial class FoxGirl : SpotObject, ITimelyRefresh, IPointerEnterHandler, IPointerExitHandler, IPointerClickHandler
     {
         public Tween _tween;
 

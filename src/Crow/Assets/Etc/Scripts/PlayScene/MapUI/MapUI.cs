@@ -63,12 +63,14 @@ namespace Obmelia.PlayScene
 
         public void ShowMapUI()
         {
+            _mapUI.gameObject.SetActive(true);
             _mapUI.OpenUI().Forget();
         }
 
         public void HideMapUI()
         {
             _mapUI.CloseUI().Forget();
+            _mapUI.gameObject.SetActive(false);
         }
 
         public void RefreshTimely()

@@ -4,7 +4,7 @@ using UnityEngine.EventSystems;
 
 namespace Obmelia.PlayScene.Beach.MainSector.OldMan
 {
-    public class BeachOldMan : SpotObject, IInitializable<BeachCleaning>, ITimelyRefresh, IPointerEnterHandler, IPointerExitHandler, IPointerClickHandler
+    public partial class BeachOldMan : SpotObject, IInitializable<BeachCleaning>, ITimelyRefresh, IPointerEnterHandler, IPointerExitHandler, IPointerClickHandler
     {
         [SerializeField] public GameObject _bubble;
 

@@ -1,0 +1,157 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Cysharp.Threading.Tasks;
+using Obmelia.PlayScene.CommonUI;
+using Obmelia.PlayScene.Mission;
+using SheetNames;
+using UnityEngine;
+
+namespace Obmelia.PlayScene
+{
+    // The mission classes by ID and the steps they go through: activate -> play (running) -> complete -> reward
+    public partial class MissionManager
+    {
+        // The shrine treasure story: each step starts when the one before it ends
+        public static readonly MissionID[] TreasureChain =
+        {
+            MissionID.Treasure_Start, MissionID.Treasure_Talk_About_Obmelia_Shrine, MissionID.Treasure_Meet_Haruko,
+            MissionID.Treasure_Fix_Ema, MissionID.Treasure_Noti_End_1,
+        };
+
+        // Story steps that wait for the player (items to bring) before they end
+        public static readonly MissionID[] StepsWithGoal = { MissionID.Treasure_Fix_Ema };
+
+        static readonly Dictionary<MissionID, Func<MissionBase>> Classes = new()
+        {
+            { MissionID.Treasure_Start, () => new TreasureStart() },
+            { MissionID.Treasure_Talk_About_Obmelia_Shrine, () => new TreasureTalkAboutObmeliaShrine() },
+            { MissionID.Treasure_Meet_Haruko, () => new TreasureMeetHaruko() },
+            { MissionID.Treasure_Fix_Ema, () => new TreasureFixEma() },
+            { MissionID.Treasure_Noti_End_1, () => new TreasureNotiEnd1() },
+            { MissionID.Asami_Clam_Chowder, () => new AsamiClamChowderMission() },
+            { MissionID.Mio_Find_Rabbit_1, () => new Mission.MioFindRabbit1Mission.MioFindRabbit1Mission() },
+        };
+
+        Dictionary<MissionID, IMission> _missions;
+
+        public IReadOnlyDictionary<MissionID, IMission> Missions => _missions ??= Classes.ToDictionary(p => p.Key, p =>
+        {
+            var mission = p.Value();
+            mission.Init(p.Key);
+            mission.EnsureSummary();
+            return (IMission)mission;
+        });
+
+        public static List<MissionBase> MissionCollection => Instance.Missions.Values.OfType<MissionBase>().ToList();
+
+        public IMission GetMission(MissionID missionID) => Missions.TryGetValue(missionID, out var mission) ? mission : null;
+
+        public bool ActivateMission(MissionID missionID)
+        {
+            var mission = GetMission(missionID);
+            if (mission == null || GetState(missionID) != MissionState.None) return false;
+            if (!mission.Activate()) return false;
+            SetMissionState(missionID, MissionState.Activated);
+            CommonUIManager.Instance?.SetActiveMissionBadge(true);
+            return true;
+        }
+
+        public async UniTask PlayMission(MissionID missionID)
+        {
+            var mission = GetMission(missionID);
+            if (mission == null || !IsRunning(missionID)) return;
+            SetMissionState(missionID, MissionState.Running);
+            await mission.Play();
+            // a story step without a goal of its own ends with its scene
+            if (mission is ITreasureMission && !StepsWithGoal.Contains(missionID)) await CompleteMission(missionID);
+        }
+
+        public static bool IsRunning(MissionID missionID) => GetState(missionID) is MissionState.Activated or MissionState.Running or MissionState.Doing;
+
+        // Completes a running mission whose goal is met, hands out its rewards and starts the next story step
+        public async UniTask<bool> CompleteMission(MissionID missionID)
+        {
+            var mission = GetMission(missionID);
+            if (mission == null || !IsRunning(missionID)) return false;
+            if (!await mission.Complete()) return false;
+
+            SetMissionState(missionID, MissionState.Completed);
+            var rewards = (mission.Rewards ?? Array.Empty<RewardSlotData>()).ToList();
+            if (rewards.Count > 0)
+            {
+                var popup = UIManager.Find<RewardPopup>();
+                if (CommonUIManager.Instance != null && CommonUIManager.Instance._rewardPopup != null)
+                    await CommonUIManager.Instance.ShowRewardPopup(rewards);
+                else if (popup != null) await popup.ShowPopup(rewards);
+                else rewards.ForEach(r => r.Grant());
+            }
+            SetMissionState(missionID, MissionState.Rewarded);
+            mission.Deactivate();
+            OnMissionCleared?.Invoke();
+
+            int step = Array.IndexOf(TreasureChain, missionID);
+            if (step >= 0 && step + 1 < TreasureChain.Length && ActivateMission(TreasureChain[step + 1]))
+                await PlayMission(TreasureChain[step + 1]);
+            return true;
+        }
+
+        public void EndMission(MissionID missionID) => CompleteMission(missionID).Forget();
+
+        // The panel's view of a mission: its summary, or one built from the table when the mission keeps none
+        public MissionSummaryData GetSummaryData(MissionID missionID)
+        {
+            var mission = GetMission(missionID);
+            var summary = mission?.SummaryData ?? new MissionSummaryData($"Mission.{missionID}");
+            summary._kind = DataManager.Mission.TableDict.TryGetValue(missionID, out var row) ? row.Type : MissionType.Collect;
+            if (summary.ProgressDatas == null || summary.ProgressDatas.Count == 0)
+                summary.ProgressDatas = new List<MissionProgressData> { new($"Mission.{missionID}.Goal", HasFinished(missionID), 0) };
+            if (summary.RewardData.Length == 0 && mission?.Rewards != null) summary.RewardData = mission.Rewards;
+            return summary;
+        }
+
+        // New game: the treasure story begins; later calls resume nothing (the states are saved)
+        public void ApplyPlayData()
+        {
+            if (TreasureChain.All(id => GetState(id) == MissionState.None)) ActivateMission(TreasureChain[0]);
+        }
+
+        // Each time slot: started missions begin, missions whose conditions now hold start, the next story step plays, running missions update
+        public void TimelyProcess()
+        {
+            // missions that started in an earlier slot begin now
+            foreach (var pair in Missions)
+                if (GetState(pair.Key) == MissionState.Activated && !TreasureChain.Contains(pair.Key)) PlayMission(pair.Key).Forget();
+            foreach (var pair in Missions)
+                if (GetState(pair.Key) == MissionState.None && pair.Value.CanSet) ActivateMission(pair.Key);
+            for (int i = 1; i < TreasureChain.Length; i++)
+                if (GetState(TreasureChain[i]) == MissionState.None && HasFinished(TreasureChain[i - 1])) ActivateMission(TreasureChain[i]);
+            var step = TreasureChain.FirstOrDefault(id => GetState(id) == MissionState.Activated);
+            if (step != MissionID.None) PlayMission(step).Forget();
+            foreach (var pair in Missions)
+                if (pair.Value is ITimelyProcess timely && IsRunning(pair.Key)) timely.TimelyProcess();
+        }
+    }
+
+    // The play scene's side of the mission manager: its phases and the game signals the missions wait for
+    public class MissionHandler : MonoBehaviour, ISubscriber, IPlayDataApply, ITimelyProcess
+    {
+        // A play scene starts with a fresh mission manager (the listeners of the last scene are gone)
+        public void Awake()
+        {
+            Singleton<MissionManager>._instance = null;
+            GameSystem.Reset();
+        }
+
+        public void SubscribeObserver()
+        {
+            var game = GameSystem.Instance;
+            SpotManager.Instance?.OnSectorChangeEnd.Subscribe(new Observer<int> { _name = nameof(MissionHandler), _action = game.SectorProcessManager.NotifyStartSector });
+            ItemManager.Instance?.OnItemIHaveIncrease.Subscribe(new Observer<ItemID> { _name = nameof(MissionHandler), _action = game.PlayerInventoryManager.NotifyGetItem });
+        }
+
+        public void ApplyPlayData() => MissionManager.Instance.ApplyPlayData();
+
+        public void TimelyProcess() => MissionManager.Instance.TimelyProcess();
+    }
+}

@@ -1,0 +1,40 @@
+using System;
+using Cysharp.Threading.Tasks;
+using DG.Tweening;
+using UnityEngine;
+
+namespace Obmelia.PlayScene
+{
+    // The play camera: which sector it shows (kept by SpotManager), zoom and shake.
+    public class CameraController : Singleton<CameraController>
+    {
+        public const float DefaultSize = 5f;
+
+        // Facing of the camera in the scene plane.
+        public static Vector2 Angle => Camera.main != null ? (Vector2)Camera.main.transform.right : Vector2.right;
+
+        public SectorID CurrentSector => (SectorID)SpotManager.Instance.CurrentSector;
+
+        public void SwitchSectorInstant(SectorID sectorID) => SpotManager.Instance.ChangeSector((int)sectorID);
+
+        public async UniTask SwitchSectorWithOutLineUI(SectorID sectorID) => await SpotManager.Instance.MoveSector((int)sectorID);
+
+        public Tween Zoom(float size = DefaultSize, float duration = 0.5f)
+        {
+            var camera = Camera.main;
+            if (camera == null) return null;
+            return DOTween.To(() => camera.orthographicSize, value => camera.orthographicSize = value, size, duration);
+        }
+
+        public Tween TimedShake(float duration = 0.3f, float strength = 0.2f, Action onComplete = null)
+        {
+            var camera = Camera.main;
+            if (camera == null)
+            {
+                onComplete?.Invoke();
+                return null;
+            }
+            return camera.transform.DOShakePosition(duration, strength).OnComplete(() => onComplete?.Invoke());
+        }
+    }
+}

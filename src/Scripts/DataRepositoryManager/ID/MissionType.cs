@@ -1,0 +1,4 @@
+namespace Obmelia.PlayScene
+{
+    public enum MissionType { Heroine, Collect, TalkTime, Treasure }
+}

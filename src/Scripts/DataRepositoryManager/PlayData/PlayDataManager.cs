@@ -1,0 +1,25 @@
+namespace Obmelia.PlayScene
+{
+    // Play data of the hotel, the bottom bar and the contents.
+    public partial class PlayDataManager
+    {
+        public static PlayDataManager Instance { get; } = new();
+        public static PlayDataManager I => Instance;
+
+        public readonly SystemSaveData MainSystemSaveData = new();
+        public readonly WorldData World = new();
+        public int CurrentContentID;
+
+        public class SystemSaveData
+        {
+            public bool IsActiveFishIllustrationButton;
+        }
+
+        public class WorldData
+        {
+            public SectorID Sector = SectorID.None;
+            public bool SkipNextFade;
+            public bool IsNextSectorMove;
+        }
+    }
+}

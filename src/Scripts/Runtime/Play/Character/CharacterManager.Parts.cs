@@ -1,0 +1,59 @@
+using System.Linq;
+
+namespace Obmelia.PlayScene
+{
+    // The heroines' schedule: each time slot rolls where a heroine stays (asleep at night), applies her pattern and shows her;
+    // entering a spot shows them too; a new day clears today's gifts and talks and the pattern history
+    public partial class CharacterManager : ISubscriber, ITimelyProcess, IDailyRefresh, IPlayDataApply
+    {
+        // Where a body may be set by the schedule: All = fixed (never re-set), InMenu / InGame = free
+        public enum Status { None, All, InMenu, InGame }
+
+        // Asami's place in the scene (events look it up)
+        public Character AsamiManager => _characters != null && _characters.TryGetValue(CharacterID.Asami, out var asami) ? asami : null;
+
+        public void SetCharacterSpot(CharacterID characterID, SpotID spotID, int sector, SetPointID setPoint) =>
+            SetCharacterSpot(characterID, spotID, sector, (int)setPoint);
+
+        // the heroines show with the spot the player enters
+        public void SubscribeObserver()
+        {
+            if (SpotManager.Instance != null)
+                SpotManager.Instance.OnSpotEnter.Subscribe(new Observer<SpotID> { _name = nameof(CharacterManager), _action = _ => ShowCharacter() });
+        }
+
+        public void TimelyProcess()
+        {
+            if (_dailyPatternHistory == null) ResetPatternHistory();
+            _currentCharacterSectorType ??= new();
+            foreach (var id in _characters.Keys.ToList())
+            {
+                _dailyPatternHistory.TryAdd(id, new());
+                _currentCharacterSectorType[id] = RollSectorType();
+            }
+            CalculateCharacterPattern();
+            ApplyPlayData();
+            ShowCharacter();
+        }
+
+        public void RefreshDaily()
+        {
+            ResetTodayData();
+            ResetPatternHistory();
+        }
+
+        // Night: asleep; else one of the rooms by their weights
+        public SetSectorType RollSectorType()
+        {
+            if (TimeManager.Instance != null && TimeManager.Instance.CurrentTime == TimeID.Night) return SetSectorType.NoShow;
+            var rooms = SetSectorRandomDatas.Where(pair => pair.Key != SetSectorType.NoShow).ToList();
+            var roll = UnityEngine.Random.Range(0f, rooms.Sum(pair => pair.Value.Weight));
+            foreach (var pair in rooms)
+            {
+                if (roll < pair.Value.Weight) return pair.Key;
+                roll -= pair.Value.Weight;
+            }
+            return rooms[^1].Key;
+        }
+    }
+}

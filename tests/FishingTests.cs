@@ -1,0 +1,123 @@
+using System.Linq;
+using Obmelia.PlayScene;
+using Obmelia.PlayScene.Content.Fishing;
+using Xunit;
+
+namespace Obmelia.Tests
+{
+    // Fishing at the beach (throw, bite, hook, catch), the catch result card, the rare-colour fish and the fish book
+    public class FishingTests
+    {
+        const string Chair = "click Main/FishingSector/Chair";
+        const string Throw = "click Main/Canvas/BeachFishingUI/Panel/Throw";
+        const string Water = "click Main/BeachFishing/Water";
+
+        static Host.Game StartFishing(float catchRate)
+        {
+            var game = TestHost.StartPlay();
+            PlayData.TodayClearFishingCount = 0;
+            foreach (var rank in Fishing.CatchRates.Keys.ToList()) Fishing.CatchRates[rank] = catchRate;
+            game.Run(Chair, "wait 1");
+            return game;
+        }
+
+        static int Caught => DataRepositoryManager.Instance.GetFishingDatas().Values.Sum(dto => dto.CatchAmount);
+
+        static Fishing Beach => Host.Game.Require("Main/BeachFishing").GetComponent<Fishing>();
+
+        [Fact]
+        public void ThrowAndHookWhileTheFishBites_CatchesItAndShowsItsCard()
+        {
+            var game = StartFishing(1f);
+            var vitality = CostManager.Instance.GetHaveAmount(CostID.Vitality);
+
+            game.Run(Throw, "wait 2");
+            Assert.Equal(BaitState.STOP_NEAR_TARGET, Beach.State);
+            var fish = (Fish)Beach.Target;
+            game.Run(Water, "wait 5");
+
+            Assert.Equal(1, Caught);
+            Assert.Equal(1, DataRepositoryManager.Instance.GetFishingData(fish.ID).CatchAmount);
+            Assert.Equal(vitality - Fishing.NeedVitality, CostManager.Instance.GetHaveAmount(CostID.Vitality));
+            Assert.Equal(1, PlayData.TodayClearFishingCount);
+            Assert.Contains(LocalizeManager.LocalizeText($"FISH_{fish.ID}"), Host.Game.Look());
+            Assert.Equal(BaitState.NONE, Beach.State);
+        }
+
+        [Fact]
+        public void HookMissedByRank_TheFishEscapes()
+        {
+            var game = StartFishing(0f);
+            game.Run(Throw, "wait 2", Water, "wait 5");
+
+            Assert.Equal(0, Caught);
+            Assert.Equal(Beach._maxFishCount, Beach._activateFishes.Count);
+        }
+
+        [Fact]
+        public void PullingBeforeTheBite_ReturnsTheBaitEmpty()
+        {
+            var game = StartFishing(1f);
+            game.Run(Throw, "wait 0.6", Water, "wait 6");
+
+            Assert.Equal(0, Caught);
+            Assert.Equal(BaitState.NONE, Beach.State);
+        }
+
+        [Fact]
+        public void NotEnoughVitality_RefusesTheThrow()
+        {
+            var game = StartFishing(1f);
+            CostManager.Instance.SetCost(CostID.Vitality, Fishing.NeedVitality - 1);
+
+            game.Run(Throw, "wait 2");
+
+            Assert.Equal(BaitState.NONE, Beach.State);
+            Assert.Equal(Fishing.NeedVitality - 1, CostManager.Instance.GetHaveAmount(CostID.Vitality));
+        }
+
+        [Fact]
+        public void DailyCatchCapReached_RefusesTheThrow()
+        {
+            var game = StartFishing(1f);
+            PlayData.TodayClearFishingCount = GameManager.GlobalFishingLevelEffect.MaxClearCount;
+
+            game.Run(Throw, "wait 2");
+
+            Assert.Equal(BaitState.NONE, Beach.State);
+        }
+
+        [Fact]
+        public void RareColourFish_AreVariantsOfTheirFish()
+        {
+            TestHost.StartPlay();
+            var handler = FishingHandler.Instance;
+
+            Assert.True(handler.IsIrochi(FishID.Marlin2));
+            Assert.False(handler.IsIrochi(FishID.Marlin));
+            Assert.Equal(FishID.Marlin, handler.NonIrochiFishID(FishID.Marlin2));
+            Assert.Equal(handler.GetFishData(FishID.Marlin).SellPrice * 3, handler.GetFishData(FishID.Marlin2).SellPrice);
+            Assert.Equal("Garbage_badge", handler.GetBadgeImageName(FishID.Boots));
+            // without the UnlockIrochi skill a fish never turns rare
+            Assert.Equal(FishID.Mackerel, Beach.RollIrochi(FishID.Mackerel));
+        }
+
+        [Fact]
+        public void FishBook_ListsTheCaughtFishAndDetailsTheClickedOne()
+        {
+            var game = StartFishing(1f);
+            game.Run(Throw, "wait 2", Water, "wait 5", "click Main/Canvas/BeachFishingResult/Panel/Card/Close", "wait 1");
+            var fish = DataRepositoryManager.Instance.GetFishingDatas().Single(pair => pair.Value.CatchAmount > 0).Key;
+
+            game.Run("click Main/Canvas/FishBookButton", "wait 1");
+            Assert.Contains($"1 / {FishingHandler.Instance._fishes.Count}", Host.Game.Look());
+
+            var slot = UnityEngine.Object.FindObjectsOfType<FishIllustrationSlot>().Single(s => s.FishID == fish);
+            Assert.True(UnityEngine.EventSystems.PointerInput.Click(slot.gameObject));
+            game.Run("wait 1");
+            var look = Host.Game.Look();
+            Assert.Contains(FishingHandler.Instance.GetFishData(fish).Size.ToString(), look);
+            Assert.Contains($"{FishingHandler.Instance.GetFishData(fish).SellPrice:N0} G", look);
+        }
+    }
+}
