@@ -34,7 +34,7 @@ namespace Obmelia.Host
             PlatformConnector.Connect().Forget();
             OptionManager.LoadOptionSetting().Forget();
             PlaySceneHandler.DataCheck();
-            FrameLoop.RunSeconds(SettleSeconds);
+            FrameLoop.RunSeconds(2 * SettleSeconds);
         }
 
         public string Execute(string line)

@@ -57,6 +57,11 @@ namespace Obmelia.Host
 
             var engine = Add<AdvEngine>(root.transform, "AdvEngine");
             engine.gameObject.AddComponent<ObmeliaCustomCommandManager>();
+            var asami = Add<AdvGraphicObjectSpineMecanim>(engine.transform, "Asami");
+            asami.skeletonMecanim = asami.gameObject.AddComponent<Spine.Unity.SkeletonMecanim>();
+            asami.skeletonMecanim.skeletonDataAsset = ScriptableObject.CreateInstance<Spine.Unity.SkeletonDataAsset>();
+            asami.skeletonMecanim.skeletonDataAsset.GetSkeletonData(true).Animations.Add(new Spine.Animation("smile", 1.5f));
+            asami.spineAnimationDatas = new() { new SpineAnimationData { name = "smile" } };
             root.AddComponent<ScenarioManager>()._advEngine = engine;
             root.SetActive(true);
             pooler.Init();
@@ -78,6 +83,7 @@ namespace Obmelia.Host
             handler._logoPanel = Go(canvas, "Logo");
             handler._titlePanel = Go(canvas, "Menu");
             handler._titlePanel.AddComponent<CanvasGroup>().alpha = 0f;
+            handler._titlePanel.SetActive(false);
             handler._newGameButton = TitleButton(handler._titlePanel.transform, "NewGame");
             handler._loadGameButton = TitleButton(handler._titlePanel.transform, "LoadGame");
             handler._galleryButton = TitleButton(handler._titlePanel.transform, "Gallery");
@@ -133,6 +139,7 @@ namespace Obmelia.Host
                 ui._slotTexts.Add(slot.label);
             }
             ui._closeButton = TitleButton(ui._mainPanel.transform, "Close");
+            ui._mainPanel.SetActive(false);
             return ui;
         }
 
@@ -147,8 +154,9 @@ namespace Obmelia.Host
             popup._inputField.onEndEdit.AddListener(_ => popup.OnInputFieldEndEdit());
             popup._guideText = Label(panel, "Guide", "");
             popup._announceText = Label(panel, "Announce", "");
-            popup._submitButton = TitleButton(panel, "Submit");
-            popup._submitButtonText = popup._submitButton.GetComponentInChildren<Text>();
+            var submit = TitleButton(panel, "Submit");
+            popup._submitButton = submit;
+            popup._submitButtonText = submit.label;
             popup._mainPanel.SetActive(false);
             return popup;
         }

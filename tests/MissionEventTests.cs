@@ -78,7 +78,9 @@ namespace Obmelia.Tests
             game.Run("wait 1");
             Assert.False(Missions.HasFinished(MissionID.Treasure_Fix_Ema));
 
-            ItemManager.Instance.IncreaseIHave(ItemID.Special_Wood_Piece, 3);
+            var wood = DataRepositoryManager.Instance.GetItemData(ItemID.Special_Wood_Piece);
+            wood.IHave += 3;
+            DataRepositoryManager.Instance.UpdateItemData(wood);
             GameSystem.Instance.HeroineManager.StartTalk();
             game.Run("wait 2");
             Assert.True(Missions.HasFinished(MissionID.Treasure_Fix_Ema));

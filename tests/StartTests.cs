@@ -24,7 +24,7 @@ namespace Obmelia.Tests
             Assert.Contains("GALLERY_EVENT", AdvScenarioData.Shared.Labels);
             Assert.Equal(Constants.SceneIndex.TITLE_SCENE, Current);
             Assert.True(GameObject.Find("Title/Canvas/Logo").activeSelf);
-            Assert.False(GameObject.Find("Title/Canvas/Menu").activeSelf);
+            Assert.Null(GameObject.Find("Title/Canvas/Menu"));
         }
 
         [Fact]

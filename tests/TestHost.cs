@@ -14,6 +14,7 @@ namespace Obmelia.Tests
         public static Game Start(string dataPath = null)
         {
             FrameLoop.Reset();
+            System.Threading.SynchronizationContext.SetSynchronizationContext(null); // as in the player: the runner does not await async void handlers left waiting for input
             Singleton<DataRepositoryManager>._instance = null;
             Singleton<ModelManager>._instance = null;
             var game = new Game(dataPath ?? NewDataPath());

@@ -140,6 +140,7 @@ namespace Obmelia.PlayScene
             IsEventMode = true;
             IsEventShowing = true;
 
+            Ensure(eventID);
             await _concreteEvents[eventID].Play();
         }
 

@@ -136,9 +136,9 @@ public class Button2Popup : ClosableUI, IInitializable, IInitializable<Button2Po
 
                 Debug.Log("pang");
 
-                ObjectPool.Destroy(_contentPanel);
+                _contentPanel.SetActive(false);
             })
-            .AppendCallback(() => _dimImageButton.interactable = true);
+            .AppendCallback(() => { _dimImageButton.interactable = true; gameObject.SetActive(false); });
 
         return sequence;
     }

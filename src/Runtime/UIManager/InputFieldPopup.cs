@@ -160,8 +160,8 @@ public class InputFieldPopup : ClosableUI, IInitializable, IInitializable<InputF
         var sequence = GetManagedSequence()
             .AppendCallback(() => _dimImageButton.interactable = false)
             .Append(_canvasGroup.DOFade(0, 0.3f))
-            .AppendCallback(() => ObjectPool.Destroy(_contentPanel))
-            .AppendCallback(() => _dimImageButton.interactable = true);
+            .AppendCallback(() => _contentPanel.SetActive(false))
+            .AppendCallback(() => { _dimImageButton.interactable = true; gameObject.SetActive(false); });
 
         return sequence;
     }

@@ -144,8 +144,8 @@ public class SelectionPopup : ClosableUI, IInitializable, IInitializable<Selecti
         var sequence = GetManagedSequence()
             .AppendCallback(() => _dimImageButton.interactable = false)
             .Append(_canvasGroup.DOFade(0, 0.2f))
-            .AppendCallback(() => ObjectPool.Destroy(_contentPanel))
-            .AppendCallback(() => _dimImageButton.interactable = true);
+            .AppendCallback(() => _contentPanel.SetActive(false))
+            .AppendCallback(() => { _dimImageButton.interactable = true; gameObject.SetActive(false); });
 
         return sequence;
     }

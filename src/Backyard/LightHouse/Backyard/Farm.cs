@@ -79,8 +79,9 @@ namespace Obmelia.PlayScene.LightHouse.Backyard
 
         public void RefreshTimely()
         {
-            bool OutsideCompleted() => BackyardScene._LightHouseScene._sectors[(int)SectorID.Outside]._cleaning.CleanCompleted();
-            bool InsideCompleted() => BackyardScene._LightHouseScene._sectors[(int)SectorID.Inside]._cleaning.CleanCompleted();
+            // the lighthouse's cleaning state, read from its saved data (the sectors may not be built)
+            bool OutsideCompleted() => DataRepositoryManager.Instance.GetLighthouseCleaningData().CleanCompleted;
+            bool InsideCompleted() => OutsideCompleted();
             bool InventoryContainedItem()
             {
                 if (!_farmHandler._farmData.BloomItemList.Contains(_farmHandler._farmData.CurrentItemID))

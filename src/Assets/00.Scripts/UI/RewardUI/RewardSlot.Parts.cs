@@ -38,7 +38,13 @@ namespace Obmelia.PlayScene
             if (IsFavor || ID is ItemID.None or ItemID.NONE) return;
             int count = Count > 0 ? Count : Amount;
             if (ID == ItemID.Gold) CostManager.Instance?.GainCost(CostID.Gold, count);
-            else ItemManager.Instance?.IncreaseIHave(ID, count);
+            else if (ItemManager.Instance != null) ItemManager.Instance.IncreaseIHave(ID, count);
+            else
+            {
+                var item = DataRepositoryManager.Instance.GetItemData(ID);
+                item.IHave += count;
+                DataRepositoryManager.Instance.UpdateItemData(item);
+            }
         }
     }
 

@@ -55,12 +55,13 @@ namespace Obmelia.PlayScene.Event
             var scenario = ScenarioManager.Instance;
             if (scenario != null) await scenario.StartScenario(eventID.ToString());
             if (galleryName != null && scenario != null) scenario.EnableGalleryScene(galleryName);
+            // the event mode ends before the completion is announced (time skipping reads it)
+            EventManager.Instance?.ActivateEvent();
             if (!isGallery && EventManager.Instance != null)
             {
-                await EventManager.Instance.CompleteEvent(eventID);
                 EventManager.Instance.RemoveActivated(eventID);
+                await EventManager.Instance.CompleteEvent(eventID);
             }
-            EventManager.Instance?.ActivateEvent();
         }
     }
 
@@ -130,7 +131,7 @@ namespace Obmelia.PlayScene.Event
 
         public void Init() => Init(EventID);
 
-        public UniTask Play() => Play(false);
+        public UniTask Play() => Play(GallerySceneHandler.Instance != null);
 
         public void SetState(EventState state) => EventManager.SaveState(EventID, state);
 

@@ -135,12 +135,13 @@ namespace Obmelia.PlayScene.Content.Fishing
             if (_target is Fish fish) Bite(fish).Forget();
         }
 
-        // the fish swims to the bait and holds it in its mouth while its Eat flag is up: that is the time to hook it
+        // the fish swims to the bait mouth open (Eat) and bites once there; it holds the bait while Eat is up: that is the time to hook it
         public async UniTask Bite(Fish fish)
         {
             _fishinData.RollPlayingPattern();
             var touching = fish.Touching(_bait);
-            await UniTask.WaitUntil(() => fish._currentFishBody.animator.GetBool(FishAnimParameter.Eat) || _target != fish);
+            await UniTask.WaitUntil(() => _target != fish ||
+                (fish._currentFishBody.animator.GetBool(FishAnimParameter.Eat) && (Vector2)fish.transform.position == (Vector2)_bait.pcz));
             if (_target == fish && _state == BaitState.MOVE_TO_TARGET) State = BaitState.STOP_NEAR_TARGET;
             await UniTask.WaitUntil(() => !fish._currentFishBody.animator.GetBool(FishAnimParameter.Eat) || _target != fish);
             if (_target == fish && _state == BaitState.STOP_NEAR_TARGET) ReturnBait();

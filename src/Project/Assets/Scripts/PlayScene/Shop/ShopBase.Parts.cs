@@ -47,8 +47,10 @@ namespace Obmelia.PlayScene.Shop
             Counter.Active = counter;
             counter.gameObject.SetActive(true);
             counter.Init(this, page, listItem._tabID);
-            counter._amountSlider.minValue = Mathf.Min(1, counter._maxAmount);
+            // min first to 0, so the range never turns over (min > max) while it is set
+            counter._amountSlider.minValue = 0;
             counter._amountSlider.maxValue = counter._maxAmount;
+            counter._amountSlider.minValue = Mathf.Min(1, counter._maxAmount);
             counter._maxAmountText.text = counter._maxAmount.ToString();
             counter.Amount = Mathf.Min(1, counter._maxAmount);
             counter.ApplyLocalizeData().Forget();
@@ -72,6 +74,7 @@ namespace Obmelia.PlayScene.Shop
             foreach (var page in _shopUI._tabPages) if (page.gameObject.activeInHierarchy) page.Refresh();
             var left = counter is ShopSellCounter ? Data.Box.GetItemAmount(counter._itemID) : Mathf.Min(GetStock(counter._tabID, counter._itemID), 99);
             counter._maxAmount = left;
+            counter._amountSlider.minValue = Mathf.Min(1, left);
             counter._amountSlider.maxValue = left;
             counter._maxAmountText.text = left.ToString();
             counter.Amount = Mathf.Min(counter.Amount, left);

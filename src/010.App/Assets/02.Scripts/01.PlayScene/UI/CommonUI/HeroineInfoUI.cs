@@ -32,6 +32,8 @@ namespace Obmelia.PlayScene.CommonUI
         {
             _mainPanel?.SetActive(false);
             gameObject.SetActive(false);
+            // the bottom bar hid itself when it opened this window
+            if (CommonUIManager.Instance != null && CommonUIManager.Instance._bottomButtonUI != null) CommonUIManager.Instance._bottomButtonUI.Show();
             return UniTask.CompletedTask;
         }
 

@@ -34,7 +34,7 @@ public static class CommonExtensions
 
     public static Tweener FadeOut(this Graphic graphic, float duration) => graphic.DOFade(0f, duration);
 
-    public static void AttachChild(this GameObject parent, GameObject child) => child.transform.SetParent(parent.transform, false);
+    public static void AttachChild(this GameObject parent, GameObject child) => UnityEngine.Object.Instantiate(child, parent.transform);
 
     public static void ForceUpdateRectLayout(this RectTransform rectTransform) => LayoutRebuilder.ForceRebuildLayoutImmediate(rectTransform);
 }

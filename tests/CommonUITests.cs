@@ -1,0 +1,269 @@
+using System.Collections.Generic;
+using System.Linq;
+using Cysharp.Threading.Tasks;
+using Obmelia.Host;
+using Obmelia.PlayScene;
+using Obmelia.PlayScene.CommonUI;
+using UnityEngine.EventSystems;
+using Xunit;
+
+namespace Obmelia.Tests
+{
+    // The play scene's common UI: windows, popups, bottom bar, menus, notices, button sounds, dialogue; save and load
+    public class CommonUITests
+    {
+        const string UI = "Main/Canvas/CommonUI";
+        static CommonUIManager Common => CommonUIManager.Instance;
+
+        [Fact]
+        public void SettingWindow_OpensFromTheHudAndCloses()
+        {
+            var game = TestHost.StartPlay();
+            game.Run($"click {UI}/HUD/SettingButton");
+            Assert.True(Common._settingUI.IsOpened);
+
+            game.Run($"click {UI}/SettingUI/Close");
+            Assert.False(Common._settingUI.IsOpened);
+        }
+
+        [Fact]
+        public void AlertPopup_ShowsTheMessageUntilOk()
+        {
+            var game = TestHost.StartPlay();
+            var alert = PopupManager.Instance.ShowAlertPopup("Notice", "Out of bait");
+            game.Run("wait 1");
+            Assert.Contains("Out of bait", Game.Look());
+            Assert.True(PopupManager.Instance.IsOpened);
+
+            game.Run($"click {UI}/Popups/Button1Popup/Content/Button", "wait 1");
+            Assert.Equal(UniTaskStatus.Succeeded, alert.Status);
+            Assert.False(PopupManager.Instance.IsOpened);
+            Assert.DoesNotContain("Out of bait", Game.Look());
+        }
+
+        static Button2Popup Confirm(List<string> answers)
+        {
+            var popup = UIManager.Find<Button2Popup>();
+            popup.Init(new Button2PopupData("Sleep now?",
+                new ButtonData("Yes", () => { answers.Add("yes"); popup.CloseUI().Forget(); }),
+                new ButtonData("No", () => { answers.Add("no"); popup.CloseUI().Forget(); })));
+            UIManager.Instance.Show<Button2Popup>().Forget();
+            return popup;
+        }
+
+        [Fact]
+        public void TwoButtonPopup_AnswersAndCanBeOpenedAgain()
+        {
+            var game = TestHost.StartPlay();
+            var answers = new List<string>();
+            var popup = Confirm(answers);
+            game.Run("wait 1");
+            Assert.Contains("Sleep now?", Game.Look());
+
+            game.Run($"click {UI}/Popups/Button2Popup/Content/Button1", "wait 1");
+            Assert.Equal(new[] { "yes" }, answers);
+            Assert.False(popup.IsOpened);
+
+            Confirm(answers);
+            game.Run("wait 1", $"click {UI}/Popups/Button2Popup/Content/Button1", "wait 1");
+            Assert.Equal(new[] { "yes", "yes" }, answers);
+        }
+
+        [Fact]
+        public void TwoButtonPopup_DimClickCancels()
+        {
+            var game = TestHost.StartPlay();
+            var answers = new List<string>();
+            var popup = Confirm(answers);
+            game.Run("wait 1", $"click {UI}/Popups/Button2Popup/Dim", "wait 1");
+            Assert.Equal(new[] { "no" }, answers);
+            Assert.False(popup.IsOpened);
+        }
+
+        [Fact]
+        public void InputFieldPopup_HandsTheTypedText()
+        {
+            var game = TestHost.StartPlay();
+            var popup = UIManager.Find<InputFieldPopup>();
+            string typed = null;
+            popup.Init(new InputFieldPopupData("Password?", new InputFieldButtonData("OK", field => { typed = field.text; popup.CloseUI().Forget(); })));
+            UIManager.Instance.Show<InputFieldPopup>().Forget();
+            game.Run("wait 1", $"type {UI}/Popups/InputFieldPopup/Content/Field 1234", $"click {UI}/Popups/InputFieldPopup/Content/Button", "wait 1");
+            Assert.Equal("1234", typed);
+            Assert.False(popup.IsOpened);
+        }
+
+        [Fact]
+        public void SelectionPopup_RunsThePickedChoice()
+        {
+            var game = TestHost.StartPlay();
+            var popup = UIManager.Find<SelectionPopup>();
+            string picked = null;
+            popup.Init(new SelectionPopupData("Where?", new List<ButtonData>
+                { new("Beach", () => picked = "Beach"), new("Hotel", () => picked = "Hotel"), new("취소", () => picked = "cancel") }));
+            UIManager.Instance.Show<SelectionPopup>().Forget();
+            game.Run("wait 1");
+
+            PointerInput.Click(popup.ActiveButtons[1].gameObject);
+            game.Run("wait 1");
+            Assert.Equal("Hotel", picked);
+            Assert.False(popup.IsOpened);
+            Assert.Empty(popup.ActiveButtons);
+        }
+
+        [Fact]
+        public void BottomBar_BadgeAndHeroineButtonOpensHeroineInfo()
+        {
+            var game = TestHost.StartPlay();
+            Common.SetActiveInventoryBadge(true);
+            Assert.True(Common._bottomButtonUI._inventoryButton._badge.enabled);
+            Common.SetActiveInventoryBadge(false);
+            Assert.False(Common._bottomButtonUI._inventoryButton._badge.enabled);
+
+            game.Run($"click {UI}/HUD/BottomBar/Panel/Heroine");
+            Assert.True(Common._heroineInfoUI.IsOpened);
+            Assert.False(Common._bottomButtonUI._mainPanel.activeSelf);
+            Assert.Equal(SaveManager.Instance.GetFavor(CharacterID.Takane).ToString(), Common._heroineInfoUI._favorTexts[CharacterID.Takane].text);
+
+            game.Run($"click {UI}/HeroineInfoUI/Panel/Close");
+            Assert.False(Common._heroineInfoUI.IsOpened);
+            Assert.True(Common._bottomButtonUI._mainPanel.activeSelf);
+        }
+
+        [Fact]
+        public void InteractionMenu_PickedEntryRunsAndMenuCloses()
+        {
+            var game = TestHost.StartPlay();
+            string picked = null;
+            var task = Common.StartInteraction(new List<InteractionUIData> { new("Talk", () => picked = "Talk"), new("Gift", () => picked = "Gift") });
+            game.Run("wait 1");
+            Assert.Equal(2, Common._interactionUI.ActivateSelection.Count);
+
+            PointerInput.Click(Common._interactionUI.ActivateSelection[1].gameObject);
+            game.Run("wait 2");
+            Assert.Equal("Gift", picked);
+            Assert.Equal(UniTaskStatus.Succeeded, task.Status);
+            Assert.False(Common._interactionUI._mainPanel.activeSelf);
+        }
+
+        [Fact]
+        public void BubbleInteraction_DimClickEndsWithoutPick()
+        {
+            var game = TestHost.StartPlay();
+            string picked = null;
+            var task = Common.StartBubbleInteraction(new InteractionUIData("Talk", () => picked = "Talk"));
+            game.Run("wait 1", $"click {UI}/BubbleInteractionUI/Panel/Dim", "wait 1");
+            Assert.Null(picked);
+            Assert.Equal(UniTaskStatus.Succeeded, task.Status);
+        }
+
+        [Fact]
+        public void Notice_ShowsThenFadesAway()
+        {
+            var game = TestHost.StartPlay();
+            Common.ShowNotice("Got 3 fish", 1f);
+            game.Run("wait 0.5");
+            Assert.Contains("Got 3 fish", Game.Look());
+            game.Run("wait 3");
+            Assert.Empty(Common._noticeUI.ActiveNoticeItems);
+        }
+
+        [Fact]
+        public void FavorPopup_FillsToTheNewFavour()
+        {
+            var game = TestHost.StartPlay();
+            var task = Common.ShowHeroineFavorPopup(new HeroineFavorPopupData(10, 30, 0, 100));
+            game.Run("wait 2");
+            Assert.Equal(UniTaskStatus.Succeeded, task.Status);
+            Assert.Equal(30f, Common._heroineFavorPopup._favorSlider.value);
+            Assert.Contains("30/100", Game.Look());
+            Common.HideHeroineFavorPopup();
+            Assert.False(Common._heroineFavorPopup.gameObject.activeSelf);
+        }
+
+        [Fact]
+        public void NewContent_WaitsForTheClick()
+        {
+            var game = TestHost.StartPlay();
+            var task = Common.ShowNewContentUI(new NewContentUIData("Fishing"));
+            game.Run("wait 2");
+            Assert.Equal(UniTaskStatus.Pending, task.Status);
+            game.Run($"click {UI}/NewContentUI/Panel/Dim");
+            Assert.Equal(UniTaskStatus.Succeeded, task.Status);
+        }
+
+        [Fact]
+        public void Buttons_PlayHoverAndClickSounds()
+        {
+            var game = TestHost.StartPlay();
+            var sfx = SoundPooler.Instance.ActiveAudioSources[SoundType.SFX];
+            game.Run($"hover {UI}/HUD/SettingButton");
+            Assert.Contains(sfx, s => s.clip != null && s.clip.name == "HoverSE");
+            game.Run($"click {UI}/HUD/SettingButton");
+            Assert.Contains(sfx, s => s.clip != null && s.clip.name == "ClickSE");
+        }
+
+        [Fact]
+        public void Dialogue_ClicksThroughTheLinesThenCloses()
+        {
+            var game = TestHost.StartPlay();
+            var task = Common.StartDialogue(new List<DialogueData> { new("Mio", "First line"), new("Mio", "Second line") });
+            game.Run("wait 1");
+            Assert.Contains("First line", Game.Look());
+
+            game.Run($"click {UI}/DialogueUI", "wait 1");
+            Assert.Contains("Second line", Game.Look());
+            game.Run($"click {UI}/DialogueUI", "wait 1");
+            Assert.Equal(UniTaskStatus.Succeeded, task.Status);
+            Assert.False(Common._dialogueUI.IsOpened);
+        }
+
+        static Game NewGameIn(string dataPath, string name)
+        {
+            var game = TestHost.Start(dataPath);
+            game.Run("key Return", "wait 6", "click Title/Canvas/Menu/NewGame", $"type Title/Canvas/Popups/InputNamePopup/Panel/NameField {name}",
+                "click Title/Canvas/Popups/InputNamePopup/Panel/Submit", "wait 3");
+            return game;
+        }
+
+        [Fact]
+        public void Save_FromSettingsWritesThePickedSlot()
+        {
+            var game = TestHost.StartPlay("Mika");
+            Assert.Null(SaveManager.GetSaveSlotData(1));
+
+            game.Run($"click {UI}/HUD/SettingButton", $"click {UI}/SettingUI/Save", $"click {UI}/SaveUI/Panel/Slot2");
+
+            var slot = SaveManager.GetSaveSlotData(1);
+            Assert.Equal("Mika", slot.Name);
+            Assert.Null(SaveManager.GetSaveSlotData(0));
+            Assert.Contains($"{UI}/SaveUI/Panel/Slot2/Content/Name: Mika", Game.Look());
+        }
+
+        [Fact]
+        public void Load_FromTheTitleRestoresTheSavedGame()
+        {
+            var path = TestHost.NewDataPath();
+            var game = NewGameIn(path, "Mika");
+            CostManager.Instance.GainCost(CostID.Gold, 777);
+            var gold = CostManager.Instance.GetHaveAmount(CostID.Gold);
+            game.Run($"click {UI}/HUD/SettingButton", $"click {UI}/SettingUI/Save", $"click {UI}/SaveUI/Panel/Slot1");
+
+            game = TestHost.Start(path);
+            game.Run("key Return", "wait 6", "click Title/Canvas/Menu/LoadGame", "click Title/Canvas/LoadUI/Panel/Slot1", "wait 3");
+
+            Assert.True(PlayManager.Instance.IsReady);
+            Assert.Equal("Mika", DataRepositoryManager.Instance.GetPlayerData().Name);
+            Assert.Equal(gold, CostManager.Instance.GetHaveAmount(CostID.Gold));
+        }
+
+        [Fact]
+        public void Load_EmptySlotStaysOnTheTitle()
+        {
+            var game = TestHost.Start();
+            game.Run("key Return", "wait 6", "click Title/Canvas/Menu/LoadGame", "click Title/Canvas/LoadUI/Panel/Slot2", "wait 3");
+            Assert.Null(PlayManager.Instance);
+            Assert.Contains("Title/Canvas/LoadUI/Panel/Slot2", Game.Look());
+        }
+    }
+}
