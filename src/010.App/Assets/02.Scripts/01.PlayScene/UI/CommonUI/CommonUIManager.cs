@@ -145,12 +145,12 @@ namespace Obmelia.PlayScene
         public void ApplyPlayData()
         {
             //TimeUI
-            _timeUI?.ApplyPlayData();
+            _timeUI.ApplyPlayData();
         }
         
         public async UniTask ApplyLocalizeData()
         {
-            _timeUI?.ApplyLocalizeData();
+            _timeUI.ApplyLocalizeData();
             await _inputNamePopup.ApplyLocalizeData(); // 이때 선택된 플레이어 언어가 적용됨
 
             _dialogueUI.ApplyLocalizeData();
@@ -166,14 +166,14 @@ namespace Obmelia.PlayScene
 
             _noticeUI.ApplyLocalizeData();
 
-            _inventory?.ApplyLocalizeData();
-            _missionUI?.ApplyLocalizeData();
+            _inventory.ApplyLocalizeData();
+            _missionUI.ApplyLocalizeData();
 
             _heroineInfoUI.ApplyLocalizeData();
 
-            _fishIllustration?.ApplyLocalizeData();
+            _fishIllustration.ApplyLocalizeData();
 
-            _giftUI?.ApplyLocalizeData();
+            _giftUI.ApplyLocalizeData();
 
             _newContentUI.ApplyLocalizeData();
         }
