@@ -25,7 +25,7 @@ namespace Obmelia.Tests
             Assert.True(Host.Game.Require(Takane).activeInHierarchy);
         }
 
-        [Fact(Skip = "hangs: the click starts Heroine.OnPointerDown (async void), which the test runner waits for; next session")]
+        [Fact]
         public void ClickTakane_SaysHerTalkLine()
         {
             var game = TestHost.StartPlay();

@@ -14,9 +14,10 @@ namespace Obmelia.Tests
         public static Game Start(string dataPath = null)
         {
             FrameLoop.Reset();
-            System.Threading.SynchronizationContext.SetSynchronizationContext(null); // as in the player: the runner does not await async void handlers left waiting for input
+            FrameLoop.InstallContext(); // as in the player: async void handlers capture the frame loop's context, not the runner's
             Singleton<DataRepositoryManager>._instance = null;
             Singleton<ModelManager>._instance = null;
+            Singleton<GPM.UI.Components.EventMessageHandler>._instance = null;
             var game = new Game(dataPath ?? NewDataPath());
             game.Boot();
             return game;

@@ -3,6 +3,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
+using System.Threading;
 
 namespace UnityEngine
 {
@@ -44,8 +45,26 @@ namespace UnityEngine
         internal static void ScheduleDestroy(Object obj, float t) => s_destroys.Add((obj, Time.time + Math.Max(0, t)));
         internal static void NextFrame(Action a) => s_nextFrame.Add(a);
 
+        // Stands in for Unity's main-thread SynchronizationContext: posts run in the next Tick, errors are logged.
+        sealed class MainThreadContext : SynchronizationContext
+        {
+            internal readonly Queue<(SendOrPostCallback d, object s)> Posted = new();
+            public override void Post(SendOrPostCallback d, object state) { lock (Posted) Posted.Enqueue((d, state)); }
+            public override void Send(SendOrPostCallback d, object state) => d(state);
+            public override SynchronizationContext CreateCopy() => this;
+            internal void Run()
+            {
+                (SendOrPostCallback d, object s)[] due;
+                lock (Posted) { due = Posted.ToArray(); Posted.Clear(); }
+                foreach (var (d, s) in due) try { d(s); } catch (Exception ex) { Debug.LogException(ex); }
+            }
+        }
+        static readonly MainThreadContext s_context = new();
+        public static void InstallContext() { if (SynchronizationContext.Current != s_context) SynchronizationContext.SetSynchronizationContext(s_context); }
+
         public static void Tick()
         {
+            InstallContext();
             InTick = true;
             try
             {
@@ -55,6 +74,7 @@ namespace UnityEngine
                 Time.deltaTime = Step * Time.timeScale;
                 Time.time += Time.deltaTime;
 
+                s_context.Run();
                 if (s_nextFrame.Count > 0) { var a = s_nextFrame.ToArray(); s_nextFrame.Clear(); foreach (var x in a) MonoBehaviour.Safe(x, null); }
                 var live = MonoBehaviour.s_live.ToArray();
                 foreach (var mb in live) if (!mb._started && mb.isActiveAndEnabled && mb._awoken) mb.RunStart();
@@ -127,6 +147,7 @@ namespace UnityEngine
             GameObject.s_all.Clear();
             MonoBehaviour.s_live.Clear();
             s_coroutines.Clear(); s_invokes.Clear(); s_destroys.Clear(); s_nextFrame.Clear();
+            lock (s_context.Posted) s_context.Posted.Clear();
             Time.time = Time.deltaTime = Time.unscaledTime = Time.unscaledDeltaTime = Time.LevelLoadTime = 0;
             Time.frameCount = 0; Time.timeScale = 1f;
             Random.InitState(12345);

@@ -1,0 +1,130 @@
+using System.Linq;
+using Obmelia.Host;
+using Steamworks;
+using UnityEngine;
+using Utage;
+using Xunit;
+
+namespace Obmelia.Tests
+{
+    // B14/B15: options (language, volume, screen mode, mosaic), platform and achievements, gallery replay
+    public class SettingsTests
+    {
+        const string UI = "Main/Canvas/CommonUI";
+        const string Option = UI + "/OptionUI";
+
+        static Game OpenOptions()
+        {
+            var game = TestHost.StartPlay();
+            game.Run($"click {UI}/HUD/SettingButton", $"click {UI}/SettingUI/Option", "wait 1");
+            Assert.True(GameObject.Find(Option).activeSelf);
+            return game;
+        }
+
+        [Fact]
+        public void Language_NextArrowThenApplyChangesTheLanguage()
+        {
+            var game = OpenOptions();
+            var before = OptionManager.Language;
+            var shown = GameObject.Find(Option + "/Language").GetComponent<UnityEngine.UI.Text>().text;
+
+            game.Run($"click {Option}/NextLanguage");
+            var now = GameObject.Find(Option + "/Language").GetComponent<UnityEngine.UI.Text>().text;
+            Assert.NotEqual(shown, now);
+            Assert.Equal(before, OptionManager.Language);
+
+            game.Run($"click {Option}/Apply", "wait 1");
+            Assert.NotEqual(before, OptionManager.Language);
+            Assert.Equal(OptionManager.Language, LanguageController.CurrentLanguage);
+            Assert.Contains(now, Game.Look());
+        }
+
+        [Fact]
+        public void Volume_SliderSetsTheMixerAndApplyKeepsIt()
+        {
+            var game = OpenOptions();
+            var slider = GameObject.Find(Option + "/BGM/Slider").GetComponent<UnityEngine.UI.Slider>();
+            slider.value = 0.1f;
+            game.Run("wait 1");
+
+            Assert.True(SoundPooler.Instance.audioMixer.GetFloat(SoundController.VolumeParameter(SoundType.BGM), out var db));
+            Assert.Equal(20f * Mathf.Log10(0.1f * OptionManager.MasterVolume), db, 2);
+            Assert.Contains(Option + "/BGM/Volume", Game.Look());
+            Assert.Equal("10", GameObject.Find(Option + "/BGM/Volume").GetComponent<UnityEngine.UI.Text>().text);
+
+            game.Run($"click {Option}/Apply", "wait 1");
+            Assert.Equal(0.1f, OptionManager.SoundVolumes[SoundType.Bgm], 3);
+            Assert.Equal(0.1f, ES3.Load(nameof(SoundType.Bgm), 0.5f), 3);
+        }
+
+        [Fact]
+        public void ScreenModeAndMosaic_ClickedChoicesApply()
+        {
+            var game = OpenOptions();
+            game.Run($"click {Option}/Window", $"click {Option}/MosaicOn");
+            Assert.True(Selected("Window"));
+            Assert.False(Selected("FullScreen"));
+            Assert.True(Selected("MosaicOn"));
+
+            game.Run($"click {Option}/Apply", "wait 1");
+            Assert.Equal(ScreenMode.Window, OptionManager.ScreenMode);
+            Assert.False(Screen.fullScreen);
+            Assert.True(OptionManager.ShowMosaic);
+
+            game.Run($"click {Option}/FullScreen", $"click {Option}/MosaicOff", $"click {Option}/Apply", "wait 1");
+            Assert.Equal(ScreenMode.FullScreen, OptionManager.ScreenMode);
+            Assert.True(Screen.fullScreen);
+            Assert.False(OptionManager.ShowMosaic);
+        }
+
+        static bool Selected(string button) => GameObject.Find(Option + "/" + button).transform.Find("Select").gameObject.activeSelf;
+
+        [Fact]
+        public void Platform_ConnectsAtBootAndKeepsAchievementsAndStats()
+        {
+            var game = TestHost.Start();
+            game.Run("wait 1");
+            Assert.IsType<Obmelia.Platform.SteamPlatform>(PlatformConnector._platform);
+            Assert.True(SteamClient.IsValid);
+
+            PlatformConnector.UnlockAchievement("FIRST_CATCH");
+            PlatformConnector.AddAchievementValue("FISH_CAUGHT", 2);
+            PlatformConnector.AddAchievementValue("FISH_CAUGHT", 3);
+            Assert.Contains(SteamUserStats.Achievements, a => a.Identifier == "FIRST_CATCH");
+            Assert.Equal(5, PlatformConnector.GetAchievementValue<int>("FISH_CAUGHT"));
+
+            PlatformConnector.Disconnect();
+            PlatformConnector.UnlockAchievement("SECOND");
+            Assert.DoesNotContain(SteamUserStats.Achievements, a => a.Identifier == "SECOND");
+        }
+    
+        [Fact]
+        public void Gallery_LockedEventIsRefusedAndAnUnlockedOneReplays()
+        {
+            const string Grid = "Gallery/Canvas/GalleryUI/View/Grid";
+            var dataPath = TestHost.NewDataPath();
+            TestHost.Start(dataPath).Run("key Return", "wait 6", "click Title/Canvas/Menu/NewGame",
+                "type Title/Canvas/Popups/InputNamePopup/Panel/NameField Yuki", "click Title/Canvas/Popups/InputNamePopup/Panel/Submit", "wait 3");
+            var game = TestHost.Start(dataPath);
+            game.Run("key Return", "wait 6", "click Title/Canvas/Menu/Gallery", "wait 2");
+            Assert.Equal(Constants.SceneIndex.GALLERY_SCENE, SceneChangerContainer.Instance.CurrentScene);
+
+            var slot = GameObject.Find(Grid).GetComponentInChildren<GallerySlot>();
+            Assert.False(slot.IsOpen);
+            Assert.True(slot._lockPanel.activeSelf);
+            game.Run($"click {Grid}/{slot.name}", "wait 2");
+            Assert.Equal(Constants.SceneIndex.GALLERY_SCENE, SceneChangerContainer.Instance.CurrentScene);
+            Assert.False(ScenarioManager.Instance.IsPlaying);
+
+            ScenarioManager.Instance.EnableGalleryScene(slot.Data.Category);
+            game.Run("click Gallery/Canvas/Back", "wait 3", "key Return", "wait 6", "click Title/Canvas/Menu/Gallery", "wait 2");
+            slot = GameObject.Find(Grid).GetComponentInChildren<GallerySlot>();
+            Assert.True(slot.IsOpen);
+            Assert.Contains(slot.Data.Title, Game.Look());
+
+            game.Run($"click {Grid}/{slot.name}", "wait 2");
+            Assert.Equal(Constants.SceneIndex.SCENARIO_SCENE, SceneChangerContainer.Instance.CurrentScene);
+            Assert.True(ScenarioManager.Instance.IsPlaying);
+        }
+}
+}
