@@ -96,8 +96,7 @@ namespace Obmelia.Host
             handler._galleryUI = Add<GalleryUI>(canvas, "GalleryUI");
             handler._galleryUI._canvasGroup = handler._galleryUI.gameObject.AddComponent<CanvasGroup>();
             handler._galleryUI._titleText = Label(handler._galleryUI.transform, "Title", "");
-            handler._optionUI = Add<OptionUI>(canvas, "OptionUI");
-            handler._optionUI.gameObject.SetActive(false);
+            handler._optionUI = OptionUI(canvas);
 
             var director = Add<ScreenDirector>(root.transform, "ScreenDirector");
             director.screenEffector = Add<ScreenEffector>(canvas, "ScreenEffector");
