@@ -60,6 +60,12 @@ namespace Obmelia.Host
                     case "key":
                         Input.PressKey(Enum.Parse<KeyCode>(parts[1], true));
                         break;
+                    case "scroll":
+                        Input.SetScroll(new Vector2(0, float.Parse(parts[1], CultureInfo.InvariantCulture)));
+                        break;
+                    case "mouse":
+                        Input.SetMouse(new Vector3(float.Parse(parts[1], CultureInfo.InvariantCulture), float.Parse(parts[2], CultureInfo.InvariantCulture)));
+                        break;
                     case "wait":
                         FrameLoop.RunSeconds(float.Parse(parts[1], CultureInfo.InvariantCulture));
                         return "";

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using Com.LuisPedroFonseca.ProCamera2D;
 using Obmelia.PlayScene;
 using Obmelia.PlayScene.CommonUI;
 using UnityEngine;
@@ -36,6 +37,7 @@ namespace Obmelia.Host
             common._heroineSummaryUIPanel.SetActive(false);
 
             common._halfBodyUI = HalfBodyUI(t);
+            HalfBodyPrefabs();
             common._dialogueUI = DialogueUI(t);
             common._heroineDialogueUI = HeroineDialogueUI(t);
             common._interactionUI = InteractionUI<InteractionButton>(t, "InteractionUI");
@@ -56,11 +58,25 @@ namespace Obmelia.Host
             var input = InputFieldPopup(popups.transform);
             var selection = SelectionPopup(popups.transform);
 
+            Add<UIRecord>(parts.Canvas, nameof(UIName.UIRecord)); // UIManager.GetUI<UIRecord>(UIName.UIRecord) finds it by name
+            Add<EffectManager>(parts.Root.transform, "Effects");
+            CameraRig(parts.Root.transform.Find("ObjectCamera").gameObject);
+
             parts.Manager._managers.AddRange(new MonoBehaviour[]
             {
                 common, common._bottomButtonUI, common._halfBodyUI, common._noticeUI, common._settingUI, common._saveUI,
                 common._optionUI, common._heroineInfoUI, common._newContentUI, popups._alertPopup, popups._messagePopup, button2, input, selection,
             });
+        }
+
+        // The play camera follows with ProCamera2D; the wheel zooms it, the cursor sets its pan limits
+        static void CameraRig(GameObject camera)
+        {
+            camera.AddComponent<ProCamera2D>();
+            camera.AddComponent<ProCamera2DNumericBoundaries>().UseNumericBoundaries = false;
+            var zoom = camera.AddComponent<ZoomableObject>();
+            (zoom._maxZoomInAmount, zoom._maxZoomOutAmount) = (0.5f, 0.5f);
+            camera.AddComponent<CursorMoverObject>();
         }
 
         // A button with its label, a hover and a click sound
@@ -121,6 +137,20 @@ namespace Obmelia.Host
             foreach (var position in new[] { HalfBodyPosition.Left, HalfBodyPosition.Center, HalfBodyPosition.Right })
                 ui._halfBodyParents[position] = Go(ui.transform, position.ToString()).transform;
             return ui;
+        }
+
+        // The heroines' half bodies, loaded by HalfBodyUI as "<name>_<emotion>": hidden and transparent until shown
+        static void HalfBodyPrefabs()
+        {
+            foreach (var id in new[] { CharacterID.Asami, CharacterID.Mio, CharacterID.Takane })
+                foreach (var emotion in new[] { HalfBodyEmotion.Normal, HalfBodyEmotion.Basic })
+                    Resources.Register($"Assets_Resources/_Folder/Prefabs/UI/PlayScene/HalfBody/{id}_{emotion}", Resources.CreatePrefab($"{id}_{emotion}", go =>
+                    {
+                        var body = go.AddComponent<HalfBody>();
+                        body._image = go.AddComponent<Image>();
+                        body._image.color = new Color(1, 1, 1, 0);
+                        go.SetActive(false);
+                    }));
         }
 
         static DialogueUI DialogueUI(Transform parent)

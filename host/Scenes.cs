@@ -179,12 +179,17 @@ namespace Obmelia.Host
             var parts = new PlayParts { Root = root, Canvas = canvas, Manager = root.AddComponent<PlayManager>() };
             BuildCommonUI(parts);
             BuildMap(parts);
+            BuildHotel(parts);
+            BuildOutdoorSpots(parts);
+            BuildNpcs(parts);
             BuildMiniGames(parts);
             BuildTimeAndSkills(parts);
             BuildItems(parts);
             BuildHeroines(parts);
             BuildMissionsAndEvents(parts);
             BuildFishingAndShops(parts);
+            BuildEvents(parts);
+            BuildStoryEvents(parts);
             root.SetActive(true);
         }
 
@@ -199,12 +204,17 @@ namespace Obmelia.Host
         // One builder per area of the game, each in its own file (Scenes.<Area>.cs)
         static partial void BuildCommonUI(PlayParts parts);
         static partial void BuildMap(PlayParts parts);
+        static partial void BuildHotel(PlayParts parts);
+        static partial void BuildOutdoorSpots(PlayParts parts);
+        static partial void BuildNpcs(PlayParts parts);
         static partial void BuildMiniGames(PlayParts parts);
         static partial void BuildTimeAndSkills(PlayParts parts);
         static partial void BuildItems(PlayParts parts);
         static partial void BuildHeroines(PlayParts parts);
         static partial void BuildMissionsAndEvents(PlayParts parts);
         static partial void BuildFishingAndShops(PlayParts parts);
+        static partial void BuildEvents(PlayParts parts);
+        static partial void BuildStoryEvents(PlayParts parts);
 
         #endregion
 

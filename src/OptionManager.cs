@@ -116,6 +116,9 @@ namespace Obmelia
         [MethodImpl(MethodImplOptions.AggressiveInlining)]
         public static async UniTask LoadOptionSetting()
         {
+            // キー設定 (kept in PlayerPrefs by KeyboardMouseController)
+            InputController.Init();
+
             // 総音量の適応
             MasterVolume = ES3.Load(nameof(MasterVolume), 0.5f);
 

@@ -1,9 +1,11 @@
 using System.Collections.Generic;
 using System.Linq;
+using Com.LuisPedroFonseca.ProCamera2D;
 using Cysharp.Threading.Tasks;
 using Obmelia.Host;
 using Obmelia.PlayScene;
 using Obmelia.PlayScene.CommonUI;
+using UnityEngine;
 using UnityEngine.EventSystems;
 using Xunit;
 
@@ -169,6 +171,21 @@ namespace Obmelia.Tests
         }
 
         [Fact]
+        public void Notices_BeyondNineWaitAndReuseThePooledItems()
+        {
+            var game = TestHost.StartPlay();
+            for (int i = 1; i <= 10; i++) Common.ShowNotice("Notice " + i, 1f);
+            game.Run("wait 0.5");
+            Assert.Equal(9, Common._noticeUI.ActiveNoticeItems.Count);
+            Assert.DoesNotContain("Notice 10", Game.Look());
+
+            game.Run("wait 1.5");
+            Assert.Contains("Notice 10", Game.Look());
+            Assert.Single(Common._noticeUI.ActiveNoticeItems);
+            Assert.Equal(9 + 1, Common._noticeUI.GetComponentsInChildren<NoticeItem>(true).Length); // nine made, plus the prefab
+        }
+
+        [Fact]
         public void FavorPopup_FillsToTheNewFavour()
         {
             var game = TestHost.StartPlay();
@@ -216,6 +233,51 @@ namespace Obmelia.Tests
             game.Run($"click {UI}/DialogueUI", "wait 1");
             Assert.Equal(UniTaskStatus.Succeeded, task.Status);
             Assert.False(Common._dialogueUI.IsOpened);
+        }
+
+        [Fact]
+        public void HeroineDialogue_HalfBodyShowsAndTheLinesAdvance()
+        {
+            var game = TestHost.StartPlay();
+            Common.ShowHalfBody(HalfBodyPosition.Left, "Mio", HalfBodyEmotion.Normal, 0.5f).Forget();
+            var talk = Common.StartHeroineDialogue(new List<DialogueData> { new("Mio", "Hi there"), new("Mio", "See you") });
+            game.Run("wait 2");
+            Assert.Equal("Mio", Common.ActiveHalfBodyName(HalfBodyPosition.Left));
+            var mio = (HalfBody)Common._halfBodyUI._currentHalfBodies[HalfBodyPosition.Left].HalfBody;
+            Assert.True(mio.gameObject.activeInHierarchy);
+            Assert.Equal(1f, mio._image.color.a, 2);
+            Assert.Contains("Hi there", Game.Look());
+
+            game.Run("key Return", "wait 2");
+            Assert.Contains("See you", Game.Look());
+            game.Run($"click {UI}/HeroineDialogueUI", "wait 1");
+            Assert.Equal(UniTaskStatus.Succeeded, talk.Status);
+            Assert.False(Common._heroineDialogueUI.IsOpened);
+        }
+
+        [Fact]
+        public void Camera_WheelZoomsWithinItsLimitsAndTheCursorStopsThePan()
+        {
+            var game = TestHost.StartPlay();
+            var camera = Camera.main;
+            void Scroll(int y, int notches)
+            {
+                for (int i = 0; i < notches; i++) game.Run($"scroll {y}");
+            }
+            Scroll(1, 4);
+            Assert.InRange(camera.orthographicSize, 2.5f, 4.9f);
+            Scroll(-1, 8);
+            Assert.InRange(camera.orthographicSize, 5.1f, 7.5f);
+
+            var x = camera.transform.position.x;
+            var focus = new GameObject("Focus").transform;
+            focus.position = camera.transform.position + new Vector3(10, 0, 0);
+            ProCamera2D.Instance.AddCameraTarget(focus);
+            game.Run($"mouse {Screen.width * 3} {Screen.height / 2}", "wait 1");
+            Assert.Equal(x, camera.transform.position.x, 2);
+
+            game.Run($"mouse {Screen.width / 2} {Screen.height / 2}", "wait 2");
+            Assert.Equal(x + 10, camera.transform.position.x, 1);
         }
 
         static Game NewGameIn(string dataPath, string name)

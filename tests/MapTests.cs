@@ -1,4 +1,5 @@
 using Cysharp.Threading.Tasks;
+using Obmelia.Host;
 using Obmelia.PlayScene;
 using Obmelia.PlayScene.Home;
 using UnityEngine;
@@ -152,22 +153,115 @@ namespace Obmelia.Tests
         }
 
         [Fact]
-        public void MissionsAndEventsLightTheMarkerAlarm()
+        public void MissionsAndEventsLightTheMapSpotAlarm()
         {
             TestHost.StartPlay();
             var spots = SpotManager.Instance;
-            var alert = MapUIManager.Instance._spotMarkers[SpotID.Home]._alert;
+            var alert = MapUIManager.Instance._spotMarkers[SpotID.ConvenienceStore]._alert;
             var mission = (MissionID)1;
             var evt = (EventID)1;
 
-            spots.SetMission(SpotID.Home, 0, mission);
-            spots.SetEvent(SpotID.Home, 0, evt);
+            spots.SetMission(SpotID.ConvenienceStore, (int)SectorID.Main, mission);
+            spots.SetEvent(SpotID.ConvenienceStore, (int)SectorID.Main, evt);
             Assert.True(alert.activeSelf);
 
-            spots.UnsetMission(SpotID.Home, 0, mission);
+            spots.UnsetMission(SpotID.ConvenienceStore, (int)SectorID.Main, mission);
             Assert.True(alert.activeSelf);
-            spots.UnsetEvent(SpotID.Home, 0, evt);
+            spots.UnsetEvent(SpotID.ConvenienceStore, (int)SectorID.Main, evt);
             Assert.False(alert.activeSelf);
+        }
+
+        static Spot Store => SpotManager.Instance._spots[SpotID.ConvenienceStore];
+
+        [Fact]
+        public void Map_EntersTheStoreAndLeavesItForHome()
+        {
+            var game = TestHost.StartPlay();
+            game.Run("click Main/Canvas/MapButton", $"click {MapUI}/ConvenienceStore", "wait 1");
+
+            Assert.Equal(SpotID.ConvenienceStore, SpotManager.Instance.CurrentSpot);
+            Assert.True(Store.gameObject.activeSelf);
+            Assert.True(Store.transform.Find("MainSector").gameObject.activeSelf);
+            Assert.False(MapWindow.activeSelf);
+            Assert.Contains("마트 내부", SpotUIManager.Instance._spotNameText.text);
+            Assert.All(SpotUIManager.Instance._sectorButtons, button => Assert.False(button.gameObject.activeSelf));
+            Assert.True(DataRepositoryManager.Instance.GetSpotData(SpotID.ConvenienceStore).Visited);
+
+            game.Run("click Main/Canvas/MapButton", $"click {MapUI}/Home", "wait 1");
+            Assert.Equal(SpotID.Home, SpotManager.Instance.CurrentSpot);
+            Assert.False(Store.gameObject.activeSelf);
+        }
+
+        [Fact]
+        public void Map_RefusesANewSpotAtNightAndSaysWhy()
+        {
+            var game = TestHost.StartPlay();
+            TimeManager.Instance.CurrentTime = TimeID.Night;
+            game.Run("click Main/Canvas/MapButton", $"click {MapUI}/ConvenienceStore", "wait 1");
+
+            Assert.NotEqual(SpotID.ConvenienceStore, SpotManager.Instance.CurrentSpot);
+            Assert.False(Store.gameObject.activeSelf);
+            Assert.Contains("too late", Game.Look());
+
+            // a spot visited before stays open at night
+            var visited = DataRepositoryManager.Instance.GetSpotData(SpotID.ConvenienceStore);
+            visited.Visited = true;
+            DataRepositoryManager.Instance.UpdateSpotData(visited);
+            game.Run("click Main/Canvas/CommonUI/Popups/Button1Popup/Content/Button", "wait 1", $"click {MapUI}/ConvenienceStore", "wait 1");
+            Assert.Equal(SpotID.ConvenienceStore, SpotManager.Instance.CurrentSpot);
+        }
+
+        [Fact]
+        public void Shortcut_JumpsIntoAnotherSpot()
+        {
+            var game = EnterHome();
+
+            SpotManager.Instance.Shortcut(SpotID.ConvenienceStore, (int)SectorID.Main).Forget();
+            game.Run("wait 2");
+
+            Assert.Equal(SpotID.ConvenienceStore, SpotManager.Instance.CurrentSpot);
+            Assert.True(Store.transform.Find("MainSector").gameObject.activeSelf);
+            Assert.False(Home.gameObject.activeSelf);
+        }
+
+        [Fact]
+        public void TimePassing_SwapsTheMapSpotSprites()
+        {
+            var game = TestHost.StartPlay();
+            var marker = (MapSpot)MapUIManager.Instance._spotMarkers[SpotID.ConvenienceStore];
+            var before = marker._spriteRenderer.sprite.name;
+
+            TimeManager.Instance.GoNextTime();
+            game.Run("wait 10");
+
+            Assert.NotEqual(before, marker._spriteRenderer.sprite.name);
+            Assert.Equal(marker.Sprite, marker._spriteRenderer.sprite);
+        }
+        static Spot Beach => SpotManager.Instance._spots[SpotID.Beach];
+
+        static Host.Game EnterBeach()
+        {
+            var game = TestHost.StartPlay();
+            PlayerPrefs.SetInt(Obmelia.PlayScene.Beach.FishingSector.PlayerPrefsKey.FishingTutorial, 1);
+            game.Run("click Main/Canvas/MapButton", $"click {MapUI}/Beach", "wait 1");
+            return game;
+        }
+
+        [Fact]
+        public void Beach_SectorButtonMovesToTheFishingSector()
+        {
+            var game = EnterBeach();
+            Assert.Equal(SpotID.Beach, SpotManager.Instance.CurrentSpot);
+            Assert.True(Beach.transform.Find("MainSector").gameObject.activeSelf);
+            int changed = -1;
+            SpotManager.Instance._onSectorChangeEnd.Subscribe(id => changed = id);
+
+            game.Run("click Main/Canvas/SpotUI/Sector1", "wait 2");
+
+            Assert.Equal((int)SectorID.SideA, changed);
+            Assert.True(Beach.transform.Find("FishingSector").gameObject.activeSelf);
+            Assert.False(Beach.transform.Find("MainSector").gameObject.activeSelf);
+            Assert.Contains(Beach.GetSectorName((int)SectorID.SideA), SpotUIManager.Instance._spotNameText.text);
         }
     }
 }

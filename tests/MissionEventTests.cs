@@ -2,10 +2,13 @@ using System.Linq;
 using Cysharp.Threading.Tasks;
 using Obmelia.PlayScene;
 using Obmelia.PlayScene.Event;
+using Obmelia.PlayScene.Mission;
 using Xunit;
 
 namespace Obmelia.Tests
 {
+    using GameSystem = Obmelia.PlayScene.GameSystem;
+
     // Missions (list, heroine requests, the shrine treasure story, rewards) and the event driver
     public class MissionEventTests
     {
@@ -158,6 +161,132 @@ namespace Obmelia.Tests
             Assert.False(events.IsActivated(id));
             Assert.False(events.IsEventMode);
             Assert.Equal(EventStatus.After, WorldEventManager.IsHavingEvent(id));
+        }
+    
+        static void SetItem(ItemID id, int amount)
+        {
+            var item = DataRepositoryManager.Instance.GetItemData(id);
+            item.IHave = amount;
+            DataRepositoryManager.Instance.UpdateItemData(item);
+        }
+
+        static void SetCatch(FishID id, int amount)
+        {
+            var fish = DataRepositoryManager.Instance.GetFishingData(id);
+            fish.CatchAmount = amount;
+            DataRepositoryManager.Instance.UpdateFishingData(fish);
+        }
+
+        static void SetAffection(CharacterID id, int affection)
+        {
+            var heroine = DataRepositoryManager.Instance.GetCharacterData(id);
+            heroine.Affection = affection;
+            DataRepositoryManager.Instance.UpdateCharacterData(heroine);
+        }
+
+        static string _screen;
+
+        // Completes a mission the way its heroine's talk does, reading the lines it plays; _screen is what showed first
+        static bool? Complete(Host.Game game, MissionID id, int lines = 1)
+        {
+            bool? completed = null;
+            async UniTask Run() => completed = await Missions.CompleteMission(id);
+            Run().Forget();
+            game.Run("wait 0.5");
+            _screen = Host.Game.Look();
+            Read(game, lines);
+            return completed;
+        }
+
+        [Fact]
+        public void SquidPorridge_WaitsForTheItemsHandedOverAndTheCatch_AndRefusesAnItemNotHeld()
+        {
+            var game = TestHost.StartPlay();
+            Missions.SetMissionState(MissionID.Mio_Kitchen_Bug, MissionState.Rewarded);
+            game.Run(Next, "wait 2");
+            Read(game, 6);
+            Assert.Equal(MissionState.Activated, MissionManager.GetState(MissionID.Mio_Squid_Porridge));
+            var mission = (MioSquidPorridgeMission)Missions.GetMission(MissionID.Mio_Squid_Porridge);
+            game.Run("click Main/Canvas/MissionButton", "wait 1", "click Main/Canvas/MissionUI/Panel/Tabs/Mio_Squid_PorridgeTab", "wait 1");
+            var screen = Host.Game.Look();
+            Assert.Contains("HeroineContent/Name: Mission.Mio_Squid_Porridge", screen);
+            Assert.Equal(3, screen.Split("HeroineContent/Conditions/ConditionPrefab(Clone)/Text").Length - 1);
+            game.Run("click Main/Canvas/MissionUI/Dim", "wait 1");
+
+            SetItem(ItemID.Squid, 0);
+            mission.GiveItem(ItemID.Squid);
+            Assert.Equal(3, mission.RemainingItems.Count);
+
+            SetItem(ItemID.Squid, 2);
+            SetItem(ItemID.Onion, 1);
+            SetItem(ItemID.Radish, 1);
+            foreach (var id in new[] { ItemID.Squid, ItemID.Onion, ItemID.Radish }) mission.GiveItem(id);
+            Assert.Empty(mission.RemainingItems);
+            Assert.Equal(0, DataRepositoryManager.Instance.GetItemData(ItemID.Squid).IHave);
+            Assert.False(Complete(game, MissionID.Mio_Squid_Porridge));
+
+            SetCatch(FishID.Atlantic, 2);
+            Assert.True(Complete(game, MissionID.Mio_Squid_Porridge));
+            Assert.Equal(MissionState.Rewarded, MissionManager.GetState(MissionID.Mio_Squid_Porridge));
+            Assert.Equal(0, DataRepositoryManager.Instance.GetFishingData(FishID.Atlantic).CatchAmount);
+        }
+
+        [Fact]
+        public void BorrowMoney_TheStoreLendsTheGold_AndAsamiWantsFiveSharksBack()
+        {
+            var game = TestHost.StartPlay();
+            Missions.SetMissionState(MissionID.Asami_Galaxy_Star, MissionState.Rewarded);
+            SetAffection(CharacterID.Asami, AsamiBorrowMoneyMission.NeedFavor);
+            game.Run(Next, "wait 2");
+            Read(game, 12);
+            Assert.Equal(MissionState.Activated, MissionManager.GetState(MissionID.Asami_Borrow_Money));
+            Assert.Equal(AsamiBorrowMoneyMission.NeedGold, ShopManager.Inst.ConvenienceStore._cashOnDeliveryAmount);
+
+            SetCatch(FishID.FishShark, 4);
+            Assert.False(Complete(game, MissionID.Asami_Borrow_Money));
+            Assert.Contains("もっとサメを釣ってこないと", _screen);
+
+            SetCatch(FishID.FishShark, 5);
+            int chocolates = DataRepositoryManager.Instance.GetItemData(ItemID.EtcLoveChoco).IHave;
+            Assert.True(Complete(game, MissionID.Asami_Borrow_Money, 3));
+            Assert.Equal(0, DataRepositoryManager.Instance.GetFishingData(FishID.FishShark).CatchAmount);
+            Assert.Equal(chocolates + 1, DataRepositoryManager.Instance.GetItemData(ItemID.EtcLoveChoco).IHave);
+        }
+
+        [Fact]
+        public void DanmakuGame_CannotEndWithoutTheDlc()
+        {
+            var game = TestHost.StartPlay();
+            Missions.SetMissionState(MissionID.Asami_Clam_Chowder, MissionState.Rewarded);
+            SetAffection(CharacterID.Asami, AsamiDanmakuGameMission.NeedFavor);
+            game.Run(Next, "wait 2");
+            Read(game, 7);
+            Assert.Equal(MissionState.Activated, MissionManager.GetState(MissionID.Asami_Danmaku_Game));
+
+            Assert.False(Complete(game, MissionID.Asami_Danmaku_Game));
+            Assert.Contains("終わったら呼んでね", _screen);
+            Assert.True(MissionManager.IsRunning(MissionID.Asami_Danmaku_Game));
+        }
+
+        [Fact]
+        public void KitchenBug_EndsAfterThePlayerSquashesTheBugs()
+        {
+            var game = TestHost.StartPlay();
+            Missions.SetMissionState(MissionID.Mio_Find_Rabbit_1, MissionState.Rewarded);
+            SetAffection(CharacterID.Mio, MioKitchenBugMission.NeedFavor);
+            game.Run(Next, "wait 2");
+            Read(game, 6);
+            Assert.Equal(MissionState.Activated, MissionManager.GetState(MissionID.Mio_Kitchen_Bug));
+
+            MiniGameManager.Instance.StartMiniGame(MiniGameID.Spider).Forget();
+            game.Run("wait 2");
+            for (int i = 1; i <= 3; i++) game.Run($"click Main/Canvas/MiniGames/ExterminationBug/Content/Bug{i}");
+            game.Run("wait 8");
+            for (int i = 0; i < 3; i++) game.Run("click Main/Canvas/CommonUI/DialogueUI", "wait 1");
+            game.Run("wait 3");
+
+            Assert.True(Missions.HasFinished(MissionID.Mio_Kitchen_Bug));
+            Assert.True(Host.Game.Require("Main/Canvas/RewardPopup").activeInHierarchy);
         }
     }
 }

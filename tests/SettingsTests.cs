@@ -1,5 +1,8 @@
+using System.Collections.Generic;
 using System.Linq;
+using Cysharp.Threading.Tasks;
 using Obmelia.Host;
+using Obmelia.PlayScene;
 using Steamworks;
 using UnityEngine;
 using Utage;
@@ -75,6 +78,40 @@ namespace Obmelia.Tests
             Assert.Equal(ScreenMode.FullScreen, OptionManager.ScreenMode);
             Assert.True(Screen.fullScreen);
             Assert.False(OptionManager.ShowMosaic);
+        }
+
+        [Fact]
+        public void GoTitle_FromSettingsEndsThePlayAndShowsTheTitle()
+        {
+            var game = TestHost.StartPlay();
+            game.Run($"click {UI}/HUD/SettingButton", $"click {UI}/SettingUI/GoTitle", "wait 3");
+            Assert.Equal(Constants.SceneIndex.TITLE_SCENE, SceneChangerContainer.Instance.CurrentScene);
+            Assert.False(PlayManager.IsRunningGame);
+            game.Run("key Return", "wait 6");
+            Assert.Contains("Title/Canvas/Menu/NewGame", Game.Look());
+        }
+
+        [Fact]
+        public void Keys_ReboundConfirmKeyAdvancesTheDialogueAndIsKept()
+        {
+            var game = TestHost.StartPlay();
+            var keys = KeyboardMouseController.Instance;
+            Assert.False(keys.ChangeInputSetting(InputButtonID.Confirm, (int)KeyCode.Escape));
+            Assert.True(keys.ChangeInputSetting(InputButtonID.Confirm, (int)KeyCode.Z));
+            keys.ApplyInputSetting();
+
+            var talk = CommonUIManager.Instance.StartDialogue(new List<DialogueData> { new("Mio", "Hello") });
+            game.Run("wait 1", "key Return", "wait 1");
+            Assert.Equal(UniTaskStatus.Pending, talk.Status);
+            InputController.SetInputState(false);
+            game.Run("wait 0.1", "key Z", "wait 1");
+            Assert.Equal(UniTaskStatus.Pending, talk.Status);
+            InputController.SetInputState(true);
+            game.Run("wait 0.1", "key Z", "wait 1");
+            Assert.Equal(UniTaskStatus.Succeeded, talk.Status);
+
+            TestHost.Start(Application.persistentDataPath);
+            Assert.Equal(nameof(KeyCode.Z), keys.CurrentInputButtonSettings[InputButtonID.Confirm]);
         }
 
         static bool Selected(string button) => GameObject.Find(Option + "/" + button).transform.Find("Select").gameObject.activeSelf;

@@ -118,6 +118,24 @@ namespace Obmelia.Tests
         }
 
         [Fact]
+        public void Scenario_ShowsTheNameRunsItsCustomCommandsAndClicksAdvanceToTheEnd()
+        {
+            var game = TestHost.StartPlay("Yuki");
+            var engine = ScenarioManager.Instance.Engine;
+            ScenarioManager.Instance.StartScenario("GALLERY_EVENT").Forget();
+            game.Run("wait 4");
+
+            Assert.Contains("MessageWindow/Text: Yuki, you came to see me again?", Game.Look());
+            var asami = (AdvGraphicObjectSpineMecanim)engine.CharacterManager.GetCharacters("Asami").First().Graphic.ChildGraphicObject;
+            Assert.Equal("smile", asami.SkeletonMecanim.Skeleton.Layers[0].Name);
+
+            game.Run("key Return");
+            Assert.Contains("MessageWindow/Text: The sea is so calm tonight.", Game.Look());
+            game.Run("key Return");
+            Assert.False(ScenarioManager.Instance.IsPlaying);
+        }
+
+        [Fact]
         public void Narration_ChangesSceneAndShowsItsText()
         {
             var game = TestHost.Start();

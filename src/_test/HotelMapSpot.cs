@@ -18,7 +18,7 @@ namespace Obmelia.PlayScene
                 base.Interactable = value;
 
                 // Work ing?
-                _hotelWorkBubble.DisplayReady(WorkManager.I.IsWorkCategoryStart(WorkCategoryID.Hotel));
+                _hotelWorkBubble.DisplayReady(MiniGameManager.Instance != null && MiniGameManager.Instance.CanSetHotelMiniGames().Count > 0);
             }
         }
     }

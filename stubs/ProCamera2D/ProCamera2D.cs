@@ -63,9 +63,12 @@ namespace Com.LuisPedroFonseca.ProCamera2D
             if (FollowHorizontal) pos.x = Follow(pos.x, TargetX, HorizontalFollowSmoothness);
             if (FollowVertical) pos.y = Follow(pos.y, TargetY, VerticalFollowSmoothness);
             transform.position = pos;
+            // starts from the camera's size; a size set through ProCamera2D goes to the camera (others may size the camera directly)
             var cam = GetComponent<Camera>();
-            if (cam) cam.orthographicSize = CameraSize;
+            if (cam && float.IsNaN(_appliedSize)) CameraSize = _appliedSize = cam.orthographicSize;
+            else if (cam && CameraSize != _appliedSize) cam.orthographicSize = _appliedSize = CameraSize;
         }
+        float _appliedSize = float.NaN;
 
         static float Follow(float from, float to, float smoothness) =>
             smoothness <= 0f ? to : Mathf.Lerp(from, to, Mathf.Clamp01(Time.deltaTime / smoothness));

@@ -32,14 +32,20 @@ namespace UnityEngine
         public float aspect { get => _aspect ?? pixelRect.width / pixelRect.height; set => _aspect = value; }
         float? _aspect;
 
+        // Found once a frame, like Unity's cached Camera.main (looked up again when it is gone or disabled)
         public static Camera main
         {
             get
             {
+                if (s_main && s_main.isActiveAndEnabled && s_mainFrame == Time.frameCount) return s_main;
                 var all = Object.FindObjectsOfType<Camera>().Where(c => c.enabled).ToList();
-                return all.FirstOrDefault(c => c.CompareTag("MainCamera")) ?? all.FirstOrDefault(c => c.name == "Main Camera" || c.name == "MainCamera") ?? all.FirstOrDefault();
+                s_main = all.FirstOrDefault(c => c.CompareTag("MainCamera")) ?? all.FirstOrDefault(c => c.name == "Main Camera" || c.name == "MainCamera") ?? all.FirstOrDefault();
+                s_mainFrame = Time.frameCount;
+                return s_main;
             }
         }
+        static Camera s_main;
+        static int s_mainFrame = -1;
         public static Camera current => main;
         public static Camera[] allCameras => Object.FindObjectsOfType<Camera>().Where(c => c.enabled).ToArray();
         public static int allCamerasCount => allCameras.Length;

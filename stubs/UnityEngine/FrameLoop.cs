@@ -78,14 +78,14 @@ namespace UnityEngine
                 if (s_nextFrame.Count > 0) { var a = s_nextFrame.ToArray(); s_nextFrame.Clear(); foreach (var x in a) MonoBehaviour.Safe(x, null); }
                 var live = MonoBehaviour.s_live.ToArray();
                 foreach (var mb in live) if (!mb._started && mb.isActiveAndEnabled && mb._awoken) mb.RunStart();
-                foreach (var mb in live) if (mb._started && mb.isActiveAndEnabled) mb.RunFixedUpdate();
-                foreach (var mb in live) if (mb._started && mb.isActiveAndEnabled) mb.RunUpdate();
+                foreach (var mb in live) if (mb._started && mb._fixedUpdate != null && mb.isActiveAndEnabled) mb.RunFixedUpdate();
+                foreach (var mb in live) if (mb._started && mb._update != null && mb.isActiveAndEnabled) mb.RunUpdate();
                 RunInvokes();
                 foreach (var co in s_coroutines.ToArray())
                     if (!co.Done && co.StartFrame != Time.frameCount && co.Owner && co.Owner.gameObject.activeInHierarchy) co.Step();
                 s_coroutines.RemoveAll(c => c.Done || !c.Owner);
                 Raise(Updated);
-                foreach (var mb in live) if (mb._started && mb.isActiveAndEnabled) mb.RunLateUpdate();
+                foreach (var mb in live) if (mb._started && mb._lateUpdate != null && mb.isActiveAndEnabled) mb.RunLateUpdate();
                 Raise(LateUpdated);
                 ProcessDestroys();
                 Ticked?.Invoke();

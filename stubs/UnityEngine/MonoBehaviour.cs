@@ -78,7 +78,7 @@ namespace UnityEngine
 
         [NonSerialized] Messages _m;
         [NonSerialized] internal bool _started, _registered;
-        [NonSerialized] Action _update, _lateUpdate, _fixedUpdate;
+        [NonSerialized] internal Action _update, _lateUpdate, _fixedUpdate;
         [NonSerialized] CancellationTokenSource _destroyCts;
 
         internal override void ResetForClone(GameObject owner)

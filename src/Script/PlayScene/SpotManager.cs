@@ -289,10 +289,10 @@ namespace Obmelia.PlayScene
 
             IsEnteringSpot = true;
 
-            if (CurrentSpot != SpotID.Game)
+            if (CurrentSpot != spotID)
             {
                 HideCurrentSpot();
-                ChangeSpot(SpotID.Game);
+                ChangeSpot(spotID);
                 ShowCurrentSpot();
                 _onSpotEnter?.OnNext(spotID);
             }

@@ -54,6 +54,9 @@ namespace Obmelia
             get => _inputController.IsInput;
         }
         
+        // Was the button bound to the id pressed this frame
+        public static bool IsButtonDown(InputButtonID id) => _inputController.IsButtonDown(id);
+
         /// <summary>
         /// 初期化
         /// </summary>
@@ -72,6 +75,8 @@ namespace Obmelia
             _inputController.Init();
 
             _isInit = true;
+            _isInputEnable = true;
+            _isEscapeButtonEnable = true;
         }
 
         /// <summary>

@@ -14,5 +14,7 @@ namespace Obmelia.PlayScene
             OnSelect = onSelect;
             IsAvailable = () => isAvailable;
         }
+
+        public ButtonUIData(string name, UnityEngine.Sprite icon, Action onSelect, bool isAvailable, string cannotReason) : this(name, onSelect, isAvailable) { }
     }
 }

@@ -88,7 +88,7 @@ namespace Obmelia.PlayScene
     }
     
     public class DialogueUI : ClosableUI, IInitializable, 
-        IInitializable<DialogueData>, IInitializable<List<DialogueData>>, IPointerClickHandler
+        IInitializable<DialogueData>, IInitializable<List<DialogueData>>, DialogueFlow.IWindow
     {
         [SerializeField] public GameObject _mainPanel;
 
@@ -255,50 +255,15 @@ namespace Obmelia.PlayScene
         }
 
         #region Dialogue flow
-        public bool _nextRequested;
-        public bool _isTalking;
+        public DialogueFlow Flow => DialogueFlow.On(this);
 
         public UniTask StartDialogue(DialogueData data, bool autoClose = true) => StartDialogue(new List<DialogueData> { data }, autoClose);
 
-        // Shows the lines one by one; a click (or Return/Space) finishes the fade, the next click goes on
-        public async UniTask StartDialogue(List<DialogueData> datas, bool autoClose = true)
-        {
-            _isTalking = true;
-            await OpenUI();
-            foreach (var data in datas)
-            {
-                if (!_isTalking) return;
-                SetUI(data);
-                _nextRequested = false;
-                await UniTask.WaitUntil(() => !_isTalking || (_nextRequested && State == DialogueState.End));
-            }
-            if (autoClose) EndDialogue();
-        }
+        public UniTask StartDialogue(List<DialogueData> datas, bool autoClose = true) => Flow.Run(datas, autoClose);
 
-        public void EndDialogue()
-        {
-            _isTalking = false;
-            _sequence?.Kill();
-            _datas?.Clear();
-            CloseUI().Forget();
-        }
+        public void EndDialogue() => Flow.End(_sequence, _datas);
 
-        public void OnPointerClick(PointerEventData eventData)
-        {
-            if (!SkipSequence()) _nextRequested = true;
-        }
-
-        public void Update()
-        {
-            if (_isTalking && (UnityEngine.Input.GetKeyDown(KeyCode.Return) || UnityEngine.Input.GetKeyDown(KeyCode.Space)))
-                OnPointerClick(null);
-        }
-
-        public UniTask ApplyLocalizeData()
-        {
-            if (_startText != null) ApplyText();
-            return UniTask.CompletedTask;
-        }
+        public UniTask ApplyLocalizeData() => Flow.Localize(_startText);
         #endregion
     }
 }

@@ -7,6 +7,7 @@ namespace Obmelia.PlayScene.Home.LivingRoom
     {
         [SerializeField] public NormalTable _normalTable;
         [SerializeField] public DirtyTable _dirtyTable;
+        public bool _miniGameDone;
 
         public bool NeedClean => _miniGameDone is false &&
                                  (TimeUtility.CurrentTime == TimeID.Morning || TimeUtility.CurrentTime == TimeID.Night || TimeUtility.CurrentTime == TimeID.BeforeSleep) &&

@@ -99,6 +99,7 @@ namespace Obmelia.PlayScene.Home.Kitchen
         public override async UniTask<bool> Enter()
         {
             await base.Enter();
+            Show();
 
             Home.RegisterActionTimeline(_sequence = DOTween.Sequence()
                 .Join(transform.DOMoveZ(transform.localPosition.z + 11, 8).From())

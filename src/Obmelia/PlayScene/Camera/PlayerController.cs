@@ -12,7 +12,8 @@ namespace Obmelia.PlayScene
         {
             public bool IsPointUp => UnityEngine.Input.GetMouseButtonUp(0);
             public float ScrollY => UnityEngine.Input.mouseScrollDelta.y;
-            public Vector3 PointPosition => UnityEngine.Input.mousePosition;
+            // Where the pointer is in the scene (world units)
+            public Vector3 PointPosition => Camera.main.ScreenToWorldPoint(UnityEngine.Input.mousePosition);
 
             // Over a window (e.g. the heroine portrait) instead of the scene.
             public bool IsCursorInPortrait => EventSystem.current != null && EventSystem.current.IsPointerOverGameObject();

@@ -87,7 +87,7 @@ namespace Obmelia.PlayScene
             if(TutorialManager.I.LockZoomScroll)
                 return;
 
-            if(PlayerController.I.PlayerInput.ScrollY > 0 || _zoomStarted)
+            if(PlayerController.I.PlayerInput.ScrollY > 0)
             {
                 _zoomStarted = true;
 

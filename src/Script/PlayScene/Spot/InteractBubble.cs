@@ -18,6 +18,7 @@ namespace Obmelia.PlayScene
         public Position _position = Position.TOP;
         public Action _onClick;
         public Tween _tween;
+        public global::Obmelia.PlayScene.Home.AsamiRoom.ConversationState ConversationState;
 
         public bool IsShown => gameObject.activeSelf;
 

@@ -9,6 +9,9 @@ namespace Obmelia.PlayScene
         // True while a save slot is being applied; story events must not start then.
         public bool IsSaveLoad { get; set; }
 
+        // Flags the story events leave (e.g. the first introduction was seen)
+        public FlagStore Store { get; } = new();
+
         public bool CheckEventIDStarted(uint eventID)
         {
             var data = DataRepositoryManager.Instance.GetEventData((EventID)eventID);

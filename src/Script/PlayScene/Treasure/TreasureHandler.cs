@@ -211,6 +211,7 @@ namespace Obmelia.PlayScene
             {
                 return false;
             }
+            if (stateData.Available == false) return false; // taken today: back with the daily restock
 
             if (PlayManager.Instance.DarkSquareBelt.IsActivatedBelt == false)
             {
@@ -220,7 +221,7 @@ namespace Obmelia.PlayScene
                 return false;
             }
 
-            int vitalityStateValue = SpotManager.Instance._spots[SpotID.Game].GetSpotSectorState(ConstansSpotSectorState.SectorState_Town, ConstansSpotSectorState.VitalityState);
+            int vitalityStateValue = global::Player.Vitality;
             if (vitalityStateValue < NeedVitality)
             {
                 await new PopupData().Info(LocalizeKey.AlertLocal, LocalizeKey.TreasureFail2_Local);
@@ -230,6 +231,7 @@ namespace Obmelia.PlayScene
 
             RewardData rewardData = Level1TreasureDatas.RandomPick();
             GiveReward(rewardData);
+            SetAvailable(treasureObject, false);
 
             return true;
         }
@@ -273,7 +275,7 @@ namespace Obmelia.PlayScene
         {
             foreach (KeyValuePair<ITreasureObject, TreasureObjectData> keyValuePair in _treasureObjectDatas)
             {
-                if (keyValuePair.Value.SpotID != SpotID.Game)
+                if (keyValuePair.Key.IsAlive == false)
                 {
                     continue;
                 }

@@ -11,5 +11,6 @@ namespace Obmelia
         Mission_Treasure_Fix_Ema, Mission_Treasure_Meet_Haruko, Mission_Treasure_Talk_About_Obmelia_Shrine, No_Item_For_Sister_Super_New_Home, ObmeliaMenu_C11, ObmeliaMenu_C11End, PlayerRoom1800, Sleeping_Normal,
         StoryTakane2, StoryTakaneFanFix, StoryTakaneFanFixFailed, StoryTakaneFavor50, Story_Julia_Introduce, TakaneNeedMackerelRiceMission_Start, TakaneNeedMackerelRiceMission_End, TakaneShowField,
         playerwish,
+        StoryTakaneFavor100, StoryTakaneFavor130, StoryTakaneFavor160, TreasureEvent01_3, TreasureEvent01_4, TreasureEvent01_6, Takane_Wish, HeroineCoupleEvent_ShioAndTakane, DoBeachCleaning, DoShrineCleaning, DoLightHouseCleaning,
     }
 }

@@ -23,6 +23,7 @@ namespace Obmelia
         SpecialStoneB, SpecialStoneC, SpecialStoneD, SpecialStoneE, SpecialWoodPiece, Squid2, SquidPorridgeRecipe, StaminaX,
         StaminaY, SteamedRockfishRecipe, Stingray, Stingray2, TakaneRing, TakaneTVDriver, TakaneTVLine, TeddyBear,
         Tomato, Tuna, Tuna2, WoodPiece, Zucchini,
+        Item_028, // what the watermelon man waits for
         Max,
     }
 }

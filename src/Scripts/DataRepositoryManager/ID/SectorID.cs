@@ -4,5 +4,6 @@ namespace Obmelia.PlayScene
     {
         None, Main, Inside, Outside, Entrance, MainEntrance, Backyard, Lobby,
         Elevator, Stairs, BreadCounter, ReceiptCounter, BusStopSector, SideA, SideB,
+        Room, StaffRoom, Pool, Kitchen, Warehouse, BossRoom,
     }
 }

@@ -16,6 +16,7 @@ namespace Obmelia
         cafe, deep_forest_sanctuary, deep_forest_sanctuary_2, deep_forest_sanctuary_3, depths_of_the_forest, duck, forest_rest, forest_rest_the_deep,
         hate_forest, hate_forest_2, heart_of_hate, hospital, hotel, juniper, spring, store_hospital,
         store_townHotel, taoist, taoistTemple, taoist_critique, the_old_tree_messy, the_old_tree_wraith_tranquility, thick_fog, think_head,
-        town_hospital, town_hotel, town_stop, town_stop_2, Max,
+        town_hospital, town_hotel, town_stop, town_stop_2, Hotel, Max,
+        Beach, LightHouse, ConvenienceStore,
     }
 }

@@ -8,8 +8,9 @@ namespace Obmelia
         public List<int> CleanedTrashIDs = new();
         public bool CleanCompleted = false;
         public int CleaningCount = 0;
-        public int MaxCleaningCount = 0;
+        public int MaxCleaningCount = 1; // cleanings a day (one at the first level)
         public bool TodayCleaned = false;
+        public int CleaningLevel = 1;
 
         [MethodImpl(MethodImplOptions.AggressiveInlining)]
         public IDTO Clone()
@@ -21,6 +22,7 @@ namespace Obmelia
             dto.CleaningCount = CleaningCount;
             dto.MaxCleaningCount = MaxCleaningCount;
             dto.TodayCleaned = TodayCleaned;
+            dto.CleaningLevel = CleaningLevel;
 
             return dto;
         }

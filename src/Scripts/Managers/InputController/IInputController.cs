@@ -7,6 +7,7 @@ namespace Obmelia
     {
         bool IsEscapeButtonDown { get; }
         bool IsInput { get; }
+        bool IsButtonDown(InputButtonID id);
 
         void Init();
     }

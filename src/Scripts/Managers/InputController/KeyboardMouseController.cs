@@ -144,6 +144,9 @@ namespace Obmelia
         /// キーなどが入力された際の判定
         /// </summary>
         public bool IsInput => InputController._isInputEnable && Input.anyKey;
+
+        // The key bound to the button was pressed this frame
+        public bool IsButtonDown(InputButtonID id) => InputController._isInputEnable && Input.GetKeyDown(_inputKeyCodes[id]);
         
         /// <summary>
         /// ボタン設定変更

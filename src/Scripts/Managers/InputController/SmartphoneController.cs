@@ -9,6 +9,9 @@ namespace Obmelia
 
         public bool IsInput => InputController._isInputEnable && UnityEngine.Input.GetMouseButton(0);
 
+        // A tap is a click; only the back button is a button
+        public bool IsButtonDown(InputButtonID id) => id == InputButtonID.Esc && IsEscapeButtonDown;
+
         public void Init() { }
     }
 }

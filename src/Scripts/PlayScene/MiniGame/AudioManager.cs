@@ -6,7 +6,7 @@ using Object = UnityEngine.Object;
 namespace Obmelia.PlayScene
 {
     // Plays the sound effects of mini-games and events on its own audio sources (named loops can be stopped later).
-    public class AudioManager
+    public partial class AudioManager
     {
         public enum AudioType { BGM, SFX }
 

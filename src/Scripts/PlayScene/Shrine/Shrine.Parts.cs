@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using System.Linq;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
 using UnityEngine;
@@ -13,6 +15,8 @@ namespace Obmelia.PlayScene.Shrine
 
     public partial class Shrine
     {
+        public override IReadOnlyDictionary<int, Sector> Sectors => _sectors.ToDictionary(pair => (int)pair.Key, pair => (Sector)pair.Value);
+
         // Where the player stands in the shrine; sectors move it when the player walks.
         [SerializeField] public GameObject DefaultIndicator;
         [SerializeField] public ClosableUI _uiShrineCleaning;

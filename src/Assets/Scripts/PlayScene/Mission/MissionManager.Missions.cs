@@ -31,6 +31,13 @@ namespace Obmelia.PlayScene
             { MissionID.Treasure_Noti_End_1, () => new TreasureNotiEnd1() },
             { MissionID.Asami_Clam_Chowder, () => new AsamiClamChowderMission() },
             { MissionID.Mio_Find_Rabbit_1, () => new Mission.MioFindRabbit1Mission.MioFindRabbit1Mission() },
+            { MissionID.Asami_Borrow_Money, () => new AsamiBorrowMoneyMission() },
+            { MissionID.Asami_Danmaku_Game, () => new AsamiDanmakuGameMission() },
+            { MissionID.Mio_Kitchen_Bug, () => new MioKitchenBugMission { MiniGameID = MiniGameID.Spider } },
+            { MissionID.Mio_Squid_Porridge, () => new MioSquidPorridgeMission() },
+            { MissionID.Mio_Rabbit_Food, () => new MioRabbitFoodMission() },
+            { MissionID.Takane_Fish_Bowl, () => new TakaneFishBowlMission() },
+            { MissionID.Julia_Start, () => new JuilaStart() },
         };
 
         Dictionary<MissionID, IMission> _missions;
@@ -104,6 +111,7 @@ namespace Obmelia.PlayScene
             var mission = GetMission(missionID);
             var summary = mission?.SummaryData ?? new MissionSummaryData($"Mission.{missionID}");
             summary._kind = DataManager.Mission.TableDict.TryGetValue(missionID, out var row) ? row.Type : MissionType.Collect;
+            if (mission is Mission.HeroineNeedItemMission.HeroineNeedItemMission need) summary.ProgressDatas = need.ItemProgress();
             if (summary.ProgressDatas == null || summary.ProgressDatas.Count == 0)
                 summary.ProgressDatas = new List<MissionProgressData> { new($"Mission.{missionID}.Goal", HasFinished(missionID), 0) };
             if (summary.RewardData.Length == 0 && mission?.Rewards != null) summary.RewardData = mission.Rewards;

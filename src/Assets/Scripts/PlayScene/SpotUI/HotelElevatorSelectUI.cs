@@ -8,7 +8,7 @@ using Obmelia.PlayScene.SaveDatas;
 
 namespace Obmelia.PlayScene
 {
-    public class HotelElevatorSelectUI : ClosableUI, IInitializable<Dictionary<SectorID, string>>
+    public partial class HotelElevatorSelectUI : ClosableUI, IInitializable<Dictionary<SectorID, string>>
     {
         [SerializeField] public CanvasGroup _canvasGroup;
         [SerializeField] public RectTransform _contentRectTransform;
@@ -42,8 +42,8 @@ namespace Obmelia.PlayScene
 
         public void SetSectorName(Dictionary<SectorID, string> sectorNames)
         {
-            _arrowSectorItems.ForEach(x => { x.Value.SectorNameText.text = sectorNames[x.Key]; });
-            _listSectorItems.ForEach(x => { x.Value.SectorText.text = sectorNames[x.Key]; });
+            _arrowSectorItems.ForEach(x => { x.Value._floorText.text = sectorNames[x.Key]; });
+            _listSectorItems.ForEach(x => { x.Value._nameText.text = sectorNames[x.Key]; });
         }
 
         public Vector3 GetArrowAngle(SectorID sectorID)

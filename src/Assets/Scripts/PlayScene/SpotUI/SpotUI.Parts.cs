@@ -1,4 +1,6 @@
 using System.Collections.Generic;
+using System.Linq;
+using Cysharp.Threading.Tasks;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -38,8 +40,18 @@ namespace Obmelia.PlayScene
             }
             var sectorName = spot.GetSectorName(spot.CurrentSector);
             SetCurrentSpotText(string.IsNullOrEmpty(sectorName) || sectorName == spot.Name ? spot.Name : $"{spot.Name} - {sectorName}");
-            SetSectorUIDatas(spot is ISectorUIProvider provider ? provider.GetSectorUIDatas() : new List<ButtonUIData>());
+            SetSectorUIDatas(spot is ISectorUIProvider provider ? provider.GetSectorUIDatas() : SectorButtons(spot));
             ShowSpotUI();
+        }
+
+        // A button per other sector of the spot; a closed one tells why when chosen.
+        static List<ButtonUIData> SectorButtons(Spot spot) => spot.Sectors.Keys.Where(id => id != spot.CurrentSector)
+            .Select(id => new ButtonUIData(spot.GetSectorName(id), () => MoveSector(spot, id), spot.CanMoveSector(id))).ToList();
+
+        static void MoveSector(Spot spot, int sectorID)
+        {
+            if (spot.CanMoveSector(sectorID)) SpotManager.Instance.MoveSector(sectorID).Forget();
+            else PopupManager.Instance.ShowAlertPopup(spot.GetSectorName(sectorID), spot.CannotMoveSectorReason(sectorID)).Forget();
         }
     }
 }

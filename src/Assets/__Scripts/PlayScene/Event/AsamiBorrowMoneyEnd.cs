@@ -5,9 +5,6 @@ namespace Obmelia.PlayScene.Event
     using Cysharp.Threading.Tasks;
     using UnityEngine;
 
-    using Sound;
-
-    using static Table.MasterMemory.MapObjectsTable;
     
     public class AsamiBorrowMoneyEnd : MonoBehaviourEventBase
     {
@@ -19,7 +16,7 @@ namespace Obmelia.PlayScene.Event
         [Space]
         [SerializeField] public GameObject[] _timelyRefreshes;
         
-        public override bool CanSet => NowDay == new EventID(DayCategory.AsamiBorrowMoneyEnd, 1);
+        public override bool CanSet => State == EventState.Complete;
         
         public override void Init(EventID eventID)
         {
@@ -35,7 +32,7 @@ namespace Obmelia.PlayScene.Event
                 return result;
             }
             
-            TimelyRefresh(_timelyRefreshes);
+            RefreshGameObjects(_timelyRefreshes).Forget();
             
             return result;
         }
@@ -59,13 +56,14 @@ namespace Obmelia.PlayScene.Event
                 await WaitNextFrame();
                 await PlayDirection();
             }
+            await PlayScenario(isGallery);
         }
 
         public async UniTask PlayDirection()
         {
             await UniTask.Delay(TimeSpan.FromSeconds(2f));
 
-            SoundManager.Instance.PlayClip(57, SoundManager.Channel.SE, _transform);
+            SoundManager.Instance.PlayClip(57, SoundManager.Channel.SE, transform);
             
             await UniTask.Delay(TimeSpan.FromSeconds(2f));
 

@@ -5,9 +5,6 @@ namespace Obmelia.PlayScene.Event
     using Cysharp.Threading.Tasks;
     using UnityEngine;
 
-    using Sound;
-
-    using static Table.MasterMemory.MapObjectsTable;
     
     public class AsamiBorrowMoneyStart : MonoBehaviourEventBase
     {
@@ -18,7 +15,7 @@ namespace Obmelia.PlayScene.Event
         [SerializeField] public GameObject _headUpAsami;
         [SerializeField] public GameObject _turnHeadAsami;
         
-        public override bool CanSet => NowDay == new EventID(DayCategory.AsamiBorrowMoneyStart, 1);
+        public override bool CanSet => State == EventState.Complete;
         
         public override void Init(EventID eventID)
         {
@@ -59,13 +56,14 @@ namespace Obmelia.PlayScene.Event
             
             _headUpAsami.SetActive(false);
             _turnHeadAsami.SetActive(true);
+            await PlayScenario(isGallery);
         }
         
         public async UniTask PlayDirection()
         {
             await UniTask.Delay(TimeSpan.FromSeconds(5f));
     
-            SoundManager.Instance.PlayClip(33, SoundManager.Channel.SE, _transform);
+            SoundManager.Instance.PlayClip(33, SoundManager.Channel.SE, transform);
             
             await UniTask.Delay(TimeSpan.FromSeconds(2f));
             

@@ -5,9 +5,6 @@ namespace Obmelia.PlayScene.Event
     using Cysharp.Threading.Tasks;
     using UnityEngine;
 
-    using Sound;
-
-    using static Table.MasterMemory.MapObjectsTable;
     
     public class AsamiClamChowderEnd : MonoBehaviourEventBase
     {
@@ -27,7 +24,7 @@ namespace Obmelia.PlayScene.Event
         public readonly Vector3 StandPosition = new(0, 3.26f, 0f);
         public readonly Vector3 SitPosition = new(0, 2.27f, 0f);
         
-        public override bool CanSet => NowDay == new EventID(DayCategory.AsamiClamChowderEnd, 1);
+        public override bool CanSet => State == EventState.Complete;
         
         public override void Init(EventID eventID)
         {
@@ -43,7 +40,7 @@ namespace Obmelia.PlayScene.Event
                 return result;
             }
             
-            TimelyRefresh(_timelyRefreshes);
+            RefreshGameObjects(_timelyRefreshes).Forget();
             
             return result;
         }
@@ -67,13 +64,14 @@ namespace Obmelia.PlayScene.Event
                 await WaitNextFrame();
                 await PlayDirection();
             }
+            await PlayScenario(isGallery);
         }
 
         public async UniTask PlayDirection()
         {
             await UniTask.Delay(TimeSpan.FromSeconds(2.5f));
 
-            SoundManager.Instance.PlayClip(41, SoundManager.Channel.SE, _transform);
+            SoundManager.Instance.PlayClip(41, SoundManager.Channel.SE, transform);
 
             await UniTask.Delay(TimeSpan.FromSeconds(2f));
             

@@ -5,9 +5,6 @@ namespace Obmelia.PlayScene.Event
     using Cysharp.Threading.Tasks;
     using UnityEngine;
 
-    using Sound;
-
-    using static Table.MasterMemory.MapObjectsTable;
     
     public class AsamiClamChowderStart : MonoBehaviourEventBase
     {
@@ -25,7 +22,7 @@ namespace Obmelia.PlayScene.Event
         public readonly Vector3 StandPosition = new(0, 3.26f, 0f);
         public readonly Vector3 SitPosition = new(0, 2.27f, 0f);
         
-        public override bool CanSet => NowDay == new EventID(DayCategory.AsamiClamChowderStart, 1);
+        public override bool CanSet => State == EventState.Complete;
         
         public override void Init(EventID eventID)
         {
@@ -63,17 +60,18 @@ namespace Obmelia.PlayScene.Event
                 await WaitNextFrame();
                 await PlayDirection();
             }
+            await PlayScenario(isGallery);
         }
 
         public async UniTask PlayDirection()
         {
             await UniTask.Delay(TimeSpan.FromSeconds(3.25f));
 
-            SoundManager.Instance.PlayClip(49, SoundManager.Channel.SE, _transform);
+            SoundManager.Instance.PlayClip(49, SoundManager.Channel.SE, transform);
 
             await UniTask.Delay(TimeSpan.FromSeconds(0.5f));
 
-            SoundManager.Instance.PlayClip(50, SoundManager.Channel.SE, _transform);
+            SoundManager.Instance.PlayClip(50, SoundManager.Channel.SE, transform);
             
             await UniTask.Delay(TimeSpan.FromSeconds(2f));
             

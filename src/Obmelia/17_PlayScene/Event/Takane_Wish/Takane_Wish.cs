@@ -4,7 +4,7 @@ using UnityEngine;
 
 namespace Obmelia.PlayScene.Event
 {
-    public class Takane_Wish : MonoBehaviourEventBase
+    public partial class Takane_Wish : MonoBehaviourEventBase
     {
         [SerializeField] public           GameObject        _eventShrine;
         [SerializeField] public           ParticleSystem    _shrineEffect;

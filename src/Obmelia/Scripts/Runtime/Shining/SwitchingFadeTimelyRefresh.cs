@@ -32,6 +32,8 @@ namespace Obmelia.PlayScene
         /// <summary>
         /// 스왑 스위치 ID입니다.
         /// </summary>
+        public int Value => (int)_switchID;
+        public void Show() => gameObject.SetActive(true);
         public FadeSwitchID _switchID;
 
         /// <summary>

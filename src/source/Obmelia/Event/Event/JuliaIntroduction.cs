@@ -73,7 +73,7 @@ namespace Obmelia.PlayScene.Event
             await PlayTalk();
             await EndIntroduction();
             gameObject.SetActive(false);
-            MapManager.Instance.Store.SetValue("IngameFirstIntroduction", true);
+            StoryManager.Instance.Store.SetValue("IngameFirstIntroduction", true);
         }
 
 

@@ -25,7 +25,7 @@ namespace Obmelia.PlayScene.Mission
             _id = id;
         }
 
-        public abstract bool Activate();
+        public virtual bool Activate() => true;
 
         public virtual bool Deactivate()
         {

@@ -40,8 +40,15 @@ namespace Obmelia.PlayScene.Mission
     // Missions kept out of the mission list (story steps)
     public interface INoShowInMissionUI { }
     public interface ITreasureMission { }
-    public interface IHeroineMission { }
-    public interface INeedFishMission { }
+    public interface IHeroineMission
+    {
+        CharacterID CharacterID { get; }
+        int IncreaseFavor { get; }
+    }
+    public interface INeedFishMission
+    {
+        List<NeedFishData> NeedFishDatas { get; }
+    }
 
     public static class TextDatabase
     {
@@ -57,6 +64,11 @@ namespace Obmelia.PlayScene.Mission
     {
         public int PatternID;
         public CharacterPatternID Prefab;
+    }
+
+    public static class AssetExtensions
+    {
+        public static T LoadAsset<T>(this string path) where T : Object => Resources.Load<T>(path);
     }
 
     public static class LoadingData
@@ -76,6 +88,28 @@ namespace Obmelia.PlayScene.Mission
     public abstract partial class MissionBase
     {
         public MissionModel MissionInfo => _id.GetModel();
+
+        public const string Prefab_Path = "Prefabs/HalfBody/";
+
+        public bool HasActivated => MissionManager.GetState(_id) != MissionState.None;
+        public bool IsFinished => MissionManager.Instance.HasFinished(_id);
+        public bool MissionClear => IsFinished;
+
+        // The mission's goal is met: a heroine mission raises her favour by its amount
+        public void CompleteMission()
+        {
+            if (this is IHeroineMission heroine)
+            {
+                if (CharacterManager.Instance != null) CharacterManager.Instance.IncreaseFavor(heroine.CharacterID, heroine.IncreaseFavor);
+                else
+                {
+                    var dto = DataRepositoryManager.Instance.GetCharacterData(heroine.CharacterID);
+                    dto.Favor += heroine.IncreaseFavor;
+                    DataRepositoryManager.Instance.UpdateCharacterData(dto);
+                }
+            }
+            MissionManager.Instance.SetMissionState(_id, MissionState.Completed);
+        }
 
         // A mission that keeps its summary in a _summaryData field starts with the summary of its table entry
         public void EnsureSummary()
@@ -151,6 +185,13 @@ namespace Obmelia.PlayScene
         public int IncreaseFavor;
         public MissionType _kind;
         public RewardSlotData[] RewardData = System.Array.Empty<RewardSlotData>();
+
+        // Summary and detail lines of the missions that fill their panel themselves
+        public string Summary { get => SummaryText; set => SummaryText = value; }
+        public string Detail;
+        public string SubDetail;
+
+        public MissionSummaryData() : this((string)null) { }
 
         public MissionSummaryData(string summaryText)
         {

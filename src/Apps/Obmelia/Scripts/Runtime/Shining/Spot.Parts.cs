@@ -78,7 +78,15 @@ namespace Obmelia.PlayScene
         {
             if (!await Enter()) return;
             var sector = GetSector(CurrentSector);
-            if (sector != null && !sector.gameObject.activeSelf) await sector.Enter();
+            if (sector != null && !sector.gameObject.activeSelf)
+            {
+                await sector.Enter();
+                // sectors whose Enter only starts their parts (the beach's) are shown here
+                if (!sector.gameObject.activeSelf) sector.Show();
+            }
+            // the sector left behind is hidden (spots whose Exit keeps their sectors shown)
+            foreach (var pair in Sectors)
+                if (pair.Key != CurrentSector && pair.Value.gameObject.activeSelf) pair.Value.Hide();
         }
 
         public void OnSpotExit() => Exit().Forget();

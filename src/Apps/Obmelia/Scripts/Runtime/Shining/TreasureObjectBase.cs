@@ -41,7 +41,7 @@ namespace Obmelia.PlayScene
         {
             _treasureObjectData = data;
 
-            if (TridentIns.Instance.EntrustCore.CurrentScene is PlayScene playScene)
+            if (TridentIns.Instance.EntrustCore.CurrentScene is PlaySceneHandler playScene)
                 playScene.BindObject(this);
 
             GetComponent<SpriteRenderer>().enabled = true;

@@ -17,7 +17,7 @@ namespace Obmelia.PlayScene.Beach.MainSector
             return;
             async UniTaskVoid RefreshAwait()
             {
-                bool isReady = DataManager.Instance.Item.UseItemCount(Data.ID.Item_028) >= 1;
+                bool isReady = DataManager.Instance.Item.UseItemCount(ItemID.Item_028) >= 1;
                      
                 Interactable = GameManager.Instance.Total.IntroChecker.GetIFlag
                     ((int)IntroType.Play_030_Beach, (int)BeachFlagID.SeeWatermelonMan);

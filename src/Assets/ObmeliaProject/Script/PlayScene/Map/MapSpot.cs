@@ -3,7 +3,7 @@ using UnityEngine;
 
 namespace Obmelia.PlayScene
 {
-   public class MapSpot : MovePoint, IInitializable<SpotID>, IPlayDataApply, ITimelyRefresh
+   public partial class MapSpot : MovePoint, IInitializable<SpotID>, IPlayDataApply, ITimelyRefresh
    {
        [SerializeField] public SpriteRenderer _swapSpriteRenderer;
        [SerializeField] public SerializedDictionary<TimeID, Sprite> _normalSprites;

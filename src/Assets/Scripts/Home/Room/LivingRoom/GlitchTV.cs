@@ -4,7 +4,6 @@ using DG.Tweening;
 using Obmelia.Utilities.ChoiceDialog;
 using UnityEngine;
 using UnityEngine.EventSystems;
-using Utilities.IdVerifyDialog;
 using Random = UnityEngine.Random;
 
 namespace Obmelia.PlayScene.Home.LivingRoom

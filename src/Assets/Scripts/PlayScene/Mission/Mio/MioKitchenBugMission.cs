@@ -1,9 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Cysharp.Threading.Tasks;
-using Obmelia.GamePlay.Character;
-using Obmelia.GameSystem.DataInterface;
-using Obmelia.GameSystem.Setting;
 using UnityEngine;
 
 namespace Obmelia.PlayScene.Mission
@@ -65,7 +62,7 @@ namespace Obmelia.PlayScene.Mission
                 IsPlayerTalk = true,
                 TriggerEvents = new()
                 {
-                    GameSystem.EventSystem.EventIDExFunc.CreateEventArg(EventID.MioKitchenBugMission_Trigger),
+                    EventID.MioKitchenBugMission_Trigger,
                 }
             }
         };
@@ -120,7 +117,7 @@ namespace Obmelia.PlayScene.Mission
         public virtual async UniTask DoingTalk()
         {
             await UniTask.WaitForSeconds(1.0f);
-            await DialogueManager.Instance.Play(DoingDialogueDatas);
+            await DialogueManager.TalkAreaDialogue(DoingDialogueDatas);
 
             DelayComplete().Forget();
         }
@@ -164,7 +161,7 @@ namespace Obmelia.PlayScene.Mission
         public async UniTask DelayComplete()
         {
             await UniTask.WaitForSeconds(2.0f, false);
-            Complete();
+            MissionManager.Instance.EndMission(_id);
         }
     }
 }

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Cysharp.Threading.Tasks;
-using Obmelia.GamePlay.Character;
 using Obmelia.PlayScene.Mission.HeroineNeedItemMission;
 using Spine.Unity;
 using UnityEngine;

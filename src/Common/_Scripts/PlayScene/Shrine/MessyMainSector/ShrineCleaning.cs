@@ -102,6 +102,7 @@ namespace Obmelia.PlayScene.Shrine.MessyMainSector
                 var trash = _trashes[i];
                 trash.Hide();
                 Data.ShrineTrashIDs.Remove(i);
+                Data.CleanedTrashIDs.Add(i); Data.CleanCount++;
             }
             await TimeUtil.Delay(UpdateType.Default, Define.ShowTimeFast);
 
@@ -109,6 +110,7 @@ namespace Obmelia.PlayScene.Shrine.MessyMainSector
 
             if (CleanCompleted())
             {
+                Data.CleanCompleted = true;
                 _shrine._uiShrineCleaning.CloseUI();
                 _shrine.gameObject.SetActive(false);
             }

@@ -8,7 +8,7 @@ using UnityEngine.EventSystems;
 
 namespace Obmelia.PlayScene.Shrine.MessyMainSector
 {
-    public class ShrineTrash : SpotObject, IInitializable<int, ShrineCleaning>, IPointerEnterHandler, IPointerExitHandler, IPointerClickHandler
+    public partial class ShrineTrash : SpotObject, IInitializable<int, ShrineCleaning>, IPointerEnterHandler, IPointerExitHandler, IPointerClickHandler
     {
         [SerializeField] public GameObject _bubble;
         public bool _interactable;

@@ -3,7 +3,6 @@ using DarkTonic.MasterAudio;
 using DG.Tweening;
 using Obmelia.PlayScene;
 using Obmelia.PlayScene.Event;
-using JK.Data;
 using Sirenix.OdinInspector;
 using Sirenix.Serialization;
 using Sirenix.Utilities;
@@ -92,7 +91,7 @@ namespace Obmelia.PlayScene.Event
             {
                 while (!_isEnded && _timelyRefreshes.Length > 0)
                 {
-                    _timelyRefreshes.ForEach(timelyRefresh => timelyRefresh.Refresh());
+                    _timelyRefreshes.ForEach(timelyRefresh => timelyRefresh.RefreshTimely());
 
                     await UniTask.WaitForSeconds(0.5f, cancellationToken: _ct);
                 }
@@ -244,6 +243,7 @@ namespace Obmelia.PlayScene.Event
                             {
                                 async UniTask dropAndReset()
                                 {
+                                    int touched = _touchCount;
                                     await UniTask.SwitchToMainThread();
 
                                     if (MasterAudio.SoundGroupByName("코우_수면1").Volume > 0f)
@@ -260,7 +260,8 @@ namespace Obmelia.PlayScene.Event
                                     await _animation2CanvasGroup.DOFade(0f, 0.5f).SetEase(Ease.InOutCubic);
                                     await UniTask.WaitForSeconds(2.35f, cancellationToken: _ct);
 
-                                    _touchCount = 0;
+                                    // left alone meanwhile, she settles back
+                                    if (_touchCount == touched) _touchCount = 0;
                                 }
 
                                 if (_ct.IsCancellationRequested) return;
@@ -287,6 +288,7 @@ namespace Obmelia.PlayScene.Event
                 await UniTask.WaitForSeconds(1.75f, cancellationToken: _ct);
 
                 OnCompleted.Invoke();
+                await PlayScenario(isGallery);
 
                 break;
             }
@@ -296,14 +298,17 @@ namespace Obmelia.PlayScene.Event
         {
             if (_isEnded || _isPlaying) return false;
 
-            _isPlaying = true;
-
             if (_touchCount == 0)
                 _nextTouchEnableTime = Time.time;
             else if (Time.time < _nextTouchEnableTime)
                 return false;
 
+            // in a touch phase each touch plays a line, and the next touch waits for it
+            _isPlaying = AsamiSleepEventTouchtracker.IsListening || AsamiSleepEventTouchtracker1.IsListening;
+
             _ = DOTween.To((v) => _slider.value = v, _slider.value, (++_touchCount + (UnityEngine.Random.value * 3f)) / 9f, 0.5f);
+            AsamiSleepEventTouchtracker.Touch();
+            AsamiSleepEventTouchtracker1.Touch();
 
             return true;
         }
@@ -343,6 +348,9 @@ namespace Obmelia.PlayScene.Event
             MasterAudio.StopSoundGroup("코우_수면1", true);
             MasterAudio.SoundGroupByName("코우_수면1").Volume = 1f;
             MasterAudio.SoundGroupByName("코우_수면2").Volume = 0f;
+
+            // the touch phase is over
+            OnCompleted.Invoke();
         }
 
         public void PlayDialogue(string label)

@@ -59,6 +59,8 @@ namespace Obmelia.PlayScene.ConvenienceStore
 {
     public partial class ConvenienceStore
     {
+        public override IReadOnlyDictionary<int, Sector> Sectors => _sectors.ToDictionary(pair => (int)pair.Key, pair => (Sector)pair.Value);
+
         public void HandleApplicationQuit() => SetPointFactory.Clear();
     }
 

@@ -9,7 +9,7 @@ namespace Obmelia.PlayScene.Home.AsamiRoom
         [SerializeField] public NormalAsamiBed _normalAsamiBed;
         [SerializeField] public MessyAsamiBed _messyAsamiBed;
 
-        public bool NeedAssemble => !DataManager.Instance.PlayerDataModule.AdventureNameChange;
+        public bool NeedAssemble => !MiniGameManager.Instance.IsPassing(MiniGameID.AsamiRoomRedDot__FixAsamiBed);
 
         public override bool Interactable
         {
@@ -60,7 +60,7 @@ namespace Obmelia.PlayScene.Home.AsamiRoom
             if (miniGameID is not MiniGameID.AsamiRoomRedDot__FixAsamiBed)
                 return;
 
-            if (_bubble.ConversationState is not ConversationState.Cleaned)
+            if (_messyAsamiBed._bubble.ConversationState is not ConversationState.Cleaned)
                 return;
 
             Show();

@@ -75,9 +75,9 @@ namespace Obmelia.PlayScene.Home.AsamiRoom
 
             var trigger = currentTime switch
             {
-                TimeID.AsamiRoom_Laptop__Morning => await CutSceneTools.StartCutSceneAndWait(ObmeliaConstants.Cutscene.Laptop__Morning_01),
-                TimeID.AsamiRoom_Laptop__Afternoon => await CutSceneTools.StartCutSceneAndWait(ObmeliaConstants.Cutscene.Laptop__Afternoon_01),
-                TimeID.AsamiRoom_Laptop__Evening => await CutSceneTools.StartCutSceneAndWait(ObmeliaConstants.Cutscene.Laptop__Evening_01),
+                TimeID.Morning => await CutSceneTools.StartCutSceneAndWait(ObmeliaConstants.Cutscene.Laptop__Morning_01),
+                TimeID.Afternoon => await CutSceneTools.StartCutSceneAndWait(ObmeliaConstants.Cutscene.Laptop__Afternoon_01),
+                TimeID.Evening => await CutSceneTools.StartCutSceneAndWait(ObmeliaConstants.Cutscene.Laptop__Evening_01),
 
                 _ => false
             };

@@ -8,7 +8,7 @@ namespace Obmelia.PlayScene.Home.AsamiRoom
         [SerializeField] public NormalFoxPlush _normalFoxPlush;
         [SerializeField] public MessFoxPlush _messFoxPlush;
 
-        public bool NeedClean => !DataManager.Instance.PlayerDataModule.AdventureNameChange;
+        public bool NeedClean => !MiniGameManager.Instance.IsPassing(MiniGameID.AsamiRoomRedDot__CleanFoxPlush);
 
         public override bool Interactable
         {
@@ -59,7 +59,7 @@ namespace Obmelia.PlayScene.Home.AsamiRoom
             if (miniGameID is not MiniGameID.AsamiRoomRedDot__CleanFoxPlush)
                 return;
 
-            if (_bubble.ConversationState is not ConversationState.Cleaned)
+            if (_messFoxPlush._bubble.ConversationState is not ConversationState.Cleaned)
                 return;
 
             Show();

@@ -58,7 +58,9 @@ namespace Obmelia.PlayScene.Home.AsamiRoom
         {
             RefreshTimely();
 
-            return await base.Enter();
+            if (!await base.Enter()) return false;
+            Show();
+            return true;
         }
 
         public override async UniTask<bool> Exit()
@@ -89,6 +91,7 @@ namespace Obmelia.PlayScene.Home.AsamiRoom
 
         public void RefreshTimely()
         {
+            if (gameObject.activeInHierarchy) _spotObjects.ForEach(spot => spot.Show());
             foreach (var time in TimelyRefreshes)
                 time.RefreshTimely();
         }

@@ -77,13 +77,13 @@ namespace Obmelia.PlayScene.Home.AsamiRoom
 
             var trigger = currentTime switch
             {
-                TimeID.AsamiRoom_AsamiBed__Morning =>
+                TimeID.Morning =>
                     await CutSceneTools.StartCutSceneAndWait(ObmeliaConstants.Cutscene.AsamiPloush__Morning_01),
 
-                TimeID.AsamiRoom_AsamiBed__Afternoon =>
+                TimeID.Afternoon =>
                     await CutSceneTools.StartCutSceneAndWait(ObmeliaConstants.Cutscene.AsamiPloush__Afternoon_01),
 
-                TimeID.AsamiRoom_AsamiBed__Evening =>
+                TimeID.Evening =>
                     await CutSceneTools.StartCutSceneAndWait(ObmeliaConstants.Cutscene.AsamiPloush__Evening_01),
 
                 _ => false

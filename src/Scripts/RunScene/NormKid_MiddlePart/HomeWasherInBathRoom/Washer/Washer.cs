@@ -40,6 +40,7 @@ namespace Obmelia.PlayScene.Home.BathRoom
                 _normalWasher.Hide();
                 _dirtyWasher.Show();
             });
+            MiniGameManager.Publisher.OnMiniGameClearedEvent.Subscribe(id => { if (this != null && id == MiniGameID.DirtyWasher) { _dirtyWasher.Hide(); _normalWasher.Show(); } });
         }
 
         public override void Show()

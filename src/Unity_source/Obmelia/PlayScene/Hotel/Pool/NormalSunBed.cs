@@ -1,6 +1,5 @@
 #region
 
-using Obmelia.Utils;
 using UnityEngine;
 
 #endregion

@@ -5,11 +5,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
-using Obmelia.Popup;
-using Obmelia.PlayData;
-using Obmelia.PlayScene.PlayerInfo;
-using Obmelia.System;
-using Obmelia.Utils;
 using UnityEngine;
 using UnityEngine.Rendering;
 using Random = UnityEngine.Random;
@@ -59,17 +54,16 @@ namespace Obmelia.PlayScene.Hotel.Room
 
         public void SubscribeObserver()
         {
-            ObserverManager.UnregisterObserversOnceInstance(Mediation.Hotel.Room);
-            ObserverManager.UnregisterObserversForHandlerIds((int)Mediation.Hotel.Room);
-
-            ObserverManager.RegisterObserverForHandlerId(
-                (notifyData) =>
+            TimeManager.Instance.OnTimeChanged.Subscribe(new Observer<TimeID>
+            {
+                _name = name,
+                _action = timeID =>
                 {
-                    if (notifyData is TimeID timeID)
                         foreach (SpotObject spotObject in _spotObjects)
                             if (spotObject.TryGetComponent(out ISubscriber subscriber))
                                 subscriber.SubscribeObserver();
-                }, Mediation.Hotel.Room);
+                },
+            });
         }
 
         public bool CanEnter()

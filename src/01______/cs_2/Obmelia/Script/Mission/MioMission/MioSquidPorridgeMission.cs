@@ -11,7 +11,7 @@ namespace Obmelia.PlayScene.Mission
         public const int NeedFavor = 30;
         public CharacterPatternID _patternID;
 
-        public override string MissionName { get; } = TextDatabase.GetText(SheetNames.TextID.Mission_MioSquidPorridgeMission);
+        public override string MissionName { get; } = TextDatabase.GetText(TextID.Mission_MioSquidPorridgeMission);
         public override CharacterID CharacterID => CharacterID.Mio;
 
         public override System.Collections.Generic.List<NeedItemData> NeedItems => new()
@@ -23,7 +23,7 @@ namespace Obmelia.PlayScene.Mission
 
         public System.Collections.Generic.List<NeedFishData> NeedFishDatas { get; } = new()
         {
-            new() { FishID = FishID.Atlantic, Count = 2 }
+            new(FishID.Atlantic, 2)
         };
 
         public override int BaseIncreaseFavor => 30;

@@ -1,9 +1,6 @@
 using Cysharp.Threading.Tasks;
 using Obmelia.PlayScene.Mission.HeroineNeedItemMission;
-using GameDatabase.Enums;
-using GameDatabase.Model;
 using System.Collections.Generic;
-using DialogueTuples = System.Collections.Generic.List<(SheetNames.DialogueID dialogueID, System.Func<bool> istrue)>;
 
 namespace Obmelia.PlayScene.Mission
 {
@@ -13,7 +10,7 @@ namespace Obmelia.PlayScene.Mission
         public const int NeedFavor = 70;
         public CharacterPatternID _patternID;
 
-        public override string MissionName { get; } = TextDatabase.GetText(SheetNames.TextID.Mission_TakaneFishbowlMission);
+        public override string MissionName { get; } = TextDatabase.GetText(TextID.Mission_TakaneFishbowlMission);
         public override CharacterID CharacterID => CharacterID.Takane;
 
 
@@ -24,7 +21,7 @@ namespace Obmelia.PlayScene.Mission
 
         public List<NeedFishData> NeedFishDatas { get; } = new()
         {
-            new() { FishID = FishID.Ghost, Count = 1 }
+            new(FishID.Ghost, 1)
         };
 
         public override int BaseIncreaseFavor => NeedFavor;

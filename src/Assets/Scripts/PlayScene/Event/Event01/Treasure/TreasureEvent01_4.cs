@@ -1,10 +1,7 @@
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
 using Obmelia;
-using Obmelia.CallTost;
 using Obmelia.PlayScene;
-using Obmelia.PlayScene.UI;
-using Obmelia.PlayScene.UI.View;
 using Obmelia.Sound;
 using UnityEngine;
 

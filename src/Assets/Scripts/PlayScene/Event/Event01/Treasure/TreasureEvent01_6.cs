@@ -1,7 +1,6 @@
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
 using Obmelia;
-using Obmelia.CallTost;
 using Obmelia.PlayScene;
 using Obmelia.Sound;
 using UnityEngine;

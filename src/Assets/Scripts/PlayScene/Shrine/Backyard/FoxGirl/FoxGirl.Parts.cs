@@ -67,3 +67,20 @@ namespace Obmelia.PlayScene.Shrine.Backyard.FoxGirl
         public void PlayAnimation(string animationName) => _skeltonGraphic.AnimationState.SetAnimation(0, animationName, true);
     }
 }
+
+namespace Obmelia.PlayScene.Shrine.Backyard.FoxGirl
+{
+    public static class ShrineLight
+    {
+        extension(Shrine shrine)
+        {
+            // the shrine's light at this time of day (the backyard figures take it)
+            public Color BackgroundColor => Obmelia.UI.TimeUtil.CurrentTimeID switch
+            {
+                TimeID.Evening => new Color(1f, 0.8f, 0.7f),
+                TimeID.Night => new Color(0.45f, 0.5f, 0.75f),
+                _ => Color.white,
+            };
+        }
+    }
+}

@@ -1,8 +1,9 @@
 using UnityEngine;
+using Cysharp.Threading.Tasks;
 
 namespace Obmelia.PlayScene
 {
-    public partial class MapUIManager : IInitializable, ISubscriber
+    public partial class MapUIManager : IInitializable, ISubscriber, IPlayDataApply
     {
         // The spot markers on the town map; clicking one enters its spot.
         [SerializeField] public SerializedDictionary<SpotID, MovePoint> _spotMarkers = new();
@@ -11,12 +12,43 @@ namespace Obmelia.PlayScene
         {
             // the map closes once a spot is entered
             SpotManager.Instance._onSpotEnter.Subscribe(_ => HideMapUI());
+            if (TimeManager.Instance != null) TimeManager.Instance.Observe(TimeManager.Clock.Global, _ => ApplyPlayData());
+        }
+
+        // Map spot markers read the play data (visited spots, time of day) and send their clicks here.
+        public void ApplyPlayData()
+        {
+            foreach (var (spotID, marker) in _spotMarkers)
+            {
+                if (marker is not MapSpot mapSpot) continue;
+                var id = spotID;
+                mapSpot.Init(id);
+                mapSpot._action = () => EnterSpot(id);
+            }
+        }
+
+        // A spot chosen on the map: entered when the map marker and the spot allow it, else the reason is shown.
+        public void EnterSpot(SpotID spotID)
+        {
+            var spots = SpotManager.Instance;
+            var reason = _spotMarkers.TryGetValue(spotID, out var marker) && marker is MapSpot { CanEnter: false } mapSpot
+                ? mapSpot.CannotEnterReason
+                : spots.CanEnter(spotID) ? null : spots.CannotEnterReason(spotID);
+            if (reason != null)
+            {
+                PopupManager.Instance.ShowAlertPopup(spots.Name(spotID), reason).Forget();
+                return;
+            }
+            if (marker is MapSpot) marker.Highlight();
+            spots.Enter(spotID);
         }
 
         // Red dot on a spot marker (a mission or event waits there).
         public void SetAlarm(SpotID spotID, bool isActive)
         {
-            if (_spotMarkers.TryGetValue(spotID, out var marker) && marker._alert != null) marker._alert.SetActive(isActive);
+            if (!_spotMarkers.TryGetValue(spotID, out var marker)) return;
+            if (marker is MapSpot mapSpot) mapSpot.SetAlarm(isActive);
+            else if (marker._alert != null) marker._alert.SetActive(isActive);
         }
     }
 }

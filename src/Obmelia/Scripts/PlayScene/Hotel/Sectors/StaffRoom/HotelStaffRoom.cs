@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using DG.Tweening;
-using Obmelia.GameSystem.Observer;
 using UnityEngine;
 using System;
 using Cysharp.Threading.Tasks;
@@ -71,6 +70,7 @@ namespace Obmelia.PlayScene.Hotel.StaffRoom
 
         public override async UniTask<bool> Enter()
         {
+            gameObject.SetActive(true);
             Vector3 originalPosition = transform.position;
 
             MoveObjects(moveDirection: Vector2.left);
@@ -93,7 +93,7 @@ namespace Obmelia.PlayScene.Hotel.StaffRoom
 
             ShowSpotObjects();
 
-            moveToNextSector.InsertCallback((Hotel.Distance - 0.95f) / Hotel.HotelMoveSpeed, () => Hotel.CanMove = true);
+            moveToNextSector.InsertCallback((Hotel.SectorMoveDistance - 0.95f) / Hotel.HotelMoveSpeed, () => Hotel.CanMove = true);
 
             await moveToNextSector.AsyncWaitForCompletion();
 
@@ -120,9 +120,10 @@ namespace Obmelia.PlayScene.Hotel.StaffRoom
 
             HideSpotObjects();
 
-            moveToNextSector.InsertCallback((Hotel.Distance - 0.7f) / Hotel.HotelMoveSpeed, () => Hotel.CanMove = true);
+            moveToNextSector.InsertCallback((Hotel.SectorMoveDistance - 0.7f) / Hotel.HotelMoveSpeed, () => Hotel.CanMove = true);
 
             await moveToNextSector.AsyncWaitForCompletion();
+            gameObject.SetActive(false);
 
             return true;
         }

@@ -1,7 +1,6 @@
 using System;
 using Obmelia.Utilities.ChoiceDialog;
 using UnityEngine;
-using Utilities.IdVerifyDialog;
 using Random = UnityEngine.Random;
 
 namespace Obmelia.PlayScene.Home.LivingRoom
@@ -10,6 +9,7 @@ namespace Obmelia.PlayScene.Home.LivingRoom
     {
         [SerializeField] public NormalTV _normalTV;
         [SerializeField] public GlitchTV _glitchTV;
+        public bool _miniGameDone;
 
         public bool NeedFix => _miniGameDone is false &&
                                (TimeUtility.CurrentTime == TimeID.Morning || TimeUtility.CurrentTime == TimeID.Night || TimeUtility.CurrentTime == TimeID.BeforeSleep) && 

@@ -12,7 +12,10 @@ namespace Obmelia.UI
     {
         public static TimeID CurrentTimeID => TimeManager.Instance != null ? TimeManager.Instance.CurrentTime : TimeID.Morning;
         public static bool NowIsNight() => CurrentTimeID == TimeID.Night;
+        public static UniTask Delay(UpdateType type, float seconds) => UniTask.Delay(System.TimeSpan.FromSeconds(seconds), type == UpdateType.Unscaled);
     }
+
+    public enum UpdateType { Default, Unscaled }
 
     // The name of the hovered object, shown near the cursor
     public static class TooltipHelper
@@ -108,7 +111,7 @@ namespace Obmelia.PlayScene.Shrine.MainSector
         public void SetInteractableColor(bool interactable) => _spriteRenderer.SetInteractableColor(interactable);
     }
 
-    public partial class ShrineOfferingBox
+    public partial class ShrineOfferingBox : UnityEngine.EventSystems.IPointerEnterHandler, UnityEngine.EventSystems.IPointerExitHandler, UnityEngine.EventSystems.IPointerClickHandler
     {
         [SerializeField] public NpcSpotData Data = new() { SpotID = SpotID.Shrine };
     }

@@ -7,7 +7,7 @@ using Sequence = DG.Tweening.Sequence;
 
 namespace Obmelia.PlayScene.Hotel
 {
-    public class Hotel : Spot, ILocalizable, ISubscriber, ITimelyRefresh, IDailyRefresh
+    public partial class Hotel : Spot, ILocalizable, ISubscriber, ITimelyRefresh, IDailyRefresh
     {
         [SerializeField] public SerializedDictionary<SectorID, HotelSector> _sectors;
 
@@ -119,9 +119,7 @@ namespace Obmelia.PlayScene.Hotel
         {
             if (!await base.Enter()) return false;
 
-            MainUI mainUI = UIManager.TryGetScene<MainUI>();
-            mainUI.CharacterSelectController.Show();
-            UIManager.TryGetScene<MainUI>().ShowSectorChangeButton();
+            CommonUIManager.Instance.ShowHeroineSummaryPanel();
 
             Observer.Notify(ObserverEvent.OnInitSector);
 
@@ -136,12 +134,12 @@ namespace Obmelia.PlayScene.Hotel
 
         public override async UniTask<bool> Exit()
         {
+            var sector = _sectors[CurrentSector]; // a sector move changes CurrentSector meanwhile
             if (!await base.Exit()) return false;
-            if (!await _sectors[CurrentSector].Exit()) return false;
+            if (!await sector.Exit()) return false;
+            if (IsStaying) return true;
 
-            MainUI mainUI = UIManager.TryGetScene<MainUI>();
-            mainUI.CharacterSelectController.Hide();
-            UIManager.TryGetScene<MainUI>().HideSectorChangeButton();
+            CommonUIManager.Instance.HideHeroineSummaryPanel();
 
             Observer.Notify(ObserverEvent.OnCloseSector);
 
@@ -195,7 +193,7 @@ namespace Obmelia.PlayScene.Hotel
             List<ButtonUIData> sectorUIDatas =
                 keyValuePairs.Select(keyValuePair =>
                         new ButtonUIData(keyValuePair.Value.SelectButtonName, keyValuePair.Value.SelectButtonIcon,
-                            () => _ = MoveSector((int)keyValuePair.Key), _sectors[keyValuePair.Key].CanMoveSectorIn(),
+                            () => _ = SpotManager.Instance.MoveSector((int)keyValuePair.Key), _sectors[keyValuePair.Key].CanMoveSectorIn(),
                             _sectors[keyValuePair.Key].CannotMoveSectorInReason()))
                     .ToList();
 

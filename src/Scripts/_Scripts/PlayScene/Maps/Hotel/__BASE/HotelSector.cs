@@ -1,6 +1,6 @@
 namespace Obmelia.PlayScene.Hotel
 {
-    public abstract class HotelSector : Sector, IInitializable<Hotel>
+    public abstract partial class HotelSector : Sector, IInitializable<Hotel>
     {
         public Hotel Hotel;
 

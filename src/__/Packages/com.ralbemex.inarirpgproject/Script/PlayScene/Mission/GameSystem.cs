@@ -19,7 +19,7 @@ namespace Obmelia.PlayScene
     public enum TargetID { MainCharacter }
 
     // The story missions' view of the play scene, each part answered by the scene's managers
-    public class GameSystem
+    public partial class GameSystem
     {
         public static GameSystem Instance { get; private set; } = new();
 

@@ -56,6 +56,16 @@ public class AdvButton : MonoBehaviour, IPointerClickHandler, IPointerEnterHandl
     public Func<AdvButton, UniTask> _onClickAsync;
 
     public UnityEvent OnClickEvent => OnClick;
+    public UnityEvent onClick => OnClick;
+
+    // Readies the button for a new binding: clickable, not highlighted, no listeners
+    public void Init()
+    {
+        OnClick.RemoveAllListeners();
+        _onClickAsync = null;
+        Interactable = true;
+        SetHighlightState(false);
+    }
     public Button Button => GetComponent<Button>();
 
     public bool interactable

@@ -26,9 +26,7 @@ namespace Obmelia.PlayScene
 
             _floorText.text = floor;
             
-            var spawnPointList = GlobalData.Instance.PlayerCenter.Get<SpawnPointList>();
-
-            if (!spawnPointList.CheckVaildSpawnPoint(sectorID))
+            if (!hotelElevatorSelectUI.CanMoveTo(sectorID))
             {
                 this.interactable = false;
                 return;

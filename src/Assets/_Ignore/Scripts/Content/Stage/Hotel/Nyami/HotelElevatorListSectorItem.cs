@@ -32,9 +32,7 @@ namespace Obmelia.PlayScene
 
             _floorText.text = floor;
             
-            var spawnPointList = GlobalData.Instance.PlayerCenter.Get<SpawnPointList>();
-
-            if (!spawnPointList.CheckVaildSpawnPoint(sectorID))
+            if (!hotelElevatorSelectUI.CanMoveTo(sectorID))
             {
                 this.interactable = false;
                 return;
@@ -54,9 +52,7 @@ namespace Obmelia.PlayScene
         {
             _nameText.text = name;
 
-            var miniGameDTOList = GameDataProviderManager.Instance.ProvideDTOCollection<MiniGameDTO>();
-
-            _badgeImage.gameObject.SetActive(miniGameDTOList.Exists(data => data.IsClear() == false));
+            _badgeImage.gameObject.SetActive(MiniGameManager.Instance != null && MiniGameManager.Instance.CanSetHotelMiniGames().Count > 0);
         }
 
         public override void SetHighlightState(bool isHighlight)
@@ -77,9 +73,7 @@ namespace Obmelia.PlayScene
 
         public void OnEnable()
         {
-            var scene = SceneDataProviderManager.Instance.ProvideData();
-
-            if (scene.GetSceneType() != SceneType.Tutorial)
+            if (UnityEngine.SceneManagement.SceneManager.GetActiveScene().name != nameof(SceneType.Tutorial))
             {
                 return;
             }

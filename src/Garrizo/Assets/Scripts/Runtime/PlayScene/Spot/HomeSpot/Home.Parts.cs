@@ -11,7 +11,7 @@ namespace Obmelia.PlayScene.Home
         // Links the rooms and the mini-map to the home before its play data is applied.
         public void Warmup()
         {
-            foreach (var pair in _rooms) pair.Value.Init(this, pair.Key);
+            foreach (var pair in _rooms) { pair.Value.Init(this, pair.Key); pair.Value.InitObjects(); }
             _miniMap.Init(this);
             // the rooms and the time-of-day parts under the home follow the time with it
             foreach (var refresh in GetComponentsInChildren<ITimelyRefresh>(true))

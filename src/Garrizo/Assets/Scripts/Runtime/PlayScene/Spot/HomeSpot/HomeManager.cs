@@ -10,6 +10,10 @@ namespace Obmelia.PlayScene.Home
 
         public HomeRoom CurrentRoom => Home != null && Home._rooms.TryGetValue(Home.CurrentRoom, out var room) ? room : null;
 
+        public RoomID LivingRoom => RoomID.LivingRoom;
+
+        public void RegisterActionTimeline(DG.Tweening.Sequence sequence) => Home?.RegisterActionTimeline(sequence);
+
         public static RoomID LocalLastEnteredRoom => Instance.Home != null ? Instance.Home.PrevRoom : RoomID.None;
     }
 }

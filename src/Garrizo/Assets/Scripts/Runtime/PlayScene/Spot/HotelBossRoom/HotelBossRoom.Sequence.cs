@@ -1,4 +1,5 @@
 using DG.Tweening;
+using Obmelia.PlayScene.Home;
 using System.Linq;
 using UnityEngine;
 
@@ -8,7 +9,7 @@ namespace Obmelia.PlayScene.Hotel.BossRoom
     {
         public Sequence ShowSequence()
         {
-            _sortableObjects.Do(sortable => sortable.sortingLayerName = "Background");
+            _sortableObjects.ForEach(sortable => sortable.sortingLayerName = "Background");
 
             if (_fadeRenderers.Any())
             {
@@ -69,9 +70,9 @@ namespace Obmelia.PlayScene.Hotel.BossRoom
                         HotelUI.TimeBlockRaycaster.Lock(false);
                         HotelUI.NarrationRaycaster.Lock(false);
 
-                        _sortableObjects.Do(sortable => sortable.sortingLayerName = "Guest");
+                        _sortableObjects.ForEach(sortable => sortable.sortingLayerName = "Guest");
 
-                        SpotManager.BackgroundSoundManager.Play(SpotID.HotelBossRoom);
+                        AudioManager.RunBGList(SpotID.HotelBossRoom);
                     })
                 );
             return _sequence;
@@ -79,7 +80,7 @@ namespace Obmelia.PlayScene.Hotel.BossRoom
 
         public Sequence HideSequence()
         {
-            _sortableObjects.Do(sortable => sortable.sortingLayerName = "Background");
+            _sortableObjects.ForEach(sortable => sortable.sortingLayerName = "Background");
 
             _sequence.Kill();
             _sequence = DOTween.Sequence()

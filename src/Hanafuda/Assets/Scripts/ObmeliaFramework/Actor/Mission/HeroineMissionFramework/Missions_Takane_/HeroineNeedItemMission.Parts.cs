@@ -14,20 +14,6 @@ namespace Obmelia.PlayScene.Mission.HeroineNeedItemMission
         public int Count { get => Amount; set => Amount = value; }
     }
 
-    // Fish the heroine asks for, counted in the catch record
-    public struct NeedFishData
-    {
-        public FishID FishID;
-        public int Amount;
-        public int Count { get => Amount; set => Amount = value; }
-
-        public NeedFishData(FishID fishID, int amount)
-        {
-            FishID = fishID;
-            Amount = amount;
-        }
-    }
-
     public abstract partial class HeroineNeedItemMission
     {
         public CancellationTokenSource _cts;
@@ -35,11 +21,41 @@ namespace Obmelia.PlayScene.Mission.HeroineNeedItemMission
         // The missions name the mission before them as a constant PrevMission
         public MissionID PrevMission => GetType().GetField(nameof(PrevMission), BindingFlags.Public | BindingFlags.Static)?.GetValue(null) is MissionID id ? id : MissionID.None;
 
-        public bool MissionClear => MissionManager.Instance.HasFinished(_id);
-
         public bool IsPrevMissionCompleted() => PrevMission == MissionID.None || MissionManager.Instance.HasFinished(PrevMission);
 
         public bool IsCanTakanePhoneCall(MissionID prevMission) => !MissionClear && MissionManager.Instance.HasFinished(prevMission);
+
+        // The needed items not handed over yet (the handed ones are kept in the mission's save data)
+        public List<NeedItemData> RemainingItems =>
+            NeedItems.Where(n => !(DataRepositoryManager.Instance.GetMissionData(_id)?.Datas.ContainsKey((int)n.ItemID) ?? false)).ToList();
+
+        public void Delivered(ItemID itemID)
+        {
+            var dto = DataRepositoryManager.Instance.GetMissionData(_id);
+            dto.Datas[(int)itemID] = NeedItems.Find(n => n.ItemID == itemID).Amount;
+            DataRepositoryManager.Instance.UpdateMissionData(dto);
+            UpdateSummaryData();
+        }
+
+        // The mission panel's conditions: each item to hand over, done once handed
+        public List<MissionProgressData> ItemProgress()
+        {
+            var remaining = RemainingItems.Select(n => n.ItemID).ToList();
+            return NeedItems.Select((n, i) => new MissionProgressData(
+                $"{ItemManager.Instance?.Name(n.ItemID) ?? n.ItemID.ToString()} x{n.Amount}", !remaining.Contains(n.ItemID), i)).ToList();
+        }
+
+        // Fish missions also need the catch: the record must hold the fish asked for
+        public bool HasNeededFish() => this is not INeedFishMission fish ||
+            fish.NeedFishDatas.All(n => PlayLog.FishData.GetValueOrDefault(n.FishID) >= n.Amount);
+
+        // The catch is taken, the end event plays and her favour rises
+        public async UniTask FinishAsync()
+        {
+            if (this is INeedFishMission fish) fish.NeedFishDatas.ForEach(n => PlayLog.RemoveFish(n.FishID, n.Amount));
+            await DialogueManager.Instance.Play(EndEvent);
+            CompleteMission();
+        }
 
         // Favour follows the difficulty of the play data
         public void InitDifficulty() { }
@@ -53,19 +69,6 @@ namespace Obmelia.PlayScene.Mission.HeroineNeedItemMission
         {
             await UniTask.WaitUntil(() => CheckItems().Count == NeedItems.Count, cancellationToken: token);
             CommonUIManager.Instance?.ShowNotice($"{MissionName}: {CharacterID.GetCharacterName()}");
-        }
-
-        // The heroine's favour rises by the mission's amount
-        public void CompleteMission()
-        {
-            if (CharacterManager.Instance != null) CharacterManager.Instance.IncreaseFavor(CharacterID, IncreaseFavor);
-            else
-            {
-                var dto = DataRepositoryManager.Instance.GetCharacterData(CharacterID);
-                dto.Favor += IncreaseFavor;
-                DataRepositoryManager.Instance.UpdateCharacterData(dto);
-            }
-            MissionManager.Instance.SetMissionState(_id, MissionState.Completed);
         }
 
         public void GuideLog(params string[] parts) => Debug.Log($"[Guide] {string.Join(" ", parts)}");
@@ -84,6 +87,8 @@ namespace Obmelia.PlayScene.Dialogue
     public static class SimpleMessageEventExtensions
     {
         public static void QueueEvent(this DialogueManager manager, SimpleMessageEvent message) => CommonUIManager.Instance?.ShowNotice(message.Message);
+
+        public static UniTask ExecuteEvent(this DialogueManager manager, Mission.MissionDialogueEvent missionEvent) => missionEvent.Execute(manager);
     }
 }
 

@@ -66,7 +66,7 @@ namespace Obmelia.PlayScene.Mission.HeroineNeedItemMission
 
         public override bool Deactivate()
         {
-            if (0 < NeedItems.Count)
+            if (0 < RemainingItems.Count)
             {
                 return false;
             }
@@ -82,7 +82,7 @@ namespace Obmelia.PlayScene.Mission.HeroineNeedItemMission
 
         public override void UpdateSummaryData()
         {
-            _summaryData = new MissionSummaryData($"${MissionName}$ 残り所持品 × ${NeedItems.Count}$");
+            _summaryData = new MissionSummaryData($"${MissionName}$ 残り所持品 × ${RemainingItems.Count}$");
         }
 
         public override async UniTask Play()
@@ -95,21 +95,25 @@ namespace Obmelia.PlayScene.Mission.HeroineNeedItemMission
 
         public override async UniTask<bool> Complete()
         {
-            var isComplete = NeedItems.Count <= 0;
+            var isComplete = RemainingItems.Count <= 0 && HasNeededFish();
             if (isComplete)
+            {
                 ProgressGuide().Forget();
+                await FinishAsync();
+            }
             return isComplete;
         }
 
         public void GiveItem(ItemID itemID)
         {
             var itemDatas = OwnerScene.BagController.ItemDatas;
-            if (NeedItems.Exists(needItem =>
+            if (RemainingItems.Exists(needItem =>
                 needItem.ItemID == itemID && itemDatas[itemID].Amount >= needItem.Amount))
             {
                 _ = OwnerScene.BagController.RemoveItemByItemID(itemID, 
-                    NeedItems.Find(needItem => 
+                    RemainingItems.Find(needItem => 
                         needItem.ItemID == itemID && itemDatas[itemID].Amount >= needItem.Amount).Amount);
+                Delivered(itemID);
                 return;
             }
             

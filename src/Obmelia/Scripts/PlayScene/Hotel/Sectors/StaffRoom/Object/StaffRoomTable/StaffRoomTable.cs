@@ -1,5 +1,4 @@
 using System;
-using Obmelia.GameSystem.Observer;
 using I2.Loc;
 using UnityEngine;
 using UnityEngine.Assertions;
@@ -17,14 +16,14 @@ namespace Obmelia.PlayScene.Hotel.StaffRoom
         public bool NeedClean { get; } = true;
         public override bool Interactable { get; set; }
 
-        public void Init()
+        public override void Init()
         {
             _dirtyStaffRoomTable.Init(this);
         }
 
         public void SubscribeObserver()
         {
-            Observer.Subscribe(Command.OnCompleteMiniGame, this, (MiniGameID miniGameID) =>
+            Observer.Subscribe(MiniGameEvent.Complete, this, (MiniGameID miniGameID) =>
             {
                 if (miniGameID == MiniGameID.DishesSorting)
                     Hide();

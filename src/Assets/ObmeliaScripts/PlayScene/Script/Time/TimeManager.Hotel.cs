@@ -1,0 +1,7 @@
+namespace Obmelia.PlayScene
+{
+    public partial class TimeManager
+    {
+        public TimeID currentTime => CurrentTime;
+    }
+}

@@ -1,0 +1,7 @@
+namespace Obmelia.PlayScene.Home.Kitchen
+{
+    public enum GameEventID
+    {
+        OnItemUsed, OnMiniGameEnd,
+    }
+}

@@ -1,0 +1,28 @@
+using System.Collections.Generic;
+using Cysharp.Threading.Tasks;
+
+namespace Obmelia.PlayScene.Home.Kitchen
+{
+    public static class MiniGameUtility
+    {
+        // The kitchen objects' game ids and the mini-games they play
+        public static readonly Dictionary<MiniGameID, MiniGameID> Games = new()
+        {
+            { MiniGameID.MINI_PAN, MiniGameID.MINI_PAN_GAS_OFF },
+            { MiniGameID.MINI_DISH_WASHING, MiniGameID.MsTableCleaning },
+        };
+
+        // Plays the object's mini-game; false when there is none to play now.
+        public static async UniTask<bool> StartGame(MiniGameID miniGameID, object owner)
+        {
+            var manager = MiniGameManager.Instance;
+            var game = Games.TryGetValue(miniGameID, out var mapped) ? mapped : miniGameID;
+            if (manager == null || manager.IsPlaying || manager._miniGames == null || !manager._miniGames.ContainsKey(game)) return false;
+            await manager.StartMiniGame(game);
+            return true;
+        }
+
+        // Today's run of the game is still to come (it was not cleared yet).
+        public static bool IsTodayStart(MiniGameID miniGameID) => !GameManager.Instance.CurrentPlayData.IsTodayGameClear(miniGameID);
+    }
+}

@@ -1,0 +1,7 @@
+namespace Obmelia.PlayScene.Home.LivingRoom
+{
+    public interface IMiniGameMessage
+    {
+        MiniGameID miniGameID { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace Obmelia.PlayScene.Home.LivingRoom
+{
+    public static class MiniGameLevelUpObserver
+    {
+        public const string MessageName = "MiniGameLevelUp";
+    }
+}

@@ -1,0 +1,7 @@
+namespace Obmelia.PlayScene.Hotel
+{
+    public enum BGList
+    {
+        Hotel,
+    }
+}

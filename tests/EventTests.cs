@@ -1,0 +1,109 @@
+using Cysharp.Threading.Tasks;
+using Obmelia.PlayScene;
+using Obmelia.PlayScene.Event;
+using UnityEngine.UI;
+using Xunit;
+
+namespace Obmelia.Tests
+{
+    // The heroine mission events (start/end directions) and Asami's sleep event
+    public class EventTests
+    {
+        const string Next = "click Main/Canvas/TimeUI/NextTime";
+        const string Head = "click Main/Canvas/AsamiSleep/Pose1/Head";
+
+        static MissionManager Missions => MissionManager.Instance;
+
+        static void Read(Host.Game game)
+        {
+            for (int i = 0; i < 30 && ScenarioManager.Instance.IsPlaying; i++) game.Run("key Return", "wait 0.5");
+            game.Run("wait 1");
+        }
+
+        [Fact]
+        public void ClamChowderScenes_PlayWhenHerRequestBeginsAndEnds_AndCompleteOnce()
+        {
+            var game = TestHost.StartPlay();
+            var events = EventManager.Instance;
+            Missions.SetMissionState(MissionID.Asami_Borrow_Money, MissionState.Clear);
+            var asami = DataRepositoryManager.Instance.GetCharacterData(CharacterID.Asami);
+            asami.Affection = 50;
+            DataRepositoryManager.Instance.UpdateCharacterData(asami);
+            game.Run(Next, "wait 2");
+            Read(game);
+            Assert.Equal(MissionState.Activated, MissionManager.GetState(MissionID.Asami_Clam_Chowder));
+
+            // the next slot her request begins with its scene; the HUD is hidden meanwhile
+            game.Run(Next, "wait 3");
+            Assert.True(events.IsEventMode);
+            game.Run("wait 7");
+            Read(game);
+            Assert.True(GameManager.Instance.HasSpecialEvent("AsamiClamChowderStart"));
+            Assert.Equal(EventState.Complete, events.GetState(EventID.Mission_Asami_Clam_Chowder_Start));
+            Assert.Equal(MissionState.Running, MissionManager.GetState(MissionID.Asami_Clam_Chowder));
+            Assert.False(events.IsEventMode);
+
+            // the end scene (its 8 s direction joins the driver here: the mission tests read only the short scenario)
+            var end = new UnityEngine.GameObject("ClamChowderEnd").AddComponent<AsamiClamChowderEnd>();
+            end.EventID = EventID.Mission_Asami_Clam_Chowder_End;
+            events.Register(end.EventID, end);
+            var clams = DataRepositoryManager.Instance.GetFishingData(FishID.FishClam);
+            clams.CatchAmount = 8;
+            DataRepositoryManager.Instance.UpdateFishingData(clams);
+            bool? completed = null;
+            async UniTask Complete() => completed = await Missions.CompleteMission(MissionID.Asami_Clam_Chowder);
+            Complete().Forget();
+            game.Run("wait 10");
+            Read(game);
+
+            Assert.True(completed);
+            Assert.True(GameManager.Instance.HasSpecialEvent("AsamiClamChowders"));
+            Assert.Equal(EventState.Complete, events.GetState(end.EventID));
+            Assert.Equal(MissionState.Rewarded, MissionManager.GetState(MissionID.Asami_Clam_Chowder));
+            // an event already completed does not complete again
+            bool? again = null;
+            async UniTask CompleteAgain() => again = await events.CompleteEvent(end.EventID);
+            CompleteAgain().Forget();
+            game.Run("wait 1");
+            Assert.False(again);
+        }
+
+        [Fact]
+        public void SleepEvent_PlaysAtBedtime_TouchesMakeHerTalkUntilSheWakes_ThenTheDayGoesOn()
+        {
+            var game = TestHost.StartPlay();
+            var time = TimeManager.Instance;
+            var events = EventManager.Instance;
+            events.ActivateEvent(EventID.Sleeping_Normal);
+            for (int i = 0; i < 10 && time.CurrentTime != TimeID.Night; i++) { game.Run(Next, "wait 2"); Read(game); }
+            UnityEngine.Random.InitState(9); // she sleeps in her second pose (a touch phase, then touches that drop back when left alone)
+            game.Run(Next, "wait 1");
+            Assert.True(events.IsEventMode);
+            Assert.True(Host.Game.Require("Main/Canvas/AsamiSleep").GetComponent<GraphicRaycaster>().enabled);
+
+            // each touch makes her murmur; a touch while she talks is not counted (the tracker of the pose she sleeps in)
+            System.Func<int> touches = AsamiSleepEventTouchtracker.IsListening ? () => AsamiSleepEventTouchtracker.Touches : () => AsamiSleepEventTouchtracker1.Touches;
+            game.Run(Head, Head);
+            Assert.Equal(1, touches());
+            for (int touch = 2; touch <= SleepTouchTracker<AsamiSleepEventTouchtracker>.TermCount; touch++)
+            {
+                Read(game);
+                game.Run("wait 4", Head);
+            }
+            Read(game);
+            Assert.Equal(0, touches());
+
+            // the touch phase is over: enough touches wake her and the night ends
+            game.Run("wait 12");
+            for (int i = 0; i < 10; i++) game.Run(Head);
+            game.Run("wait 15");
+            Read(game);
+
+            Assert.Equal(EventState.Complete, events.GetState(EventID.Sleeping_Normal));
+            Assert.False(events.IsEventMode);
+            Assert.False(Host.Game.Require("Main/Canvas/AsamiSleep").GetComponent<GraphicRaycaster>().enabled);
+            game.Run("wait 4");
+            Assert.Equal((2, TimeID.Morning), (time.CurrentDay, time.CurrentTime));
+        }
+    }
+}

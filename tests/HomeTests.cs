@@ -1,0 +1,226 @@
+using System.Linq;
+using Cysharp.Threading.Tasks;
+using Obmelia.PlayScene;
+using Obmelia.PlayScene.Home;
+using Obmelia.PlayScene.MiniGame.RunWasher;
+using UnityEngine;
+using Xunit;
+
+namespace Obmelia.Tests
+{
+    // The home's room objects: a click starts the room's mini-game, a clear switches the object to its normal state.
+    public class HomeTests
+    {
+        const string Games = "Main/Canvas/MiniGames";
+        const string Rooms = "Main/Spots/Home";
+
+        static Host.Game EnterHome(RoomID room = RoomID.AsamiRoom)
+        {
+            var game = TestHost.StartPlay();
+            game.Run("click Main/Canvas/MapButton", "click Main/Canvas/MapUI/Home", "wait 1");
+            if (room != RoomID.AsamiRoom) game.Run($"click {Rooms}/MiniMap/{room}", "wait 1");
+            return game;
+        }
+
+        static bool Active(string path) => Host.Game.Require(path).activeInHierarchy;
+
+        static MiniGameID Playing => MiniGameManager.Instance._playingMiniGame;
+
+        static void CleanBed(Host.Game game, string name)
+        {
+            var bed = $"{Games}/{name}/Content";
+            game.Run($"drag {bed}/Bed/Trash1 {bed}/Bucket", $"drag {bed}/Bed/Trash2 {bed}/Bucket", $"drag {bed}/DirtyBlanket {bed}/Bucket", "wait 2",
+                $"drag {bed}/NewBlanket {bed}/Bed/BlanketPlace", "wait 8");
+        }
+
+        [Fact]
+        public void AsamiBed_ClickPlaysCleanAsamiBed_ClearedBedIsMadeUp()
+        {
+            var game = EnterHome();
+            Assert.True(Active($"{Rooms}/AsamiRoom/AsamiBed/MessyAsamiBed"));
+
+            game.Run($"click {Rooms}/AsamiRoom/AsamiBed/MessyAsamiBed", "wait 2");
+            Assert.Equal(MiniGameID.AsamiRoomRedDot__FixAsamiBed, Playing);
+            CleanBed(game, "CleanAsamiBed");
+
+            Assert.Equal(MiniGameID.None, Playing);
+            Assert.True(Active($"{Rooms}/AsamiRoom/AsamiBed/NormalAsamiBed"));
+            Assert.False(Active($"{Rooms}/AsamiRoom/AsamiBed/MessyAsamiBed"));
+        }
+
+        [Fact]
+        public void AsamiBed_NothingToDoAtNoon()
+        {
+            var game = EnterHome();
+            TimeManager.Instance.GoNextTime();
+            game.Run("wait 3", $"click {Rooms}/AsamiRoom/AsamiBed/MessyAsamiBed", "wait 2");
+
+            Assert.Equal(TimeID.Noon, TimeManager.Instance.CurrentTime);
+            Assert.Equal(MiniGameID.None, Playing);
+            Assert.True(Active($"{Rooms}/AsamiRoom/AsamiBed/MessyAsamiBed"));
+        }
+    
+        [Fact]
+        public void FoxPlush_ClickPlaysRepairDoll_ClearedPlushIsWhole()
+        {
+            var game = EnterHome();
+            game.Run($"click {Rooms}/AsamiRoom/FoxPlush/MessFoxPlush", "wait 2");
+            Assert.Equal(MiniGameID.AsamiRoomRedDot__CleanFoxPlush, Playing);
+            for (int i = 1; i <= 3; i++) game.Run($"click {Games}/RepairDoll/Content/Cotton{i}");
+            game.Run("wait 8");
+
+            Assert.True(Active($"{Rooms}/AsamiRoom/FoxPlush/NormalFoxPlush"));
+            Assert.False(Active($"{Rooms}/AsamiRoom/FoxPlush/MessFoxPlush"));
+        }
+
+        static Host.Game EnterHomeAtNight()
+        {
+            var game = EnterHome();
+            while (TimeManager.Instance.CurrentTime != TimeID.Night)
+            {
+                TimeManager.Instance.GoNextTime();
+                game.Run("wait 3");
+            }
+            return game;
+        }
+
+        [Fact]
+        public void SpaceShip_OnlyAtNight_ClearedOnceThenThePlayerIsToldToStudy()
+        {
+            var day = EnterHome();
+            Assert.False(Active($"{Rooms}/AsamiRoom/AsamiRoomSpaceShip"));
+
+            var game = EnterHomeAtNight();
+            game.Run($"click {Rooms}/AsamiRoom/AsamiRoomSpaceShip", "wait 2");
+            Assert.Equal(MiniGameID.AsamiRoomSpaceShip, Playing);
+            game.Run("key LeftArrow", "wait 12");
+            Assert.True(MiniGameManager.Instance.IsPassing(MiniGameID.AsamiRoomSpaceShip));
+
+            game.Run($"click {Rooms}/AsamiRoom/AsamiRoomSpaceShip", "wait 1");
+            Assert.Equal(MiniGameID.None, Playing);
+            Assert.Contains("WatchStar", game.Run("look"));
+        }
+
+        [Fact]
+        public void GalaxyStar_ClickPlaysUFO()
+        {
+            var game = EnterHomeAtNight();
+            game.Run($"click {Rooms}/AsamiRoom/AsamiRoomGalaxyStar", "wait 5");
+            Assert.Equal(MiniGameID.AsamiRoomGalaxyStar, Playing);
+            game.Run($"click {Games}/UFO/Content/Alien", $"click {Games}/UFO/Content/Alien", "wait 8");
+            Assert.True(MiniGameManager.Instance.IsPassing(MiniGameID.AsamiRoomGalaxyStar));
+        }
+
+        [Fact]
+        public void Washer_ClickPlaysRunWasher_ClearedWasherIsClean()
+        {
+            var game = EnterHome(RoomID.BathRoom);
+            game.Run($"click {Rooms}/BathRoom/Washer/DirtyWasher", "wait 2");
+            Assert.Equal(MiniGameID.DirtyWasher, Playing);
+
+            const string washer = Games + "/RunWasher/Content";
+            foreach (var option in ((RunWasher)MiniGameManager.Instance._miniGames[MiniGameID.DirtyWasher]).ProfitOptionValues.ToList())
+                for (int i = 0; i < option.Value; i++) game.Run($"click {washer}/{option.Key}/Plus");
+            game.Run($"click {washer}/Run", "wait 8");
+
+            Assert.True(Active($"{Rooms}/BathRoom/Washer/NormalWasher"));
+            Assert.False(Active($"{Rooms}/BathRoom/Washer/DirtyWasher"));
+        }
+    
+        const string Choices = "Main/Canvas/CommonUI/Popups/SelectionPopup";
+
+        [Fact]
+        public void Table_ChoiceStartsCleanTable_ClearedTableIsClean()
+        {
+            var game = EnterHome(RoomID.LivingRoom);
+            game.Run($"click {Rooms}/LivingRoom/Table/DirtyTable", "wait 2", $"click {Choices}/Content/Buttons/Table", "wait 1",
+                "click Main/Canvas/CommonUI/DialogueUI", "wait 2");
+            Assert.Equal(MiniGameID.Table, Playing);
+            for (int i = 1; i <= 3; i++) game.Run($"drag {Games}/CleanTable/Content/Table/Trash{i} {Games}/CleanTable/Content/TrashCan");
+            game.Run("wait 8");
+
+            var table = Host.Game.Require($"{Rooms}/LivingRoom/Table").GetComponent<PlayScene.Home.LivingRoom.Table>();
+            Assert.True(MiniGameManager.Instance.IsPassing(MiniGameID.Table));
+            Assert.False(table.NeedClean);
+            Assert.True(Active($"{Rooms}/LivingRoom/Table/NormalTable"));
+        }
+
+        [Fact]
+        public void Table_CancelledChoicePlaysNothing()
+        {
+            var game = EnterHome(RoomID.LivingRoom);
+            game.Run($"click {Rooms}/LivingRoom/Table/DirtyTable", "wait 2", $"click {Choices}/Content/Buttons/Cancel", "wait 2");
+            Assert.Equal(MiniGameID.None, Playing);
+            Assert.True(Host.Game.Require($"{Rooms}/LivingRoom/Table").GetComponent<PlayScene.Home.LivingRoom.Table>().NeedClean);
+        }
+
+        [Fact]
+        public void GlitchTV_ChoiceStartsFixTV_ClearedTVIsOn()
+        {
+            var game = EnterHome(RoomID.LivingRoom);
+            game.Run($"click {Rooms}/LivingRoom/TV/GlitchTV", "wait 2", $"click {Choices}/Content/Buttons/TV", "wait 1",
+                "click Main/Canvas/CommonUI/DialogueUI", "wait 2");
+            Assert.Equal(MiniGameID.TV, Playing);
+            var tv = (PlayScene.MiniGame.FixTV.FixTV)MiniGameManager.Instance._miniGames[MiniGameID.TV];
+            foreach (var plug in tv._tvStartLines.Values.ToList())
+            {
+                var socket = tv._tvEndLines.Values.First(end => end.Color == plug.Color);
+                game.Run($"drag {Games}/FixTV/Content/Plugs/{plug.name} {Games}/FixTV/Content/Sockets/{socket.name}");
+            }
+            game.Run("wait 8");
+
+            Assert.True(MiniGameManager.Instance.IsPassing(MiniGameID.TV));
+            Assert.True(Active($"{Rooms}/LivingRoom/TV/NormalTV/On"));
+        }
+
+        [Fact]
+        public void DirtyFloor_ShownWhileFoodWasteLies_ClearedByCleanLivingRoomFloor()
+        {
+            var game = EnterHome(RoomID.LivingRoom);
+            game.Run($"click {Rooms}/LivingRoom/LivingRoomDirtyFloor", "wait 2");
+            Assert.Equal(MiniGameID.LivingRoomDirtyFloor, Playing);
+            const string floor = Games + "/CleanLivingRoomFloor/Content";
+            for (int stroke = 0; stroke < 2; stroke++)
+                for (int i = 1; i <= 3; i++) game.Run($"drag {floor}/Towel {floor}/Dust{i}");
+            game.Run("wait 8");
+
+            Assert.True(MiniGameManager.Instance.IsPassing(MiniGameID.LivingRoomDirtyFloor));
+            Assert.False(Active($"{Rooms}/LivingRoom/LivingRoomDirtyFloor"));
+
+            // the next meal leaves waste again: the floor is dirty when the player comes back
+            TimeManager.Instance.GoNextTime();
+            game.Run("wait 3", $"click {Rooms}/MiniMap/BathRoom", "wait 2", $"click {Rooms}/MiniMap/LivingRoom", "wait 2");
+            Assert.True(Active($"{Rooms}/LivingRoom/LivingRoomDirtyFloor"));
+        }
+    
+        [Fact]
+        public void Pan_ClickPlaysTurnOffStove_ThePanIsPutAway()
+        {
+            var game = EnterHome(RoomID.Kitchen);
+            game.Run($"click {Rooms}/Kitchen/Pan/DirtyPan", "wait 2");
+            Assert.Equal(MiniGameID.MINI_PAN_GAS_OFF, Playing);
+            game.Run($"click {Games}/TurnOffStove/Content/TurnOffButton", "wait 8");
+
+            Assert.True(MiniGameManager.Instance.IsPassing(MiniGameID.MINI_PAN_GAS_OFF));
+            Assert.True(Active($"{Rooms}/Kitchen/Pan/NormalPan"));
+            Assert.False(Active($"{Rooms}/Kitchen/Pan/DirtyPan"));
+        }
+
+        [Fact]
+        public void KitchenTable_ClickPlaysCleanKitchenTable_NotWhileAnotherGamePlays()
+        {
+            var game = EnterHome(RoomID.Kitchen);
+            MiniGameManager.Instance.StartMiniGame(MiniGameID.Table).Forget();
+            game.Run("wait 2", $"click {Rooms}/Kitchen/KitchenDirtyTable", "wait 2");
+            Assert.Equal(MiniGameID.Table, Playing);
+            MiniGameManager.Instance.EndMiniGame();
+            game.Run("wait 8");
+
+            game.Run($"click {Rooms}/Kitchen/KitchenDirtyTable", "wait 2");
+            Assert.Equal(MiniGameID.MsTableCleaning, Playing);
+            for (int i = 1; i <= 3; i++) game.Run($"drag {Games}/CleanKitchenTable/Content/Table/Trash{i} {Games}/CleanKitchenTable/Content/TrashCan");
+            game.Run("wait 8");
+            Assert.True(MiniGameManager.Instance.IsPassing(MiniGameID.MsTableCleaning));
+        }
+    }
+}

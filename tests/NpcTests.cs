@@ -1,0 +1,166 @@
+using System.Linq;
+using Obmelia.PlayScene;
+using Obmelia.PlayScene.Beach.MainSector;
+using Obmelia.PlayScene.Shrine.MainSector;
+using Obmelia.PlayScene.Shrine.MessyMainSector;
+using Obmelia.UI;
+using UnityEngine;
+using Xunit;
+
+namespace Obmelia.Tests
+{
+    public class NpcTests
+    {
+        static string PathOf<T>(string name = null) where T : Component =>
+            Host.Game.PathOf(Object.FindObjectsOfType<T>(true).First(c => name == null || c.name == name).gameObject);
+
+        static bool SfxPlayed(string clip) =>
+            SoundPooler.Instance.ActiveAudioSources[SoundType.SFX].Any(s => s.clip != null && s.clip.name == clip);
+
+        // The player walks to the spot on the map when the scene has the spot (its sectors show once entered)
+        static void Enter(Host.Game game, SpotID spot)
+        {
+            if (SpotManager.Instance != null && SpotManager.Instance._spots.ContainsKey(spot)) game.Run("click Main/Canvas/MapButton", $"click Main/Canvas/MapUI/{spot}", "wait 2");
+        }
+
+        static BeachCleaningDTO Cleaning => DataRepositoryManager.Instance.GetBeachCleaningData();
+
+        [Fact]
+        public void ShrineKid_HoverNamesTheShrineAndClickAnswers()
+        {
+            var game = TestHost.StartPlay();
+            Enter(game, SpotID.Shrine);
+            var kid = PathOf<ShrineMainSectorKid>();
+            game.Run($"hover {kid}");
+            Assert.Equal(SpotID.Shrine.ToLocalization(), TooltipHelper.Text);
+            game.Run($"click {kid}");
+            Assert.True(SfxPlayed(nameof(UISound.Type.ConfirmGeneral)));
+        }
+
+        [Fact]
+        public void OfferingBox_LightsUpOnHoverAndRingsOnClick()
+        {
+            var game = TestHost.StartPlay();
+            Enter(game, SpotID.Shrine);
+            var box = Object.FindObjectsOfType<ShrineOfferingBox>(true)[0];
+            game.Run($"hover {PathOf<ShrineOfferingBox>()}");
+            Assert.Equal(box.HighlightSprite, box._spriteRenderer.sprite);
+            game.Run($"click {PathOf<ShrineOfferingBox>()}");
+            Assert.True(SfxPlayed(nameof(UISound.Type.ConfirmShrine)));
+            game.Run($"hover {PathOf<ShrineMainSectorKid>()}");
+            Assert.Equal(box.NormalSprite, box._spriteRenderer.sprite);
+        }
+
+        [Fact]
+        public void BeachTrash_CleaningCostsAPGivesItemsAndStopsAtTheDailyCount()
+        {
+            var game = TestHost.StartPlay();
+            Enter(game, SpotID.Beach);
+            CostManager.Instance.SetCost(CostID.AP, 2);
+            game.Run($"click {PathOf<BeachTrash>("Trash1")}", "wait 3");
+
+            Assert.Equal(1, Cleaning.CleaningCount);
+            Assert.Equal(1, CostManager.Instance.GetHaveAmount(CostID.AP));
+            Assert.Equal(1, DataManager.Instance.Item.UseItemCount(ItemID.Can));
+            Assert.False(Object.FindObjectsOfType<BeachTrash>(true).First(t => t.name == "Trash1").gameObject.activeSelf);
+
+            game.Run($"click {PathOf<BeachTrash>("Trash2")}", "wait 3");
+            Assert.Equal(1, Cleaning.CleaningCount);
+            Assert.Equal(1, CostManager.Instance.GetHaveAmount(CostID.AP));
+        }
+
+        [Fact]
+        public void BeachTrash_WithoutAPNothingIsCleaned()
+        {
+            var game = TestHost.StartPlay();
+            Enter(game, SpotID.Beach);
+            CostManager.Instance.SetCost(CostID.AP, 0);
+            game.Run($"click {PathOf<BeachTrash>("Trash1")}", "wait 3");
+            Assert.Equal(0, Cleaning.CleaningCount);
+            Assert.Equal(0, DataManager.Instance.Item.UseItemCount(ItemID.Can));
+        }
+    
+
+        static ShrineCleaningDTO ShrineData => DataRepositoryManager.Instance.GetShrineCleaningData();
+        const string ShrineUI = "Main/Canvas/ShrineCleaningUI";
+
+        [Fact]
+        public void ShrineTrash_DaytimeEachPieceCostsAPUntilTheShrineIsClean()
+        {
+            var game = TestHost.StartPlay();
+            Enter(game, SpotID.Shrine);
+            CostManager.Instance.SetCost(CostID.AP, 3);
+            game.Run($"click {PathOf<ShrineTrash>("Leaves")}", "wait 1");
+            foreach (var piece in new[] { "Leaves", "Cans", "LongGrass", "ShortGrasses" })
+                game.Run($"click {ShrineUI}/{piece}", "wait 2");
+
+            Assert.Equal(3, ShrineData.CleanCount);   // no AP left for the last piece
+            Assert.Equal(new[] { 3 }, ShrineData.ShrineTrashIDs);
+            Assert.False(Active(ShrineUI + "/Cans"));
+
+            NextTime(game);   // the player comes back later in the day
+            CostManager.Instance.SetCost(CostID.AP, 3);
+            game.Run($"click {PathOf<ShrineTrash>("ShortGrasses")}", "wait 1", $"click {ShrineUI}/ShortGrasses", "wait 2");
+            Assert.Equal(ShrineCleaning.MaxCleanCount, ShrineData.CleanCount);
+            Assert.True(ShrineData.CleanCompleted);
+            Assert.Equal(2, CostManager.Instance.GetHaveAmount(CostID.AP));
+            Assert.False(Active(ShrineUI));
+            Assert.False(Object.FindObjectsOfType<ShrineCleaning>(true)[0].gameObject.activeInHierarchy);
+
+            // the next time of day the player remarks on the clean shrine (the chore's event)
+            NextTime(game);
+            Assert.Contains("なかなかキレイになったわね", Host.Game.Look());
+        }
+
+        [Fact]
+        public void ShrineTrash_AtNightOnlyTalks()
+        {
+            var game = TestHost.StartPlay();
+            for (int i = 0; i < 4 && TimeManager.Instance.CurrentTime != TimeID.Night; i++) { TimeManager.Instance.GoNextTime(); game.Run("wait 3"); }
+            Enter(game, SpotID.Shrine);
+            game.Run($"click {PathOf<ShrineTrash>("Cans")}", "wait 1");
+            Assert.False(Active(ShrineUI));
+            Assert.Contains("ShrineCleaning_Cleaning_Night", Host.Game.Look());
+        }
+
+        // all the treasure rewards the player holds (gold and the reward stocks)
+        static int Loot() => CostManager.Instance.GetHaveAmount(CostID.Gold) + TreasureStock.Affections.Values.Sum()
+            + TreasureStock.Equipments.Values.Sum() + TreasureStock.Strategies.Values.Sum() + TreasureStock.Materials.Values.Sum();
+
+        [Fact]
+        public void Treasure_NeedsTheDetectorGivesARewardOnceAndIsRestockedDaily()
+        {
+            var game = TestHost.StartPlay();
+            Enter(game, SpotID.Shrine);
+            var treasure = PathOf<TreasureObject>();
+            var loot = Loot();
+            game.Run($"click {treasure}", "wait 1");
+            Assert.Equal(loot, Loot());   // a fresh treasure waits for the next day
+
+            TimeManager.Instance.ProcessDaily();
+            game.Run($"click {treasure}", "wait 1");
+            Assert.Contains("Treasure.NeedDetector", Host.Game.Look());
+            Assert.Equal(loot, Loot());
+
+            ItemManager.Instance.IncreaseIHave(ItemID.Detector, 1);
+            game.Run("wait 3", $"click {treasure}", "wait 1");
+            Assert.True(Loot() > loot);
+            loot = Loot();
+            game.Run($"click {treasure}", "wait 1");
+            Assert.Equal(loot, Loot());
+
+            TimeManager.Instance.ProcessDaily();
+            game.Run($"click {treasure}", "wait 1");
+            Assert.True(Loot() > loot);
+        }
+
+        // The time of day goes on; the scenes it brings are read through
+        static void NextTime(Host.Game game)
+        {
+            game.Run("click Main/Canvas/TimeUI/NextTime", "wait 2");
+            for (int i = 0; i < 30 && ScenarioManager.Instance.IsPlaying; i++) game.Run("key Return", "wait 0.5");
+        }
+
+        static bool Active(string path) => Host.Game.Require(path).activeInHierarchy;
+    }
+}

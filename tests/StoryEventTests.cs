@@ -1,0 +1,178 @@
+using System.Linq;
+using Cysharp.Threading.Tasks;
+using Obmelia.PlayScene;
+using Xunit;
+
+namespace Obmelia.Tests
+{
+    // Story events started by their moment: favour stories and treasure nights at bedtime, first visits and wishes on entering a spot
+    public class StoryEventTests
+    {
+        const string Next = "click Main/Canvas/TimeUI/NextTime";
+
+        static EventManager Events => EventManager.Instance;
+
+        static void Read(Host.Game game)
+        {
+            for (int i = 0; i < 30 && ScenarioManager.Instance.IsPlaying; i++) game.Run("key Return", "wait 0.5");
+            game.Run("wait 2");
+        }
+
+        // Next until the night, then once more to go to bed
+        static void Sleep(Host.Game game)
+        {
+            var time = TimeManager.Instance;
+            for (int i = 0; i < 10 && time.CurrentTime != TimeID.Night; i++) { game.Run(Next, "wait 2"); Read(game); }
+            game.Run(Next, "wait 4");
+            Read(game);
+        }
+
+        // The player goes to the spot by the town map (a spot the scene does not hold yet only announces the entry)
+        static void Enter(Host.Game game, SpotID spot)
+        {
+            if (MapUIManager.Instance._spotMarkers.ContainsKey(spot)) game.Run("click Main/Canvas/MapButton", $"click Main/Canvas/MapUI/{spot}");
+            else SpotManager.Instance._onSpotEnter.OnNext(spot);
+            game.Run("wait 1");
+        }
+
+        static void SetFavor(CharacterID id, int favor)
+        {
+            var data = DataRepositoryManager.Instance.GetCharacterData(id);
+            data.Affection = favor;
+            DataRepositoryManager.Instance.UpdateCharacterData(data);
+        }
+
+        static bool GalleryOpen(string category) =>
+            ScenarioManager.Instance.Engine.DataManager.SettingDataManager.Scenes.List.First(g => g.Category == category).Enabled;
+
+        [Fact]
+        public void FavourStory_PlaysAtBedtimeOnceTakaneReaches100()
+        {
+            var game = TestHost.StartPlay();
+            SetFavor(CharacterID.Takane, 99);
+            Sleep(game);
+            Assert.Equal(EventState.None, Events.GetState(EventID.StoryTakaneFavor100));
+
+            SetFavor(CharacterID.Takane, 100);
+            Sleep(game);
+
+            Assert.Equal(EventState.Complete, Events.GetState(EventID.StoryTakaneFavor100));
+            Assert.True(GalleryOpen("마음을 담은 선물"));
+            Assert.False(Events.IsEventMode);
+            Assert.Equal(3, TimeManager.Instance.CurrentDay);
+        }
+
+        [Fact]
+        public void Favour130Story_NeedsItsGiftItemAsWell()
+        {
+            var game = TestHost.StartPlay();
+            SetFavor(CharacterID.Heroine7, 130);
+            Sleep(game);
+            Assert.Equal(EventState.None, Events.GetState(EventID.StoryTakaneFavor130));
+
+            ItemManager.Instance.IncreaseIHave(ItemID.S_5_0_02, 1);
+            Sleep(game);
+            Assert.Equal(EventState.Complete, Events.GetState(EventID.StoryTakaneFavor130));
+            Assert.False(Events.IsActivated(EventID.StoryTakaneFavor130));
+        }
+
+        [Fact]
+        public void TreasureNight_FollowsTheFixedEma_AndOnlyOneEventPlaysANight()
+        {
+            var game = TestHost.StartPlay();
+            Sleep(game);
+            Assert.Equal(EventState.None, Events.GetState(EventID.TreasureEvent01_3));
+
+            MissionManager.Instance.SetMissionState(MissionID.Treasure_Fix_Ema, MissionState.Clear);
+            SetFavor(CharacterID.Takane, 100);
+            Sleep(game);
+            var ids = new[] { EventID.TreasureEvent01_3, EventID.StoryTakaneFavor100 };
+            Assert.Single(ids, id => Events.GetState(id) == EventState.Complete);
+
+            Sleep(game);
+            Assert.All(ids, id => Assert.Equal(EventState.Complete, Events.GetState(id)));
+        }
+
+        [Fact]
+        public void ChoreEvent_PlaysOnceAfterTheLighthouseIsCleaned()
+        {
+            var game = TestHost.StartPlay();
+            game.Run(Next, "wait 2");
+            Read(game);
+            Assert.DoesNotContain("キレイになった", Host.Game.Look());
+
+            var cleaning = DataRepositoryManager.Instance.GetLighthouseCleaningData();
+            cleaning.CleanCompleted = true;
+            DataRepositoryManager.Instance.UpdateLighthouseCleaningData(cleaning);
+            game.Run(Next, "wait 2");
+            Read(game);
+            Assert.Contains("……ふう。なかなかキレイになったわね。", Host.Game.Look());
+            game.Run("click Main/Canvas/CommonUI/DialogueUI", "wait 1");
+
+            Assert.Equal(EventState.Complete, Events.GetState(EventID.DoLightHouseCleaning));
+            Assert.DoesNotContain("キレイになった", Host.Game.Look());
+            game.Run(Next, "wait 2");
+            Assert.DoesNotContain("キレイになった", Host.Game.Look());
+        }
+
+        [Fact]
+        public void CoupleEvent_PlaysFromTheDriver_AndEndsTheChoreComments()
+        {
+            var game = TestHost.StartPlay();
+            Events.PlayEvent(EventID.HeroineCoupleEvent_ShioAndMio).Forget();
+            game.Run("wait 1");
+            Assert.Contains("let's look after the beach together", Host.Game.Look());
+            Read(game);
+            Assert.Equal(EventState.Complete, Events.GetState(EventID.HeroineCoupleEvent_ShioAndMio));
+
+            var cleaning = DataRepositoryManager.Instance.GetShrineCleaningData();
+            cleaning.CleanCompleted = true;
+            DataRepositoryManager.Instance.UpdateShrineCleaningData(cleaning);
+            game.Run(Next, "wait 2");
+            Read(game);
+
+            Assert.Equal(EventState.None, Events.GetState(EventID.DoShrineCleaning));
+            Assert.DoesNotContain("キレイになった", Host.Game.Look());
+        }
+
+        [Fact]
+        public void FirstBeachVisit_IntroducesThePlayer_AndNeverPlaysTwice()
+        {
+            var game = TestHost.StartPlay("Haru");
+            Enter(game, SpotID.Beach);
+            Assert.True(Events.IsEventMode);
+            Assert.Contains("PlayerUI/Name: Haru", Host.Game.Look());
+
+            game.Run("wait 4");
+            Assert.Equal(EventState.Complete, Events.GetState(EventID.JULIA_STARTED));
+            Assert.True(StoryManager.Instance.Store.GetValue<bool>("IngameFirstIntroduction"));
+            Assert.False(Events.IsEventMode);
+
+            Enter(game, SpotID.Home);
+            Enter(game, SpotID.Beach);
+            Assert.False(Events.IsEventMode);
+            Assert.DoesNotContain("PlayerUI/Name", Host.Game.Look());
+
+            // Julia's jellyfish talk waits for the introduction, then plays at bedtime
+            Sleep(game);
+            Assert.Equal(EventState.Complete, Events.GetState(EventID.JULIA_JELLYFISH_TALK));
+        }
+
+        [Fact]
+        public void TakaneWish_AtTheShrine_NeedsHerFavour_AndRaisesIt()
+        {
+            var game = TestHost.StartPlay();
+            SetFavor(CharacterID.Takane, 50);
+            Enter(game, SpotID.Shrine);
+            Assert.Equal(EventState.None, Events.GetState(EventID.Takane_Wish));
+
+            SetFavor(CharacterID.Takane, 100);
+            Enter(game, SpotID.Home);
+            Enter(game, SpotID.Shrine);
+            Read(game);
+
+            Assert.Equal(EventState.Complete, Events.GetState(EventID.Takane_Wish));
+            Assert.Equal(103, DataRepositoryManager.Instance.GetCharacterData(CharacterID.Takane).Affection);
+        }
+    }
+}
