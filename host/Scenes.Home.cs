@@ -5,6 +5,8 @@ using Obmelia.PlayScene.Home.AsamiRoom;
 using Obmelia.PlayScene.Home.BathRoom;
 using Obmelia.PlayScene.Home.Kitchen;
 using Obmelia.PlayScene.Home.LivingRoom;
+using Obmelia.PlayScene.Home.PlayerRoom;
+using Obmelia.PlayScene.MiniGame.AssemblePuzzle;
 using UnityEngine;
 using UnityEngine.Rendering;
 using UnityEngine.UI;
@@ -52,6 +54,7 @@ namespace Obmelia.Host
 
             LivingRoom(home);
             Kitchen(home);
+            PlayerRoom(home);
             return home;
         }
 
@@ -139,6 +142,52 @@ namespace Obmelia.Host
             room._spotObjects.AddRange(new SpotObject[] { pan, table });
         }
 
+        static void PlayerRoom(Home home)
+        {
+            var room = Add<HomePlayerRoom>(home.transform, "PlayerRoom");
+            room._setPoints = SetPoints(room.transform);
+            room._sortableObjects = new List<SortingGroup>();
+            room._spotObjects = new List<SpotObject>();
+            room._fadeRenderers = new List<SpriteRenderer>();
+            room._secondFloorHallwayMovePoint = Door(room.transform, "HallwayDoor", RoomID.AsamiRoom);
+            Room(home, RoomID.PlayerRoom, room, "My Room");
+
+            var bed = Add<PlayerBed>(room.transform, "PlayerBed");
+            bed._normalPlayerBed = Add<NormalPlayerBed>(bed.transform, "NormalPlayerBed");
+            (bed._normalPlayerBed._spriteRenderer, bed._normalPlayerBed._normalSprites, bed._normalPlayerBed._highlightSprites) = PartSprites(bed._normalPlayerBed);
+            bed._normalPlayerBed._interactable = true;
+            bed._pantyPan = Add<MessyPlayerBed>(bed.transform, "MessyPlayerBed");
+            (bed._pantyPan._spriteRenderer, bed._pantyPan._normalSprites, bed._pantyPan._highlightSprites) = PartSprites(bed._pantyPan);
+            bed._pantyPan._bubble = Bubble(bed._pantyPan.transform);
+            bed._pantyPan._interactable = true;
+            bed._interactable = true;
+
+            var puzzle = Add<Puzzle>(room.transform, "Puzzle");
+            puzzle._normalPuzzle = Add<NormalPuzzle>(puzzle.transform, "NormalPuzzle");
+            puzzle._normalPuzzle.gameObject.SetActive(false);
+            puzzle._emptyPuzzle = Add<EmptyPuzzle>(puzzle.transform, "EmptyPuzzle");
+            (puzzle._emptyPuzzle._spriteRenderer, puzzle._emptyPuzzle._normalSprites, puzzle._emptyPuzzle._highlightSprites) = PartSprites(puzzle._emptyPuzzle);
+            puzzle._emptyPuzzle._bubble = Bubble(puzzle._emptyPuzzle.transform);
+            puzzle._emptyPuzzle._interactable = true;
+            room._spotObjects.AddRange(new SpotObject[] { bed, puzzle });
+            AssemblePuzzle(home.transform.parent.parent.Find("Canvas"));
+        }
+
+        // The player room's puzzle game (Main/Canvas/HomeMiniGames/AssemblePuzzle/Content/Slot<N>)
+        static void AssemblePuzzle(Transform canvas)
+        {
+            var game = MgGame<PlayScene.MiniGame.AssemblePuzzle.AssemblePuzzle>(Go(canvas, "HomeMiniGames").transform, "AssemblePuzzle", MiniGameID.PlayerRoomPuzzle);
+            game._slots = new Dictionary<SlotImageID, PuzzleSlot>();
+            game._slotSprites = new Dictionary<SlotImageID, Sprite>();
+            foreach (var id in new[] { SlotImageID.Slot1, SlotImageID.Slot2, SlotImageID.Slot3, SlotImageID.Slot4 })
+            {
+                var slot = Add<PuzzleSlot>(game._contentRectTransform, id.ToString());
+                slot._image = slot.gameObject.AddComponent<Image>();
+                game._slots.Add(id, slot);
+                game._slotSprites.Add(id, new Sprite { name = "Puzzle" + id });
+            }
+        }
+
         static MovePoint Door(Transform room, string name, RoomID target)
         {
             var door = Add<MovePoint>(room, name);
@@ -184,6 +233,15 @@ namespace Obmelia.Host
             washer._dirtyWasher._bubble = Bubble(washer._dirtyWasher.transform);
             washer.Interactable = true;
             room._spotObjects.Add(washer);
+
+            var basin = Add<Basin>(room.transform, "Basin");
+            basin._normalBasin = Add<NormalBasin>(basin.transform, "NormalBasin");
+            basin._normalBasin.gameObject.SetActive(false);
+            basin._dirtyBasin = Add<DirtyBasin>(basin.transform, "DirtyBasin");
+            (basin._dirtyBasin._spriteRenderer, basin._dirtyBasin._normalSprites, basin._dirtyBasin._highlightSprites) = PartSprites(basin._dirtyBasin);
+            basin._dirtyBasin._bubble = Bubble(basin._dirtyBasin.transform);
+            basin._dirtyBasin._interactable = basin._interactable = true;
+            room._spotObjects.Add(basin);
         }
 
         // An object part's sprite and its normal and highlighted sprites for every time of day

@@ -31,6 +31,7 @@ namespace Obmelia.Host
             HotelMovePoint(lobby.transform, "StaffRoomDoor", SectorID.StaffRoom);
             var carrier = LobbyCarrier(lobby.transform);
             var garden = LobbyFlowerGarden(lobby.transform);
+            var streetElevator = LobbyStreetElevator(lobby.transform, hotel);
             HotelSector<HotelElevator>(hotel, SectorID.Elevator, "Elevator", s => s._setPoints = HotelSetPoints(s.transform));
             var room = HotelSector<HotelRoom>(hotel, SectorID.Room, "Room", s =>
             {
@@ -71,6 +72,7 @@ namespace Obmelia.Host
             parts.Manager._managers.Add(staffRoom);
             parts.Manager._managers.Add(carrier);
             parts.Manager._managers.Add(garden);
+            parts.Manager._managers.Add(streetElevator);
             BuildCleanCarrier(parts.Canvas);
         }
 
@@ -134,6 +136,22 @@ namespace Obmelia.Host
             withered._spriteRenderer = withered.gameObject.AddComponent<SpriteRenderer>();
             withered._bubble = HotelBubble(withered.transform);
             return garden;
+        }
+
+        // The lobby's elevator down to the street (its repair game, FixElevator, is not in this build)
+        static Elevator LobbyStreetElevator(Transform lobby, Hotel hotel)
+        {
+            var elevator = Add<Elevator>(lobby, "StreetElevator");
+            elevator._workMiniGameID = GameEvent<MiniGameID>.FinishedElevatorAdjustment;
+            var normal = elevator._normalElevator = Add<NormalElevator>(elevator.transform, "Normal");
+            normal._spriteRenderer = normal.gameObject.AddComponent<SpriteRenderer>();
+            normal._hotel = hotel;
+            normal.Interactable = true;
+            var broken = elevator._brokenElevator = Add<BrokenElevator>(elevator.transform, "Broken");
+            broken._elevator = elevator;
+            broken._spriteRenderer = broken.gameObject.AddComponent<SpriteRenderer>();
+            broken._bubble = HotelBubble(broken.transform);
+            return elevator;
         }
 
         static InteractBubble HotelBubble(Transform parent)

@@ -43,10 +43,7 @@ namespace Obmelia.Tests
             Assert.Equal(MissionState.Running, MissionManager.GetState(MissionID.Asami_Clam_Chowder));
             Assert.False(events.IsEventMode);
 
-            // the end scene (its 8 s direction joins the driver here: the mission tests read only the short scenario)
-            var end = new UnityEngine.GameObject("ClamChowderEnd").AddComponent<AsamiClamChowderEnd>();
-            end.EventID = EventID.Mission_Asami_Clam_Chowder_End;
-            events.Register(end.EventID, end);
+            // the end scene plays when the caught clams complete her request
             var clams = DataRepositoryManager.Instance.GetFishingData(FishID.FishClam);
             clams.CatchAmount = 8;
             DataRepositoryManager.Instance.UpdateFishingData(clams);
@@ -58,11 +55,11 @@ namespace Obmelia.Tests
 
             Assert.True(completed);
             Assert.True(GameManager.Instance.HasSpecialEvent("AsamiClamChowders"));
-            Assert.Equal(EventState.Complete, events.GetState(end.EventID));
+            Assert.Equal(EventState.Complete, events.GetState(EventID.Mission_Asami_Clam_Chowder_End));
             Assert.Equal(MissionState.Rewarded, MissionManager.GetState(MissionID.Asami_Clam_Chowder));
             // an event already completed does not complete again
             bool? again = null;
-            async UniTask CompleteAgain() => again = await events.CompleteEvent(end.EventID);
+            async UniTask CompleteAgain() => again = await events.CompleteEvent(EventID.Mission_Asami_Clam_Chowder_End);
             CompleteAgain().Forget();
             game.Run("wait 1");
             Assert.False(again);

@@ -222,5 +222,71 @@ namespace Obmelia.Tests
             game.Run("wait 8");
             Assert.True(MiniGameManager.Instance.IsPassing(MiniGameID.MsTableCleaning));
         }
+
+        const string PlayerBed = Rooms + "/PlayerRoom/PlayerBed";
+
+        [Fact]
+        public void PlayerBed_MadeAtNight_ThenSleepingBringsTheNextMorning()
+        {
+            var game = EnterHomeAtNight();
+            game.Run($"click {Rooms}/MiniMap/PlayerRoom", "wait 1");
+            var day = TimeManager.Instance.CurrentDay;
+            game.Run($"click {PlayerBed}/MessyPlayerBed", "wait 2");
+            Assert.Equal(MiniGameID.HomeFillThePantyPan, Playing);
+            for (int i = 1; i <= 3; i++) game.Run($"drag {Games}/CleanPlayerRoomBed/Content/Table/Trash{i} {Games}/CleanPlayerRoomBed/Content/TrashCan");
+            game.Run("wait 8");
+            Assert.True(Active($"{PlayerBed}/NormalPlayerBed"));
+            Assert.False(Active($"{PlayerBed}/MessyPlayerBed"));
+
+            game.Run($"click {PlayerBed}/NormalPlayerBed", "wait 2", $"click {Choices}/Content/Buttons/Yes", "wait 10");
+            Assert.Equal(day + 1, TimeManager.Instance.CurrentDay);
+            Assert.Equal(TimeID.Morning, TimeManager.Instance.CurrentTime);
+        }
+
+        [Fact]
+        public void PlayerBed_LeftMessyInTheDaytime()
+        {
+            var game = EnterHome(RoomID.PlayerRoom);
+            TimeManager.Instance.GoNextTime();
+            game.Run("wait 3", $"click {PlayerBed}/MessyPlayerBed", "wait 2");
+            Assert.Equal(MiniGameID.None, Playing);
+            Assert.Contains("지금은 바빠", game.Run("look"));
+        }
+
+        [Fact]
+        public void Basin_ClickPlaysCleanBasin_ClearedBasinIsClean()
+        {
+            var game = EnterHome(RoomID.BathRoom);
+            game.Run($"click {Rooms}/BathRoom/Basin/DirtyBasin", "wait 2");
+            Assert.Equal(MiniGameID.MsWashingFaceAndBrushingTeeth, Playing);
+            const string basin = Games + "/CleanBasin/Content";
+            for (int stroke = 0; stroke < 2; stroke++)
+                for (int i = 1; i <= 3; i++) game.Run($"drag {basin}/Towel {basin}/Stain{i}");
+            game.Run("wait 8");
+
+            Assert.False(Host.Game.Require($"{Rooms}/BathRoom/Basin").GetComponent<PlayScene.Home.BathRoom.Basin>().NeedClean);
+            Assert.True(Active($"{Rooms}/BathRoom/Basin/NormalBasin"));
+            Assert.False(Active($"{Rooms}/BathRoom/Basin/DirtyBasin"));
+        }
+
+        [Fact]
+        public void Puzzle_ChoicePlaysAssemblePuzzle_SolvedPuzzleHangsWhole()
+        {
+            var game = EnterHome(RoomID.PlayerRoom);
+            const string puzzle = Rooms + "/PlayerRoom/Puzzle";
+            game.Run($"click {puzzle}/EmptyPuzzle", "wait 2", $"click {Choices}/Content/Buttons/Yes", "wait 2");
+            Assert.Equal(MiniGameID.PlayerRoomPuzzle, Playing);
+
+            var slots = ((PlayScene.MiniGame.AssemblePuzzle.AssemblePuzzle)MiniGameManager.Instance._miniGames[MiniGameID.PlayerRoomPuzzle])._slots.Values.ToList();
+            foreach (var slot in slots)
+                if (slot.CurrentImage != slot.ID)
+                    game.Run($"click Main/Canvas/HomeMiniGames/AssemblePuzzle/Content/{slot.name}",
+                        $"click Main/Canvas/HomeMiniGames/AssemblePuzzle/Content/{slots.First(other => other.CurrentImage == slot.ID).name}");
+            game.Run("wait 8");
+
+            Assert.True(MiniGameManager.Instance.IsPassing(MiniGameID.PlayerRoomPuzzle));
+            Assert.True(Active($"{puzzle}/NormalPuzzle"));
+            Assert.False(Active($"{puzzle}/EmptyPuzzle"));
+        }
     }
 }

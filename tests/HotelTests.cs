@@ -158,5 +158,16 @@ namespace Obmelia.Tests
             Assert.True(MiniGameManager.Instance.IsPassing(MiniGameID.Spider));
             Assert.False(Hotel.GetComponentInChildren<FlowerGarden>(true)._witheredFlowerGarden.gameObject.activeSelf);
         }
+
+        [Fact]
+        public void LobbyStreetElevator_TakesThePlayerDownToTheTownMap()
+        {
+            var game = EnterHotel();
+            Assert.False(MapUIManager.Instance._mapUI.gameObject.activeInHierarchy);
+
+            game.Run($"click {Spot}/Lobby/StreetElevator/Normal", "wait 1");
+
+            Assert.True(MapUIManager.Instance._mapUI.gameObject.activeInHierarchy);
+        }
 }
 }

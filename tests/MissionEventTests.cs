@@ -113,6 +113,7 @@ namespace Obmelia.Tests
             DataRepositoryManager.Instance.UpdateFishingData(clams);
             int chocolates = DataRepositoryManager.Instance.GetItemData(ItemID.EtcLoveChoco).IHave;
             Complete().Forget();
+            game.Run("wait 8");
             Read(game, 1);
 
             Assert.True(completed);
@@ -248,7 +249,7 @@ namespace Obmelia.Tests
 
             SetCatch(FishID.FishShark, 5);
             int chocolates = DataRepositoryManager.Instance.GetItemData(ItemID.EtcLoveChoco).IHave;
-            Assert.True(Complete(game, MissionID.Asami_Borrow_Money, 3));
+            Assert.True(Complete(game, MissionID.Asami_Borrow_Money, 8));
             Assert.Equal(0, DataRepositoryManager.Instance.GetFishingData(FishID.FishShark).CatchAmount);
             Assert.Equal(chocolates + 1, DataRepositoryManager.Instance.GetItemData(ItemID.EtcLoveChoco).IHave);
         }

@@ -9,6 +9,6 @@ namespace Obmelia
         LivingRoomFan, MINI_DISH_WASHING, MINI_NORMAL_PAN, MINI_PAN, MINI_PAN_GAS_OFF, Maintenance, Minigame_BigClean, MsDishWashing,
         MsRefrigerator, MsTableCleaning, MsWashingFaceAndBrushingTeeth, PostersCoverScreen, Room1Release, RoomA2AnswerThePhone, Sawako_FurikoshiSatoru, Spider,
         TV, Table, TonkMinigame, UnidentifiedBloodFromDoor,
-        HotelLobby_Carrier, HotelWarehouse_Bulb,
+        HotelLobby_Carrier, PlayerRoomPuzzle,
     }
 }

@@ -1,4 +1,5 @@
 using Cysharp.Threading.Tasks;
+using Obmelia.PlayScene.Home.Kitchen;
 using Obmelia.Utilities;
 using UnityEngine;
 using UnityEngine.EventSystems;
@@ -17,6 +18,9 @@ namespace Obmelia.PlayScene.Home.PlayerRoom
         public PlayerBed _playerBed;
         
         public bool _interactable;
+
+        // The bed is messy until today's bed-making game is cleared
+        public bool IsMess => MiniGameUtility.IsTodayStart(MiniGameID.HomeFillThePantyPan);
 
         public Sprite NormalSprite => _normalSprites[_playerBed.CurrentTime];
         public Sprite HighlightSprite => _highlightSprites[_playerBed.CurrentTime];
@@ -52,14 +56,9 @@ namespace Obmelia.PlayScene.Home.PlayerRoom
 
         #region Show & Hide
 
-        public void Show()
-        {
-        }
+        public void Show() => gameObject.SetActive(true);
 
-        public void Hide()
-        {
-           
-        }
+        public void Hide() => gameObject.SetActive(false);
 
         #endregion
 
@@ -67,7 +66,7 @@ namespace Obmelia.PlayScene.Home.PlayerRoom
 
         public void OnPointerEnter(PointerEventData eventData)
         {
-            if (TimeIndicatorButtonManager.Instance.IsTimeIndicatorButtonLongPress) return;
+            if (Interactable == false) return;
 
             _spriteRenderer.sprite = HighlightSprite;
 
@@ -76,7 +75,7 @@ namespace Obmelia.PlayScene.Home.PlayerRoom
 
         public void OnPointerExit(PointerEventData eventData)
         {
-            if (TimeIndicatorButtonManager.Instance.IsTimeIndicatorButtonLongPress) return;
+            if (Interactable == false) return;
 
             _spriteRenderer.sprite = NormalSprite;
 
@@ -87,30 +86,18 @@ namespace Obmelia.PlayScene.Home.PlayerRoom
         {
             if (Interactable == false) return;
             
-            if (TimeIndicator.Instance.CurrentTime == TimeID.Day)
+            // in the daytime the bed is left as it is
+            if (_playerBed.CurrentTime is > TimeID.Morning and < TimeID.Night)
             {
-                _bubble.Hide();
-
-                UnInteract();
-                
-                var bubbleInfo = _playerBed.PlayerRoom.HomeDialogDataSO.GetInteractBubbleInfo(BubbleContentID.Pass, false);
-                
-                await WakeUpAsamiFlow.Instance.StartBubbleDialog_None(bubbleInfo);
-
-                _bubble.Show();
-                
-                Interactable = true;
-                
+                _bubble.Show("지금은 바빠");
                 return;
             }
             
             _bubble.Hide();
             
-            UnInteract();
+            Interactable = false;
 
-            await MiniGameFlow_AsamiHukihajiGo.Instance.Execute();
-            
-            _bubble.Show();
+            await GlobalFadeManager.Instance.StartSequence(() => MiniGameUtility.StartGame(MiniGameID.HomeFillThePantyPan, _playerBed));
                     
             Interactable = true;
         }

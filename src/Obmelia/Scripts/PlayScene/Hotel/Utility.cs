@@ -5,12 +5,12 @@ namespace Obmelia.PlayScene.Hotel
 {
     public static class Utility
     {
-        // A hotel chore: refused while another mini-game plays or when the player lacks the vitality it costs;
+        // A hotel chore: refused while another mini-game plays, when its game is not in the scene, or when the player lacks the vitality it costs;
         // else the vitality is spent and the mini-game played. True when it was cleared.
         public static async UniTask<bool> CheckAndPlayMiniGame(MiniGameID miniGameID)
         {
             var manager = MiniGameManager.Instance;
-            if (manager == null || manager.IsPlaying) return false;
+            if (manager == null || manager.IsPlaying || manager._miniGames == null || !manager._miniGames.ContainsKey(miniGameID)) return false;
             if (!CostManager.Instance.CanUseCost(CostID.Vitality, manager.HotelWorkNeedVitality))
             {
                 UIManager.Alert(LocalizeManager.LocalizeText("HOUSEWORK_NOT_ENOUGH_VITALITY"));

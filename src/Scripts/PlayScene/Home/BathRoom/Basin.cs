@@ -14,6 +14,12 @@ namespace Obmelia.PlayScene.Home.BathRoom
         #region Properties
         public bool NeedClean => !(Save.HomeMiniGame.IsGameCleared(MiniGameID.MsWashingFaceAndBrushingTeeth) && B.GetPercentage(Percentage));
 
+        // A cleared chore stays done with this chance (percent)
+        public const int Percentage = 100;
+        public (TimeID time, int day) cc => (TimeManager.GlobalCurrentTime, TimeManager.Instance.CurrentDay);
+        public bool N { get => _interactable; set => _interactable = value; }
+        public bool VisibleKitchen => !NeedClean;
+
         public override bool Interactable
         {
             get => N;
@@ -33,7 +39,9 @@ namespace Obmelia.PlayScene.Home.BathRoom
         #region Core
         public void Init()
         {
+            _dirtyBasin.Init(this);
             _dirtyBasin.Hide();
+            Show();
         }
 
         public void SubscribeObserver()
@@ -53,7 +61,7 @@ namespace Obmelia.PlayScene.Home.BathRoom
         public override void Show()
         {
             if (NeedClean) { _dirtyBasin.Show(); _normalBasin.gameObject.SetActive(false); }
-            else { _normalBasin.Show(); }
+            else { _normalBasin.Show(); _dirtyBasin.Hide(); }
         }
 
         public override void Hide()
@@ -134,8 +142,8 @@ namespace Obmelia.PlayScene.Home.BathRoom
         #endregion
 
         #region Show and Hide
-        public void Show() => _spriteRenderer.sprite = NormalSprite;
-        public void Hide() => _spriteRenderer.sprite = NormalSprite;
+        public void Show() { _spriteRenderer.sprite = NormalSprite; gameObject.SetActive(true); }
+        public void Hide() { _spriteRenderer.sprite = NormalSprite; gameObject.SetActive(false); }
         #endregion
 
         #region Event
@@ -177,11 +185,11 @@ namespace Obmelia.PlayScene.Home.BathRoom
     public class NormalBasin : MonoBehaviour, IShowable
     {
         #region Show
-        public void Show() {}
+        public void Show() => gameObject.SetActive(true);
         #endregion
 
         #region Hide
-        public void Hide(){}
+        public void Hide() => gameObject.SetActive(false);
         #endregion
     }
 }

@@ -134,6 +134,11 @@ namespace Obmelia.PlayScene.Home.Kitchen
         #region Properties
         public bool NeedClean => !(Save.HomeMiniGame.IsGameCleared(MiniGameID.MsTableCleaning) && B.GetPercentage(Percentage));
 
+        // A cleared chore stays done with this chance (percent)
+        public const int Percentage = 100;
+        public (TimeID time, int day) cc => (TimeManager.GlobalCurrentTime, TimeManager.Instance.CurrentDay);
+        public bool N { get => _interactable; set => _interactable = value; }
+
         public override bool Interactable
         {
             get => N;

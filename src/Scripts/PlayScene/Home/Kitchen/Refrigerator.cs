@@ -10,6 +10,12 @@ namespace Obmelia.PlayScene.Home.Kitchen
         [SerializeField] public OpenedRefrigerator _openedRefrigerator;
 
         public bool NeedClean => !(Save.HomeMiniGame.IsGameCleared(MiniGameID.MsRefrigerator) && B.GetPercentage(Percentage));
+
+        // A cleared chore stays done with this chance (percent)
+        public const int Percentage = 100;
+        public (TimeID time, int day) cc => (TimeManager.GlobalCurrentTime, TimeManager.Instance.CurrentDay);
+        public bool N { get => _interactable; set => _interactable = value; }
+        public bool VisibleKitchen => !NeedClean;
         public bool IsUsingRefrigerator => _openedRefrigerator.gameObject.activeInHierarchy;
 
         public override bool Interactable

@@ -142,6 +142,12 @@ namespace Obmelia.PlayScene.Home.Kitchen
 
         #region Properties
         public bool NeedClean => !(Save.HomeMiniGame.IsGameCleared(MiniGameID.MsDishWashing) && B.GetPercentage(Percentage));
+
+        // A cleared chore stays done with this chance (percent)
+        public const int Percentage = 100;
+        public (TimeID time, int day) cc => (TimeManager.GlobalCurrentTime, TimeManager.Instance.CurrentDay);
+        public bool N { get => _interactable; set => _interactable = value; }
+        public bool VisibleKitchen => !NeedClean;
         public bool IsWashingDishes => Current._bStateMachine.GetBool("设置设置");
 
         public override bool Interactable

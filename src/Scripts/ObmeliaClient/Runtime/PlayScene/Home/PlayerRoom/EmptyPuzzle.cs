@@ -1,5 +1,4 @@
 using Cysharp.Threading.Tasks;
-using Obmelia.UI.Window;
 using UnityEngine;
 using UnityEngine.EventSystems;
 
@@ -72,19 +71,13 @@ namespace Obmelia.PlayScene.Home.PlayerRoom
             if (_interactable == false)
                 return;
 
-            var dialogData = DialogFactory.GetSingleConditionData(Data.TableGroupID.Home, (DialogID)_puzzle.StartDialogID, (interactValue) => (TimeID)interactValue == AppTime.CurrentTimeID);
-            var yesClicked = false;
-            var dialog = UIWindowFactory.GetYesOrNoDialog(DialogFactory.GetText(dialogData), null, () => yesClicked = true);
-            await dialog.ActivateUntilHidden();
-
-            if (yesClicked == false)
+            if (await YesOrNoPopup.Ask("퍼즐을 맞춰볼까?") == false)
                 return;
 
             _puzzle.Interactable = false;
-            Observer.TempSet(ObserverKey.CalledDialog, true);
-            await Observer.PublishAsync<DialogID, MiniGameID>(DialogEvent.Called, (DialogID)_puzzle.StartDialogID, _puzzle._miniGameID);
+            await MiniGameManager.Instance.StartMiniGame(_puzzle._miniGameID);
 
-            _puzzle.Interactable = Observer.Get<MiniGameDTO>(ObserverKey.MiniGameData)?.IsComplete == false;
+            _puzzle.Interactable = _puzzle.NeedClean;
         }
     }
 }

@@ -1,6 +1,5 @@
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
-using Obmelia.Data;
 using Obmelia.PlayScene.Home.Kitchen;
 using System;
 using System.Collections.Generic;
@@ -65,19 +64,11 @@ namespace Obmelia.PlayScene.Home.PlayerRoom
             foreach (var sortableObject in _sortableObjects)
                 sortableObject.sortingLayerName = "HomeFurniture";
 
-            Observer.Publish(HomeEvent.UnsubscribeButtons);
-            Observer.Publish(HomeEvent.UpdateRoomButtons, _stageButtons);
-
-            if (Observer.Get<int>(ObserverKey.HomeFirstFloorEnteringDirection) == 2)
-            {
-                _secondFloorHallwayMovePoint.MoveCharacter();
-            }
-
-            await UniTask.SwitchToMainThread();
+            if (!await base.Enter()) return false;
 
             RefreshTimely();
-            if (SubIntersection.IsActivatable())
-                SubIntersection.Activate();
+            foreach (var spot in _spotObjects)
+                spot.Show();
 
             return true;
         }
@@ -94,6 +85,12 @@ namespace Obmelia.PlayScene.Home.PlayerRoom
             foreach (var refresher in TimelyRefreshes)
                 refresher.RefreshTimely();
         }
+
+        // The character that walks in the home, turned to where it walks
+        public GameObject Character => _home.SpecialCharacter;
+
+        public void PlayCharacterMoveAnimation(Vector2 direction) =>
+            Character.transform.localScale = new Vector3(direction.x < 0 ? -1 : 1, 1, 1);
 
         public Sequence BuildMoveSecondFloorEnter()
         {

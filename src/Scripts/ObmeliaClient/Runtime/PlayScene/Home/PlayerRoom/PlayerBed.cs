@@ -12,6 +12,8 @@ namespace Obmelia.PlayScene.Home.PlayerRoom
         public MessyPlayerBed _pantyPan;
 
         public bool NeedClean => _pantyPan.IsMess;
+        public TimeID CurrentTime => TimeManager.GlobalCurrentTime;
+        public HomePlayerRoom PlayerRoom => GetComponentInParent<HomePlayerRoom>(true);
 
         public override bool Interactable
         {
@@ -25,7 +27,7 @@ namespace Obmelia.PlayScene.Home.PlayerRoom
 
         public void Init()
         {
-
+            _pantyPan.Init(this);
         }
 
         public void SubscribeObserver()

@@ -11,6 +11,11 @@ namespace Obmelia.PlayScene.Home.PlayerRoom
         [SerializeField]
         public EmptyPuzzle _emptyPuzzle;
 
+        [SerializeField]
+        public MiniGameID _miniGameID = MiniGameID.PlayerRoomPuzzle;
+
+        public MiniGameDTO MiniGameData => DataRepositoryManager.Instance.GetMiniGameData(_miniGameID);
+
         public bool NeedClean => MiniGameData == null || MiniGameData.IsComplete == false;
 
         public override bool Interactable

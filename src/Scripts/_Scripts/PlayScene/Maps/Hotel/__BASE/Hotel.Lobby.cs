@@ -2,10 +2,10 @@ namespace Obmelia.PlayScene.Hotel
 {
     public partial class Hotel
     {
-        // Leaves the hotel for the town (the lobby's street door); a mini-game to play on arrival is not kept here
+        // The lobby's street elevator: down to the street, where the town map opens to choose where to go next
         public void Scene(SceneID sceneID, MiniGameID miniGameID)
         {
-            if (sceneID == SceneID.Street && SpotManager.Instance.CanExit(SpotID.Hotel)) SpotManager.Instance.Exit();
+            if (sceneID == SceneID.Street) MapUIManager.Instance.ShowMapUI();
         }
     }
 }
