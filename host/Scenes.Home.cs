@@ -220,7 +220,10 @@ namespace Obmelia.Host
             var star = Add<AsamiRoomGalaxyStar>(room.transform, "AsamiRoomGalaxyStar");
             star._bubble = Bubble(star.transform);
             star.Interactable = true;
-            room._spotObjects.AddRange(new SpotObject[] { bed, plush, ship, star });
+            var chair = Add<AsamiRoomChair>(room.transform, "AsamiRoomChair");
+            chair._animator = chair.gameObject.AddComponent<Animator>();
+            chair._chairRenderer = chair.gameObject.AddComponent<SpriteRenderer>();
+            room._spotObjects.AddRange(new SpotObject[] { bed, plush, ship, star, chair });
         }
 
         static void BathRoomObjects(HomeBathRoom room)

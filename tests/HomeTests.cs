@@ -288,5 +288,23 @@ namespace Obmelia.Tests
             Assert.True(Active($"{puzzle}/NormalPuzzle"));
             Assert.False(Active($"{puzzle}/EmptyPuzzle"));
         }
+
+        [Fact]
+        public void PlayerBed_NapInTheDaytimeRestoresVitality()
+        {
+            var game = EnterHome(RoomID.PlayerRoom);
+            game.Run($"click {PlayerBed}/MessyPlayerBed", "wait 2");
+            for (int i = 1; i <= 3; i++) game.Run($"drag {Games}/CleanPlayerRoomBed/Content/Table/Trash{i} {Games}/CleanPlayerRoomBed/Content/TrashCan");
+            game.Run("wait 8");
+            TimeManager.Instance.GoNextTime();
+            var costs = PlayScene.CostManager.Instance;
+            costs.UseCost(CostID.Vitality, 40);
+            var before = costs.GetHaveAmount(CostID.Vitality);
+            var day = TimeManager.Instance.CurrentDay;
+
+            game.Run("wait 3", $"click {PlayerBed}/NormalPlayerBed", "wait 2", $"click {Choices}/Content/Buttons/Yes", "wait 2");
+            Assert.Equal(before + PlayScene.Home.PlayerRoom.NormalPlayerBed.BaseIncreaseVitalityByNap, costs.GetHaveAmount(CostID.Vitality));
+            Assert.Equal(day, TimeManager.Instance.CurrentDay);
+        }
     }
 }
