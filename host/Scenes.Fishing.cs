@@ -10,7 +10,7 @@ using UnityEngine.UI;
 namespace Obmelia.Host
 {
     // Fishing: the fish prefabs (one per row of FishTable) held by FishingHandler, the beach fishing content
-    // (water, bait, fishing window, result card) started from the chair (Main/FishingSector/Chair), the sea fishing
+    // (water, bait, fishing window, result card) started from the chair (Main/Spots/Beach/FishingSector/Chair), the sea fishing
     // content, and the fish book opened by Canvas/FishBookButton. The fishing tutorial is its own scene.
     public static partial class Scenes
     {
@@ -39,15 +39,21 @@ namespace Obmelia.Host
             var sea = FishingContent<SeaFishing, FishingData, SeaFishingUI>(parts, "SeaFishing", "Sea");
             sea.gameObject.AddComponent<PauseCoreSystem>();
 
-            var sector = Go(parts.Root.transform, "FishingSector").transform;
-            var chair = Add<FishingSectorChair>(sector, "Chair");
+            // the chair stands on the beach's fishing sector (built by the outdoor builder with its effects)
+            var sector = parts.Root.GetComponentInChildren<BeachFishingSector>(true);
+            var chair = Add<FishingSectorChair>(sector.transform, "Chair");
             chair._bubble = Go(chair.transform, "Bubble");
             chair._itemCollider = chair.gameObject.AddComponent<BoxCollider2D>();
             chair._interactable = true;
             chair._fishing = beach;
-            Effects.selectEffect = Go(sector, "SelectEffect");
-            Effects.spaceTree = Go(sector, "SpaceTree");
-            Effects.fruitedSpaceTree = Go(sector, "FruitedSpaceTree");
+            sector._spotObjects.Add(chair);
+            // the pier's end, where the sea is fished (once the skill is learned)
+            var pier = Add<FishingSectorChair>(sector.transform, "PierEnd");
+            pier._bubble = Go(pier.transform, "Bubble");
+            pier._itemCollider = pier.gameObject.AddComponent<BoxCollider2D>();
+            pier._interactable = true;
+            pier._fishing = sea;
+            sector._spotObjects.Add(pier);
 
             var book = FishBook(parts.Canvas);
             var bookButton = Add<Button>(parts.Canvas, "FishBookButton");
@@ -58,7 +64,7 @@ namespace Obmelia.Host
 
             parts.Manager._managers.AddRange(new MonoBehaviour[]
             {
-                handler, access, beach._bait, beach._fishingResultUI, beach, sea._bait, sea._fishingResultUI, sea, chair, book,
+                handler, access, beach._bait, beach._fishingResultUI, beach, sea._bait, sea._fishingResultUI, sea, chair, pier, book,
             });
         }
 

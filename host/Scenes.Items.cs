@@ -14,7 +14,7 @@ namespace Obmelia.Host
 {
     // Items, cooking, shops and the farm: the ItemManager, the inventory and cook windows (handed to CommonUIManager),
     // the convenience store and fisher house windows under Canvas/Shops, the seal gacha, and the farm plots.
-    // The store counter, the bread shelf and the plots stand under Main/Objects until the map builds their sectors.
+    // The store counter and the bread shelf stand in Main/Spots/ConvenienceStore/MainSector; the plots under Main/Objects.
     public static partial class Scenes
     {
         static partial void BuildItems(PlayParts parts)
@@ -44,22 +44,7 @@ namespace Obmelia.Host
 
             var handler = parts.Root.GetComponent<PlaySceneHandler>();
             var objects = handler != null && handler._objectParent != null ? handler._objectParent.transform : Go(parts.Root.transform, "Objects").transform;
-            var store = Go(objects, "ConvenienceStore").transform;
-            if (parts.Root.GetComponentInChildren<ConvenienceStoreCounter>(true) == null)
-            {
-                var counter = Add<ConvenienceStoreCounter>(store, "Counter");
-                counter._interactable = true;
-                counter._bubble = Go(counter.transform, "Bubble");
-            }
-            if (parts.Root.GetComponentInChildren<ConvenienceStoreSealBread>(true) == null)
-            {
-                var bread = Add<ConvenienceStoreSealBread>(store, "SealBread");
-                bread._interactable = true;
-                bread._bubble = Go(bread.transform, "Bubble");
-                bread._spriteRenderer = bread.gameObject.AddComponent<SpriteRenderer>();
-                bread._normalSprite = new Sprite { name = "Bread" };
-                bread._highlightSprite = new Sprite { name = "BreadHighlight" };
-            }
+            StoreObjects(parts.Root.GetComponentInChildren<ConvenienceStoreMainSector>(true));
             var farm = FarmHandler(objects, parts.Root);
 
             parts.Manager._managers.Insert(0, items);
@@ -200,6 +185,25 @@ namespace Obmelia.Host
         #endregion
 
         #region Shops
+
+        // The counter (on the sector's Counter object) and the bread shelf stand in the store's main sector, among its spot objects
+        static void StoreObjects(ConvenienceStoreMainSector main)
+        {
+            if (main == null) return;
+            var counterObject = main.transform.Find("Counter") ?? Go(main.transform, "Counter").transform;
+            var counter = counterObject.gameObject.AddComponent<ConvenienceStoreCounter>();
+            counter._interactable = true;
+            counter._bubble = Go(counterObject, "Bubble");
+            var bread = Add<ConvenienceStoreSealBread>(main.transform, "SealBread");
+            bread._interactable = true;
+            bread._bubble = Go(bread.transform, "Bubble");
+            bread._spriteRenderer = bread.gameObject.AddComponent<SpriteRenderer>();
+            bread._normalSprite = new Sprite { name = "Bread" };
+            bread._highlightSprite = new Sprite { name = "BreadHighlight" };
+            main._spotObjects ??= new List<SpotObject>();
+            main._spotObjects.Add(counter);
+            main._spotObjects.Add(bread);
+        }
 
         static ConvenienceStoreShop ConvenienceStore(Transform parent, Transform layer)
         {

@@ -1,6 +1,9 @@
 using System.Linq;
 using Obmelia.PlayScene;
+using Obmelia.PlayScene.Beach.FishingSector;
 using Obmelia.PlayScene.Content.Fishing;
+using UnityEngine;
+using UnityEngine.SceneManagement;
 using Xunit;
 
 namespace Obmelia.Tests
@@ -8,7 +11,7 @@ namespace Obmelia.Tests
     // Fishing at the beach (throw, bite, hook, catch), the catch result card, the rare-colour fish and the fish book
     public class FishingTests
     {
-        const string Chair = "click Main/FishingSector/Chair";
+        const string Chair = "click Main/Spots/Beach/FishingSector/Chair";
         const string Throw = "click Main/Canvas/BeachFishingUI/Panel/Throw";
         const string Water = "click Main/BeachFishing/Water";
 
@@ -17,8 +20,16 @@ namespace Obmelia.Tests
             var game = TestHost.StartPlay();
             PlayData.TodayClearFishingCount = 0;
             foreach (var rank in Fishing.CatchRates.Keys.ToList()) Fishing.CatchRates[rank] = catchRate;
+            GoToFishingSector(game);
             game.Run(Chair, "wait 1");
             return game;
+        }
+
+        // The player's way to the fishing sector: map, Beach, the sector button (tutorial already seen)
+        static void GoToFishingSector(Host.Game game, bool tutorialSeen = true)
+        {
+            PlayerPrefs.SetInt(PlayerPrefsKey.FishingTutorial, tutorialSeen ? 1 : 0);
+            game.Run("click Main/Canvas/MapButton", "click Main/Canvas/MapUI/Beach", "wait 1", "click Main/Canvas/SpotUI/Sector1", "wait 2");
         }
 
         static int Caught => DataRepositoryManager.Instance.GetFishingDatas().Values.Sum(dto => dto.CatchAmount);
@@ -85,6 +96,40 @@ namespace Obmelia.Tests
             game.Run(Throw, "wait 2");
 
             Assert.Equal(BaitState.NONE, Beach.State);
+        }
+
+        [Fact]
+        public void FirstVisitOfTheFishingSector_PlaysTheTutorialOnce()
+        {
+            var game = TestHost.StartPlay();
+            GoToFishingSector(game, tutorialSeen: false);
+            Assert.True(SceneManager.GetSceneByName(FishingTutorial.SceneName).isLoaded);
+            Assert.Contains(LocalizeManager.LocalizeText(FishingTutorial.PageKeys[0]), Host.Game.Look());
+
+            foreach (var _ in FishingTutorial.PageKeys) game.Run($"click {FishingTutorial.SceneName}/Canvas/Tutorial/Next");
+            game.Run("wait 1");
+            Assert.False(SceneManager.GetSceneByName(FishingTutorial.SceneName).isLoaded);
+            Assert.Equal(1, PlayerPrefs.GetInt(PlayerPrefsKey.FishingTutorial));
+
+            // back to the main sector and in again: no tutorial this time
+            game.Run("click Main/Canvas/SpotUI/Sector1", "wait 2");
+            Assert.Equal((int)SectorID.Main, SpotManager.Instance.CurrentSector);
+            game.Run("click Main/Canvas/SpotUI/Sector1", "wait 2");
+            Assert.Equal((int)SectorID.SideA, SpotManager.Instance.CurrentSector);
+            Assert.False(SceneManager.GetSceneByName(FishingTutorial.SceneName).isLoaded);
+        }
+
+        [Fact]
+        public void SeaFishing_AtThePierEnd_CatchesASeaFish()
+        {
+            var game = TestHost.StartPlay();
+            foreach (var rank in Fishing.CatchRates.Keys.ToList()) Fishing.CatchRates[rank] = 1f;
+            GoToFishingSector(game);
+
+            game.Run("click Main/Spots/Beach/FishingSector/PierEnd", "wait 3",
+                "click Main/Canvas/SeaFishingUI/Panel/Throw", "wait 2", "click Main/SeaFishing/Water", "wait 5");
+            var caught = DataRepositoryManager.Instance.GetFishingDatas().Single(pair => pair.Value.CatchAmount > 0).Key;
+            Assert.Equal("Sea", FishTable.Data[caught].place);
         }
 
         [Fact]

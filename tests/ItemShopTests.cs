@@ -10,6 +10,10 @@ namespace Obmelia.Tests
         const string Store = "Main/Canvas/Shops/ConvenienceStore";
         const string Fisher = "Main/Canvas/Shops/FisherHouse";
         const string Plots = "Main/Objects/LightHouseBackyard";
+        const string StoreSector = "Main/Spots/ConvenienceStore/MainSector";
+
+        // As a player: the map, the store marker, then the object in the store
+        static string[] AtStore(string obj) => new[] { "click Main/Canvas/MapButton", "click Main/Canvas/MapUI/ConvenienceStore", "wait 1", $"click {StoreSector}/{obj}" };
 
         static Host.Game Play(int gold = 0, int ap = 3, int vitality = 30)
         {
@@ -91,7 +95,8 @@ namespace Obmelia.Tests
         public void Shop_BuysTheChosenAmountAtTheCounter()
         {
             var game = Play(gold: 1000);
-            game.Run("click Main/Objects/ConvenienceStore/Counter", "wait 1", $"click {Store}/Pages/Buy/List/Rice",
+            game.Run(AtStore("Counter"));
+            game.Run("wait 1", $"click {Store}/Pages/Buy/List/Rice",
                 $"click {Store}/Pages/Buy/Counter/Plus", $"click {Store}/Pages/Buy/Counter/Buy");
 
             Assert.Equal(2, Have(ItemID.Rice));
@@ -102,7 +107,8 @@ namespace Obmelia.Tests
         public void Shop_NotEnoughGoldRefusesAndCloses()
         {
             var game = Play(gold: 10);
-            game.Run("click Main/Objects/ConvenienceStore/Counter", "wait 1", $"click {Store}/Pages/Buy/List/Rice", $"click {Store}/Pages/Buy/Counter/Buy");
+            game.Run(AtStore("Counter"));
+            game.Run("wait 1", $"click {Store}/Pages/Buy/List/Rice", $"click {Store}/Pages/Buy/Counter/Buy");
             Assert.Equal(0, Have(ItemID.Rice));
             Assert.Equal(10, Cost(CostID.Gold));
 
@@ -115,7 +121,8 @@ namespace Obmelia.Tests
         {
             var game = Play(gold: 5000);
             var debt = PlayScene.Shop.ConvenienceStore.GameDefine.ShopAdmTable[PlayScene.Shop.ShopID.Convenience][2].ShopItems[0];
-            game.Run("click Main/Objects/ConvenienceStore/Counter", "wait 1", $"click {Store}/Tabs/Story", "wait 1",
+            game.Run(AtStore("Counter"));
+            game.Run("wait 1", $"click {Store}/Tabs/Story", "wait 1",
                 $"click {Store}/Pages/Story/List/{debt.item}", $"click {Store}/Pages/Story/Counter/Buy");
 
             Assert.Equal(1, Have(debt.item));
@@ -139,7 +146,8 @@ namespace Obmelia.Tests
         public void SealGacha_PaysAndGrantsTheReward()
         {
             var game = Play(gold: 1000);
-            game.Run("click Main/Objects/ConvenienceStore/SealBread", "wait 15");
+            game.Run(AtStore("SealBread"));
+            game.Run("wait 15");
 
             // 100 gold paid; the bread held a sticker, gold (100..1000) or favour
             var seals = 0;
@@ -154,7 +162,8 @@ namespace Obmelia.Tests
         public void SealGacha_WithoutGoldGivesNothing()
         {
             var game = Play(gold: 50);
-            game.Run("click Main/Objects/ConvenienceStore/SealBread", "wait 3");
+            game.Run(AtStore("SealBread"));
+            game.Run("wait 3");
 
             Assert.Equal(50, Cost(CostID.Gold));
             Assert.True(ShopManager.Inst._sealGacha._sealGachaUI.IsGachaEnd);
