@@ -18,7 +18,7 @@ namespace Obmelia.PlayScene
                 base.Interactable = value;
 
                 // Work ing?
-                _hotelWorkBubble.DisplayReady(MiniGameManager.Instance != null && MiniGameManager.Instance.CanSetHotelMiniGames().Count > 0);
+                _hotelWorkBubble.DisplayReady(MiniGameManager.Instance.CanSetHotelMiniGames().Count > 0);
             }
         }
     }

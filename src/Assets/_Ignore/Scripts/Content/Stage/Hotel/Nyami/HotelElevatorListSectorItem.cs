@@ -52,7 +52,7 @@ namespace Obmelia.PlayScene
         {
             _nameText.text = name;
 
-            _badgeImage.gameObject.SetActive(MiniGameManager.Instance != null && MiniGameManager.Instance.CanSetHotelMiniGames().Count > 0);
+            _badgeImage.gameObject.SetActive(MiniGameManager.Instance.CanSetHotelMiniGames().Count > 0);
         }
 
         public override void SetHighlightState(bool isHighlight)
