@@ -26,7 +26,7 @@ namespace Obmelia.Host
             hotel._fadeRenderers = new List<SpriteRenderer>();
             hotel._sectors = new SerializedDictionary<SectorID, HotelSector>();
 
-            var lobby = HotelSector<HotelEntrance>(hotel, SectorID.MainEntrance, "Lobby", s => s._setPoints = HotelSetPoints(s.transform));
+            var lobby = HotelSector<HotelLobby>(hotel, SectorID.MainEntrance, "Lobby", s => s._setPoints = HotelSetPoints(s.transform));
             HotelMovePoint(lobby.transform, "ElevatorDoor", SectorID.Elevator);
             HotelMovePoint(lobby.transform, "StaffRoomDoor", SectorID.StaffRoom);
             var carrier = LobbyCarrier(lobby.transform);
@@ -138,7 +138,7 @@ namespace Obmelia.Host
             return garden;
         }
 
-        // The lobby's elevator down to the street (its repair game, FixElevator, is not in this build)
+        // The lobby's elevator down to the street (broken, it plays its repair game FixElevator)
         static Elevator LobbyStreetElevator(Transform lobby, Hotel hotel)
         {
             var elevator = Add<Elevator>(lobby, "StreetElevator");

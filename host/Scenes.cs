@@ -190,6 +190,21 @@ namespace Obmelia.Host
             BuildFishingAndShops(parts);
             BuildEvents(parts);
             BuildStoryEvents(parts);
+            BuildKitchenGames(parts);
+            BuildFixGames(parts);
+            BuildTakaneRoom(parts);
+            BuildHotelPoolRoom(parts);
+            BuildHotelKitchenWarehouse(parts);
+            BuildLightHouse(parts);
+            BuildRabbitHunt(parts);
+            BuildDates(parts);
+            BuildAsamiEvents(parts);
+            BuildTakaneMissions(parts);
+            BuildGourmetEvents(parts);
+            BuildYoshikoEvents(parts);
+            BuildSinariEvents(parts);
+            BuildTreasureChain(parts);
+            BuildShrineNpcs(parts);
             root.SetActive(true);
         }
 
@@ -215,6 +230,21 @@ namespace Obmelia.Host
         static partial void BuildFishingAndShops(PlayParts parts);
         static partial void BuildEvents(PlayParts parts);
         static partial void BuildStoryEvents(PlayParts parts);
+        static partial void BuildKitchenGames(PlayParts parts);
+        static partial void BuildFixGames(PlayParts parts);
+        static partial void BuildTakaneRoom(PlayParts parts);
+        static partial void BuildHotelPoolRoom(PlayParts parts);
+        static partial void BuildHotelKitchenWarehouse(PlayParts parts);
+        static partial void BuildLightHouse(PlayParts parts);
+        static partial void BuildRabbitHunt(PlayParts parts);
+        static partial void BuildDates(PlayParts parts);
+        static partial void BuildAsamiEvents(PlayParts parts);
+        static partial void BuildTakaneMissions(PlayParts parts);
+        static partial void BuildGourmetEvents(PlayParts parts);
+        static partial void BuildYoshikoEvents(PlayParts parts);
+        static partial void BuildSinariEvents(PlayParts parts);
+        static partial void BuildTreasureChain(PlayParts parts);
+        static partial void BuildShrineNpcs(PlayParts parts);
 
         #endregion
 

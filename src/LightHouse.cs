@@ -3,14 +3,12 @@ using System.Collections.Generic;
 using System.Linq;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
-using MPack;
 using R3;
-using TR0Framework;
 using UnityEngine;
 
 namespace Obmelia.PlayScene.LightHouse
 {
-    public class LightHouse : Spot, ISubscriber, ILocalizable, IHaveEnterCondition, ITimelyRefresh, IDailyRefresh
+    public partial class LightHouse : Spot, ISubscriber, ILocalizable, IHaveEnterCondition, ITimelyRefresh, IDailyRefresh
     {
         [SerializeField] public SerializedDictionary<SectorID, LightHouseSector> _sectors;
         [Space]
@@ -34,7 +32,7 @@ namespace Obmelia.PlayScene.LightHouse
         }
         public override string Name
         {
-            get => gamePlayScene.Lang.Main.LightHouse.Name;
+            get => LocalizeManager.LocalizeText("SPOT_LIGHTHOUSE");
         }
         
         public override AudioClip BGM
@@ -55,7 +53,7 @@ namespace Obmelia.PlayScene.LightHouse
 
         public void SubscribeObserver()
         {
-            _sectors = gamePlayScene.LightHouseSectors.ToSerializedDictionary(id => id, id => gamePlayScene.LightHouseSectors[id].LightHouseSector);
+            _sectors = GetComponentsInChildren<LightHouseSector>(true).ToSerializedDictionary(sector => sector._sectorID, sector => sector);
             foreach (SectorID sectorID in _sectors.Keys)
             {
                 _sectors[sectorID].SubscribeObserver();
@@ -81,7 +79,7 @@ namespace Obmelia.PlayScene.LightHouse
 
         public override string GetSectorName(int sectorID)
         {
-            string sectorName = gamePlayScene.Lang.Main.LightHouse.Sectors.GetSector((SectorID)sectorID).Name;
+            string sectorName = LocalizeManager.LocalizeText($"SECTOR_LIGHTHOUSE_{(SectorID)sectorID}");
 
             if (string.IsNullOrWhiteSpace(sectorName))
                 sectorName = _sectors[(SectorID)sectorID].name;
@@ -166,7 +164,7 @@ namespace Obmelia.PlayScene.LightHouse
                 
                 CurrentSector = sectorIDEnum;
 
-                gamePlayScene.Touch.TouchBlocksAdd(this);
+                PlayManager.Instance.IsBlockClick = BlockClickType.Blocked;
             }
 
             await _sectors[sectorIDEnum].FadeAsync(Fade.In);
@@ -203,7 +201,7 @@ namespace Obmelia.PlayScene.LightHouse
         }
     }
 
-    public abstract class LightHouseSector : Sector, IInitializable<LightHouse, SectorID>
+    public abstract partial class LightHouseSector : Sector, IInitializable<LightHouse, SectorID>
     {
         [Space]
         [SerializeField] public SerializedDictionary<TimeID, AudioClip> _bgms;
@@ -214,11 +212,11 @@ namespace Obmelia.PlayScene.LightHouse
 
         public virtual AudioClip BGM
         {
-            get => _bgms[gamePlayData.TimeTable.CurrentTime];
+            get => _bgms[TimeManager.Instance.CurrentTime];
         }
         public virtual AudioClip Ambience
         {
-            get => _ambiences[gamePlayData.TimeTable.CurrentTime];
+            get => _ambiences[TimeManager.Instance.CurrentTime];
         }
 
         public virtual void Init(LightHouse lightHouse, SectorID sectorID)

@@ -6,7 +6,7 @@ using UnityEngine.EventSystems;
 
 namespace Obmelia.PlayScene.MioHome.MioRoom
 {
-    public class RabbitHouse : SpotObject
+    public partial class RabbitHouse : SpotObject
     {
         public override void Show()
         {

@@ -53,6 +53,9 @@ namespace Obmelia.Tests
             Assert.Equal(1, PlayData.TodayClearFishingCount);
             Assert.Contains(LocalizeManager.LocalizeText($"FISH_{fish.ID}"), Host.Game.Look());
             Assert.Equal(BaitState.NONE, Beach.State);
+
+            game.Run("click Main/Canvas/BeachFishingResult/Panel/Card/Close", "wait 1");
+            Assert.False(Host.Game.Require("Main/Canvas/BeachFishingResult/Panel").activeSelf);
         }
 
         [Fact]

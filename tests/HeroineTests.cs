@@ -93,5 +93,22 @@ namespace Obmelia.Tests
             Assert.True(manager.SetNickname(CharacterID.Takane, "Taka"));
             Assert.Equal("Taka", CharacterManager.NickName(CharacterID.Takane));
         }
+
+        [Fact]
+        public void Peep_ClickOpensTheWindowOnce_ExitLeavesIt()
+        {
+            var game = TestHost.StartPlay();
+            var collider = Host.Game.Require("Main/Canvas/Peep/Collider").GetComponent<Obmelia.PlayScene.Event.PeepColliderObject>();
+
+            game.Run("click Main/Canvas/Peep/Collider", "wait 1");
+            Assert.True(Host.Game.Require("Main/Canvas/PeepUI").activeSelf);
+            Assert.Equal(ContentID.PeepHouse, ContentManager.I.CurrentContentID);
+            Assert.False(collider.Interactable);
+
+            game.Run("click Main/Canvas/PeepUI/Exit", "wait 1");
+            Assert.False(Host.Game.Require("Main/Canvas/PeepUI").activeSelf);
+            Assert.Equal(ContentID.Null, ContentManager.I.CurrentContentID);
+            Assert.True(collider.Interactable);
+        }
     }
 }

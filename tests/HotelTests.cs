@@ -37,7 +37,7 @@ namespace Obmelia.Tests
             Assert.Equal(SpotID.Hotel, SpotManager.Instance.CurrentSpot);
             Assert.Equal(SectorID.MainEntrance, Hotel.CurrentSector);
             Assert.True(Hotel._sectors[SectorID.MainEntrance].gameObject.activeInHierarchy);
-            Assert.Equal("Lobby", SpotManager.Instance.Name(SpotID.Hotel));
+            Assert.Equal("HotelLobby", SpotManager.Instance.Name(SpotID.Hotel));
             Assert.Contains("Main/Canvas/SpotUI/Sector1/Label: Elevator", game.Run("look"));
         }
 

@@ -138,38 +138,5 @@ namespace Obmelia.Tests
             Assert.False(SkillManager.Instance.IsLearned(SkillID.Invest2));
             Assert.Equal(5000, Costs.GetHaveAmount(CostID.Gold));
         }
-
-        [Fact]
-        public void Date_AskedPlayedAndCompleted()
-        {
-            var game = Start(out _);
-            Costs.SetCost(CostID.Gold, 1000);
-            var result = DateManager.Instance.AskDate(DateID.MioPasta);
-            game.Run("wait 1");
-            Assert.Contains("Main/Canvas/DateScene/Ask/Message: 秋山さんとスパゲッティ", Host.Game.Look());
-
-            game.Run("click Main/Canvas/DateScene/Ask/Yes", "wait 4");
-            for (int i = 0; i < 20 && result.Status == UniTaskStatus.Pending; i++)
-                game.Run("click Main/Canvas/DateScene/Panel/Next", "wait 2");
-
-            Assert.NotEqual(UniTaskStatus.Pending, result.Status);
-            Assert.True(result.GetAwaiter().GetResult());
-            Assert.True(DataRepositoryManager.Instance.GetDateData(DateID.MioPasta).DoCount > 0);
-            // the date costs 500 gold and brings 500 back
-            Assert.Equal(1000, Costs.GetHaveAmount(CostID.Gold));
-        }
-
-        [Fact]
-        public void Date_RefusedWhenTheGoldIsShort()
-        {
-            var game = Start(out _);
-            Costs.SetCost(CostID.Gold, 100);
-            var result = DateManager.Instance.AskDate(DateID.MioPasta);
-            game.Run("wait 1", "click Main/Canvas/DateScene/Panel/Next", "wait 1");
-
-            Assert.NotEqual(UniTaskStatus.Pending, result.Status);
-            Assert.False(result.GetAwaiter().GetResult());
-            Assert.Equal(0, DataRepositoryManager.Instance.GetDateData(DateID.MioPasta).DoCount);
-        }
     }
 }

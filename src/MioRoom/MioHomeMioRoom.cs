@@ -13,7 +13,7 @@ using UnityEngine.EventSystems;
 
 namespace Obmelia.PlayScene.MioHome.MioRoom
 {
-    public class MioHomeMioRoom : MioHomeRoom, IPlayDataApply, ITimelyRefresh
+    public partial class MioHomeMioRoom : MioHomeRoom, IPlayDataApply, ITimelyRefresh
     {
         public Sequence _sequence;
 

@@ -10,6 +10,12 @@ namespace Obmelia.PlayScene
         public readonly PlayerData PlayDataManager = new();
         public readonly PlayerInventory InventoryManager = new();
 
+        // The player's figure stands at the point (a spawn point of a room)
+        public void SyncPlayerPosition(UnityEngine.Transform point)
+        {
+            if (point != null && global::Player.Instance != null) global::Player.Instance.transform.position = point.position;
+        }
+
         public class SaveData
         {
             // the live cleaning record of the loaded game

@@ -1,6 +1,5 @@
 using Cysharp.Threading.Tasks.Linq;
 using DG.Tweening;
-using DG.Tweening.Core;
 using MPack;
 using Spine.Unity;
 using TMPro;

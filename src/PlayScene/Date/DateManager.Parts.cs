@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using Cysharp.Threading.Tasks;
 using Obmelia.PlayScene.Date;
 
@@ -5,12 +6,27 @@ namespace Obmelia.PlayScene
 {
     public partial class DateManager : IPlayDataApply
     {
+        // A heroine clicked while she wants a date (CharacterManager's date flag, rolled daily) asks for it instead of talking.
+        // True: the click was hers; the flag is cleared once the date was played.
+        public async UniTask<bool> AskDate(CharacterID characterID)
+        {
+            Dictionary<CharacterID, CharacterDTO> characters = PlayManager.PlayData.HeroineData.Characters;
+            if (CharacterManager.Instance.SetCharacterDataAction(characterID, ref characters) != CharacterManager.SetCharacterSpecialAction.Date)
+                return false;
+            DateID dateID = characters[characterID].DateID & ~DateID.DateStart;
+            if (await AskDate(dateID))
+                CharacterManager.Instance.UnsetDate(characterID, DateID.DateStart | dateID);
+            return true;
+        }
+
         // Asks the player whether to go on the date; a yes plays it and completes it.
         // False when it can't be played now or the gold for it is short (the reason is shown instead), or the player says no.
         public async UniTask<bool> AskDate(DateID dateID)
         {
             var ui = DateSceneUI.Instance;
             var date = _monoBehaviourDates[dateID];
+            // the scene's own dates join the Valentine dates of Init under their own ID when first asked
+            if (_dates.TryAdd(dateID, date)) date.Init(dateID);
             bool enoughGold = CostManager.Instance.CanUseCost(CostID.Gold, date.NeedGold);
             if (!CanPlay(dateID) || !enoughGold)
             {

@@ -2,6 +2,7 @@ using Cysharp.Threading.Tasks;
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
 using Obmelia.PlayScene.Date;
+using Obmelia.PlayScene.Story;
 using Evlevex.PlayScene;
 using UnityEngine;
 using System.Threading;
@@ -22,12 +23,45 @@ namespace Obmelia.PlayScene
         {
             _dates = new Dictionary<DateID, IDate>();
             
-            // the dates of the play scene, by the DateID they are set under
-            foreach (KeyValuePair<DateID, MonoBehaviourDateBase> date in _monoBehaviourDates)
-            {
-                date.Value.Init(date.Key);
-                _dates.Add(date.Key, date.Value);
-            }
+            DateID arianDateID = (DateID)CharacterID.Arian;
+
+            _dates.Add(arianDateID, new ValentineDate_Arian(arianDateID, _monoBehaviourDates[arianDateID]));
+
+            DateID arisDateID = (DateID)CharacterID.Aris;
+
+            _dates.Add(arisDateID, new ValentineDate_Aris(arisDateID, _monoBehaviourDates[arisDateID]));
+
+            DateID aseraDateID = (DateID)CharacterID.Asera;
+
+            _dates.Add(aseraDateID, new ValentineDate_Asera(aseraDateID, _monoBehaviourDates[aseraDateID]));
+
+            DateID elphaDateID = (DateID)CharacterID.Elpha;
+
+            _dates.Add(elphaDateID, new ValentineDate_Elpha(elphaDateID, _monoBehaviourDates[elphaDateID]));
+
+            DateID kurenaiDateID = (DateID)CharacterID.Kurenai;
+
+            _dates.Add(kurenaiDateID, new ValentineDate_Kurenai(kurenaiDateID, _monoBehaviourDates[kurenaiDateID]));
+
+            DateID peachDateID = (DateID)CharacterID.Peach;
+
+            _dates.Add(peachDateID, new ValentineDate_Peach(peachDateID, _monoBehaviourDates[peachDateID]));
+
+            DateID relliaDateID = (DateID)CharacterID.Rellia;
+
+            _dates.Add(relliaDateID, new ValentineDate_Rellia(relliaDateID, _monoBehaviourDates[relliaDateID]));
+
+            DateID rizzaDateID = (DateID)CharacterID.Rizza;
+
+            _dates.Add(rizzaDateID, new ValentineDate_Rizza(rizzaDateID, _monoBehaviourDates[rizzaDateID]));
+
+            DateID shyliDateID = (DateID)CharacterID.Shyli;
+
+            _dates.Add(shyliDateID, new ValentineDate_Shyli(shyliDateID, _monoBehaviourDates[shyliDateID]));
+            
+            DateID sistinaDateID = (DateID)CharacterID.Sistina;
+
+            _dates.Add(sistinaDateID, new ValentineDate_Sistina(sistinaDateID, _monoBehaviourDates[sistinaDateID]));
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -63,14 +97,14 @@ namespace Obmelia.PlayScene
         [MethodImpl(MethodImplOptions.NoInlining)]
         public async UniTask PlayDate(DateID dateID)
         {
-            if(OdinSingleton<NizeModel>.Instance != null && (OdinSingleton<NizeModel>.Instance.MessageID == "nizeTutorial_startDate" || (OdinSingleton<NizeModel>.Instance.InputID == "nizeTutorial_playDate_no" || OdinSingleton<NizeModel>.Instance.InputID == "nizeTutorial_playDate_maybe") && dateID == DateID.Arian))
-                OdinSingleton<NizeModel>.Instance.EndNizeTutoSpritePose();
+            if(OdinSingleton<NizeModel>.I.MessageID == "nizeTutorial_startDate" || (OdinSingleton<NizeModel>.I.InputID == "nizeTutorial_playDate_no" || OdinSingleton<NizeModel>.I.InputID == "nizeTutorial_playDate_maybe") && dateID == DateID.Arian)
+                OdinSingleton<NizeModel>.I.EndNizeTutoSpritePose();
 
             IDate date = _dates[dateID];
 
             await date.InitStory();
 
-            if (ContentManager.I != null) ContentManager.I.ResetContent(ContentID.PeepHouse);
+            ContentManager.I.ResetContent(ContentID.PeepHouse);
 
             MainManager.I.InDate = true;
 
@@ -80,8 +114,8 @@ namespace Obmelia.PlayScene
 
             MainManager.I.InDate = false;
 
-            if (ContentManager.I != null) ContentManager.I.CurrentSelectedContent = ContentManager.I._contents[ContentID.PeepHouse];
-            if (PlayerController.I != null) PlayerController.I.CursorModeMove();
+            ContentManager.I.CurrentSelectedContent = ContentManager.I._contents[ContentID.PeepHouse];
+            PlayerController.I.CursorModeMove();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

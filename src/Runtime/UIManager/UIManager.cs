@@ -77,6 +77,13 @@ namespace Obmelia
 
         public void ShowAlertUI(string message) => Alert(message);
 
+        // Opens a hotel chore's mini-game; the popup's WaitAsync tells whether it was cleared
+        public T MiniGameAsyncPopup<T>(T popup) where T : Obmelia.PlayScene.Hotel.MiniGameAsyncPopup
+        {
+            popup.WaitAsync = popup.Play();
+            return popup;
+        }
+
         public async UniTask Close(Component ui)
         {
             if (ui == null) return;

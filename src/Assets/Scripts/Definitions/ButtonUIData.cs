@@ -15,6 +15,8 @@ namespace Obmelia.PlayScene
             IsAvailable = () => isAvailable;
         }
 
+        public ButtonUIData(int id, int sector, string name) : this(name, () => SpotManager.Instance?.MoveSector(sector)) { }
+
         public ButtonUIData(string name, UnityEngine.Sprite icon, Action onSelect, bool isAvailable, string cannotReason) : this(name, onSelect, isAvailable) { }
     }
 }

@@ -5,7 +5,7 @@ using UnityEngine;
 
 namespace Obmelia.PlayScene.LightHouse.Outside
 {
-    public class LightHouseCleaning : MonoBehaviour, IInitializable<LightHouse>, IPlayDataApply
+    public partial class LightHouseCleaning : MonoBehaviour, IInitializable<LightHouse>, IPlayDataApply
     {
         #region Default
 

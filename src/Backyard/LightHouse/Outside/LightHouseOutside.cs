@@ -44,9 +44,9 @@ namespace Obmelia.PlayScene.LightHouse.Outside
         public override void Init(LightHouse lightHouse, SectorID sectorID)
         {
             base.Init(lightHouse, sectorID);
-            _cleaning.Init(_lightHouseScene._LightHouse);
+            _cleaning.Init(lightHouse);
             
-            CustomEvent.Register(gameObject, EventTrigger.TriggerType.OnStart, (evt) => BackyardScene.Current._LightHouseScene._sectors[(int)SectorID.Outside]._cleaning._lightHouse.TryGetComponent(out MInventoryController inventory) ? inventory.GetItem(ItemID.Spray, out _) : false);
+            CustomEvent.Register(gameObject, EventTrigger.TriggerType.OnStart, (evt) => Backyard.PlayerStateSystem.Instance.PlayerInventory.GetItem(ItemID.Spray, out _));
             CustomEvent.Register(gameObject, EventTrigger.TriggerType.OnCleanComplete, (evt) => 
             {
                 _treasureObjects[0].Interactable = true;

@@ -4,6 +4,8 @@ namespace Obmelia.PlayScene.Home.Kitchen
 {
     public class NormalRefrigerator : MonoBehaviour, IShowable
     {
+        public bool Interactable { get; set; }
+
         public void Show()
         {
             gameObject.SetActive(true);

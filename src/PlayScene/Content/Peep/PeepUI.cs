@@ -6,7 +6,7 @@ using UnityEngine.UI;
 
 namespace Obmelia.PlayScene
 {
-    public class PeepUI : ClosableUI, IInitializable<PeepBase>
+    public partial class PeepUI : ClosableUI, IInitializable<PeepBase>
     {
         [SerializeField]
         public Button _exitButton = default;

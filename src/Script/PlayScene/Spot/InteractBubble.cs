@@ -17,6 +17,7 @@ namespace Obmelia.PlayScene
 
         public Position _position = Position.TOP;
         public Action _onClick;
+        public int ContentID;
         public Tween _tween;
         public global::Obmelia.PlayScene.Home.AsamiRoom.ConversationState ConversationState;
 

@@ -26,6 +26,8 @@ namespace Obmelia.PlayScene
         [SerializeField] public string _nameKey;
 
         public bool _interactable = true;
+        public bool _show = true;
+        [SerializeField] public MioHome.SectorRedirectionMemo _memo;
         public Action _action;
         public Action onPlayerEnter;
         public UnityEvent OnPointerClickEvent = new();
@@ -103,6 +105,12 @@ namespace Obmelia.PlayScene
         }
 
         public void SetOnClick(Action action) => _action = action;
+        public int TargetID => _targetSector;
+        public MovePoint Observable() => this;
+        public void Register(Action action) => SetOnClick(action);
+        // Walking through the point: it takes no clicks until its pulse is over
+        public void StartMove() => Disable();
+        public Tween DOMove() => Body.DOPunchScale(Vector3.one * 0.1f, _fadeDuration).OnComplete(Enable);
 
         // Moves to the target: another sector of the current spot, or another spot.
         public async void MoveCharacter()

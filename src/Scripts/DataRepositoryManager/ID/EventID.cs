@@ -12,5 +12,6 @@ namespace Obmelia
         StoryTakane2, StoryTakaneFanFix, StoryTakaneFanFixFailed, StoryTakaneFavor50, Story_Julia_Introduce, TakaneNeedMackerelRiceMission_Start, TakaneNeedMackerelRiceMission_End, TakaneShowField,
         playerwish,
         StoryTakaneFavor100, StoryTakaneFavor130, StoryTakaneFavor160, TreasureEvent01_3, TreasureEvent01_4, TreasureEvent01_6, Takane_Wish, HeroineCoupleEvent_ShioAndTakane, DoBeachCleaning, DoShrineCleaning, DoLightHouseCleaning,
+        Mission_Asami_Galaxy_Star_Start, Mission_Asami_Galaxy_Star_End, Mission_Asami_SpaceShip_Start, Mission_Asami_SpaceShip_End,
     }
 }

@@ -13,11 +13,11 @@ namespace Obmelia
         public static string GetIMname(this CharacterID id) => id.ToString();
         public static string CharacterName(this CharacterID id, bool localized) => localized ? LocalizeManager.LocalizeText($"CHARACTER_{id}") : id.ToString();
 
-        // the date a heroine can be asked for, and the percent chance she asks for it
+        // the date a heroine asks the player for (DateStart: she asks when clicked), and the percent chance she wants it that day
         public static DateID DateID(this CharacterID id) => id switch
         {
-            global::Obmelia.CharacterID.Mio => global::Obmelia.DateID.MioPasta,
-            global::Obmelia.CharacterID.Takane => global::Obmelia.DateID.TakaneMart,
+            global::Obmelia.CharacterID.Mio => global::Obmelia.DateID.DateStart | global::Obmelia.DateID.MioPasta,
+            global::Obmelia.CharacterID.Takane => global::Obmelia.DateID.DateStart | global::Obmelia.DateID.TakaneMart,
             global::Obmelia.CharacterID.Arian => global::Obmelia.DateID.Arian,
             _ => global::Obmelia.DateID.None,
         };

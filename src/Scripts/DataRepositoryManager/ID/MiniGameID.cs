@@ -10,5 +10,10 @@ namespace Obmelia
         MsRefrigerator, MsTableCleaning, MsWashingFaceAndBrushingTeeth, PostersCoverScreen, Room1Release, RoomA2AnswerThePhone, Sawako_FurikoshiSatoru, Spider,
         TV, Table, TonkMinigame, UnidentifiedBloodFromDoor,
         HotelLobby_Carrier, PlayerRoomPuzzle,
+        HotelKitchen_DishWasher,
+        HotelLobby_Elevator, AsamiRoomRedDot__FixLaptop, TakaneRoom_WateringPot,
+        SetPoolEnvironment,
+        HotelWarehouse_Clean, HotelWarehouse_Bulb, HotelStaffRoom_CoffeeCapsule,
+        TakaneRoom_HangFrame, SecondFloor_ExterminationInsect,
     }
 }

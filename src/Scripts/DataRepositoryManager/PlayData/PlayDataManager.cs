@@ -5,6 +5,7 @@ namespace Obmelia.PlayScene
     {
         public static PlayDataManager Instance { get; } = new();
         public static PlayDataManager I => Instance;
+        public static PlayData PlayData => PlayData.I;
 
         public readonly SystemSaveData MainSystemSaveData = new();
         public readonly WorldData World = new();

@@ -44,7 +44,7 @@ namespace Obmelia
         public bool _isCleared
         {
             get => State is MissionState.Clear or MissionState.Completed or MissionState.Rewarded;
-            set => State = value ? MissionState.Clear : MissionState.Activated;
+            set { if (!SetStepCleared(value)) State = value ? MissionState.Clear : MissionState.Activated; }
         }
 
         public CharacterID GetCharacterID(MissionID missionID) => new MissionDTO(missionID).CharacterID;

@@ -54,6 +54,7 @@ namespace Obmelia.PlayScene.Buff
                 new CookSuccessProbability(), new DailyGetGold(), new FarmGetAmountIncrease(), new FishFightTimeIncrease(), new FishSellPriceIncrease(),
                 new HeroineGiftFavor(), new HeroineMaxGiftCount(), new HeroineTalkFavorIncrease(), new HeroineTalkVitalityIncrease(), new HotelWorkGoldIncrease(),
                 new HotelWorkUseVitalityIncrease(), new HouseWorkGoldIncrease(), new HouseWorkTimeIncrease(), new IrochiProbIncrease(), new NapSleepVitalityIncrease(),
+                new IncreaseMaxVitality(), new MaxAPIncrease(),
             };
             foreach (var buff in buffs)
             {

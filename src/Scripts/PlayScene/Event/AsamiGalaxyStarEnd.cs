@@ -11,7 +11,7 @@ using object_data;
 
 namespace Obmelia.PlayScene.Event
 {
-    public class AsamiGalaxyStarEnd : MonoBehaviourEventBase
+    public class AsamiGalaxyStarEnd : AsamiRoomEventBase
     {
         [SerializeField] public GameObject _eventAsamiRoom;
         [SerializeField] public GameObject _standAsami;

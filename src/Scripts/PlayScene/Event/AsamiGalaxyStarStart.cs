@@ -10,7 +10,7 @@ using object_data;
 
 namespace Obmelia.PlayScene.Event
 {
-    public class AsamiGalaxyStarStart : MonoBehaviourEventBase
+    public class AsamiGalaxyStarStart : AsamiRoomEventBase
     {
         [SerializeField] public GameObject _eventAsamiRoom;
         [SerializeField] public GameObject _playingAsami;

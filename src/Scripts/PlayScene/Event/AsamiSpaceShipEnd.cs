@@ -11,7 +11,7 @@ using object_data;
 
 namespace Obmelia.PlayScene.Event
 {
-    public class AsamiSpaceShipEnd : MonoBehaviourEventBase
+    public class AsamiSpaceShipEnd : AsamiRoomEventBase
     {
         [SerializeField] public GameObject _eventAsamiRoom;
         [Space]

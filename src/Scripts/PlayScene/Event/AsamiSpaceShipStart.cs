@@ -11,7 +11,7 @@ using object_data;
 
 namespace Obmelia.PlayScene.Event
 {
-    public class AsamiSpaceShipStart : MonoBehaviourEventBase
+    public class AsamiSpaceShipStart : AsamiRoomEventBase
     {
         [SerializeField] public GameObject _eventAsamiRoom;
         [SerializeField] public GameObject _playingAsami;

@@ -119,7 +119,7 @@ namespace Obmelia.PlayScene.MiniGame
     public enum StageState { Ready, Bgm, End }
 
     // The field an arcade mini-game runs on: its stage, effect layer and water gauge
-    public class MiniGameField
+    public partial class MiniGameField
     {
         public readonly MiniGameBase _miniGame;
         public readonly UnityEngine.Events.UnityEvent _bg = new();
@@ -196,7 +196,7 @@ namespace Obmelia.PlayScene.MiniGame
     }
 
     // The player of the arcade games: alive until the game being played is lost
-    public class PlayerContents
+    public partial class PlayerContents
     {
         public static PlayerContents Ins { get; } = new();
 
@@ -285,6 +285,8 @@ namespace Obmelia.PlayScene.MiniGame
         public static void Play(string soundName) => AudioManager.Instance.PlaySE(Resources.Load<AudioClip>($"SFX/{soundName}"));
 
         public static void PlayOneShot(AudioClip clip) => AudioManager.Instance.PlaySE(clip);
+
+        public static class UISound { public static void PlayOneShot(AudioClip clip) => AudioManager.Instance.PlaySE(clip); }
 
         // Loops the clip while something is held (null stops it)
         public static void OnLoopSfx(AudioClip clip)

@@ -165,7 +165,6 @@ namespace Obmelia.PlayScene.MioHome
         
         public override void SetCurrentSector(int sectorID)
         {
-            base.SetCurrentSector(sectorID);
 
             PrevRoom = CurrentRoom = RoomID.Kitchen;
             _leadBehaviorKit.MovePoint = GetCharacterSetPoint((int) SpotID.MioHome, sectorID);

@@ -2,7 +2,7 @@ using UnityEngine;
 
 namespace Obmelia.PlayScene.MioHome
 {
-    public abstract class MioHomeRoom : Sector, IInitializable<MioHome>
+    public abstract partial class MioHomeRoom : Sector, IInitializable<MioHome>
     {
         public MioHome _mioHome;
         

@@ -31,12 +31,16 @@ namespace Obmelia.PlayScene
             { MissionID.Treasure_Noti_End_1, () => new TreasureNotiEnd1() },
             { MissionID.Asami_Clam_Chowder, () => new AsamiClamChowderMission() },
             { MissionID.Mio_Find_Rabbit_1, () => new Mission.MioFindRabbit1Mission.MioFindRabbit1Mission() },
+            { MissionID.Mio_Find_Rabbit_2, () => new MioFindRabbit2Mission() },
             { MissionID.Asami_Borrow_Money, () => new AsamiBorrowMoneyMission() },
             { MissionID.Asami_Danmaku_Game, () => new AsamiDanmakuGameMission() },
             { MissionID.Mio_Kitchen_Bug, () => new MioKitchenBugMission { MiniGameID = MiniGameID.Spider } },
             { MissionID.Mio_Squid_Porridge, () => new MioSquidPorridgeMission() },
             { MissionID.Mio_Rabbit_Food, () => new MioRabbitFoodMission() },
+            { MissionID.LightHouseCleaning, () => new LightHouseCleaningMission() },
             { MissionID.Takane_Fish_Bowl, () => new TakaneFishBowlMission() },
+            { MissionID.Takane_LivingRoom_TV, () => new TakaneLivingRoomTVMission() },
+            { MissionID.Takane_Mackerel_Rice, () => new TakaneNeedMackerelRiceMission() },
             { MissionID.Julia_Start, () => new JuilaStart() },
         };
 
@@ -63,6 +67,8 @@ namespace Obmelia.PlayScene
             CommonUIManager.Instance?.SetActiveMissionBadge(true);
             return true;
         }
+
+        public void ActivateMission(params MissionID[] missionIDs) { foreach (var id in missionIDs) ActivateMission(id); }
 
         public async UniTask PlayMission(MissionID missionID)
         {

@@ -13,6 +13,17 @@ namespace Obmelia.PlayScene
         // Facing of the camera in the scene plane.
         public static Vector2 Angle => Camera.main != null ? (Vector2)Camera.main.transform.right : Vector2.right;
 
+        public Vector2 Offset { get; set; }
+
+        // Whether the camera follows the player's figure (events take it over for their shots)
+        public bool FollowHorizontal { get; private set; } = true;
+        public bool FollowVertical { get; private set; } = true;
+        public void CancelFollowHorizontal() => FollowHorizontal = false;
+        public void CancelFollowVertical() => FollowVertical = false;
+        public void SetFollowHorizontal() => FollowHorizontal = true;
+        public void SetFollowVertical() => FollowVertical = true;
+        public Transform transform => Camera.main != null ? Camera.main.transform : null;
+
         public SectorID CurrentSector => (SectorID)SpotManager.Instance.CurrentSector;
 
         public void SwitchSectorInstant(SectorID sectorID) => SpotManager.Instance.ChangeSector((int)sectorID);

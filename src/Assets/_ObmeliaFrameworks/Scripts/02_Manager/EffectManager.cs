@@ -47,5 +47,26 @@ namespace Obmelia
                 generalEffectPools[generalVFX].ReturnObject(newEffect);
             }
         }
+
+        // An effect object flashed count times, interval apart, after a delay; the callback runs after the hold
+        public async void PlayEffectSequence(GameObject effect, float delay, float interval, int count, float hold, Action onComplete)
+        {
+            await UniTask.Delay(TimeSpan.FromSeconds(delay));
+            for (int i = 0; i < count; i++)
+            {
+                effect.SetActive(false);
+                effect.SetActive(true);
+                await UniTask.Delay(TimeSpan.FromSeconds(interval));
+            }
+            await UniTask.Delay(TimeSpan.FromSeconds(hold));
+            onComplete?.Invoke();
+        }
+
+        public async void PlayEffectDelayed(GameObject effect, float delay, Action onComplete)
+        {
+            await UniTask.Delay(TimeSpan.FromSeconds(delay));
+            effect.SetActive(true);
+            onComplete?.Invoke();
+        }
     }
 }

@@ -8,7 +8,7 @@ using UnityEngine.Rendering;
 
 namespace Obmelia.PlayScene.Home.TakaneRoom
 {
-    public class HomeTakaneRoom : HomeRoom, ISubscriber, IPlayDataApply, IHaveEnterCondition, ITimelyRefresh
+    public partial class HomeTakaneRoom : HomeRoom, ISubscriber, IPlayDataApply, IHaveEnterCondition, ITimelyRefresh
     {
         [SerializeField]
         public SerializedDictionary<SetPointID, Transform> _setPoints;

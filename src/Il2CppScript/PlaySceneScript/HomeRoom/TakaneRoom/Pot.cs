@@ -2,7 +2,7 @@ using UnityEngine;
 
 namespace Obmelia.PlayScene.Home.TakaneRoom
 {
-    public class Pot : SpotObject, IInitializable, ISubscriber
+    public partial class Pot : SpotObject, IInitializable, ISubscriber
     {
         [SerializeField] public NormalPot _normalPot;
 

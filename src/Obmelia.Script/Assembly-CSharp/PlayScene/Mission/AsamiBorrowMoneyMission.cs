@@ -6,7 +6,7 @@ using UnityEngine;
 
 namespace Obmelia.PlayScene.Mission
 {
-    public struct NeedFishData
+    public partial struct NeedFishData
     {
         public readonly FishID _fishID;
         public readonly FishID FishID { get => _fishID; }

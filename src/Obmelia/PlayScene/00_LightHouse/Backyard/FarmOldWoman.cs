@@ -1,7 +1,5 @@
 using System;
 using System.Collections.Generic;
-using m829;
-using m829.m002;
 using Cysharp.Threading.Tasks;
 using UnityEngine;
 using UnityEngine.EventSystems;
@@ -9,7 +7,7 @@ using UnityEngine.UI;
 
 namespace Obmelia.PlayScene.LightHouse.Backyard
 {
-    public class FarmOldWoman : SpotObject, ITimelyRefresh, IPointerEnterHandler, IPointerExitHandler, IPointerClickHandler
+    public partial class FarmOldWoman : SpotObject, ITimelyRefresh, IPointerEnterHandler, IPointerExitHandler, IPointerClickHandler
     {
         public bool _interactable;
         #region SpotObject Interface
@@ -52,9 +50,9 @@ namespace Obmelia.PlayScene.LightHouse.Backyard
                 return;
             
             PlayClickAnimation();
-            await m829.UIManager.Instance.Fade(false, 0.2f);
+            await UniTask.Delay(System.TimeSpan.FromSeconds(0.2f));
             
-            m829.m002.Logger.Log($"Clicked {Name}", "LightHouse.Backyard", LogOption.ForHorror);
+            Debug.Log($"Clicked {name}");
             BackyardHandler.Instance.InteractedID = ID;
             await Director.LoadScene("PlayScene.LightHouse.Sector.Backyard", 0, false);
         }

@@ -1,14 +1,11 @@
 using System.Collections.Generic;
 using DG.Tweening;
-using m829;
-using m829.m002;
 using Sirenix.Serialization;
 using Cysharp.Threading.Tasks;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.Rendering;
 using Debug = UnityEngine.Debug;
-using Obmelia.PlayScene.AnimalExplorer.Frontyard;
 using Ease = DG.Tweening.Ease;
 
 namespace Obmelia.PlayScene.LightHouse.Backyard

@@ -27,5 +27,6 @@ namespace Obmelia.PlayScene
     public class ObmeliaManager : Singleton<ObmeliaManager>
     {
         public static int CurrentSector => SpotManager.Instance != null ? SpotManager.Instance.CurrentSector : 0;
+        public global::Obmelia.PlayScene.LightHouse.UI.LightHouseInfo LightHouse { get; } = new();
     }
 }

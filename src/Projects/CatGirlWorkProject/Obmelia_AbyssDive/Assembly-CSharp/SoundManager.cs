@@ -151,7 +151,11 @@ namespace Obmelia
             var pooler = SoundPooler.Instance;
             if (pooler.ActiveAudioSources.TryGetValue(SoundType.BGM, out var sources))
                 foreach (var source in sources.ToArray())
-                    if (source.isPlaying && source.clip != clip) Stop(SoundType.BGM, source.clip, smooth);
+                    if (source.isPlaying && source.clip != clip)
+                    {
+                        _prevBgm = source.clip;
+                        Stop(SoundType.BGM, source.clip, smooth);
+                    }
 
             if (fadeDuration > 0f)
                 await UniTask.Delay(TimeSpan.FromSeconds(fadeDuration), cancellationToken: token);
@@ -173,6 +177,48 @@ namespace Obmelia
             Instance.Play(SoundType.SFX, clip, true);
             var source = SoundPooler.Instance.GetPlayingSource(SoundType.SFX, clip);
             if (source != null) source.volume = Mathf.Clamp01(volumeScale);
+        }
+
+        // The music a story event replaced, played again when it ends
+        public AudioClip _prevBgm;
+
+        public bool IsPlayBGM(AudioClip clip) => SoundPooler.Instance.GetPlayingSource(SoundType.BGM, clip) != null;
+
+        public void ReturnPrevBGM()
+        {
+            if (_prevBgm != null) PlayBGM(_prevBgm).Forget();
+            else Stop(SoundType.BGM);
+            _prevBgm = null;
+        }
+
+        public void PlayAudioClip(AudioClip clip, Obmelia.PlayScene.AudioManager.AudioType type)
+        {
+            if (type == Obmelia.PlayScene.AudioManager.AudioType.BGM) PlayBGM(clip).Forget();
+            else Play(SoundType.SFX, clip);
+        }
+
+        // An effect played on its owner, its source removed when it ends
+        public void PlaySE(AudioClip clip, GameObject owner, bool removeAudioObject = false) => Play(SoundType.SFX, clip);
+
+        public void PlaySFX(AudioClip clip) => Play(SoundType.SFX, clip);
+        public void PlaySFX(Enum sfxID) => Play($"SFX/{sfxID}");
+        public void PlayTreasureEventSE() => Play("SFX/TreasureEvent");
+        public void PlayTreasure02EventSE() => Play("SFX/Treasure02Event");
+        public void BellChime(string name) => Play($"SFX/Bell_{name}");
+
+        // Named effects: a looping one keeps playing until SFXStop(key).
+        public readonly Dictionary<string, AudioClip> _namedClips = new();
+
+        public void SFXPlay(string key, AudioClip clip, bool loop = false)
+        {
+            SFXStop(key);
+            _namedClips[key] = clip;
+            Play(SoundType.SFX, clip, loop);
+        }
+
+        public void SFXStop(string key)
+        {
+            if (_namedClips.Remove(key, out var clip) && clip != null) Stop(SoundType.SFX, clip);
         }
 
         public static void StopLoopSfx()

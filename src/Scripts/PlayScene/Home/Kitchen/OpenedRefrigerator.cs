@@ -65,8 +65,8 @@ namespace Obmelia.PlayScene.Home.Kitchen
         #endregion
 
         #region Show and Hide
-        public void Show() => _spriteRenderer.sprite = IsLightOn ? NormalSprite : _normalDarkSprite;
-        public void Hide() => _spriteRenderer.sprite = IsLightOn ? NormalSprite : _normalDarkSprite;
+        public void Show() { _spriteRenderer.sprite = IsLightOn ? NormalSprite : _normalDarkSprite; gameObject.SetActive(true); }
+        public void Hide() { _spriteRenderer.sprite = IsLightOn ? NormalSprite : _normalDarkSprite; gameObject.SetActive(false); }
         #endregion
 
         #region Event

@@ -16,7 +16,7 @@ namespace Obmelia.PlayScene.Home.Kitchen
         public (TimeID time, int day) cc => (TimeManager.GlobalCurrentTime, TimeManager.Instance.CurrentDay);
         public bool N { get => _interactable; set => _interactable = value; }
         public bool VisibleKitchen => !NeedClean;
-        public bool IsUsingRefrigerator => _openedRefrigerator.gameObject.activeInHierarchy;
+        public bool IsUsingRefrigerator => NeedClean;
 
         public override bool Interactable
         {
@@ -36,7 +36,7 @@ namespace Obmelia.PlayScene.Home.Kitchen
         }
 
         #region Core
-        public void Init() => _openedRefrigerator.Hide();
+        public void Init() { _openedRefrigerator.Init(this); _openedRefrigerator.Hide(); }
 
         public void SubscribeObserver()
         {
@@ -55,7 +55,7 @@ namespace Obmelia.PlayScene.Home.Kitchen
         public override void Show()
         {
             if (IsUsingRefrigerator) { _openedRefrigerator.Show(); _normalRefrigerator.gameObject.SetActive(false); }
-            else { _normalRefrigerator.Show(); }
+            else { _normalRefrigerator.Show(); _openedRefrigerator.Hide(); }
         }
 
         public override void Hide()
@@ -69,7 +69,7 @@ namespace Obmelia.PlayScene.Home.Kitchen
         #region Refresh
         public void RefreshTimely()
         {
-            _openedRefrigerator.Hide();
+            Show();
         }
         #endregion
     }

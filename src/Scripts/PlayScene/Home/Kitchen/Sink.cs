@@ -82,8 +82,8 @@ namespace Obmelia.PlayScene.Home.Kitchen
         #endregion
 
         #region Show and Hide
-        public void Show() => _spriteRenderer.sprite = IsLightOn ? NormalSprite : _normalDarkSprite;
-        public void Hide() => _spriteRenderer.sprite = IsLightOn ? NormalSprite : _normalDarkSprite;
+        public void Show() { _spriteRenderer.sprite = IsLightOn ? NormalSprite : _normalDarkSprite; gameObject.SetActive(true); }
+        public void Hide() { _spriteRenderer.sprite = IsLightOn ? NormalSprite : _normalDarkSprite; gameObject.SetActive(false); }
         #endregion
 
         #region Event
@@ -127,11 +127,11 @@ namespace Obmelia.PlayScene.Home.Kitchen
     public class NormalSink : MonoBehaviour, IShowable
     {
         #region Show
-        public void Show() {}
+        public void Show() => gameObject.SetActive(true);
         #endregion
 
         #region Hide
-        public void Hide(){}
+        public void Hide() => gameObject.SetActive(false);
         #endregion
     }
 
@@ -148,7 +148,7 @@ namespace Obmelia.PlayScene.Home.Kitchen
         public (TimeID time, int day) cc => (TimeManager.GlobalCurrentTime, TimeManager.Instance.CurrentDay);
         public bool N { get => _interactable; set => _interactable = value; }
         public bool VisibleKitchen => !NeedClean;
-        public bool IsWashingDishes => Current._bStateMachine.GetBool("设置设置");
+        public bool IsWashingDishes => NeedClean;
 
         public override bool Interactable
         {
@@ -167,7 +167,7 @@ namespace Obmelia.PlayScene.Home.Kitchen
         #endregion
 
         #region Core
-        public void Init() => _dirtySink.Hide();
+        public void Init() { _dirtySink.Init(this); _dirtySink.Hide(); }
 
         public void SubscribeObserver()
         {
@@ -186,7 +186,7 @@ namespace Obmelia.PlayScene.Home.Kitchen
         public override void Show()
         {
             if (IsWashingDishes) { _dirtySink.Show(); _normalSink.gameObject.SetActive(false); }
-            else { _normalSink.Show(); }
+            else { _normalSink.Show(); _dirtySink.Hide(); }
         }
 
         public override void Hide()
@@ -200,11 +200,11 @@ namespace Obmelia.PlayScene.Home.Kitchen
         #region Refresh
         public void RefreshTimely()
         {
-            _dirtySink.Hide();
+            Show();
 
             if (Save.HomeMiniGame.IsGameReset(MiniGameID.MsDishWashing))
             {
-                Interactable = !(Save.HomeMiniGame.RemainingGameCount(MiniGameID.MsDishWashing) >= 0);
+                Interactable = !(Save.HomeMiniGame.RemainingGameCount(MiniGameID.MsDishWashing) <= 0);
             }
         }
         #endregion

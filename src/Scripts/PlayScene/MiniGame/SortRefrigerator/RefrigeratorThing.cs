@@ -9,7 +9,7 @@ namespace Obmelia.PlayScene.MiniGame.SortRefrigerator
     /// <summary>
     /// 미니 게임_냉장고 정리하기_아이템 클래스
     /// </summary>
-    public class RefrigeratorThing : MonoBehaviour, IInitializable<SortRefrigerator, int>, IInitializable<RefrigeratorThingType>, IPointerDownHandler, IPointerEnterHandler, IPointerExitHandler
+    public partial class RefrigeratorThing : MonoBehaviour, IInitializable<SortRefrigerator, int>, IInitializable<RefrigeratorThingType>, IPointerDownHandler, IPointerEnterHandler, IPointerExitHandler
     {
         [SerializeField] public RectTransform _rectTransform;
         [SerializeField] public Image _image;

@@ -8,7 +8,7 @@ using Random = UnityEngine.Random;
 
 namespace Obmelia.PlayScene.MiniGame.WateringPot
 {
-    public class WateringPot : MiniGameBase, IRefreshable
+    public partial class WateringPot : MiniGameBase, IRefreshable
     {
         //===========================================================
         //              BIND PROPERTIES IN INSPECTOR

@@ -40,6 +40,7 @@ namespace Obmelia.PlayScene
         {
             ResetTodayData();
             ResetPatternHistory();
+            CalculateDate();
         }
 
         // Night: asleep; else one of the rooms by their weights

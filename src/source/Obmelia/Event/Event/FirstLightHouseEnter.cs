@@ -5,7 +5,7 @@ using DG.Tweening;
 using GPM.PlayScene.Event;
 using Obmelia.PlayScene.LightHouse;
 using Obmelia.PlayScene.LightHouse.UI;
-using TW.Reactor.Audio;
+using Obmelia.PlayScene.Base;
 using UnityEngine;
 using Utility;
 

@@ -5,7 +5,7 @@ using UnityEngine.UI;
 namespace GPM.PlayScene.Event
 {
     // The player's card shown by the introduction events: the player's name
-    public class PlayerUI : MonoBehaviour
+    public partial class PlayerUI : MonoBehaviour
     {
         public Text _nameText;
 

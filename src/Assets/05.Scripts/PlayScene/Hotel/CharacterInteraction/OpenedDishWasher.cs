@@ -85,9 +85,7 @@ namespace Obmelia.PlayScene.Hotel.Kitchen
             {
                 var dialogueDTO = new DialogueDTO(DialogueID.None, new []{ DialogueID.MIS_Talk_G_DishWasher_00, DialogueID.MIS_Talk_G_DishWasher_01, DialogueID.MIS_Talk_G_DishWasher_02 });
                 var kioskDialogueData = dialogueDTO.GetNextDialogueData();
-                var dialogueWindow = UIManager.Inst.GetBaseUIWindow("DialogueWindow") as DialogueWindow;
-                await UIManager.Inst.ShowUIWindowBackGround(dialogueWindow, false);
-                await dialogueWindow.ShowAndWaitUntilDone(kioskDialogueData, 2, 3);
+                await DialogueManager.TalkAreaDialogue(kioskDialogueData);
             }
         }
         #endregion

@@ -44,7 +44,7 @@ namespace Obmelia.PlayScene.Hotel
         public readonly ProxyValue<int> DayCount = new(1);
         public readonly ProxyValue<int> CityIndex = new();
         public readonly ProxyValue<TutorialStageState> TutorialStageState = new();
-        public readonly ProxyValue<bool> NeedDishWasherRun = new();
+        public readonly ProxyValue<bool> NeedDishWasherRun = new(true);
         public readonly List<DishWasherData> MentalBreakDishWasherData = new();
         public readonly List<GuestData> GuestDatas = new();
 

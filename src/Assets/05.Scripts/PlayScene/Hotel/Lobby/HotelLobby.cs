@@ -5,6 +5,7 @@ using Cysharp.Threading.Tasks;
 using DG.Tweening;
 using UnityEngine;
 using UnityEngine.Rendering;
+using Obmelia.PlayScene.Hotel.Intro;
 using Random = UnityEngine.Random;
 
 namespace Obmelia.PlayScene.Hotel.Lobby
@@ -173,7 +174,7 @@ namespace Obmelia.PlayScene.Hotel.Lobby
                     guest.SetActive(true);
             }));
 
-            MissionManager.Instance.ActivateMission(typeof(SetFirstMatch), typeof(SetFirstMatchMiniGame1), typeof(SetFirstMatchMiniGame2), typeof(SetFirstMatchMiniGame3), typeof(SetFirstMatchMiniGame4));
+            MissionManager.Instance.ActivateMission(MissionID.Hotel_Help, MissionID.Hotel_Daily_Help);
         }
         #endregion
     }

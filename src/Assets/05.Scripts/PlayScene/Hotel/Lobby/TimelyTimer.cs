@@ -11,7 +11,7 @@ namespace Obmelia.PlayScene.Hotel.Lobby
         public static void AddObserver(ITimelyRefresh observer)
         {
             if (!_observers.Contains(observer)) _observers.Add(observer);
-            if (_isSubscribed || TimeManager.Instance == null) return;
+            if (_isSubscribed || TimeManager.Instance?.OnTimeChanged == null) return;
             _isSubscribed = TimeManager.Instance.OnTimeChanged.Subscribe(new Observer<TimeID> { _name = nameof(TimelyTimer), _action = _ => Notify() });
         }
 

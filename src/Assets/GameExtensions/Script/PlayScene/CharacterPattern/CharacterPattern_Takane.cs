@@ -6,7 +6,7 @@ using Random = UnityEngine.Random;
 
 namespace Obmelia.PlayScene.CharacterPattern
 {
-  public abstract class TakanePattern : CharacterPatternBase
+  public abstract partial class TakanePattern : CharacterPatternBase
   {
     public override CharacterID CharacterID => CharacterID.Takane;
 

@@ -27,7 +27,7 @@ namespace Obmelia.PlayScene
                     continue;
                 }
 
-                value._button.onClick.AddListener(() => UI.ShowScreen(ScreenID.monologue, key));
+                value._button.onClick.AddListener(() => ScreenUI.ShowScreen(ScreenID.monologue, key));
                 value._button.onClick.AddListener(() => { TownMove(key); });
 
                 var _hit = value.GetComponent<HitBuilding>();
@@ -66,7 +66,7 @@ namespace Obmelia.PlayScene
 
             DOTween.KillAll(true, _fadeRenderers);
 
-            await UI.WaitHideAsync(ScreenID.clearance, true);
+            await ScreenUI.WaitHideAsync(ScreenID.clearance, true);
 
             _sequence = DOTween.Sequence();
             _sequence.Append(CreateShowSequence());
@@ -86,14 +86,14 @@ namespace Obmelia.PlayScene
             _sequence.Join(_cloudAnimator.GetComponent<SpriteRenderer>()?.DOFade(1.0f,0.5f));
             _sequence.SetLink(gameObject);
 
-            PlayScene.Enable = true;
+            PlayScene.Scene.Enable = true;
 
             return true;
         }
 
         public override async UniTask<bool> Exit()
         {
-            PlayScene.Enable = false;
+            PlayScene.Scene.Enable = false;
 
             _sequence.Kill();
             _lightHouseAnimator.enabled = false;

@@ -34,7 +34,7 @@ namespace Obmelia.PlayScene.Skill
                 return false;
 
             //增加钓鱼的时间
-            PlayScene.PlayScene.Instance.FishingController.FishingActData.AddLogicFishPlayTime(
+            Buff.BuffManager.Instance.Add(BuffID.FishFightTimeIncrease, nameof(Bait4),
                 Bait4.IncreaseFishFightTime);
 
             return true;
@@ -46,8 +46,8 @@ namespace Obmelia.PlayScene.Skill
                 return false;
 
             //减少钓鱼的时间
-            PlayScene.PlayScene.Instance.FishingController.FishingActData.ReduceLogicFishPlayTime(
-                Bait4.IncreaseFishFightTime);
+            Buff.BuffManager.Instance.Remove(BuffID.FishFightTimeIncrease,
+                nameof(Bait4));
 
             return true;
         }

@@ -34,14 +34,7 @@ namespace Obmelia.PlayScene.Skill
                 return false;
 
             //增加状态背包物品
-            PlayScene.PlayScene.Instance.Player.AddStatePack(10010);
-            
-            //增加行动力恢复时间
-            PlayScene.PlayScene.Instance.ActionPointController.AddActionPointState(
-                ActionPointReCoverState.Type_BaggageIncrease);
-            
-            PlayScene.PlayScene.Instance.ActionPointController.SetActionPointReCoverTime(
-                GameFacade.Instance.DataManager.SkillDataManager.BaggageIncreaseTime);
+            CostManager.Instance.IncreaseLimit(CostID.Vitality, IncreaseVitalityAmount);
 
             return true;
         }

@@ -49,13 +49,6 @@ namespace Obmelia.PlayScene.Skill
             if (base.LevelUp() == false)
                 return false;
 
-            //增加行动力恢复时间
-            PlayScene.PlayScene.Instance.ActionPointController.AddActionPointState(
-                ActionPointReCoverState.Type_BaggageIncrease);
-            
-            PlayScene.PlayScene.Instance.ActionPointController.SetActionPointReCoverTime(
-                GameFacade.Instance.DataManager.SkillDataManager.BaggageIncreaseTime);
-            
             return true;
         }
     }

@@ -2,16 +2,8 @@ using System;
 using System.Text;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
-using GPGraphics2D;
 using Obmelia.GamePlay.Character;
-using Obmelia.GamePlay.SpineGraphics;
-using Obmelia.GamePlay.Sprite;
-using Obmelia.GamePlay.Trigger;
 using Obmelia.GameSystem.Audio;
-using Obmelia.GameSystem.VibrateSystem;
-using Obmelia.PlayScene.HomeSystem;
-using Obmelia.PlayScene.SceneCameraSystem;
-using Obmelia.PlayScene.SceneSystem;
 using UnityEngine;
 using UnityEngine.UI;
 using Object = UnityEngine.Object;
@@ -83,6 +75,7 @@ namespace Obmelia.PlayScene.Mission
         public void CheckCleanComplete()
         {
             ClearProgress clearProgress = SceneManager.Instance.GetClearProgress(SceneID.LightHouseScene);
+            if (clearProgress.IsCleared && IsSet) MissionManager.Instance.EndMission(_id);
         }
     }
 }

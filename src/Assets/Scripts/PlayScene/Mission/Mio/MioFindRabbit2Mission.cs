@@ -169,7 +169,7 @@ namespace Obmelia.PlayScene.Mission
             MySelf.CharacterUIManager.CreateCharacterProtrait(CharacterID, EmotionID.StandardSmile);
             await DialogueManager.Instance.Play(EventID.Mission_Mio_Find_Rabbit_2_Complete);
             await UniTask.WaitForSeconds(1);
-            Complete();
+            MissionManager.Instance.CompleteMission(_id).Forget();
         }
     }
 }

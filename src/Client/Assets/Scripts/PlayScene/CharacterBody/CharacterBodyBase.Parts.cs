@@ -6,6 +6,7 @@ namespace Obmelia.PlayScene
     {
         [SerializeField] public CharacterManager.Status ForceStatus = CharacterManager.Status.InGame;
         [SerializeField] public Spine.Unity.SkeletonAnimation _skeletonAnimation;
+        public Spine.Unity.SkeletonAnimation SkeletonAnimation => _skeletonAnimation;
 
         public Transform CharacterBodyTransform => transform;
 

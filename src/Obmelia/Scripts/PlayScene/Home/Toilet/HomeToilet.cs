@@ -109,8 +109,7 @@ namespace Obmelia.PlayScene.Home.Toilet
         {
             await Appear().AsyncWaitForCompletion();
             {
-                await HomeManager.Instance.CurrentRoom.Exit();
-                HomeManager.Instance.CurrentRoom = this;
+                gameObject.SetActive(true); // the home has left the previous room and made this one current
             }
             return await UniTask.FromResult(true);
         }
@@ -118,8 +117,7 @@ namespace Obmelia.PlayScene.Home.Toilet
         {
             await Disappear().AsyncWaitForCompletion();
             {
-                await _livingRoomMovePoint.Home.GetRoom(RoomID.LivingRoom).Enter();
-                HomeManager.Instance.CurrentRoom = _livingRoomMovePoint.Home.GetRoom(RoomID.LivingRoom);
+                gameObject.SetActive(false); // the home enters the next room
             }
             return await UniTask.FromResult(true);
         }

@@ -82,9 +82,10 @@ namespace Obmelia.PlayScene.Hotel.Warehouse
 
         public override async UniTask<bool> Enter()
         {
+            gameObject.SetActive(true);
             _sequence = DOTween.Sequence();
             _sequence.Join(ProCamera2D.Instance.FocusOnBackcrop<HotelWarehouse>());
-            _sequence.Join(PlayEnterSequence());
+            _sequence.Join(PlayExitSequence());
             await _sequence.AsyncWaitForCompletion();
 
             return true;
@@ -93,9 +94,10 @@ namespace Obmelia.PlayScene.Hotel.Warehouse
         public override async UniTask<bool> Exit()
         {
             _sequence = DOTween.Sequence();
-            _sequence.Join(PlayExitSequence());
+            _sequence.Join(PlayEnterSequence());
             _sequence.Join(ProCamera2D.Instance.FocusOnBackcrop<HotelMain>());
             await _sequence.AsyncWaitForCompletion();
+            gameObject.SetActive(false);
 
             return true;
         }

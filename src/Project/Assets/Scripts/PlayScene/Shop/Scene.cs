@@ -3,7 +3,7 @@ using UnityEngine;
 namespace Obmelia.PlayScene
 {
     // The play scene's wallet, item box and learned skills, as used by shops and skills.
-    public static class Scene
+    public static partial class Scene
     {
         public static class Gold
         {

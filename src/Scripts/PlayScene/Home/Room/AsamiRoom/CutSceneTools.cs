@@ -11,6 +11,7 @@ namespace Obmelia.PlayScene.Home.AsamiRoom
         {
             { "AsamiBed", MiniGameID.AsamiRoomRedDot__FixAsamiBed },
             { "AsamiPloush", MiniGameID.AsamiRoomRedDot__CleanFoxPlush },
+            { "Laptop", MiniGameID.AsamiRoomRedDot__FixLaptop },
         };
 
         public static async UniTask<bool> StartCutSceneAndWait(string label)

@@ -5,7 +5,7 @@ using UnityEngine.EventSystems;
 
 namespace Obmelia.PlayScene.Home.AsamiRoom
 {
-    public class DirtyLaptop : MonoBehaviour, IShowable, IInitializable<Laptop>, IPointerEnterHandler,
+    public partial class DirtyLaptop : MonoBehaviour, IShowable, IInitializable<Laptop>, IPointerEnterHandler,
         IPointerExitHandler, IPointerClickHandler
     {
         [SerializeField] public SpriteRenderer _spriteRenderer;

@@ -78,7 +78,7 @@ namespace Obmelia.PlayScene.MiniGame.CleanBasin
             MoppingStains.Clear();
 
             // 사운드 재생
-            AudioManager.Instance.PlaySfx(_mopAudioClip);
+            SoundManager.PlaySfx(_mopAudioClip);
             _towel.SetActiveBubble(true);
         }
 

@@ -30,7 +30,7 @@ namespace Obmelia.PlayScene.MiniGame.CleanBed
             _draggingTrash = bedTrash;
             
             // 사운드 재생
-            AudioManager.Instance.PlaySfx(_grapAudioClip);
+            SoundManager.PlaySfx(_grapAudioClip);
         }
 
         public void ResetDraggingTrash()

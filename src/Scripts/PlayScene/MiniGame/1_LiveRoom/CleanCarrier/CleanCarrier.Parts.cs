@@ -16,7 +16,7 @@ namespace Obmelia.PlayScene.MiniGame.CleanCarrier
                 slot.SetAttatchSuitcase(suitcase.ID);
                 slot.SetSlotColor(_normalColor);
                 suitcase.RectTransform.position = slot.AttachPoint.position;
-                AudioManager.Instance.PlaySfx(_putAudioClip);
+                SoundManager.PlaySfx(_putAudioClip);
                 if (_suitCases.Keys.All(id => _suitcaseSlots.Any(s => s.AttachSuitcaseID == id))) ClearMiniGame();
             }
             ResetDraggingSuitcase();

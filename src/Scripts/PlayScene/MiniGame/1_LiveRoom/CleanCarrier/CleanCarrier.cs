@@ -68,7 +68,7 @@ namespace Obmelia.PlayScene.MiniGame.CleanCarrier
             _draggingSuitcase = suitcase;
             OriginalDraggingSuitcasePositions[_draggingSuitcase.ID] = _draggingSuitcase.RectTransform.anchoredPosition;
             // 사운드 재생
-            AudioManager.Instance.PlaySfx(_grapAudioClip);
+            SoundManager.PlaySfx(_grapAudioClip);
         }
 
         public void AddAttachableSlot(SuitcaseSlot slot)

@@ -1,12 +1,6 @@
 #region
 
 using Cysharp.Threading.Tasks;
-using Obmelia.Popup;
-using Obmelia.Popup.MiniGame;
-using Obmelia.PlayData;
-using Obmelia.PlayScene.Fishing.Fishes;
-using Obmelia.Scriptable;
-using Obmelia.Utils;
 using UnityEngine;
 using UnityEngine.EventSystems;
 
@@ -115,7 +109,7 @@ namespace Obmelia.PlayScene.Hotel.Pool
                 return;
             }
 
-            PlayData.PlayData.InventoryItemEntry onItemEntry = PlayDataManager.PlayData.onItemEntry;
+            PlayData.InventoryItemEntry onItemEntry = PlayDataManager.PlayData.onItemEntry;
             if (!(onItemEntry.ItemID is ItemID.Mop))
             {
                 UIManager.Instance.ShowAlertUI(LocalizationString.Tool);

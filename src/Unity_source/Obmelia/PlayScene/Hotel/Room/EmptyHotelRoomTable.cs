@@ -3,11 +3,6 @@
 using System;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
-using Obmelia.Popup;
-using Obmelia.Popup.MiniGame;
-using Obmelia.PlayData;
-using Obmelia.Scriptable;
-using Obmelia.Utils;
 using UnityEngine;
 using UnityEngine.EventSystems;
 
@@ -96,14 +91,14 @@ namespace Obmelia.PlayScene.Hotel.Room
             if (!(Interactable && _hotelRoomTable.Interactable) || !PlayDataManager.PlayData.onHand)
                 return;
 
-            PlayData.PlayData.InventoryItemEntry onItemEntry = PlayDataManager.PlayData.onItemEntry;
+            PlayData.InventoryItemEntry onItemEntry = PlayDataManager.PlayData.onItemEntry;
 
             if (!onItemEntry.SixProperty.HasValue)
                 return;
             float rewardOffset = Mathf.Clamp(PlayDataManager.PlayData.Room.Rating, 0f, 100f) /
                 100f;
 
-            Scriptables.MiniGame.EventSchedule.Palette palette = onItemEntry.Palette;
+            EventSchedule.Palette palette = onItemEntry.Palette;
             bool result =
                 await UIManager.Instance.MiniGameAsyncPopup(new MiniGameTableAsyncPopup(new UITableMiniGame(
                              new TableMiniGame(palette.ItemID, palette.EventScheduleID,

@@ -1,8 +1,5 @@
 #region
 
-using Obmelia.PlayData;
-using Obmelia.System;
-using Obmelia.Utils;
 using UnityEngine;
 
 #endregion

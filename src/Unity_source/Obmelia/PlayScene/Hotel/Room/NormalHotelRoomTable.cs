@@ -8,6 +8,8 @@ namespace Obmelia.PlayScene.Hotel.Room
 {
     public class NormalHotelRoomTable : MonoBehaviour, IShowable
     {
+        public bool Interactable { get; set; }
+
         #region Implementation of IShowable
 
         public void Show()

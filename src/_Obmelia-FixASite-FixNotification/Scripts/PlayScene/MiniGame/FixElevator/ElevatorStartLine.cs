@@ -5,7 +5,7 @@ using UnityEngine.UI;
 
 namespace Obmelia.PlayScene.MiniGame.FixElevator
 {
-    public class ElevatorStartLine : MonoBehaviour, IInitializable<FixElevator, int>, IInitializable<LineColor>,
+    public partial class ElevatorStartLine : MonoBehaviour, IInitializable<FixElevator, int>, IInitializable<LineColor>,
                                      IPointerDownHandler
     {
         [SerializeField] public Image _image;

@@ -5,7 +5,7 @@ using UnityEngine;
 
 namespace Obmelia.PlayScene.MiniGame.FixElevator
 {
-    public class FixElevator : MiniGameBase, IRefreshable
+    public partial class FixElevator : RepairMiniGameBase, IRefreshable
     {
         [SerializeField, Space] public Canvas   _canvas;
         

@@ -6,7 +6,7 @@ using UnityEngine.UI;
 
 namespace Obmelia.PlayScene.MiniGame.FixLaptop
 {
-    public class FixLaptop : MiniGameBase, IRefreshable
+    public partial class FixLaptop : RepairMiniGameBase, IRefreshable
     {
         [SerializeField, Space] public GameObject        _buttonPanel;
         [SerializeField] public CanvasGroup     _buttonPanelCanvasGroup;
@@ -128,17 +128,12 @@ namespace Obmelia.PlayScene.MiniGame.FixLaptop
             UISoundConfig.SetConfig(_audioSource, _click1AudioClip);
             _audioSource.PlayOneShot(_click1AudioClip);
             button.Init(this);
+            PressButton(button);
             return true;
         }
         
         public bool Refresh()
         {
-            foreach (var button in _buttons)
-            {
-                if (!ClickButton(button))
-                    break;
-            }
-
             return _needNumber == 0;
         }
         
@@ -160,6 +155,7 @@ namespace Obmelia.PlayScene.MiniGame.FixLaptop
                 button.Init(list[index]);
                 list.RemoveAt(index);
             }
+            ShowNumbers();
         }
         #endregion
 

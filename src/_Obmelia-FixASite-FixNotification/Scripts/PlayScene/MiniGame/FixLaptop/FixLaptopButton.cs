@@ -29,8 +29,7 @@ namespace Obmelia.PlayScene.MiniGame.FixLaptop
 
             _button.onClick.AddListener(() =>
                                         {
-                                            if (fixLapTop.ClickButton(this))
-                                                fixLapTop.MiniGameLogic();
+                                            fixLapTop.Press(this);
                                         });
             _image.sprite    = _normalSprite;
             _text.text       = ID.ToString();

@@ -1,15 +1,6 @@
-using Obmelia.PlayScene.SaveLoad;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
-using GameDatabase;
-using GameDatabase.DataModel;
-using GameDatabase.Enums;
-using gpm.Goods_enum;
-using GPM.GPE_Ability;
-using GPM.View;
 using Obmelia.PlayScene.Mission.HeroineNeedItemMission;
-using Obmelia.SaveData.GameEventCell;
-using Obmelia.SaveData;
 using Sirenix.OdinInspector;
 using SheetNames;
 using System;
@@ -18,9 +9,7 @@ using System.Linq;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
-using DialogueID = SheetNames.DialogueID;
-using DialogueTuples = System.Collections.Generic.List<(SheetNames.DialogueID dialogueID, System.Func<bool> istrue)>;
-using Obmelia.PlayScene.Mission.MiniGame;
+using ShiningObjectEntity = Obmelia.PlayScene.ShiningObjectBase;
 
 namespace Obmelia.PlayScene.Mission
 {
@@ -32,13 +21,13 @@ namespace Obmelia.PlayScene.Mission
         public const int SetCount = 10;
         public const int NeedFavor = 10;
         public CharacterPatternID PatternID;
-        public const MiniGameID MiniGameID = Obmelia.MiniGameID.FixTV;
+        public const MiniGameID MiniGameID = Obmelia.MiniGameID.TV;
         public readonly List<(SpotID situation, int sector)> ShiningObjectSpotSectors = new();
 
         public override Sprite TabIcon =>
-            TakaneTVRatings.IsBroken(MirrorData.Instance) ?
-                AddressablesManager.Instance.CharacterTabSpriteLoader.LoadSprite(CharacterID.Takane.GetCharacterString(), TabID.TVBroken.GetTabIconString())
-                : AddressablesManager.Instance.CharacterTabSpriteLoader.LoadSprite(CharacterID.Takane.GetCharacterString(), TabID.TV.GetTabIconString());
+            !IsTVFixed ?
+                $"Images/Tab/{CharacterID.Takane}_TVBroken".LoadAsset<Sprite>()
+                : $"Images/Tab/{CharacterID.Takane}_TV".LoadAsset<Sprite>();
         public override MissionSummaryData SummaryData => _summaryData;
         public override RewardSlotData[] Rewards => new[]
         {
@@ -69,7 +58,7 @@ namespace Obmelia.PlayScene.Mission
         {
             if (IsCanTakanePhoneCall(PrevMission))
             {
-                return true;
+                SetMiniGameAvailable(); return true;
             }
             else
             {
@@ -79,74 +68,43 @@ namespace Obmelia.PlayScene.Mission
 
         public void StartDetectGetItem()
         {
-            for (int i = 0; i < _id.GetMissionMaxProgress(); i++)
+            for (int i = 0; i < ShiningObjectSpotSectors.Count; i++)
             {
                 var index = i;
                 var spotSector = ShiningObjectSpotSectors[i];
-                var shiningObject = FindShiningObject(SpotMap.LivingRoomID, spotSector.situation);
+                var shiningObject = ShiningObjectHandler.OnStockShiningObjects(spotSector.situation, spotSector.sector).FirstOrDefault();
                 if (shiningObject != null)
                 {
                     OnStockShiningObjects.Add(shiningObject);
-                    shiningObject.ReactiveProperty_IsActive.Value = false;
-                    shiningObject.ReactiveProperty_IsActive.SkipLatestValueOnSubscribe()
-                        .AsObservable()
-                        .Where(_ => !IsCompleted)
-                        .Subscribe(_ =>
+                    ShiningObjectHandler.SetAvailable(shiningObject, false);
+                    ShiningObjectHandler.SetClickFunction(shiningObject, () =>
                         {
-                            ShowShiningObjects(index);
-                        })
-                        .AddTo(shiningObject.CD);
+                            if (!IsCompleted) ShowShiningObjects(index + 1);
+                            return !IsCompleted;
+                        });
                 }
             }
         }
 
         public void SetShiningObjectAvailable()
         {
-            var items = MbmMissionCT.Instance.Data.Items;
-            var diTouAM1List = GameDatabase.ExcelDataConverter.CameraTelop.GetDataSheet_DiTouAM1().GetRecord();
-            var diTouAMDictionary = diTouAM1List
-                .GroupBy(camera => ((SpotID)camera.SpotId, (int)camera.Sector1))
-                .ToDictionary(
-                    group => group.Key,
-                    group => group.ToList()
-                );
-
-
-            var spotItem = new Dictionary<SpotID, List<(ItemID itemID, float reward)>>();
-            foreach (var item in items)
-            {
-                var itemSpot = ((SpotID)item.SpotID, (int)item.Sector);
-                if (diTouAMDictionary.TryGetValue(itemSpot, out var value))
-                {
-                    var itemID = (ItemID)(int)value.First().ItemID;
-                    var reward = value.First().AddItem;
-
-                    if (spotItem.TryGetValue((SpotID)item.SpotID, out var list))
-                    {
-                        list.Add((itemID, (int)reward));
-                    }
-                    else
-                    {
-                        spotItem[(SpotID)item.SpotID] = new() { (itemID, (int)reward) };
-                    }
-                }
-            }
+            // every sparkle of a spot hides one of the items Takane needs
+            var items = NeedItems;
+            var spotItem = OnStockShiningObjects.Select(o => o.SpotID).Distinct()
+                .ToDictionary(spot => spot, spot => items.Select(n => (itemID: n.ItemID, reward: (float)n.Count)).ToList());
 
 
             foreach (var shiningObject in OnStockShiningObjects)
             {
                 var spot = shiningObject.SpotID;
                 var onSetShiningObjectItems = spotItem[spot];
-                var value = onSetShiningObjectItems
-                    .Select(item => (item, distance: Vector2.Distance(item.itemID.GetModel().GetScreenShotSprites.First().rect.center, shiningObject.GetRectTransform.position)))
-                    .Min(t => t.distance);
-                var nearestItem = onSetShiningObjectItems.First(t => Vector2.Distance(t.itemID.GetModel().GetScreenShotSprites.First().rect.center, shiningObject.GetRectTransform.position) == value);
+                var nearestItem = onSetShiningObjectItems[OnStockShiningObjects.IndexOf(shiningObject) % onSetShiningObjectItems.Count];
                 var gameObject = shiningObject as ShiningObjectEntity;
                 var child = gameObject.transform.GetChild(0).gameObject;
 
                 child.AddComponent<CanvasGroup>().alpha = 1;
-                child.GetComponent<Image>().sprite = nearestItem.itemID.GetModel().Img;
-                child.GetComponent<EventTrigger>().OnPointerDownAsObservable().First().Subscribe(_ => OnShiningItemClicked(nearestItem.itemID)).AddTo(gameObject.CD);
+                child.GetComponent<Image>().sprite = DataManager.ItemData.TryGetValue(nearestItem.itemID, out var data) ? data.Sprite : null;
+                ShiningObjectHandler.SetClickFunction(shiningObject, () => OnShiningItemClicked(nearestItem.itemID));
             }
         }
 
@@ -165,7 +123,7 @@ namespace Obmelia.PlayScene.Mission
         {
             if (base.Deactivate())
             {
-                CFlowEvent.Send(Map());
+                ResetShiningObject();
             }
             return true;
         }
@@ -184,9 +142,9 @@ namespace Obmelia.PlayScene.Mission
 
         public void ResetMiniGame()
         {
-            if (MbmMiniGameHub.Instance.DictionaryMiniGame.TryGetValue(MiniGameID, out var miniGame))
+            if (MiniGameManager.Instance != null)
             {
-                miniGame.ResetMissionProgress();
+                IsTVFixed = false;
             }
         }
 
@@ -199,12 +157,12 @@ namespace Obmelia.PlayScene.Mission
         public override async UniTask Play()
         {
 
-            var model = SpotMap.LivingRoomID.GetModel();
-            var brokenEntity = model.ShiningObjectEnvironmentEntities.FindLast(entity => entity.MissionID == MissionID.Takane_LivingRoomTV && entity.SpotID == SpotID.DetailedFuseBox3);
+            var model = UnityEngine.Object.FindObjectOfType<Home.LivingRoom.TV>(true);
+            var brokenEntity = model._glitchTV;
             brokenEntity.gameObject.SetActive(true);
 
 
-            await DesignModeScenario.Execute(DesignModeScenarioID.Scenario_Play_Mission_Takane_LivingRoomTV);
+            await DialogueManager.Instance.Play(StartEvent);
 
             foreach (var item in OnStockShiningObjects)
             {
@@ -214,19 +172,19 @@ namespace Obmelia.PlayScene.Mission
                 DOTween.Kill(canvasGroup);
                 await canvasGroup.DOFade(0, 0f);
             }
-            brokenEntity.gameObject.SetActive(false);
+            brokenEntity.gameObject.SetActive(!IsTVFixed);
             await Complete();
         }
         public virtual async UniTask DoingTalk()
         {
-            await DialoguePlayerManager.Instance.Play(DoingDialogueDatas);
+            await DialogueManager.TalkAreaDialogue(DoingDialogueDatas);
         }
 
         public override UniTask<bool> Complete()
         {
-            IsCompleted = true;
+            var isCompleted = IsTVFixed;
 
-            return UniTask.FromResult(IsCompleted);
+            return UniTask.FromResult(isCompleted);
         }
 
 
@@ -259,66 +217,51 @@ namespace Obmelia.PlayScene.Mission
         }
 
 
-        public void OnShiningItemClicked(ItemID itemID)
+        public bool OnShiningItemClicked(ItemID itemID)
         {
-            MbmMissionCT.Instance.Data.Items.Where(i => (ItemID)i.TID == itemID).ToList().ForEach(i =>
-                {
-                    bool IsTrueInitializeDone(WORK_C001_TABLE_RECORD item)
-                    {
-                        return item.initialize_done == true;
-                    }
-
-                    var matchSpotID = MbmMissionCT.Instance.Work_010Data.Items
-                        .Where(item => item.LeadID == i.LeadID && item.TID == i.TID)
-                        .Where(item => item.Secter == (int)i.Sector && item.SpotID == i.SpotID)
-                        .OrderByDescending(item => item.index)
-                        .ToList();
-
-                    MbmMissionCT.Instance.Data.Items.RemoveRange(matchSpotID.TakeWhile(IsTrueInitializeDone));
-                    if (matchSpotID.FirstOrDefault(IsTrueInitializeDone) is WORK_C001_TABLE_RECORD itemData)
-                    {
-                        string spotSectorIndex = itemData.LeadID + "_" + itemData.TID + "_" + itemData.SpotID + "_" + itemData.Sector;
-                        MbmMissionCT.Instance.SpotSectorItemDictionary[spotSectorIndex] = 0;
-                    }
-                });
+            // the item of a sparkle is found: it goes to the bag
+            if (ItemManager.Instance == null || IsCompleted)
+                return false;
+            ItemManager.Instance.IncreaseIHave(itemID, 1);
 
             ShowAllShiningObjects();
+            return true;
         }
 
 
 
         public void DetectMiniGameComplete()
         {
-            UniTask.WaitUntil(() => BenchMarkCheck.IsDone).Forget();
+            UniTask.WaitUntil(() => IsTVFixed).ContinueWith(() => Map()).Forget();
         }
 
-        public bool IsMatchSpotSectorItem(IShiningObject shiningObject, int availableIndex, ItemID itemID) => shiningObject.SpotID == ShiningObjectSpotSectors[availableIndex].situation && shiningObject.Sector == ShiningObjectSpotSectors[availableIndex].sector && itemID == ShiningObjectSpotSectors[availableIndex].situation.GetSetItemID();
+        public bool IsMatchSpotSectorItem(IShiningObject shiningObject, int availableIndex, ItemID itemID) => shiningObject.SpotID == ShiningObjectSpotSectors[availableIndex].situation && shiningObject.Sector == ShiningObjectSpotSectors[availableIndex].sector && NeedItems.Exists(n => n.ItemID == itemID);
 
         public bool IsMatchSpotSector(IShiningObject shiningObject, int availableIndex) => shiningObject.SpotID == ShiningObjectSpotSectors[availableIndex].situation && shiningObject.Sector == ShiningObjectSpotSectors[availableIndex].sector;
 
         public void ObserveMiniGame(MiniGameID miniGameID)
         {
-            var miniGameEntity = MbmMiniGameHub.Instance.DictionaryMiniGame[miniGameID];
-            miniGameEntity.ReactiveProperty_OnComplete.SkipValue(1)
-                .AsObservable()
-                .Take(2)
-                .Subscribe(value =>
+            var miniGameEntity = MiniGameManager.Instance;
+            miniGameEntity.OnMiniGameEnd += id =>
                 {
+                    if (id != miniGameID || IsCompleted) return;
+                    // a cleared mini-game is no longer available
+                    var value = !miniGameEntity.IsAvailable(id);
                     if (value == false)
                     {
                         Map().Forget();
                     }
                     else
                     {
-                        CFlowEvent.Send(Map());
+                        IsTVFixed = true;
+                        MissionManager.Instance.EndMission(_id);
                     }
-                })
-                .AddTo(miniGameEntity.CD);
+                };
         }
 
         public async UniTask PlaySelectSound()
         {
-            await KSceneSE.SoundManager.Instance.PlayAsync(AddressablesManager.Instance.SoundSE_Loader.AddPrefix("SE_Common_Select"));
+            SoundManager.Instance.Play("SE_Common_Select"); await UniTask.Yield();
         }
     }
 }

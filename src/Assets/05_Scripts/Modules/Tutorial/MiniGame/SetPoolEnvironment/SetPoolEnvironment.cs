@@ -112,6 +112,7 @@ namespace Obmelia.PlayScene.MiniGame.SetPoolEnvironment
 
             _setPoolEnvironment.ProfitEnvironmentValues[_poolEnvironmentID] = _poolEnvironmentData.Value;
             Init(_poolEnvironmentData);
+            if (IsProfitValue()) OnProfitValue.Invoke();
         }
 
         public bool IsProfitValue()
@@ -132,7 +133,7 @@ namespace Obmelia.PlayScene.MiniGame.SetPoolEnvironment
         }
     }
 
-    public class SetPoolEnvironment : MiniGameBase, IRefreshable
+    public partial class SetPoolEnvironment : MiniGameBase, IRefreshable
     {
         [Space]
         [SerializeField]
@@ -163,7 +164,7 @@ namespace Obmelia.PlayScene.MiniGame.SetPoolEnvironment
             {
                 if (environmentID == PoolEnvironmentID.Max) continue;
 
-                ProfitEnvironmentValues.Add(environmentID, 0);
+                ProfitEnvironmentValues[environmentID] = 0;
             }
         }
 

@@ -83,7 +83,7 @@ namespace Obmelia.PlayScene.MiniGame.SortHotelRefrigerator
         #endregion
     }
 
-    public class SortHotelRefrigerator : MiniGameBase, IRefreshable
+    public partial class SortHotelRefrigerator : MiniGameBase, IRefreshable
     {
         [Space]
         [SerializeField]
@@ -247,8 +247,7 @@ namespace Obmelia.PlayScene.MiniGame.SortHotelRefrigerator
 
                     sequnce.Append(DOVirtual.DelayedCall(0f, () =>
                     {
-                        _needToSortThings[tempDraggingThingID] = _needToSortThings[tempDestinationThingID];
-                        _needToSortThings[tempDestinationThingID] = draggingThing;
+                        // both went back to their own places: the entries stay as they are
                     }));
 
                     sequnce.Play();

@@ -7,7 +7,7 @@ using UnityEngine;
 
 namespace Obmelia.PlayScene.MiniGame.SortRefrigerator
 {
-    public class SortRefrigerator : MiniGameBase, IRefreshable
+    public partial class SortRefrigerator : MiniGameBase, IRefreshable
     {
         [Space]
         [SerializeField]
@@ -191,8 +191,7 @@ namespace Obmelia.PlayScene.MiniGame.SortRefrigerator
 
                     sequnce.Append(DOVirtual.DelayedCall(0f, () =>
                     {
-                        _needToSortThings[tempDraggingThingID] = _needToSortThings[tempDestinationThingID];
-                        _needToSortThings[tempDestinationThingID] = draggingThing;
+                        // both went back to their own places: the entries stay as they are
                     }));
 
                     sequnce.Play();

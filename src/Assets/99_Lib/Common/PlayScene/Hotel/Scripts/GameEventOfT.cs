@@ -7,6 +7,6 @@ namespace Obmelia.PlayScene.Hotel
         public static readonly MiniGameID FinishedBugControl = MiniGameID.Spider;
         public static readonly MiniGameID FinishedDentalSpit = MiniGameID.HotelPool_Sun;
         public static readonly MiniGameID FinishedFillAirIntoTube = MiniGameID.HotelPool_Beach;
-        public static readonly MiniGameID FinishedElevatorAdjustment = MiniGameID.Undefined;
+        public static readonly MiniGameID FinishedElevatorAdjustment = MiniGameID.HotelLobby_Elevator;
     }
 }

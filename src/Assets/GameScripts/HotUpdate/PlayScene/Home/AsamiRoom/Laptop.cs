@@ -11,7 +11,7 @@ namespace Obmelia.PlayScene.Home.AsamiRoom
         [SerializeField]
         public DirtyLaptop _dirtyLaptop;
 
-        public bool NeedClean => _dirtyLaptop._cleaningWord._isCleaned == true;
+        public bool NeedClean => _dirtyLaptop.NeedClean;
 
         public override bool Interactable
         {
@@ -59,7 +59,7 @@ namespace Obmelia.PlayScene.Home.AsamiRoom
         public override void Show()
         {
             _normalLaptop.Show();
-            _dirtyLaptop.Show();
+            if (NeedClean) _dirtyLaptop.Show(); else _dirtyLaptop.Hide();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -70,16 +70,18 @@ namespace Obmelia.PlayScene.Home.AsamiRoom
         }
     }
 
-    public class NormalLaptop : MonoBehaviour, IShowable
+    public partial class NormalLaptop : MonoBehaviour, IShowable
     {
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void Show()
         {
+            gameObject.SetActive(true);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void Hide()
         {
+            gameObject.SetActive(false);
         }
     }
 }

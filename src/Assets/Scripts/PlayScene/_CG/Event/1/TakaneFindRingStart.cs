@@ -9,7 +9,7 @@ using UnityEngine.UI;
 
 namespace Obmelia.PlayScene.Event
 {
-    public class TakaneFindRingStart : MonoBehaviourEventBase
+    public partial class TakaneFindRingStart : MonoBehaviourEventBase
     {
         [SerializeField] public GameObject _eventTakaneRoom;
 

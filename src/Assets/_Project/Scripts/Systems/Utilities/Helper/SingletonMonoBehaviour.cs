@@ -66,4 +66,5 @@ public class OdinSingleton<T> : Sirenix.OdinInspector.SerializedMonoBehaviour wh
         [MethodImpl(MethodImplOptions.NoInlining)]
         get => _instance;
     }
+    public static T I => _instance;
 }

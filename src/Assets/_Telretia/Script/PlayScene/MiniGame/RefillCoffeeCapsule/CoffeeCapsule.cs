@@ -5,7 +5,7 @@ using UnityEngine.UI;
 
 namespace Obmelia.PlayScene.MiniGame.RefillCoffeeCapsule
 {
-    public class CoffeeCapsule : MonoBehaviour, IInitializable<RefillCoffeeCapsule, CapsuleID>, IPointerEnterHandler, IPointerExitHandler, IPointerDownHandler
+    public class CoffeeCapsule : MonoBehaviour, IInitializable<RefillCoffeeCapsule, CapsuleID>, IPointerEnterHandler, IPointerExitHandler, IPointerDownHandler, IPointerUpHandler
     {
         [SerializeField]
         public RectTransform _rectTransform = default;
@@ -45,6 +45,8 @@ namespace Obmelia.PlayScene.MiniGame.RefillCoffeeCapsule
         {
             _refillCoffeeCapsule.StartDrag(this);
         }
+
+        public void OnPointerUp(PointerEventData eventData) => _refillCoffeeCapsule.MiniGameLogic();
 
         public void OnPointerEnter(PointerEventData eventData)
         {

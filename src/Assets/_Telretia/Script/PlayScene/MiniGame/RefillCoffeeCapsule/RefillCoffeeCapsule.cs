@@ -72,6 +72,8 @@ namespace Obmelia.PlayScene.MiniGame.RefillCoffeeCapsule
             return sprite;
         }
 
+        public override void ResetForPlay() => gameObject.SetActive(true);
+
         public override async UniTask Ready()
         {
             Refresh();

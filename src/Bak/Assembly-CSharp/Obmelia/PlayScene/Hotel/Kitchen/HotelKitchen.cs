@@ -67,13 +67,13 @@ namespace Obmelia.PlayScene.Hotel.Kitchen
 
         public override async UniTask<bool> Enter()
         {
-            _hotel._sectors.Where(sector => sector != this).ForEach(sector => sector.gameObject.SetActive(false));
+            _hotel._sectors.Values.Where(sector => sector != this).ForEach(sector => sector.gameObject.SetActive(false));
             gameObject.SetActive(true);
             _hotel._santaActor3D.Value.gameObject.SetActive(true);
             _hotel._santaActor3D.Value.Set1(RoleAction1.Idle);
             _hotel._santaActor3D.Value.Set2(RoleAction2.Idle);
 
-            _hotel._sectors.ForEach(sector => sector.GetSectorObjects().ForEach(go => go.SetActive(false)));
+            _hotel._sectors.Values.ForEach(sector => sector.GetSectorObjects().ForEach(go => go.SetActive(false)));
             GetSectorObjects().ForEach(go => go.SetActive(true));
 
             return true;
@@ -92,7 +92,7 @@ namespace Obmelia.PlayScene.Hotel.Kitchen
 
             sequence.OnComplete(() =>
             {
-                _hotel._sectors.Where(sector => sector != this).ForEach(sector => sector.gameObject.SetActive(false));
+                _hotel._sectors.Values.Where(sector => sector != this).ForEach(sector => sector.gameObject.SetActive(false));
 
                 gameObject.SetActive(false);
                 _hotel._blocker.SetActive(false);

@@ -29,6 +29,8 @@ namespace Obmelia.PlayScene.Hotel.Kitchen
             }
         }
 
+        public void Init(HotelPan hotelPan) { }
+
         public void Show()
         {
             gameObject.SetActive(true);

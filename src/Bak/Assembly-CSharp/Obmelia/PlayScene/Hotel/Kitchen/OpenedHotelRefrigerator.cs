@@ -72,7 +72,7 @@ namespace Obmelia.PlayScene.Hotel.Kitchen
 
             if (await _bubble.Play() == false) return;
 
-            ToolMiniGameRunner.ID = MiniGameID.NullID;
+            ToolMiniGameRunner.ID = MiniGameID.Alcohol;
             _hotelRefrigerator._clickCallback?.Invoke();
         }
     }

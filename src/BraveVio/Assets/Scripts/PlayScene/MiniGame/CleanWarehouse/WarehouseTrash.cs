@@ -5,7 +5,7 @@ using UnityEngine.UI;
 
 namespace Obmelia.PlayScene.MiniGame.CleanWarehouse
 {
-    public class WarehouseTrash : MonoBehaviour, IInitializable<CleanWarehouse, int>, IInitializable<TrashImageID>, IPointerDownHandler
+    public partial class WarehouseTrash : MonoBehaviour, IInitializable<CleanWarehouse, int>, IInitializable<TrashImageID>, IPointerDownHandler
     {
         [SerializeField] public RectTransform _rectTransform;
         public RectTransform RectTransform => _rectTransform;

@@ -90,6 +90,7 @@ namespace Obmelia.PlayScene
                 return;
             }
             
+            if (await DateManager.Instance.AskDate(CharacterID)) return;
             await Body.Interact();
         }
     }

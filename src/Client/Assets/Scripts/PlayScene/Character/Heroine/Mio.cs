@@ -2,7 +2,7 @@ using System.Runtime.CompilerServices;
 
 namespace Obmelia.PlayScene
 {
-    public class Mio : Heroine
+    public partial class Mio : Heroine
     {
         [MethodImpl(MethodImplOptions.NoInlining)]
         public Mio()

@@ -2,7 +2,7 @@ using System.Runtime.CompilerServices;
 
 namespace Obmelia.PlayScene
 {
-    public class Takane : Heroine
+    public partial class Takane : Heroine
     {
         [MethodImpl(MethodImplOptions.NoInlining)]
         public Takane()

@@ -38,7 +38,7 @@ namespace Obmelia.PlayScene.Event
         {
             if (!isGallery)
             {
-                var manager = Manager.Instance;
+                var manager = ADV.Manager.Instance;
                 await manager.Raycaster.ClickableAsync(1f, C_DESTROY_TOKEN);
                 await ADV_Main.Instance.AdvPlay("MioFindRabbit2", "1", ADV_Main.Instance.InitSet, C_DESTROY_TOKEN);
                 this.CancelActionTop();
@@ -113,7 +113,7 @@ namespace Obmelia.PlayScene.Event
 
         public async UniTask WaitForRightInputAsync()
         {
-            var manager = Manager.Instance;
+            var manager = ADV.Manager.Instance;
             var mio = Mio.MioObj;
             await UniTask.Yield();
             await UniTask.WaitUntil(() =>

@@ -88,7 +88,7 @@ namespace Obmelia.PlayScene.Event
                         ((Func<UniTask>)(async () =>
                         {
                             await CameraFade.BlackAnime();
-                            Manager.Instance.CameraController.Target.SetPos(x: 12, y: 2f);
+                            ADV.Manager.Instance.CameraController.Target.SetPos(x: 12, y: 2f);
                             await CameraFade.ClearAnime();
                         }))()),
                 VhsEffect.PlayAsync());

@@ -1,5 +1,6 @@
 using UnityEngine;
 using UnityEngine.EventSystems;
+using Period = Obmelia.TimeID;
 
 namespace Obmelia.PlayScene.Hotel.Warehouse
 {

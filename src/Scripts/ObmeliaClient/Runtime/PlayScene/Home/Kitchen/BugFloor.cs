@@ -1,5 +1,4 @@
 using Cysharp.Threading.Tasks;
-using Obmelia.Data;
 using Obmelia.UI.Window;
 using UnityEngine;
 using UnityEngine.EventSystems;
@@ -12,10 +11,11 @@ namespace Obmelia.PlayScene.Home.Kitchen
         public InteractBubble _bubble;
 
         public bool _interactable;
+        [SerializeField] public MiniGameID _miniGameID = MiniGameID.Spider;
         
-        public MiniGameDTO MiniGameData => Observer.Get<MiniGameDTO>(ObserverKey.MiniGameData);
+        public MiniGameDTO MiniGameData => DataRepositoryManager.Instance.GetMiniGameData(_miniGameID);
 
-        public bool CanShow => GameEntry.Data.GetAliveCharacterDatas().Find(data => data.Home == RoomID.Kitchen) == null;
+        public bool CanShow => GameEntry.Data.GetAliveCharacterDatas().Find(data => data.Home == RoomID.Kitchen) == null && MiniGameData?.IsComplete != true;
 
         public override bool Interactable
         {
@@ -75,7 +75,7 @@ namespace Obmelia.PlayScene.Home.Kitchen
         {
             var dataList = GameEntry.Data.GetAliveCharacterDatas();
             var aliveCharacter = dataList.Find(data => data.Home == RoomID.Kitchen)?.ID ?? CharacterID.None;
-            var isCompleteMiniGame = MiniGameData.IsComplete;
+            var isCompleteMiniGame = MiniGameData?.IsComplete ?? false;
 
             if (aliveCharacter != CharacterID.None)
             {
@@ -85,7 +85,7 @@ namespace Obmelia.PlayScene.Home.Kitchen
                 return;
             }
 
-            if (isCompleteMiniGame)
+            if (isCompleteMiniGame == false)
             {
                 Observer.TempSet(ObserverKey.CalledDialog, true);
                 await Observer.PublishAsync<DialogID, MiniGameID>(DialogEvent.Called, (DialogID)_miniGameID, _miniGameID);

@@ -4,7 +4,7 @@ using UnityEngine.EventSystems;
 
 namespace Obmelia.PlayScene.Home.PlayerRoom
 {
-    public class FoxStatue : SpotObject, IPointerEnterHandler, IPointerExitHandler, IPointerClickHandler
+    public partial class FoxStatue : SpotObject, IPointerEnterHandler, IPointerExitHandler, IPointerClickHandler
     {
         [SerializeField]
         public InteractBubble _bubble;

@@ -11,6 +11,7 @@ namespace Obmelia.PlayScene.Hotel
 
         // The set point the player stands at in this sector
         public int CurrentSetPoint;
+        public bool Interactable { get; set; } = true;
 
         public SectorID SectorID => Hotel != null ? Hotel.GetSectorID(this) : SectorID.None;
 

@@ -9,7 +9,7 @@ namespace Obmelia.PlayScene
         public readonly Saves SaveSystem = new();
         public readonly Items InventoryManager = new();
         public readonly Characters CharacterManager = new();
-        public AudioManager AudioManager => AudioManager.Instance;
+        public SoundManager AudioManager => SoundManager.Instance;
 
         public class PlayTime
         {

@@ -9,6 +9,8 @@ namespace Obmelia.PlayScene.Hotel.Pool
         [SerializeField] public DirtySunBed _dirtySunBed;
 
         public bool NeedClean => _dirtySunBed.gameObject.activeSelf;
+        // Dirty until its cleaning is cleared
+        public bool CurrentDirty { get; set; } = true;
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void Init()

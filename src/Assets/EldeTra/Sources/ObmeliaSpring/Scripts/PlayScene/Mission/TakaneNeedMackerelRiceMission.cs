@@ -1,25 +1,19 @@
 using Cysharp.Threading.Tasks;
 using System.Collections.Generic;
-using ValvoMex.PlayScene;
-using ValvoMex.PlayScene.Dialogue;
-using Obmelia.PlayScene.FishingPoint;
 using Obmelia.PlayScene.Global;
 using static Obmelia.PlayScene.Heroine;
 using Obmelia.PlayScene.Mission.Branch;
 using Obmelia.PlayScene.Mission.HeroineNeedItemMission;
-using Obmelia.PlayScene.Mission.Reward;
-using Obmelia.PlayScene.Mission.Talk;
-using Obmelia.PlayScene.Player.Action;
 
 namespace Obmelia.PlayScene.Mission
 {
     public class TakaneNeedMackerelRiceMission : HeroineNeedItemMission.HeroineNeedItemMission, INeedFishMission
     {
         public CharacterPatternID _patternID;
-        public const MissionID PrevMission = MissionID.Takane_LivingRoom_TV;
+        public new const MissionID PrevMission = MissionID.Takane_LivingRoom_TV;
         public const int NeedFavor = 30;
 
-        public override string MissionName => MissionConst.TakaneNeedMackerelRice;
+        public override string MissionName => TextDatabase.GetText("Mission.Takane_Mackerel_Rice");
         public override CharacterID CharacterID => CharacterID.Takane;
 
         public override List<NeedItemData> NeedItems => new()
@@ -44,11 +38,11 @@ namespace Obmelia.PlayScene.Mission
         public override EventID EndEvent => EventID.TakaneNeedMackerelRiceMission_End;
 
         public override bool CanSet => 
-            heroine.CurFavor >= NeedFavor && heroine.MissionPossiblities.HasTag(MissionCategoryID.NeedFish);
+            Manager.OwnerScene.HeroineController.GetHeroine(CharacterID).Favor >= NeedFavor && IsCanTakanePhoneCall(PrevMission);
 
         public override bool Activate()
         {
-            return InputedCameraManager.instance.EnterTakaneKitchen();
+            return IsCanTakanePhoneCall(PrevMission);
         }
 
         public override UniTask Play()
@@ -59,7 +53,7 @@ namespace Obmelia.PlayScene.Mission
 
         public override UniTask<bool> Complete()
         {
-            return UniTask.FromResult(true);
+            return base.Complete();
         }
     }
 }

@@ -14,6 +14,13 @@ namespace Obmelia.PlayScene.Home
 
         public void RegisterActionTimeline(DG.Tweening.Sequence sequence) => Home?.RegisterActionTimeline(sequence);
 
+        public Home instance => Home;
+
+        readonly System.Collections.Generic.Dictionary<System.Type, object> _gameStateGroups = new();
+
+        public T GetGameStateGroup<T>() where T : class, new() =>
+            (T)(_gameStateGroups.TryGetValue(typeof(T), out var group) ? group : _gameStateGroups[typeof(T)] = new T());
+
         public static RoomID LocalLastEnteredRoom => Instance.Home != null ? Instance.Home.PrevRoom : RoomID.None;
     }
 }

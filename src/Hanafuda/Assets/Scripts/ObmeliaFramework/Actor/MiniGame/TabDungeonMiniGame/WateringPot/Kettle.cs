@@ -4,7 +4,7 @@ using UnityEngine.UI;
 
 namespace Obmelia.PlayScene.MiniGame.WateringPot
 {
-    public class Kettle : MonoBehaviour, IInitializable<WateringPot>, IPointerDownHandler, IPointerEnterHandler, IPointerExitHandler
+    public partial class Kettle : MonoBehaviour, IInitializable<WateringPot>, IPointerDownHandler, IPointerEnterHandler, IPointerExitHandler
     {        
         [SerializeField]
         public Image _image;

@@ -127,6 +127,7 @@ namespace Obmelia.PlayScene
             { SkillID.PushUp1, (CostID.Vitality, PushUp1.IncreaseMaxVitalityAmount) },
             { SkillID.PushUp2, (CostID.Vitality, PushUp2.IncreaseMaxVitalityAmount) },
             { SkillID.PushUp3, (CostID.Vitality, PushUp3.IncreaseMaxVitalityAmount) },
+            { SkillID.HealthyBody, (CostID.AP, HealthyBody.IncreaseMaxAPAmount) },
         };
 
         public readonly Dictionary<SkillID, SkillBase> _skills = new();

@@ -1,0 +1,4 @@
+namespace Obmelia.GameSystem
+{
+    public enum PlaySceneState { Main, Event }
+}

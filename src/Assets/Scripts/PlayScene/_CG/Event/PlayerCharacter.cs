@@ -1,0 +1,17 @@
+namespace Obmelia.GameSystem
+{
+    // The player's figure of the app UI: which way it faces and whether it stands
+    public class PlayerCharacter
+    {
+        public DirectionType Facing = DirectionType.Right;
+        public bool IsStanding;
+
+        public void StandUp(DirectionType direction)
+        {
+            IsStanding = true;
+            Facing = direction;
+        }
+
+        public void EndMove(DirectionType direction) => Facing = direction;
+    }
+}

@@ -1,0 +1,7 @@
+namespace Obmelia.UI
+{
+    public enum BackgroundMusicID
+    {
+        HomeSecondFloorHallway,
+    }
+}

@@ -1,0 +1,7 @@
+namespace Obmelia.Utilities
+{
+    public enum BubbleContentID
+    {
+        Pass, WakeUp_Sleepy_03,
+    }
+}

@@ -1,0 +1,7 @@
+namespace Obmelia.PlayScene.Home
+{
+    public class HomeObjective
+    {
+        public bool IsCompleted;
+    }
+}

@@ -1,0 +1,7 @@
+namespace Obmelia.PlayScene.Home
+{
+    public class HomeSpotData
+    {
+        public bool Interactable;
+    }
+}

@@ -1,0 +1,7 @@
+namespace Obmelia.PlayScene.Home
+{
+    public enum MiniGameState
+    {
+        None, Playing, GameOver,
+    }
+}

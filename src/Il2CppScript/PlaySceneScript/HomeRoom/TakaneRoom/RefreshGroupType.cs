@@ -1,0 +1,7 @@
+namespace Obmelia.PlayScene.Home.TakaneRoom
+{
+    public enum RefreshGroupType
+    {
+        Hour,
+    }
+}

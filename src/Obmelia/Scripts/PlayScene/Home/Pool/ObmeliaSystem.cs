@@ -1,0 +1,7 @@
+namespace Obmelia.PlayScene.Home.Pool
+{
+    public static class ObmeliaSystem
+    {
+        public static readonly ObmeliaUserData userData = new();
+    }
+}

@@ -1,0 +1,8 @@
+namespace Obmelia.PlayScene.Home.Pool
+{
+    public class ObmeliaUserData
+    {
+        // The character the player controls.
+        public CharacterID CurrentPlayerID = CharacterID.Player;
+    }
+}

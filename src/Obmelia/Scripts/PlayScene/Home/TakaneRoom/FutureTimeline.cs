@@ -1,0 +1,7 @@
+namespace Obmelia.PlayScene.Home
+{
+    public class FutureTimeline : Timeline
+    {
+        public override TimeID TimeID => TimeID.Future;
+    }
+}

@@ -1,0 +1,5 @@
+namespace ADV
+{
+    // Which way a figure faces
+    public enum Direct { Left, Right }
+}

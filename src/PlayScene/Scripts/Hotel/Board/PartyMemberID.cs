@@ -1,0 +1,5 @@
+namespace Obmelia.PlayScene.Board
+{
+    // The members of the player's party walking the hotel (J: the lead, the player)
+    public enum PartyMemberID { J }
+}

@@ -1,0 +1,8 @@
+namespace Obmelia.UI.Window
+{
+    // Dialog events on the Observer bus: Called carries the dialog and the mini-game it leads to
+    public enum DialogEvent
+    {
+        Called,
+    }
+}

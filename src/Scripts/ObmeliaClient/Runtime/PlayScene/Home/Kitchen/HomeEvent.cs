@@ -1,0 +1,8 @@
+namespace Obmelia.PlayScene.Home
+{
+    // Home events on the Observer bus
+    public enum HomeEvent
+    {
+        CharacterSwitched, UnsubscribeButtons, UpdateRoomButtons,
+    }
+}

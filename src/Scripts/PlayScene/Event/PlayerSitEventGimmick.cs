@@ -1,0 +1,5 @@
+namespace Constants.Gimmick
+{
+    // The player sitting beside Asami
+    public class PlayerSitEventGimmick : EventGimmick { }
+}

@@ -1,0 +1,4 @@
+namespace Tuning.Character.Enemy
+{
+    public enum SkillDirection { Up, Down, Left, Right }
+}

@@ -1,0 +1,5 @@
+namespace Obmelia.PlayScene.Hotel
+{
+    // The hotel's popups, as observer ids
+    public enum PopupUIName { MiniGameMenu = 1000 }
+}

@@ -1,0 +1,9 @@
+namespace Obmelia.PlayScene.LightHouse.UI
+{
+    // Whether the lighthouse can be visited
+    public enum LightHousePhase
+    {
+        Inactive,
+        Active,
+    }
+}

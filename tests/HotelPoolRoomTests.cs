@@ -1,0 +1,150 @@
+using Obmelia.PlayScene;
+using Obmelia.PlayScene.Hotel;
+using Obmelia.PlayScene.Hotel.Kitchen;
+using Obmelia.PlayScene.Hotel.Lobby;
+using Obmelia.PlayScene.Hotel.Pool;
+using Obmelia.PlayScene.Hotel.Room;
+using System.Linq;
+using Xunit;
+
+namespace Obmelia.Tests
+{
+    public class HotelPoolRoomTests
+    {
+        const string Spot = "Main/Spots/Hotel";
+        const string Games = "Main/Canvas/MiniGames";
+
+        static Hotel Hotel => (Hotel)SpotManager.Instance._spots[SpotID.Hotel];
+
+        static Host.Game EnterHotel()
+        {
+            var game = TestHost.StartPlay();
+            game.Run("click Main/Canvas/MapButton", "click Main/Canvas/MapUI/Hotel", "wait 1");
+            return game;
+        }
+
+        // Lobby -> elevator -> room floor -> the pool, by the floor's sector button
+        static Host.Game GoToPool()
+        {
+            var game = EnterHotel();
+            game.Run($"click {Spot}/Lobby/ElevatorDoor", "wait 2", "click Main/Canvas/HotelElevator/Content/Room", "wait 3");
+            var look = game.Run("look");
+            var button = look.Split('\n').First(line => line.Contains("Label: Pool")).Split(':')[0];
+            game.Run($"click {button.Substring(0, button.LastIndexOf('/'))}", "wait 3");
+            return game;
+        }
+
+        [Fact]
+        public void Pool_IsReachedFromTheRoomFloor()
+        {
+            GoToPool();
+            Assert.Equal(SectorID.Pool, Hotel.CurrentSector);
+            Assert.True(Hotel._sectors[SectorID.Pool].gameObject.activeInHierarchy);
+        }
+
+        [Fact]
+        public void SunBed_WithTheMopInHand_StartsCleanSunbedAndIsCleanAfterwards()
+        {
+            var game = GoToPool();
+            var gold = CostManager.Instance.GetHaveAmount(CostID.Gold);
+            ItemManager.I._concreteItems[ItemID.Mop].IncreaseIHave(1);
+            CommonUIManager.Instance.ShowInventory();
+            game.Run("wait 1", "click Main/Canvas/Inventory/Next", "click Main/Canvas/Inventory/Lines/Line1/Slot1", "click Main/Canvas/Inventory/Popup/Use", "click Main/Canvas/Inventory/Close", "wait 1");
+            Assert.True(PlayData.I.onHand);
+            game.Run($"click {Spot}/Pool/SunBed/Dirty", "wait 2");
+            Assert.Equal(MiniGameID.HotelPool_Sun, MiniGameManager.Instance._playingMiniGame);
+
+            const string bed = Games + "/CleanSunbed/Content";
+            for (int stroke = 0; stroke < 3; stroke++)
+                for (int i = 1; i <= 3; i++) game.Run($"drag {bed}/Towel {bed}/Dust{i}");
+            game.Run("wait 8");
+
+            Assert.True(MiniGameManager.Instance.IsPassing(MiniGameID.HotelPool_Sun));
+            Assert.False(Hotel.GetComponentInChildren<SunBed>(true).CurrentDirty);
+            Assert.True(CostManager.Instance.GetHaveAmount(CostID.Gold) > gold);
+        }
+
+        [Fact]
+        public void SunBed_WithoutATool_OnlyAlerts()
+        {
+            var game = GoToPool();
+            game.Run($"click {Spot}/Pool/SunBed/Dirty", "wait 2");
+
+            Assert.Equal(MiniGameID.None, MiniGameManager.Instance._playingMiniGame);
+            Assert.True(Hotel.GetComponentInChildren<SunBed>(true).CurrentDirty);
+        }
+
+        [Fact]
+        public void Tube_StartsFillTubeAirAndIsPumpedUp()
+        {
+            var game = GoToPool();
+            game.Run($"click {Spot}/Pool/Tube/Messy", "wait 2");
+            Assert.Equal(MiniGameID.HotelPool_Beach, MiniGameManager.Instance._playingMiniGame);
+
+            for (int i = 0; i < 4; i++) game.Run($"click {Games}/FillTubeAir/Content/Pump");
+            game.Run("wait 8");
+
+            Assert.True(MiniGameManager.Instance.IsPassing(MiniGameID.HotelPool_Beach));
+            Assert.False(Hotel.GetComponentInChildren<TubeDummy>(true)._messyTubeDummy.gameObject.activeSelf);
+        }
+
+        [Fact]
+        public void DishWasher_RunsItsProgramOnceADay()
+        {
+            var game = EnterHotel();
+            game.Run($"click {Spot}/Lobby/StaffRoomDoor", "wait 2", $"click {Spot}/StaffRoom/DishWasher/Opened", "wait 2");
+            Assert.Equal(MiniGameID.HotelKitchen_DishWasher, MiniGameManager.Instance._playingMiniGame);
+
+            game.Run($"click {Games}/RunDishWasher/Content/Cover", "wait 15");
+
+            Assert.True(MiniGameManager.Instance.IsPassing(MiniGameID.HotelKitchen_DishWasher));
+            Assert.False(PlayDataProxy.Instance.NeedDishWasherRun.Value);
+
+            // washed already: the washer only talks
+            game.Run($"click {Spot}/StaffRoom/DishWasher/Opened", "wait 1");
+            Assert.Equal(MiniGameID.None, MiniGameManager.Instance._playingMiniGame);
+        }
+
+        [Fact]
+        public void RoomTable_ServesTheDishInHandAfterClearingTheTable()
+        {
+            var game = EnterHotel();
+            game.Run($"click {Spot}/Lobby/ElevatorDoor", "wait 2", "click Main/Canvas/HotelElevator/Content/Room", "wait 3");
+            ItemManager.I._concreteItems[ItemID.MackerelRice].IncreaseIHave(2);
+
+            // a tool is no dish: nothing to serve
+            ItemManager.I._concreteItems[ItemID.Mop].IncreaseIHave(1);
+            PlayData.I.TakeInHand(ItemID.Mop);
+            game.Run($"click {Spot}/Room/Table/Empty", "wait 2");
+            Assert.Equal(MiniGameID.None, MiniGameManager.Instance._playingMiniGame);
+
+            PlayData.I.TakeInHand(ItemID.MackerelRice);
+            Assert.Equal(2, PlayData.I.onItemEntry.SixProperty);
+            game.Run($"click {Spot}/Room/Table/Empty", "wait 2");
+            Assert.Equal(MiniGameID.HotelRoom_Table, MiniGameManager.Instance._playingMiniGame);
+
+            const string table = Games + "/CleanHotelRoomTable/Content";
+            for (int i = 1; i <= 3; i++) game.Run($"drag {table}/Table/Trash{i} {table}/TrashCan");
+            game.Run("wait 8");
+
+            Assert.True(MiniGameManager.Instance.IsPassing(MiniGameID.HotelRoom_Table));
+            Assert.False(PlayData.I.onHand);
+            Assert.False(Hotel.GetComponentInChildren<HotelRoomTable>(true)._emptyHotelRoomTable.Interactable);
+        }
+
+        [Fact]
+        public void Lobby_OpensTheStaffRoomWayOnceItsMissionIsCompleted()
+        {
+            var game = EnterHotel();
+            var lobby = (HotelLobby)Hotel._sectors[SectorID.MainEntrance];
+            Assert.True(lobby._closedStaffRoomMovePoint.gameObject.activeSelf);
+
+            MissionManager.Instance.SetMissionState(MissionID.A004, MissionState.Completed);
+            game.Run($"click {Spot}/Lobby/ElevatorDoor", "wait 2", "click Main/Canvas/HotelElevator/Content/Lobby", "wait 3");
+
+            Assert.Equal(SectorID.MainEntrance, Hotel.CurrentSector);
+            Assert.False(lobby._closedStaffRoomMovePoint.gameObject.activeSelf);
+            Assert.True(lobby._openedStaffRoomArrowMovePoint.gameObject.activeSelf);
+        }
+    }
+}

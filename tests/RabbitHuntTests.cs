@@ -1,0 +1,136 @@
+using System.Linq;
+using Obmelia.PlayScene;
+using Obmelia.PlayScene.Beach.MainSector;
+using Obmelia.PlayScene.MioHome.MioRoom;
+using UnityEngine;
+using Xunit;
+
+namespace Obmelia.Tests
+{
+    // Mio's home from the map, Mio's rabbit hunt on the beach (the hints, the rock, the missions) and Haruko
+    public class RabbitHuntTests
+    {
+        const string Next = "click Main/Canvas/TimeUI/NextTime";
+        const string Dialogue = "click Main/Canvas/CommonUI/DialogueUI";
+        const string AlertOk = "click Main/Canvas/CommonUI/Popups/Button1Popup/Content/Button";
+
+        static string PathOf<T>(string name = null) where T : Component =>
+            Host.Game.PathOf(Object.FindObjectsOfType<T>(true).First(c => name == null || c.name == name).gameObject);
+
+        static void EnterMap(Host.Game game, SpotID spot) => game.Run("click Main/Canvas/MapButton", $"click Main/Canvas/MapUI/{spot}", "wait 5");
+
+        // The story is where the beach people talk about the rabbit, and Mio's first request is done
+        static Host.Game StartHunt()
+        {
+            var game = TestHost.StartPlay();
+            StoryManager.Chapter = 2;
+            StoryManager.StoryProgress = 3;
+            MissionManager.Instance.SetMissionState(MissionID.Mio_Find_Rabbit_1, MissionState.Rewarded);
+            EnterMap(game, SpotID.Beach);
+            game.Run(Next, "wait 2");
+            for (int i = 0; i < 8; i++) game.Run("wait 0.5", "key Return");
+            return game;
+        }
+
+        static void Talk(Host.Game game, string path)
+        {
+            game.Run($"click {path}", "wait 2");
+            for (int i = 0; i < 3; i++) game.Run(Dialogue, "wait 1");
+            game.Run(AlertOk, "wait 1");
+        }
+
+        [Fact]
+        public void MioHome_IsEnteredFromTheMap_AndShowsMiosRoom()
+        {
+            var game = TestHost.StartPlay();
+            EnterMap(game, SpotID.MioHome);
+            Assert.Equal(SpotID.MioHome, SpotManager.Instance.CurrentSpot);
+            Assert.True(Host.Game.Require("Main/Spots/MioHome/MioRoom").activeInHierarchy);
+        }
+
+        [Fact]
+        public void RabbitHunt_HintsAndTheRockFindTheRabbit()
+        {
+            var game = StartHunt();
+            try
+            {
+                Assert.Equal(MissionState.Activated, MissionManager.GetState(MissionID.Mio_Find_Rabbit_2));
+                Assert.True(Host.Game.Require("Main/Spots/Beach/MainSector").activeInHierarchy, "main sector");
+                var people = new[] { PathOf<BeachFindRabbitNPC1>(), PathOf<BeachFindRabbitNPC2>(), PathOf<BeachFindRabbitNPC3>(), PathOf<BeachFindRabbitRock>() };
+                for (int step = 1; step <= people.Length; step++)
+                {
+                    Talk(game, people[step - 1]);
+                    Assert.Equal(1, MissionManager.GetStepProgress(MissionID.Mio_Find_Rabbit_2, step));
+                    Talk(game, people[step - 1]);
+                    Assert.Equal(2, MissionManager.GetStepProgress(MissionID.Mio_Find_Rabbit_2, step));
+                }
+                for (int i = 0; i < 6; i++) game.Run("wait 0.5", "key Return", Dialogue);
+                game.Run("wait 3");
+                Assert.True(MissionManager.Instance.HasFinished(MissionID.Mio_Find_Rabbit_2));
+                Assert.Equal(EventState.Complete, EventManager.Instance.GetState(EventID.Mission_Mio_Find_Rabbit_3));
+            }
+            finally { StoryManager.Chapter = 1; StoryManager.StoryProgress = 0; }
+        }
+
+        [Fact]
+        public void Haruko_BeforeHerStoryOnlyAnAlert_ThenSendsThePlayerForaging()
+        {
+            var game = TestHost.StartPlay();
+            EnterMap(game, SpotID.Beach);
+            var haruko = PathOf<BeachHaruko>();
+            game.Run($"click {haruko}", "wait 1");
+            Assert.Contains("Beach_haruko_5", game.Run("look"));
+            game.Run(AlertOk, "wait 1");
+
+            MissionManager.Instance.SetMissionState(MissionID.Treasure_Meet_Haruko, MissionState.Rewarded);
+            game.Run($"click {haruko}", "wait 1", Dialogue, "wait 1");
+            game.Run($"click {Host.Game.PathOf(CommonUIManager.Instance._interactionUI.ActivateSelection[0].gameObject)}");
+            game.Run("wait 2");
+            Assert.Equal(SpotID.Beach, SpotManager.Instance.CurrentSpot);
+            Assert.Equal((int)SectorID.SideA, SpotManager.Instance.CurrentSector);
+        }
+
+        [Fact]
+        public void Rabbit_TouchedInMiosRoom_SaysItsLine()
+        {
+            var game = TestHost.StartPlay();
+            EnterMap(game, SpotID.MioHome);
+            game.Run($"click {PathOf<Obmelia.PlayScene.MioHome.MioRoom.Rabbit.Rabbit>()}", "wait 1");
+            Assert.Contains("NPC_Rabbit_0_OnTouch", MPack.GamePlayUIRoot.Instance.ActionLog.Messages);
+            Assert.True(TR0Framework.TouchSystem.Instance.IsBlocked);
+            game.Run("wait 3");
+            Assert.False(TR0Framework.TouchSystem.Instance.IsBlocked);
+        }
+
+        [Fact]
+        public void FindRabbit2_EndsWhenThePlayerHasTheArrows_NotBefore()
+        {
+            var game = StartHunt();
+            try
+            {
+                ItemManager.Instance.IncreaseIHave(ItemID.WoodenArrow, 12);
+                game.Run("wait 3");
+                Assert.True(MissionManager.IsRunning(MissionID.Mio_Find_Rabbit_2));
+                ItemManager.Instance.IncreaseIHave(ItemID.WoodenArrow, 1);
+                for (int i = 0; i < 6; i++) game.Run("wait 1", "key Return", Dialogue);
+                game.Run("wait 3");
+                Assert.True(MissionManager.Instance.HasFinished(MissionID.Mio_Find_Rabbit_2));
+            }
+            finally { StoryManager.Chapter = 1; StoryManager.StoryProgress = 0; }
+        }
+
+        [Fact]
+        public void KitchenBugEnd_MioSmilesThenRelaxes()
+        {
+            var game = TestHost.StartPlay();
+            var play = EventManager.Instance.PlayEvent(EventID.Mission_Mio_Kitchen_Bug_End);
+            game.Run("wait 2.2");
+            Assert.True(Host.Game.Require("Main/Events/Mission_Mio_Kitchen_Bug_End/SmileMio").activeSelf);
+            for (int i = 0; i < 4; i++) game.Run("wait 0.5", "key Return", Dialogue);
+            game.Run("wait 2");
+            Assert.Equal(Cysharp.Threading.Tasks.UniTaskStatus.Succeeded, play.Status);
+            Assert.False(Host.Game.Require("Main/Events/Mission_Mio_Kitchen_Bug_End/SmileMio").activeSelf);
+            Assert.True(Host.Game.Require("Main/Events/Mission_Mio_Kitchen_Bug_End/RelaxedMio").activeSelf);
+        }
+    }
+}
