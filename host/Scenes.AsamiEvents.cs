@@ -42,7 +42,7 @@ namespace Obmelia.Host
             stair._glow = Hidden(stair.transform, "Glow");
             stair._blk = Hidden(stair.transform, "Black");
 
-            Add<AppManager>(parts.Root.transform, "AppManager");
+            var app = Add<AppManager>(parts.Root.transform, "AppManager");
             var bowlStart = SceneEvent<TakaneFishBowlStart>(parent, EventID.Mission_Takane_FishBowl_Start);
             bowlStart._eventLivingRoom = Hidden(bowlStart.transform, "LivingRoom");
             bowlStart._watchingTVTakane = Go(bowlStart._eventLivingRoom.transform, "WatchingTVTakane");
@@ -62,6 +62,13 @@ namespace Obmelia.Host
             ring._findingTakane = Hidden(ring._eventTakaneRoom.transform, "FindingTakane");
             ring._turnHeadTakane = Hidden(ring._eventTakaneRoom.transform, "TurnHeadTakane");
             ring._thinkingTakane = Hidden(ring._eventTakaneRoom.transform, "ThinkingTakane");
+            var ringEnd = SceneEvent<TakaneFindRingEnd>(parent, EventID.ObmeliaMenu_C11End);
+            ringEnd._eventTakaneRoom = Hidden(ringEnd.transform, "TakaneRoom");
+            ringEnd._standingTakane = Hidden(ringEnd._eventTakaneRoom.transform, "StandingTakane");
+            ringEnd._surprisedTakane = Hidden(ringEnd._eventTakaneRoom.transform, "SurprisedTakane");
+            ringEnd._thanksTakane = Hidden(ringEnd._eventTakaneRoom.transform, "ThanksTakane");
+            ringEnd._timelyRefreshes = new GameObject[0];
+            app._rootUI._talkObjects = new[] { TalkCell(parts.Canvas, "TalkNfB"), TalkCell(parts.Canvas, "TalkNgB") };
         }
 
         static T AsamiEvent<T>(Transform parent, EventID id) where T : AsamiRoomEventBase
@@ -77,6 +84,15 @@ namespace Obmelia.Host
                 case AsamiSpaceShipEnd e: e._eventAsamiRoom = room; break;
             }
             return ev;
+        }
+
+        static GameObject TalkCell(Transform canvas, string name)
+        {
+            var cell = Add<TalkUICell>(canvas, name);
+            cell._nameText = Label(cell.transform, "Name", "");
+            cell._text = Label(cell.transform, "Text", "");
+            cell.gameObject.SetActive(false);
+            return cell.gameObject;
         }
 
         static GameObject Figure<T>(GameObject room, string name) where T : Component => Add<T>(room.transform, name).gameObject;

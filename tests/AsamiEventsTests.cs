@@ -11,7 +11,7 @@ using Xunit;
 namespace Obmelia.Tests
 {
     // Asami's galaxy star and space ship scenes, played by the event driver as the gallery does: each ends in her room's next scene;
-    // Takane's fish bowl scenes (the start as the gallery plays it, the end when her mission is done) and her ring scene
+    // Takane's fish bowl scenes (the start as the gallery plays it, the end when her mission is done) and her ring scenes
     public class AsamiEventsTests
     {
         const string Next = "click Main/Canvas/TimeUI/NextTime";
@@ -156,6 +156,24 @@ namespace Obmelia.Tests
             Assert.Equal(0.8f, EventCameraController.Instance.Zoom, 2);
             Assert.Contains(4, AppManager.Instance._rootUI._mapUi.Value._eventMapFlowerUi.PlayedEffects);
             Assert.False(Events.IsEventMode);
+        }
+
+        [Fact]
+        public void FindRingEnd_TakaneThanksThePlayerForTheRing()
+        {
+            var game = TestHost.StartPlay();
+            var ev = Play<TakaneFindRingEnd>(game, EventID.ObmeliaMenu_C11End, 20);
+
+            Assert.Equal(EventState.Complete, Events.GetState(EventID.ObmeliaMenu_C11End));
+            Assert.True(ev._thanksTakane.activeSelf);
+            Assert.False(ev._surprisedTakane.activeSelf);
+            Assert.Contains(ev._eventTakaneRoom, AppManager.Instance._gameEventCanvas.ClosedRooms);
+            Assert.Null(AppManager.Instance._tipsCanvas.Shown);
+            Assert.Contains("Main/Canvas/TalkNgB", game.Run("look"));
+            Assert.Equal(0f, AppManager.Instance._rootUI.GetPlayerCharacter.Speed);
+            Assert.True(EventFunc.EndShown);
+            Assert.Contains(20104111, EventFunc.UnlockedCharacters);
+            Assert.Equal(-2f, TimeTicker.Time);
         }
     }
 }

@@ -188,12 +188,12 @@ namespace Obmelia.Tests
         static string _screen;
 
         // Completes a mission the way its heroine's talk does, reading the lines it plays; _screen is what showed first
-        static bool? Complete(Host.Game game, MissionID id, int lines = 1)
+        static bool? Complete(Host.Game game, MissionID id, int lines = 1, string wait = "wait 0.5")
         {
             bool? completed = null;
             async UniTask Run() => completed = await Missions.CompleteMission(id);
             Run().Forget();
-            game.Run("wait 0.5");
+            game.Run(wait);
             _screen = Host.Game.Look();
             Read(game, lines);
             return completed;
@@ -227,7 +227,8 @@ namespace Obmelia.Tests
             Assert.False(Complete(game, MissionID.Mio_Squid_Porridge));
 
             SetCatch(FishID.Atlantic, 2);
-            Assert.True(Complete(game, MissionID.Mio_Squid_Porridge));
+            // Mio's end scene walks and pans the camera before the mission completes
+            Assert.True(Complete(game, MissionID.Mio_Squid_Porridge, 1, "wait 15"));
             Assert.Equal(MissionState.Rewarded, MissionManager.GetState(MissionID.Mio_Squid_Porridge));
             Assert.Equal(0, DataRepositoryManager.Instance.GetFishingData(FishID.Atlantic).CatchAmount);
         }

@@ -7,7 +7,7 @@ namespace Obmelia.PlayScene.Shrine.MainSector
     public class ShrineMainSectorGirl1 : SpotObject, IAnimationNPC
     {
         [SerializeField]
-        private Animator _animator;
+        public Animator _animator;
 
         public bool CanPlayAnimation => Metadata.GameData.CurrentTime == TimeID.Night
                                         && AtceMiniGameController.Instance.InitialNpcMovementTokenSource

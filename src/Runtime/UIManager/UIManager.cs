@@ -11,6 +11,7 @@ namespace Obmelia
     public class UIManager : OdinSingleton<UIManager>
     {
         public const int BaseSortingOrder = 100;
+        public readonly SH.UI.MovingScreen MovingScreen = new();
 
         // The mouse cursor's look: default, or the hand shown over a usable spot object.
         public class Cursor

@@ -22,6 +22,7 @@ namespace Obmelia.PlayScene
         public Observable<int> _onSectorChangeEnd = new();
 
         public IObservable<SpotID> OnSpotEnter => _onSpotEnter;
+        public event Action<SpotID> OnEnter;
         public IObservable OnSpotExit => _onSpotExit;
         public IObservable<int> OnSectorChangeRequest => _onSectorChangeRequest;
         public IObservable<int> OnSectorChangeEnd => _onSectorChangeEnd;
@@ -192,6 +193,7 @@ namespace Obmelia.PlayScene
             IsEnteringSpot = false;
 
             _onSpotEnter?.OnNext(spotID);
+            OnEnter?.Invoke(spotID);
         }
 
         public async void Exit()
@@ -295,6 +297,7 @@ namespace Obmelia.PlayScene
                 ChangeSpot(spotID);
                 ShowCurrentSpot();
                 _onSpotEnter?.OnNext(spotID);
+                OnEnter?.Invoke(spotID);
             }
 
             await UniTask.Delay(500);

@@ -235,6 +235,17 @@ public class GameManager : Singleton<GameManager>
 
     public bool SaveGame() => SaveManager.Save(SaveSlotID);
 
+    // A white screen transition: the action runs once the screen is white (half the duration); keepEffect leaves it white.
+    public bool IsScreenWhite { get; set; }
+    public async void ScreenTransitionWhite(Action onWhite, float duration = 1f, bool keepEffect = false)
+    {
+        IsScreenWhite = true;
+        await UniTask.Delay(TimeSpan.FromSeconds(duration / 2f));
+        onWhite?.Invoke();
+        await UniTask.Delay(TimeSpan.FromSeconds(duration / 2f));
+        IsScreenWhite = keepEffect;
+    }
+
     // Marks a one-off story happening (e.g. a borrowed-money scene) as seen.
     public bool SpecialEvent(string eventName) => _specialEvents.Add(eventName);
 

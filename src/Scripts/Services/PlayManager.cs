@@ -53,6 +53,31 @@ namespace Obmelia
         // Story-only content (e.g. the Tonk mini-game) starts only while a scenario is playing
         public bool CanActivateFromStoryLineOnly() => ScenarioManager.Instance != null && ScenarioManager.Instance.IsPlaying;
 
+        #region Event scenes
+
+        // An event scene is running: the information notice and the player's figure give way to it
+        public bool IsEventing;
+        public bool IsInformationNoticeShown { get; private set; } = true;
+
+        public void HideInformationNotice() => IsInformationNoticeShown = false;
+
+        public void ShowInformationNotice() => IsInformationNoticeShown = true;
+
+        public void HidePlayer()
+        {
+            if (global::Player.Instance != null) global::Player.Instance.gameObject.SetActive(false);
+        }
+
+        // Still eventing while the event driver shows an event; else the player's figure comes back
+        public bool UpdateEventing()
+        {
+            bool eventing = EventManager.Instance != null && EventManager.Instance.IsEventMode;
+            if (!eventing && global::Player.Instance != null) global::Player.Instance.gameObject.SetActive(true);
+            return eventing;
+        }
+
+        #endregion
+
         #region Input gate
 
         // The camera focus of the live stage (the theater date goes back to it)

@@ -10,8 +10,9 @@ namespace Obmelia
         Mission_Mio_Rabbit_Food_Start, Mission_Mio_Rabbit_Food_Complete, Mission_Mio_SquidPorridge_Start, Mission_Mio_SquidPorridge_End, Mission_Takane_FishBowl_Start, Mission_Takane_Fishbowl_End, Mission_Takane_LivingRoomTV_Start, Mission_Takane_LivingRoomTV_End,
         Mission_Treasure_Fix_Ema, Mission_Treasure_Meet_Haruko, Mission_Treasure_Talk_About_Obmelia_Shrine, No_Item_For_Sister_Super_New_Home, ObmeliaMenu_C11, ObmeliaMenu_C11End, PlayerRoom1800, Sleeping_Normal,
         StoryTakane2, StoryTakaneFanFix, StoryTakaneFanFixFailed, StoryTakaneFavor50, Story_Julia_Introduce, TakaneNeedMackerelRiceMission_Start, TakaneNeedMackerelRiceMission_End, TakaneShowField,
-        playerwish,
+        playerwish, Mio_Wish,
         StoryTakaneFavor100, StoryTakaneFavor130, StoryTakaneFavor160, TreasureEvent01_3, TreasureEvent01_4, TreasureEvent01_6, Takane_Wish, HeroineCoupleEvent_ShioAndTakane, DoBeachCleaning, DoShrineCleaning, DoLightHouseCleaning,
         Mission_Asami_Galaxy_Star_Start, Mission_Asami_Galaxy_Star_End, Mission_Asami_SpaceShip_Start, Mission_Asami_SpaceShip_End,
+        TreasureEvent01_5, TreasureEvent02_1, TreasureEvent02_2, TreasureEvent02_3, TreasureEvent02_4,
     }
 }

@@ -6,7 +6,7 @@ using UnityEngine;
 
 namespace Obmelia.PlayScene.Event
 {
-    public class TreasureEvent02_1 : MonoBehaviourEventBase
+    public class TreasureEvent02_1 : MonoBehaviourEventBase, ISleepStart, IAutoStartEvent
     {
         [SerializeField] public GameObject _eventShrine;
 

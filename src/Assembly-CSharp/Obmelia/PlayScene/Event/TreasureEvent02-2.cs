@@ -6,12 +6,13 @@ using UnityEngine;
 
 namespace Obmelia.PlayScene.Event
 {
-    public class TreasureEvent02_2 : MonoBehaviourEventBase
+    public class TreasureEvent02_2 : MonoBehaviourEventBase, ISleepStart, IAutoStartEvent
     {
         [SerializeField] public GameObject _eventShrine;
         [SerializeField] public GameObject _standPlayer;
         [SerializeField] public GameObject _itemPlayer;
         [SerializeField] public GameObject _fox;
+        [SerializeField] public int treasureId;
 
         [Space]
         [SerializeField] public ParticleSystem _foxCloudEffect;

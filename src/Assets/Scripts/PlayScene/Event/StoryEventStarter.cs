@@ -15,6 +15,14 @@ namespace Obmelia.PlayScene.Event
         public static readonly Dictionary<EventID, Func<bool>> StoryConditions = new()
         {
             { EventID.TreasureEvent01_3, () => MissionManager.Instance != null && MissionManager.Instance.HasFinished(MissionID.Treasure_Fix_Ema) },
+            // the treasure nights follow one another, a night apart
+            { EventID.TreasureEvent01_5, () => EventManager.LoadState(EventID.TreasureEvent01_3) == EventState.Complete },
+            { EventID.TreasureEvent02_1, () => EventManager.LoadState(EventID.TreasureEvent01_5) == EventState.Complete },
+            { EventID.TreasureEvent02_2, () => EventManager.LoadState(EventID.TreasureEvent02_1) == EventState.Complete },
+            { EventID.TreasureEvent02_3, () => EventManager.LoadState(EventID.TreasureEvent02_2) == EventState.Complete },
+            { EventID.TreasureEvent02_4, () => EventManager.LoadState(EventID.TreasureEvent02_3) == EventState.Complete },
+            { EventID.Mio_Wish, () => GameSystem.Favors.Get(CharacterID.Mio) >= 100 },
+            { EventID.playerwish, () => CostManager.Instance != null && CostManager.Instance.GetHaveAmount(CostID.Vitality) * 2 < CostManager.Instance.GetMaxAmount(CostID.Vitality) },
             { EventID.JULIA_JELLYFISH_TALK, () => EventManager.LoadState(EventID.JULIA_STARTED) == EventState.Complete },
         };
 

@@ -42,6 +42,7 @@ namespace Obmelia.PlayScene
             { MissionID.Takane_LivingRoom_TV, () => new TakaneLivingRoomTVMission() },
             { MissionID.Takane_Mackerel_Rice, () => new TakaneNeedMackerelRiceMission() },
             { MissionID.Julia_Start, () => new JuilaStart() },
+            { MissionID.Julia_Introduce, () => new JuilaIntroduce() },
         };
 
         Dictionary<MissionID, IMission> _missions;

@@ -37,6 +37,29 @@ namespace Obmelia.PlayScene
             return DOTween.To(() => camera.orthographicSize, value => camera.orthographicSize = value, size, duration);
         }
 
+        // The house view: the camera back to its default, then the caller's settings
+        public void SetHouseCamera(Action<CameraController> setup) => setup?.Invoke(this);
+
+        public void SetDefault()
+        {
+            Offset = Vector2.zero;
+            SetFollowHorizontal();
+            SetFollowVertical();
+            if (Camera.main != null) Camera.main.orthographicSize = DefaultSize;
+        }
+
+        // Leaves the house view once the scene is ready: the camera goes to the target and zooms to size over the duration
+        public async UniTask TransitFromHouse(Transform target, float duration, float size, Action onStart, UniTask ready, Action onComplete)
+        {
+            onStart?.Invoke();
+            await ready;
+            var camera = Camera.main;
+            if (camera != null && target != null) camera.transform.position = new Vector3(target.position.x, target.position.y, camera.transform.position.z);
+            Zoom(size, duration);
+            await UniTask.Delay(TimeSpan.FromSeconds(duration));
+            onComplete?.Invoke();
+        }
+
         public Tween TimedShake(float duration = 0.3f, float strength = 0.2f, Action onComplete = null)
         {
             var camera = Camera.main;

@@ -18,6 +18,8 @@ namespace Obmelia
 
         public bool KeyExists(TKey key) => ContainsKey(key);
 
+        public void ForEach(Action<TKey, TValue> action) { foreach (var pair in this.ToList()) action(pair.Key, pair.Value); }
+
         // Writes the serialized key/value lists and returns the pairs
         public List<KeyValuePair<TKey, TValue>> Serialize()
         {

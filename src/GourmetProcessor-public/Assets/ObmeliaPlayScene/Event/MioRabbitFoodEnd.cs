@@ -3,6 +3,7 @@
 using System;
 using Cysharp.Threading.Tasks;
 using UnityEngine;
+using LibSound = Obmelia.SoundManager;
 
 namespace Obmelia.PlayScene.Event
 {
@@ -52,10 +53,10 @@ namespace Obmelia.PlayScene.Event
             {
                 LibSound.SwitchBgm(_audioClips[0]);
 
-                Obmelia.Instance.IsEventing = true;
+                PlayManager.Instance.IsEventing = true;
 
                 //情報通知を非表示にする
-                Obmelia.Instance?.HideInformationNotice();
+                PlayManager.Instance?.HideInformationNotice();
 
                 //プレイヤーに数値をセットして処理を終了させる
                 _player.StopMove = true;
@@ -77,11 +78,11 @@ namespace Obmelia.PlayScene.Event
             {
                 await UniTask.Delay(200);
 
-                ActorManager.Prioritye();
+                Mio.Prioritye();
 
                 LibSound.SwitchBgm(_audioClips[1], 4);
-                await Obmelia.Camera.Instance.TransitFromHouse(null, 3f, 5f, null, UniTask.DelayFrame(1), null);
-                await Obmelia.Camera.Instance.TransitFromHouse(null, 3.5f, 5f, null, UniTask.DelayFrame(1), null);
+                await CameraController.Instance.TransitFromHouse(null, 3f, 5f, null, UniTask.DelayFrame(1), null);
+                await CameraController.Instance.TransitFromHouse(null, 3.5f, 5f, null, UniTask.DelayFrame(1), null);
                 _timelyRefreshes[1].SetActive(false);
 
                 await LibSound.StartFadeBgm(100, 4, false, _cts.Token);
@@ -91,7 +92,7 @@ namespace Obmelia.PlayScene.Event
             await UniTask.Delay(1000);
 
             await NextEvent(_eventData.NextEventID, isGallery);
-            Obmelia.Instance.IsEventing = Obmelia.Instance.UpdateEventing();
+            PlayManager.Instance.IsEventing = PlayManager.Instance.UpdateEventing();
         }
         #endregion
     }

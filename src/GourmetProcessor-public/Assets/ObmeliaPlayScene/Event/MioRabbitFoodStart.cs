@@ -4,6 +4,7 @@ using System;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
 using UnityEngine;
+using LibSound = Obmelia.SoundManager;
 
 namespace Obmelia.PlayScene.Event
 {
@@ -49,12 +50,12 @@ namespace Obmelia.PlayScene.Event
             _standPlayer?.SetActive(false);
             _sitPlayer?.SetActive(true);
 
-            Obmelia.Camera.Instance?.SetHouseCamera((c) =>
+            CameraController.Instance?.SetHouseCamera((c) =>
             {
                 c.SetDefault();
             });
 
-            Utils.LibMap.SwitchMap(Utils.LibMap.MapType.Mio, false, Activator.CreateInstance);
+            LibMap.SwitchMap(LibMap.MapType.Mio, false, Activator.CreateInstance);
 
             return true;
         }
@@ -69,13 +70,13 @@ namespace Obmelia.PlayScene.Event
 
         public override async UniTask Play(bool isGallery)
         {
-            Obmelia.Instance.IsEventing = true;
+            PlayManager.Instance.IsEventing = true;
 
             #region キッチンへ移動
             if (null != _player)
             {
                 //情報通知を非表示にする
-                Obmelia.Instance?.HideInformationNotice();
+                PlayManager.Instance?.HideInformationNotice();
 
                 //プレイヤーに数値をセットして処理を終了させる
                 _player.StopMove = true;
@@ -92,21 +93,21 @@ namespace Obmelia.PlayScene.Event
             await UniTask.Delay(200);
 
             await NextEvent(_eventData.NextEventID, isGallery);
-            Obmelia.Instance.IsEventing = Obmelia.Instance.UpdateEventing();
+            PlayManager.Instance.IsEventing = PlayManager.Instance.UpdateEventing();
         }
         #endregion
 
         #region WalkPlayerAndMio
         public async UniTask WalkPlayerAndMio()
         {
-            if (Utils.LibMap.MapType.Mio != Utils.LibMap.CurrentMapType)
+            if (LibMap.MapType.Mio != LibMap.CurrentMapType)
             {
-                await Utils.LibMap.SwitchMap(Utils.LibMap.MapType.Mio, false, Activator.CreateInstance, IsActivatedNext);
+                await LibMap.SwitchMap(LibMap.MapType.Mio, false, Activator.CreateInstance, IsActivatedNext);
             }
 
-            var mioActor = ActorManager.Mio;
+            var mioActor = Mio.MioObj;
             mioActor.Visible = true;
-            Obmelia.Instance?.HidePlayer();
+            PlayManager.Instance?.HidePlayer();
 
             if (null != _player)
             {
@@ -160,7 +161,7 @@ namespace Obmelia.PlayScene.Event
 
         public UniTask HidePlateAndShowNotice()
         {
-            Obmelia.Instance?.ShowInformationNotice();
+            PlayManager.Instance?.ShowInformationNotice();
 
             _screens.Plate?.SetActive(false);
 
@@ -169,7 +170,7 @@ namespace Obmelia.PlayScene.Event
 
         public static UniTask HidePlayerAsync()
         {
-            Obmelia.Instance?.HidePlayer();
+            PlayManager.Instance?.HidePlayer();
 
             return UniTask.CompletedTask;
         }

@@ -17,6 +17,8 @@ namespace Obmelia.PlayScene.Shrine.MainSector
 
         public static GameState GameData { get; } = new();
 
+        public Score.ScoreController ScoreController { get; } = new();
+
         // Waits until the condition holds; returns at once when it already does (resolveCondition).
         public async UniTask WaitUntil(Func<bool> condition, Func<bool> resolveCondition = null)
         {

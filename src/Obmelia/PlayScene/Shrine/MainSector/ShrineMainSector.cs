@@ -16,35 +16,35 @@ namespace Obmelia.PlayScene.Shrine.MainSector
     public class ShrineMainSector : ShrineSector, IPlayDataApply, ITimelyRefresh
     {
         [SerializeField]
-        private SerializedDictionary<SetPointID, Transform> _setPoints;
+        public SerializedDictionary<SetPointID, Transform> _setPoints;
         [Space]
         [SerializeField]
-        private List<SortingGroup> _sortableObjects;
+        public List<SortingGroup> _sortableObjects;
         [SerializeField]
-        private List<SpotObject> _spotObjects;
+        public List<SpotObject> _spotObjects;
         [SerializeField]
-        private List<TreasureObject> _treasureObjects;
+        public List<TreasureObject> _treasureObjects;
         [SerializeField]
-        private List<SpriteRenderer> _fadeRenderers;
+        public List<SpriteRenderer> _fadeRenderers;
         [SerializeField]
-        private SerializedDictionary<TimeID, GameObject> _leaves;
+        public SerializedDictionary<TimeID, GameObject> _leaves;
         [SerializeField]
-        private List<GameObject> _morningShowNpcs;
+        public List<GameObject> _morningShowNpcs;
         [SerializeField]
-        private List<GameObject> _afternoonShowNpcs;
+        public List<GameObject> _afternoonShowNpcs;
         [SerializeField]
-        private List<GameObject> _eveningShowNpcs;
+        public List<GameObject> _eveningShowNpcs;
         [Space]
         [SerializeField]
-        private MovePoint _townMovePoint;
+        public MovePoint _townMovePoint;
         [SerializeField]
-        private MovePoint _backyardMovePoint;
+        public MovePoint _backyardMovePoint;
         [Space]
         [SerializeField]
-        private SpriteRenderer _townMoveSpriteRenderer;
+        public SpriteRenderer _townMoveSpriteRenderer;
 
-        private Sequence _sequence;
-        private Sequence _townMoveSpriteSequence;
+        public Sequence _sequence;
+        public Sequence _townMoveSpriteSequence;
         private CancellationTokenSource _animationTaskCancellationTokenSource;
 
         public readonly List<ITimelyRefresh> TimelyRefreshes = new();

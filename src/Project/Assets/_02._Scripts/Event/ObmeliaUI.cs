@@ -20,7 +20,7 @@ namespace Obmelia.PlayScene
         }
 
         public static void OpenSpotInfoPopUpWindow(SpotID spotID) =>
-            UIManager.Alert(SpotManager.Instance.Name(spotID), LocalizeManager.LocalizeText($"SpotInfo.{spotID}"));
+            UIManager.Alert(SpotManager.Instance._spots.TryGetValue(spotID, out var spot) ? spot.Name : spotID.ToString(), LocalizeManager.LocalizeText($"SpotInfo.{spotID}"));
     }
 
     // Where the player is in the play scene.

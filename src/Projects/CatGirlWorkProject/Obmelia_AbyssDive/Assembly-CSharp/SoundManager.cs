@@ -138,6 +138,22 @@ namespace Obmelia
 
         public void PlayOneShot(AudioClip clip) => Play(SoundType.SFX, clip);
 
+        // The event scenes' music: the BGM fades to volume (0..100) over duration, and stops there when asked
+        public static async UniTask StartFadeBgm(int volume, float duration, bool stop, CancellationToken token)
+        {
+            var pooler = SoundPooler.Instance;
+            if (pooler != null && pooler.ActiveAudioSources.TryGetValue(SoundType.BGM, out var sources))
+                foreach (var source in sources.ToArray())
+                    DG.Tweening.DOTween.To(() => source.volume, v => source.volume = v, volume / 100f, duration);
+            await UniTask.Delay(TimeSpan.FromSeconds(duration), cancellationToken: token);
+            if (stop && volume == 0 && Instance != null) Instance.Stop(SoundType.BGM);
+        }
+
+        public static void SwitchBgm(AudioClip clip, float fadeDuration = 0f)
+        {
+            if (Instance != null) Instance.PlayBGM(clip, fadeDuration, smooth: fadeDuration > 0f).Forget();
+        }
+
         public void PlaySE(AudioClip clip, float pitchRandom = 0f)
             => SoundPooler.Instance.PlaySound(SoundType.SFX, clip, 1f + UnityEngine.Random.Range(-pitchRandom, pitchRandom));
 

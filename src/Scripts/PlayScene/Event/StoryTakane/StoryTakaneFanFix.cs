@@ -9,7 +9,7 @@ using SH.Data;
 
 namespace Obmelia.PlayScene.Event
 {
-    public class StoryTakaneFanFix : MonoBehaviourEventBase, IHeroineEvent
+    public partial class StoryTakaneFanFix : MonoBehaviourEventBase, IHeroineEvent
     {
         [SerializeField] public Transform _fanFixTakaneParent;
 
@@ -38,7 +38,7 @@ namespace Obmelia.PlayScene.Event
         public GameObject _fanFixTakaneInstance;
 
         public override string GalleryName => "주공 선풍기 수리";
-        public override bool CanSet => GameSystem.Instance.PlayTimeSystem.Favor.IsFavor50Plus(CharacterID.Takane);
+        public override bool CanSet => GameSystem.Instance.PlayTimeSystem.Favor.IsCharacterFavor50Plus(CharacterID.Takane);
         public CharacterID HeroineID => CharacterID.Takane;
         public CharacterID EventCharacter => CharacterID.Takane;
         public SpotID EventSpot => SpotID.LivingRoomSpot;

@@ -18,7 +18,7 @@ namespace Obmelia.PlayScene
 
         public Vector3 OriginalScale { get; set; } = Vector3.one;
 
-        public bool IsInteractable => Interactable && gameObject.activeInHierarchy;
+        public bool IsInteractable { get => Interactable && gameObject.activeInHierarchy; set => Interactable = value; }
 
         public void Select()
         {

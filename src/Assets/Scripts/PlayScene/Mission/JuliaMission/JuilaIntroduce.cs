@@ -1,14 +1,8 @@
 using System;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
-using GPGraphics2D;
 using Obmelia.GamePlay.Character;
-using Obmelia.GamePlay.SpineGraphics;
-using Obmelia.GamePlay.Sprite;
-using Obmelia.GamePlay.Trigger;
 using Obmelia.GameSystem.Audio;
-using Obmelia.GameSystem.VibrateSystem;
-using Obmelia.PlayScene.SceneCameraSystem;
 using UnityEngine;
 using UnityEngine.UI;
 using Object = UnityEngine.Object;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
-using DG.Tweening.Plugins.Options;
 using Obmelia.PlayScene.Shrine.Backyard.FoxGirl;
 using PathCreation;
 using UnityEngine;

@@ -7,6 +7,7 @@ namespace Obmelia.GameSystem
         {
             public enum VoiceNumber { Voice8 }
             public enum SeType { Event_Top2_Up_A }
+            public enum SystemSeType { None, Demo_event_001_Loop, Event_Walk_000 }
         }
     }
 }

@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using System.Linq;
 using Cysharp.Threading.Tasks;
 using Obmelia.PlayScene;
 using UnityEngine;
@@ -9,11 +11,22 @@ namespace Obmelia.GameSystem
     {
         [SerializeField] public RootUI _rootUI = new();
         [SerializeField] public GameEventCanvas _gameEventCanvas = new();
+        [SerializeField] public TipsCanvas _tipsCanvas = new();
 
         public bool SlidersHidden { get; private set; }
         public PlaySceneState State { get; private set; }
 
         public SoundManager SoundManager => SoundManager.Instance;
+
+        // Texts by sheet, group and line (the localize key sheet_group_line)
+        public string GetTextID(int sheet, int group, int line) => LocalizeManager.LocalizeText($"{sheet}_{group}_{line}");
+
+        public string CharName(int characterNumber) => LocalizeManager.LocalizeText($"CHARA_{characterNumber}");
+
+        // The IDs given, without the empty (0) ones
+        public List<int> GetCharacterIdList(params int[] ids) => ids.Where(id => id != 0).ToList();
+
+        public List<int> GetMapIdList(params int[] ids) => ids.Where(id => id != 0).ToList();
 
         // Back to the main state the event UI gives way
         public UniTask SetPlaySceneState(PlaySceneState state)

@@ -12,6 +12,16 @@ namespace Obmelia.GameSystem
             Facing = direction;
         }
 
+        public float Speed;
+
         public void EndMove(DirectionType direction) => Facing = direction;
+
+        public void DashMove(DirectionType direction, float speed, bool run)
+        {
+            Facing = direction;
+            Speed = run ? speed * 2f : speed;
+        }
+
+        public void RunIdle() => Speed = 0f;
     }
 }

@@ -8,6 +8,12 @@ namespace Obmelia.GameSystem
         public HeaderImage _headerImage = new();
         public Observable<MapUi> _mapUi = new() { _value = new MapUi() };
 
+        public ScenarioAssetCaches _scenarioAssetCaches = new();
+        public UnityEngine.GameObject[] _talkObjects = new UnityEngine.GameObject[0];
+
         public PlayerCharacter GetPlayerCharacter { get; } = new();
+
+        // The talk bubble of that ID (the talk objects are in ID order)
+        public UnityEngine.GameObject GetTalkObject(TalkUICellId id) => (int)id < _talkObjects.Length ? _talkObjects[(int)id] : null;
     }
 }

@@ -3,6 +3,6 @@ namespace Obmelia.PlayScene
     // The people who speak in the spots' dialogues
     public class NPC
     {
-        public enum ID { Maria_Messy }
+        public enum ID { Maria_Messy, Yoshiko }
     }
 }

@@ -29,6 +29,8 @@ namespace Obmelia.PlayScene.Shrine
             }
         }
 
+        public static class Inventory { public static bool EnoughAmount(ItemID id, int amount) => DataManager.Instance.Item.UseItemCount(id) >= amount; }
+
         public static class Table
         {
             // Each piece of the messy shrine, as it lies and once cleaned
@@ -68,6 +70,7 @@ namespace Obmelia.PlayScene.Shrine
             public static class Spot
             {
                 // The close-up views of a spot: the messy shrine's opens its cleaning UI
+                public static UniTask MoveToAsync(Define.SpotType type, System.Threading.CancellationToken cancellationToken = default) => SwitchSector(type);
                 public static async UniTask SwitchSector(Define.SpotType type)
                 {
                     if (type != Define.SpotType.ShrineMessyMainCleaning) return;

@@ -6,10 +6,11 @@ using UnityEngine;
 
 namespace Obmelia.PlayScene.Event
 {
+    using PlayScene = Obmelia.PlayScene.Event.PlaySceneSound; using Text = Obmelia.PlayScene.Event.EventText;
     ///<summary>
     /// 好感度効果のある出来事：卜部美緒への願い
     ///</summary>
-    public class Mio_Wish : MonoBehaviourEventBase
+    public class Mio_Wish : MonoBehaviourEventBase, ISpotEnterStart<Shrine.Shrine>, IAutoStartEvent
     {
         [SerializeField]
         public GameObject _eventShrine;

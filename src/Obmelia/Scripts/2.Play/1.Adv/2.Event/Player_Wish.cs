@@ -6,10 +6,11 @@ using PathCreation;
 
 namespace Obmelia.PlayScene.Event
 {
+    using PlayScene = Obmelia.PlayScene.Event.PlaySceneSound; using Text = Obmelia.PlayScene.Event.EventText;
     ///<summary>
     /// 効果のある出来事：プレーヤーへの願い
     ///</summary>
-    public class Player_Wish : MonoBehaviourEventBase
+    public class Player_Wish : MonoBehaviourEventBase, ISpotEnterStart<Shrine.Shrine>, IAutoStartEvent
     {
         [SerializeField]
         public GameObject _eventShrine;

@@ -1,17 +1,14 @@
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
 using Obmelia;
-using Obmelia.CallTost;
 using Obmelia.PlayScene;
-using Obmelia.PlayScene.UI;
-using Obmelia.PlayScene.UI.View;
 using Obmelia.Sound;
 using System;
 using UnityEngine;
 
 namespace Obmelia.PlayScene.Event
 {
-    public class TreasureEvent01_5 : MonoBehaviourEventBase
+    public class TreasureEvent01_5 : MonoBehaviourEventBase, ISleepStart, IAutoStartEvent
     {
         #region UnityEditor
 

@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 
 // The player character: its alias (the name the heroines call the player), vitality, and move/animation kinds.
-public class Player : MonoBehaviourSingleton<Player>
+public partial class Player : MonoBehaviourSingleton<Player>
 {
     public enum eMoveType { Left, Right }
     public enum eAnimIndex { Normal, Bowstring }

@@ -8,7 +8,7 @@ using UnityEngine.UI;
 
 namespace Obmelia.PlayScene.Event
 {
-    public class TakaneFindRingEnd : MonoBehaviourEventBase
+    public partial class TakaneFindRingEnd : MonoBehaviourEventBase
     {
         [SerializeField] public GameObject _eventTakaneRoom;
 

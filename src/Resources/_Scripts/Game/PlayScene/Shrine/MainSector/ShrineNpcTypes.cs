@@ -29,7 +29,7 @@ namespace Obmelia.UI
     // The UI click sounds (Resources/Sounds/UI/<type>)
     public static class UISound
     {
-        public enum Type { ConfirmGeneral, ConfirmShrine, Cancel }
+        public enum Type { ConfirmGeneral, ConfirmShrine, Cancel, ConfirmDialogueSelect }
 
         public static void Play(Type type) => SoundManager.Instance?.PlaySE(Resources.Load<AudioClip>($"Sounds/UI/{type}"));
         public static void Play(AudioClip clip) => SoundManager.Instance?.PlaySE(clip);

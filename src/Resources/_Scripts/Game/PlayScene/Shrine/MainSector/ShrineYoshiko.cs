@@ -11,11 +11,12 @@ using Cysharp.Threading.Tasks.CompilerServices;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using Random = System.Random;
+using FullscreenBWDialogueController = Obmelia.UI.Tutorial.FullscreenDialogueController;
 
 
 namespace Obmelia.PlayScene.Shrine.MainSector
 {
-    public class ShrineYoshiko : SpotObject, IInitializable, IAnimationNPC, ITimelyRefresh, IPointerEnterHandler, IPointerExitHandler, IPointerClickHandler
+    public partial class ShrineYoshiko : SpotObject, IInitializable, IAnimationNPC, ITimelyRefresh, IPointerEnterHandler, IPointerExitHandler, IPointerClickHandler
     {
         [SerializeField] public GameObject _bubble;
         [SerializeField] public Animator _animator;

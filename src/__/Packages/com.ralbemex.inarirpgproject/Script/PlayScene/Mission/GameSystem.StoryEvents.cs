@@ -60,7 +60,7 @@ namespace Obmelia.PlayScene
             public int currentFavor;
         }
 
-        public class Spots
+        public partial class Spots
         {
             public SpotID CurrentSpot => SpotManager.Instance != null ? SpotManager.Instance.CurrentSpot : SpotID.None;
             public int CurrentSectorID => SpotManager.Instance != null ? SpotManager.Instance.CurrentSector : 0;

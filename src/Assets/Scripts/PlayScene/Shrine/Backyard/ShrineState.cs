@@ -1,0 +1,5 @@
+namespace Obmelia.PlayScene.Shrine.Backyard
+{
+    // A shrine sector is inactive until the player enters it.
+    public enum ShrineState { Inactive, Active }
+}

@@ -1,0 +1,4 @@
+namespace Obmelia.GameSystem
+{
+    public enum GalleryId { AvgCharacter_20104111_1 }
+}

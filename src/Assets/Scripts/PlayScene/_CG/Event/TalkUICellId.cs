@@ -1,0 +1,4 @@
+namespace Obmelia.GameSystem
+{
+    public enum TalkUICellId { NfB, NgB }
+}

@@ -1,0 +1,20 @@
+namespace Obmelia.PlayScene.Shrine
+{
+    public abstract partial class ShrineSector : IInitializable
+    {
+        // Whether the player is in this sector (entered) or not.
+        public Backyard.ShrineState State { get; set; }
+
+        // The shrine's controller (on the shrine spot), made there on first use.
+        public Score.ShrineController ShrineController => _shrine == null ? null
+            : _shrine.GetComponent<Score.ShrineController>() ?? _shrine.gameObject.AddComponent<Score.ShrineController>();
+
+        // Readied with the play scene: the sector joins the shrine it stands in (the backyard then builds its walk-in sequence).
+        public override void Init()
+        {
+            base.Init();
+            Init(GetComponentInParent<Shrine>(true), _sectorID);
+            if (this is Backyard.ShrineBackyard backyard) backyard.BuildSequence();
+        }
+    }
+}

@@ -1,0 +1,113 @@
+using System.Linq;
+using Cysharp.Threading.Tasks;
+using Obmelia.PlayScene;
+using Obmelia.PlayScene.Event;
+using Obmelia.PlayScene.Mission;
+using Xunit;
+
+namespace Obmelia.Tests
+{
+    // Mio's mission scenes: each plays from its mission's trigger, walks the player and Mio, and completes
+    public class GourmetEventsTests
+    {
+        const string Next = "click Main/Canvas/TimeUI/NextTime";
+
+        static MissionManager Missions => MissionManager.Instance;
+
+        static T Scene<T>() where T : MonoBehaviourEventBase => EventManager.Instance.EventParent.GetComponentsInChildren<T>(true).Single();
+
+        static void Read(Host.Game game, int lines)
+        {
+            for (int i = 0; i < lines; i++) game.Run("wait 0.5", "key Return");
+            game.Run("wait 2");
+        }
+
+        static void SetItem(ItemID id, int amount)
+        {
+            var item = DataRepositoryManager.Instance.GetItemData(id);
+            item.IHave = amount;
+            DataRepositoryManager.Instance.UpdateItemData(item);
+        }
+
+        static void SetCatch(FishID id, int amount)
+        {
+            var fish = DataRepositoryManager.Instance.GetFishingData(id);
+            fish.CatchAmount = amount;
+            DataRepositoryManager.Instance.UpdateFishingData(fish);
+        }
+
+        static bool? Complete(Host.Game game, MissionID id)
+        {
+            bool? completed = null;
+            async UniTask Run() => completed = await Missions.CompleteMission(id);
+            Run().Forget();
+            game.Run("wait 20");
+            Read(game, 1);
+            return completed;
+        }
+
+        [Fact]
+        public void KitchenBugStart_PlaysWhenTheMissionBegins_AndThePlayerSeesTheBug()
+        {
+            var game = TestHost.StartPlay();
+            Missions.SetMissionState(MissionID.Mio_Find_Rabbit_1, MissionState.Rewarded);
+            var mio = DataRepositoryManager.Instance.GetCharacterData(CharacterID.Mio);
+            mio.Affection = MioKitchenBugMission.NeedFavor;
+            DataRepositoryManager.Instance.UpdateCharacterData(mio);
+            game.Run(Next, "wait 2");
+            Read(game, 6);
+            game.Run(Next, "wait 15");
+            Read(game, 2);
+
+            var scene = Scene<MioKitchenBugStart>();
+            Assert.Equal(EventState.Complete, EventManager.Instance.GetState(MioKitchenBugMission.StartEvent));
+            Assert.Contains(scene.communicator.Messages, m => m.Text.StartsWith("・・・黒い虫"));
+            Assert.Equal(scene.StartPosition, scene._player.Position);
+            Assert.True(scene._standPlayer.activeSelf);
+            Assert.False(scene._seeDownPlayer.activeSelf);
+            Assert.False(PlayManager.Instance.IsEventing);
+        }
+
+        [Fact]
+        public void RabbitFood_StartsAfterTheSquidPorridge_AndEndsWhenTheFoodIsHandedOver()
+        {
+            var game = TestHost.StartPlay();
+            Missions.SetMissionState(MissionID.Mio_Squid_Porridge, MissionState.Rewarded);
+            game.Run(Next, "wait 2");
+            Read(game, 6);
+            game.Run(Next, "wait 10");
+            Read(game, 2);
+            Assert.Equal(EventState.Complete, EventManager.Instance.GetState(EventID.Mission_Mio_Rabbit_Food_Start));
+            Assert.Equal("ムギ～♪", Scene<MioRabbitFoodStart>().communicator.Messages.Last().Text);
+
+            var mission = (MioRabbitFoodMission)Missions.GetMission(MissionID.Mio_Rabbit_Food);
+            foreach (var need in mission.NeedItems) SetItem(need.ItemID, need.Amount);
+            foreach (var need in mission.NeedItems) mission.GiveItem(need.ItemID);
+            Assert.True(Complete(game, MissionID.Mio_Rabbit_Food));
+
+            var end = Scene<MioRabbitFoodEnd>();
+            Assert.Equal(EventState.Complete, EventManager.Instance.GetState(EventID.Mission_Mio_Rabbit_Food_Complete));
+            Assert.Equal((int)Player.eAnimIndex.Normal, end._player.AssignedAnimationState);
+            Assert.False(end._timelyRefreshes[1].activeSelf);
+        }
+
+        [Fact]
+        public void SquidPorridgeEnd_PlaysWhenTheMissionIsDone_AndMioIsSurprised()
+        {
+            var game = TestHost.StartPlay();
+            Missions.SetMissionState(MissionID.Mio_Kitchen_Bug, MissionState.Rewarded);
+            game.Run(Next, "wait 2");
+            Read(game, 6);
+            var mission = (MioSquidPorridgeMission)Missions.GetMission(MissionID.Mio_Squid_Porridge);
+            foreach (var id in new[] { ItemID.Squid, ItemID.Onion, ItemID.Radish }) { SetItem(id, 2); mission.GiveItem(id); }
+            SetCatch(FishID.Atlantic, 2);
+            Assert.True(Complete(game, MissionID.Mio_Squid_Porridge));
+
+            var end = Scene<MioSquidPorridgeEnd>();
+            Assert.Equal(EventState.Complete, EventManager.Instance.GetState(EventID.Mission_Mio_SquidPorridge_End));
+            Assert.True(end._surprisedMio.activeSelf);
+            Assert.False(end._smileMio.activeSelf);
+            Assert.Equal(MissionState.Rewarded, MissionManager.GetState(MissionID.Mio_Squid_Porridge));
+        }
+    }
+}

@@ -1,0 +1,114 @@
+using System;
+using System.Linq;
+using Cysharp.Threading.Tasks;
+using Obmelia.PlayScene;
+using Obmelia.PlayScene.Beach.FishingSector;
+using Obmelia.PlayScene.Shrine.Backyard;
+using Obmelia.PlayScene.Shrine.MainSector;
+using UnityEngine;
+using Xunit;
+
+namespace Obmelia.Tests
+{
+    public class ShrineNpcsTests
+    {
+        static T Find<T>() where T : Component => UnityEngine.Object.FindObjectsOfType<T>(true).First();
+
+        [Fact]
+        public void ShrineMainSector_EnterJumpsThereAndShowsTheTownWayExitHidesIt()
+        {
+            var game = TestHost.StartPlay();
+            var main = Find<ShrineMainSector>();
+            main.Enter().Forget();
+            game.Run("wait 1");
+            Assert.True(main.gameObject.activeSelf);
+            Assert.True(main._townMovePoint.gameObject.activeSelf && main._townMovePoint.Interactable);
+            Assert.Equal(main.transform.position, main.ShrineController.JumpController.Position);
+            Assert.True(InTheBackground.Instance._fireFlyParent.gameObject.activeSelf);
+
+            main.Exit().Forget();
+            game.Run("wait 1");
+            Assert.False(main.gameObject.activeSelf);
+            Assert.False(main._townMovePoint.gameObject.activeSelf);
+            Assert.Equal(2, main.ShrineController.JumpController.JumpCount);
+        }
+
+        [Fact]
+        public void ShrineBackyard_EntersOnceAndItsObjectsWorkOnlyWhileInside()
+        {
+            var game = TestHost.StartPlay();
+            var yard = Find<ShrineBackyard>();
+            Assert.True(yard.CanEnter());
+            yard.Enter().Forget();
+            game.Run("wait 8");
+            Assert.Equal(ShrineState.Active, yard.State);
+            Assert.False(yard.CanEnter());
+            Assert.True(yard._spotObjects.All(o => o.Interactable));
+            Assert.False(yard.Enter().GetAwaiter().GetResult());
+
+            yard.Exit().Forget();
+            game.Run("wait 8");
+            Assert.Equal(ShrineState.Inactive, yard.State);
+            Assert.True(yard._spotObjects.All(o => !o.Interactable));
+        }
+
+        [Fact]
+        public void Girl1_PlaysAtNightOnceTheNpcsWalkedAndScoresOnce()
+        {
+            var game = TestHost.StartPlay();
+            var girl = Find<ShrineMainSectorGirl1>();
+            TimeManager.Instance.CurrentTime = TimeID.Night;
+            AtceMiniGameController.Instance.InitialNpcMovementTokenSource = new();
+            Assert.False(girl.CanPlayAnimation);
+
+            AtceMiniGameController.Instance.InitialNpcMovementTokenSource.Cancel();
+            Assert.True(girl.CanPlayAnimation);
+            Assert.True(girl.PlayAnimation() > 0f);
+            game.Run("wait 2");
+            Assert.True(Metadata.Instance.ScoreController.HasScore(nameof(FairyESCODE.c14_y07_h07)));
+            Assert.False(Metadata.Instance.ScoreController.AddScoreNormalSafe(nameof(FairyESCODE.c14_y07_h07), "again"));
+
+            TimeManager.Instance.CurrentTime = TimeID.Morning;
+            Assert.False(girl.CanPlayAnimation);
+        }
+
+        [Fact]
+        public void FishingSectorGuy_GoldAtZeroTurnsTheScreenWhiteShowsTheFishingSceneAndQuits()
+        {
+            var game = TestHost.StartPlay();
+            var guy = Find<FishingSectorGuy>();
+            Assert.False(guy.gameObject.activeSelf);
+            guy.RefreshTimely();
+            bool askedToQuit = false;
+            Func<bool> keepRunning = () => { askedToQuit = true; return false; };
+            Application.wantsToQuit += keepRunning;
+            try
+            {
+                Player.OnGoldValueZero();
+                Assert.True(HouseInteriorManager.I.GetScene(HouseScene.FishingScene).activeSelf);
+                game.Run("wait 2");
+                Assert.True(askedToQuit);
+                Assert.True(GameManager.I.IsScreenWhite);
+            }
+            finally { Application.wantsToQuit -= keepRunning; Player.OnGoldValueZero = null; }
+        }
+
+        [Fact]
+        public void JuilaIntroduce_AfterJuliaStartTheFirstVisitUnlocksHerInfoAndEnds()
+        {
+            var game = TestHost.StartPlay();
+            var missions = MissionManager.Instance;
+            missions.TimelyProcess();
+            Assert.Equal(MissionState.None, MissionManager.GetState(MissionID.Julia_Introduce));
+
+            missions.SetMissionState(MissionID.Julia_Start, MissionState.Rewarded);
+            missions.TimelyProcess();
+            game.Run("wait 3");
+            Assert.NotEqual(MissionState.None, MissionManager.GetState(MissionID.Julia_Introduce));
+            var info = SpotInfoManager.Instance.GetInfo(SpotID.Spot_Julia);
+            Assert.Equal("朱莉亚", info.Name);
+            Assert.True(info.IsUnlocked(1));
+            Assert.False(info.TryUnlockTopLevel(0));
+        }
+    }
+}

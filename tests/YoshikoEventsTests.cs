@@ -1,0 +1,62 @@
+using System.Linq;
+using Cysharp.Threading.Tasks;
+using Obmelia.PlayScene;
+using Obmelia.PlayScene.Event;
+using SH.UI;
+using Obmelia.PlayScene.Shrine;
+using Obmelia.PlayScene.Shrine.MainSector;
+using Obmelia.UI.Tutorial;
+using UnityEngine;
+using Xunit;
+
+namespace Obmelia.Tests
+{
+    public class YoshikoEventsTests
+    {
+        const string UI = "Main/Canvas/CommonUI";
+        static string Yoshiko => Host.Game.PathOf(Object.FindObjectsOfType<ShrineYoshiko>(true)[0].gameObject);
+
+        static Host.Game AtShrine()
+        {
+            var game = TestHost.StartPlay();
+            if (SpotManager.Instance != null && SpotManager.Instance._spots.ContainsKey(SpotID.Shrine))
+                game.Run("click Main/Canvas/MapButton", "click Main/Canvas/MapUI/Shrine", "wait 2");
+            return game;
+        }
+
+        static void Give(ItemID id) => ItemManager.Instance.IncreaseIHave(id, 1);
+
+        [Fact]
+        public void Yoshiko_WithoutMaterialsSaysSoAndStartsTheMaterialGuide()
+        {
+            var game = AtShrine();
+            gpm.Guide._timelyStarted.Clear();
+            game.Run($"click {Yoshiko}", "wait 1");
+            Assert.Contains("Yoshiko_ShrineMain_Ring_NotEnoughMaterial", Host.Game.Look());
+            game.Run($"click {UI}/DialogueUI", "wait 1");
+            Assert.Contains(TimelyGuide.ID.ShrineBlacksmithMaterial, gpm.Guide._timelyStarted);
+        }
+
+        [Fact]
+        public void Yoshiko_WithAllMaterialsOffersTheRingAndItsGuide()
+        {
+            var game = AtShrine();
+            foreach (var id in new[] { Item.ID.Mat01, Item.ID.Mat02, Item.ID.Mat03, Item.ID.Mat04, Item.ID.Mat05, Item.ID.Mat07 }) Give(id);
+            gpm.Guide._progressed.Remove(Guide.ID.ShrineBlacksmith_HowToMakeRing);
+            game.Run($"click {Yoshiko}", "wait 1");
+            Assert.Contains("Yoshiko_ShrineMain_Ring_CanMake", Host.Game.Look());
+            game.Run($"click {UI}/DialogueUI", "wait 1");
+            Assert.Contains(Guide.ID.ShrineBlacksmith_HowToMakeRing, gpm.Guide._progressed);
+        }
+
+        [Fact]
+        public void Yoshiko_AsleepAtNightDoesNotTalk()
+        {
+            var game = AtShrine();
+            var yoshiko = Object.FindObjectsOfType<ShrineYoshiko>(true)[0];
+            yoshiko.SetState(ShrineYoshiko.State.Sleep);
+            game.Run($"click {Yoshiko}", "wait 1");
+            Assert.DoesNotContain("Yoshiko_ShrineMain_Ring", Host.Game.Look());
+        }
+    }
+}
