@@ -222,26 +222,29 @@ namespace Obmelia.Host
             ui._arrow = Go(ui.transform, "Arrow");
             ui._arrowSectorItems = new SerializedDictionary<SectorID, HotelElevatorArrowSectorItem>();
             ui._listSectorItems = new SerializedDictionary<SectorID, HotelElevatorListSectorItem>();
-            var arrows = Go(ui.transform, "Arrows").transform;
-            foreach (var id in floors)
-            {
-                var name = hotel._sectors[id].name;
-                var arrow = Add<HotelElevatorArrowSectorItem>(arrows, name);
-                arrow._canvasGroup = arrow.gameObject.AddComponent<CanvasGroup>();
-                arrow._image = arrow.gameObject.AddComponent<Image>();
-                arrow._floorText = Label(arrow.transform, "Floor", "");
-                ui._arrowSectorItems.Add(id, arrow);
-
-                var item = Add<HotelElevatorListSectorItem>(ui._contentRectTransform, name);
-                item._canvasGroup = item.gameObject.AddComponent<CanvasGroup>();
-                item._image = item.gameObject.AddComponent<Image>();
-                item._floorText = Label(item.transform, "Floor", "");
-                item._nameText = Label(item.transform, "Name", "");
-                item._badgeImage = Add<Image>(item.transform, "Badge");
-                ui._listSectorItems.Add(id, item);
-            }
+            Go(ui.transform, "Arrows");
+            foreach (var id in floors) ElevatorFloor(ui, hotel, id);
             ui.gameObject.SetActive(false);
             return ui;
+        }
+
+        // A floor added to the elevator's arrow and list
+        static void ElevatorFloor(HotelElevatorSelectUI ui, Hotel hotel, SectorID id)
+        {
+            var name = hotel._sectors[id].name;
+            var arrow = Add<HotelElevatorArrowSectorItem>(ui.transform.Find("Arrows"), name);
+            arrow._canvasGroup = arrow.gameObject.AddComponent<CanvasGroup>();
+            arrow._image = arrow.gameObject.AddComponent<Image>();
+            arrow._floorText = Label(arrow.transform, "Floor", "");
+            ui._arrowSectorItems.Add(id, arrow);
+
+            var item = Add<HotelElevatorListSectorItem>(ui._contentRectTransform, name);
+            item._canvasGroup = item.gameObject.AddComponent<CanvasGroup>();
+            item._image = item.gameObject.AddComponent<Image>();
+            item._floorText = Label(item.transform, "Floor", "");
+            item._nameText = Label(item.transform, "Name", "");
+            item._badgeImage = Add<Image>(item.transform, "Badge");
+            ui._listSectorItems.Add(id, item);
         }
     }
 }

@@ -46,7 +46,7 @@ namespace Obmelia.Host
             hotel._cameraMovePoint = Go(hotel.transform, "CameraPoint").transform;
             hotel._blocker = Go(hotel.transform, "Blocker");
             hotel._blocker.SetActive(false);
-            ElevatorFloor(hotel, SectorID.Kitchen);
+            ElevatorFloor(hotel._hotelElevatorSelectUI, hotel, SectorID.Kitchen);
 
             var warehouse = HotelSector<HotelWarehouse>(hotel, SectorID.Warehouse, "Warehouse", s =>
             {
@@ -56,7 +56,7 @@ namespace Obmelia.Host
                 s._elevatorMovePoint = HotelMovePoint(s.transform, "ElevatorDoor", SectorID.Elevator);
                 s._spotObjects = new List<SpotObject> { WarehousePasswordPlate(s.transform), WarehouseLadder(s.transform), WarehouseBulb(s.transform) };
             });
-            ElevatorFloor(hotel, SectorID.Warehouse);
+            ElevatorFloor(hotel._hotelElevatorSelectUI, hotel, SectorID.Warehouse);
             HotelWalkers(hotel);
             BuildCleanWarehouse(layer);
             BuildFixBulb(layer);
@@ -71,26 +71,6 @@ namespace Obmelia.Host
             parts.Manager._managers.Add(warehouse);
             foreach (var spotObject in warehouse._spotObjects)
                 if (spotObject is not Bulb) parts.Manager._managers.Add(spotObject);
-        }
-
-        // A floor added to the elevator's arrow and list
-        static void ElevatorFloor(Hotel hotel, SectorID id)
-        {
-            var ui = hotel._hotelElevatorSelectUI;
-            var name = hotel._sectors[id].name;
-            var arrow = Add<HotelElevatorArrowSectorItem>(ui.transform.Find("Arrows"), name);
-            arrow._canvasGroup = arrow.gameObject.AddComponent<CanvasGroup>();
-            arrow._image = arrow.gameObject.AddComponent<Image>();
-            arrow._floorText = Label(arrow.transform, "Floor", "");
-            ui._arrowSectorItems.Add(id, arrow);
-
-            var item = Add<HotelElevatorListSectorItem>(ui._contentRectTransform, name);
-            item._canvasGroup = item.gameObject.AddComponent<CanvasGroup>();
-            item._image = item.gameObject.AddComponent<Image>();
-            item._floorText = Label(item.transform, "Floor", "");
-            item._nameText = Label(item.transform, "Name", "");
-            item._badgeImage = Add<Image>(item.transform, "Badge");
-            ui._listSectorItems.Add(id, item);
         }
 
         // The pan left on the burner: its bubble is up; confirming it starts TurnOffHotelBurner
