@@ -10,15 +10,17 @@ using UnityEngine.UI;
 
 namespace Obmelia.Host
 {
-    // The shrine's main sector (with Girl1) and backyard under Main/Spots/Shrine, the fishing sector's guy on the beach
-    // and the house interior holding the fishing scene.
+    // The shrine (Main/Spots/Shrine, on the town map): its main sector (with Girl1), backyard and the other areas, the fishing
+    // sector's guy on the beach and the house interior holding the fishing scene.
     public static partial class Scenes
     {
         static partial void BuildShrineNpcs(PlayParts parts)
         {
             var root = parts.Root.transform;
             var spots = root.Find("Spots") ?? root;
-            var shrine = spots.Find("Shrine")?.GetComponent<Shrine>() ?? Add<Shrine>(spots, "Shrine");
+            var shrine = spots.Find("Shrine")?.GetComponent<Shrine>() ?? OutdoorSpot<Shrine>(spots, SpotID.Shrine);
+            shrine.gameObject.SetActive(true);
+            shrine.CurrentSector = shrine.PrevSector = SectorID.Main;
             if (shrine.DefaultIndicator == null) shrine.DefaultIndicator = Go(shrine.transform, "Indicator");
             shrine._sectors ??= new();
             if (InTheBackground.Instance == null) Add<InTheBackground>(root, "InTheBackground")._fireFlyParent = Go(root, "FireFlies").transform;
@@ -55,6 +57,22 @@ namespace Obmelia.Host
             yard._sectorID = SectorID.Backyard;
             main.gameObject.SetActive(false);
             yard.gameObject.SetActive(false);
+            foreach (var id in new[] { SectorID.Entrance, SectorID.Stairs, SectorID.SideA, SectorID.SideB })
+            {
+                var area = Add<ShrineAreaSector>(shrine.transform, id.ToString());
+                area._sectorID = id;
+                area.gameObject.SetActive(false);
+                shrine._sectors[id] = area;
+            }
+            // the main sector's people built with the other NPCs stand in it; the shrine on the town map
+            root.Find("Npcs/ShrineMainSector")?.SetParent(main.transform);
+            var spotManager = parts.Root.GetComponentInChildren<SpotManager>(true);
+            var mapManager = parts.Root.GetComponentInChildren<MapUIManager>(true);
+            if (spotManager != null && mapManager != null && !spotManager._spots.ContainsKey(SpotID.Shrine))
+            {
+                spotManager._spots[SpotID.Shrine] = shrine;
+                MapMarker(mapManager, mapManager._mapUI.transform, SpotID.Shrine);
+            }
 
             var interior = Add<HouseInteriorManager>(root, "HouseInterior");
             interior._scenes[HouseScene.FishingScene] = Go(interior.transform, "FishingScene");
@@ -66,7 +84,10 @@ namespace Obmelia.Host
             guy._animator = Add<Animator>(guy.transform, "Body");
             guy.Init();
 
-            parts.Manager._managers.AddRange(new MonoBehaviour[] { main, yard, guy });
+            // the sectors join their shrine before the spot manager hides the spots
+            var managers = parts.Manager._managers;
+            managers.InsertRange(spotManager != null ? Mathf.Max(0, managers.IndexOf(spotManager)) : managers.Count, new MonoBehaviour[] { main, yard });
+            managers.Add(guy);
         }
 
         static SerializedDictionary<TimeID, GameObject> Leaves(Transform sector)

@@ -205,6 +205,13 @@ namespace Obmelia.Host
             BuildSinariEvents(parts);
             BuildTreasureChain(parts);
             BuildShrineNpcs(parts);
+            BuildTreasureMissions(parts);
+            BuildAsamiStories(parts);
+            BuildYoshikoStories(parts);
+            BuildTreasureEvents(parts);
+            BuildJulia(parts);
+            BuildHotelHelp(parts);
+            BuildShiningObjects(parts);
             root.SetActive(true);
         }
 
@@ -245,6 +252,13 @@ namespace Obmelia.Host
         static partial void BuildSinariEvents(PlayParts parts);
         static partial void BuildTreasureChain(PlayParts parts);
         static partial void BuildShrineNpcs(PlayParts parts);
+        static partial void BuildTreasureMissions(PlayParts parts);
+        static partial void BuildAsamiStories(PlayParts parts);
+        static partial void BuildYoshikoStories(PlayParts parts);
+        static partial void BuildTreasureEvents(PlayParts parts);
+        static partial void BuildJulia(PlayParts parts);
+        static partial void BuildHotelHelp(PlayParts parts);
+        static partial void BuildShiningObjects(PlayParts parts);
 
         #endregion
 

@@ -146,15 +146,17 @@ namespace Obmelia.Tests
         public void SealGacha_PaysAndGrantsTheReward()
         {
             var game = Play(gold: 1000);
+            UnityEngine.Random.InitState(14);   // the other tests leave the draw's random state in any place
             game.Run(AtStore("SealBread"));
-            game.Run("wait 15");
+            var screens = "";
+            for (var i = 0; i < 15; i++) { game.Run("wait 1"); screens += Host.Game.Look(); }
 
-            // 100 gold paid; the bread held a sticker, gold (100..1000) or favour
+            // 100 gold paid; the bread held a sticker, gold (100..1000) or favour (its notice shows)
             var seals = 0;
             for (var id = ItemID.SealA; id <= ItemID.SealH; id++) seals += Have(id);
-            var favor = DataRepositoryManager.Instance.GetCharacterData(CharacterID.Primary)?.Affection ?? 0;
+            var favor = screens.Contains("Favor increased") || screens.Contains("好感度上级");
             Assert.Contains(Cost(CostID.Gold), new[] { 900, 1000, 1100, 1400, 1900 });
-            Assert.Equal(1, (seals == 1 ? 1 : 0) + (Cost(CostID.Gold) > 900 ? 1 : 0) + (favor > 0 ? 1 : 0));
+            Assert.Equal(1, (seals == 1 ? 1 : 0) + (Cost(CostID.Gold) > 900 ? 1 : 0) + (favor ? 1 : 0));
             Assert.True(ShopManager.Inst._sealGacha._sealGachaUI.IsGachaEnd);
         }
 

@@ -116,8 +116,9 @@ namespace Obmelia.Tests
         public void ShrineTrash_AtNightOnlyTalks()
         {
             var game = TestHost.StartPlay();
+            Enter(game, SpotID.Shrine);   // by day: at night a spot not visited yet is too far
             for (int i = 0; i < 4 && TimeManager.Instance.CurrentTime != TimeID.Night; i++) { TimeManager.Instance.GoNextTime(); game.Run("wait 3"); }
-            Enter(game, SpotID.Shrine);
+            for (int i = 0; i < 30 && ScenarioManager.Instance.IsPlaying; i++) game.Run("key Return", "wait 0.5");
             game.Run($"click {PathOf<ShrineTrash>("Cans")}", "wait 1");
             Assert.False(Active(ShrineUI));
             Assert.Contains("ShrineCleaning_Cleaning_Night", Host.Game.Look());

@@ -25,14 +25,12 @@ namespace Obmelia.Tests
             DataRepositoryManager.Instance.UpdateFishingData(fish);
         }
 
-        static bool? Complete(Host.Game game)
+        // Clicks Takane (she takes the items the bag holds) and reads her scene through
+        static void HandOver(Host.Game game)
         {
-            bool? completed = null;
-            async UniTask Run() => completed = await Missions.CompleteMission(MissionID.Takane_Mackerel_Rice);
-            Run().Forget();
+            game.Run("click Main/Canvas/Characters/Takane");
             for (int i = 0; i < 10; i++) game.Run("wait 0.5", "key Return");
             game.Run("wait 2");
-            return completed;
         }
 
         [Fact]
@@ -73,20 +71,21 @@ namespace Obmelia.Tests
             Assert.True(Missions.ActivateMission(MissionID.Takane_Mackerel_Rice));
             var mission = (TakaneNeedMackerelRiceMission)Missions.GetMission(MissionID.Takane_Mackerel_Rice);
             Assert.Contains(FishID.Mackerel2, mission.NeedFishDatas.ConvertAll(n => n.FishID));
+            game.Run("click Main/Canvas/TimeUI/NextTime", "wait 2");
 
             Set(ItemID.MackerelRice, 0);
-            mission.GiveItem(ItemID.MackerelRice);
+            HandOver(game);
             Assert.Single(mission.RemainingItems);
 
             Set(ItemID.MackerelRice, 1);
-            mission.GiveItem(ItemID.MackerelRice);
+            HandOver(game);
             Assert.Empty(mission.RemainingItems);
-            Assert.False(Complete(game));
+            Assert.True(MissionManager.IsRunning(MissionID.Takane_Mackerel_Rice));
 
             Catch(FishID.Mackerel2, 1);
             Catch(FishID.Blackfish, 1);
             int favor = DataRepositoryManager.Instance.GetCharacterData(CharacterID.Takane).Favor;
-            Assert.True(Complete(game));
+            HandOver(game);
             Assert.Equal(MissionState.Rewarded, MissionManager.GetState(MissionID.Takane_Mackerel_Rice));
             Assert.Equal(0, DataRepositoryManager.Instance.GetFishingData(FishID.Mackerel2).CatchAmount);
             Assert.True(DataRepositoryManager.Instance.GetCharacterData(CharacterID.Takane).Favor > favor);

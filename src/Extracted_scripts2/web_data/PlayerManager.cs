@@ -3,7 +3,7 @@ using System.Collections.Generic;
 namespace Obmelia.PlayScene
 {
     // The player's saved data and inventory as the beach cleaning reaches them
-    public class PlayerManager
+    public partial class PlayerManager
     {
         public static PlayerManager Instance { get; } = new();
 

@@ -26,6 +26,7 @@ namespace Obmelia
 
         public readonly List<Component> _openedUIs = new();
 
+        public static readonly PopupBoard PB = new();
         public static UIManager Inst => Instance;
         public static UIManager I => Instance;
         public static bool Exists => Instance != null;

@@ -194,6 +194,7 @@ public class GameManager : Singleton<GameManager>
 
         public void HaveKillUrchin() => _steps.Add(nameof(HaveKillUrchin));
         public void HavePlayerLover() => _steps.Add(nameof(HavePlayerLover));
+        public void GetInsight(InsightDTO insight) { _steps.Add(nameof(GetInsight)); MissionManager.Instance.CompleteMission(insight.Mission).Forget(); }
         // The player has looked around the beach once (the beach spot was visited).
         public bool IsLookAroundMissionComplete() =>
             Enum.TryParse<SpotID>("Beach", out var beach) && (DataRepositoryManager.Instance.GetSpotData(beach)?.Visited ?? false);

@@ -10,7 +10,7 @@ using Utage;
 
 namespace Obmelia.PlayScene
 {
-    public class DialogueData
+    public partial class DialogueData
     {
         public string Talker;
         public string HalfBodyName;

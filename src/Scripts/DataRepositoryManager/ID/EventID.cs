@@ -14,5 +14,8 @@ namespace Obmelia
         StoryTakaneFavor100, StoryTakaneFavor130, StoryTakaneFavor160, TreasureEvent01_3, TreasureEvent01_4, TreasureEvent01_6, Takane_Wish, HeroineCoupleEvent_ShioAndTakane, DoBeachCleaning, DoShrineCleaning, DoLightHouseCleaning,
         Mission_Asami_Galaxy_Star_Start, Mission_Asami_Galaxy_Star_End, Mission_Asami_SpaceShip_Start, Mission_Asami_SpaceShip_End,
         TreasureEvent01_5, TreasureEvent02_1, TreasureEvent02_2, TreasureEvent02_3, TreasureEvent02_4,
+        StoryTakaneYoga, YoshikoGiveRing,
+        StoryAsamiFavor100, StoryAsamiBeer, EventAsamiSearch,
+        TreasureEvent01_1, TreasureEvent01_2,
     }
 }

@@ -38,7 +38,7 @@ namespace Obmelia.PlayScene
             };
         }
 
-        public class PlayState
+        public partial class PlayState
         {
             public readonly TimeState Time = new();
             public readonly AccessState GameData = new();
@@ -79,7 +79,7 @@ namespace Obmelia.PlayScene
             public int ProjectorID;
         }
 
-        public class ObjectData
+        public partial class ObjectData
         {
             public readonly BeachMissionData BeachMission = new();
         }

@@ -8,6 +8,7 @@ namespace Obmelia
         public bool Available = false;
         public bool IsReserved = false;
         public bool IsComplete = false;
+        [Newtonsoft.Json.JsonIgnore] public MiniGameID MiniGameID { get => id; set => id = value; }
 
         public MiniGameID ID
         {

@@ -8,6 +8,7 @@ namespace Obmelia
         public SpotID id;
         public bool Visited;
         public bool Available;
+        [Newtonsoft.Json.JsonIgnore] public PelleTec.Data.DTOParameterObject Parameters;
 
         public SpotID ID
         {

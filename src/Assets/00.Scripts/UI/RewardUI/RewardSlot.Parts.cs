@@ -15,7 +15,7 @@ namespace Obmelia.PlayScene
             Sprite = sprite;
             Amount = int.TryParse(amountText, out var amount) ? amount : 0;
             AmountText = amountText;
-            ID = ItemID.None;
+            ID = sprite != null && sprite.name == "GoldImage" ? ItemID.Gold : ItemID.None; // the clear card's gold picture is gold
             Count = 0;
             IsFavor = false;
         }

@@ -7,6 +7,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;
+using Obmelia.PlayScene.Mission.Deliver;
 
 namespace Obmelia.PlayScene.Event
 {

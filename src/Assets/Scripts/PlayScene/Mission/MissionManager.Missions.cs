@@ -43,6 +43,8 @@ namespace Obmelia.PlayScene
             { MissionID.Takane_Mackerel_Rice, () => new TakaneNeedMackerelRiceMission() },
             { MissionID.Julia_Start, () => new JuilaStart() },
             { MissionID.Julia_Introduce, () => new JuilaIntroduce() },
+            { MissionID.Hotel_Help, () => new Mission.HotelHelpMission.HotelHelpMission { MiniGameID1 = MiniGameID.HotelLobby_Carrier, MiniGameID2 = MiniGameID.HotelKitchen_DishWasher } },
+            { MissionID.Hotel_Daily_Help, () => new Mission.HotelDailyMission.HotelDailyHelpMission() },
         };
 
         Dictionary<MissionID, IMission> _missions;

@@ -7,7 +7,7 @@ using UnityEngine;
 
 namespace Obmelia
 {
-    public static class SaveManager
+    public static partial class SaveManager
     {
         public static readonly string SaveFileFormat = "Savefile{0}.json";
         public const int MaxSlotID = 30;

@@ -17,6 +17,7 @@ namespace Obmelia.PlayScene.Event
         public class EventFlowData
         {
             public EventID NextEventID = EventID.None;
+            public int sector; public AudioClip bgm; // the event's sector and music (highlight-led events)
         }
 
         [SerializeField] public global::Player _player;

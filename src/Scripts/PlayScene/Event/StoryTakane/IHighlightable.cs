@@ -7,5 +7,6 @@ namespace SH.UI
     {
         SectorHighlightableID HighlightableID { get; }
         bool IsHighlighted { get; set; }
+        void Highlight(bool on) => IsHighlighted = on;
     }
 }

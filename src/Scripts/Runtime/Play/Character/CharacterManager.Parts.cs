@@ -10,7 +10,7 @@ namespace Obmelia.PlayScene
         public enum Status { None, All, InMenu, InGame }
 
         // Asami's place in the scene (events look it up)
-        public Character AsamiManager => _characters != null && _characters.TryGetValue(CharacterID.Asami, out var asami) ? asami : null;
+        public Character AsamiManager => _characters != null && _characters.TryGetValue(CharacterID.Asami, out var asami) ? asami : GetComponentsInChildren<Character>(true).FirstOrDefault(c => c.CharacterID == CharacterID.Asami);
 
         public void SetCharacterSpot(CharacterID characterID, SpotID spotID, int sector, SetPointID setPoint) =>
             SetCharacterSpot(characterID, spotID, sector, (int)setPoint);

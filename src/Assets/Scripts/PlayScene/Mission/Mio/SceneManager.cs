@@ -10,6 +10,10 @@ namespace Obmelia.PlayScene.Mission
 
         public event Action OnSceneEnd;
 
+        // At night the player is in bed (the bedtime events play before the next day); the play scene is the event driver's
+        public bool IsSleeping => TimeManager.Instance != null && TimeManager.Instance.CurrentTime == TimeID.Night;
+        public UnityEngine.GameObject gameObject => EventManager.Instance != null ? EventManager.Instance.gameObject : null;
+
         public void EndScene() => OnSceneEnd?.Invoke();
 
         public ClearProgress GetClearProgress(SceneID sceneID) => sceneID switch

@@ -2,8 +2,6 @@ using System.Collections.Generic;
 using Cysharp.Threading.Tasks;
 using Obmelia.PlayScene.Event;
 using Obmelia.PlayScene.UI;
-using Obmelia.Screen;
-using Obmelia.Tutorial;
 using PelleTec.Data.SaveAndLoad;
 using PelleTec.UI.Screen;
 using PelleTec.Util;
@@ -12,7 +10,7 @@ using UnityEngine;
 
 namespace Obmelia.PlayScene.Mission.HeroineShiningObjectMission
 {
-public abstract class HeroineShiningObjectMission : MissionBase, IHeroineMission
+public abstract partial class HeroineShiningObjectMission : MissionBase, IHeroineMission
 {
     public MissionSummaryData _summaryData;
     public abstract CharacterID CharacterID { get; }
@@ -27,7 +25,7 @@ public abstract class HeroineShiningObjectMission : MissionBase, IHeroineMission
     /// 미설치된 반짝반짝 오브젝트를 필요한 그룹 갯수만큼 필터링된 목록
     /// </summary>
     public List<IShiningObject> OnStockShiningObjects { get; } = new();
-    public abstract List<(SpotID spotID, int sector)> ShiningObjectSpotSectors { get; }
+    public abstract List<(SpotID spot, int sector)> ShiningObjectSpotSectors { get; }
     public int IncreaseFavor => BaseIncreaseFavor + MissionFavor;
     public abstract int SetCount { get; }
     public abstract int BaseIncreaseFavor { get; }

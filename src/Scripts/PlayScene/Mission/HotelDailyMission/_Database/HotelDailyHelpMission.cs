@@ -7,8 +7,6 @@ using Obmelia.PlayScene.Event;
 using Obmelia.PlayScene.MiniGame;
 using Obmelia.PlayScene.UI;
 using Obmelia.SaveAndLoad;
-using Obmelia.Screen;
-using Obmelia.Tutorial;
 using PelleTec.Data;
 using PelleTec.Data.SaveAndLoad;
 using PelleTec.UI.Screen;
@@ -47,6 +45,7 @@ public class HotelDailyHelpMission : MissionBase, IDailyProcess
         }
     }
     public int GainGold => 2000;
+    public override int ProcessGoal => 1;
     public virtual List<DialogueData> StartDialogueDatas
     {
         get

@@ -20,6 +20,7 @@ public class HotelHelpMission : MissionBase
     public MiniGameID MiniGameID2;
     public const int MiniGameCount = 2;
     public const int GainGold = 3000;
+    public override int ProcessGoal => MiniGameCount;
     public override MissionSummaryData SummaryData => _summaryData;
     public override bool CanSet => true;
     public override RewardSlotData[] Rewards => new RewardSlotData[] {

@@ -91,6 +91,7 @@ namespace Obmelia.PlayScene
             }
             
             if (await DateManager.Instance.AskDate(CharacterID)) return;
+            if (await Mission.HeroineNeedItemMission.HeroineNeedItemMission.HandOver(CharacterID)) return;
             await Body.Interact();
         }
     }

@@ -3,14 +3,13 @@ using System.Linq;
 using System.Threading;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
-using Obmelia.Constant;
 using Obmelia.UI.String;
 using Sinari.Audio;
 using Sinari.UI;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
-using static Obmelia.Constant.CharacterConstant;
+using SH.UI;
 
 namespace Obmelia.PlayScene.Event
 {
@@ -93,7 +92,7 @@ namespace Obmelia.PlayScene.Event
                 return false;
             }
             
-            EventCharacter character = Character.GetChild(0).GetComponent<EventCharacter>();
+            EventCharacter character = _character.GetChild(0).GetComponent<EventCharacter>();
             
             character.gameObject.SetActive(true);
             
@@ -159,7 +158,7 @@ namespace Obmelia.PlayScene.Event
                 }
             }
             
-            EventCharacter character = Character.GetChild(0).GetComponent<EventCharacter>();
+            EventCharacter character = _character.GetChild(0).GetComponent<EventCharacter>();
             
             this.OnSit(null);
             this.AnalyzePlayerSpot(this.TargetSpot[1], PlayerSpot);
@@ -401,7 +400,7 @@ namespace Obmelia.PlayScene.Event
                     return;
                 }
 
-                EventCharacter character = this.Owner.Character.GetChild(0).GetComponent<EventCharacter>();
+                EventCharacter character = this.Owner._character.GetChild(0).GetComponent<EventCharacter>();
                 character.StatusIcon.Clear(CharacterID.Player, false);
                 
                 {

@@ -1,6 +1,6 @@
 using System;
 using System.Threading;
-using Character;
+using SceneManager = Obmelia.PlayScene.Mission.SceneManager;
 using Cysharp.Threading.Tasks;
 using Obmelia.UI.String;
 using Sinari.Audio;
@@ -127,7 +127,7 @@ namespace Obmelia.PlayScene.Event
                     return;
                 }
 
-                EventCharacter character = this.Owner.Character.GetChild(0).GetComponent<EventCharacter>();
+                EventCharacter character = this.Owner._character.GetChild(0).GetComponent<EventCharacter>();
                 character.StatusIcon.Clear(CharacterID.Player, false);
                 
                 {
@@ -197,7 +197,7 @@ namespace Obmelia.PlayScene.Event
                         }
 
                         Debug.Log(((EventID) root.EventID).ToString());
-                        if (root.EventID == (int) EventID.PlayerRoom1800)
+                        if ((int) root.EventID == (int) EventID.PlayerRoom1800)
                         {
                             return true;
                         }

@@ -1,19 +1,15 @@
 using System;
 using Cysharp.Threading.Tasks;
 using JetBrains.Annotations;
-using Obmelia.Global;
 using Obmelia.PlayScene.Mission.Deliver;
 using UnityEngine;
 using DG.Tweening;
 using ValvoMex.PlayScene;
 using ValvoMex.PlayScene.Dialogue;
 using ValvoMex.UI;
-using Obmelia.PlayScene.Player.Action;
 using UnityEngine.EventSystems;
 using Obmelia.PlayScene.Global;
-using Obmelia.PlayScene.Illustration;
 using Obmelia.PlayScene.Mission.Reward;
-using Obmelia.PlayScene.Player;
 using Obmelia.ProcessManager;
 
 namespace Obmelia.PlayScene.Mission
@@ -55,7 +51,7 @@ namespace Obmelia.PlayScene.Mission
 
             await UniTask.Delay(666);
             
-            Actor Yukari = ActorManager.instance.GetActor(CharacterID.Yukari, GlobalSpotID.ObmeliaShrine_Entrance);
+            var Yukari = ActorManager.instance.GetActor(CharacterID.Yukari, GlobalSpotID.ObmeliaShrine_Entrance);
             Yukari.animation.SetAnimation(ModelDirection.Left, AnimationName.idle, true);
             var eventData = EventManager.instance.eventData;
             eventData.SetCharacterIDs(CharacterID.Yukari);

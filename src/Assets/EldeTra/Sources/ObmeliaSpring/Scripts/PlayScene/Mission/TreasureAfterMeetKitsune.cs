@@ -1,14 +1,12 @@
 using System;
 using Cysharp.Threading.Tasks;
 using JetBrains.Annotations;
-using Obmelia.Global;
 using Obmelia.PlayScene.Mission.Deliver;
 using UnityEngine;
 using DG.Tweening;
 using ValvoMex.PlayScene;
 using ValvoMex.PlayScene.Dialogue;
 using ValvoMex.UI;
-using Obmelia.PlayScene.Player.Action;
 using UnityEngine.EventSystems;
 using Obmelia.PlayScene.Global;
 using Obmelia.PlayScene.Mission.Reward;

@@ -1,7 +1,6 @@
 using System;
 using Cysharp.Threading.Tasks;
 using JetBrains.Annotations;
-using Obmelia.Global;
 using Obmelia.PlayScene.Mission.Deliver;
 using UnityEngine;
 using DG.Tweening;
@@ -9,7 +8,6 @@ using System.Collections.Generic;
 using ValvoMex.PlayScene;
 using ValvoMex.PlayScene.Dialogue;
 using ValvoMex.UI;
-using Obmelia.PlayScene.Player.Action;
 using UnityEngine.EventSystems;
 using Obmelia.PlayScene.Global;
 using Obmelia.PlayScene.Mission.Reward;
@@ -34,7 +32,7 @@ namespace Obmelia.PlayScene.Mission
 
         public override bool Activate()
         {
-            return LayerManager.curLayer.data.spotManager.HideHideObject(SpotID.Village_10, HideObjectID.WoodFox);
+            return HideHideObject(SpotID.Village_10, HideObjectID.WoodFox);
         }
 
         public override bool Deactivate()
@@ -54,14 +52,14 @@ namespace Obmelia.PlayScene.Mission
 
         public override async UniTask Play()
         {
-            Map.Spot spot = MapManager.instance.map.GetSpot(SpotID.UeharaGarden_Entrance)!;
-            await LayerManager.curLayer.data.spotManager.UnfocusOtherSpots(spot);
+            var spot = MapManager.instance.map.GetSpot(SpotID.UeharaGarden_Entrance)!;
+            SpotManager.Instance?.HideCurrentSpot(); // the other spots leave focus
             PlayerManager.instance.player.TelPortInSpot(SpotID.UeharaGarden_Entrance, true);
             
             await InputedCameraManager.instance.EnterUeharaGarden(true);
 
             ActorManager.instance.CreateActor(CharacterID.Rokki, SpotID.UeharaGarden_Entrance, false, ModelDirection.Right, true);
-            Actor actor = ActorManager.instance.GetActor(CharacterID.Rokki);
+            var actor = ActorManager.instance.GetActor(CharacterID.Rokki);
            
             EventManager.instance.eventData.SetCharacterIDs(CharacterID.Rokki);
             EventManager.instance.eventData.SetPosition(0, CharacterPosition.Right);

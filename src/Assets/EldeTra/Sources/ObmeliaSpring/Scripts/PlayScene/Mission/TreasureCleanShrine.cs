@@ -1,12 +1,10 @@
 using Cysharp.Threading.Tasks;
 using JetBrains.Annotations;
-using Obmelia.Global;
 using Obmelia.PlayScene.Mission.Deliver;
 using UnityEngine;
 using ValvoMex.PlayScene;
 using ValvoMex.PlayScene.Dialogue;
 using ValvoMex.UI;
-using Obmelia.Global.PopupPanel;
 using Obmelia.PlayScene.MadFox;
 using Obmelia.PlayScene.Mission.Reward;
 using MoreMountains.Feedbacks;

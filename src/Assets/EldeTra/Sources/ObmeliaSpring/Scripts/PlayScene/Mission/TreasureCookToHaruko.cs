@@ -1,7 +1,6 @@
 using System;
 using Cysharp.Threading.Tasks;
 using JetBrains.Annotations;
-using Obmelia.Global;
 using Obmelia.PlayScene.Mission.Deliver;
 using ValvoMex.PlayScene;
 using ValvoMex.PlayScene.Dialogue;

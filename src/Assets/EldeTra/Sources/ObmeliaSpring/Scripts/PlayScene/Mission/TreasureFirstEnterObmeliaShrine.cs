@@ -1,7 +1,6 @@
 using System;
 using Cysharp.Threading.Tasks;
 using JetBrains.Annotations;
-using Obmelia.Global;
 using Obmelia.PlayScene.Mission.Deliver;
 using UnityEngine;
 using DG.Tweening;
@@ -9,7 +8,6 @@ using ValvoMex.PlayScene;
 using ValvoMex.PlayScene.Dialogue;
 using ValvoMex.UI;
 using Obmelia.GameTime;
-using Obmelia.PlayScene.Player.Action;
 using UnityEngine.EventSystems;
 using Obmelia.PlayScene.Global;
 using Obmelia.PlayScene.Mission.Reward;

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Cysharp.Threading.Tasks;
-using Data;
 using DG.Tweening;
 using Gpm.Ui;
 using NodeCanvas.DialogueTrees;
@@ -13,7 +12,7 @@ using UnityEngine.EventSystems;
 
 namespace Obmelia.PlayScene.Beach.MainSector.Julia
 {
-    public class Julia : SpotObject, ITimelyRefresh, IPointerEnterHandler, IPointerExitHandler, IPointerClickHandler
+    public partial class Julia : SpotObject, ITimelyRefresh, IPointerEnterHandler, IPointerExitHandler, IPointerClickHandler
     {
         private List<DialogueData> TalkDialogueData { get; set; }
 

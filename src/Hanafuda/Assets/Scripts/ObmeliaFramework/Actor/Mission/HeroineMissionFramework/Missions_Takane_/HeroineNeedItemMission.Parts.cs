@@ -71,6 +71,20 @@ namespace Obmelia.PlayScene.Mission.HeroineNeedItemMission
             CommonUIManager.Instance?.ShowNotice($"{MissionName}: {CharacterID.GetCharacterName()}");
         }
 
+        // A heroine clicked while her item mission runs takes the needed items the bag holds; the mission then completes if its goal is met.
+        // False: no such mission, or none of its remaining items held (she talks instead)
+        public static async UniTask<bool> HandOver(CharacterID characterID)
+        {
+            var mission = MissionManager.MissionCollection.OfType<HeroineNeedItemMission>()
+                .FirstOrDefault(m => m.CharacterID == characterID && MissionManager.IsRunning(m._id));
+            if (mission == null) return false;
+            var held = mission.CheckItems().Where(c => mission.RemainingItems.Exists(n => n.ItemID == c.item)).ToList();
+            if (held.Count == 0 && mission.RemainingItems.Count > 0) return false;
+            held.ForEach(c => mission.GiveItem(c.item));
+            await MissionManager.Instance.CompleteMission(mission._id);
+            return true;
+        }
+
         public void GuideLog(params string[] parts) => Debug.Log($"[Guide] {string.Join(" ", parts)}");
     }
 }
@@ -97,7 +111,7 @@ namespace Obmelia.PlayScene.Manager
     public enum PromptID { What, Rewrite }
 
     // The heroine missions' view of the play scene, answered by its managers
-    public static class OwnerScene
+    public static partial class OwnerScene
     {
         public static readonly MissionControl MissionController = new();
         public static readonly HeroineControl HeroineController = new();
@@ -186,7 +200,7 @@ namespace Obmelia.PlayScene.Manager
         }
     }
 
-    public static class DifficultyHandler
+    public static partial class DifficultyHandler
     {
         public static int CalcurateFavor(int baseFavor) => baseFavor;
     }

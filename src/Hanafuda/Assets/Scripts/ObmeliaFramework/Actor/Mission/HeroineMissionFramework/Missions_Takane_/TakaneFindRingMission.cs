@@ -2,11 +2,12 @@ using System;
 using System.Collections.Generic;
 using Cysharp.Threading.Tasks;
 using Obmelia.PlayScene.Manager;
+using HeroineID = Obmelia.CharacterID;
 using UnityEngine;
 
 namespace Obmelia.PlayScene.Mission.HeroineShiningObjectMission
 {
-    public class TakaneFindRingMission : HeroineShiningObjectMission
+    public partial class TakaneFindRingMission : HeroineShiningObjectMission
     {
         public CharacterPatternID _patternID;
         public const MissionID PrevMission = MissionID.Takane_Mackerel_Rice;

@@ -1,0 +1,8 @@
+namespace Obmelia.PlayScene.Mission.Deliver
+{
+    // A character's face in a scene
+    public enum CharacterEmotion
+    {
+        Normal, Cheerful,
+    }
+}

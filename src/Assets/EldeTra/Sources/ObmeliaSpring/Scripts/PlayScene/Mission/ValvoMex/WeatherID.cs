@@ -1,0 +1,8 @@
+namespace ValvoMex.PlayScene
+{
+    // The day's weather
+    public enum WeatherID
+    {
+        Sunny, Rain,
+    }
+}

@@ -1,0 +1,4 @@
+namespace Obmelia.PlayScene.Event
+{
+    public enum Hair { Day, Night }
+}

@@ -1,0 +1,15 @@
+using System;
+using Obmelia;
+
+namespace Sinari.UI
+{
+    // Where a spot of an event lies: the map spot and its sector
+    [Serializable]
+    public class SpotLocation
+    {
+        public SpotID Spot;
+        public int Sector;
+
+        public bool SameAs(SpotLocation other) => other != null && other.Spot == Spot && other.Sector == Sector;
+    }
+}

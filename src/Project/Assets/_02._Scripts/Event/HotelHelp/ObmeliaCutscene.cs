@@ -1,0 +1,8 @@
+// The black bars/fade of a cutscene
+public static class ObmeliaCutscene
+{
+    public static bool IsBlack { get; private set; }
+
+    public static void BlackStart() => IsBlack = true;
+    public static void BlackEnd() => IsBlack = false;
+}

@@ -1,0 +1,11 @@
+using DG.Tweening;
+
+// The player's figure walking in the cutscenes: its mover, its animation state and the cutscene moving it
+public class PlayerCharacter : MonoBehaviourSingleton<PlayerCharacter>
+{
+    public UnitController UnitController;
+    public readonly CharacterAnimatorState Animator = new();
+    public Sequence CutsceneSequence;
+
+    public void OnEnable() => UnitController ??= new UnitController(transform);
+}

@@ -1,0 +1,5 @@
+namespace Obmelia.Controller
+{
+    // Moments of a cutscene that the gallery notes
+    public enum SituationID { StartWaiting, BackRoom }
+}

@@ -1,0 +1,4 @@
+namespace PelleTec.Data
+{
+    public enum SpotParameterKeys { SubSpotData }
+}

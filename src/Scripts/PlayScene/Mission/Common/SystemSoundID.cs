@@ -1,0 +1,4 @@
+namespace PelleTec.UI.Simple
+{
+    public enum SystemSoundID { Popup1 }
+}

@@ -1,0 +1,5 @@
+namespace Obmelia.PlayScene
+{
+    // A heroine's standing images
+    public enum ImageID { Normal }
+}

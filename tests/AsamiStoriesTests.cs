@@ -1,0 +1,86 @@
+using Cysharp.Threading.Tasks;
+using Obmelia.PlayScene;
+using Obmelia.PlayScene.Event;
+using Sinari.UI;
+using Xunit;
+
+namespace Obmelia.Tests
+{
+    // Asami's Sinari stories: the favour 100 story at bedtime, the beer in the kitchen
+    public class AsamiStoriesTests
+    {
+        const string Next = "click Main/Canvas/TimeUI/NextTime";
+
+        static EventManager Events => EventManager.Instance;
+        static Sinari.UI.PlayerData Data => BasicData.PlayerDataActive;
+
+        static void Sleep(Host.Game game)
+        {
+            var time = TimeManager.Instance;
+            for (int i = 0; i < 10 && time.CurrentTime != TimeID.Night; i++) { game.Run(Next, "wait 2"); Read(game); }
+            game.Run(Next, "wait 4");
+            Read(game);
+        }
+
+        static void Read(Host.Game game)
+        {
+            for (int i = 0; i < 30 && ScenarioManager.Instance.IsPlaying; i++) game.Run("key Return", "wait 0.5");
+            game.Run("wait 4");
+        }
+
+        [Fact]
+        public void Favour100Story_PlaysAtBedtime_AndAsamiGoesBackToWork()
+        {
+            var game = TestHost.StartPlay();
+            Data.OwnGlobal.SetFlags(13, true);
+            Data.AsamiHeart3.Value = 100;
+            Sleep(game);
+
+            var ev = (StoryAsamiFavor100)Events._events[EventID.StoryAsamiFavor100];
+            Assert.Equal(EventState.Complete, Events.GetState(EventID.StoryAsamiFavor100));
+            Assert.Equal(101, Data.AsamiHeart3.Value);
+            Assert.Null(ev._eventSecondFloor.GetComponentInChildren<AsamiSecondFloor>(true));
+            Assert.NotNull(ev.Map.transform.GetChild(0).GetComponentInChildren<AsamiSecondFloor>(true));
+            Assert.False(ev._eventPlayerRoom.transform.GetChild(1).gameObject.activeSelf);
+            var asami = ev._character.GetChild(0).GetComponent<EventCharacter>();
+            Assert.Equal(new[] { SinariEnums.IconType.Work }, asami.StatusIcon.Icons[CharacterID.Asami]);
+        }
+
+        [Fact]
+        public void Favour100Story_WaitsForTheFirstStoryFlag()
+        {
+            var game = TestHost.StartPlay();
+            Data.OwnGlobal.SetFlags(13, false);
+            Data.AsamiHeart3.Value = 150;
+            Sleep(game);
+            Assert.Equal(EventState.None, Events.GetState(EventID.StoryAsamiFavor100));
+        }
+
+        [Fact]
+        public void BeerStory_WaitsForAsamiAtTheTable_ThenTheyDrinkInTheKitchen()
+        {
+            var game = TestHost.StartPlay();
+            Data.AsamiHeart3.Value = 0;
+            Events.ActivateEvent(EventID.StoryAsamiBeer);
+            Events.PlayEvent(EventID.StoryAsamiBeer).Forget();
+            game.Run("wait 1");
+            Read(game);
+            var ev = (StoryAsamiBeer)Events._events[EventID.StoryAsamiBeer];
+            Assert.Equal(EventState.Complete, Events.GetState(EventID.StoryAsamiBeer));
+            Assert.Equal(1, Data.AsamiHeart3.Value);
+            Assert.False(ev._playerSit.activeSelf);
+
+            CharacterManager.Instance.AsamiManager.SetSpot(SpotID.Home_Kitchen, 6, 0);
+            game.Run("wait 1", "click Main/Canvas/CommonUI/Popups/SelectionPopup/Content/Buttons/Yes", "click Main/Events/StoryAsamiBeer/Spot3");
+            Read(game);
+            Assert.Equal(3, ev.PlayerSpotIndex);
+            game.Run("wait 12");
+
+            Assert.True(ev._eventKitchen.activeSelf && ev._asami.activeSelf);
+            Assert.Equal(ev._realChair.transform, ev._beerAsamiInstance.transform.parent);
+            var figure = ev._character.GetChild(0).GetComponent<EventCharacter>();
+            Assert.Equal((SpotID.Home, 4), (figure.MetaData.Area, figure.MetaData.Sector));
+            Assert.Equal("4", Data.VolatileParam[6]);
+        }
+    }
+}

@@ -1,0 +1,87 @@
+using Obmelia.PlayScene;
+using Obmelia.PlayScene.Mission;
+using Xunit;
+
+namespace Obmelia.Tests
+{
+    // Hotel help (two hotel mini-games counted) and the daily hotel help (talks with the staff, daily reward)
+    public class HotelHelpTests
+    {
+        const string Next = "click Main/Canvas/TimeUI/NextTime";
+        const string Spot = "Main/Spots/Hotel";
+
+        static void Read(Host.Game game, int lines)
+        {
+            for (int i = 0; i < lines; i++) game.Run("wait 0.5", "key Return");
+            game.Run("wait 2");
+        }
+
+        // a new game: the hotel help missions start with the next time slot and play with the one after
+        static Host.Game StartHelp()
+        {
+            var game = TestHost.StartPlay();
+            game.Run(Next, "wait 2");
+            Read(game, 8);
+            game.Run(Next, "wait 2");
+            Read(game, 16);
+            return game;
+        }
+
+        static string State(Host.Game game) =>
+            $"help {MissionManager.GetState(MissionID.Hotel_Help)} daily {MissionManager.GetState(MissionID.Hotel_Daily_Help)} :: " + game.Run("look").Replace("\n", " | ");
+
+        [Fact]
+        public void HotelHelp_TwoHotelMiniGamesCleared_CompleteItAndPlayEndHotelHelp()
+        {
+            var game = StartHelp();
+            Assert.True(MissionManager.GetState(MissionID.Hotel_Help) == MissionState.Running, State(game));
+            game.Run("click Main/Canvas/MissionButton", "wait 1", "click Main/Canvas/MissionUI/Panel/Tabs/Hotel_HelpTab", "wait 1", "click Main/Canvas/MissionUI/Dim", "wait 1");
+            game.Run("click Main/Canvas/MapButton", "click Main/Canvas/MapUI/Hotel", "wait 1");
+
+            game.Run($"click {Spot}/Lobby/Carrier/Messy", "wait 2");
+            const string carrier = "Main/Canvas/HotelMiniGames/CleanCarrier/Content";
+            game.Run($"drag {carrier}/Red {carrier}/Slot0", $"drag {carrier}/Blue {carrier}/Slot0", $"drag {carrier}/Blue {carrier}/Slot1",
+                $"drag {carrier}/Green {carrier}/Slot2", "wait 8");
+            var help = (MissionBase)MissionManager.Instance.GetMission(MissionID.Hotel_Help);
+            Assert.True(help.DTO.MissionProcess == 1, State(game));
+
+            game.Run($"click {Spot}/Lobby/StaffRoomDoor", "wait 2", $"click {Spot}/StaffRoom/DishWasher/Opened", "wait 2");
+            game.Run("click Main/Canvas/MiniGames/RunDishWasher/Content/Cover", "wait 15");
+            game.Run("click Main/Canvas/RewardPopup/Panel/Content/Close", "wait 1");
+            Read(game, 4);
+
+            Assert.True(MissionManager.GetState(MissionID.Hotel_Help) == MissionState.Rewarded, State(game));
+            Assert.Equal(EventState.Complete, EventManager.LoadState(EventID.HotelHelpMain));
+        }
+    
+        [Fact]
+        public void DailyHelp_YesToTheStaffAndTheTalks_GiveTheDailyGold()
+        {
+            var game = StartHelp();
+            game.Run("click Main/Canvas/SimpleU_Panel/Yes", "wait 1", "click Main/Canvas/QuestPanel/Next", "wait 1");
+            game.Run("click Main/Canvas/MapButton", "click Main/Canvas/MapUI/Hotel", "wait 1");
+            int gold = CostManager.Instance.GetHaveAmount(CostID.Gold);
+
+            for (int talk = 0; talk < 3; talk++)
+            {
+                game.Run($"click {Spot}/Lobby/HotelStaff", "wait 1");
+                Read(game, 6);
+            }
+            game.Run("click Main/Canvas/RewardPopup/Panel/Content/Close", "wait 1");
+
+            Assert.True(MissionManager.GetState(MissionID.Hotel_Daily_Help) == MissionState.Rewarded, State(game));
+            Assert.Equal(gold + 2000, CostManager.Instance.GetHaveAmount(CostID.Gold));
+        }
+    
+        [Fact]
+        public void Staff_WithNoHelpTalkWaiting_OnlySaysTheyAreBusy()
+        {
+            var game = TestHost.StartPlay();
+            game.Run("click Main/Canvas/MapButton", "click Main/Canvas/MapUI/Hotel", "wait 1");
+            var screen = game.Run($"click {Spot}/Lobby/HotelStaff", "look");
+
+            Assert.Contains("HotelStaff.Busy", screen);
+            Assert.Equal(EventState.None, EventManager.LoadState(EventID.HotelHelpMission));
+        }
+    }
+}

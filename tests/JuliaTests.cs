@@ -1,0 +1,115 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Obmelia.PlayScene;
+using Obmelia.PlayScene.Beach.MainSector;
+using UnityEngine;
+using Xunit;
+using JuliaNpc = Obmelia.PlayScene.Beach.MainSector.Julia.Julia;
+
+namespace Obmelia.Tests
+{
+    public class JuliaTests : IDisposable
+    {
+        const string Julia = "Main/Spots/Beach/MainSector/Julia";
+        const string Dialogue = "Main/Canvas/CommonUI/DialogueUI";
+
+        static GameManager.PlayCharacter Player => GameManager.Instance.Play.Player;
+
+        // The talk draw of a click is set by each test and put back after it
+        readonly List<(int index, float percent)> _talkDraw = DataManager.Instance.Play.Rand.JuliaStartTalkRand.Entries;
+        readonly (int index, float percent)[] _tableDraw = DataManager.Instance.Play.Rand.JuliaStartTalkRand.Entries.ToArray();
+
+        public void Dispose()
+        {
+            _talkDraw.Clear();
+            _talkDraw.AddRange(_tableDraw);
+        }
+
+        // The beach from a new game; a click draws the given talk (0: a new talk, JuliaInsight: only a look)
+        Host.Game AtBeach(int talk = 0)
+        {
+            Singleton<GameManager>._instance = null;
+            var game = TestHost.StartPlay();
+            game.Run("click Main/Canvas/MapButton", "click Main/Canvas/MapUI/Beach", "wait 2");
+            _talkDraw.RemoveAll(entry => entry.index != talk);
+            return game;
+        }
+
+        // Clicks through the story scenes that play (the opening, the mission's scenes)
+        static void Read(Host.Game game)
+        {
+            for (int i = 0; i < 30 && ScenarioManager.Instance.IsPlaying; i++) game.Run("key Return", "wait 0.5");
+            game.Run("wait 2");
+        }
+
+        [Fact]
+        public void Click_SunscreenTouchThenHerTalk_PlayerFreeAfter()
+        {
+            var game = AtBeach();
+            var julia = Host.Game.Require(Julia).GetComponent<JuliaNpc>();
+            game.Run($"click {Julia}", "wait 4");
+            Assert.Contains("Oh, it's you again", Host.Game.Look());
+            Assert.Equal(InteractType.Towel, Player.LastInteract);
+            Assert.Equal(3, julia.TalkDialogueDatas.Count);
+            Assert.Equal((int)DataID.Julia, Player.InteractTargetID);
+
+            game.Run($"click {Dialogue}", "wait 1", $"click {Dialogue}", "wait 1", $"click {Dialogue}", "wait 1");
+            Assert.False(CommonUIManager.Instance._dialogueUI.IsOpened);
+            Assert.Equal(CharacterState.Normal, Player.State);
+            Assert.Equal(2, julia.TalkDialogueDatas.Count); // the talk used up its first line
+        }
+
+        [Fact]
+        public void JuliaStart_HerInsightEndsTheMissionAndOpensHerIntroduction()
+        {
+            var game = AtBeach();
+            var missions = MissionManager.Instance;
+            missions.SetMissionState(MissionID.LightHouseCleaning, MissionState.Rewarded);
+            missions.TimelyProcess();
+            Assert.True(MissionManager.IsRunning(MissionID.Julia_Start));
+
+            game.Run($"click {Julia}", "wait 2");
+            Read(game);
+            Assert.Equal(MissionState.Rewarded, MissionManager.GetState(MissionID.Julia_Start));
+            Assert.False(Host.Game.Require(Julia).GetComponent<JuliaNpc>().Interactable);
+            missions.TimelyProcess();
+            Assert.True(MissionManager.IsRunning(MissionID.Julia_Introduce));
+        }
+
+        [Fact]
+        public void FirstMeetSunscreenFlag_PlaysTheLoverTalkOnce()
+        {
+            var game = AtBeach();
+            var intro = GameManager.Instance.Total.IntroChecker;
+            intro.SetIFlag((int)IntroType.Play_033_Beach, (int)BeachFlagID.JuliaFirstMeetSunscreen);
+            game.Run($"click {Julia}", "wait 4");
+            Assert.Contains("helped me with the sunscreen", Host.Game.Look());
+            Assert.Contains(nameof(GameManager.MissionSteps.HavePlayerLover), GameManager.Instance.Play.MissionTransitioner._steps);
+            Assert.False(intro.GetIFlag((int)IntroType.Play_033_Beach, (int)BeachFlagID.JuliaFirstMeetSunscreen));
+        }
+
+        [Fact]
+        public void LookOnlyDraw_SheTalksWithoutTheSunscreen()
+        {
+            var game = AtBeach((int)JuliaTextType.JuliaInsight);
+            game.Run($"click {Julia}", "wait 4");
+            Assert.Null(Player.LastInteract);
+            Assert.Contains("Oh, it's you again", Host.Game.Look());
+        }
+
+        [Fact]
+        public void WhilePlayerIsBusy_SheIsHiddenAtTheNextRefreshAndClicksDoNothing()
+        {
+            var game = AtBeach();
+            var julia = Host.Game.Require(Julia).GetComponent<JuliaNpc>();
+            Player.State = CharacterState.Interact;
+            julia.RefreshTimely();
+            Assert.False(julia.Interactable);
+            julia.OnPointerClick(null);
+            game.Run("wait 2");
+            Assert.False(CommonUIManager.Instance._dialogueUI.IsOpened);
+            Assert.False(julia.gameObject.activeSelf);
+        }
+    }
+}

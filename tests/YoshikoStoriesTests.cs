@@ -1,0 +1,148 @@
+using Obmelia.PlayScene;
+using Obmelia.PlayScene.Event;
+using Xunit;
+
+namespace Obmelia.Tests
+{
+    // The events led by highlights: meeting Yoshiko on day 21, her ring on day 22, Takane's morning yoga at the shrine
+    public class YoshikoStoriesTests
+    {
+        const string Dialogue = "click Main/Canvas/CommonUI/DialogueUI";
+        const string Marker = "Main/Canvas/MapUI/EventSpot";
+
+        static EventManager Events => EventManager.Instance;
+
+        static Host.Game Start(int day)
+        {
+            var game = TestHost.StartPlay();
+            TimeManager.Instance.CurrentDay = day;
+            return game;
+        }
+
+        // By the town map; a spot the town does not hold yet only announces the entry
+        static void Enter(Host.Game game, SpotID spot)
+        {
+            if (MapUIManager.Instance._spotMarkers.ContainsKey(spot)) game.Run("click Main/Canvas/MapButton", $"click Main/Canvas/MapUI/{spot}");
+            else SpotManager.Instance._onSpotEnter.OnNext(spot);
+            game.Run("wait 2");
+        }
+
+        static void ToShrine(Host.Game game) => Enter(game, SpotID.Shrine);
+
+        static string Complete(EventID id) => $"click {Host.Game.PathOf(Events._events[id].gameObject)}/Complete";
+
+        // The town map shows the event spot; a click on it starts the event's lines
+        static void ClickEventSpot(Host.Game game) => game.Run("click Main/Canvas/MapButton", "wait 0.5", $"click {Marker}", "wait 1");
+
+        static void Read(Host.Game game, int lines)
+        {
+            for (int i = 0; i < lines; i++) game.Run(Dialogue, "wait 0.5");
+            game.Run("wait 2");
+        }
+
+        static void SetFavor(CharacterID id, int favor)
+        {
+            var data = DataRepositoryManager.Instance.GetCharacterData(id);
+            data.Affection = favor;
+            DataRepositoryManager.Instance.UpdateCharacterData(data);
+        }
+
+        [Fact]
+        public void FirstMeetYoshiko_OnDay21TheShrineEventSpotPlaysItAndItCompletes()
+        {
+            var game = Start(21);
+            ToShrine(game);
+            Assert.True(Events.IsActivated(EventID.FirstMeetYoshiko));
+
+            ClickEventSpot(game);
+            Assert.True(Host.Game.Require($"{Marker}/Highlight").activeSelf);
+            Assert.Contains("Obmelia-2615", Host.Game.Look());
+            Read(game, 6);
+            Assert.Equal(SpotID.Shrine, GameCache.Instance.HeroineSpotID);
+            Assert.Equal(SpotID.Shrine, GameCache.Instance.CharacterSpotData[CharacterID.Yoshiko].BackupSpotID);
+
+            game.Run(Complete(EventID.FirstMeetYoshiko), "wait 1");
+            Assert.Equal(EventState.Complete, Events.GetState(EventID.FirstMeetYoshiko));
+            Assert.False(Events.IsActivated(EventID.FirstMeetYoshiko));
+        }
+
+        [Fact]
+        public void YoshikoGiveRing_OnDay22AfterTheMeetingGivesTheRingAndTimeGoesOn()
+        {
+            var game = Start(22);
+            EventManager.SaveState(EventID.FirstMeetYoshiko, EventState.Complete);
+            EventManager.SaveState(EventID.TakaneShowField, EventState.Complete);
+            ToShrine(game);
+            Assert.True(Events.IsActivated(EventID.YoshikoGiveRing));
+            var time = TimeManager.Instance.CurrentTime;
+
+            ClickEventSpot(game);
+            Assert.Contains("Obmelia-2781", Host.Game.Look());
+            Read(game, 6);
+
+            Assert.Equal(time + 1, TimeManager.Instance.CurrentTime);
+            game.Run(Complete(EventID.YoshikoGiveRing), "wait 1");
+            Assert.Equal(EventState.Complete, Events.GetState(EventID.YoshikoGiveRing));
+        }
+
+        [Fact]
+        public void YoshikoGiveRing_WaitsForTheMeetingWithYoshiko()
+        {
+            var game = Start(22);
+            EventManager.SaveState(EventID.TakaneShowField, EventState.Complete);
+            ToShrine(game);
+            Assert.False(Events.IsActivated(EventID.YoshikoGiveRing));
+        }
+
+        [Fact]
+        public void StoryTakaneYoga_InTheMorningAtTheShrineWithFavour30PlaysAndSendsTakaneHome()
+        {
+            var game = Start(2);
+            SetFavor(CharacterID.Takane, 30);
+            ToShrine(game);
+            Assert.True(Events.IsActivated(EventID.StoryTakaneYoga));
+
+            ClickEventSpot(game);
+            Read(game, 4);
+            Assert.Contains("Yuki-32", Host.Game.Look());
+            Read(game, 4);
+            Assert.Contains("DB/Obmelia-487", Host.Game.Look());
+            Read(game, 13);
+
+            game.Run(Complete(EventID.StoryTakaneYoga), "wait 1");
+            Assert.Equal(EventState.Complete, Events.GetState(EventID.StoryTakaneYoga));
+            Assert.Equal(SpotID.LivingRoom_Idle, GameCache.Instance.TakaneSpotID);
+        }
+
+        [Fact]
+        public void StoryTakaneYoga_WaitsWithoutFavourOrAwayFromTheShrine()
+        {
+            var game = Start(2);
+            SetFavor(CharacterID.Takane, 29);
+            ToShrine(game);
+            Assert.False(Events.IsActivated(EventID.StoryTakaneYoga));
+
+            SetFavor(CharacterID.Takane, 30);
+            Enter(game, SpotID.Home);
+            Assert.False(Events.IsActivated(EventID.StoryTakaneYoga));
+            game.Run("click Main/Canvas/MapButton", "wait 0.5");
+            Assert.False(Host.Game.Require($"{Marker}/Highlight").activeSelf);
+        }
+
+        [Fact]
+        public void FirstMeetYoshiko_MissedOnItsDayLeavesOnlyTheHintAtTheEventSpot()
+        {
+            var game = Start(21);
+            ToShrine(game);
+            Assert.True(Events.IsActivated(EventID.FirstMeetYoshiko));
+
+            TimeManager.Instance.CurrentDay = 22;
+            game.Run("click Main/Canvas/TimeUI/NextTime", "wait 2");
+            Assert.False(Events.IsActivated(EventID.FirstMeetYoshiko));
+
+            ClickEventSpot(game);
+            Assert.Contains(TextController.Key(0, 3), Host.Game.Look());
+            Assert.NotEqual(EventState.Complete, Events.GetState(EventID.FirstMeetYoshiko));
+        }
+    }
+}
