@@ -212,6 +212,9 @@ namespace Obmelia.Host
             BuildJulia(parts);
             BuildHotelHelp(parts);
             BuildShiningObjects(parts);
+            BuildFirstBeachEnter(parts);
+            BuildTalkEvents(parts);
+            BuildInsectSpray(parts);
             root.SetActive(true);
         }
 
@@ -259,6 +262,9 @@ namespace Obmelia.Host
         static partial void BuildJulia(PlayParts parts);
         static partial void BuildHotelHelp(PlayParts parts);
         static partial void BuildShiningObjects(PlayParts parts);
+        static partial void BuildFirstBeachEnter(PlayParts parts);
+        static partial void BuildTalkEvents(PlayParts parts);
+        static partial void BuildInsectSpray(PlayParts parts);
 
         #endregion
 

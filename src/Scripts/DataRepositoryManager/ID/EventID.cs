@@ -17,5 +17,8 @@ namespace Obmelia
         StoryTakaneYoga, YoshikoGiveRing,
         StoryAsamiFavor100, StoryAsamiBeer, EventAsamiSearch,
         TreasureEvent01_1, TreasureEvent01_2,
+        StartInsectSprayGet,
+        FIRST_BEACH_ENTER,
+        AsamiTalkEvent1, MioTalkEvent1, TakaneTalkEvent1,
     }
 }

@@ -97,7 +97,7 @@ namespace Obmelia.PlayScene.Event
                 await Env.Game.Character.AddVitarity(CharacterID, IncreaseVitalityAmount);
 
                 await Env.Game.MessageWindow.SetActive(false);
-                await Vertex.CategoryController.CurrentCategoryScroll.SetPlayerInteractive(true);
+                Vertex.CategoryController.CurrentCategoryScroll.SetPlayerInteractive(true);
 
                 break;
 
@@ -162,7 +162,7 @@ namespace Obmelia.PlayScene.Event
         public async UniTask nmv()
         {
 
-            DialogueData[] tal = EndDialogueDatas.ToArray();
+            DialogueData[] tal = EndDialogueDatas?.ToArray() ?? new DialogueData[0];
             DialogueData[] narrationData = new DialogueData[]
            {
               new DialogueData(Narration,CharacterID.None ,HalfBody)
@@ -170,7 +170,7 @@ namespace Obmelia.PlayScene.Event
             await Env.Game.View.Title.TitleLogoDownAnim.DOLocalMoveY(-750,0.7f).SetEase(Ease.OutSine);
             await Env.Game.View.Title.TitleLogoRootCanvasGroup.DOFade(0,0.7f);
 
-            _dialogueView = new GPM.DialogueView.DialogueViewModel(tal, narrationData, Env.Game.View.Dialogue.DialogueRoot.Instance);
+            _dialogueView = Env.Game.View.Dialogue.DialogueRoot.Instance.GetComponent<GPM.DialogueView.DialogueViewModel>().Bind(tal, narrationData);
             
             
             await _dialogueView.Open();
@@ -183,7 +183,7 @@ namespace Obmelia.PlayScene.Event
 
                 Env.Game.Bgm.Play(Env.BgmParam.BgmID.BGM_park_day, true);
             
-            Env.Game.View.Playground.PlaygroundContainer.Instance.transform.localPosition = new Vector3(0, -1144.996f, 0);
+            Env.Game.View.Playground.PlaygroundContainer.Instance.Move(new Vector3(0, -1144.996f, 0));
 
             Env.Game.View.PlayScene.AllFadeBlack.Instance.Close();
             Env.Game.Cut.CutInitialPlayground.InitialPlayground(3f);
@@ -195,7 +195,7 @@ namespace Obmelia.PlayScene.Event
         }
         public void nmx()
         {
-            Env.Game.View.PlayScene.Notify.NotifyGroup.Instance._root.SetActive(true);
+            Env.Game.View.PlayScene.NotifyGroup.Instance.IsShown = true;
         }
     }
 }

@@ -1,26 +1,17 @@
 using DG.Tweening;
 using Obmelia.Controller;
-using Obmelia.Effect;
 using Obmelia.PlayScene.Beach;
-using Obmelia.ResourceIO;
-using Obmelia.Sight;
 using Obmelia.UI;
 using Cysharp.Threading.Tasks;
 using System;
 using System.Threading;
-using TranslucentImageSource = LeTai.Asset.TranslucentImage.TranslucentImageSource;
 using UnityEngine;
 using static CommonAction;
 using static DG.Tweening.DOTweenModuleUnityVersion;
 using static GameManager;
 using static ObmeliaCutscene;
-using static MessageUtil;
-using static MessageWindow;
-using static NodeWithExit;
 using static PlayerCharacter;
-using static BeachCharacter;
 using static BeachController;
-using Obmelia.EventAsset;
 
 namespace Obmelia.PlayScene.Event
 {

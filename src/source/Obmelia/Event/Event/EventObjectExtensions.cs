@@ -14,5 +14,7 @@ namespace Obmelia.PlayScene.Event
         }
 
         public static void Log(this string message) => Debug.Log(message);
+
+        public static void Destroy(this GameObject gameObject) => Object.Destroy(gameObject);
     }
 }

@@ -14,7 +14,7 @@ namespace Obmelia
     // The play scene's services as the treasure events call them
     public static partial class Env
     {
-        public static class Game
+        public static partial class Game
         {
             // An event session starts and ends with the player's input handed back and no scene objects held
             public static void Initialize() => Terminate();
@@ -81,7 +81,7 @@ namespace Obmelia
                 }
             }
 
-            public static class Bgm
+            public static partial class Bgm
             {
                 public const float FadeSeconds = 0.5f;
 
@@ -174,15 +174,15 @@ namespace Obmelia
             // The heroine of the scene speaks the event's lines, standing in the given pose
             public static class GalleryController
             {
-                public static (CharacterID who, Character.SpotID pose) Speaker { get; private set; }
+                public static (CharacterID who, Env.Character.SpotID pose) Speaker { get; private set; }
 
-                public static UniTask OpenSaveGallery2(EventID eventID, CharacterID characterID, Character.SpotID pose, bool _isOpenOnly = false)
+                public static UniTask OpenSaveGallery2(EventID eventID, CharacterID characterID, Env.Character.SpotID pose, bool _isOpenOnly = false)
                 {
                     Speaker = (characterID, pose);
                     return _isOpenOnly ? UniTask.CompletedTask : Event.Talk.Difficulty(eventID);
                 }
 
-                public static UniTask ReopenSaveGallery(EventID eventID, CharacterID characterID, Character.SpotID pose) => OpenSaveGallery2(eventID, characterID, pose);
+                public static UniTask ReopenSaveGallery(EventID eventID, CharacterID characterID, Env.Character.SpotID pose) => OpenSaveGallery2(eventID, characterID, pose);
             }
 
             // The scene objects that follow the time of day, refreshed for the event and let go after it
@@ -246,7 +246,7 @@ namespace Obmelia
                 public static readonly Dictionary<OneShotSoundID, AudioClip> _clips = new();
             }
 
-            public static class Cut
+            public static partial class Cut
             {
                 public static CutState State { get; private set; }
                 public static void SetCutState(CutState state) => State = state;
@@ -260,7 +260,7 @@ namespace Obmelia
             }
 
             // The play screen's panels, closed when the treasure scene leaves for the playground
-            public static class View
+            public static partial class View
             {
                 public class Panel<T> where T : new()
                 {
@@ -272,7 +272,7 @@ namespace Obmelia
 
                 public static class Sort { public class SortWindow : Panel<SortWindow> { } }
 
-                public static class PlayScene
+                public static partial class PlayScene
                 {
                     public class LoupeImage : Panel<LoupeImage> { }
 

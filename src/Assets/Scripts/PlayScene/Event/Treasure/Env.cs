@@ -58,7 +58,7 @@ namespace Obmelia
 
         public static class BgmParam
         {
-            public enum BgmID { None, BGM_Hano_27, BGM_Hano_A_28 }
+            public enum BgmID { None, BGM_Hano_27, BGM_Hano_A_28, BGM_park_day }
         }
 
         public static class LayerCore
@@ -84,7 +84,7 @@ namespace Obmelia
             }
         }
 
-        public static class Save
+        public static partial class Save
         {
             public static class General
             {
@@ -92,7 +92,7 @@ namespace Obmelia
                 public static int _sleepCount => TimeManager.Instance != null ? TimeManager.Instance.CurrentDay - 1 : 0;
             }
 
-            public static class EventSave
+            public static partial class EventSave
             {
                 public static void CompleteTreasureEvent(EventID eventID)
                 {

@@ -8,16 +8,16 @@ using UnityEngine;
 namespace Obmelia
 {
     // The treasure events' short names for the scene: which scene plays, the heroines, the category views and the ground scroll
-    public static class Vertex
+    public static partial class Vertex
     {
         public static class SceneManager
         {
             public static bool IsPlayScene => PlayManager.Instance != null && GallerySceneHandler.Instance == null;
         }
 
-        public static class CharacterService
+        public static partial class CharacterService
         {
-            public class Service
+            public partial class Service
             {
                 // the heroines' standing favour bubbles go back to plain
                 public UniTask RemoveAllLikeabilityResidentMessage()

@@ -11,6 +11,9 @@ namespace Sinari.UI
 
         [SerializeField] public Image _cover;
 
+        // The player's input is held (a window or a fade has it)
+        public bool CurInputState;
+
         public Sequence FadeInSequence()
         {
             var sequence = DOTween.Sequence();

@@ -20,6 +20,9 @@ namespace Sinari.UI
             if (Instance == this) Instance = null;
         }
 
+        // The window of the given kind (the balloon over a figure plays its numbered lines like the dialog)
+        public SinariDialog GetPanel(SinariEnums.UIID id) => Dialog;
+
         public void CreateWarningDialog(bool defaultYes) => WarningDialog.Open(_warningText, defaultYes).Forget();
     }
 }

@@ -9,9 +9,11 @@ namespace Sinari.UI
         public bool IsOpen;
         public string Label;
 
-        public SinariDialog Create(SinariEnums.CharacterID speaker, string id)
+        public SinariDialog Create(SinariEnums.CharacterID speaker, string id) => Create(speaker, "Dialog", id);
+
+        public SinariDialog Create(SinariEnums.CharacterID speaker, string kind, string id)
         {
-            Label = $"Dialog_{id}";
+            Label = $"{kind}_{id}";
             IsOpen = true;
             Run().Forget();
             return this;

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using Obmelia;
 using Obmelia.Controller;
 using Obmelia.PlayScene;
 
@@ -24,5 +25,23 @@ public static class CommonAction
     public static void TriggerGalleryNotification(SituationID situationID)
     {
         if (!GallerySituations.Contains(situationID)) GallerySituations.Add(situationID);
+    }
+
+    // the player goes to the spot (nothing when already there)
+    public static void SpotEnter(SpotID spotID)
+    {
+        if (SpotManager.Instance != null && SpotManager.Instance.CurrentSpot != spotID) SpotManager.Instance.Enter(spotID);
+    }
+
+    // the current spot's objects take the present time again after a cutscene moved them
+    public static void SetupResource()
+    {
+        if (SpotManager.Instance == null || !SpotManager.Instance._spots.TryGetValue(SpotManager.Instance.CurrentSpot, out var spot) || spot == null) return;
+        foreach (var refresh in spot.GetComponentsInChildren<ITimelyRefresh>(true)) refresh.RefreshTimely();
+    }
+
+    public static void RefreshSpotTimeDisplay()
+    {
+        foreach (var timeUI in UnityEngine.Object.FindObjectsByType<TimeUI>(UnityEngine.FindObjectsInactive.Include, UnityEngine.FindObjectsSortMode.None)) timeUI.ApplyPlayData();
     }
 }

@@ -1,8 +1,14 @@
+using Cysharp.Threading.Tasks;
+
 // The black bars/fade of a cutscene
 public static class ObmeliaCutscene
 {
     public static bool IsBlack { get; private set; }
 
     public static void BlackStart() => IsBlack = true;
-    public static void BlackEnd() => IsBlack = false;
+    public static UniTask BlackEnd()
+    {
+        IsBlack = false;
+        return UniTask.CompletedTask;
+    }
 }

@@ -7,5 +7,7 @@ public class PlayerCharacter : MonoBehaviourSingleton<PlayerCharacter>
     public readonly CharacterAnimatorState Animator = new();
     public Sequence CutsceneSequence;
 
+    public void SetWorldPosition(UnityEngine.Vector3 position) => transform.position = position;
+
     public void OnEnable() => UnitController ??= new UnitController(transform);
 }

@@ -1,5 +1,5 @@
 namespace Obmelia.Controller
 {
     // Moments of a cutscene that the gallery notes
-    public enum SituationID { StartWaiting, BackRoom }
+    public enum SituationID { StartWaiting, BackRoom, LapTop_01 }
 }

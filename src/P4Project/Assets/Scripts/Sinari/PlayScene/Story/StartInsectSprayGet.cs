@@ -8,7 +8,6 @@ using Obmelia.PlayScene.Ride;
 using Sinari.UI;
 using UnityEngine;
 using UnityEngine.SceneManagement;
-using static Obmelia.Constant.AudioConstant;
 
 namespace Obmelia.PlayScene.Event
 {
@@ -52,7 +51,7 @@ namespace Obmelia.PlayScene.Event
                 return false;
             }
             
-            EventCharacter character = Character.GetChild(0).GetComponent<EventCharacter>();
+            EventCharacter character = _character.GetChild(0).GetComponent<EventCharacter>();
             character.MetaData.Area = BasicData.SpotToAreaLoad(this.TargetSpot[1].Location.Spot);
             character.MetaData.Sector = this.TargetSpot[1].Location.Sector;
 
@@ -97,7 +96,7 @@ namespace Obmelia.PlayScene.Event
                     continue;
                 }
                 
-                BasicData.PlayerData active = BasicData.PlayerDataActive;
+                var active = BasicData.PlayerDataActive;
 
                 if (active.OwnPicture.GetFlags(5)
                     && active.OwnPicture.GetFlags(6)
@@ -177,8 +176,8 @@ namespace Obmelia.PlayScene.Event
             CharacterDefaultPosOrder cdp = Map.GetComponent<CharacterDefaultPosOrder>();
             
             // 魔王達:遊園地再訪n回目を参考に・・・
-            List<CharacterDefaultPos> cdpList = cdp.GetPeopleDefaultPos(this.TargetSpot.Sector);
-            while (cdp.GetPeopleDefaultPos(this.TargetSpot.Sector) != null && cdpList.Count != 0)
+            List<CharacterDefaultPos> cdpList = cdp.GetPeopleDefaultPos(this.TargetSpot[0].Location.Sector);
+            while (cdp.GetPeopleDefaultPos(this.TargetSpot[0].Location.Sector) != null && cdpList.Count != 0)
             {
                 cdpList.First().HasChange = false;
                 cdpList.Remove(cdpList.First());
@@ -191,10 +190,10 @@ namespace Obmelia.PlayScene.Event
 
             this._eventBeach.transform.GetChild(0).gameObject.SetActive(true);
 
-            Character.GetChild(0).gameObject.SetActive(true);
+            _character.GetChild(0).gameObject.SetActive(true);
 
-            BasicData.PlayerData active = BasicData.OwnerProperty.PlayerDataActive;
-            EventCharacter character = Character.GetChild(0).GetComponent<EventCharacter>();
+            var active = BasicData.PlayerDataActive;
+            EventCharacter character = _character.GetChild(0).GetComponent<EventCharacter>();
 
             if (active.Charcter.GetFlags(7) && character.SpriteChangeLib.IsExistCoordinateKey("ChainMan"))
             {
@@ -293,7 +292,7 @@ namespace Obmelia.PlayScene.Event
                     int value6 = BasicData.SpotToIDLoad(num2, num);
                     
                     if (saveStates[value6] == SinariEnums.ActionState.Busy
-                        || (num < 40 && BasicData.PlayerData.GetAbilityValue(level)[27]))
+                        || (num < 40 && Sinari.UI.PlayerData.GetAbilityValue(level)[27]))
                     {
                         BasicData.PlayerDataActive.OwnGlobal.AcceptBusyEvent = true;
                     }
@@ -301,7 +300,7 @@ namespace Obmelia.PlayScene.Event
             }
             #endregion
 
-            (cdp.InitPeopleDefaultPos[cdp.GetDefaultPosOrderPriority(this.TargetSpot.Sector)]
+            (cdp.InitPeopleDefaultPos[cdp.GetDefaultPosOrderPriority(this.TargetSpot[0].Location.Sector)]
                 .Single(other => other.TargetCharacter == this.TargetSpot[1].Location.CharacterID) as CharacterDefaultPos)
                 .RewriteTargetSpot = this.TargetSpot[2];
             
