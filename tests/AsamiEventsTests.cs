@@ -19,13 +19,6 @@ namespace Obmelia.Tests
         static EventManager Events => EventManager.Instance;
         static Option.AsamiEventFlags Flags => Option.SaveData.SaveAsamiEvent;
 
-        // Clicks through the scenario that plays (the shrine treasure story starts on the first time slot)
-        static void Read(Host.Game game)
-        {
-            for (int i = 0; i < 30 && ScenarioManager.Instance.IsPlaying; i++) game.Run("key Return", "wait 0.5");
-            game.Run("wait 2");
-        }
-
         static T Play<T>(Host.Game game, EventID id, float seconds) where T : MonoBehaviourEventBase
         {
             Events.PlayEvent(id).Forget();
@@ -123,7 +116,7 @@ namespace Obmelia.Tests
             fish.CatchAmount = 1;
             DataRepositoryManager.Instance.UpdateFishingData(fish);
             game.Run(Next, "wait 2");
-            Read(game);
+            game.ReadScenario();
             Assert.True(MissionManager.IsRunning(MissionID.Takane_Fish_Bowl));
 
             var mission = (TakaneFishBowlMission)missions.GetMission(MissionID.Takane_Fish_Bowl);

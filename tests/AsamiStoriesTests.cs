@@ -17,15 +17,9 @@ namespace Obmelia.Tests
         static void Sleep(Host.Game game)
         {
             var time = TimeManager.Instance;
-            for (int i = 0; i < 10 && time.CurrentTime != TimeID.Night; i++) { game.Run(Next, "wait 2"); Read(game); }
+            for (int i = 0; i < 10 && time.CurrentTime != TimeID.Night; i++) { game.Run(Next, "wait 2"); game.ReadScenario(4); }
             game.Run(Next, "wait 4");
-            Read(game);
-        }
-
-        static void Read(Host.Game game)
-        {
-            for (int i = 0; i < 30 && ScenarioManager.Instance.IsPlaying; i++) game.Run("key Return", "wait 0.5");
-            game.Run("wait 4");
+            game.ReadScenario(4);
         }
 
         [Fact]
@@ -64,7 +58,7 @@ namespace Obmelia.Tests
             Events.ActivateEvent(EventID.StoryAsamiBeer);
             Events.PlayEvent(EventID.StoryAsamiBeer).Forget();
             game.Run("wait 1");
-            Read(game);
+            game.ReadScenario(4);
             var ev = (StoryAsamiBeer)Events._events[EventID.StoryAsamiBeer];
             Assert.Equal(EventState.Complete, Events.GetState(EventID.StoryAsamiBeer));
             Assert.Equal(1, Data.AsamiHeart3.Value);
@@ -72,7 +66,7 @@ namespace Obmelia.Tests
 
             CharacterManager.Instance.AsamiManager.SetSpot(SpotID.Home_Kitchen, 6, 0);
             game.Run("wait 1", "click Main/Canvas/CommonUI/Popups/SelectionPopup/Content/Buttons/Yes", "click Main/Events/StoryAsamiBeer/Spot3");
-            Read(game);
+            game.ReadScenario(4);
             Assert.Equal(3, ev.PlayerSpotIndex);
             game.Run("wait 12");
 

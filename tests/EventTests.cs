@@ -14,12 +14,6 @@ namespace Obmelia.Tests
 
         static MissionManager Missions => MissionManager.Instance;
 
-        static void Read(Host.Game game)
-        {
-            for (int i = 0; i < 30 && ScenarioManager.Instance.IsPlaying; i++) game.Run("key Return", "wait 0.5");
-            game.Run("wait 1");
-        }
-
         [Fact]
         public void ClamChowderScenes_PlayWhenHerRequestBeginsAndEnds_AndCompleteOnce()
         {
@@ -30,14 +24,14 @@ namespace Obmelia.Tests
             asami.Affection = 50;
             DataRepositoryManager.Instance.UpdateCharacterData(asami);
             game.Run(Next, "wait 2");
-            Read(game);
+            game.ReadScenario(1);
             Assert.Equal(MissionState.Activated, MissionManager.GetState(MissionID.Asami_Clam_Chowder));
 
             // the next slot her request begins with its scene; the HUD is hidden meanwhile
             game.Run(Next, "wait 3");
             Assert.True(events.IsEventMode);
             game.Run("wait 7");
-            Read(game);
+            game.ReadScenario(1);
             Assert.True(GameManager.Instance.HasSpecialEvent("AsamiClamChowderStart"));
             Assert.Equal(EventState.Complete, events.GetState(EventID.Mission_Asami_Clam_Chowder_Start));
             Assert.Equal(MissionState.Running, MissionManager.GetState(MissionID.Asami_Clam_Chowder));
@@ -51,7 +45,7 @@ namespace Obmelia.Tests
             async UniTask Complete() => completed = await Missions.CompleteMission(MissionID.Asami_Clam_Chowder);
             Complete().Forget();
             game.Run("wait 10");
-            Read(game);
+            game.ReadScenario(1);
 
             Assert.True(completed);
             Assert.True(GameManager.Instance.HasSpecialEvent("AsamiClamChowders"));
@@ -72,7 +66,7 @@ namespace Obmelia.Tests
             var time = TimeManager.Instance;
             var events = EventManager.Instance;
             events.ActivateEvent(EventID.Sleeping_Normal);
-            for (int i = 0; i < 10 && time.CurrentTime != TimeID.Night; i++) { game.Run(Next, "wait 2"); Read(game); }
+            for (int i = 0; i < 10 && time.CurrentTime != TimeID.Night; i++) { game.Run(Next, "wait 2"); game.ReadScenario(1); }
             UnityEngine.Random.InitState(9); // she sleeps in her second pose (a touch phase, then touches that drop back when left alone)
             game.Run(Next, "wait 1");
             Assert.True(events.IsEventMode);
@@ -84,17 +78,17 @@ namespace Obmelia.Tests
             Assert.Equal(1, touches());
             for (int touch = 2; touch <= SleepTouchTracker<AsamiSleepEventTouchtracker>.TermCount; touch++)
             {
-                Read(game);
+                game.ReadScenario(1);
                 game.Run("wait 4", Head);
             }
-            Read(game);
+            game.ReadScenario(1);
             Assert.Equal(0, touches());
 
             // the touch phase is over: enough touches wake her and the night ends
             game.Run("wait 12");
             for (int i = 0; i < 10; i++) game.Run(Head);
             game.Run("wait 15");
-            Read(game);
+            game.ReadScenario(1);
 
             Assert.Equal(EventState.Complete, events.GetState(EventID.Sleeping_Normal));
             Assert.False(events.IsEventMode);

@@ -22,20 +22,6 @@ namespace Obmelia.Tests
             game.Run("wait 2");
         }
 
-        static void SetItem(ItemID id, int amount)
-        {
-            var item = DataRepositoryManager.Instance.GetItemData(id);
-            item.IHave = amount;
-            DataRepositoryManager.Instance.UpdateItemData(item);
-        }
-
-        static void SetCatch(FishID id, int amount)
-        {
-            var fish = DataRepositoryManager.Instance.GetFishingData(id);
-            fish.CatchAmount = amount;
-            DataRepositoryManager.Instance.UpdateFishingData(fish);
-        }
-
         static bool? Complete(Host.Game game, MissionID id)
         {
             bool? completed = null;
@@ -81,7 +67,7 @@ namespace Obmelia.Tests
             Assert.Equal("ムギ～♪", Scene<MioRabbitFoodStart>().communicator.Messages.Last().Text);
 
             var mission = (MioRabbitFoodMission)Missions.GetMission(MissionID.Mio_Rabbit_Food);
-            foreach (var need in mission.NeedItems) SetItem(need.ItemID, need.Amount);
+            foreach (var need in mission.NeedItems) TestHost.SetItem(need.ItemID, need.Amount);
             foreach (var need in mission.NeedItems) mission.GiveItem(need.ItemID);
             Assert.True(Complete(game, MissionID.Mio_Rabbit_Food));
 
@@ -99,8 +85,8 @@ namespace Obmelia.Tests
             game.Run(Next, "wait 2");
             Read(game, 6);
             var mission = (MioSquidPorridgeMission)Missions.GetMission(MissionID.Mio_Squid_Porridge);
-            foreach (var id in new[] { ItemID.Squid, ItemID.Onion, ItemID.Radish }) { SetItem(id, 2); mission.GiveItem(id); }
-            SetCatch(FishID.Atlantic, 2);
+            foreach (var id in new[] { ItemID.Squid, ItemID.Onion, ItemID.Radish }) { TestHost.SetItem(id, 2); mission.GiveItem(id); }
+            TestHost.SetCatch(FishID.Atlantic, 2);
             Assert.True(Complete(game, MissionID.Mio_Squid_Porridge));
 
             var end = Scene<MioSquidPorridgeEnd>();

@@ -36,13 +36,6 @@ namespace Obmelia.Tests
             return game;
         }
 
-        // Clicks through the story scenes that play (the opening, the mission's scenes)
-        static void Read(Host.Game game)
-        {
-            for (int i = 0; i < 30 && ScenarioManager.Instance.IsPlaying; i++) game.Run("key Return", "wait 0.5");
-            game.Run("wait 2");
-        }
-
         [Fact]
         public void Click_SunscreenTouchThenHerTalk_PlayerFreeAfter()
         {
@@ -70,7 +63,7 @@ namespace Obmelia.Tests
             Assert.True(MissionManager.IsRunning(MissionID.Julia_Start));
 
             game.Run($"click {Julia}", "wait 2");
-            Read(game);
+            game.ReadScenario();
             Assert.Equal(MissionState.Rewarded, MissionManager.GetState(MissionID.Julia_Start));
             Assert.False(Host.Game.Require(Julia).GetComponent<JuliaNpc>().Interactable);
             missions.TimelyProcess();

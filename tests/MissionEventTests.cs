@@ -163,20 +163,6 @@ namespace Obmelia.Tests
             Assert.False(events.IsEventMode);
             Assert.Equal(EventStatus.After, WorldEventManager.IsHavingEvent(id));
         }
-    
-        static void SetItem(ItemID id, int amount)
-        {
-            var item = DataRepositoryManager.Instance.GetItemData(id);
-            item.IHave = amount;
-            DataRepositoryManager.Instance.UpdateItemData(item);
-        }
-
-        static void SetCatch(FishID id, int amount)
-        {
-            var fish = DataRepositoryManager.Instance.GetFishingData(id);
-            fish.CatchAmount = amount;
-            DataRepositoryManager.Instance.UpdateFishingData(fish);
-        }
 
         static void SetAffection(CharacterID id, int affection)
         {
@@ -214,19 +200,19 @@ namespace Obmelia.Tests
             Assert.Equal(3, screen.Split("HeroineContent/Conditions/ConditionPrefab(Clone)/Text").Length - 1);
             game.Run("click Main/Canvas/MissionUI/Dim", "wait 1");
 
-            SetItem(ItemID.Squid, 0);
+            TestHost.SetItem(ItemID.Squid, 0);
             mission.GiveItem(ItemID.Squid);
             Assert.Equal(3, mission.RemainingItems.Count);
 
-            SetItem(ItemID.Squid, 2);
-            SetItem(ItemID.Onion, 1);
-            SetItem(ItemID.Radish, 1);
+            TestHost.SetItem(ItemID.Squid, 2);
+            TestHost.SetItem(ItemID.Onion, 1);
+            TestHost.SetItem(ItemID.Radish, 1);
             foreach (var id in new[] { ItemID.Squid, ItemID.Onion, ItemID.Radish }) mission.GiveItem(id);
             Assert.Empty(mission.RemainingItems);
             Assert.Equal(0, DataRepositoryManager.Instance.GetItemData(ItemID.Squid).IHave);
             Assert.False(Complete(game, MissionID.Mio_Squid_Porridge));
 
-            SetCatch(FishID.Atlantic, 2);
+            TestHost.SetCatch(FishID.Atlantic, 2);
             // Mio's end scene walks and pans the camera before the mission completes
             Assert.True(Complete(game, MissionID.Mio_Squid_Porridge, 1, "wait 15"));
             Assert.Equal(MissionState.Rewarded, MissionManager.GetState(MissionID.Mio_Squid_Porridge));
@@ -244,11 +230,11 @@ namespace Obmelia.Tests
             Assert.Equal(MissionState.Activated, MissionManager.GetState(MissionID.Asami_Borrow_Money));
             Assert.Equal(AsamiBorrowMoneyMission.NeedGold, ShopManager.Inst.ConvenienceStore._cashOnDeliveryAmount);
 
-            SetCatch(FishID.FishShark, 4);
+            TestHost.SetCatch(FishID.FishShark, 4);
             Assert.False(Complete(game, MissionID.Asami_Borrow_Money));
             Assert.Contains("もっとサメを釣ってこないと", _screen);
 
-            SetCatch(FishID.FishShark, 5);
+            TestHost.SetCatch(FishID.FishShark, 5);
             int chocolates = DataRepositoryManager.Instance.GetItemData(ItemID.EtcLoveChoco).IHave;
             Assert.True(Complete(game, MissionID.Asami_Borrow_Money, 8));
             Assert.Equal(0, DataRepositoryManager.Instance.GetFishingData(FishID.FishShark).CatchAmount);

@@ -12,19 +12,13 @@ namespace Obmelia.Tests
 
         static EventManager Events => EventManager.Instance;
 
-        static void Read(Host.Game game)
-        {
-            for (int i = 0; i < 30 && ScenarioManager.Instance.IsPlaying; i++) game.Run("key Return", "wait 0.5");
-            game.Run("wait 2");
-        }
-
         // Next until the night, then once more to go to bed
         static void Sleep(Host.Game game)
         {
             var time = TimeManager.Instance;
-            for (int i = 0; i < 10 && time.CurrentTime != TimeID.Night; i++) { game.Run(Next, "wait 2"); Read(game); }
+            for (int i = 0; i < 10 && time.CurrentTime != TimeID.Night; i++) { game.Run(Next, "wait 2"); game.ReadScenario(); }
             game.Run(Next, "wait 4");
-            Read(game);
+            game.ReadScenario();
         }
 
         // The player goes to the spot by the town map (a spot the scene does not hold yet only announces the entry)
@@ -98,14 +92,14 @@ namespace Obmelia.Tests
         {
             var game = TestHost.StartPlay();
             game.Run(Next, "wait 2");
-            Read(game);
+            game.ReadScenario();
             Assert.DoesNotContain("キレイになった", Host.Game.Look());
 
             var cleaning = DataRepositoryManager.Instance.GetLighthouseCleaningData();
             cleaning.CleanCompleted = true;
             DataRepositoryManager.Instance.UpdateLighthouseCleaningData(cleaning);
             game.Run(Next, "wait 2");
-            Read(game);
+            game.ReadScenario();
             Assert.Contains("……ふう。なかなかキレイになったわね。", Host.Game.Look());
             game.Run("click Main/Canvas/CommonUI/DialogueUI", "wait 1");
 
@@ -122,14 +116,14 @@ namespace Obmelia.Tests
             Events.PlayEvent(EventID.HeroineCoupleEvent_ShioAndMio).Forget();
             game.Run("wait 1");
             Assert.Contains("let's look after the beach together", Host.Game.Look());
-            Read(game);
+            game.ReadScenario();
             Assert.Equal(EventState.Complete, Events.GetState(EventID.HeroineCoupleEvent_ShioAndMio));
 
             var cleaning = DataRepositoryManager.Instance.GetShrineCleaningData();
             cleaning.CleanCompleted = true;
             DataRepositoryManager.Instance.UpdateShrineCleaningData(cleaning);
             game.Run(Next, "wait 2");
-            Read(game);
+            game.ReadScenario();
 
             Assert.Equal(EventState.None, Events.GetState(EventID.DoShrineCleaning));
             Assert.DoesNotContain("キレイになった", Host.Game.Look());
@@ -169,7 +163,7 @@ namespace Obmelia.Tests
             SetFavor(CharacterID.Takane, 100);
             Enter(game, SpotID.Home);
             Enter(game, SpotID.Shrine);
-            Read(game);
+            game.ReadScenario();
 
             Assert.Equal(EventState.Complete, Events.GetState(EventID.Takane_Wish));
             Assert.Equal(103, DataRepositoryManager.Instance.GetCharacterData(CharacterID.Takane).Affection);

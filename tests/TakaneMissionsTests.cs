@@ -11,20 +11,6 @@ namespace Obmelia.Tests
     {
         static MissionManager Missions => MissionManager.Instance;
 
-        static void Set(ItemID id, int amount)
-        {
-            var item = DataRepositoryManager.Instance.GetItemData(id);
-            item.IHave = amount;
-            DataRepositoryManager.Instance.UpdateItemData(item);
-        }
-
-        static void Catch(FishID id, int amount)
-        {
-            var fish = DataRepositoryManager.Instance.GetFishingData(id);
-            fish.CatchAmount = amount;
-            DataRepositoryManager.Instance.UpdateFishingData(fish);
-        }
-
         // Clicks Takane (she takes the items the bag holds) and reads her scene through
         static void HandOver(Host.Game game)
         {
@@ -73,17 +59,17 @@ namespace Obmelia.Tests
             Assert.Contains(FishID.Mackerel2, mission.NeedFishDatas.ConvertAll(n => n.FishID));
             game.Run("click Main/Canvas/TimeUI/NextTime", "wait 2");
 
-            Set(ItemID.MackerelRice, 0);
+            TestHost.SetItem(ItemID.MackerelRice, 0);
             HandOver(game);
             Assert.Single(mission.RemainingItems);
 
-            Set(ItemID.MackerelRice, 1);
+            TestHost.SetItem(ItemID.MackerelRice, 1);
             HandOver(game);
             Assert.Empty(mission.RemainingItems);
             Assert.True(MissionManager.IsRunning(MissionID.Takane_Mackerel_Rice));
 
-            Catch(FishID.Mackerel2, 1);
-            Catch(FishID.Blackfish, 1);
+            TestHost.SetCatch(FishID.Mackerel2, 1);
+            TestHost.SetCatch(FishID.Blackfish, 1);
             int favor = DataRepositoryManager.Instance.GetCharacterData(CharacterID.Takane).Favor;
             HandOver(game);
             Assert.Equal(MissionState.Rewarded, MissionManager.GetState(MissionID.Takane_Mackerel_Rice));

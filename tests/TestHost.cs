@@ -34,6 +34,29 @@ namespace Obmelia.Tests
             return output;
         }
 
+        // Reads a playing scenario through (Return on each line), then lets the game settle
+        public static void ReadScenario(this Game game, int settle = 2)
+        {
+            for (int i = 0; i < 30 && ScenarioManager.Instance.IsPlaying; i++) game.Run("key Return", "wait 0.5");
+            game.Run($"wait {settle}");
+        }
+
+        // The bag holds this many of the item
+        public static void SetItem(ItemID id, int amount)
+        {
+            var item = DataRepositoryManager.Instance.GetItemData(id);
+            item.IHave = amount;
+            DataRepositoryManager.Instance.UpdateItemData(item);
+        }
+
+        // The catch record holds this many of the fish
+        public static void SetCatch(FishID id, int amount)
+        {
+            var fish = DataRepositoryManager.Instance.GetFishingData(id);
+            fish.CatchAmount = amount;
+            DataRepositoryManager.Instance.UpdateFishingData(fish);
+        }
+
         // Boot -> title -> New Game -> name -> play scene
         public static Game StartPlay(string name = "Yuki")
         {

@@ -22,16 +22,10 @@ namespace Obmelia.Tests
         // Next until the night, reading through the story scenes that the passing time starts, then once more to sleep
         static void Sleep(Host.Game game, TimeManager time)
         {
-            for (int i = 0; i < 10 && time.CurrentTime != TimeID.Night; i++) { game.Run(Next, "wait 2"); Read(game); }
+            for (int i = 0; i < 10 && time.CurrentTime != TimeID.Night; i++) { game.Run(Next, "wait 2"); game.ReadScenario(); }
             Assert.Equal(TimeID.Night, time.CurrentTime);
             game.Run(Next, "wait 4");
-            Read(game);
-        }
-
-        static void Read(Host.Game game)
-        {
-            for (int i = 0; i < 30 && ScenarioManager.Instance.IsPlaying; i++) game.Run("key Return", "wait 0.5");
-            game.Run("wait 2");
+            game.ReadScenario();
         }
 
         [Fact]

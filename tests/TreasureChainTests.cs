@@ -20,15 +20,9 @@ namespace Obmelia.Tests
         static void Sleep(Host.Game game)
         {
             var time = TimeManager.Instance;
-            for (int i = 0; i < 10 && time.CurrentTime != TimeID.Night; i++) { game.Run(Next, "wait 2"); Read(game); }
+            for (int i = 0; i < 10 && time.CurrentTime != TimeID.Night; i++) { game.Run(Next, "wait 2"); game.ReadScenario(); }
             game.Run(Next, "wait 6");
-            Read(game);
-        }
-
-        static void Read(Host.Game game)
-        {
-            for (int i = 0; i < 30 && ScenarioManager.Instance.IsPlaying; i++) game.Run("key Return", "wait 0.5");
-            game.Run("wait 2");
+            game.ReadScenario();
         }
 
         [Fact]

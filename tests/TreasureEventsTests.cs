@@ -13,20 +13,14 @@ namespace Obmelia.Tests
 
         static EventManager Events => EventManager.Instance;
 
-        static void Read(Host.Game game)
-        {
-            for (int i = 0; i < 30 && ScenarioManager.Instance.IsPlaying; i++) game.Run("key Return", "wait 0.5");
-            game.Run("wait 2");
-        }
-
         // Next until the night, then to bed; the night's event plays out before the morning
         static void Sleep(Host.Game game)
         {
             var time = TimeManager.Instance;
-            for (int i = 0; i < 10 && time.CurrentTime != TimeID.Night; i++) { game.Run(Next, "wait 2"); Read(game); }
+            for (int i = 0; i < 10 && time.CurrentTime != TimeID.Night; i++) { game.Run(Next, "wait 2"); game.ReadScenario(); }
             var day = time.CurrentDay;
             game.Run(Next);
-            for (int i = 0; i < 60 && time.CurrentDay == day; i++) { game.Run("wait 2"); Read(game); }
+            for (int i = 0; i < 60 && time.CurrentDay == day; i++) { game.Run("wait 2"); game.ReadScenario(); }
             game.Run("wait 2");
         }
 

@@ -31,13 +31,6 @@ namespace Obmelia.Tests
             game.Run(Next, "wait 3");
         }
 
-        static void Set(ItemID id, int amount)
-        {
-            var item = DataRepositoryManager.Instance.GetItemData(id);
-            item.IHave = amount;
-            DataRepositoryManager.Instance.UpdateItemData(item);
-        }
-
         [Fact]
         public void FirstEnterShrine_WalkingBackToTheEntranceEndsItAndGivesTheCleaningTools()
         {
@@ -66,8 +59,8 @@ namespace Obmelia.Tests
         public void CleanShrine_StartsWithTheToolsEndsWhenTheShrineIsCleanAndThePlayerHome()
         {
             var game = TestHost.StartPlay();
-            Set(ItemID.SprayBottle, 1);
-            Set(ItemID.Rag, 1);
+            TestHost.SetItem(ItemID.SprayBottle, 1);
+            TestHost.SetItem(ItemID.Rag, 1);
             Start(game, MissionID.Treasure_Clean_Shrine);
             Read(game);
             Assert.Contains(CommonSceneEventID.ShrineClean_2, EventManager.Instance.PlayedScenes);
@@ -118,7 +111,7 @@ namespace Obmelia.Tests
         {
             var game = TestHost.StartPlay();
             Done(MissionID.Treasure_After_Meet_Kitsune);
-            Set(ItemID.WoodFoxHead, 1);
+            TestHost.SetItem(ItemID.WoodFoxHead, 1);
             Start(game, MissionID.Treasure_After_Pick_Wood_Fox);
             for (int i = 0; i < 20; i++) game.Run("wait 0.5", "key Return");
             Assert.True(MapManager.instance.map.IsHidden(SpotID.Village_10, HideObjectID.WoodFox));
@@ -139,7 +132,7 @@ namespace Obmelia.Tests
         {
             var game = TestHost.StartPlay();
             Done(MissionID.Treasure_After_Meet_Kitsune);
-            Set(ItemID.WoodFoxHead, 1);
+            TestHost.SetItem(ItemID.WoodFoxHead, 1);
             Start(game, MissionID.Treasure_After_Pick_Wood_Fox);
             for (int i = 0; i < 20; i++) game.Run("wait 0.5", "key Return");
             var mission = (MissionBase)Missions.GetMission(MissionID.Treasure_After_Pick_Wood_Fox);
@@ -161,7 +154,7 @@ namespace Obmelia.Tests
             DataRepositoryManager.Instance.UpdateCharacterData(asami);
             var mission = (MissionBase)Missions.GetMission(MissionID.Treasure_Cook_To_Haruko);
             Assert.False(mission.CanSet);
-            Set(ItemID.GreenHotPepper, 1);
+            TestHost.SetItem(ItemID.GreenHotPepper, 1);
             Start(game, MissionID.Treasure_Cook_To_Haruko);
             for (int i = 0; i < 20; i++) game.Run("wait 0.5", "key Return");
             Assert.Equal(0, DataRepositoryManager.Instance.GetItemData(ItemID.GreenHotPepper).IHave);
