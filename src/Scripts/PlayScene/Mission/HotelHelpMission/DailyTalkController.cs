@@ -5,7 +5,6 @@ namespace Obmelia.PlayScene.Actor
     {
         public int MiniGameCount;
 
-        public void AddMiniGameCount() => MiniGameCount++;
         public void RemoveMiniGameCount() => MiniGameCount = 0;
     }
 }

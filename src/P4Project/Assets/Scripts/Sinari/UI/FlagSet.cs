@@ -18,7 +18,5 @@ namespace Sinari.UI
         }
 
         public int GetLevel(int index) => _levels.TryGetValue(index, out var level) ? level : 0;
-
-        public void SetLevel(int index, int level) => _levels[index] = level;
     }
 }

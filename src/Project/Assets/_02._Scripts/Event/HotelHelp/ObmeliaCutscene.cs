@@ -3,12 +3,6 @@ using Cysharp.Threading.Tasks;
 // The black bars/fade of a cutscene
 public static class ObmeliaCutscene
 {
-    public static bool IsBlack { get; private set; }
-
-    public static void BlackStart() => IsBlack = true;
-    public static UniTask BlackEnd()
-    {
-        IsBlack = false;
-        return UniTask.CompletedTask;
-    }
+    // Nothing here starts a black fade, so ending one has nothing to wait for
+    public static UniTask BlackEnd() => UniTask.CompletedTask;
 }
