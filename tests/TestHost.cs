@@ -18,6 +18,7 @@ namespace Obmelia.Tests
             Singleton<DataRepositoryManager>._instance = null;
             Singleton<ModelManager>._instance = null;
             Singleton<GPM.UI.Components.EventMessageHandler>._instance = null;
+            PlayScene.Hotel.PlayDataProxy._instance = null;
             foreach (var gallery in Utage.AdvScenarioData.Shared.Scenes.List) gallery.Enabled = false;
             var game = new Game(dataPath ?? NewDataPath());
             game.Boot();

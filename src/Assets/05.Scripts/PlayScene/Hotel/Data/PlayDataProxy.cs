@@ -39,7 +39,8 @@ namespace Obmelia.PlayScene.Hotel
     // The hotel's play data, shared by its sectors and staff.
     public class PlayDataProxy
     {
-        public static PlayDataProxy Instance { get; } = new();
+        public static PlayDataProxy _instance;
+        public static PlayDataProxy Instance => _instance ??= new();
 
         public readonly ProxyValue<int> DayCount = new(1);
         public readonly ProxyValue<int> CityIndex = new();
