@@ -15,9 +15,10 @@ namespace Obmelia.Tests
         {
             FrameLoop.Reset();
             FrameLoop.InstallContext(); // as in the player: async void handlers capture the frame loop's context, not the runner's
-            Singleton<DataRepositoryManager>._instance = null;
-            Singleton<ModelManager>._instance = null;
-            Singleton<GPM.UI.Components.EventMessageHandler>._instance = null;
+            // as in a new process: the plain singletons (data, dialogue, missions, ...) start empty
+            foreach (var type in typeof(DataRepositoryManager).Assembly.GetTypes())
+                if (type.BaseType is { IsGenericType: true } singleton && singleton.GetGenericTypeDefinition() == typeof(Singleton<>))
+                    singleton.GetField("_instance").SetValue(null, null);
             PlayScene.Hotel.PlayDataProxy._instance = null;
             foreach (var gallery in Utage.AdvScenarioData.Shared.Scenes.List) gallery.Enabled = false;
             var game = new Game(dataPath ?? NewDataPath());
