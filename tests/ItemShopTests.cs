@@ -146,8 +146,10 @@ namespace Obmelia.Tests
         public void SealGacha_PaysAndGrantsTheReward()
         {
             var game = Play(gold: 1000);
-            UnityEngine.Random.InitState(14);   // the other tests leave the draw's random state in any place
-            game.Run(AtStore("SealBread"));
+            var atStore = AtStore("SealBread");
+            game.Run(atStore[..^1]);
+            UnityEngine.Random.InitState(14);   // the draw's random state, whatever the frames before it drew
+            game.Run(atStore[^1]);
             var screens = "";
             for (var i = 0; i < 15; i++) { game.Run("wait 1"); screens += Host.Game.Look(); }
 
