@@ -26,7 +26,7 @@ namespace Obmelia.Tests
         public void Favour100Story_PlaysAtBedtime_AndAsamiGoesBackToWork()
         {
             var game = TestHost.StartPlay();
-            Data.OwnGlobal.SetFlags(13, true);
+            Data.OwnGlobal._flags.Add(13);
             Data.AsamiHeart3.Value = 100;
             Sleep(game);
 
@@ -44,7 +44,7 @@ namespace Obmelia.Tests
         public void Favour100Story_WaitsForTheFirstStoryFlag()
         {
             var game = TestHost.StartPlay();
-            Data.OwnGlobal.SetFlags(13, false);
+            Data.OwnGlobal._flags.Remove(13);
             Data.AsamiHeart3.Value = 150;
             Sleep(game);
             Assert.Equal(EventState.None, Events.GetState(EventID.StoryAsamiFavor100));

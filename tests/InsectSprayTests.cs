@@ -56,7 +56,7 @@ namespace Obmelia.Tests
             int home = BasicData.SpotToIDLoad(1, (int)SpotID.Home), canal = BasicData.SpotToIDLoad(1, (int)SpotID.Canal);
             table[home].ActionState = table[canal].ActionState = SinariEnums.ActionState.Busy;
             Data.OwnGlobal.AcceptBusyEvent = false;
-            Data.Charcter.SetFlags(7, true);
+            Data.Charcter._flags.Add(7);
             try
             {
                 Events.ActivateEvent(Id);
@@ -69,7 +69,7 @@ namespace Obmelia.Tests
             finally
             {
                 table[home].ActionState = table[canal].ActionState = SinariEnums.ActionState.Idling;
-                Data.Charcter.SetFlags(7, false);
+                Data.Charcter._flags.Remove(7);
             }
         }
     }

@@ -19,7 +19,6 @@ namespace Obmelia.Tests
             foreach (var type in typeof(DataRepositoryManager).Assembly.GetTypes())
                 if (type.BaseType is { IsGenericType: true } singleton && singleton.GetGenericTypeDefinition() == typeof(Singleton<>))
                     singleton.GetField("_instance").SetValue(null, null);
-            PlayScene.Hotel.PlayDataProxy._instance = null;
             Evlevex.PlayScene.RandomManager._generators.Clear();
             foreach (var gallery in Utage.AdvScenarioData.Shared.Scenes.List) gallery.Enabled = false;
             var game = new Game(dataPath ?? NewDataPath());

@@ -71,7 +71,7 @@ namespace Obmelia.Tests
             Sleep(game);
 
             Assert.Equal(EventState.Complete, Events.GetState(EventID.TreasureEvent01_2));
-            Assert.True(Env.Save.ControllMemory.GetControllMemoryData(DataControllMemory.DataControllMemoryID.IsOpenTresureMap));
+            Assert.True(StoryManager.Instance.Store.GetValue<bool>(nameof(DataControllMemory.DataControllMemoryID.IsOpenTresureMap)));
             Assert.True(Obmelia.PlayScene.SaveData.EventData.HasFlag("ClearLog_TreasureEvent01_2"));
             Assert.Contains(ScenarioManager.Instance.Engine.DataManager.SettingDataManager.Scenes.List, g => g.Category == "TreasureEvent01_2" && g.Enabled);
             Assert.False(((TreasureEvent01_2)Events._concreteEvents[EventID.TreasureEvent01_2])._eventBeach.activeSelf);

@@ -114,7 +114,7 @@ namespace Obmelia.Tests
             TestHost.SetItem(ItemID.WoodFoxHead, 1);
             Start(game, MissionID.Treasure_After_Pick_Wood_Fox);
             for (int i = 0; i < 20; i++) game.Run("wait 0.5", "key Return");
-            Assert.True(MapManager.instance.map.IsHidden(SpotID.Village_10, HideObjectID.WoodFox));
+            Assert.Contains(HideObjectID.WoodFox, MapManager.instance.map.GetSpot(SpotID.Village_10).HiddenObjects);
             Assert.Contains(CommonSceneEventID.Rokki_NewGarden2, EventManager.Instance.PlayedScenes);
             Assert.Equal(0, DataRepositoryManager.Instance.GetItemData(ItemID.WoodFoxHead).IHave);
 

@@ -37,10 +37,8 @@ namespace Obmelia.PlayScene.Hotel
     }
 
     // The hotel's play data, shared by its sectors and staff.
-    public class PlayDataProxy
+    public class PlayDataProxy : Singleton<PlayDataProxy>
     {
-        public static PlayDataProxy _instance;
-        public static PlayDataProxy Instance => _instance ??= new();
 
         public readonly ProxyValue<int> DayCount = new(1);
         public readonly ProxyValue<int> CityIndex = new();

@@ -104,7 +104,6 @@ namespace Obmelia
             public static class ControllMemory
             {
                 public static void SetControllMemoryData(DataControllMemory.DataControllMemoryID id, bool value) => StoryManager.Instance.Store.SetValue(id.ToString(), value);
-                public static bool GetControllMemoryData(DataControllMemory.DataControllMemoryID id) => StoryManager.Instance.Store.GetValue<bool>(id.ToString());
             }
 
             public static class GallerySave

@@ -5,17 +5,11 @@ namespace Sinari.UI
     // Numbered story flags (13: Asami's first story has been seen), numbered levels, and whether busy figures let events in
     public class FlagSet
     {
-        readonly HashSet<int> _flags = new();
+        public readonly HashSet<int> _flags = new();
         readonly Dictionary<int, int> _levels = new();
         public bool AcceptBusyEvent;
 
         public bool GetFlags(int index) => _flags.Contains(index);
-
-        public void SetFlags(int index, bool on)
-        {
-            if (on) _flags.Add(index);
-            else _flags.Remove(index);
-        }
 
         public int GetLevel(int index) => _levels.TryGetValue(index, out var level) ? level : 0;
     }

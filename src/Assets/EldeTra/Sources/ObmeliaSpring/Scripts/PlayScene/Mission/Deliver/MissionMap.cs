@@ -15,7 +15,5 @@ namespace Obmelia.PlayScene.Mission.Deliver
 
         // Takes the object away from the spot; false when it was already gone
         public bool HideHideObject(SpotID spotID, HideObjectID objectID) => GetSpot(spotID).HiddenObjects.Add(objectID);
-
-        public bool IsHidden(SpotID spotID, HideObjectID objectID) => GetSpot(spotID).HiddenObjects.Contains(objectID);
     }
 }
