@@ -24,6 +24,8 @@ namespace Obmelia.Host
             Application.SetDataPath(dataPath);
             Resources.Root = Path.Combine(AppContext.BaseDirectory, "Resources");
             SceneManager.SceneBuilder = Scenes.Build;
+            s_played.Clear();
+            AudioSource.Played = clip => s_played.Add(clip.name);
         }
 
         // The boot scene: the persistent systems, the platform, the options, then the data check
@@ -41,24 +43,32 @@ namespace Obmelia.Host
         {
             var parts = line.Trim().Split(' ', 3, StringSplitOptions.RemoveEmptyEntries);
             if (parts.Length == 0) return "";
+            string reply = "";
             try
             {
                 switch (parts[0])
                 {
                     case "click":
-                        PointerInput.Click(Require(parts[1]));
+                        if (!PointerInput.Click(Reach(parts[1]))) reply = $"blocked: {parts[1]} can't be reached by the pointer\n";
                         break;
                     case "hover":
-                        PointerInput.Hover(Require(parts[1]));
+                        if (!PointerInput.Hover(Reach(parts[1]))) reply = $"blocked: {parts[1]} can't be reached by the pointer\n";
                         break;
                     case "drag":
-                        PointerInput.Drag(Require(parts[1]), Require(parts[2]));
+                        if (!PointerInput.Drag(Reach(parts[1]), Require(parts[2]))) reply = $"blocked: {parts[1]} can't be reached by the pointer\n";
                         break;
                     case "type":
-                        Require(parts[1]).GetComponent<InputField>().SetTextAndSubmit(parts.Length > 2 ? parts[2] : "");
+                        var target = Reach(parts[1]);
+                        var slider = target.GetComponent<Slider>();
+                        if (slider != null) slider.value = float.Parse(parts[2], CultureInfo.InvariantCulture);
+                        else target.GetComponent<InputField>().SetTextAndSubmit(parts.Length > 2 ? parts[2] : "");
                         break;
                     case "key":
-                        Input.PressKey(Enum.Parse<KeyCode>(parts[1], true));
+                        var key = Enum.Parse<KeyCode>(parts[1], true);
+                        if (parts.Length < 3) { Input.PressKey(key); break; }
+                        Input.HoldKey(key);
+                        FrameLoop.RunSeconds(float.Parse(parts[2], CultureInfo.InvariantCulture));
+                        Input.ReleaseKey(key);
                         break;
                     case "scroll":
                         Input.SetScroll(new Vector2(0, float.Parse(parts[1], CultureInfo.InvariantCulture)));
@@ -80,13 +90,17 @@ namespace Obmelia.Host
                 return $"error: {e.Message}\n";
             }
             FrameLoop.RunSeconds(SettleSeconds);
-            return "";
+            return reply;
         }
 
         // The "screen": the texts and buttons of the active objects, by path
         public static string Look()
         {
             var sb = new StringBuilder();
+            var camera = Camera.main;
+            if (camera != null) sb.AppendLine($"[camera] size {camera.orthographicSize:0.##} at ({camera.transform.position.x:0.##}, {camera.transform.position.y:0.##})");
+            if (s_played.Count > 0) sb.AppendLine("[sounds] " + string.Join(", ", s_played));
+            s_played.Clear();
             foreach (var go in AllActive())
             {
                 var text = go.GetComponent<Text>()?.text ?? go.GetComponent<TMPro.TMP_Text>()?.text;
@@ -111,5 +125,15 @@ namespace Obmelia.Host
             ?? UnityEngine.Object.FindObjectsByType<Transform>(FindObjectsInactive.Include, FindObjectsSortMode.None)
                 .Select(t => t.gameObject).FirstOrDefault(g => PathOf(g) == path)
             ?? throw new ArgumentException($"no object at {path}");
+
+        // The object a typed command acts on: a hidden one is refused, as a player can't see it
+        static GameObject Reach(string path)
+        {
+            var go = Require(path);
+            return go.activeInHierarchy ? go : throw new ArgumentException($"{path} is hidden");
+        }
+
+        // The clips played since the last look
+        static readonly System.Collections.Generic.List<string> s_played = new();
     }
 }

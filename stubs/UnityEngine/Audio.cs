@@ -36,15 +36,18 @@ namespace UnityEngine
         }
         public int timeSamples { get => (int)(time * (clip?.frequency ?? 44100)); set => time = (float)value / (clip?.frequency ?? 44100); }
 
-        public void Play() { _playing = true; _pausedAt = -1; _offset = 0; _startTime = Time.unscaledTime; }
+        // The host hears each clip that starts
+        public static Action<AudioClip> Played;
+
+        public void Play() { _playing = true; _pausedAt = -1; _offset = 0; _startTime = Time.unscaledTime; if (clip != null) Played?.Invoke(clip); }
         public void Play(ulong delay) => Play();
         public void PlayDelayed(float delay) { Play(); _offset = -delay * Math.Abs(pitch); }
         public void PlayScheduled(double time) => Play();
         public void Stop() { _playing = false; _pausedAt = -1; }
         public void Pause() { if (_playing && _pausedAt < 0) _pausedAt = Time.unscaledTime - _startTime; }
         public void UnPause() { if (_pausedAt >= 0) { _startTime = Time.unscaledTime - _pausedAt; _pausedAt = -1; } }
-        public void PlayOneShot(AudioClip c) => LastOneShotClip = c;
-        public void PlayOneShot(AudioClip c, float volumeScale) => LastOneShotClip = c;
+        public void PlayOneShot(AudioClip c) { LastOneShotClip = c; if (c != null) Played?.Invoke(c); }
+        public void PlayOneShot(AudioClip c, float volumeScale) => PlayOneShot(c);
         public static void PlayClipAtPoint(AudioClip c, Vector3 position) { }
         public static void PlayClipAtPoint(AudioClip c, Vector3 position, float volume) { }
     }
