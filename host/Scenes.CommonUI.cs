@@ -124,6 +124,7 @@ namespace Obmelia.Host
             ui._heroineInfoButton = Make("Heroine");
             ui._missionButton = Make("Mission");
             ui._fishIllustrationButton = Make("FishBook");
+            ui._skillButton = Make("Skill");
             return ui;
         }
 

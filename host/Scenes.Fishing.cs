@@ -211,7 +211,7 @@ namespace Obmelia.Host
             return book;
         }
 
-        // The fishing tutorial, loaded over the play scene on the first visit of the fishing sector (pages, Next)
+        // The fishing tutorial, loaded over the play scene on each visit of the fishing sector (pages, Next)
         internal static void FishingTutorialScene()
         {
             var root = Root(FishingTutorial.SceneName);

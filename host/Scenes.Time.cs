@@ -25,10 +25,10 @@ namespace Obmelia.Host
             {
                 if (common._timeUI == null) common._timeUI = timeUI;
                 if (common._skillUI == null) common._skillUI = skillUI;
+                // the bottom bar's skill button (BottomButtonUI._skillButton) opens the skill window, as hooked in the scene
+                common._bottomButtonUI._skillButton.Text.text = "Skill";
+                common._bottomButtonUI._skillButton.Button.onClick.AddListener(common.ShowSkillUI);
             }
-            var skillButton = Add<Button>(parts.Canvas, "SkillButton");
-            Label(skillButton.transform, "Label", "Skill");
-            skillButton.onClick.AddListener(() => skillUI.ShowUI());
 
             var dates = Add<DateManager>(parts.Root.transform, "DateManager");
             var dateScene = DateScene(parts.Canvas);

@@ -14,6 +14,7 @@ namespace Obmelia.Tests
         const string Chair = "click Main/Spots/Beach/FishingSector/Chair";
         const string Throw = "click Main/Canvas/BeachFishingUI/Panel/Throw";
         const string Water = "click Main/BeachFishing/Water";
+        const string Exit = "click Main/Canvas/BeachFishingUI/Panel/Exit";
 
         static Host.Game StartFishing(float catchRate)
         {
@@ -25,11 +26,17 @@ namespace Obmelia.Tests
             return game;
         }
 
-        // The player's way to the fishing sector: map, Beach, the sector button (tutorial already seen)
-        static void GoToFishingSector(Host.Game game, bool tutorialSeen = true)
+        // The player's way to the fishing sector: map, Beach, the sector button, the tutorial paged through (it plays on each visit)
+        static void GoToFishingSector(Host.Game game, bool readTutorial = true)
         {
-            PlayerPrefs.SetInt(PlayerPrefsKey.FishingTutorial, tutorialSeen ? 1 : 0);
             game.Run("click Main/Canvas/MapButton", "click Main/Canvas/MapUI/Beach", "wait 1", "click Main/Canvas/SpotUI/Sector1", "wait 2");
+            if (readTutorial) ReadTutorial(game);
+        }
+
+        static void ReadTutorial(Host.Game game)
+        {
+            foreach (var _ in FishingTutorial.PageKeys) game.Run($"click {FishingTutorial.SceneName}/Canvas/Tutorial/Next");
+            game.Run("wait 1");
         }
 
         static int Caught => DataRepositoryManager.Instance.GetFishingDatas().Values.Sum(dto => dto.CatchAmount);
@@ -91,43 +98,67 @@ namespace Obmelia.Tests
         }
 
         [Fact]
-        public void DailyCatchCapReached_RefusesTheThrow()
+        public void DailyCatchCap_RefusesTheThrowUntilTheNextDay()
         {
             var game = StartFishing(1f);
-            PlayData.TodayClearFishingCount = GameManager.GlobalFishingLevelEffect.MaxClearCount;
-
+            var max = GameManager.GlobalFishingLevelEffect.MaxClearCount;
+            for (int i = 0; i < max; i++)
+            {
+                // the water is fished empty: up from the chair and down again brings new fish
+                if (Beach._activateFishes.Count == 0) game.Run(Exit, "wait 1", Chair, "wait 1");
+                game.Run(Throw, "wait 2", Water, "wait 5", "click Main/Canvas/BeachFishingResult/Panel/Card/Close", "wait 1");
+            }
+            Assert.Equal(max, Caught);
             game.Run(Throw, "wait 2");
-
             Assert.Equal(BaitState.NONE, Beach.State);
+
+            // a night's sleep: the next morning the throw bites again
+            game.Run(Exit, "wait 1");
+            for (int i = 0; i < 10 && TimeManager.Instance.CurrentDay == 1; i++) { game.Run("click Main/Canvas/TimeUI/NextTime", "wait 3"); game.ReadScenario(); }
+            Assert.Equal(2, TimeManager.Instance.CurrentDay);
+            game.Run(Chair, "wait 1", Throw, "wait 2", Water, "wait 5");
+            Assert.Equal(max + 1, Caught);
+            // each fish in the water is counted on a time slot, two of a kind under one key
+            game.Run("click Main/Canvas/BeachFishingResult/Panel/Card/Close", "wait 1", "click Main/Canvas/TimeUI/NextTime", "wait 3");
+            Assert.Equal(Beach._activateFishes.Count, Beach.Values.Values.Sum(value => value.count));
         }
 
         [Fact]
-        public void FirstVisitOfTheFishingSector_PlaysTheTutorialOnce()
+        public void EachVisitOfTheFishingSector_PlaysTheTutorial()
         {
             var game = TestHost.StartPlay();
-            GoToFishingSector(game, tutorialSeen: false);
+            GoToFishingSector(game, readTutorial: false);
             Assert.True(SceneManager.GetSceneByName(FishingTutorial.SceneName).isLoaded);
             Assert.Contains(LocalizeManager.LocalizeText(FishingTutorial.PageKeys[0]), Host.Game.Look());
 
-            foreach (var _ in FishingTutorial.PageKeys) game.Run($"click {FishingTutorial.SceneName}/Canvas/Tutorial/Next");
-            game.Run("wait 1");
+            ReadTutorial(game);
             Assert.False(SceneManager.GetSceneByName(FishingTutorial.SceneName).isLoaded);
             Assert.Equal(1, PlayerPrefs.GetInt(PlayerPrefsKey.FishingTutorial));
 
-            // back to the main sector and in again: no tutorial this time
+            // back to the main sector and in again: the tutorial plays again
             game.Run("click Main/Canvas/SpotUI/Sector1", "wait 2");
             Assert.Equal((int)SectorID.Main, SpotManager.Instance.CurrentSector);
             game.Run("click Main/Canvas/SpotUI/Sector1", "wait 2");
+            Assert.True(SceneManager.GetSceneByName(FishingTutorial.SceneName).isLoaded);
+            ReadTutorial(game);
             Assert.Equal((int)SectorID.SideA, SpotManager.Instance.CurrentSector);
-            Assert.False(SceneManager.GetSceneByName(FishingTutorial.SceneName).isLoaded);
         }
 
         [Fact]
-        public void SeaFishing_AtThePierEnd_CatchesASeaFish()
+        public void SeaFishing_AtThePierEndOnceUnlockSeaFishingIsLearned_CatchesASeaFish()
         {
             var game = TestHost.StartPlay();
             foreach (var rank in Fishing.CatchRates.Keys.ToList()) Fishing.CatchRates[rank] = 1f;
             GoToFishingSector(game);
+            game.Run("click Main/Spots/Beach/FishingSector/PierEnd", "wait 3");
+            Assert.False(Host.Game.Require("Main/Canvas/SeaFishingUI/Panel").activeSelf);
+
+            CostManager.Instance.SetCost(CostID.Gold, 20);
+            game.Run("click Main/Canvas/CommonUI/HUD/BottomBar/Panel/Skill", "click Main/Canvas/SkillUI/Tabs/Fishing");
+            foreach (var skill in new[] { SkillID.UnlockFishingSkill, SkillID.UnlockSeaFishing })
+                game.Run($"click Main/Canvas/SkillUI/Trees/Fishing/{skill}", "click Main/Canvas/SkillUI/Info/Learn");
+            game.Run("click Main/Canvas/SkillUI/Close", "wait 1");
+            Assert.True(SkillManager.Instance.IsLearned(SkillID.UnlockSeaFishing));
 
             game.Run("click Main/Spots/Beach/FishingSector/PierEnd", "wait 3",
                 "click Main/Canvas/SeaFishingUI/Panel/Throw", "wait 2", "click Main/SeaFishing/Water", "wait 5");
@@ -160,9 +191,12 @@ namespace Obmelia.Tests
             game.Run("click Main/Canvas/FishBookButton", "wait 1");
             Assert.Contains($"1 / {FishingHandler.Instance._fishes.Count}", Host.Game.Look());
 
-            var slot = UnityEngine.Object.FindObjectsOfType<FishIllustrationSlot>().Single(s => s.FishID == fish);
-            Assert.True(UnityEngine.EventSystems.PointerInput.Click(slot.gameObject));
-            game.Run("wait 1");
+            // the caught fish fills the first slot of the line; the others are empty and show nothing when pressed
+            const string line = "Main/Canvas/FishBook/Lines/Line(Clone)/Layout";
+            game.Run($"click {line}/Slot2", "wait 1");
+            Assert.False(Host.Game.Require("Main/Canvas/FishBook/Popup").activeSelf);
+
+            game.Run($"click {line}/Slot1", "wait 1");
             var look = Host.Game.Look();
             Assert.Contains(FishingHandler.Instance.GetFishData(fish).Size.ToString(), look);
             Assert.Contains($"{FishingHandler.Instance.GetFishData(fish).SellPrice:N0} G", look);

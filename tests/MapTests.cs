@@ -242,7 +242,6 @@ namespace Obmelia.Tests
         static Host.Game EnterBeach()
         {
             var game = TestHost.StartPlay();
-            PlayerPrefs.SetInt(Obmelia.PlayScene.Beach.FishingSector.PlayerPrefsKey.FishingTutorial, 1);
             game.Run("click Main/Canvas/MapButton", $"click {MapUI}/Beach", "wait 1");
             return game;
         }
@@ -257,6 +256,7 @@ namespace Obmelia.Tests
             SpotManager.Instance._onSectorChangeEnd.Subscribe(id => changed = id);
 
             game.Run("click Main/Canvas/SpotUI/Sector1", "wait 2");
+            for (int page = 0; page < 3; page++) game.Run("click FishingTutorial/Canvas/Tutorial/Next"); // the fishing tutorial of each visit
 
             Assert.Equal((int)SectorID.SideA, changed);
             Assert.True(Beach.transform.Find("FishingSector").gameObject.activeSelf);

@@ -79,7 +79,7 @@ namespace Obmelia.Tests
 
         static void Learn(Host.Game game, string tab, params SkillID[] skills)
         {
-            game.Run("click Main/Canvas/SkillButton", $"click Main/Canvas/SkillUI/Tabs/{tab}");
+            game.Run("click Main/Canvas/CommonUI/HUD/BottomBar/Panel/Skill", $"click Main/Canvas/SkillUI/Tabs/{tab}");
             foreach (var id in skills) game.Run($"click Main/Canvas/SkillUI/Trees/{tab}/{id}", "click Main/Canvas/SkillUI/Info/Learn");
         }
 

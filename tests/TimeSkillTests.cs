@@ -108,7 +108,7 @@ namespace Obmelia.Tests
             var game = Start(out var time);
             Costs.SetCost(CostID.Gold, 1000);
 
-            game.Run("click Main/Canvas/SkillButton", "click Main/Canvas/SkillUI/Tabs/Work",
+            game.Run("click Main/Canvas/CommonUI/HUD/BottomBar/Panel/Skill", "click Main/Canvas/SkillUI/Tabs/Work",
                 "click Main/Canvas/SkillUI/Trees/Work/Invest1", "click Main/Canvas/SkillUI/Info/Learn");
 
             Assert.True(SkillManager.Instance.IsLearned(SkillID.Invest1));
@@ -123,7 +123,7 @@ namespace Obmelia.Tests
             var game = Start(out _);
             Costs.SetCost(CostID.Gold, 999);
 
-            game.Run("click Main/Canvas/SkillButton", "click Main/Canvas/SkillUI/Tabs/Work",
+            game.Run("click Main/Canvas/CommonUI/HUD/BottomBar/Panel/Skill", "click Main/Canvas/SkillUI/Tabs/Work",
                 "click Main/Canvas/SkillUI/Trees/Work/Invest1", "click Main/Canvas/SkillUI/Info/Learn");
             Assert.False(SkillManager.Instance.IsLearned(SkillID.Invest1));
 

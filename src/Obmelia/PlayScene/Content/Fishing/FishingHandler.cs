@@ -201,7 +201,7 @@ namespace Obmelia.PlayScene.Content.Fishing
                 var log = DataRepositoryManager.Instance.GetFishingData(fishID);
                 log.CatchAmount++;
                 DataRepositoryManager.Instance.UpdateFishingData(log);
-                if (ItemManager.Instance._concreteItems.ContainsKey(item)) ItemManager.Instance.IncreaseIHave(item, amount);
+                ItemManager.Instance.IncreaseIHave(item, amount);
 
                 _onFishCatch.OnNext(fishID);
                 _onFishCatch.OnNext(FishID.AmountCaught);

@@ -91,8 +91,8 @@ namespace Obmelia.PlayScene.Beach.FishingSector
         {
             VisualManager.I.Setup();
 
-            if (PlayerPrefs.GetInt(PlayerPrefsKey.FishingTutorial, 0) == 0)
-                SceneManager.LoadScene("FishingTutorial", LoadSceneMode.Additive);
+            PlayerPrefs.SetInt(PlayerPrefsKey.FishingTutorial, 0);
+            SceneManager.LoadScene("FishingTutorial", LoadSceneMode.Additive);
             while (PlayerPrefs.GetInt(PlayerPrefsKey.FishingTutorial, 0) == 0)
             {
                 await UniTask.Yield();

@@ -27,7 +27,7 @@ namespace Obmelia.PlayScene.Beach.FishingSector
         public const string FishingTutorial = "FishingTutorial";
     }
 
-    // The fishing tutorial scene (loaded over the play scene on the first visit): pages of how to fish;
+    // The fishing tutorial scene (loaded over the play scene on each visit, BeachFishingSector.Enter): pages of how to fish;
     // the last page marks the tutorial done and closes the scene
     public class FishingTutorial : MonoBehaviour
     {

@@ -12,13 +12,20 @@ namespace Obmelia.PlayScene.Content.Fishing
     // The fishing flow: throw the bait (button or a click on the water), a fish swims to it and bites; click the
     // water while it holds the bait to hook it (too early pulls the bait back empty, too late it swims away).
     // A hooked fish is caught by its rank's catch rate: it goes to the box (FishingHandler.CatchFish) and its card shows.
-    public partial class Fishing : IInitializable
+    public partial class Fishing : IInitializable, IDailyProcess
     {
         [SerializeField] public Transform _terrianRT;
         [SerializeField] public Transform _terrianLB;
 
-        // per fish: spawn flag by rank, published on each timely refresh
-        public readonly Dictionary<string, (FishRank rank, int count)> Values = new();
+        // per kind of fish in the water: its rank and how many may spawn, counted on each timely refresh
+        public readonly FishCounts Values = new();
+
+        public class FishCounts : Dictionary<string, (FishRank rank, int count)>
+        {
+            // a second fish of a kind adds to its count (RefreshTimely adds one entry per fish)
+            public new void Add(string key, (FishRank rank, int count) value) =>
+                this[key] = TryGetValue(key, out var had) ? (value.rank, had.count + value.count) : value;
+        }
 
         public string _contentType => _fishinData._contentTypeName;
         public IFishObject _hookedFish;
@@ -30,6 +37,9 @@ namespace Obmelia.PlayScene.Content.Fishing
         };
 
         public void Init() => Init(ID);
+
+        // today's catches start again each day (PlayData.TodayClearFishingCount, read by BeachFishingSector.RefreshTimely)
+        public void DailyProcess() => PlayData.TodayClearFishingCount = 0;
 
         public static float GetCatchRate(FishRank rank) => CatchRates.TryGetValue(rank, out var rate) ? rate : 0.5f;
 
