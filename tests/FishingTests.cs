@@ -57,6 +57,7 @@ namespace Obmelia.Tests
             Assert.Equal(1, Caught);
             Assert.Equal(1, DataRepositoryManager.Instance.GetFishingData(fish.ID).CatchAmount);
             Assert.Equal(vitality - Fishing.NeedVitality, CostManager.Instance.GetHaveAmount(CostID.Vitality));
+            Assert.Contains($"Main/Canvas/CommonUI/HUD/Cost/Vitality: {vitality - Fishing.NeedVitality}", Host.Game.Look());
             Assert.Equal(1, PlayData.TodayClearFishingCount);
             Assert.Contains(LocalizeManager.LocalizeText($"FISH_{fish.ID}"), Host.Game.Look());
             Assert.Equal(BaitState.NONE, Beach.State);

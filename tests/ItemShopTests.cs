@@ -76,6 +76,7 @@ namespace Obmelia.Tests
             Assert.Equal(0, Have(ItemID.Detector));
             Assert.Equal(0, Have(ItemID.CookingOil));
             Assert.Equal(1, Cost(CostID.AP));
+            Assert.Contains("Main/Canvas/CommonUI/HUD/Cost/AP: 1", game.Run("look"));
         }
 
         [Fact]
@@ -160,6 +161,8 @@ namespace Obmelia.Tests
             Assert.Contains(Cost(CostID.Gold), new[] { 900, 1000, 1100, 1400, 1900 });
             Assert.Equal(1, (seals == 1 ? 1 : 0) + (Cost(CostID.Gold) > 900 ? 1 : 0) + (favor ? 1 : 0));
             Assert.True(ShopManager.Inst._sealGacha._sealGachaUI.IsGachaEnd);
+            // the played bread used the level the new game held (ContentManager.EndPlayingContent)
+            Assert.Equal(0, Cost(CostID.Level));
         }
 
         [Fact]

@@ -56,6 +56,21 @@ namespace Obmelia.Tests
         }
 
         [Fact]
+        public void Hud_ShowsApVitalityAndGoldAndFollowsTheirChanges()
+        {
+            var game = Start(out var time);
+            var hud = Host.Game.Look();
+            foreach (var (text, amount) in new[] { ("AP", 3), ("MaxAP", 3), ("Vitality", 50), ("MaxVitality", 50), ("Gold", 0) })
+                Assert.Contains($"Main/Canvas/CommonUI/HUD/Cost/{text}: {amount}", hud);
+
+            // a skill bought with the gold: the HUD's gold follows
+            Costs.SetCost(CostID.Gold, 100);
+            game.Run("click Main/Canvas/CommonUI/HUD/BottomBar/Panel/Skill", "click Main/Canvas/SkillUI/Tabs/Player",
+                "click Main/Canvas/SkillUI/Trees/Player/Runner1", "click Main/Canvas/SkillUI/Info/Learn");
+            Assert.Contains("Main/Canvas/CommonUI/HUD/Cost/Gold: 50", Host.Game.Look());
+        }
+
+        [Fact]
         public void NextTime_IsBlockedWhileAnEventPlays()
         {
             var game = Start(out var time);
@@ -115,6 +130,8 @@ namespace Obmelia.Tests
             Assert.Equal(0, Costs.GetHaveAmount(CostID.Gold));
             Sleep(game, time);
             Assert.Equal(Obmelia.PlayScene.Skill.Invest1.DailyGetGold, Costs.GetHaveAmount(CostID.Gold));
+            // the HUD shows the morning's gold
+            Assert.Contains($"Main/Canvas/CommonUI/HUD/Cost/Gold: {Obmelia.PlayScene.Skill.Invest1.DailyGetGold}", Host.Game.Look());
         }
 
         [Fact]

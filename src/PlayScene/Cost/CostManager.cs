@@ -39,6 +39,7 @@ namespace Obmelia.PlayScene
         {
             _concreteCosts = new Dictionary<CostID, CostBase>();
 
+            _concreteCosts.Add(CostID.Level, new Level(CostID.Level, initHaveCost: 1, calculable: 2));
             _concreteCosts.Add(CostID.Gold, new Gold());
             _concreteCosts.Add(CostID.AP, new AP());
             _concreteCosts.Add(CostID.Vitality, new Vitality());

@@ -45,6 +45,8 @@ namespace Obmelia
             IPlayDataApply.ActionForPlayData?.Invoke();
             PlaySceneHandler.Instance.IsPlayDataApplying = false;
             foreach (var manager in _managers.OfType<ILocalizable>()) await manager.ApplyLocalizeData();
+            // the stage starts: the HUD shows the costs and follows them (CommonUIManager.SubscribeObserver)
+            EventBus.Publish(PlayScene.EventType.StageStart, new CostAmountModifyData());
 
             IsRunningGame = true;
             IsReady = true;

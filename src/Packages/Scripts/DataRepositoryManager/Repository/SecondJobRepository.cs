@@ -37,6 +37,7 @@ namespace Obmelia
             if (data != null) return;
             this.data[CostID.AP].Amount = 3; // AP.BaseMaxAmount
             this.data[CostID.Vitality].Amount = 50; // Vitality.BaseMaxAmount
+            this.data[CostID.Level].Amount = 1; // initHaveCost of the Level in CostManager.Init
         }
     }
 }

@@ -5,10 +5,11 @@ using UnityEngine.UI;
 
 namespace Obmelia.PlayScene
 {
-    public partial class CommonUIManager
+    // Its Init's two steps run in the play scene's phases: SubscribeObserver with the other managers' (after their Init), then ApplyPlayData
+    public partial class CommonUIManager : ISubscriber
     {
         #region HUD data
-        // What the HUD shows; the amounts are read live from CostManager (action points = Time, vitality = SP)
+        // What the HUD shows: the action points, the vitality and the gold, read live from CostManager
         public class PlayDataEvent
         {
             public CharacterID MainCharacterID = CharacterID.Asami;
@@ -17,15 +18,13 @@ namespace Obmelia.PlayScene
 
         public class DayEventData
         {
-            public int CurrentActionPointAmount => Have(CostID.Time);
-            public int MaximumActionPointAmount => Max(CostID.Time);
-            public int CurrentHealthPointAmount => Have(CostID.SP);
-            public int MaximumHealthPointAmount => Max(CostID.SP);
-            public int Gold => Have(CostID.Gold);
+            public int CurrentActionPointAmount => Costs.GetHaveAmount(CostID.AP);
+            public int MaximumActionPointAmount => Costs.GetMaxAmount(CostID.AP);
+            public int CurrentHealthPointAmount => Costs.GetHaveAmount(CostID.Vitality);
+            public int MaximumHealthPointAmount => Costs.GetMaxAmount(CostID.Vitality);
+            public int Gold => Costs.GetHaveAmount(CostID.Gold);
 
-            static bool Has(CostID id) => CostManager.Instance != null && CostManager.Instance._concreteCosts.ContainsKey(id);
-            static int Have(CostID id) => Has(id) ? CostManager.Instance.GetHaveAmount(id) : 0;
-            static int Max(CostID id) => Has(id) ? CostManager.Instance.GetMaxAmount(id) : 0;
+            static CostManager Costs => CostManager.Instance;
         }
 
         public readonly PlayDataEvent _playDataEvent = new();
@@ -33,15 +32,15 @@ namespace Obmelia.PlayScene
         public bool _isCostObserverSubscribed;
         #endregion
 
-        // On (sub)stage start: the HUD follows the cost changes from then on (subscribed once)
+        // On (sub)stage start (the play scene's start, PlayManager): the HUD follows the cost changes from then on (subscribed once)
         public void SubscribeChangeCimonUISubscribeObserverConditions(CostAmountModifyData data)
         {
-            if (_isCostObserverSubscribed || CostManager.Instance == null)
+            if (_isCostObserverSubscribed)
                 return;
 
             _isCostObserverSubscribed = true;
-            Subscribe(CostID.Time, UpdateApCost);
-            Subscribe(CostID.SP, UpdateHpCost);
+            Subscribe(CostID.AP, UpdateApCost);
+            Subscribe(CostID.Vitality, UpdateHpCost);
             Subscribe(CostID.Gold, UpdateGoldCost);
 
             void Subscribe(CostID costID, Action<CostAmountModifyData> action)

@@ -39,10 +39,11 @@ namespace Obmelia.PlayScene
             if (Subscribers.TryGetValue(eventAction.Type, out var list)) list.Remove(eventAction.Action);
         }
 
-        // Calls the handlers of this event that take data of type T
+        // Calls the handlers of this event that take data of type T; handlers of a destroyed object (an earlier scene's) are dropped
         public static void Publish<T>(EventType type, T data)
         {
             if (!Subscribers.TryGetValue(type, out var list)) return;
+            list.RemoveAll(handler => handler.Target is UnityEngine.Object owner && owner == null);
             foreach (var handler in list.ToArray())
                 if (handler is Action<T> action) action(data);
         }
