@@ -48,8 +48,7 @@ namespace Obmelia.Tests
             var game = GoToPool();
             var gold = CostManager.Instance.GetHaveAmount(CostID.Gold);
             ItemManager.I._concreteItems[ItemID.Mop].IncreaseIHave(1);
-            CommonUIManager.Instance.ShowInventory();
-            game.Run("wait 1", "click Main/Canvas/Inventory/Next", "click Main/Canvas/Inventory/Lines/Line1/Slot1", "click Main/Canvas/Inventory/Popup/Use", "click Main/Canvas/Inventory/Close", "wait 1");
+            game.Run("click Main/Canvas/CommonUI/HUD/BottomBar/Panel/Inventory", "wait 1", "click Main/Canvas/Inventory/Next", "click Main/Canvas/Inventory/Lines/Line1/Slot1", "click Main/Canvas/Inventory/Popup/Use", "click Main/Canvas/Inventory/Close", "wait 1");
             Assert.True(PlayData.I.onHand);
             game.Run($"click {Spot}/Pool/SunBed/Dirty", "wait 2");
             Assert.Equal(MiniGameID.HotelPool_Sun, MiniGameManager.Instance._playingMiniGame);

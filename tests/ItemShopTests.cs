@@ -7,6 +7,7 @@ namespace Obmelia.Tests
     public class ItemShopTests
     {
         const string Inventory = "Main/Canvas/Inventory";
+        const string Bar = "Main/Canvas/CommonUI/HUD/BottomBar/Panel";
         const string Store = "Main/Canvas/Shops/ConvenienceStore";
         const string Fisher = "Main/Canvas/Shops/FisherHouse";
         const string Plots = "Main/Objects/LightHouseBackyard";
@@ -33,24 +34,33 @@ namespace Obmelia.Tests
         {
             var game = Play();
             Give(ItemID.Tuna, 2);
-            CommonUIManager.Instance.ShowInventory();
-            game.Run("wait 1", $"click {Inventory}/Lines/Line1/Slot1");
+            game.Run($"click {Bar}/Inventory", "wait 1", $"click {Inventory}/Lines/Line1/Slot1");
 
             var screen = game.Run("look");
             Assert.Contains($"{Inventory}/Lines/Line1/Slot1/Amount: 2", screen);
             Assert.Contains($"{Inventory}/Popup/Name: {ItemManager.Instance.Name(ItemID.Tuna)}", screen);
+            Assert.DoesNotContain(Bar, screen);
+
+            // closed: the bottom bar is back
+            Assert.Contains($"{Bar}/Inventory", game.Run($"click {Inventory}/Close", "wait 1", "look"));
         }
 
         [Fact]
         public void UseItem_StaminaRestoresVitalityAndIsUsedUp()
         {
             var game = Play(vitality: 10);
-            Give(ItemID.StaminaX, 1);
-            CommonUIManager.Instance.ShowInventory();
-            game.Run("wait 1", $"click {Inventory}/Prev", $"click {Inventory}/Lines/Line1/Slot1", $"click {Inventory}/Popup/Use");
-
+            Give(ItemID.StaminaX, 2);
+            game.Run($"click {Bar}/Inventory", "wait 1", $"click {Inventory}/Prev", $"click {Inventory}/Lines/Line1/Slot1", $"click {Inventory}/Popup/Use");
             Assert.Equal(20, Cost(CostID.Vitality));
+            Assert.Equal(1, Have(ItemID.StaminaX));
+            Assert.Contains($"{Inventory}/Lines/Line1/Slot1/Amount: 1", game.Run("look"));
+
+            // the last one: its slot empties and the popup goes
+            game.Run($"click {Inventory}/Popup/Use");
             Assert.Equal(0, Have(ItemID.StaminaX));
+            var screen = game.Run("look");
+            Assert.DoesNotContain($"{Inventory}/Lines/Line1/Slot1/Amount", screen);
+            Assert.DoesNotContain($"{Inventory}/Popup", screen);
         }
 
         [Fact]

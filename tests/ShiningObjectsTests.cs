@@ -43,8 +43,7 @@ namespace Obmelia.Tests
         // The detector taken in hand from the inventory, then the room's sparkle clicked
         static string Search(Host.Game game, RoomID room, bool detector = true)
         {
-            CommonUIManager.Instance.ShowInventory();
-            game.Run("wait 1");
+            game.Run("click Main/Canvas/CommonUI/HUD/BottomBar/Panel/Inventory", "wait 1");
             if (detector) game.Run("click Main/Canvas/Inventory/Lines/Line1/Slot1");
             var screen = game.Run($"click {Rooms}/{room}/Shining", "look");
             Talk(game);

@@ -111,6 +111,8 @@ namespace Obmelia.PlayScene
             _newGetItemIDs.Clear();
             _inventoryCanvasGroup.blocksRaycasts = false;
             gameObject.SetActive(false);
+            // the bottom bar, hidden when its button opened the inventory (BottomButtonUI.Init), comes back
+            CommonUIManager.Instance.SetActiveBottomButton(true);
             return UniTask.CompletedTask;
         }
 

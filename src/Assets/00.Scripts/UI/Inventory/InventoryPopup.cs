@@ -49,9 +49,11 @@ namespace Obmelia.PlayScene
             _canvasGroup.alpha = 1f;
         }
 
+        // An item uses itself up (IUseItem.Use): the slots show the amounts left
         public void OnUseButtonClick()
         {
             if (!ItemManager.Instance.Use(_itemID)) return;
+            _inventory.Refresh();
             if (ItemManager.Instance._concreteItems[_itemID].HaveCount <= 0) _inventory.HidePopup();
             else Init(_itemID);
         }

@@ -25,6 +25,7 @@ namespace Obmelia.PlayScene
         {
             CloseUI().Forget();
             gameObject.SetActive(false);
+            CommonUIManager.Instance.SetActiveBottomButton(true); // hidden by the bottom bar's fish-book button
         }
     }
 
