@@ -226,7 +226,7 @@ namespace Obmelia.Tests
         const string PlayerBed = Rooms + "/PlayerRoom/PlayerBed";
 
         [Fact]
-        public void PlayerBed_MadeAtNight_ThenSleepingBringsTheNextMorning()
+        public void PlayerBed_MadeAtNight_ThenANapRestoresVitalityAndTheNightGoesOn()
         {
             var game = EnterHomeAtNight();
             game.Run($"click {Rooms}/MiniMap/PlayerRoom", "wait 1");
@@ -238,9 +238,18 @@ namespace Obmelia.Tests
             Assert.True(Active($"{PlayerBed}/NormalPlayerBed"));
             Assert.False(Active($"{PlayerBed}/MessyPlayerBed"));
 
-            game.Run($"click {PlayerBed}/NormalPlayerBed", "wait 2", $"click {Choices}/Content/Buttons/Yes", "wait 10");
-            Assert.Equal(day + 1, TimeManager.Instance.CurrentDay);
-            Assert.Equal(TimeID.Morning, TimeManager.Instance.CurrentTime);
+            Assert.Contains("잠깐 눈을 붙일까?", game.Run($"click {PlayerBed}/NormalPlayerBed", "wait 2", "look"));
+            Nap(game);
+            Assert.Equal((day, TimeID.Night), (TimeManager.Instance.CurrentDay, TimeManager.Instance.CurrentTime));
+        }
+
+        // Yes to the nap: the screen darkens, the vitality rises, the line after the nap is read through
+        static void Nap(Host.Game game)
+        {
+            game.Run($"click {Choices}/Content/Buttons/Yes", "wait 3");
+            Assert.Contains("한숨 자고 나니 개운하다.", game.Run("look"));
+            game.Run("key Return", "wait 2");
+            Assert.DoesNotContain("한숨 자고 나니 개운하다.", game.Run("look"));
         }
 
         [Fact]
@@ -295,15 +304,16 @@ namespace Obmelia.Tests
             var game = EnterHome(RoomID.PlayerRoom);
             game.Run($"click {PlayerBed}/MessyPlayerBed", "wait 2");
             for (int i = 1; i <= 3; i++) game.Run($"drag {Games}/CleanPlayerRoomBed/Content/Table/Trash{i} {Games}/CleanPlayerRoomBed/Content/TrashCan");
-            game.Run("wait 8");
-            TimeManager.Instance.GoNextTime();
+            game.Run("wait 8", "click Main/Canvas/TimeUI/NextTime");
             var costs = PlayScene.CostManager.Instance;
             costs.UseCost(CostID.Vitality, 40);
             var before = costs.GetHaveAmount(CostID.Vitality);
             var day = TimeManager.Instance.CurrentDay;
 
-            game.Run("wait 3", $"click {PlayerBed}/NormalPlayerBed", "wait 2", $"click {Choices}/Content/Buttons/Yes", "wait 2");
+            game.Run("wait 3", $"click {PlayerBed}/NormalPlayerBed", "wait 2");
+            Nap(game);
             Assert.Equal(before + PlayScene.Home.PlayerRoom.NormalPlayerBed.BaseIncreaseVitalityByNap, costs.GetHaveAmount(CostID.Vitality));
+            Assert.Contains($"Main/Canvas/CommonUI/HUD/Cost/Vitality: {before + PlayScene.Home.PlayerRoom.NormalPlayerBed.BaseIncreaseVitalityByNap}", game.Run("look"));
             Assert.Equal(day, TimeManager.Instance.CurrentDay);
         }
     }

@@ -7,17 +7,22 @@ public partial class Player : MonoBehaviourSingleton<Player>
     public enum eMoveType { Left, Right }
     public enum eAnimIndex { Normal, Bowstring }
 
-    public const int MaxVitality = 100;
-
     // Called when a payment leaves the player without gold.
     public static Action OnGoldValueZero;
 
-    public static int _vitality = MaxVitality;
+    // The player's vitality is the vitality cost
     public static int Vitality
     {
-        get => _vitality;
-        set => _vitality = Mathf.Clamp(value, 0, MaxVitality);
+        get => Costs.GetHaveAmount(Obmelia.CostID.Vitality);
+        set
+        {
+            var have = Vitality;
+            if (value > have) Costs.GainCost(Obmelia.CostID.Vitality, value - have);
+            else Costs.UseCost(Obmelia.CostID.Vitality, have - value);
+        }
     }
+
+    static Obmelia.PlayScene.CostManager Costs => Obmelia.PlayScene.CostManager.Instance;
 
     // A player character is in the scene and active.
     public static bool IsValid() => Instance != null && Instance.isActiveAndEnabled;

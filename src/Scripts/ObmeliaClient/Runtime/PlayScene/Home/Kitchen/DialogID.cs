@@ -4,5 +4,6 @@ namespace Obmelia.UI.Window
     public enum DialogID
     {
         None,
+        HomeNap,
     }
 }

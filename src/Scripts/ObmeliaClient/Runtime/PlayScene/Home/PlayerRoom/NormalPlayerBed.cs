@@ -1,4 +1,5 @@
 using Cysharp.Threading.Tasks;
+using Obmelia.UI.Window;
 using UnityEngine;
 using UnityEngine.EventSystems;
 
@@ -22,7 +23,7 @@ namespace Obmelia.PlayScene.Home.PlayerRoom
         public bool Interactable { get => _interactable; set => _interactable = value; }
         public Sprite NormalSprite => _normalSprites.GetValueOrDefault(AppTime.CurrentTimeID);
         public Sprite HighlightSprite => _highlightSprites.GetValueOrDefault(AppTime.CurrentTimeID);
-        public int IncreaseVitalityByNap => BaseIncreaseVitalityByNap;
+        public int IncreaseVitalityByNap => (int)(BaseIncreaseVitalityByNap * AppTime.GetTimeData(AppTime.CurrentTimeID).VitalityRecoveryRate);
 
         public void Show() => gameObject.SetActive(true);
 
@@ -45,15 +46,30 @@ namespace Obmelia.PlayScene.Home.PlayerRoom
             if (_interactable == false)
                 return;
 
-            // at night the player sleeps until the next morning; earlier in the day a nap restores vitality
-            var sleep = AppTime.CurrentTimeID >= TimeID.Night;
-            if (await YesOrNoPopup.Ask(sleep ? "이제 잘까?" : "낮잠을 잘까?") == false)
+            var dialogData = DialogFactory.GetSingleConditionData(Data.TableGroupID.CharacterPlayer, (DialogID)DialogID.HomeNap, (interactValue) => (TimeID)interactValue == AppTime.CurrentTimeID);
+            var yesClicked = false;
+            var dialog = UIWindowFactory.GetYesOrNoDialog(DialogFactory.GetText(dialogData), null, () => yesClicked = true);
+            await dialog.ActivateUntilHidden();
+
+            if (yesClicked == false)
                 return;
 
-            if (sleep)
-                await TimeManager.Instance.Sleep();
-            else
-                CostManager.Instance.GainCost(CostID.Vitality, IncreaseVitalityByNap);
+            await WindowManager.FadeIn();
+            Player.Vitality += IncreaseVitalityByNap;
+
+            var gpmUi = UIWindowFactory.GetPlayerStateUI(Player.Vitality);
+            gpmUi.Activate();
+            await UniTask.WaitForSeconds(1f);
+            
+            gpmUi.Hide();
+
+            dialogData = DialogFactory.GetSingleConditionData(Data.TableGroupID.CharacterPlayer, (DialogID)DialogID.HomeNap, (interactValue) => (TimeID)interactValue == AppTime.CurrentTimeID, false);
+            var result = UIWindowFactory.GetDialog(DialogFactory.GetText(dialogData));
+            result.Activate();
+            await UniTask.WaitForSeconds(0.5f);
+            await WindowManager.FadeOut();
+
+            await result.WaitForHide();
         }
     }
 }
