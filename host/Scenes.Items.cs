@@ -262,7 +262,8 @@ namespace Obmelia.Host
             page._emptyCounterText = Label(page._emptyCounter.transform, "Text", "");
             page._emptyCounter.SetActive(false);
 
-            ShopListItem item = sell ? Add<ShopSellListItem>(page._listItemPoolParent, "Item") : Add<ShopBuyListItem>(page._listItemPoolParent, "Item");
+            // the list item is a prefab (the page instantiates it), not a slot of the scene
+            var item = Resources.CreatePrefab("Item", null, typeof(RectTransform), sell ? typeof(ShopSellListItem) : typeof(ShopBuyListItem)).GetComponent<ShopListItem>();
             item._interactable = true;
             item._itemImage = Add<Image>(item.transform, "Icon");
             item._badgeImages = new[] { Add<Image>(item.transform, "Badge") };

@@ -300,6 +300,7 @@ namespace Obmelia.Tests
             Assert.Equal("Mika", slot.Name);
             Assert.Null(SaveManager.GetSaveSlotData(0));
             Assert.Contains($"{UI}/SaveUI/Panel/Slot2/Content/Name: Mika", Game.Look());
+            Assert.Contains($"{UI}/SaveUI/Panel/Slot2/Content/Day: Day 1", Game.Look());
         }
 
         [Fact]

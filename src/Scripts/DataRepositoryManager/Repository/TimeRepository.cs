@@ -4,7 +4,7 @@ namespace Obmelia
 {
     public class TimeDTO : IDTO
     {
-        public int Day;
+        public int Day = 1; // a new game starts on day 1 (TimeManager.GetDate counts from day 1)
         public TimeID Time;
 
         [MethodImpl(MethodImplOptions.AggressiveInlining)]

@@ -32,6 +32,7 @@ namespace Obmelia
             string savedDataJson = PlatformConnector.Load(string.Format(SaveFileFormat, saveSlotID));
             if (string.IsNullOrEmpty(savedDataJson))
             {
+                Debug.LogError("파일 읽기를 실패하였습니다.");
                 return null;
             }
 
