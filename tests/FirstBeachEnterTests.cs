@@ -20,7 +20,7 @@ namespace Obmelia.Tests
 
             game.Run("wait 6");
             Assert.Equal(BeachUI.ViewType.Update, BeachUI.Instance.CurrentView);
-            Assert.Contains("clv0060_0060_0060", Host.Game.Look());
+            Assert.Contains(LocalizeManager.LocalizeText("clv0060_0060_0060"), Host.Game.Look());
 
             game.Run("click Main/Canvas/CommonUI/Popups/Button1Popup/Content/Button", "wait 1");
             Assert.Equal(UniTaskStatus.Succeeded, play.Status);

@@ -98,7 +98,7 @@ namespace Obmelia.Tests
 
             game.Run($"click {Rooms}/AsamiRoom/AsamiRoomSpaceShip", "wait 1");
             Assert.Equal(MiniGameID.None, Playing);
-            Assert.Contains("WatchStar", game.Run("look"));
+            Assert.Contains(LocalizeManager.LocalizeText("WatchStar"), game.Run("look"));
         }
 
         [Fact]

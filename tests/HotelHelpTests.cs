@@ -80,7 +80,7 @@ namespace Obmelia.Tests
             game.Run("click Main/Canvas/MapButton", "click Main/Canvas/MapUI/Hotel", "wait 1");
             var screen = game.Run($"click {Spot}/Lobby/HotelStaff", "look");
 
-            Assert.Contains("HotelStaff.Busy", screen);
+            Assert.Contains(LocalizeManager.LocalizeText("HotelStaff.Busy"), screen);
             Assert.Equal(EventState.None, EventManager.LoadState(EventID.HotelHelpMission));
         }
     }

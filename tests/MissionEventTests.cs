@@ -43,7 +43,7 @@ namespace Obmelia.Tests
             Assert.True(Missions.HasFinished(MissionID.Treasure_Start));
             Assert.True(Missions.HasFinished(MissionID.Treasure_Meet_Haruko));
             var gallery = ScenarioManager.Instance.Engine.DataManager.SettingDataManager.Scenes.List;
-            Assert.True(gallery.First(g => g.Category == "EVENT_Mission_Treasure_Meet_Haruko").Enabled);
+            Assert.True(gallery.First(g => g.Category == EventID.Mission_Treasure_Meet_Haruko.Name()).Enabled);
             // the next step waits for Ema to join the party
             Assert.Equal(MissionState.None, MissionManager.GetState(MissionID.Treasure_Fix_Ema));
         }
@@ -60,8 +60,8 @@ namespace Obmelia.Tests
 
             game.Run("click Main/Canvas/MissionUI/Panel/Tabs/Treasure_Meet_HarukoTab", "wait 1");
             screen = Host.Game.Look();
-            Assert.Contains("TreasureContent/Name: Mission.Treasure_Meet_Haruko", screen);
-            Assert.Contains("Mission.Treasure_Meet_Haruko.Goal", screen);
+            Assert.Contains($"TreasureContent/Name: {LocalizeManager.LocalizeText("Mission.Treasure_Meet_Haruko")}", screen);
+            Assert.Contains(LocalizeManager.LocalizeText("Mission.Treasure_Meet_Haruko.Goal"), screen);
             Assert.True(Host.Game.Require("Main/Canvas/MissionUI/Panel/TreasureContent/Conditions/ConditionPrefab(Clone)/Done").activeInHierarchy);
         }
 
@@ -196,7 +196,7 @@ namespace Obmelia.Tests
             var mission = (MioSquidPorridgeMission)Missions.GetMission(MissionID.Mio_Squid_Porridge);
             game.Run("click Main/Canvas/MissionButton", "wait 1", "click Main/Canvas/MissionUI/Panel/Tabs/Mio_Squid_PorridgeTab", "wait 1");
             var screen = Host.Game.Look();
-            Assert.Contains("HeroineContent/Name: Mission.Mio_Squid_Porridge", screen);
+            Assert.Contains($"HeroineContent/Name: {LocalizeManager.LocalizeText("Mission.Mio_Squid_Porridge")}", screen);
             Assert.Equal(3, screen.Split("HeroineContent/Conditions/ConditionPrefab(Clone)/Text").Length - 1);
             game.Run("click Main/Canvas/MissionUI/Dim", "wait 1");
 

@@ -121,7 +121,7 @@ namespace Obmelia.Tests
             for (int i = 0; i < 30 && ScenarioManager.Instance.IsPlaying; i++) game.Run("key Return", "wait 0.5");
             game.Run($"click {PathOf<ShrineTrash>("Cans")}", "wait 1");
             Assert.False(Active(ShrineUI));
-            Assert.Contains("ShrineCleaning_Cleaning_Night", Host.Game.Look());
+            Assert.Contains(LocalizeManager.LocalizeText("ShrineCleaning_Cleaning_Night"), Host.Game.Look());
         }
 
         // all the treasure rewards the player holds (gold and the reward stocks)
@@ -140,7 +140,7 @@ namespace Obmelia.Tests
 
             TimeManager.Instance.ProcessDaily();
             game.Run($"click {treasure}", "wait 1");
-            Assert.Contains("Treasure.NeedDetector", Host.Game.Look());
+            Assert.Contains(LocalizeManager.LocalizeText("Treasure.NeedDetector"), Host.Game.Look());
             Assert.Equal(loot, Loot());
 
             ItemManager.Instance.IncreaseIHave(ItemID.Detector, 1);

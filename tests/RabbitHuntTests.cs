@@ -96,7 +96,7 @@ namespace Obmelia.Tests
             var game = TestHost.StartPlay();
             EnterMap(game, SpotID.MioHome);
             game.Run($"click {PathOf<Obmelia.PlayScene.MioHome.MioRoom.Rabbit.Rabbit>()}", "wait 1");
-            Assert.Contains("NPC_Rabbit_0_OnTouch", MPack.GamePlayUIRoot.Instance.ActionLog.Messages);
+            Assert.Contains(LocalizeManager.LocalizeText("NPC_Rabbit_0_OnTouch"), MPack.GamePlayUIRoot.Instance.ActionLog.Messages);
             Assert.True(TR0Framework.TouchSystem.Instance.IsBlocked);
             game.Run("wait 3");
             Assert.False(TR0Framework.TouchSystem.Instance.IsBlocked);

@@ -25,21 +25,34 @@ namespace Obmelia.Tests
         }
 
         [Fact]
-        public void Language_NextArrowThenApplyChangesTheLanguage()
+        public void Language_NextArrowThenApplyChangesTheTextsAndIsKept()
         {
             var game = OpenOptions();
             var before = OptionManager.Language;
+            const string MissionLabel = UI + "/HUD/BottomBar/Panel/Mission/Label";
             var shown = GameObject.Find(Option + "/Language").GetComponent<UnityEngine.UI.Text>().text;
+            var label = GameObject.Find(MissionLabel).GetComponent<UnityEngine.UI.Text>().text;
+            Assert.Equal("Missions", label);
 
             game.Run($"click {Option}/NextLanguage");
             var now = GameObject.Find(Option + "/Language").GetComponent<UnityEngine.UI.Text>().text;
             Assert.NotEqual(shown, now);
             Assert.Equal(before, OptionManager.Language);
 
-            game.Run($"click {Option}/Apply", "wait 1");
+            var errors = new List<string>();
+            void Log(string message, LogType type) { if (type is LogType.Error or LogType.Exception) errors.Add(message); }
+            Debug.Logged += Log;
+            try { game.Run($"click {Option}/Apply", "wait 1"); }
+            finally { Debug.Logged -= Log; }
+            Assert.Empty(errors);
             Assert.NotEqual(before, OptionManager.Language);
             Assert.Equal(OptionManager.Language, LanguageController.CurrentLanguage);
             Assert.Contains(now, Game.Look());
+            Assert.Equal("ミッション", GameObject.Find(MissionLabel).GetComponent<UnityEngine.UI.Text>().text);
+            Assert.Equal("適用", GameObject.Find(Option + "/Apply/Label").GetComponent<UnityEngine.UI.Text>().text);
+
+            TestHost.Start(Application.persistentDataPath).Run("key Return", "wait 6");
+            Assert.Contains("Title/Canvas/Menu/NewGame/Label: はじめから", Game.Look());
         }
 
         [Fact]

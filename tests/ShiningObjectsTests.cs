@@ -74,7 +74,7 @@ namespace Obmelia.Tests
         {
             var game = StartRing();
             Enter(game, RoomID.LivingRoom);
-            Assert.Contains("Prompt.Rewrite", Search(game, RoomID.LivingRoom, detector: false));
+            Assert.Contains(LocalizeManager.LocalizeText("Prompt.Rewrite"), Search(game, RoomID.LivingRoom, detector: false));
             Assert.Equal(3, Sparkles.GetAvailableCount(CharacterID.Takane));
 
             game = StartRing(mackerelDone: false);

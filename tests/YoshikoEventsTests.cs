@@ -32,7 +32,7 @@ namespace Obmelia.Tests
             var game = AtShrine();
             gpm.Guide._timelyStarted.Clear();
             game.Run($"click {Yoshiko}", "wait 1");
-            Assert.Contains("Yoshiko_ShrineMain_Ring_NotEnoughMaterial", Host.Game.Look());
+            Assert.Contains(LocalizeManager.LocalizeText("Yoshiko_ShrineMain_Ring_NotEnoughMaterial"), Host.Game.Look());
             game.Run($"click {UI}/DialogueUI", "wait 1");
             Assert.Contains(TimelyGuide.ID.ShrineBlacksmithMaterial, gpm.Guide._timelyStarted);
         }
@@ -44,7 +44,7 @@ namespace Obmelia.Tests
             foreach (var id in new[] { Item.ID.Mat01, Item.ID.Mat02, Item.ID.Mat03, Item.ID.Mat04, Item.ID.Mat05, Item.ID.Mat07 }) Give(id);
             gpm.Guide._progressed.Remove(Guide.ID.ShrineBlacksmith_HowToMakeRing);
             game.Run($"click {Yoshiko}", "wait 1");
-            Assert.Contains("Yoshiko_ShrineMain_Ring_CanMake", Host.Game.Look());
+            Assert.Contains(LocalizeManager.LocalizeText("Yoshiko_ShrineMain_Ring_CanMake"), Host.Game.Look());
             game.Run($"click {UI}/DialogueUI", "wait 1");
             Assert.Contains(Guide.ID.ShrineBlacksmith_HowToMakeRing, gpm.Guide._progressed);
         }
@@ -56,7 +56,8 @@ namespace Obmelia.Tests
             var yoshiko = Object.FindObjectsOfType<ShrineYoshiko>(true)[0];
             yoshiko.SetState(ShrineYoshiko.State.Sleep);
             game.Run($"click {Yoshiko}", "wait 1");
-            Assert.DoesNotContain("Yoshiko_ShrineMain_Ring", Host.Game.Look());
+            Assert.DoesNotContain(LocalizeManager.LocalizeText("Yoshiko_ShrineMain_Ring_NotEnoughMaterial"), Host.Game.Look());
+            Assert.DoesNotContain(LocalizeManager.LocalizeText("Yoshiko_ShrineMain_Ring_CanMake"), Host.Game.Look());
         }
     }
 }

@@ -56,7 +56,7 @@ namespace Obmelia.Tests
 
             ClickEventSpot(game);
             Assert.True(Host.Game.Require($"{Marker}/Highlight").activeSelf);
-            Assert.Contains("Obmelia-2615", Host.Game.Look());
+            Assert.Contains(LocalizeManager.LocalizeText("Obmelia-2615"), Host.Game.Look());
             Read(game, 6);
             Assert.Equal(SpotID.Shrine, GameCache.Instance.HeroineSpotID);
             Assert.Equal(SpotID.Shrine, GameCache.Instance.CharacterSpotData[CharacterID.Yoshiko].BackupSpotID);
@@ -77,7 +77,7 @@ namespace Obmelia.Tests
             var time = TimeManager.Instance.CurrentTime;
 
             ClickEventSpot(game);
-            Assert.Contains("Obmelia-2781", Host.Game.Look());
+            Assert.Contains(LocalizeManager.LocalizeText("Obmelia-2781"), Host.Game.Look());
             Read(game, 6);
 
             Assert.Equal(time + 1, TimeManager.Instance.CurrentTime);
@@ -106,7 +106,7 @@ namespace Obmelia.Tests
             Read(game, 4);
             Assert.Contains("Yuki-32", Host.Game.Look());
             Read(game, 4);
-            Assert.Contains("DB/Obmelia-487", Host.Game.Look());
+            Assert.Contains(LocalizeManager.LocalizeText("DB/Obmelia-487"), Host.Game.Look());
             Read(game, 13);
 
             game.Run(Complete(EventID.StoryTakaneYoga), "wait 1");
@@ -141,7 +141,7 @@ namespace Obmelia.Tests
             Assert.False(Events.IsActivated(EventID.FirstMeetYoshiko));
 
             ClickEventSpot(game);
-            Assert.Contains(TextController.Key(0, 3), Host.Game.Look());
+            Assert.Contains(LocalizeManager.LocalizeText(TextController.Key(0, 3)), Host.Game.Look());
             Assert.NotEqual(EventState.Complete, Events.GetState(EventID.FirstMeetYoshiko));
         }
     }
