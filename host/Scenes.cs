@@ -215,6 +215,7 @@ namespace Obmelia.Host
             BuildFirstBeachEnter(parts);
             BuildTalkEvents(parts);
             BuildInsectSpray(parts);
+            BuildPeopleAndParts(parts);
             root.SetActive(true);
         }
 
@@ -265,6 +266,7 @@ namespace Obmelia.Host
         static partial void BuildFirstBeachEnter(PlayParts parts);
         static partial void BuildTalkEvents(PlayParts parts);
         static partial void BuildInsectSpray(PlayParts parts);
+        static partial void BuildPeopleAndParts(PlayParts parts);
 
         #endregion
 

@@ -81,6 +81,24 @@ namespace Obmelia.Tests
         }
     
 
+        [Fact]
+        public void BeachPeople_TheFishingOldManSaysHisLine_TheMisterWithoutABeachMissionIgnoresTheClick()
+        {
+            var game = TestHost.StartPlay();
+            game.Run("click Main/Canvas/MapButton", "click Main/Canvas/MapUI/Beach", "wait 2");
+            game.Run("click Main/Spots/Beach/MainSector/Mister", "wait 1");
+            Assert.False(Active("Main/Spots/Beach/MainSector/Mister/Bubble"));
+            Assert.Empty(GameManager.Instance.Play.MissionTransitioner.BeachMission.ClearedSunscreen);
+            // no watermelon for the watermelon man, no tattoo scene seen: they don't stand there
+            Assert.Contains("is hidden", game.Run("click Main/Spots/Beach/MainSector/WatermelonMan"));
+            Assert.Contains("is hidden", game.Run("click Main/Spots/Beach/MainSector/TattooGuy"));
+
+            game.Run("click Main/Canvas/SpotUI/Sector1", "wait 3");
+            foreach (var _ in Obmelia.PlayScene.Beach.FishingSector.FishingTutorial.PageKeys) game.Run("click FishingTutorial/Canvas/Tutorial/Next");
+            game.Run("click Main/Spots/Beach/FishingSector/OldMan");
+            Assert.Contains("FishingSector/OldMan/Bubble/Text: 낚시 하기 좋은 날이에요", Host.Game.Look());
+        }
+
         static ShrineCleaningDTO ShrineData => DataRepositoryManager.Instance.GetShrineCleaningData();
         const string ShrineUI = "Main/Canvas/ShrineCleaningUI";
 
