@@ -7,6 +7,7 @@ namespace Obmelia.Host
         static partial void BuildPeopleAndParts(PlayParts parts)
         {
             BeachPeople(parts);
+            ShrinePeople(parts);
         }
     }
 }

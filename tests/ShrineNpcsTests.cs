@@ -93,6 +93,28 @@ namespace Obmelia.Tests
             finally { Application.wantsToQuit -= keepRunning; Player.OnGoldValueZero = null; }
         }
 
+        const string Shrine = "Main/Spots/Shrine";
+
+        [Fact]
+        public void ShrinePeople_TheFoxStatueLightsUp_TheFoxGirlTalksThenRestsBeforeTalkingAgain()
+        {
+            var game = TestHost.StartPlay();
+            game.Run("click Main/Canvas/MapButton", "click Main/Canvas/MapUI/Shrine", "wait 2", $"hover {Shrine}/MainSector/FoxStatue");
+            var statue = Find<ShrineFoxStatue>();
+            Assert.Equal(statue._highlightSprites[TimeManager.Instance.CurrentTime], statue._spriteRenderer.sprite);
+            game.Run($"hover {Shrine}/MainSector/Ema/EmptyEma");
+            Assert.Equal(statue._normalSprites[TimeManager.Instance.CurrentTime], statue._spriteRenderer.sprite);
+            // no ema of Emil's hangs at the shrine: the board stands empty
+            Assert.Contains("is hidden", game.Run($"click {Shrine}/MainSector/Ema/HangedEma"));
+
+            game.Run($"click {Shrine}/MainSector/BackyardMovePoint", "wait 8", $"click {Shrine}/Backyard/FoxGirl", "wait 1");
+            Assert.Contains("DialogueUI/Panel/Line/Text: FoxGirl.Talk.Default", Host.Game.Look());
+            game.Run("click Main/Canvas/CommonUI/DialogueUI", "wait 1", $"click {Shrine}/Backyard/FoxGirl", "wait 1");
+            Assert.DoesNotContain("FoxGirl.Talk", Host.Game.Look());   // she rests a while after a talk
+            game.Run("wait 5", $"click {Shrine}/Backyard/FoxGirl", "wait 1");
+            Assert.Contains("DialogueUI/Panel/Line/Text: FoxGirl.Talk.Default", Host.Game.Look());
+        }
+
         [Fact]
         public void JuilaIntroduce_AfterJuliaStartTheFirstVisitUnlocksHerInfoAndEnds()
         {

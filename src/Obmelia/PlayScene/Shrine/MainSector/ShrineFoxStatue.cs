@@ -5,14 +5,14 @@ using UnityEngine.EventSystems;
 
 namespace Obmelia.PlayScene.Shrine.MainSector
 {
-    public class ShrineFoxStatue : SpotObject, IInitializable
+    public class ShrineFoxStatue : SpotObject, IInitializable, IPointerEnterHandler, IPointerExitHandler, IPointerClickHandler
     {
         [SerializeField]
-        private SpriteRenderer _spriteRenderer;
+        public SpriteRenderer _spriteRenderer;
         [SerializeField]
-        private SerializedDictionary<TimeID, Sprite> _normalSprites;
+        public SerializedDictionary<TimeID, Sprite> _normalSprites;
         [SerializeField]
-        private SerializedDictionary<TimeID, Sprite> _highlightSprites;
+        public SerializedDictionary<TimeID, Sprite> _highlightSprites;
 
         private Sprite NormalSprite
             => _normalSprites.FirstOrDefault(time

@@ -14,11 +14,11 @@ namespace Obmelia.PlayScene.Shrine.MainSector
         IPointerEnterHandler, IPointerExitHandler, IPointerClickHandler
     {
         [SerializeField]
-        private SpriteRenderer _spriteRenderer;
+        public SpriteRenderer _spriteRenderer;
         [SerializeField]
-        private SerializedDictionary<TimeID, Sprite> _normalSprites;
+        public SerializedDictionary<TimeID, Sprite> _normalSprites;
         [SerializeField]
-        private SerializedDictionary<TimeID, Sprite> _highlightSprites;
+        public SerializedDictionary<TimeID, Sprite> _highlightSprites;
 
         private ShrineEma _shrineEma;
 
