@@ -8,6 +8,7 @@ namespace Obmelia.Host
         {
             BeachPeople(parts);
             ShrinePeople(parts);
+            HotelPeople(parts);
         }
     }
 }

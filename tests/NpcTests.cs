@@ -99,6 +99,23 @@ namespace Obmelia.Tests
             Assert.Contains("FishingSector/OldMan/Bubble/Text: 낚시 하기 좋은 날이에요", Host.Game.Look());
         }
 
+        [Fact]
+        public void HotelPeople_TheFrontManWithoutTodaysRequestIgnoresThePlayer_TheBossShowsHisTooltipButHasNoLines()
+        {
+            var game = TestHost.StartPlay();
+            const string hotel = "Main/Spots/Hotel";
+            game.Run("click Main/Canvas/MapButton", "click Main/Canvas/MapUI/Hotel", "wait 2", $"hover {hotel}/Lobby/FrontMan", $"click {hotel}/Lobby/FrontMan", "wait 1");
+            Assert.False(Active($"{hotel}/Lobby/FrontMan/Bubble"));
+            Assert.False(PopupManager.Instance.IsOpened);
+
+            game.Run($"click {hotel}/Lobby/ElevatorDoor", "wait 2", "click Main/Canvas/HotelElevator/Content/BossRoom", "wait 8", $"hover {hotel}/BossRoom/Boss");
+            Assert.True(Obmelia.PlayScene.Hotel.BossRoom.MainAreaManager.ToolTip.IsShown);
+            Assert.Equal("test", Obmelia.PlayScene.Hotel.BossRoom.MainAreaManager.ToolTip.Text);
+            game.Run($"click {hotel}/BossRoom/Boss", "wait 1");
+            Assert.False(Obmelia.PlayScene.Hotel.BossRoom.MainAreaManager.ToolTip.IsShown);
+            Assert.DoesNotContain("DialogueUI/Panel/Line/Text", Host.Game.Look());
+        }
+
         static ShrineCleaningDTO ShrineData => DataRepositoryManager.Instance.GetShrineCleaningData();
         const string ShrineUI = "Main/Canvas/ShrineCleaningUI";
 
