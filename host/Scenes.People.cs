@@ -9,6 +9,7 @@ namespace Obmelia.Host
             BeachPeople(parts);
             ShrinePeople(parts);
             HotelPeople(parts);
+            LightHousePeople(parts);
         }
     }
 }

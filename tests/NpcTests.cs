@@ -116,6 +116,19 @@ namespace Obmelia.Tests
             Assert.DoesNotContain("DialogueUI/Panel/Line/Text", Host.Game.Look());
         }
 
+        [Fact]
+        public void LightHousePeople_AndoInTheBackyardIsOutlinedWhilePointedAt()
+        {
+            var game = TestHost.StartPlay();
+            const string yard = "Main/Spots/LightHouse/Backyard";
+            game.Run("click Main/Canvas/MapButton", "click Main/Canvas/MapUI/LightHouse", "wait 2", "click Main/Spots/LightHouse/Outside/BackyardMovePoint", "wait 3");
+            var outline = Object.FindObjectsOfType<Obmelia.PlayScene.LightHouse.Backyard.Ando>(true)[0]._spriteOutline;
+            game.Run($"hover {yard}/Ando");
+            Assert.True(outline.IsOn);
+            game.Run($"hover {yard}/OutsideMovePoint");
+            Assert.False(outline.IsOn);
+        }
+
         static ShrineCleaningDTO ShrineData => DataRepositoryManager.Instance.GetShrineCleaningData();
         const string ShrineUI = "Main/Canvas/ShrineCleaningUI";
 
