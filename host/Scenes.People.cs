@@ -10,6 +10,7 @@ namespace Obmelia.Host
             ShrinePeople(parts);
             HotelPeople(parts);
             LightHousePeople(parts);
+            KitchenChairs(parts);
         }
     }
 }
