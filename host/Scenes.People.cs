@@ -11,6 +11,7 @@ namespace Obmelia.Host
             HotelPeople(parts);
             LightHousePeople(parts);
             KitchenChairs(parts);
+            RabbitEvent(parts);
         }
     }
 }

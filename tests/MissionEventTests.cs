@@ -141,6 +141,7 @@ namespace Obmelia.Tests
             Assert.True(Missions.HasFinished(MissionID.Mio_Find_Rabbit_1));
             Assert.Equal(1, GameSystem.Instance.GameData.EditCharacterData(CharacterID.Mio).ClothesCode);
             Assert.Equal(EventState.Complete, EventManager.Instance.GetState(EventID.Mission_Mio_Find_Rabbit_1));
+            Assert.Contains("Main/Canvas/PlayerUI/Name: Yuki", Host.Game.Look());   // the event took the player home and shows the card
         }
 
         [Fact]

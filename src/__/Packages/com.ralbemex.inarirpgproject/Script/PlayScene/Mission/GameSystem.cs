@@ -64,6 +64,11 @@ namespace Obmelia.PlayScene
                 var events = EventManager.Instance;
                 if (events == null) return;
                 await events.PlayEvent(eventID);
+                // an event that ends without its scenario (MioFindRabbit1) is seen once played, as PlayScenario leaves one
+                if (events.GetState(eventID) == EventState.Complete) return;
+                events.ActivateEvent();
+                events.RemoveActivated(eventID);
+                await events.CompleteEvent(eventID);
             }
 
             // Runs the action once the event has completed
