@@ -12,6 +12,7 @@ namespace Obmelia.Host
             LightHousePeople(parts);
             KitchenChairs(parts);
             RabbitEvent(parts);
+            UIParts(parts);
         }
     }
 }

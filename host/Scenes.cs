@@ -52,7 +52,7 @@ namespace Obmelia.Host
                 var attach = Go(root.transform, "Sound" + type);
                 pooler._soundPools.Add(new SoundPooler.SoundPool { SoundType = type, AttachObject = attach, AudioSource = Add<AudioSource>(root.transform, type + "Source"), Size = 1, Resizable = true });
             }
-            root.AddComponent<SoundManager>();
+            root.AddComponent<SoundManager>()._generalSoundClips = new() { { GeneralSoundID.Click, new AudioClip { name = "GeneralClick" } }, { GeneralSoundID.Hover, new AudioClip { name = "GeneralHover" } } };
             root.AddComponent<LocalizeManager>();
 
             var engine = Add<AdvEngine>(root.transform, "AdvEngine");
@@ -89,6 +89,7 @@ namespace Obmelia.Host
             handler._galleryButton = TitleButton(handler._titlePanel.transform, "Gallery");
             handler._optionButton = TitleButton(handler._titlePanel.transform, "Option");
             handler._exitButton = TitleButton(handler._titlePanel.transform, "Exit");
+            BuildTitleParts(handler._titlePanel.transform);
             handler._bgmAudioClip = new AudioClip { name = "TitleBgm" };
             handler._ambienceAudioClip = new AudioClip { name = "TitleAmbience" };
 
@@ -116,6 +117,8 @@ namespace Obmelia.Host
             handler._exitButton.OnClick.AddListener(Application.Quit);
             root.SetActive(true);
         }
+
+        static partial void BuildTitleParts(Transform menu);
 
         static TitleScene.TitleButton TitleButton(Transform parent, string name)
         {
