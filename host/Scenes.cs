@@ -63,6 +63,7 @@ namespace Obmelia.Host
             asami.skeletonMecanim.skeletonDataAsset.GetSkeletonData(true).Animations.Add(new Spine.Animation("smile", 1.5f));
             asami.spineAnimationDatas = new() { new SpineAnimationData { name = "smile" } };
             root.AddComponent<ScenarioManager>()._advEngine = engine;
+            BuildScenarioView(engine);
             root.SetActive(true);
             pooler.Init();
         }
@@ -119,6 +120,7 @@ namespace Obmelia.Host
         }
 
         static partial void BuildTitleParts(Transform menu);
+        static partial void BuildScenarioView(AdvEngine engine);
 
         static TitleScene.TitleButton TitleButton(Transform parent, string name)
         {

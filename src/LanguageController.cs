@@ -10,7 +10,12 @@ namespace Obmelia
         public static Language CurrentLanguage
         {
             get => LocalizeManager.CurrentLanguage;
-            set => LocalizeManager.CurrentLanguage = value;
+            set
+            {
+                LocalizeManager.CurrentLanguage = value;
+                // the scenario engine reads its cells in the same language (CustomLanguageManager)
+                Utage.StringGridSheet.Language = value.ToString();
+            }
         }
     }
 

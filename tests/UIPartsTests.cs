@@ -46,6 +46,19 @@ namespace Obmelia.Tests
         }
 
         [Fact]
+        public void Scenario_ReadsTheLanguageOfTheOptions_ItsNamePanelTakesTheSpeaker()
+        {
+            var game = TestHost.StartPlay();
+            const string option = "Main/Canvas/CommonUI/OptionUI";
+            game.Run("click Main/Canvas/CommonUI/HUD/SettingButton", "click Main/Canvas/CommonUI/SettingUI/Option", "wait 1",
+                $"click {option}/NextLanguage", $"click {option}/Apply", "wait 1", "click Main/Canvas/TimeUI/NextTime", "wait 2");
+            Assert.Contains("MessageWindow/Text: Yuki、オブメリア神社って知ってる？", Host.Game.Look());
+            var panel = Object.FindObjectsOfType<Obmelia.AdvNameTextPanel>(true).Single()._panelGameObject;
+            Assert.True(panel.activeSelf);
+            Assert.Equal("Asami", panel.name);
+        }
+
+        [Fact]
         public void LivingRoomWindow_FadesToThePictureOfTheNextTimeOfDay()
         {
             var game = TestHost.StartPlay();

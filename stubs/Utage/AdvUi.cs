@@ -14,10 +14,14 @@ namespace Utage
         public float renderedWidth => (text ?? "").Length * fontSize * 0.5f;
     }
 
+    [Serializable] public class MessageWindowEvent : UnityEvent<AdvMessageWindow> { }
+
     public class AdvMessageWindowManager
     {
         public AdvEngine Engine { get; internal set; }
         public UnityEvent OnPageClear = new UnityEvent();
+        // raised with the window whose name and text were just set
+        public MessageWindowEvent OnTextChange = new MessageWindowEvent();
         public AdvTextField ConfigTextField = new AdvTextField();
     }
 
@@ -43,6 +47,7 @@ namespace Utage
             if (_window.nameText) _window.nameText.text = TextName.Text;
             if (_window.text) _window.text.text = Text;
             _window.UpdateCurrent();
+            _window._messageWindowManager?.OnTextChange.Invoke(this);
         }
     }
 
