@@ -52,7 +52,7 @@ namespace Obmelia.Host
                 var attach = Go(root.transform, "Sound" + type);
                 pooler._soundPools.Add(new SoundPooler.SoundPool { SoundType = type, AttachObject = attach, AudioSource = Add<AudioSource>(root.transform, type + "Source"), Size = 1, Resizable = true });
             }
-            root.AddComponent<SoundManager>();
+            root.AddComponent<SoundManager>()._generalSoundClips = new() { { GeneralSoundID.Click, new AudioClip { name = "GeneralClick" } }, { GeneralSoundID.Hover, new AudioClip { name = "GeneralHover" } } };
             root.AddComponent<LocalizeManager>();
 
             var engine = Add<AdvEngine>(root.transform, "AdvEngine");
@@ -63,6 +63,7 @@ namespace Obmelia.Host
             asami.skeletonMecanim.skeletonDataAsset.GetSkeletonData(true).Animations.Add(new Spine.Animation("smile", 1.5f));
             asami.spineAnimationDatas = new() { new SpineAnimationData { name = "smile" } };
             root.AddComponent<ScenarioManager>()._advEngine = engine;
+            BuildScenarioView(engine);
             root.SetActive(true);
             pooler.Init();
         }
@@ -89,6 +90,7 @@ namespace Obmelia.Host
             handler._galleryButton = TitleButton(handler._titlePanel.transform, "Gallery");
             handler._optionButton = TitleButton(handler._titlePanel.transform, "Option");
             handler._exitButton = TitleButton(handler._titlePanel.transform, "Exit");
+            BuildTitleParts(handler._titlePanel.transform);
             handler._bgmAudioClip = new AudioClip { name = "TitleBgm" };
             handler._ambienceAudioClip = new AudioClip { name = "TitleAmbience" };
 
@@ -116,6 +118,9 @@ namespace Obmelia.Host
             handler._exitButton.OnClick.AddListener(Application.Quit);
             root.SetActive(true);
         }
+
+        static partial void BuildTitleParts(Transform menu);
+        static partial void BuildScenarioView(AdvEngine engine);
 
         static TitleScene.TitleButton TitleButton(Transform parent, string name)
         {
@@ -215,6 +220,7 @@ namespace Obmelia.Host
             BuildFirstBeachEnter(parts);
             BuildTalkEvents(parts);
             BuildInsectSpray(parts);
+            BuildPeopleAndParts(parts);
             root.SetActive(true);
         }
 
@@ -265,6 +271,7 @@ namespace Obmelia.Host
         static partial void BuildFirstBeachEnter(PlayParts parts);
         static partial void BuildTalkEvents(PlayParts parts);
         static partial void BuildInsectSpray(PlayParts parts);
+        static partial void BuildPeopleAndParts(PlayParts parts);
 
         #endregion
 

@@ -81,6 +81,54 @@ namespace Obmelia.Tests
         }
     
 
+        [Fact]
+        public void BeachPeople_TheFishingOldManSaysHisLine_TheMisterWithoutABeachMissionIgnoresTheClick()
+        {
+            var game = TestHost.StartPlay();
+            game.Run("click Main/Canvas/MapButton", "click Main/Canvas/MapUI/Beach", "wait 2");
+            game.Run("click Main/Spots/Beach/MainSector/Mister", "wait 1");
+            Assert.False(Active("Main/Spots/Beach/MainSector/Mister/Bubble"));
+            Assert.Empty(GameManager.Instance.Play.MissionTransitioner.BeachMission.ClearedSunscreen);
+            // no watermelon for the watermelon man, no tattoo scene seen: they don't stand there
+            Assert.Contains("is hidden", game.Run("click Main/Spots/Beach/MainSector/WatermelonMan"));
+            Assert.Contains("is hidden", game.Run("click Main/Spots/Beach/MainSector/TattooGuy"));
+
+            game.Run("click Main/Canvas/SpotUI/Sector1", "wait 3");
+            foreach (var _ in Obmelia.PlayScene.Beach.FishingSector.FishingTutorial.PageKeys) game.Run("click FishingTutorial/Canvas/Tutorial/Next");
+            game.Run("click Main/Spots/Beach/FishingSector/OldMan");
+            Assert.Contains("FishingSector/OldMan/Bubble/Text: 낚시 하기 좋은 날이에요", Host.Game.Look());
+        }
+
+        [Fact]
+        public void HotelPeople_TheFrontManWithoutTodaysRequestIgnoresThePlayer_TheBossShowsHisTooltipButHasNoLines()
+        {
+            var game = TestHost.StartPlay();
+            const string hotel = "Main/Spots/Hotel";
+            game.Run("click Main/Canvas/MapButton", "click Main/Canvas/MapUI/Hotel", "wait 2", $"hover {hotel}/Lobby/FrontMan", $"click {hotel}/Lobby/FrontMan", "wait 1");
+            Assert.False(Active($"{hotel}/Lobby/FrontMan/Bubble"));
+            Assert.False(PopupManager.Instance.IsOpened);
+
+            game.Run($"click {hotel}/Lobby/ElevatorDoor", "wait 2", "click Main/Canvas/HotelElevator/Content/BossRoom", "wait 8", $"hover {hotel}/BossRoom/Boss");
+            Assert.True(Obmelia.PlayScene.Hotel.BossRoom.MainAreaManager.ToolTip.IsShown);
+            Assert.Equal("test", Obmelia.PlayScene.Hotel.BossRoom.MainAreaManager.ToolTip.Text);
+            game.Run($"click {hotel}/BossRoom/Boss", "wait 1");
+            Assert.False(Obmelia.PlayScene.Hotel.BossRoom.MainAreaManager.ToolTip.IsShown);
+            Assert.DoesNotContain("DialogueUI/Panel/Line/Text", Host.Game.Look());
+        }
+
+        [Fact]
+        public void LightHousePeople_AndoInTheBackyardIsOutlinedWhilePointedAt()
+        {
+            var game = TestHost.StartPlay();
+            const string yard = "Main/Spots/LightHouse/Backyard";
+            game.Run("click Main/Canvas/MapButton", "click Main/Canvas/MapUI/LightHouse", "wait 2", "click Main/Spots/LightHouse/Outside/BackyardMovePoint", "wait 3");
+            var outline = Object.FindObjectsOfType<Obmelia.PlayScene.LightHouse.Backyard.Ando>(true)[0]._spriteOutline;
+            game.Run($"hover {yard}/Ando");
+            Assert.True(outline.IsOn);
+            game.Run($"hover {yard}/OutsideMovePoint");
+            Assert.False(outline.IsOn);
+        }
+
         static ShrineCleaningDTO ShrineData => DataRepositoryManager.Instance.GetShrineCleaningData();
         const string ShrineUI = "Main/Canvas/ShrineCleaningUI";
 
