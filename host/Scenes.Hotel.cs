@@ -171,7 +171,7 @@ namespace Obmelia.Host
             game._point = GameEvent<MiniGameID>.FinishedFixBroom;
             game._contentRectTransform = Go(game.transform, "Content").GetComponent<RectTransform>();
             game._guideText = Label(game._contentRectTransform, "Guide", "");
-            game._failLogics = new MiniGameFailLogicBase[0];
+            game._failLogics = MgTimeLimit(game._contentRectTransform);
             game._graphicRaycaster = game.gameObject.AddComponent<GraphicRaycaster>();
             game._suitCases = new Dictionary<SuitcaseID, Suitcase>();
             game._suitcaseSlots = new List<SuitcaseSlot>();

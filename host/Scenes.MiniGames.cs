@@ -144,8 +144,26 @@ namespace Obmelia.Host
             game._point = point;
             game._contentRectTransform = Go(game.transform, "Content").GetComponent<RectTransform>();
             game._guideText = Label(game._contentRectTransform, "Guide", "");
-            game._failLogics = new MiniGameFailLogicBase[0];
+            game._failLogics = MgTimeLimit(game._contentRectTransform);
             return game;
+        }
+
+        // The clock every mini-game fails on when it runs out: the house work's time (MiniGameManager.BaseHouseWorkTime),
+        // shaking in its last third (as SpaceShipTimer's bounces); off until the manager starts the check
+        static MiniGameFailLogicBase[] MgTimeLimit(Transform content)
+        {
+            var clock = Add<MiniGameTimeLimit>(content, "TimeLimit");
+            clock.enabled = false;
+            clock._canvasGroup = clock.gameObject.AddComponent<CanvasGroup>();
+            clock._clockRectTransform = clock.GetComponent<RectTransform>();
+            clock._slider = Add<Slider>(clock.transform, "Slider");
+            clock._fillImage = MgImage(clock.transform, "Fill");
+            clock._timeLimit = MiniGameManager.BaseHouseWorkTime;
+            clock._bounceThreshold = MiniGameManager.BaseHouseWorkTime / 3f;
+            clock._normalColor = Color.white;
+            clock._bounceColor = new Color(1f, 0.375f, 0.25f);
+            clock._dangerColor = Color.red;
+            return new MiniGameFailLogicBase[] { clock };
         }
 
         static Image MgImage(Transform parent, string name) => Add<Image>(parent, name);
@@ -493,12 +511,15 @@ namespace Obmelia.Host
         {
             var game = MgGame<Ship.SpaceShip>(layer, "SpaceShip", MiniGameID.AsamiRoomSpaceShip);
             var content = game._contentRectTransform;
+            // the field plays at the world's centre, where the bullets are shot at (the content rests at x -1920, MiniGameBase.Init)
+            game.GetComponent<RectTransform>().anchoredPosition = new Vector2(1920f, 0f);
             game._bulletPrefab = Add<Ship.SpaceShipBullet>(content, "Bullet");
             game._bulletPrefab.RectTransform = game._bulletPrefab.GetComponent<RectTransform>();
             game._bulletParent = Go(content, "Bullets").transform;
             game._bulletPoolParent = Go(content, "BulletPool").transform;
             game._player = Add<Ship.SpaceShipPlayer>(content, "Ship");
             game._player._rectTransform = game._player.GetComponent<RectTransform>();
+            game._player._rectTransform.sizeDelta = new Vector2(60f, 60f);
             game._player._explosion = Go(game._player.transform, "Explosion");
             game._player._explosion.SetActive(false);
             game._timer = Add<Ship.SpaceShipTimer>(content, "Timer");

@@ -1,5 +1,4 @@
 using System.Linq;
-using Cysharp.Threading.Tasks;
 using Obmelia.PlayScene;
 using Obmelia.PlayScene.Hotel.Lobby;
 using Obmelia.PlayScene.MiniGame;
@@ -110,8 +109,8 @@ namespace Obmelia.Tests
         public void WateringPot_OverflowingStopsByItselfAndFails()
         {
             var game = TestHost.StartPlay();
-            MiniGameManager.Instance.StartMiniGame(MiniGameID.TakaneRoom_WateringPot).Forget();
-            game.Run("wait 1", $"click {Games}/WateringPot/Content/Kettle", "wait 3");
+            game.Run("click Main/Canvas/MapButton", "click Main/Canvas/MapUI/Home", "wait 1", "click Main/Spots/Home/MiniMap/SecondFloor", "wait 1",
+                "click Main/Spots/Home/SecondFloor/LittlePot", "wait 2", $"click {Games}/WateringPot/Content/Kettle", "wait 3");
 
             var pot = (WateringPot)MiniGameManager.Instance._miniGames[MiniGameID.TakaneRoom_WateringPot];
             Assert.False(pot._isWatering);

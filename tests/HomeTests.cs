@@ -1,5 +1,4 @@
 using System.Linq;
-using Cysharp.Threading.Tasks;
 using Obmelia.PlayScene;
 using Obmelia.PlayScene.Home;
 using Obmelia.PlayScene.MiniGame.RunWasher;
@@ -23,6 +22,14 @@ namespace Obmelia.Tests
         }
 
         static bool Active(string path) => Host.Game.Require(path).activeInHierarchy;
+
+        // The time UI's next button, reading through what the new time of day brings
+        static void NextTime(Host.Game game)
+        {
+            game.Run("click Main/Canvas/TimeUI/NextTime", "wait 2");
+            game.ReadScenario(1);
+            for (int i = 0; i < 20 && Active("Main/Canvas/CommonUI/DialogueUI"); i++) game.Run("click Main/Canvas/CommonUI/DialogueUI", "wait 0.5");
+        }
 
         static MiniGameID Playing => MiniGameManager.Instance._playingMiniGame;
 
@@ -52,8 +59,8 @@ namespace Obmelia.Tests
         public void AsamiBed_NothingToDoAtNoon()
         {
             var game = EnterHome();
-            TimeManager.Instance.GoNextTime();
-            game.Run("wait 3", $"click {Rooms}/AsamiRoom/AsamiBed/MessyAsamiBed", "wait 2");
+            NextTime(game);
+            game.Run($"click {Rooms}/AsamiRoom/AsamiBed/MessyAsamiBed", "wait 2");
 
             Assert.Equal(TimeID.Noon, TimeManager.Instance.CurrentTime);
             Assert.Equal(MiniGameID.None, Playing);
@@ -76,11 +83,7 @@ namespace Obmelia.Tests
         static Host.Game EnterHomeAtNight()
         {
             var game = EnterHome();
-            while (TimeManager.Instance.CurrentTime != TimeID.Night)
-            {
-                TimeManager.Instance.GoNextTime();
-                game.Run("wait 3");
-            }
+            while (TimeManager.Instance.CurrentTime != TimeID.Night) NextTime(game);
             return game;
         }
 
@@ -91,9 +94,13 @@ namespace Obmelia.Tests
             Assert.False(Active($"{Rooms}/AsamiRoom/AsamiRoomSpaceShip"));
 
             var game = EnterHomeAtNight();
+            // the meteors fly at the middle: a ship left there is hit, one steered into a corner lasts the round
             game.Run($"click {Rooms}/AsamiRoom/AsamiRoomSpaceShip", "wait 2");
             Assert.Equal(MiniGameID.AsamiRoomSpaceShip, Playing);
-            game.Run("key LeftArrow", "wait 12");
+            game.Run("wait 8");
+            Assert.Equal(MiniGameID.None, Playing);
+            Assert.False(MiniGameManager.Instance.IsPassing(MiniGameID.AsamiRoomSpaceShip));
+            game.Run($"click {Rooms}/AsamiRoom/AsamiRoomSpaceShip", "key LeftArrow 1", "key UpArrow 1", "wait 12");
             Assert.True(MiniGameManager.Instance.IsPassing(MiniGameID.AsamiRoomSpaceShip));
 
             game.Run($"click {Rooms}/AsamiRoom/AsamiRoomSpaceShip", "wait 1");
@@ -118,7 +125,10 @@ namespace Obmelia.Tests
             game.Run($"click {Rooms}/BathRoom/Washer/DirtyWasher", "wait 2");
             Assert.Equal(MiniGameID.DirtyWasher, Playing);
 
+            // run with the wrong settings: the washer does not start
             const string washer = Games + "/RunWasher/Content";
+            game.Run($"click {washer}/Run", "wait 2");
+            Assert.Equal(MiniGameID.DirtyWasher, Playing);
             foreach (var option in ((RunWasher)MiniGameManager.Instance._miniGames[MiniGameID.DirtyWasher]).ProfitOptionValues.ToList())
                 for (int i = 0; i < option.Value; i++) game.Run($"click {washer}/{option.Key}/Plus");
             game.Run($"click {washer}/Run", "wait 8");
@@ -188,8 +198,8 @@ namespace Obmelia.Tests
             Assert.False(Active($"{Rooms}/LivingRoom/LivingRoomDirtyFloor"));
 
             // the next meal leaves waste again: the floor is dirty when the player comes back
-            TimeManager.Instance.GoNextTime();
-            game.Run("wait 3", $"click {Rooms}/MiniMap/BathRoom", "wait 2", $"click {Rooms}/MiniMap/LivingRoom", "wait 2");
+            NextTime(game);
+            game.Run($"click {Rooms}/MiniMap/BathRoom", "wait 2", $"click {Rooms}/MiniMap/LivingRoom", "wait 2");
             Assert.True(Active($"{Rooms}/LivingRoom/LivingRoomDirtyFloor"));
         }
     
@@ -210,11 +220,9 @@ namespace Obmelia.Tests
         public void KitchenTable_ClickPlaysCleanKitchenTable_NotWhileAnotherGamePlays()
         {
             var game = EnterHome(RoomID.Kitchen);
-            MiniGameManager.Instance.StartMiniGame(MiniGameID.Table).Forget();
-            game.Run("wait 2", $"click {Rooms}/Kitchen/KitchenDirtyTable", "wait 2");
-            Assert.Equal(MiniGameID.Table, Playing);
-            MiniGameManager.Instance.EndMiniGame();
-            game.Run("wait 8");
+            game.Run($"click {Rooms}/Kitchen/Pan/DirtyPan", "wait 2", $"click {Rooms}/Kitchen/KitchenDirtyTable", "wait 2");
+            Assert.Equal(MiniGameID.MINI_PAN_GAS_OFF, Playing);
+            game.Run($"click {Games}/TurnOffStove/Content/TurnOffButton", "wait 8");
 
             game.Run($"click {Rooms}/Kitchen/KitchenDirtyTable", "wait 2");
             Assert.Equal(MiniGameID.MsTableCleaning, Playing);

@@ -77,9 +77,16 @@ namespace Obmelia.Tests
             Assert.True(MiniGameManager.Instance.IsPassing(MiniGameID.HotelWarehouse_Clean));
             Assert.True(Hotel.GetComponentInChildren<NormalLadder>(true).gameObject.activeSelf);
 
+            // a bulb screwed into a socket of another size is used up: the round runs out on its clock
             const string bulbs = Games + "/FixBulb/Content";
             game.Run($"click {room}/Bulb/Broken", "wait 2");
             Assert.Equal(MiniGameID.HotelWarehouse_Bulb, MiniGameManager.Instance._playingMiniGame);
+            game.Run($"click {bulbs}/BigBulb1", $"click {bulbs}/Socket3", $"click {bulbs}/BigBulb2", $"click {bulbs}/Socket2",
+                $"click {bulbs}/SmallBulb3", $"click {bulbs}/Socket1", $"click {bulbs}/SmallBulb4", $"click {bulbs}/Socket4", "wait 30");
+            Assert.Equal(MiniGameID.None, MiniGameManager.Instance._playingMiniGame);
+            Assert.False(MiniGameManager.Instance.IsPassing(MiniGameID.HotelWarehouse_Bulb));
+
+            game.Run($"click {room}/Bulb/Broken", "wait 2");
             game.Run($"click {bulbs}/BigBulb1", $"click {bulbs}/Socket1", $"click {bulbs}/BigBulb2", $"click {bulbs}/Socket2",
                 $"click {bulbs}/SmallBulb3", $"click {bulbs}/Socket3", $"click {bulbs}/SmallBulb4", $"click {bulbs}/Socket4", "wait 8");
             Assert.True(MiniGameManager.Instance.IsPassing(MiniGameID.HotelWarehouse_Bulb));

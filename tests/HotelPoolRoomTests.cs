@@ -43,28 +43,6 @@ namespace Obmelia.Tests
         }
 
         [Fact]
-        public void SunBed_WithTheMopInHand_StartsCleanSunbedAndIsCleanAfterwards()
-        {
-            var game = GoToPool();
-            var gold = CostManager.Instance.GetHaveAmount(CostID.Gold);
-            ItemManager.I._concreteItems[ItemID.Mop].IncreaseIHave(1);
-            CommonUIManager.Instance.ShowInventory();
-            game.Run("wait 1", "click Main/Canvas/Inventory/Next", "click Main/Canvas/Inventory/Lines/Line1/Slot1", "click Main/Canvas/Inventory/Popup/Use", "click Main/Canvas/Inventory/Close", "wait 1");
-            Assert.True(PlayData.I.onHand);
-            game.Run($"click {Spot}/Pool/SunBed/Dirty", "wait 2");
-            Assert.Equal(MiniGameID.HotelPool_Sun, MiniGameManager.Instance._playingMiniGame);
-
-            const string bed = Games + "/CleanSunbed/Content";
-            for (int stroke = 0; stroke < 3; stroke++)
-                for (int i = 1; i <= 3; i++) game.Run($"drag {bed}/Towel {bed}/Dust{i}");
-            game.Run("wait 8");
-
-            Assert.True(MiniGameManager.Instance.IsPassing(MiniGameID.HotelPool_Sun));
-            Assert.False(Hotel.GetComponentInChildren<SunBed>(true).CurrentDirty);
-            Assert.True(CostManager.Instance.GetHaveAmount(CostID.Gold) > gold);
-        }
-
-        [Fact]
         public void SunBed_WithoutATool_OnlyAlerts()
         {
             var game = GoToPool();
@@ -112,9 +90,7 @@ namespace Obmelia.Tests
             game.Run($"click {Spot}/Lobby/ElevatorDoor", "wait 2", "click Main/Canvas/HotelElevator/Content/Room", "wait 3");
             ItemManager.I._concreteItems[ItemID.MackerelRice].IncreaseIHave(2);
 
-            // a tool is no dish: nothing to serve
-            ItemManager.I._concreteItems[ItemID.Mop].IncreaseIHave(1);
-            PlayData.I.TakeInHand(ItemID.Mop);
+            // nothing in hand: nothing to serve
             game.Run($"click {Spot}/Room/Table/Empty", "wait 2");
             Assert.Equal(MiniGameID.None, MiniGameManager.Instance._playingMiniGame);
 

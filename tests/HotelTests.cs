@@ -90,7 +90,10 @@ namespace Obmelia.Tests
             Assert.Equal(MiniGameID.BedCleaning, MiniGameManager.Instance._playingMiniGame);
             Assert.Equal(vitality - MiniGameManager.Instance.HotelWorkNeedVitality, CostManager.Instance.GetHaveAmount(CostID.Vitality));
 
+            // the new blanket goes on only once the trash and the dirty blanket are off the bed
             const string bed = "Main/Canvas/MiniGames/CleanBed/Content";
+            game.Run($"drag {bed}/NewBlanket {bed}/Bed/BlanketPlace", "wait 2");
+            Assert.Equal(MiniGameID.BedCleaning, MiniGameManager.Instance._playingMiniGame);
             game.Run($"drag {bed}/Bed/Trash1 {bed}/Bucket", $"drag {bed}/Bed/Trash2 {bed}/Bucket", $"drag {bed}/DirtyBlanket {bed}/Bucket", "wait 2",
                 $"drag {bed}/NewBlanket {bed}/Bed/BlanketPlace", "wait 8");
 

@@ -1,4 +1,3 @@
-using Cysharp.Threading.Tasks;
 using Obmelia.PlayScene;
 using Obmelia.PlayScene.MiniGame.SetPoolEnvironment;
 using Xunit;
@@ -85,13 +84,14 @@ namespace Obmelia.Tests
             Assert.False(Active($"{Kitchen}/BugFloor"));
         }
 
-        // (the hotel kitchen's refrigerator and the pool machine start these two; their job tests are with those rooms)
+        // (the hotel kitchen's refrigerator and the toilet's pool machine start these two; their clears are tested with those rooms)
         [Fact]
         public void SortHotelRefrigerator_WrongKindGoesBack_OnePairSortedIsNotYetAClear()
         {
             var game = TestHost.StartPlay();
-            MiniGameManager.Instance.StartMiniGame(MiniGameID.Alcohol).Forget();
-            game.Run("wait 2");
+            game.Run("click Main/Canvas/MapButton", "click Main/Canvas/MapUI/Hotel", "wait 1", "click Main/Spots/Hotel/Lobby/ElevatorDoor", "wait 2",
+                "click Main/Canvas/HotelElevator/Content/Kitchen", "wait 3", "click Main/Spots/Hotel/Kitchen/Refrigerator/Opened", "wait 2");
+            Assert.Equal(MiniGameID.Alcohol, Playing);
             const string shelf = Games + "/SortHotelRefrigerator/Content/Shelf";
             var fridge = Game<HotelFridge.SortHotelRefrigerator>(MiniGameID.Alcohol);
             var beer = fridge._needToSortThings[1].RectTransform.anchoredPosition;
@@ -108,8 +108,9 @@ namespace Obmelia.Tests
         public void SetPoolEnvironment_GaugeStopsAtZero_AReachedValueLocksItsButtons()
         {
             var game = TestHost.StartPlay();
-            MiniGameManager.Instance.StartMiniGame(MiniGameID.SetPoolEnvironment).Forget();
-            game.Run("wait 2");
+            game.Run("click Main/Canvas/MapButton", "click Main/Canvas/MapUI/Home", "wait 1", "click Main/Spots/Home/MiniMap/Toilet", "wait 3",
+                "click Main/Spots/Home/Toilet/PoolMachine", "wait 1", "click Main/Canvas/CommonUI/DialogueUI", "wait 2");
+            Assert.Equal(MiniGameID.SetPoolEnvironment, Playing);
             var pool = Game<SetPoolEnvironment>(MiniGameID.SetPoolEnvironment);
             const string gauge = Games + "/SetPoolEnvironment/Content/Temperature";
             game.Run($"click {gauge}/Minus");

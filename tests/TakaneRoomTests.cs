@@ -23,8 +23,13 @@ namespace Obmelia.Tests
         static Host.Game EnterRoom(RoomID room, TimeID time = TimeID.Morning)
         {
             var game = TestHost.StartPlay();
-            while (TimeManager.Instance.CurrentTime != time) { TimeManager.Instance.GoNextTime(); game.Run("wait 3"); }
             game.Run("click Main/Canvas/MapButton", "click Main/Canvas/MapUI/Home", "wait 1", $"click {Rooms}/MiniMap/{room}", "wait 3");
+            while (TimeManager.Instance.CurrentTime != time)
+            {
+                game.Run("click Main/Canvas/TimeUI/NextTime", "wait 2");
+                game.ReadScenario(1);
+                for (int i = 0; i < 20 && Host.Game.Require(Dialogue).activeInHierarchy; i++) game.Run($"click {Dialogue}", "wait 0.5");
+            }
             Assert.Equal(room, HomeManager.Instance.Home.CurrentRoom);
             return game;
         }

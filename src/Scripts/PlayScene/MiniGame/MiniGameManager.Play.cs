@@ -41,10 +41,12 @@ namespace Obmelia.PlayScene
             game._isEnd = false;
             game._isClear = false;
             game._dieCount = 0;
-            game.Init();
             game.ResetForPlay();
-            await game.Ready();
+            // the mini-game is reached: from now on it can be set in house (or hotel) work
+            if (!IsAvailable(miniGameID)) SetAvailable(miniGameID, true);
             if (game._guideText != null) game._guideText.text = game.GuideText;
+            // some games play their whole round inside Ready: the fail logics (time limit) run beside it
+            game.Ready().Forget();
 
             var failLogics = game._failLogics ?? Array.Empty<MiniGameFailLogicBase>();
             foreach (var failLogic in failLogics)
@@ -75,7 +77,6 @@ namespace Obmelia.PlayScene
             _playingMiniGame = MiniGameID.None;
             if (isClear)
             {
-                SetAvailable(miniGameID, false);
                 _onMiniGameClear.OnNext(miniGameID);
                 Publisher.OnMiniGameClearedEvent.OnNext(miniGameID);
                 Observer.Publish(MiniGameEvent.Complete, miniGameID);

@@ -106,7 +106,7 @@ namespace Obmelia.PlayScene.MiniGame.SpaceShip
                     return;
                 }
 
-                if (i.transform.position.magnitude > 480f) {
+                if (Vector2.Dot(i.transform.position, i._direction) > 0f && i.transform.position.magnitude > 480f) {
                     bullets.Add(i);
                 }
             }

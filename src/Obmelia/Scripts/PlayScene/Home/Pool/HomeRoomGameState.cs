@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Cysharp.Threading.Tasks;
-using MessagePipe;
 
 namespace Obmelia.PlayScene.Home
 {
@@ -28,9 +27,7 @@ namespace Obmelia.PlayScene.Home
             var room = HomeManager.Instance.Home != null ? HomeManager.Instance.Home.CurrentRoom : RoomID.None;
             if (!RoomMiniGames.TryGetValue(room, out var miniGameID) || MiniGameManager.Instance == null || MiniGameManager.Instance.IsPlaying) return false;
             if (!await PopupImageText(text, speaker)) return false;
-            if (!await MiniGameManager.Instance.StartMiniGame(miniGameID)) return false;
-            GlobalMessagePipe.GetPublisher<MiniGameID>().Publish(miniGameID);
-            return true;
+            return await MiniGameManager.Instance.StartMiniGame(miniGameID);
         }
     }
 }

@@ -1,14 +1,17 @@
+using System.Linq;
 using Obmelia.MasterData;
 using UnityEngine;
 
 namespace Obmelia.PlayScene.MiniGame.FixBulb
 {
-    // Pick a new bulb, then the empty socket to screw it in; every socket lit clears the game
+    // Pick a new bulb, then the socket to screw it in; the game clears when each socket holds the bulb it is made for
+    // (TargetBulb.BulbID: its silhouette lights up only for that bulb). A bulb put in a wrong socket is used up.
     public partial class FixBulb
     {
         public void LateUpdate()
         {
-            if (Interactable && !_isEnd && SetBulbs.Count >= _targetBulbs.Count) ClearMiniGame();
+            if (Interactable && !_isEnd && _targetBulbs.Values.All(target => SetBulbs.TryGetValue(target.ID, out var bulb) && bulb == target.BulbID))
+                ClearMiniGame();
         }
 
         public override void ResetForPlay()

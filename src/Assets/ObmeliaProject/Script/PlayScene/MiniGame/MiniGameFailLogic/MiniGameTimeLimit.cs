@@ -4,7 +4,7 @@ using UnityEngine.UI;
 
 namespace Obmelia.PlayScene
 {
-    public class MiniGameTimeLimit : MiniGameFailLogicBase, IShowable
+    public partial class MiniGameTimeLimit : MiniGameFailLogicBase, IShowable
     {
         [SerializeField] public CanvasGroup _canvasGroup;
         [SerializeField] public RectTransform _clockRectTransform;

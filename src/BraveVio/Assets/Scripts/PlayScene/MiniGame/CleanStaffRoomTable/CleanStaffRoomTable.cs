@@ -37,7 +37,7 @@ namespace Obmelia.PlayScene.MiniGame.CleanStaffRoomTable
             _trashSprites = Resources
                 .LoadAll<Sprite>($"{Constants.PathToRes_MiniGameImage}/CleanStaffRoomTable/StaffRoomTableTrash")
                 .ToDictionary(_ => Enum.Parse<TrashImageID>(_.name));
-            _trashes = _trashCanInsideRectTransform.GetComponentsInChildren<StaffRoomTableTrash>()
+            _trashes = _trashCanInsideRectTransform.GetComponentsInChildren<StaffRoomTableTrash>(true)
                 .ToDictionary(_ => _.ID);
             foreach (StaffRoomTableTrash staffRoomTableTrash in _trashes.Values)
             {

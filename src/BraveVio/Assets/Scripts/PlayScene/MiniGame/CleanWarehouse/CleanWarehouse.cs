@@ -37,7 +37,7 @@ namespace Obmelia.PlayScene.MiniGame.CleanWarehouse
 
             _trashSprites = Resources.LoadAll<Sprite>("Sprites/MiniGame/CleanWarehouse/Parts/WarehouseTrash")
                 .ToDictionary(_ => Enum.Parse<TrashImageID>(_.name));
-            _trashes = _boxInsideRectTransform.GetComponentsInChildren<WarehouseTrash>()
+            _trashes = _boxInsideRectTransform.GetComponentsInChildren<WarehouseTrash>(true)
                 .ToDictionary(_ => _.ID);
             foreach (WarehouseTrash warehouseTrash in _trashes.Values)
             {
