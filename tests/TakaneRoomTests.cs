@@ -93,16 +93,18 @@ namespace Obmelia.Tests
         }
 
         [Fact]
-        public void DryPot_AtNoonPlaysWateringPot_FailedRoundLeavesTheObjectiveOpen()
+        public void DryPot_AtNoonPlaysTheBugGame_FailedRoundLeavesTheObjectiveOpen()
         {
             var game = EnterRoom(RoomID.TakaneRoom, TimeID.Noon);
             game.Run($"click {Rooms}/TakaneRoom/Pot/DryPot", "wait 2");
-            Assert.Equal(MiniGameID.TakaneRoom_WateringPot, Playing);
-            game.Run($"click {Games}/WateringPot/Content/Kettle", $"click {Games}/WateringPot/Content/Kettle", "wait 8");
+            Assert.Equal(MiniGameID.Spider, Playing);
+            game.Run("wait 35");
+            Assert.Equal(MiniGameID.None, Playing);
             Assert.False(PublicDataModel.instance.UserData.CurrentMission.XXObjective.IsCompleted);
 
-            game.Run($"click {Rooms}/TakaneRoom/Pot/DryPot", "wait 2");
-            Water(game);
+            game.Run($"click {Rooms}/TakaneRoom/Pot/DryPot", "wait 4");
+            for (int i = 1; i <= 3; i++) game.Run($"click {Games}/ExterminationBug/Content/Bug{i}");
+            game.Run("wait 8");
             Assert.True(PublicDataModel.instance.UserData.CurrentMission.XXObjective.IsCompleted);
         }
 

@@ -12,15 +12,9 @@ namespace Obmelia.PlayScene.Home.Kitchen
             { MiniGameID.MINI_DISH_WASHING, MiniGameID.MsTableCleaning },
         };
 
-        // Plays the object's mini-game; false when there is none to play now.
-        public static async UniTask<bool> StartGame(MiniGameID miniGameID, object owner)
-        {
-            var manager = MiniGameManager.Instance;
-            var game = Games.TryGetValue(miniGameID, out var mapped) ? mapped : miniGameID;
-            if (manager == null || manager.IsPlaying || manager._miniGames == null || !manager._miniGames.ContainsKey(game)) return false;
-            await manager.StartMiniGame(game);
-            return true;
-        }
+        // Plays the object's mini-game; true when it was cleared (false when it failed or another game is playing).
+        public static UniTask<bool> StartGame(MiniGameID miniGameID, object owner) =>
+            MiniGameManager.Instance.StartMiniGame(Games.TryGetValue(miniGameID, out var mapped) ? mapped : miniGameID);
 
         // Today's run of the game is still to come (it was not cleared yet).
         public static bool IsTodayStart(MiniGameID miniGameID) => !GameManager.Instance.CurrentPlayData.IsTodayGameClear(miniGameID);

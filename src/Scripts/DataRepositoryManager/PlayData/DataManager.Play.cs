@@ -16,9 +16,6 @@ namespace Obmelia.PlayScene
         public class PlayerData
         {
             public TimeID CurrentTime => GameData.Instance.TimeID;
-
-            // the player has named the adventurer
-            public bool AdventureNameChange => !string.IsNullOrEmpty(Repo.GetPlayerData().Name);
         }
 
         public class SkillText

@@ -97,8 +97,8 @@ namespace Obmelia.PlayScene.Home.TakaneRoom
             {
                 TimeID.NightTime => MiniGameID.Dust,
                 TimeID.SpringTime => MiniGameID.Dust,
-                TimeID.SummerTime => MiniGameID.TakaneRoom_WateringPot,
-                TimeID.AutumnTime => MiniGameID.TakaneRoom_WateringPot,
+                TimeID.SummerTime => MiniGameID.Spider,
+                TimeID.AutumnTime => MiniGameID.Spider,
                 _ => throw new ArgumentOutOfRangeException()
             };
             await MiniGamePopup.OpenLeaveGuestRoomMiniGameAsync(miniGameID);

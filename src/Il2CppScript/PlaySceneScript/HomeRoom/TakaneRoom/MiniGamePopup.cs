@@ -8,8 +8,8 @@ namespace Obmelia.PlayScene.Home
         public static async UniTask<bool> OpenLeaveGuestRoomMiniGameAsync(MiniGameID miniGameID)
         {
             var game = new EnvironmentMiniGame { ID = miniGameID };
-            if (EnvironmentManager.instance != null) EnvironmentManager.instance.ActiveMiniGame = game;
-            game.IsClear = MiniGameManager.Instance != null && await MiniGameManager.Instance.StartMiniGame(miniGameID);
+            EnvironmentManager.instance.ActiveMiniGame = game;
+            game.IsClear = await MiniGameManager.Instance.StartMiniGame(miniGameID);
             if (game.IsClear) EventManager.Notify(EventKey.OnCompletedMiniGame, miniGameID);
             return game.IsClear;
         }

@@ -3,8 +3,8 @@ using Cysharp.Threading.Tasks;
 
 namespace Obmelia.PlayScene.Home.AsamiRoom
 {
-    // The red-dot cut-scenes of Asami's room: each plays its object's mini-game (label "<Object>__<Time>_<n>");
-    // true when the mini-game was cleared.
+    // The red-dot cut-scenes of Asami's room (label "<Object>__<Time>_<n>"): no scenario holds them; the scene of each
+    // is its object's mini-game (the objects' OnMiniGameFinished waits for that game). True when it was cleared.
     public static class CutSceneTools
     {
         public static readonly Dictionary<string, MiniGameID> MiniGames = new()
@@ -18,7 +18,7 @@ namespace Obmelia.PlayScene.Home.AsamiRoom
         {
             var index = label.IndexOf("__", System.StringComparison.Ordinal);
             var key = index < 0 ? label : label.Substring(0, index);
-            if (!MiniGames.TryGetValue(key, out var miniGameID) || MiniGameManager.Instance == null) return false;
+            if (!MiniGames.TryGetValue(key, out var miniGameID)) return false;
             return await MiniGameManager.Instance.StartMiniGame(miniGameID);
         }
     }
