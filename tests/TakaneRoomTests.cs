@@ -68,6 +68,7 @@ namespace Obmelia.Tests
             game.Run($"drag {board}/Frame1 {board}/SlotPast", $"drag {board}/Frame2 {board}/SlotPresent", $"drag {board}/Frame3 {board}/SlotFuture", "wait 8");
 
             Assert.True(Passed(MiniGameID.TakaneRoom_HangFrame));
+            Assert.DoesNotContain("プールマシンからコインが出てきた！", game.Run("look"));
             Assert.Equal(FrameID.Present, frame.CurrentFrame);
             Assert.True(MultiverseSystem.PresentTimeline.GetStage<PresentStage5Status>().HasRoomFrame);
             // hung in the present: a second click has nothing to do
