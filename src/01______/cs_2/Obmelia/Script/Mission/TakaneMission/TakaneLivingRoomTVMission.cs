@@ -245,8 +245,8 @@ namespace Obmelia.PlayScene.Mission
             miniGameEntity.OnMiniGameEnd += id =>
                 {
                     if (id != miniGameID || IsCompleted) return;
-                    // a cleared mini-game is no longer available
-                    var value = !miniGameEntity.IsAvailable(id);
+                    // the mini-game's completion
+                    var value = miniGameEntity.IsPassing(id);
                     if (value == false)
                     {
                         Map().Forget();
