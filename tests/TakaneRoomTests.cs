@@ -23,8 +23,13 @@ namespace Obmelia.Tests
         static Host.Game EnterRoom(RoomID room, TimeID time = TimeID.Morning)
         {
             var game = TestHost.StartPlay();
-            while (TimeManager.Instance.CurrentTime != time) { TimeManager.Instance.GoNextTime(); game.Run("wait 3"); }
             game.Run("click Main/Canvas/MapButton", "click Main/Canvas/MapUI/Home", "wait 1", $"click {Rooms}/MiniMap/{room}", "wait 3");
+            while (TimeManager.Instance.CurrentTime != time)
+            {
+                game.Run("click Main/Canvas/TimeUI/NextTime", "wait 2");
+                game.ReadScenario(1);
+                for (int i = 0; i < 20 && Host.Game.Require(Dialogue).activeInHierarchy; i++) game.Run($"click {Dialogue}", "wait 0.5");
+            }
             Assert.Equal(room, HomeManager.Instance.Home.CurrentRoom);
             return game;
         }
@@ -63,6 +68,7 @@ namespace Obmelia.Tests
             game.Run($"drag {board}/Frame1 {board}/SlotPast", $"drag {board}/Frame2 {board}/SlotPresent", $"drag {board}/Frame3 {board}/SlotFuture", "wait 8");
 
             Assert.True(Passed(MiniGameID.TakaneRoom_HangFrame));
+            Assert.DoesNotContain("プールマシンからコインが出てきた！", game.Run("look"));
             Assert.Equal(FrameID.Present, frame.CurrentFrame);
             Assert.True(MultiverseSystem.PresentTimeline.GetStage<PresentStage5Status>().HasRoomFrame);
             // hung in the present: a second click has nothing to do
@@ -88,16 +94,18 @@ namespace Obmelia.Tests
         }
 
         [Fact]
-        public void DryPot_AtNoonPlaysWateringPot_FailedRoundLeavesTheObjectiveOpen()
+        public void DryPot_AtNoonPlaysTheBugGame_FailedRoundLeavesTheObjectiveOpen()
         {
             var game = EnterRoom(RoomID.TakaneRoom, TimeID.Noon);
             game.Run($"click {Rooms}/TakaneRoom/Pot/DryPot", "wait 2");
-            Assert.Equal(MiniGameID.TakaneRoom_WateringPot, Playing);
-            game.Run($"click {Games}/WateringPot/Content/Kettle", $"click {Games}/WateringPot/Content/Kettle", "wait 8");
+            Assert.Equal(MiniGameID.Spider, Playing);
+            game.Run("wait 35");
+            Assert.Equal(MiniGameID.None, Playing);
             Assert.False(PublicDataModel.instance.UserData.CurrentMission.XXObjective.IsCompleted);
 
-            game.Run($"click {Rooms}/TakaneRoom/Pot/DryPot", "wait 2");
-            Water(game);
+            game.Run($"click {Rooms}/TakaneRoom/Pot/DryPot", "wait 4");
+            for (int i = 1; i <= 3; i++) game.Run($"click {Games}/ExterminationBug/Content/Bug{i}");
+            game.Run("wait 8");
             Assert.True(PublicDataModel.instance.UserData.CurrentMission.XXObjective.IsCompleted);
         }
 
