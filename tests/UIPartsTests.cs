@@ -38,8 +38,8 @@ namespace Obmelia.Tests
         public void WateringGuide_ItsStarsGrowOneAfterTheOtherWhenTheGameShows()
         {
             var game = TestHost.StartPlay();
-            game.Run("click Main/Canvas/TimeUI/NextTime", "wait 3", "click Main/Canvas/MapButton", "click Main/Canvas/MapUI/Home", "wait 1",
-                "click Main/Spots/Home/MiniMap/TakaneRoom", "wait 3", "click Main/Spots/Home/TakaneRoom/Pot/DryPot");
+            game.Run("click Main/Canvas/MapButton", "click Main/Canvas/MapUI/Home", "wait 1", "click Main/Spots/Home/MiniMap/SecondFloor", "wait 1",
+                "click Main/Spots/Home/SecondFloor/LittlePot");
             var guide = Object.FindObjectsOfType<MiniGameGuideUI>(true).Single();
             Assert.NotNull(guide._sequence);
             foreach (var star in new[] { guide._star1, guide._star2, guide._star3 }) Assert.Equal(2f, star.transform.localScale.x, 2);
