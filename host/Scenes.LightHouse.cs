@@ -90,7 +90,6 @@ namespace Obmelia.Host
             }
             var door = Add<LightHouseDoor>(outside.transform, "Door");
             door.gameObject.SetActive(false);
-            outside._spotObjects.Add(door);
             cleaning._cleanCompleteShowObjects = new[] { door.gameObject };
             return outside;
         }

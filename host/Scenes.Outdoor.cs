@@ -129,6 +129,7 @@ namespace Obmelia.Host
             main._spotObjects = new List<SpotObject>();
             main._fadeRenderers = new List<SpriteRenderer> { Add<SpriteRenderer>(main.transform, "Light") };
             main._townMovePoint = Add<MovePoint>(main.transform, "TownMovePoint");
+            main._townMovePoint.OnPointerClickEvent.AddListener(() => MapUIManager.Instance.ShowMapUI()); // the way to town opens the town map
             main._townMoveSpriteRenderer = Add<SpriteRenderer>(main._townMovePoint.transform, "Arrow");
             store._sectors = new SerializedDictionary<SectorID, ConvenienceStoreSector> { { SectorID.Main, main } };
             return store;

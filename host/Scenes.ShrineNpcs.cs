@@ -38,7 +38,7 @@ namespace Obmelia.Host
             main._morningShowNpcs = new() { Go(main.transform, "MorningNpc") };
             main._afternoonShowNpcs = new() { Go(main.transform, "AfternoonNpc") };
             main._eveningShowNpcs = new() { Go(main.transform, "EveningNpc") };
-            main._townMovePoint = SectorMovePoint(main.transform, "TownMovePoint", SpotID.Office, SectorID.Main);
+            main._townMovePoint = Add<MovePoint>(main.transform, "TownMovePoint");
             main._backyardMovePoint = SectorMovePoint(main.transform, "BackyardMovePoint", SpotID.Shrine, SectorID.Backyard);
             main._townMoveSpriteRenderer = Add<SpriteRenderer>(main.transform, "TownArrow");
 
@@ -84,10 +84,7 @@ namespace Obmelia.Host
             guy._animator = Add<Animator>(guy.transform, "Body");
             guy.Init();
 
-            // the sectors join their shrine before the spot manager hides the spots
-            var managers = parts.Manager._managers;
-            managers.InsertRange(spotManager != null ? Mathf.Max(0, managers.IndexOf(spotManager)) : managers.Count, new MonoBehaviour[] { main, yard });
-            managers.Add(guy);
+            parts.Manager._managers.Add(guy);
         }
 
         static SerializedDictionary<TimeID, GameObject> Leaves(Transform sector)

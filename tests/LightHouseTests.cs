@@ -26,6 +26,7 @@ namespace Obmelia.Tests
             Assert.Equal(SpotID.LightHouse, SpotManager.Instance.CurrentSpot);
             Assert.True(LightHouse._sectors[SectorID.Outside].gameObject.activeInHierarchy);
             Assert.False(LightHouse._sectors[SectorID.Backyard].gameObject.activeSelf);
+            Assert.False(LightHouse.transform.Find("Outside/Door").gameObject.activeSelf); // the swarms still block it
         }
 
         [Fact]

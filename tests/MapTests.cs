@@ -1,3 +1,4 @@
+using System.Linq;
 using Cysharp.Threading.Tasks;
 using Obmelia.Host;
 using Obmelia.PlayScene;
@@ -11,31 +12,55 @@ namespace Obmelia.Tests
     {
         const string MapUI = "Main/Canvas/MapUI";
 
-        static Host.Game EnterHome()
-        {
-            var game = TestHost.StartPlay();
-            game.Run("click Main/Canvas/MapButton", $"click {MapUI}/Home", "wait 1");
-            return game;
-        }
+        // The game starts at home
+        static Host.Game EnterHome() => TestHost.StartPlay();
 
         static Home Home => (Home)SpotManager.Instance._spots[SpotID.Home];
         static GameObject MapWindow => MapUIManager.Instance._mapUI.gameObject;
+        static SpotID[] Shown => SpotManager.Instance._spots.Where(pair => pair.Value.gameObject.activeSelf).Select(pair => pair.Key).ToArray();
 
         [Fact]
-        public void Map_OpensAndClickingAMarkerEntersTheSpot()
+        public void Map_StartsAtHome_ItsOwnMarkerChangesNothing_AnotherMarkerEntersThatSpotAlone()
         {
             var game = TestHost.StartPlay();
-            game.Run("click Main/Canvas/MapButton");
-            Assert.True(MapWindow.activeSelf);
-
+            Assert.Equal(new[] { SpotID.Home }, Shown);
+            Assert.Contains("Main/Canvas/SpotUI/SpotName: 집 - Asami's Room", Game.Look());
             SpotID entered = SpotID.None;
             SpotManager.Instance._onSpotEnter.Subscribe(id => entered = id);
-            game.Run($"click {MapUI}/Home", "wait 1");
 
-            Assert.Equal(SpotID.Home, entered);
-            Assert.Equal(SpotID.Home, SpotManager.Instance.CurrentSpot);
-            Assert.True(Home.gameObject.activeSelf);
+            game.Run("click Main/Canvas/MapButton");
+            Assert.True(MapWindow.activeSelf);
+            game.Run($"click {MapUI}/Home", "wait 1");
+            Assert.Equal(SpotID.None, entered);
             Assert.False(MapWindow.activeSelf);
+            Assert.Equal(SpotID.Home, SpotManager.Instance.CurrentSpot);
+            Assert.True(Home._rooms[RoomID.AsamiRoom].gameObject.activeInHierarchy);
+
+            game.Run("click Main/Canvas/MapButton", $"click {MapUI}/Hotel", "wait 2");
+            Assert.Equal(SpotID.Hotel, entered);
+            Assert.Equal(new[] { SpotID.Hotel }, Shown);
+            Assert.DoesNotContain("Main/Spots/Home/", Game.Look());
+            Assert.Contains("is hidden", game.Run("click Main/Spots/Home/MiniMap/Kitchen"));
+        }
+
+        [Fact]
+        public void TownArrows_OpenTheTownMap_MiosHomeLeadsToTheLighthouse()
+        {
+            var game = TestHost.StartPlay();
+            PlayerPrefs.SetInt(Obmelia.PlayScene.Beach.FishingSector.PlayerPrefsKey.FishingTutorial, 1);
+            foreach (var spot in new[] { SpotID.ConvenienceStore, SpotID.Beach, SpotID.Shrine })
+            {
+                game.Run("click Main/Canvas/MapButton", $"click {MapUI}/{spot}", "wait 3");
+                game.ReadScenario();
+                var arrow = SpotManager.Instance._spots[spot].GetComponentsInChildren<MovePoint>().Single(point => point.name == "TownMovePoint");
+                game.Run($"click {Game.PathOf(arrow.gameObject)}", "wait 1");
+                Assert.True(MapWindow.activeSelf);
+                Assert.Equal(new[] { spot }, Shown);
+            }
+
+            game.Run($"click {MapUI}/MioHome", "wait 3", "click Main/Spots/MioHome/MioRoom/TownMovePoint", "wait 3");
+            Assert.Equal(SpotID.LightHouse, SpotManager.Instance.CurrentSpot);
+            Assert.Equal(new[] { SpotID.LightHouse }, Shown);
         }
 
         [Fact]

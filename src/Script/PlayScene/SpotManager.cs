@@ -13,7 +13,7 @@ namespace Obmelia.PlayScene
         public bool IsExitingSpot { get; set; }
         public bool IsMovingSpotSector { get; set; }
 
-        public SpotID CurrentSpot { get; set; } = SpotID.Prison;
+        public SpotID CurrentSpot { get; set; } = SpotID.Home;
         public int CurrentSector { get; set; } = 0;
 
         public Observable<SpotID> _onSpotEnter = new();
@@ -316,13 +316,13 @@ namespace Obmelia.PlayScene
 
         public void ShowCurrentSpot()
         {
-            if (!_spots.TryGetValue(CurrentSpot, out Spot currentSpot)) return;
+            Spot currentSpot = _spots[CurrentSpot];
             currentSpot.OnSpotEnter();
         }
 
         public void HideCurrentSpot()
         {
-            if (!_spots.TryGetValue(CurrentSpot, out Spot currentSpot)) return;
+            Spot currentSpot = _spots[CurrentSpot];
             currentSpot.OnSpotExit();
         }
 
@@ -385,7 +385,7 @@ namespace Obmelia.PlayScene
                 spot.SetSpotVisualActive(false);
             }
 
-            if (_spots.TryGetValue(CurrentSpot, out Spot current)) current.SetSpotVisualActive(true);
+            _spots[CurrentSpot].SetSpotVisualActive(true);
         }
     }
 }

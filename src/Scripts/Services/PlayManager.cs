@@ -45,6 +45,9 @@ namespace Obmelia
             IPlayDataApply.ActionForPlayData?.Invoke();
             PlaySceneHandler.Instance.IsPlayDataApplying = false;
             foreach (var manager in _managers.OfType<ILocalizable>()) await manager.ApplyLocalizeData();
+            // the scene opens on the spot the player is in (SpotManager.CurrentSpot), shown as entering it from the map shows it
+            SpotManager.Instance.ShowCurrentSpot();
+            SpotManager.Instance._onSpotEnter.OnNext(SpotManager.Instance.CurrentSpot);
 
             IsRunningGame = true;
             IsReady = true;

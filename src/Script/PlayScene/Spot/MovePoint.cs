@@ -112,7 +112,8 @@ namespace Obmelia.PlayScene
         public void StartMove() => Disable();
         public Tween DOMove() => Body.DOPunchScale(Vector3.one * 0.1f, _fadeDuration).OnComplete(Enable);
 
-        // Moves to the target: another sector of the current spot, or another spot.
+        // Moves to the target: another sector of the current spot, or another spot; a point with no target spot
+        // (a spot's way to town) opens the town map, where the player chooses the next spot.
         public async void MoveCharacter()
         {
             var spotManager = SpotManager.Instance;
@@ -120,6 +121,8 @@ namespace Obmelia.PlayScene
                 await spotManager.MoveSector(_targetSector);
             else if (_targetSector >= 0)
                 await spotManager.Shortcut(_targetSpot, _targetSector);
+            else if (_targetSpot == SpotID.None)
+                MapUIManager.Instance.ShowMapUI();
             else
                 spotManager.Enter(_targetSpot);
             onPlayerEnter?.Invoke();

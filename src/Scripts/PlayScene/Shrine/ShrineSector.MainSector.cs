@@ -9,11 +9,15 @@ namespace Obmelia.PlayScene.Shrine
         public Score.ShrineController ShrineController => _shrine == null ? null
             : _shrine.GetComponent<Score.ShrineController>() ?? _shrine.gameObject.AddComponent<Score.ShrineController>();
 
-        // Readied with the play scene: the sector joins the shrine it stands in (the backyard then builds its walk-in sequence).
+        // Readied when it first wakes (Shrine.Init shows its sectors once for this; the backyard wakes when first entered):
+        // the sector joins the shrine it stands in and refreshes with it (Shrine.Show, MoveSector); the backyard builds its walk-in sequence.
+        public void Awake() => Init();
+
         public override void Init()
         {
             base.Init();
             Init(GetComponentInParent<Shrine>(true), _sectorID);
+            if (this is ITimelyRefresh refresh) _shrine.TimelyRefreshes.Add(refresh);
             if (this is Backyard.ShrineBackyard backyard) backyard.BuildSequence();
         }
     }

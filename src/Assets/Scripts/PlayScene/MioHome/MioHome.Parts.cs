@@ -6,8 +6,14 @@ using UnityEngine;
 namespace Obmelia.PlayScene.MioHome
 {
     // Mio's home: its rooms are its sectors (keyed by their SectorID); the player's figure leads through them.
-    public partial class MioHome
+    public partial class MioHome : IWarmup
     {
+        // The rooms join the home when it is initialized (Spot.Init), before MioHome.Init reads their move points
+        public void Warmup()
+        {
+            foreach (var room in _rooms.Values) room.Init(this);
+        }
+
         [SerializeField] public LeadBehaviorKit _leadBehaviorKit;
 
         // the player is the one who leads

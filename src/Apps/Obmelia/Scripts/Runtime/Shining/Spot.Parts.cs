@@ -58,8 +58,8 @@ namespace Obmelia.PlayScene
 
         public bool SetSpotSectorState(int sectorID, int stateID, int value) => SetSectorState(sectorID, stateID, value);
 
-        // Spot entered through SpotManager: marked visited, shown, and the player put in its current sector
-        // (the first one when none was chosen yet).
+        // Spot entered through SpotManager: marked visited, shown alone (the spot left behind is hidden), and the player
+        // put in its current sector (the first one when none was chosen yet).
         public void OnSpotEnter()
         {
             var dto = SpotDTO;
@@ -70,7 +70,7 @@ namespace Obmelia.PlayScene
             }
             var sectors = Sectors;
             if (!sectors.ContainsKey(CurrentSector) && sectors.Count > 0) CurrentSector = sectors.Keys.First();
-            SetSpotVisualActive(true);
+            SpotManager.Instance.RefreshSpotVisual();
             EnterCurrentSector().Forget();
         }
 

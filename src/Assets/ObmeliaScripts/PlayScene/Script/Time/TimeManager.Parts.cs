@@ -80,29 +80,20 @@ namespace Obmelia.PlayScene
         public void ProcessTimely()
         {
             foreach (var manager in Managers.ToList())
-                Run(manager, () =>
-                {
-                    if (manager is ITimelyProcess process) process.TimelyProcess();
-                    if (manager is ITimelyRefresh refresh) refresh.RefreshTimely();
-                });
+            {
+                if (manager is ITimelyProcess process) process.TimelyProcess();
+                if (manager is ITimelyRefresh refresh) refresh.RefreshTimely();
+            }
         }
 
         public void ProcessDaily()
         {
             foreach (var manager in Managers.ToList())
-                Run(manager, () =>
-                {
-                    if (manager is IDailyProcess process) process.DailyProcess();
-                    if (manager is IDailyRefresh dailyRefresh) dailyRefresh.RefreshDaily();
-                    else if (manager is ITimelyRefresh refresh) refresh.RefreshDaily();
-                });
-        }
-
-        // As in the player loop, a manager that fails is logged and the others still run
-        static void Run(MonoBehaviour manager, Action process)
-        {
-            try { process(); }
-            catch (Exception e) { Debug.LogException(e, manager); }
+            {
+                if (manager is IDailyProcess process) process.DailyProcess();
+                if (manager is IDailyRefresh dailyRefresh) dailyRefresh.RefreshDaily();
+                else if (manager is ITimelyRefresh refresh) refresh.RefreshDaily();
+            }
         }
 
         public void SaveTime()

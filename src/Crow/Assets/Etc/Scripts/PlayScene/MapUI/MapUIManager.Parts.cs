@@ -28,9 +28,15 @@ namespace Obmelia.PlayScene
         }
 
         // A spot chosen on the map: entered when the map marker and the spot allow it, else the reason is shown.
+        // The spot the player is in only closes the map (SpotManager.Enter would send a re-chosen spot to SpotID.Office, no spot of this game).
         public void EnterSpot(SpotID spotID)
         {
             var spots = SpotManager.Instance;
+            if (spotID == spots.CurrentSpot)
+            {
+                HideMapUI();
+                return;
+            }
             var reason = _spotMarkers.TryGetValue(spotID, out var marker) && marker is MapSpot { CanEnter: false } mapSpot
                 ? mapSpot.CannotEnterReason
                 : spots.CanEnter(spotID) ? null : spots.CannotEnterReason(spotID);
