@@ -213,11 +213,11 @@ namespace Obmelia.Tests
         public void Buttons_PlayHoverAndClickSounds()
         {
             var game = TestHost.StartPlay();
-            var sfx = SoundPooler.Instance.ActiveAudioSources[SoundType.SFX];
+            game.Run("look");
             game.Run($"hover {UI}/HUD/SettingButton");
-            Assert.Contains(sfx, s => s.clip != null && s.clip.name == "HoverSE");
+            Assert.Contains("[sounds] HoverSE\n", Game.Look().Replace("\r", ""));
             game.Run($"click {UI}/HUD/SettingButton");
-            Assert.Contains(sfx, s => s.clip != null && s.clip.name == "ClickSE");
+            Assert.Contains("[sounds] ClickSE\n", Game.Look().Replace("\r", ""));
         }
 
         [Fact]
@@ -264,20 +264,23 @@ namespace Obmelia.Tests
             {
                 for (int i = 0; i < notches; i++) game.Run($"scroll {y}");
             }
+            // the look line: [camera] size S at (X, Y)
+            float[] Seen() => System.Text.RegularExpressions.Regex.Match(Game.Look(), @"\[camera\] size ([-\d.]+) at \(([-\d.]+), ").Groups
+                .Cast<System.Text.RegularExpressions.Group>().Skip(1).Select(g => float.Parse(g.Value, System.Globalization.CultureInfo.InvariantCulture)).ToArray();
             Scroll(1, 4);
-            Assert.InRange(camera.orthographicSize, 2.5f, 4.9f);
+            Assert.InRange(Seen()[0], 2.5f, 4.9f);
             Scroll(-1, 8);
-            Assert.InRange(camera.orthographicSize, 5.1f, 7.5f);
+            Assert.InRange(Seen()[0], 5.1f, 7.5f);
 
-            var x = camera.transform.position.x;
+            var x = Seen()[1];
             var focus = new GameObject("Focus").transform;
             focus.position = camera.transform.position + new Vector3(10, 0, 0);
             ProCamera2D.Instance.AddCameraTarget(focus);
             game.Run($"mouse {Screen.width * 3} {Screen.height / 2}", "wait 1");
-            Assert.Equal(x, camera.transform.position.x, 2);
+            Assert.Equal(x, Seen()[1], 1);
 
             game.Run($"mouse {Screen.width / 2} {Screen.height / 2}", "wait 2");
-            Assert.Equal(x + 10, camera.transform.position.x, 1);
+            Assert.Equal(x + 10, Seen()[1], 1);
         }
 
         static Game NewGameIn(string dataPath, string name)

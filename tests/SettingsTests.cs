@@ -46,14 +46,11 @@ namespace Obmelia.Tests
         public void Volume_SliderSetsTheMixerAndApplyKeepsIt()
         {
             var game = OpenOptions();
-            var slider = GameObject.Find(Option + "/BGM/Slider").GetComponent<UnityEngine.UI.Slider>();
-            slider.value = 0.1f;
-            game.Run("wait 1");
+            game.Run($"type {Option}/BGM/Slider 0.1", "wait 1");
 
             Assert.True(SoundPooler.Instance.audioMixer.GetFloat(SoundController.VolumeParameter(SoundType.BGM), out var db));
             Assert.Equal(20f * Mathf.Log10(0.1f * OptionManager.MasterVolume), db, 2);
-            Assert.Contains(Option + "/BGM/Volume", Game.Look());
-            Assert.Equal("10", GameObject.Find(Option + "/BGM/Volume").GetComponent<UnityEngine.UI.Text>().text);
+            Assert.Contains(Option + "/BGM/Volume: 10", Game.Look());
 
             game.Run($"click {Option}/Apply", "wait 1");
             Assert.Equal(0.1f, OptionManager.SoundVolumes[SoundType.Bgm], 3);
