@@ -76,7 +76,7 @@ namespace Obmelia.Host
             camera.AddComponent<ProCamera2DNumericBoundaries>().UseNumericBoundaries = false;
             var zoom = camera.AddComponent<ZoomableObject>();
             (zoom._maxZoomInAmount, zoom._maxZoomOutAmount) = (0.5f, 0.5f);
-            camera.AddComponent<CursorMoverObject>();
+            camera.AddComponent<CursorMoverObject>()._watchPoint = camera.transform; // reset with the cursor at the camera's centre
         }
 
         // A button with its label, a hover and a click sound

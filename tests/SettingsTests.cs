@@ -81,7 +81,12 @@ namespace Obmelia.Tests
         public void GoTitle_FromSettingsEndsThePlayAndShowsTheTitle()
         {
             var game = TestHost.StartPlay();
-            game.Run($"click {UI}/HUD/SettingButton", $"click {UI}/SettingUI/GoTitle", "wait 3");
+            var errors = new List<string>();
+            System.Action<string, LogType> onLog = (text, type) => { if (type is LogType.Error or LogType.Exception) errors.Add(text); };
+            Debug.Logged += onLog;
+            try { game.Run($"click {UI}/HUD/SettingButton", $"click {UI}/SettingUI/GoTitle", "wait 3"); }
+            finally { Debug.Logged -= onLog; }
+            Assert.Empty(errors); // the play camera's zoom and pan reset on their own camera as the scene unloads
             Assert.Equal(Constants.SceneIndex.TITLE_SCENE, SceneChangerContainer.Instance.CurrentScene);
             Assert.False(PlayManager.IsRunningGame);
             game.Run("key Return", "wait 6");

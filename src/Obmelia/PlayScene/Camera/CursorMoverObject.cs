@@ -23,7 +23,7 @@ namespace Obmelia.PlayScene
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                Camera camera = Camera.main;
+                Camera camera = GetComponent<Camera>();
                 float height = camera.orthographicSize * 2f;
                 float width = height * camera.aspect;
     

@@ -68,7 +68,7 @@ namespace Obmelia.PlayScene
             _onMaxZoom = false;
             _onMinZoom = false;
 
-            _initialCamSize = Camera.main.orthographicSize;
+            _initialCamSize = GetComponent<Camera>().orthographicSize;
 
             _zoomAmount = 0;
             _prevZoomAmount = 0;
