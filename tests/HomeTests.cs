@@ -16,8 +16,7 @@ namespace Obmelia.Tests
 
         static Host.Game EnterHome(RoomID room = RoomID.AsamiRoom)
         {
-            var game = TestHost.StartPlay();
-            game.Run("click Main/Canvas/MapButton", "click Main/Canvas/MapUI/Home", "wait 1");
+            var game = TestHost.StartPlay(); // the game starts at home, in Asami's room
             if (room != RoomID.AsamiRoom) game.Run($"click {Rooms}/MiniMap/{room}", "wait 1");
             return game;
         }

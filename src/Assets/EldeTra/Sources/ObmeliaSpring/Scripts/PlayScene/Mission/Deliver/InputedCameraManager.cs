@@ -38,13 +38,8 @@ namespace Obmelia.PlayScene.Mission.Deliver
             var spots = SpotManager.Instance;
             var (spot, sector) = Places[area];
             if (!move || spots == null || (spots.CurrentSpot == spot && spots.CurrentSector == sector)) return;
+            // the other game's streets and gardens are no spot of this game: the player stays where it is
             if (spots._spots.ContainsKey(spot)) await spots.Shortcut(spot, sector);
-            else
-            {
-                spots.ChangeSpot(spot);
-                spots.CurrentSector = sector;
-                spots._onSectorChangeEnd.OnNext(sector);
-            }
         }
 
         public bool Exit(Area area) => Held.Remove(area);

@@ -30,6 +30,7 @@ namespace Obmelia.PlayScene.Mission.Deliver
             var area = System.Enum.GetValues<InputedCameraManager.Area>().Cast<InputedCameraManager.Area?>()
                 .FirstOrDefault(a => spotID.ToString().StartsWith(a.ToString()!));
             var place = spotID == SpotID.ObmeliaShrine_Entrance ? ShrineEntrance : area.HasValue ? InputedCameraManager.Place(area.Value) : (spotID, 0);
+            if (!spots._spots.ContainsKey(place.Item1)) return; // the other game's streets and gardens are no spot of this game
             spots.ChangeSpot(place.Item1);
             spots.CurrentSector = place.Item2;
             spots.ShowCurrentSpot();
