@@ -33,11 +33,7 @@ namespace Obmelia.PlayScene
         public void Refresh()
         {
             var spotManager = SpotManager.Instance;
-            if (!spotManager._spots.TryGetValue(spotManager.CurrentSpot, out var spot))
-            {
-                HideSpotUI();
-                return;
-            }
+            var spot = spotManager._spots[spotManager.CurrentSpot];
             var sectorName = spot.GetSectorName(spot.CurrentSector);
             SetCurrentSpotText(string.IsNullOrEmpty(sectorName) || sectorName == spot.Name ? spot.Name : $"{spot.Name} - {sectorName}");
             SetSectorUIDatas(spot is ISectorUIProvider provider ? provider.GetSectorUIDatas() : SectorButtons(spot));
