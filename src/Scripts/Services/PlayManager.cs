@@ -47,6 +47,9 @@ namespace Obmelia
             foreach (var manager in _managers.OfType<ILocalizable>()) await manager.ApplyLocalizeData();
             // the stage starts: the HUD shows the costs and follows them (CommonUIManager.SubscribeObserver)
             EventBus.Publish(PlayScene.EventType.StageStart, new CostAmountModifyData());
+            // the scene opens on the spot the player is in (SpotManager.CurrentSpot), shown as entering it from the map shows it
+            SpotManager.Instance.ShowCurrentSpot();
+            SpotManager.Instance._onSpotEnter.OnNext(SpotManager.Instance.CurrentSpot);
 
             IsRunningGame = true;
             IsReady = true;
