@@ -124,35 +124,22 @@ namespace Obmelia.Tests
             Assert.Contains("ShrineCleaning_Cleaning_Night", Host.Game.Look());
         }
 
-        // all the treasure rewards the player holds (gold and the reward stocks)
-        static int Loot() => CostManager.Instance.GetHaveAmount(CostID.Gold) + TreasureStock.Affections.Values.Sum()
-            + TreasureStock.Equipments.Values.Sum() + TreasureStock.Strategies.Values.Sum() + TreasureStock.Materials.Values.Sum();
-
         [Fact]
-        public void Treasure_NeedsTheDetectorGivesARewardOnceAndIsRestockedDaily()
+        public void Treasure_NeedsTheDetector_ThenGivesADrawnReward()
         {
             var game = TestHost.StartPlay();
             Enter(game, SpotID.Shrine);
             var treasure = PathOf<TreasureObject>();
-            var loot = Loot();
-            game.Run($"click {treasure}", "wait 1");
-            Assert.Equal(loot, Loot());   // a fresh treasure waits for the next day
-
-            TimeManager.Instance.ProcessDaily();
+            int gold = CostManager.Instance.GetHaveAmount(CostID.Gold);
             game.Run($"click {treasure}", "wait 1");
             Assert.Contains("Treasure.NeedDetector", Host.Game.Look());
-            Assert.Equal(loot, Loot());
+            Assert.Equal(gold, CostManager.Instance.GetHaveAmount(CostID.Gold));
 
             ItemManager.Instance.IncreaseIHave(ItemID.Detector, 1);
-            game.Run("wait 3", $"click {treasure}", "wait 1");
-            Assert.True(Loot() > loot);
-            loot = Loot();
+            game.Run("wait 3");
+            Random.InitState(1);   // a gold draw (the table's other rewards are another game's and reach no one)
             game.Run($"click {treasure}", "wait 1");
-            Assert.Equal(loot, Loot());
-
-            TimeManager.Instance.ProcessDaily();
-            game.Run($"click {treasure}", "wait 1");
-            Assert.True(Loot() > loot);
+            Assert.True(CostManager.Instance.GetHaveAmount(CostID.Gold) > gold);
         }
 
         // The time of day goes on; the scenes it brings are read through

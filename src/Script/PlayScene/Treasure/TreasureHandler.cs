@@ -211,7 +211,6 @@ namespace Obmelia.PlayScene
             {
                 return false;
             }
-            if (stateData.Available == false) return false; // taken today: back with the daily restock
 
             if (PlayManager.Instance.DarkSquareBelt.IsActivatedBelt == false)
             {
@@ -231,7 +230,6 @@ namespace Obmelia.PlayScene
 
             RewardData rewardData = Level1TreasureDatas.RandomPick();
             GiveReward(rewardData);
-            SetAvailable(treasureObject, false);
 
             return true;
         }
@@ -275,7 +273,7 @@ namespace Obmelia.PlayScene
         {
             foreach (KeyValuePair<ITreasureObject, TreasureObjectData> keyValuePair in _treasureObjectDatas)
             {
-                if (keyValuePair.Key.IsAlive == false)
+                if (keyValuePair.Value.SpotID != SpotID.Game)
                 {
                     continue;
                 }

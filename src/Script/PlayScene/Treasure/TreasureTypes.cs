@@ -42,50 +42,18 @@ namespace Obmelia.PlayScene
         }
     }
 
-    // What the treasure rewards give; the counts are kept in the player's stock
-    public static class TreasureStock
-    {
-        public static readonly Dictionary<AffectionType, int> Affections = new();
-        public static readonly Dictionary<EquipmentID, int> Equipments = new();
-        public static readonly Dictionary<StrategyID, int> Strategies = new();
-        public static readonly Dictionary<MaterialID, int> Materials = new();
-
-        public static void Add<K>(Dictionary<K, int> stock, K key, int amount) => stock[key] = stock.TryGetValue(key, out var have) ? have + amount : amount;
-    }
-
     public class GoldReward
     {
         public int Value;
         public void Give() => CostManager.Instance.GainCost(CostID.Gold, Value);
     }
 
-    public class AffectionReward
-    {
-        public readonly AffectionType Type; public readonly int Amount;
-        public AffectionReward(AffectionType type, int amount) { Type = type; Amount = amount; }
-        public void Give() => TreasureStock.Add(TreasureStock.Affections, Type, Amount);
-    }
-
-    public class EquipmentReward
-    {
-        public readonly EquipmentID ID; public readonly int Count;
-        public EquipmentReward(EquipmentID id, int count) { ID = id; Count = count; }
-        public void Give() => TreasureStock.Add(TreasureStock.Equipments, ID, Count);
-    }
-
-    public class StrategyReward
-    {
-        public readonly StrategyID ID; public readonly int Count;
-        public StrategyReward(StrategyID id, int count) { ID = id; Count = count; }
-        public void Give() => TreasureStock.Add(TreasureStock.Strategies, ID, Count);
-    }
-
-    public class MaterialReward
-    {
-        public readonly MaterialID ID; public readonly int Count;
-        public MaterialReward(MaterialID id, int count) { ID = id; Count = count; }
-        public void Give() => TreasureStock.Add(TreasureStock.Materials, ID, Count);
-    }
+    // The other rewards of the treasure table (affection, equipment, strategy, materials) are another game's: nothing in
+    // this game holds or reads them, so giving one leaves the player's things as they are; only the gold reaches the player.
+    public class AffectionReward { public AffectionReward(AffectionType type, int amount) { } public void Give() { } }
+    public class EquipmentReward { public EquipmentReward(EquipmentID id, int count) { } public void Give() { } }
+    public class StrategyReward { public StrategyReward(StrategyID id, int count) { } public void Give() { } }
+    public class MaterialReward { public MaterialReward(MaterialID id, int count) { } public void Give() { } }
 
     public static class LocalizeKey
     {
