@@ -8,7 +8,7 @@ using UnityEngine.UI;
 
 namespace Obmelia.Host
 {
-    // The missions (mission handler, mission window opened by Canvas/MissionButton, reward popup) and the event driver
+    // The missions (mission handler, mission window opened by the bottom bar's mission button, reward popup) and the event driver
     // with the scene events of the play scene. The windows are handed to CommonUIManager (_missionUI / _rewardPopup).
     public static partial class Scenes
     {
@@ -38,13 +38,8 @@ namespace Obmelia.Host
                 if (common._missionUI == null) common._missionUI = missionUI;
                 if (common._rewardPopup == null) common._rewardPopup = rewardPopup;
             }
-            var missionButton = Add<Button>(parts.Canvas, "MissionButton");
-            Label(missionButton.transform, "Label", "Mission");
-            missionButton.onClick.AddListener(() =>
-            {
-                if (CommonUIManager.Instance != null && CommonUIManager.Instance._missionUI == missionUI) CommonUIManager.Instance.ShowMissionUI();
-                else missionUI.ShowUI();
-            });
+            // the bottom bar's mission button opens the window; its highlight loops while a mission changed unseen
+            if (common != null) Add<HighlightSkeletonGraphic>(common._bottomButtonUI._missionButton.transform, "Highlight");
             rewardPopup._closeButton.OnClick.AddListener(() =>
             {
                 if (CommonUIManager.Instance != null && CommonUIManager.Instance._rewardPopup == rewardPopup) CommonUIManager.Instance.HideRewardPopup();

@@ -35,7 +35,7 @@ namespace Obmelia.Tests
         {
             var game = StartHelp();
             Assert.True(MissionManager.GetState(MissionID.Hotel_Help) == MissionState.Running, State(game));
-            game.Run("click Main/Canvas/MissionButton", "wait 1", "click Main/Canvas/MissionUI/Panel/Tabs/Hotel_HelpTab", "wait 1", "click Main/Canvas/MissionUI/Dim", "wait 1");
+            game.Run("click Main/Canvas/CommonUI/HUD/BottomBar/Panel/Mission", "wait 1", "click Main/Canvas/MissionUI/Panel/Tabs/Hotel_HelpTab", "wait 1", "click Main/Canvas/MissionUI/Dim", "wait 1");
             game.Run("click Main/Canvas/MapButton", "click Main/Canvas/MapUI/Hotel", "wait 1");
 
             game.Run($"click {Spot}/Lobby/Carrier/Messy", "wait 2");

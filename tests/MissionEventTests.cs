@@ -53,7 +53,7 @@ namespace Obmelia.Tests
         {
             var game = StartStory();
 
-            game.Run("click Main/Canvas/MissionButton", "wait 1");
+            game.Run("click Main/Canvas/CommonUI/HUD/BottomBar/Panel/Mission", "wait 1");
             var screen = Host.Game.Look();
             Assert.Contains("Treasure_Meet_HarukoTab", screen);
             Assert.DoesNotContain("Treasure_StartTab", screen);
@@ -63,6 +63,11 @@ namespace Obmelia.Tests
             Assert.Contains("TreasureContent/Name: Mission.Treasure_Meet_Haruko", screen);
             Assert.Contains("Mission.Treasure_Meet_Haruko.Goal", screen);
             Assert.True(Host.Game.Require("Main/Canvas/MissionUI/Panel/TreasureContent/Conditions/ConditionPrefab(Clone)/Done").activeInHierarchy);
+
+            // closing the window brings back the bottom bar that hid itself
+            game.Run("click Main/Canvas/MissionUI/Dim", "wait 1");
+            Assert.False(Host.Game.Require("Main/Canvas/MissionUI").activeSelf);
+            Assert.True(Host.Game.Require("Main/Canvas/CommonUI/HUD/BottomBar/Panel").activeInHierarchy);
         }
 
         [Fact]
@@ -194,7 +199,7 @@ namespace Obmelia.Tests
             Read(game, 6);
             Assert.Equal(MissionState.Activated, MissionManager.GetState(MissionID.Mio_Squid_Porridge));
             var mission = (MioSquidPorridgeMission)Missions.GetMission(MissionID.Mio_Squid_Porridge);
-            game.Run("click Main/Canvas/MissionButton", "wait 1", "click Main/Canvas/MissionUI/Panel/Tabs/Mio_Squid_PorridgeTab", "wait 1");
+            game.Run("click Main/Canvas/CommonUI/HUD/BottomBar/Panel/Mission", "wait 1", "click Main/Canvas/MissionUI/Panel/Tabs/Mio_Squid_PorridgeTab", "wait 1");
             var screen = Host.Game.Look();
             Assert.Contains("HeroineContent/Name: Mission.Mio_Squid_Porridge", screen);
             Assert.Equal(3, screen.Split("HeroineContent/Conditions/ConditionPrefab(Clone)/Text").Length - 1);

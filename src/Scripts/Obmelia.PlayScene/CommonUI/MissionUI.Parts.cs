@@ -63,9 +63,11 @@ namespace Obmelia.PlayScene.CommonUI
 
     public partial class MissionUI
     {
-        // The close request of the window (dim area, close button): the list forgets its updates, then the window hides
+        // The close request of the window (dim area, close button): the bottom bar that hid itself when it opened this
+        // window comes back (its mission button's highlight is looked up there), the list forgets its updates, the window hides
         public void RequestClose()
         {
+            CommonUIManager.Instance._bottomButtonUI.Show();
             OnCloseRequest();
             CloseUI().ContinueWith(OnHidingComplete).Forget();
         }

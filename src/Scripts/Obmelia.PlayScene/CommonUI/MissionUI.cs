@@ -8,6 +8,7 @@ using Cysharp.Threading.Tasks;
 using DG.Tweening;
 using UnityEngine;
 using UnityEngine.UI;
+using GameUI = Obmelia.PlayScene.CommonUI.BottomButtonUI; // the play scene's bottom bar holds the mission button
 
 namespace Obmelia.PlayScene.CommonUI
 {
@@ -178,15 +179,15 @@ namespace Obmelia.PlayScene.CommonUI
         [MethodImpl(MethodImplOptions.NoInlining)]
         public override void OnCloseRequest()
         {
-            var gameUI   = FindObjectOfType<BottomButtonUI>(true);
-            var missionUIButton = gameUI?._missionButton;
-            var hlight = missionUIButton?.GetComponentInChildren<HighlightSkeletonGraphic>();
+            var gameUI   = FindObjectOfType<GameUI>(true);
+            var missionUIButton = gameUI._missionButton;
+            var hlight = missionUIButton.GetComponentInChildren<HighlightSkeletonGraphic>();
             
-            hlight?.StopLoop();
+            hlight.StopLoop();
             
             base.OnCloseRequest();
             _updatedMissionIDs.Clear();
-            hlight?.TryPlayLoop();
+            hlight.TryPlayLoop();
 
             if(_selectedMissionTabItem == null)
                 return;
