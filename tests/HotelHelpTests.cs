@@ -45,6 +45,7 @@ namespace Obmelia.Tests
             var help = (MissionBase)MissionManager.Instance.GetMission(MissionID.Hotel_Help);
             Assert.True(help.DTO.MissionProcess == 1, State(game));
 
+            int gold = CostManager.Instance.GetHaveAmount(CostID.Gold);
             game.Run($"click {Spot}/Lobby/StaffRoomDoor", "wait 2", $"click {Spot}/StaffRoom/DishWasher/Opened", "wait 2");
             game.Run("click Main/Canvas/MiniGames/RunDishWasher/Content/Cover", "wait 15");
             game.Run("click Main/Canvas/RewardPopup/Panel/Content/Close", "wait 1");
@@ -52,6 +53,7 @@ namespace Obmelia.Tests
 
             Assert.True(MissionManager.GetState(MissionID.Hotel_Help) == MissionState.Rewarded, State(game));
             Assert.Equal(EventState.Complete, EventManager.LoadState(EventID.HotelHelpMain));
+            Assert.Equal(gold + 2000, CostManager.Instance.GetHaveAmount(CostID.Gold));   // the reward the popup showed
         }
     
         [Fact]

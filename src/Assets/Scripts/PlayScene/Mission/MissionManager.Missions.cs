@@ -43,7 +43,9 @@ namespace Obmelia.PlayScene
             { MissionID.Takane_Mackerel_Rice, () => new TakaneNeedMackerelRiceMission() },
             { MissionID.Julia_Start, () => new JuilaStart() },
             { MissionID.Julia_Introduce, () => new JuilaIntroduce() },
-            { MissionID.Hotel_Help, () => new Mission.HotelHelpMission.HotelHelpMission { MiniGameID1 = MiniGameID.HotelLobby_Carrier, MiniGameID2 = MiniGameID.HotelKitchen_DishWasher } },
+            // the hotel pays its help in gold: the reward slot's picture is the clear card's gold (as the daily help's gold slot)
+            { MissionID.Hotel_Help, () => new Mission.HotelHelpMission.HotelHelpMission { MiniGameID1 = MiniGameID.HotelLobby_Carrier, MiniGameID2 = MiniGameID.HotelKitchen_DishWasher,
+                _summaryData = new MissionSummaryData($"Mission.{MissionID.Hotel_Help}") { medalOrHeroineIcon = Resources.Load<Sprite>("Images/ClearCard/GoldImage") } } },
             { MissionID.Hotel_Daily_Help, () => new Mission.HotelDailyMission.HotelDailyHelpMission() },
         };
 
