@@ -129,8 +129,9 @@ namespace Obmelia.Tests
             foreach (var rank in Fishing.CatchRates.Keys.ToList()) Fishing.CatchRates[rank] = 1f;
             GoToFishingSector(game);
 
-            game.Run("click Main/Spots/Beach/FishingSector/PierEnd", "wait 3",
-                "click Main/Canvas/SeaFishingUI/Panel/Throw", "wait 2", "click Main/SeaFishing/Water", "wait 5");
+            game.Run("click Main/Spots/Beach/FishingSector/PierEnd", "wait 3");
+            game.ReadScenario();   // the boat out to sea
+            game.Run("click Main/Canvas/SeaFishingUI/Panel/Throw", "wait 2", "click Main/SeaFishing/Water", "wait 5");
             var caught = DataRepositoryManager.Instance.GetFishingDatas().Single(pair => pair.Value.CatchAmount > 0).Key;
             Assert.Equal("Sea", FishTable.Data[caught].place);
         }

@@ -12,7 +12,7 @@ namespace Obmelia.Tests
 
         static void Read(Host.Game game, int lines)
         {
-            for (int i = 0; i < lines; i++) game.Run("wait 0.5", "key Return");
+            for (int i = 0; i < lines; i++) { game.Run("wait 0.5"); _shown += Host.Game.Look(); game.Run("key Return"); }
             game.Run("wait 2");
         }
 
@@ -20,12 +20,16 @@ namespace Obmelia.Tests
         static Host.Game StartHelp()
         {
             var game = TestHost.StartPlay();
+            _shown = "";
             game.Run(Next, "wait 2");
             Read(game, 8);
             game.Run(Next, "wait 2");
             Read(game, 16);
             return game;
         }
+
+        // what the scenes read so far showed
+        static string _shown = "";
 
         static string State(Host.Game game) =>
             $"help {MissionManager.GetState(MissionID.Hotel_Help)} daily {MissionManager.GetState(MissionID.Hotel_Daily_Help)} :: " + game.Run("look").Replace("\n", " | ");
@@ -35,6 +39,7 @@ namespace Obmelia.Tests
         {
             var game = StartHelp();
             Assert.True(MissionManager.GetState(MissionID.Hotel_Help) == MissionState.Running, State(game));
+            Assert.Contains("The hotel is short of hands today", _shown);
             game.Run("click Main/Canvas/CommonUI/HUD/BottomBar/Panel/Mission", "wait 1", "click Main/Canvas/MissionUI/Panel/Tabs/Hotel_HelpTab", "wait 1", "click Main/Canvas/MissionUI/Dim", "wait 1");
             game.Run("click Main/Canvas/MapButton", "click Main/Canvas/MapUI/Hotel", "wait 1");
 
