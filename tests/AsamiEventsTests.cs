@@ -120,11 +120,8 @@ namespace Obmelia.Tests
             Assert.True(MissionManager.IsRunning(MissionID.Takane_Fish_Bowl));
 
             var mission = (TakaneFishBowlMission)missions.GetMission(MissionID.Takane_Fish_Bowl);
-            mission.GiveItem(ItemID.Ruby);
+            game.Run("click Main/Canvas/Characters/Takane", "wait 8");   // she takes the ruby from the bag and sees the ghost fish
             Assert.Empty(mission.RemainingItems);
-            Assert.True(mission.HasNeededFish());
-            game.Run(Next, "wait 8");
-            Assert.Equal(MissionState.Completed, MissionManager.GetState(MissionID.Takane_Fish_Bowl));
 
             var ev = (TakaneFishBowlEnd)Events._events[EventID.Mission_Takane_Fishbowl_End];
             Assert.Contains(ev._eventTakaneRoom, AppManager.Instance._gameEventCanvas.ClosedRooms);

@@ -1,4 +1,3 @@
-using Cysharp.Threading.Tasks;
 using Obmelia.PlayScene;
 using Xunit;
 
@@ -14,17 +13,32 @@ namespace Obmelia.Tests
 
         static int Have(ItemID id) => DataRepositoryManager.Instance.GetItemData(id).IHave;
 
+        // Takane's favour is at the ring's 50: her TV, mackerel rice and ring requests start as time goes on; the mackerel
+        // rice is handed over (or not), the detector is in the bag, and the player goes home
         static Host.Game StartRing(bool mackerelDone = true)
         {
             var game = TestHost.StartPlay();
             var takane = DataRepositoryManager.Instance.GetCharacterData(CharacterID.Takane);
             takane.Favor = 50;
             DataRepositoryManager.Instance.UpdateCharacterData(takane);
-            if (mackerelDone) Missions.SetMissionState(MissionID.Takane_Mackerel_Rice, MissionState.Rewarded);
+            for (int slot = 0; slot < 4; slot++)
+            {
+                game.Run("click Main/Canvas/TimeUI/NextTime", "wait 2");
+                Talk(game);
+                game.Run("click Main/Canvas/RewardPopup/Panel/Content/Close", "wait 1");
+            }
+            Assert.True(MissionManager.IsRunning(MissionID.Takane_Find_Ring));
+            if (mackerelDone)
+            {
+                TestHost.SetItem(ItemID.MackerelRice, 1);
+                TestHost.SetCatch(FishID.Mackerel2, 1);
+                TestHost.SetCatch(FishID.Blackfish, 1);
+                game.Run("click Main/Canvas/Characters/Takane");
+                Talk(game);
+                game.Run("click Main/Canvas/RewardPopup/Panel/Content/Close", "wait 1");
+                Assert.True(Missions.HasFinished(MissionID.Takane_Mackerel_Rice));
+            }
             ItemManager.Instance.IncreaseIHave(ItemID.Detector, 1);
-            Assert.True(Missions.ActivateMission(MissionID.Takane_Find_Ring));
-            Missions.PlayMission(MissionID.Takane_Find_Ring).Forget();
-            Talk(game);
             game.Run("click Main/Canvas/MapButton", "click Main/Canvas/MapUI/Home", "wait 3");
             return game;
         }

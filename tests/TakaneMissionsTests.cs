@@ -1,12 +1,10 @@
-using Cysharp.Threading.Tasks;
 using Obmelia.PlayScene;
 using Obmelia.PlayScene.Mission;
-using Obmelia.PlayScene.MiniGame.FixTV;
 using Xunit;
 
 namespace Obmelia.Tests
 {
-    // Takane's mackerel rice request and the skills Bait4, Bedding1 and HealthyBody
+    // Takane's TV and mackerel rice requests and the skills Bait4, Bedding1 and HealthyBody
     public class TakaneMissionsTests
     {
         static MissionManager Missions => MissionManager.Instance;
@@ -19,45 +17,57 @@ namespace Obmelia.Tests
             game.Run("wait 2");
         }
 
-        [Fact]
-        public void LivingRoomTV_FixingTheTVInTheMiniGameCompletesIt()
+        const string Next = "click Main/Canvas/TimeUI/NextTime";
+
+        static void SetFavor(int favor)
         {
-            var game = TestHost.StartPlay();
-            Assert.False(Missions.ActivateMission(MissionID.Takane_LivingRoom_TV));
             var takane = DataRepositoryManager.Instance.GetCharacterData(CharacterID.Takane);
-            takane.Favor = TakaneLivingRoomTVMission.NeedFavor;
+            takane.Favor = favor;
             DataRepositoryManager.Instance.UpdateCharacterData(takane);
-            Assert.True(Missions.ActivateMission(MissionID.Takane_LivingRoom_TV));
-            Missions.PlayMission(MissionID.Takane_LivingRoom_TV).Forget();
-            for (int i = 0; i < 10; i++) game.Run("wait 0.5", "key Return");
-            Assert.Equal(MissionState.Running, MissionManager.GetState(MissionID.Takane_LivingRoom_TV));
+        }
 
-            var manager = MiniGameManager.Instance;
-            manager.StartMiniGame(MiniGameID.TV).Forget();
-            game.Run("wait 2");
-            var tv = (FixTV)manager._miniGames[MiniGameID.TV];
-            foreach (var plug in System.Linq.Enumerable.ToList(tv._tvStartLines.Values))
-            {
-                var socket = System.Linq.Enumerable.First(tv._tvEndLines.Values, end => end.Color == plug.Color);
-                game.Run($"drag Main/Canvas/MiniGames/FixTV/Content/Plugs/{plug.name} Main/Canvas/MiniGames/FixTV/Content/Sockets/{socket.name}");
-            }
-            game.Run("wait 8");
+        // Time goes on one slot; the scenes it brings are read and the reward popup closed
+        static void NextTime(Host.Game game)
+        {
+            game.Run(Next, "wait 2");
+            game.ReadScenario();
             game.Run("click Main/Canvas/RewardPopup/Panel/Content/Close", "wait 1");
-
-            Assert.Equal(MissionState.Rewarded, MissionManager.GetState(MissionID.Takane_LivingRoom_TV));
-            Assert.True(Missions.ActivateMission(MissionID.Takane_Mackerel_Rice));
         }
 
         [Fact]
-        public void MackerelRice_WaitsForTheDishAndTheColdWaterFish_ThenCompletes()
+        public void LivingRoomTV_AskedAtHerFavour_EndsWithItsSceneAndPays()
         {
             var game = TestHost.StartPlay();
-            Assert.False(Missions.ActivateMission(MissionID.Takane_Mackerel_Rice));
-            Missions.SetMissionState(MissionID.Takane_LivingRoom_TV, MissionState.Rewarded);
-            Assert.True(Missions.ActivateMission(MissionID.Takane_Mackerel_Rice));
+            NextTime(game);
+            Assert.Equal(MissionState.None, MissionManager.GetState(MissionID.Takane_LivingRoom_TV));
+
+            SetFavor(TakaneLivingRoomTVMission.NeedFavor);
+            NextTime(game);
+            Assert.Equal(MissionState.Activated, MissionManager.GetState(MissionID.Takane_LivingRoom_TV));
+            int gold = CostManager.Instance.GetHaveAmount(CostID.Gold);
+            game.Run(Next, "wait 2");
+            // her scene shows the broken fuse box of the living room; the request ends with it (its Play awaits Complete)
+            Assert.True(Host.Game.Require("Main/Spots/Home/LivingRoom/FuseBox").activeSelf);
+            Assert.Contains("The TV went dark again", Host.Game.Look());
+            game.ReadScenario();
+            game.Run("click Main/Canvas/RewardPopup/Panel/Content/Close", "wait 1");
+
+            Assert.False(Host.Game.Require("Main/Spots/Home/LivingRoom/FuseBox").activeSelf);
+            Assert.Equal(MissionState.Rewarded, MissionManager.GetState(MissionID.Takane_LivingRoom_TV));
+            Assert.Equal(gold + 5000, CostManager.Instance.GetHaveAmount(CostID.Gold));
+        }
+
+        [Fact]
+        public void MackerelRice_AfterTheTV_WaitsForTheDishAndTheColdWaterFishHandedOver()
+        {
+            var game = TestHost.StartPlay();
+            SetFavor(TakaneNeedMackerelRiceMission.NeedFavor);
+            for (int slot = 0; slot < 3; slot++) NextTime(game);   // the TV request starts, plays and ends; hers comes next
+            Assert.Equal(MissionState.Rewarded, MissionManager.GetState(MissionID.Takane_LivingRoom_TV));
+            Assert.True(MissionManager.IsRunning(MissionID.Takane_Mackerel_Rice));
             var mission = (TakaneNeedMackerelRiceMission)Missions.GetMission(MissionID.Takane_Mackerel_Rice);
             Assert.Contains(FishID.Mackerel2, mission.NeedFishDatas.ConvertAll(n => n.FishID));
-            game.Run("click Main/Canvas/TimeUI/NextTime", "wait 2");
+            NextTime(game);
 
             TestHost.SetItem(ItemID.MackerelRice, 0);
             HandOver(game);

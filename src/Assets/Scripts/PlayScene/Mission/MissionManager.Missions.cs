@@ -81,8 +81,9 @@ namespace Obmelia.PlayScene
             if (mission == null || !IsRunning(missionID)) return;
             SetMissionState(missionID, MissionState.Running);
             await mission.Play();
-            // a story step without a goal of its own ends with its scene
-            if (mission is ITreasureMission && !StepsWithGoal.Contains(missionID)) await CompleteMission(missionID);
+            // a story step without a goal of its own ends with its scene, as does a mission whose play marked it completed
+            if ((mission is ITreasureMission && !StepsWithGoal.Contains(missionID)) || mission is MissionBase { IsCompleted: true })
+                await CompleteMission(missionID);
         }
 
         public static bool IsRunning(MissionID missionID) => GetState(missionID) is MissionState.Activated or MissionState.Running or MissionState.Doing;

@@ -1,4 +1,7 @@
+using System.Collections.Generic;
+using System.Linq;
 using Cysharp.Threading.Tasks;
+using UnityEngine;
 
 namespace Obmelia.PlayScene.Mission
 {
@@ -12,24 +15,54 @@ namespace Obmelia.PlayScene.Mission
             !IsFinished && (prevMission == MissionID.None || MissionManager.Instance.HasFinished(prevMission)) &&
             DataRepositoryManager.Instance.GetCharacterData(CharacterID.Takane).Favor >= NeedFavor;
 
-        // The TV was fixed during the mission (kept in the mission's save data)
-        public bool IsTVFixed
-        {
-            get => DataRepositoryManager.Instance.GetMissionData(_id)?.Datas.ContainsKey((int)MiniGameID) ?? false;
-            set
-            {
-                var dto = DataRepositoryManager.Instance.GetMissionData(_id);
-                if (value) dto.Datas[(int)MiniGameID] = 1;
-                else dto.Datas.Remove((int)MiniGameID);
-                DataRepositoryManager.Instance.UpdateMissionData(dto);
-            }
-        }
-
-        // Back from the mini-game to the living room
+        // Back to the spot the player is in
         public UniTask Map()
         {
-            SpotManager.Instance?.ShowCurrentSpot();
+            SpotManager.Instance.ShowCurrentSpot();
             return UniTask.CompletedTask;
         }
+    }
+
+    // A flow step handed on: it runs
+    public static class CFlowEvent
+    {
+        public static void Send(UniTask flow) => flow.Forget();
+    }
+
+    // The rooms' models: a room holds the objects a mission shows in it (e.g. the broken fuse box of Takane's TV mission)
+    public static class SpotMap
+    {
+        public const RoomID LivingRoomID = RoomID.LivingRoom;
+
+        public static RoomModel GetModel(this RoomID roomID) => new(roomID);
+    }
+
+    public class RoomModel
+    {
+        readonly RoomID _roomID;
+        public RoomModel(RoomID roomID) => _roomID = roomID;
+
+        public List<ShiningObjectEnvironmentEntity> ShiningObjectEnvironmentEntities =>
+            Object.FindObjectOfType<Home.Home>(true)._rooms[_roomID].GetComponentsInChildren<ShiningObjectEnvironmentEntity>(true).ToList();
+    }
+
+    // An object of a room that a mission shows while it plays
+    public class ShiningObjectEnvironmentEntity : MonoBehaviour
+    {
+        public MissionID MissionID;
+        public SpotID SpotID;
+    }
+
+    // The scenarios missions play: a mission's start scene
+    public enum DesignModeScenarioID { Scenario_Play_Mission_Takane_LivingRoomTV }
+
+    public static class DesignModeScenario
+    {
+        static readonly Dictionary<DesignModeScenarioID, EventID> Scenes = new()
+        {
+            { DesignModeScenarioID.Scenario_Play_Mission_Takane_LivingRoomTV, TakaneLivingRoomTVMission.StartEvent },
+        };
+
+        public static UniTask Execute(DesignModeScenarioID scenarioID) => DialogueManager.Instance.Play(Scenes[scenarioID]);
     }
 }

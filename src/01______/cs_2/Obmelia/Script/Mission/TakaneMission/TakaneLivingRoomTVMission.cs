@@ -1,6 +1,8 @@
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
+using GPM.View;
 using Obmelia.PlayScene.Mission.HeroineNeedItemMission;
+using Obmelia.SaveData;
 using Sirenix.OdinInspector;
 using SheetNames;
 using System;
@@ -21,13 +23,13 @@ namespace Obmelia.PlayScene.Mission
         public const int SetCount = 10;
         public const int NeedFavor = 10;
         public CharacterPatternID PatternID;
-        public const MiniGameID MiniGameID = Obmelia.MiniGameID.TV;
+        public const MiniGameID MiniGameID = Obmelia.MiniGameID.FixTV;
         public readonly List<(SpotID situation, int sector)> ShiningObjectSpotSectors = new();
 
         public override Sprite TabIcon =>
-            !IsTVFixed ?
-                $"Images/Tab/{CharacterID.Takane}_TVBroken".LoadAsset<Sprite>()
-                : $"Images/Tab/{CharacterID.Takane}_TV".LoadAsset<Sprite>();
+            !MiniGameManager.Instance.IsPassing(MiniGameID) ?
+                $"Images/Tab/{CharacterID.Takane.GetCharacterString()}_{TabID.TVBroken.GetTabIconString()}".LoadAsset<Sprite>()
+                : $"Images/Tab/{CharacterID.Takane.GetCharacterString()}_{TabID.TV.GetTabIconString()}".LoadAsset<Sprite>();
         public override MissionSummaryData SummaryData => _summaryData;
         public override RewardSlotData[] Rewards => new[]
         {
@@ -58,7 +60,7 @@ namespace Obmelia.PlayScene.Mission
         {
             if (IsCanTakanePhoneCall(PrevMission))
             {
-                SetMiniGameAvailable(); return true;
+                return true;
             }
             else
             {
@@ -123,7 +125,7 @@ namespace Obmelia.PlayScene.Mission
         {
             if (base.Deactivate())
             {
-                ResetShiningObject();
+                CFlowEvent.Send(Map());
             }
             return true;
         }
@@ -142,9 +144,9 @@ namespace Obmelia.PlayScene.Mission
 
         public void ResetMiniGame()
         {
-            if (MiniGameManager.Instance != null)
+            if (MiniGameManager.Instance._miniGames.ContainsKey(MiniGameID))
             {
-                IsTVFixed = false;
+                MiniGameManager.Instance.SetAvailable(MiniGameID, true);
             }
         }
 
@@ -157,12 +159,12 @@ namespace Obmelia.PlayScene.Mission
         public override async UniTask Play()
         {
 
-            var model = UnityEngine.Object.FindObjectOfType<Home.LivingRoom.TV>(true);
-            var brokenEntity = model._glitchTV;
+            var model = SpotMap.LivingRoomID.GetModel();
+            var brokenEntity = model.ShiningObjectEnvironmentEntities.FindLast(entity => entity.MissionID == MissionID.Takane_LivingRoomTV && entity.SpotID == SpotID.DetailedFuseBox3);
             brokenEntity.gameObject.SetActive(true);
 
 
-            await DialogueManager.Instance.Play(StartEvent);
+            await DesignModeScenario.Execute(DesignModeScenarioID.Scenario_Play_Mission_Takane_LivingRoomTV);
 
             foreach (var item in OnStockShiningObjects)
             {
@@ -172,7 +174,7 @@ namespace Obmelia.PlayScene.Mission
                 DOTween.Kill(canvasGroup);
                 await canvasGroup.DOFade(0, 0f);
             }
-            brokenEntity.gameObject.SetActive(!IsTVFixed);
+            brokenEntity.gameObject.SetActive(false);
             await Complete();
         }
         public virtual async UniTask DoingTalk()
@@ -182,9 +184,9 @@ namespace Obmelia.PlayScene.Mission
 
         public override UniTask<bool> Complete()
         {
-            var isCompleted = IsTVFixed;
+            IsCompleted = true;
 
-            return UniTask.FromResult(isCompleted);
+            return UniTask.FromResult(IsCompleted);
         }
 
 
@@ -232,7 +234,7 @@ namespace Obmelia.PlayScene.Mission
 
         public void DetectMiniGameComplete()
         {
-            UniTask.WaitUntil(() => IsTVFixed).ContinueWith(() => Map()).Forget();
+            UniTask.WaitUntil(() => MiniGameManager.Instance.IsPassing(MiniGameID)).Forget();
         }
 
         public bool IsMatchSpotSectorItem(IShiningObject shiningObject, int availableIndex, ItemID itemID) => shiningObject.SpotID == ShiningObjectSpotSectors[availableIndex].situation && shiningObject.Sector == ShiningObjectSpotSectors[availableIndex].sector && NeedItems.Exists(n => n.ItemID == itemID);
@@ -244,7 +246,7 @@ namespace Obmelia.PlayScene.Mission
             var miniGameEntity = MiniGameManager.Instance;
             miniGameEntity.OnMiniGameEnd += id =>
                 {
-                    if (id != miniGameID || IsCompleted) return;
+                    if (id != miniGameID) return;
                     // a cleared mini-game is no longer available
                     var value = !miniGameEntity.IsAvailable(id);
                     if (value == false)
@@ -253,8 +255,7 @@ namespace Obmelia.PlayScene.Mission
                     }
                     else
                     {
-                        IsTVFixed = true;
-                        MissionManager.Instance.EndMission(_id);
+                        CFlowEvent.Send(Map());
                     }
                 };
         }

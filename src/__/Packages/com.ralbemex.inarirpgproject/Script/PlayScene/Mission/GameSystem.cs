@@ -10,7 +10,9 @@ namespace Obmelia.PlayScene.Mission
     public abstract partial class MissionBase
     {
         public bool IsSet => MissionManager.IsRunning(_id);
-        public bool IsCompleted => MissionManager.Instance.HasFinished(_id);
+        // a mission whose own steps end it marks itself completed (TakaneLivingRoomTVMission.Complete); the manager then completes it
+        public bool IsCompleted { get => MissionManager.Instance.HasFinished(_id) || _isCompleted; set => _isCompleted = value; }
+        bool _isCompleted;
     }
 }
 
