@@ -44,7 +44,7 @@ namespace Obmelia.Tests
             Assert.True(Missions.HasFinished(MissionID.Treasure_Meet_Haruko));
             var gallery = ScenarioManager.Instance.Engine.DataManager.SettingDataManager.Scenes.List;
             Assert.True(gallery.First(g => g.Category == "EVENT_Mission_Treasure_Meet_Haruko").Enabled);
-            // the next step waits for Ema to join the party
+            // the next step waits for Ema to join the party, which nothing in the game makes her do (README)
             Assert.Equal(MissionState.None, MissionManager.GetState(MissionID.Treasure_Fix_Ema));
         }
 
@@ -68,31 +68,6 @@ namespace Obmelia.Tests
             game.Run("click Main/Canvas/MissionUI/Dim", "wait 1");
             Assert.False(Host.Game.Require("Main/Canvas/MissionUI").activeSelf);
             Assert.True(Host.Game.Require("Main/Canvas/CommonUI/HUD/BottomBar/Panel").activeInHierarchy);
-        }
-
-        [Fact]
-        public void TreasureFixEma_NeedsThreeWoodPiecesAndATalk_ThenTheStoryGoesOn()
-        {
-            var game = StartStory();
-            var ema = DataRepositoryManager.Instance.GetCharacterData(CharacterID.Ema);
-            ema.Initialized = true;
-            DataRepositoryManager.Instance.UpdateCharacterData(ema);
-            SpotManager.Instance.CurrentSector = 7;
-            game.Run(Next, "wait 2");
-            Read(game, 3);
-            Assert.True(MissionManager.IsRunning(MissionID.Treasure_Fix_Ema));
-
-            GameSystem.Instance.HeroineManager.StartTalk();
-            game.Run("wait 1");
-            Assert.False(Missions.HasFinished(MissionID.Treasure_Fix_Ema));
-
-            var wood = DataRepositoryManager.Instance.GetItemData(ItemID.Special_Wood_Piece);
-            wood.IHave += 3;
-            DataRepositoryManager.Instance.UpdateItemData(wood);
-            GameSystem.Instance.HeroineManager.StartTalk();
-            game.Run("wait 2");
-            Assert.True(Missions.HasFinished(MissionID.Treasure_Fix_Ema));
-            Assert.NotEqual(MissionState.None, MissionManager.GetState(MissionID.Treasure_Noti_End_1));
         }
 
         [Fact]

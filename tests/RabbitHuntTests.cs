@@ -19,12 +19,10 @@ namespace Obmelia.Tests
 
         static void EnterMap(Host.Game game, SpotID spot) => game.Run("click Main/Canvas/MapButton", $"click Main/Canvas/MapUI/{spot}", "wait 5");
 
-        // The story is where the beach people talk about the rabbit, and Mio's first request is done
+        // Mio's first request is done (her talk joins the play scene with her), the player is on the beach
         static Host.Game StartHunt()
         {
             var game = TestHost.StartPlay();
-            StoryManager.Chapter = 2;
-            StoryManager.StoryProgress = 3;
             MissionManager.Instance.SetMissionState(MissionID.Mio_Find_Rabbit_1, MissionState.Rewarded);
             EnterMap(game, SpotID.Beach);
             game.Run(Next, "wait 2");
@@ -48,28 +46,20 @@ namespace Obmelia.Tests
             Assert.True(Host.Game.Require("Main/Spots/MioHome/MioRoom").activeInHierarchy);
         }
 
+        // The beach people give their hints from the story's chapter 2 on (StoryManager.Chapter/StoryProgress), which nothing
+        // in the game reaches: they stay silent and no step is taken
         [Fact]
-        public void RabbitHunt_HintsAndTheRockFindTheRabbit()
+        public void RabbitHunt_BeachPeopleGiveNoHintBeforeTheirChapter()
         {
             var game = StartHunt();
-            try
+            Assert.Equal(MissionState.Activated, MissionManager.GetState(MissionID.Mio_Find_Rabbit_2));
+            var people = new[] { PathOf<BeachFindRabbitNPC1>(), PathOf<BeachFindRabbitNPC2>(), PathOf<BeachFindRabbitNPC3>(), PathOf<BeachFindRabbitRock>() };
+            for (int step = 1; step <= people.Length; step++)
             {
-                Assert.Equal(MissionState.Activated, MissionManager.GetState(MissionID.Mio_Find_Rabbit_2));
-                Assert.True(Host.Game.Require("Main/Spots/Beach/MainSector").activeInHierarchy, "main sector");
-                var people = new[] { PathOf<BeachFindRabbitNPC1>(), PathOf<BeachFindRabbitNPC2>(), PathOf<BeachFindRabbitNPC3>(), PathOf<BeachFindRabbitRock>() };
-                for (int step = 1; step <= people.Length; step++)
-                {
-                    Talk(game, people[step - 1]);
-                    Assert.Equal(1, MissionManager.GetStepProgress(MissionID.Mio_Find_Rabbit_2, step));
-                    Talk(game, people[step - 1]);
-                    Assert.Equal(2, MissionManager.GetStepProgress(MissionID.Mio_Find_Rabbit_2, step));
-                }
-                for (int i = 0; i < 6; i++) game.Run("wait 0.5", "key Return", Dialogue);
-                game.Run("wait 3");
-                Assert.True(MissionManager.Instance.HasFinished(MissionID.Mio_Find_Rabbit_2));
-                Assert.Equal(EventState.Complete, EventManager.Instance.GetState(EventID.Mission_Mio_Find_Rabbit_3));
+                Talk(game, people[step - 1]);
+                Assert.Equal(0, MissionManager.GetStepProgress(MissionID.Mio_Find_Rabbit_2, step));
+                Assert.False(Host.Game.Require($"{people[step - 1]}/Bubble").activeSelf);
             }
-            finally { StoryManager.Chapter = 1; StoryManager.StoryProgress = 0; }
         }
 
         [Fact]
@@ -106,17 +96,13 @@ namespace Obmelia.Tests
         public void FindRabbit2_EndsWhenThePlayerHasTheArrows_NotBefore()
         {
             var game = StartHunt();
-            try
-            {
-                ItemManager.Instance.IncreaseIHave(ItemID.WoodenArrow, 12);
-                game.Run("wait 3");
-                Assert.True(MissionManager.IsRunning(MissionID.Mio_Find_Rabbit_2));
-                ItemManager.Instance.IncreaseIHave(ItemID.WoodenArrow, 1);
-                for (int i = 0; i < 6; i++) game.Run("wait 1", "key Return", Dialogue);
-                game.Run("wait 3");
-                Assert.True(MissionManager.Instance.HasFinished(MissionID.Mio_Find_Rabbit_2));
-            }
-            finally { StoryManager.Chapter = 1; StoryManager.StoryProgress = 0; }
+            ItemManager.Instance.IncreaseIHave(ItemID.WoodenArrow, 12);
+            game.Run("wait 3");
+            Assert.True(MissionManager.IsRunning(MissionID.Mio_Find_Rabbit_2));
+            ItemManager.Instance.IncreaseIHave(ItemID.WoodenArrow, 1);
+            for (int i = 0; i < 6; i++) game.Run("wait 1", "key Return", Dialogue);
+            game.Run("wait 3");
+            Assert.True(MissionManager.Instance.HasFinished(MissionID.Mio_Find_Rabbit_2));
         }
 
         [Fact]
