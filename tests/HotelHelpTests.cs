@@ -12,7 +12,7 @@ namespace Obmelia.Tests
 
         static void Read(Host.Game game, int lines)
         {
-            for (int i = 0; i < lines; i++) game.Run("wait 0.5", "key Return");
+            for (int i = 0; i < lines; i++) { game.Run("wait 0.5"); _shown += Host.Game.Look(); game.Run("key Return"); }
             game.Run("wait 2");
         }
 
@@ -20,12 +20,16 @@ namespace Obmelia.Tests
         static Host.Game StartHelp()
         {
             var game = TestHost.StartPlay();
+            _shown = "";
             game.Run(Next, "wait 2");
             Read(game, 8);
             game.Run(Next, "wait 2");
             Read(game, 16);
             return game;
         }
+
+        // what the scenes read so far showed
+        static string _shown = "";
 
         static string State(Host.Game game) =>
             $"help {MissionManager.GetState(MissionID.Hotel_Help)} daily {MissionManager.GetState(MissionID.Hotel_Daily_Help)} :: " + game.Run("look").Replace("\n", " | ");
@@ -35,7 +39,8 @@ namespace Obmelia.Tests
         {
             var game = StartHelp();
             Assert.True(MissionManager.GetState(MissionID.Hotel_Help) == MissionState.Running, State(game));
-            game.Run("click Main/Canvas/MissionButton", "wait 1", "click Main/Canvas/MissionUI/Panel/Tabs/Hotel_HelpTab", "wait 1", "click Main/Canvas/MissionUI/Dim", "wait 1");
+            Assert.Contains("The hotel is short of hands today", _shown);
+            game.Run("click Main/Canvas/CommonUI/HUD/BottomBar/Panel/Mission", "wait 1", "click Main/Canvas/MissionUI/Panel/Tabs/Hotel_HelpTab", "wait 1", "click Main/Canvas/MissionUI/Dim", "wait 1");
             game.Run("click Main/Canvas/MapButton", "click Main/Canvas/MapUI/Hotel", "wait 1");
 
             game.Run($"click {Spot}/Lobby/Carrier/Messy", "wait 2");
@@ -45,6 +50,7 @@ namespace Obmelia.Tests
             var help = (MissionBase)MissionManager.Instance.GetMission(MissionID.Hotel_Help);
             Assert.True(help.DTO.MissionProcess == 1, State(game));
 
+            int gold = CostManager.Instance.GetHaveAmount(CostID.Gold);
             game.Run($"click {Spot}/Lobby/StaffRoomDoor", "wait 2", $"click {Spot}/StaffRoom/DishWasher/Opened", "wait 2");
             game.Run("click Main/Canvas/MiniGames/RunDishWasher/Content/Cover", "wait 15");
             game.Run("click Main/Canvas/RewardPopup/Panel/Content/Close", "wait 1");
@@ -52,6 +58,7 @@ namespace Obmelia.Tests
 
             Assert.True(MissionManager.GetState(MissionID.Hotel_Help) == MissionState.Rewarded, State(game));
             Assert.Equal(EventState.Complete, EventManager.LoadState(EventID.HotelHelpMain));
+            Assert.Equal(gold + 2000, CostManager.Instance.GetHaveAmount(CostID.Gold));   // the reward the popup showed
         }
     
         [Fact]

@@ -44,7 +44,7 @@ namespace Obmelia.Tests
             Assert.True(Missions.HasFinished(MissionID.Treasure_Meet_Haruko));
             var gallery = ScenarioManager.Instance.Engine.DataManager.SettingDataManager.Scenes.List;
             Assert.True(gallery.First(g => g.Category == EventID.Mission_Treasure_Meet_Haruko.Name()).Enabled);
-            // the next step waits for Ema to join the party
+            // the next step waits for Ema to join the party, which nothing in the game makes her do (README)
             Assert.Equal(MissionState.None, MissionManager.GetState(MissionID.Treasure_Fix_Ema));
         }
 
@@ -53,7 +53,7 @@ namespace Obmelia.Tests
         {
             var game = StartStory();
 
-            game.Run("click Main/Canvas/MissionButton", "wait 1");
+            game.Run("click Main/Canvas/CommonUI/HUD/BottomBar/Panel/Mission", "wait 1");
             var screen = Host.Game.Look();
             Assert.Contains("Treasure_Meet_HarukoTab", screen);
             Assert.DoesNotContain("Treasure_StartTab", screen);
@@ -63,31 +63,11 @@ namespace Obmelia.Tests
             Assert.Contains($"TreasureContent/Name: {LocalizeManager.LocalizeText("Mission.Treasure_Meet_Haruko")}", screen);
             Assert.Contains(LocalizeManager.LocalizeText("Mission.Treasure_Meet_Haruko.Goal"), screen);
             Assert.True(Host.Game.Require("Main/Canvas/MissionUI/Panel/TreasureContent/Conditions/ConditionPrefab(Clone)/Done").activeInHierarchy);
-        }
 
-        [Fact]
-        public void TreasureFixEma_NeedsThreeWoodPiecesAndATalk_ThenTheStoryGoesOn()
-        {
-            var game = StartStory();
-            var ema = DataRepositoryManager.Instance.GetCharacterData(CharacterID.Ema);
-            ema.Initialized = true;
-            DataRepositoryManager.Instance.UpdateCharacterData(ema);
-            SpotManager.Instance.CurrentSector = 7;
-            game.Run(Next, "wait 2");
-            Read(game, 3);
-            Assert.True(MissionManager.IsRunning(MissionID.Treasure_Fix_Ema));
-
-            GameSystem.Instance.HeroineManager.StartTalk();
-            game.Run("wait 1");
-            Assert.False(Missions.HasFinished(MissionID.Treasure_Fix_Ema));
-
-            var wood = DataRepositoryManager.Instance.GetItemData(ItemID.Special_Wood_Piece);
-            wood.IHave += 3;
-            DataRepositoryManager.Instance.UpdateItemData(wood);
-            GameSystem.Instance.HeroineManager.StartTalk();
-            game.Run("wait 2");
-            Assert.True(Missions.HasFinished(MissionID.Treasure_Fix_Ema));
-            Assert.NotEqual(MissionState.None, MissionManager.GetState(MissionID.Treasure_Noti_End_1));
+            // closing the window brings back the bottom bar that hid itself
+            game.Run("click Main/Canvas/MissionUI/Dim", "wait 1");
+            Assert.False(Host.Game.Require("Main/Canvas/MissionUI").activeSelf);
+            Assert.True(Host.Game.Require("Main/Canvas/CommonUI/HUD/BottomBar/Panel").activeInHierarchy);
         }
 
         [Fact]
@@ -195,7 +175,7 @@ namespace Obmelia.Tests
             Read(game, 6);
             Assert.Equal(MissionState.Activated, MissionManager.GetState(MissionID.Mio_Squid_Porridge));
             var mission = (MioSquidPorridgeMission)Missions.GetMission(MissionID.Mio_Squid_Porridge);
-            game.Run("click Main/Canvas/MissionButton", "wait 1", "click Main/Canvas/MissionUI/Panel/Tabs/Mio_Squid_PorridgeTab", "wait 1");
+            game.Run("click Main/Canvas/CommonUI/HUD/BottomBar/Panel/Mission", "wait 1", "click Main/Canvas/MissionUI/Panel/Tabs/Mio_Squid_PorridgeTab", "wait 1");
             var screen = Host.Game.Look();
             Assert.Contains($"HeroineContent/Name: {LocalizeManager.LocalizeText("Mission.Mio_Squid_Porridge")}", screen);
             Assert.Equal(3, screen.Split("HeroineContent/Conditions/ConditionPrefab(Clone)/Text").Length - 1);

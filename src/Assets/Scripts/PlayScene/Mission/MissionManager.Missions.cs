@@ -43,7 +43,9 @@ namespace Obmelia.PlayScene
             { MissionID.Takane_Mackerel_Rice, () => new TakaneNeedMackerelRiceMission() },
             { MissionID.Julia_Start, () => new JuilaStart() },
             { MissionID.Julia_Introduce, () => new JuilaIntroduce() },
-            { MissionID.Hotel_Help, () => new Mission.HotelHelpMission.HotelHelpMission { MiniGameID1 = MiniGameID.HotelLobby_Carrier, MiniGameID2 = MiniGameID.HotelKitchen_DishWasher } },
+            // the hotel pays its help in gold: the reward slot's picture is the clear card's gold (as the daily help's gold slot)
+            { MissionID.Hotel_Help, () => new Mission.HotelHelpMission.HotelHelpMission { MiniGameID1 = MiniGameID.HotelLobby_Carrier, MiniGameID2 = MiniGameID.HotelKitchen_DishWasher,
+                _summaryData = new MissionSummaryData($"Mission.{MissionID.Hotel_Help}") { medalOrHeroineIcon = Resources.Load<Sprite>("Images/ClearCard/GoldImage") } } },
             { MissionID.Hotel_Daily_Help, () => new Mission.HotelDailyMission.HotelDailyHelpMission() },
         };
 
@@ -79,8 +81,9 @@ namespace Obmelia.PlayScene
             if (mission == null || !IsRunning(missionID)) return;
             SetMissionState(missionID, MissionState.Running);
             await mission.Play();
-            // a story step without a goal of its own ends with its scene
-            if (mission is ITreasureMission && !StepsWithGoal.Contains(missionID)) await CompleteMission(missionID);
+            // a story step without a goal of its own ends with its scene, as does a mission whose play marked it completed
+            if ((mission is ITreasureMission && !StepsWithGoal.Contains(missionID)) || mission is MissionBase { IsCompleted: true })
+                await CompleteMission(missionID);
         }
 
         public static bool IsRunning(MissionID missionID) => GetState(missionID) is MissionState.Activated or MissionState.Running or MissionState.Doing;
