@@ -9,38 +9,84 @@ using UnityEngine.UI;
 
 namespace Obmelia.Host
 {
-    // The heroines of the play scene: the CharacterManager with Takane (her bubble, a sleeping and a normal body,
-    // one schedule pattern for each) under Canvas/Characters, the heroine dialogue helper, the yes/no popup of an
-    // interaction and the gift window (handed to CommonUIManager, opened for Takane by Canvas/GiftButton).
+    // The heroines of the play scene: the CharacterManager with Asami, Mio and Takane (each with her bubble, her bodies and
+    // her schedule patterns; the schedule moves her from Canvas/Characters to her room), the heroine dialogue helper, the
+    // yes/no popup of an interaction and the gift window (handed to CommonUIManager, opened for Takane by Canvas/GiftButton).
     public static partial class Scenes
     {
         static partial void BuildHeroines(PlayParts parts)
         {
+            const CharacterManager.SetSectorType NoShow = CharacterManager.SetSectorType.NoShow, SelfRoom = CharacterManager.SetSectorType.SelfRoom,
+                LivingRoom = CharacterManager.SetSectorType.LivingRoom, Kitchen = CharacterManager.SetSectorType.Kitchen, SecondFloor = CharacterManager.SetSectorType.SecondFloor;
             var manager = Add<CharacterManager>(parts.Root.transform, "CharacterManager");
             var characters = Go(parts.Canvas, "Characters").transform;
             manager._characterParent = characters;
             manager._characters = new Dictionary<CharacterID, Character>();
             manager._characterPatterns = new Dictionary<CharacterPatternID, ICharacterPattern>();
 
-            var takane = Add<Takane>(characters, "Takane");
-            takane.CharacterID = CharacterID.Takane;
-            takane.Age = 19;
-            takane.Height = 162;
-            takane.ThreeSize = "84-58-85";
-            takane.Canvas = takane.gameObject.AddComponent<Canvas>();
-            takane.PointImage = Go(takane.transform, "Point");
-            takane.PointImage.SetActive(false);
-            takane.sr = takane.gameObject.AddComponent<SpriteRenderer>();
-            var bubble = HeroineBubble(takane.transform);
+            // each heroine with her bodies (one per kind, the patterns share them) and every pattern class of hers; the schedule
+            // finds a pattern by the room set here (CharacterManager.SetSectorRandomDatas rolls these; NoShow: in bed at night;
+            // no room: a mission's or a bathroom/toilet pattern, which the roll never names)
+            var asami = Heroine<Heroine>(manager, characters, CharacterID.Asami);
+            var a = Bodies<NormalAsamiBody, HouseworkAsamiBody, ShowerAsamiBody, SleepAsamiBody, ToiletAsamiBody, CannotInteractAsamiBody, GameMissionAsamiBody>(asami);
+            Pattern<AsamiPattern_Home_AsamiRoom>(manager, asami, a[0], SelfRoom);
+            Pattern<AsamiPattern_Home_BathRoom>(manager, asami, a[0]);
+            Pattern<AsamiPattern_Home_BathRoom_Washer>(manager, asami, a[1]);
+            Pattern<AsamiPattern_Home_Kitchen>(manager, asami, a[0], Kitchen);
+            Pattern<AsamiPattern_Home_Kitchen_Mopping>(manager, asami, a[1], Kitchen);
+            Pattern<AsamiPattern_Home_Kitchen_WashingDish>(manager, asami, a[1], Kitchen);
+            Pattern<AsamiPattern_Home_LivingRoom>(manager, asami, a[0], LivingRoom);
+            Pattern<AsamiPattern_Home_LivingRoom_Vacuum>(manager, asami, a[1], LivingRoom);
+            Pattern<AsamiPattern_Home_SecondFloor>(manager, asami, a[0], SecondFloor);
+            Pattern<AsamiPattern_Home_SecondFloor_Duster>(manager, asami, a[1], SecondFloor);
+            Pattern<AsamiPattern_Home_Shower>(manager, asami, a[2]);
+            asami._initCharacterPatternId = Pattern<AsamiPattern_Home_Sleep>(manager, asami, a[3], NoShow);
+            Pattern<AsamiPattern_Home_Toilet>(manager, asami, a[4]);
+            Pattern<AsamiPattern_Mission_Borrow_Money>(manager, asami, a[5]);
+            Pattern<AsamiPattern_Mission_Clam_Chowder>(manager, asami, a[6]);
+            Pattern<AsamiPattern_Mission_Galaxy_Star>(manager, asami, a[6]);
 
-            // the save starts her asleep (Takane_Sleep); the schedule moves her to the normal pattern by day
-            var sleep = HeroinePattern<SleepTakaneBody>(takane, bubble, "Sleep");
-            var normal = HeroinePattern<NormalTakaneBody>(takane, bubble, "Normal");
-            takane.CharacterPatterns = new Dictionary<CharacterPatternID, CharacterPatternBase> { { CharacterPatternID.Takane_Sleep, sleep }, { CharacterPatternID.Normal, normal } };
-            foreach (var pair in takane.CharacterPatterns) manager._characterPatterns[pair.Key] = pair.Value;
-            takane._body = normal.CharacterBody;
-            takane._initCharacterPatternId = CharacterPatternID.Takane_Sleep;
-            manager._characters[CharacterID.Takane] = takane;
+            var mio = Heroine<Mio>(manager, characters, CharacterID.Mio);
+            var m = Bodies<NormalMioBody, HouseworkMioBody, ShowerMioBody, SleepMioBody, ToiletMioBody, CannotInteractMioBody, BugMissionMioBody>(mio);
+            Pattern<MioPattern_Home_BathRoom>(manager, mio, m[0]);
+            Pattern<MioPattern_Home_BathRoom_Washer>(manager, mio, m[1]);
+            Pattern<MioPattern_Home_Kitchen>(manager, mio, m[0], Kitchen);
+            Pattern<MioPattern_Home_Kitchen_WashingDish>(manager, mio, m[1], Kitchen);
+            Pattern<MioPattern_Home_LivingRoom>(manager, mio, m[0], LivingRoom);
+            Pattern<MioPattern_Home_LivingRoom_Mopping>(manager, mio, m[1], LivingRoom);
+            Pattern<MioPattern_Home_LivingRoom_Vacuum>(manager, mio, m[1], LivingRoom);
+            Pattern<MioPattern_Home_MioRoom>(manager, mio, m[0], SelfRoom);
+            Pattern<MioPattern_Home_SecondFloor>(manager, mio, m[0], SecondFloor);
+            Pattern<MioPattern_Home_SecondFloor_Duster>(manager, mio, m[1], SecondFloor);
+            Pattern<MioPattern_Home_Shower>(manager, mio, m[2]);
+            mio._initCharacterPatternId = Pattern<MioPattern_Home_Sleep>(manager, mio, m[3], NoShow);
+            Pattern<MioPattern_Home_Toilet>(manager, mio, m[4]);
+            Pattern<MioPattern_Mission_Find_Rabbit>(manager, mio, m[5]);
+            Pattern<MioPattern_Mission_KitchenBug>(manager, mio, m[6]);
+            Pattern<MioPattern_Mission_Rabbit_Food>(manager, mio, m[0]);
+            Pattern<MioPattern_Mission_Squid_Porridge>(manager, mio, m[0]);
+
+            var takane = Heroine<Takane>(manager, characters, CharacterID.Takane);
+            (takane.Age, takane.Height, takane.ThreeSize) = (19, 162, "84-58-85");
+            var t = Bodies<NormalTakaneBody, HouseworkTakaneBody, ShowerTakaneBody, SleepTakaneBody, ToiletTakaneBody, CannotInteractTakaneBody, FixTVMissionTakaneBody>(takane);
+            Pattern<TakanePattern_Home_BathRoom>(manager, takane, t[0]);
+            Pattern<TakanePattern_Home_BathRoom_Washer>(manager, takane, t[1]);
+            Pattern<TakanePattern_Home_Kitchen>(manager, takane, t[0], Kitchen);
+            Pattern<TakanePattern_Home_Kitchen_WashingDish>(manager, takane, t[1], Kitchen);
+            Pattern<TakanePattern_Home_LivingRoom>(manager, takane, t[0], LivingRoom);
+            Pattern<TakanePattern_Home_LivingRoom_Duster>(manager, takane, t[1], LivingRoom);
+            Pattern<TakanePattern_Home_LivingRoom_Vacuum>(manager, takane, t[1], LivingRoom);
+            Pattern<TakanePattern_Home_SecondFloor>(manager, takane, t[0], SecondFloor);
+            Pattern<TakanePattern_Home_SecondFloor_Mopping>(manager, takane, t[1], SecondFloor);
+            Pattern<TakanePattern_Home_Shower>(manager, takane, t[2]);
+            takane._initCharacterPatternId = Pattern<TakanePattern_Home_Sleep>(manager, takane, t[3], NoShow);
+            Pattern<TakanePattern_Home_TakaneRoom>(manager, takane, t[0], SelfRoom);
+            Pattern<TakanePattern_Home_Toilet>(manager, takane, t[4]);
+            Pattern<TakanePattern_Mission_Cold>(manager, takane, t[5]);
+            Pattern<TakanePattern_Mission_Cooking>(manager, takane, t[1]);
+            Pattern<TakanePattern_Mission_Find_Ring>(manager, takane, t[0]);
+            Pattern<TakanePattern_Mission_LivingRoom_FixTV>(manager, takane, t[6]);
+            Pattern<TakanePattern_Mission_Watching_TV>(manager, takane, t[0]);
 
             // windows the heroine code looks up by type (under the UI root when there is one)
             var uiRoot = parts.Root.GetComponentInChildren<UIManager>(true);
@@ -128,17 +174,55 @@ namespace Obmelia.Host
             return bubble;
         }
 
-        // A schedule pattern of Takane with its body (the bodies stand under her, hidden until her pattern shows one)
-        static CharacterPatternBase HeroinePattern<TBody>(Character character, CharacterBubble bubble, string name) where TBody : CharacterBodyBase
+        // A heroine under Canvas/Characters (her schedule moves her to the set point of her room) with her bubble
+        static T Heroine<T>(CharacterManager manager, Transform parent, CharacterID id) where T : Heroine
         {
-            var body = Add<TBody>(character.transform, name + "Body");
-            body.CharacterID = character.CharacterID;
-            body._bubble = bubble;
-            body.gameObject.SetActive(false);
-            var pattern = Add<TakanePattern_Home_TakaneRoom>(character.transform, name + "Pattern");
+            var heroine = Add<T>(parent, id.ToString());
+            heroine.CharacterID = id;
+            heroine.Canvas = heroine.gameObject.AddComponent<Canvas>();
+            heroine.PointImage = Go(heroine.transform, "Point");
+            heroine.PointImage.SetActive(false);
+            heroine.sr = heroine.gameObject.AddComponent<SpriteRenderer>();
+            HeroineBubble(heroine.transform);
+            manager._characters[id] = heroine;
+            return heroine;
+        }
+
+        // Her bodies, hidden until a pattern shows one
+        static CharacterBodyBase[] Bodies<TNormal, THousework, TShower, TSleep, TToilet, TCannotInteract, TMission>(Character character)
+            where TNormal : CharacterBodyBase where THousework : CharacterBodyBase where TShower : CharacterBodyBase where TSleep : CharacterBodyBase
+            where TToilet : CharacterBodyBase where TCannotInteract : CharacterBodyBase where TMission : CharacterBodyBase
+        {
+            var bodies = new CharacterBodyBase[]
+            {
+                Add<TNormal>(character.transform, "NormalBody"), Add<THousework>(character.transform, "HouseworkBody"), Add<TShower>(character.transform, "ShowerBody"),
+                Add<TSleep>(character.transform, "SleepBody"), Add<TToilet>(character.transform, "ToiletBody"), Add<TCannotInteract>(character.transform, "CannotInteractBody"),
+                Add<TMission>(character.transform, "MissionBody"),
+            };
+            foreach (var body in bodies)
+            {
+                body.CharacterID = character.CharacterID;
+                body._bubble = character.GetComponentInChildren<CharacterBubble>(true);
+                Label(body.transform, "Figure", character.CharacterID.ToString()); // her figure (a sprite in Unity): look shows who stands where
+                body.gameObject.SetActive(false);
+            }
+            character._body = bodies[0];
+            return bodies;
+        }
+
+        // A pattern of hers (its ID named after its class) with the body it shows and the room the schedule finds it in
+        static CharacterPatternID Pattern<T>(CharacterManager manager, Character character, CharacterBodyBase body,
+            CharacterManager.SetSectorType room = CharacterManager.SetSectorType.None) where T : CharacterPatternBase
+        {
+            var name = typeof(T).Name.Replace("Pattern", "");
+            var id = name switch { "Takane_Home_Sleep" => CharacterPatternID.Takane_Sleep, "Takane_Home_TakaneRoom" => CharacterPatternID.Normal, _ => System.Enum.Parse<CharacterPatternID>(name) };
+            var pattern = Add<T>(character.transform, name);
             pattern._characterBody = body;
             pattern._character = character;
-            return pattern;
+            pattern._setSectorType = room;
+            character.CharacterPatterns[id] = pattern;
+            manager._characterPatterns[id] = pattern;
+            return id;
         }
 
         static InteractionSelectPopup InteractionSelectPopup(Transform parent)

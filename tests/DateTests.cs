@@ -6,8 +6,6 @@ namespace Obmelia.Tests
     // Dates: a heroine who wants a date today asks for it when clicked; the player accepts and reads it through
     public class DateTests
     {
-        const string Takane = "click Main/Canvas/Characters/Takane";
-
         static CharacterDTO Data => PlayManager.PlayData.HeroineData.Characters[CharacterID.Takane];
 
         // Takane up and wanting her date (the flag the daily roll sets), with the gold given
@@ -26,7 +24,7 @@ namespace Obmelia.Tests
             var game = StartWithDateWish(8000);
             var favor = Data.Favor;
 
-            game.Run(Takane, "wait 1");
+            game.Run($"click {HeroineTests.Visit(game, CharacterID.Takane)}", "wait 1");
             Assert.Contains("Main/Canvas/DateScene/Ask/Message: たかねさんと街に出掛ける？", Host.Game.Look());
 
             game.Run("click Main/Canvas/DateScene/Ask/Yes", "wait 3");
@@ -46,7 +44,7 @@ namespace Obmelia.Tests
         {
             var game = StartWithDateWish(100);
 
-            game.Run(Takane, "wait 1");
+            game.Run($"click {HeroineTests.Visit(game, CharacterID.Takane)}", "wait 1");
             Assert.Contains(LocalizeManager.LocalizeText("DATE_NOT_ENOUGH_GOLD"), Host.Game.Look());
             game.Run("click Main/Canvas/DateScene/Panel/Next", "wait 1");
 
@@ -59,9 +57,9 @@ namespace Obmelia.Tests
         public void NoDateWish_ClickTakane_SheTalks()
         {
             var game = TestHost.StartPlay();
-            game.Run("click Main/Canvas/TimeUI/NextTime", "wait 2");
+            HeroineTests.NextUntil<NormalTakaneBody>(game, CharacterID.Takane);
             Assert.Equal(DateID.None, Data.DateID);
-            game.Run(Takane, "wait 3");
+            game.Run($"click {HeroineTests.Visit(game, CharacterID.Takane)}", "wait 3");
 
             Assert.DoesNotContain("Main/Canvas/DateScene/Ask/Message: たかね", Host.Game.Look());
             Assert.Contains(LocalizeManager.LocalizeText("Takane.Talk.Normal1"), Host.Game.Look());

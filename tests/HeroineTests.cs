@@ -1,4 +1,6 @@
+using System.Linq;
 using Obmelia.PlayScene;
+using Obmelia.PlayScene.CharacterPattern;
 using Xunit;
 
 namespace Obmelia.Tests
@@ -12,28 +14,71 @@ namespace Obmelia.Tests
         static CharacterDTO Data => PlayManager.PlayData.HeroineData.Characters[CharacterID.Takane];
         static Character TakaneCharacter => CharacterManager.Instance._characters[CharacterID.Takane];
 
+        static readonly CharacterID[] Heroines = { CharacterID.Asami, CharacterID.Mio, CharacterID.Takane };
+
+        // Where the look shows her figure: "<room path>/In/<Heroine>/<Body>"
+        static string FigureOf(string look, CharacterID id) =>
+            look.Split('\n').FirstOrDefault(l => l.EndsWith($"/Figure: {id}"))?.Split("/Figure:")[0];
+
+        // B7-6: asleep in her room at the start; each next slot puts her in the room her pattern names, where the player finds her
         [Fact]
-        public void Schedule_TakaneSleepsAtStartAndIsUpNextTimeSlot()
+        public void Schedule_EachHeroineAsleepAtStart_ThenInTheRoomOfHerPatternEachSlot()
         {
             var game = TestHost.StartPlay();
+            game.Run("click Main/Canvas/MapButton", "click Main/Canvas/MapUI/Home", "wait 1");
+            Assert.Equal("Main/Spots/Home/AsamiRoom/In/Asami/SleepBody", FigureOf(Host.Game.Look(), CharacterID.Asami));
+            Assert.IsType<SleepMioBody>(CharacterManager.Instance._characters[CharacterID.Mio].CharacterBody);
             Assert.IsType<SleepTakaneBody>(TakaneCharacter.CharacterBody);
 
-            game.Run(Next, "wait 2");
-
-            Assert.IsType<NormalTakaneBody>(TakaneCharacter.CharacterBody);
-            Assert.Equal(CharacterPatternID.Normal, Data.CharacterPatternID);
-            Assert.True(Host.Game.Require(Takane).activeInHierarchy);
+            for (var slot = 0; slot < 3; slot++)
+            {
+                game.Run(Next, "wait 2");
+                game.ReadScenario();
+                foreach (var id in Heroines)
+                {
+                    var pattern = (CharacterPatternBase)CharacterManager.Instance._characterPatterns[PlayManager.PlayData.HeroineData.Characters[id].CharacterPatternID];
+                    var (spot, room) = CharacterManager.GetSpotAndSector(id, pattern._setSectorType);
+                    Assert.NotEqual(CharacterManager.SetSectorType.NoShow, pattern._setSectorType);
+                    if (spot != SpotID.Home) continue;
+                    game.Run($"click Main/Spots/Home/MiniMap/{(RoomID)room}", "wait 1");
+                    Assert.Equal($"Main/Spots/Home/{(RoomID)room}/In/{id}/{pattern.CharacterBody.name}", FigureOf(Host.Game.Look(), id));
+                }
+            }
         }
 
+        // The player goes to the room where she stands now (the home's rooms, or Mio's room in her home); her path there
+        internal static string Visit(Host.Game game, CharacterID id)
+        {
+            var path = Host.Game.PathOf(CharacterManager.Instance._characters[id].gameObject);
+            var at = path.Split('/');
+            game.Run("click Main/Canvas/MapButton", $"click Main/Canvas/MapUI/{at[2]}", "wait 2");
+            if (at[2] == "Home") game.Run($"click Main/Spots/Home/MiniMap/{at[3]}", "wait 2");
+            return path;
+        }
+
+        // Next time slot until she shows a body of that kind (the schedule rolls her room and pattern)
+        internal static void NextUntil<T>(Host.Game game, CharacterID id)
+        {
+            for (int i = 0; i < 10 && CharacterManager.Instance._characters[id].CharacterBody is not T; i++) { game.Run(Next, "wait 2"); game.ReadScenario(); }
+            Assert.IsAssignableFrom<T>(CharacterManager.Instance._characters[id].CharacterBody);
+        }
+
+        // B7-1: clicked in her normal body she says her line of the time of day; in a housework body she asks first (slap or kiss)
         [Fact]
-        public void ClickTakane_SaysHerTalkLine()
+        public void ClickHeroine_NormalBodyTalks_HouseworkBodyAsksYesOrNo()
         {
             var game = TestHost.StartPlay();
-            game.Run(Next, "wait 2");
+            NextUntil<NormalAsamiBody>(game, CharacterID.Asami);
+            var line = LocalizeManager.LocalizeText($"Asami.Talk.{TimeManager.Instance.CurrentTime}");
+            game.Run($"click {Visit(game, CharacterID.Asami)}", "wait 2");
+            Assert.Contains("HeroineDialogueUI/Panel/Text: " + line, Host.Game.Look());
+            game.Run("click Main/Canvas/CommonUI/HeroineDialogueUI/Panel", "wait 2");
 
-            game.Run($"click {Takane}", "wait 3");
-
-            Assert.Contains(LocalizeManager.LocalizeText("Takane.Talk.Normal1"), Host.Game.Look());
+            NextUntil<HouseworkAsamiBody>(game, CharacterID.Asami);
+            game.Run($"click {Visit(game, CharacterID.Asami)}", "wait 2");
+            Assert.DoesNotContain("HeroineDialogueUI/Panel/Text", Host.Game.Look());
+            game.Run("click Main/Canvas/InteractionSelectPopup/Yes", "wait 2");
+            Assert.Contains("HeroineDialogueUI/Panel/Text: " + LocalizeManager.LocalizeText("Asami.Talk.SlapOpen"), Host.Game.Look());
         }
 
         [Fact]

@@ -14,7 +14,7 @@ namespace Obmelia.Tests
         // Clicks Takane (she takes the items the bag holds) and reads her scene through
         static void HandOver(Host.Game game)
         {
-            game.Run("click Main/Canvas/Characters/Takane");
+            game.Run($"click {HeroineTests.Visit(game, CharacterID.Takane)}");
             for (int i = 0; i < 10; i++) game.Run("wait 0.5", "key Return");
             game.Run("wait 2");
         }

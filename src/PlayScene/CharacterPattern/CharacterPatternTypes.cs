@@ -28,9 +28,9 @@ namespace Obmelia.PlayScene.CharacterPattern
         CharacterPatternType Type { get; }
         SpotID Spot { get; }
         int Sector { get; }
-        CharacterPatternType CharacterPatternType => Type;
-        SpotID SetSpotID => Spot;
-        int SetSectorID => Sector;
+        CharacterPatternType CharacterPatternType { get; }
+        SpotID SetSpotID { get; }
+        int SetSectorID { get; }
         CharacterSectorID CurrentSectorID => CharacterSectorID.NoShow;
         List<PlayingAnimation> PlayingAnimations => new() { new PlayingAnimation("default", Type.ToString()) };
         void Init() { }
@@ -40,6 +40,15 @@ namespace Obmelia.PlayScene.CharacterPattern
     public abstract partial class CharacterPatternBase
     {
         [SerializeField] public Character _character;
+        // the room of the schedule's roll that finds this pattern (set in the scene; None: the roll never names it)
+        [SerializeField] public CharacterManager.SetSectorType _setSectorType;
+
+        // what CharacterManager matches against its roll (GetCharacterPatternType, GetSpotAndSector) and places her by;
+        // a pattern the roll never names keeps its own type and place
+        bool Scheduled => _setSectorType != CharacterManager.SetSectorType.None;
+        public CharacterPatternType CharacterPatternType => Scheduled ? CharacterManager.GetCharacterPatternType(_setSectorType) : Type;
+        public SpotID SetSpotID => Scheduled ? CharacterManager.GetSpotAndSector(CharacterID, _setSectorType).Item1 : Spot;
+        public int SetSectorID => Scheduled ? CharacterManager.GetSpotAndSector(CharacterID, _setSectorType).Item2 : Sector;
 
         // the heroine this pattern places
         public Character character => _character != null ? _character : _character = GetComponentInParent<Character>(true);

@@ -29,7 +29,7 @@ namespace Obmelia.PlayScene
             foreach (var id in _characters.Keys.ToList())
             {
                 _dailyPatternHistory.TryAdd(id, new());
-                _currentCharacterSectorType[id] = RollSectorType();
+                _currentCharacterSectorType[id] = RollSectorType(id);
             }
             CalculateCharacterPattern();
             ApplyPlayData();
@@ -43,11 +43,13 @@ namespace Obmelia.PlayScene
             CalculateDate();
         }
 
-        // Night: asleep; else one of the rooms by their weights
-        public SetSectorType RollSectorType()
+        // Night: asleep; else one of the rooms by their weights, of those where she has a pattern not yet used today
+        // (SetTypedCharacterPattern takes no pattern twice a day)
+        public SetSectorType RollSectorType(CharacterID characterID)
         {
             if (TimeManager.Instance != null && TimeManager.Instance.CurrentTime == TimeID.Night) return SetSectorType.NoShow;
-            var rooms = SetSectorRandomDatas.Where(pair => pair.Key != SetSectorType.NoShow).ToList();
+            var left = _characters[characterID].CharacterPatterns.Where(pair => !_dailyPatternHistory[characterID].Contains(pair.Key)).Select(pair => pair.Value._setSectorType).ToList();
+            var rooms = SetSectorRandomDatas.Where(pair => pair.Key != SetSectorType.NoShow && left.Contains(pair.Key)).ToList();
             var roll = UnityEngine.Random.Range(0f, rooms.Sum(pair => pair.Value.Weight));
             foreach (var pair in rooms)
             {

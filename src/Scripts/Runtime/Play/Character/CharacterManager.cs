@@ -69,7 +69,7 @@ namespace Obmelia.PlayScene
                     androidData.Key,
                     new CharacterDTO
                     {
-                        CharacterPatternID = CharacterPatternID.Takane_Sleep,
+                        CharacterPatternID = androidData.Value._initCharacterPatternId,
                         SectorID = context => !IsCouple(context.Id)? CharacterSectorID.NoShow : CharacterSectorID.SelfRoom,
                         SetPointID = 0,
                         NickName = Name(androidData.Key),
@@ -208,7 +208,7 @@ namespace Obmelia.PlayScene
 
         public void SetCharacterPattern(CharacterID characterID, CharacterPatternID patternID)
         {
-            _characterPatterns.ForEach(pattern => pattern.Value.CharacterBody.gameObject.SetActive(false));
+            _characters[characterID].CharacterPatterns.ForEach(pattern => pattern.Value.CharacterBody.gameObject.SetActive(false));
             _characters[characterID].CharacterBody.CharacterBodyTransform.parent.gameObject.SetActive(true);
             _currentCharacterPattern[characterID] = patternID;
         }
@@ -491,27 +491,31 @@ namespace Obmelia.PlayScene
             {
                 SetSectorType.NoShow => characterID switch
                 {
-                    CharacterID.Takane => (SpotID.Takane_Sleep, 0),
+                    CharacterID.Takane => (SpotID.Home, (int)RoomID.TakaneRoom),
+                    CharacterID.Asami => (SpotID.Home, (int)RoomID.AsamiRoom),
+                    CharacterID.Mio => (SpotID.MioHome, (int)SectorID.Main),
                     _ => throw new System.ArgumentOutOfRangeException(nameof(characterID), characterID, null)
                 },
                 SetSectorType.LivingRoom => characterID switch
                 {
-                    CharacterID.Takane => (SpotID.Takane_Sleep, 5),
+                    CharacterID.Takane or CharacterID.Asami or CharacterID.Mio => (SpotID.Home, (int)RoomID.LivingRoom),
                     _ => throw new System.ArgumentOutOfRangeException(nameof(characterID), characterID, null)
                 },
                 SetSectorType.Kitchen => characterID switch
                 {
-                    CharacterID.Takane => (SpotID.Takane_Sleep, 2),
+                    CharacterID.Takane or CharacterID.Asami or CharacterID.Mio => (SpotID.Home, (int)RoomID.Kitchen),
                     _ => throw new System.ArgumentOutOfRangeException(nameof(characterID), characterID, null)
                 },
                 SetSectorType.SecondFloor => characterID switch
                 {
-                    CharacterID.Takane => (SpotID.Takane_Sleep, 3),
+                    CharacterID.Takane or CharacterID.Asami or CharacterID.Mio => (SpotID.Home, (int)RoomID.SecondFloor),
                     _ => throw new System.ArgumentOutOfRangeException(nameof(characterID), characterID, null)
                 },
                 SetSectorType.SelfRoom => characterID switch
                 {
-                    CharacterID.Takane => (SpotID.Takane_Sleep, 4),
+                    CharacterID.Takane => (SpotID.Home, (int)RoomID.TakaneRoom),
+                    CharacterID.Asami => (SpotID.Home, (int)RoomID.AsamiRoom),
+                    CharacterID.Mio => (SpotID.MioHome, (int)SectorID.Main),
                     _ => throw new System.ArgumentOutOfRangeException(nameof(characterID), characterID, null)
                 },
                 _ => throw new System.ArgumentOutOfRangeException(nameof(characterID), characterID, null)

@@ -112,7 +112,12 @@ namespace Obmelia.PlayScene
                 foreach (TimeID time in Enum.GetValues(typeof(TimeID))) lines[time] = new List<DialogueData>();
                 var text = Resources.Load<TextAsset>($"Dialogue/{_tableName}/{characterID}");
                 if (text != null && !string.IsNullOrEmpty(text.text))
-                    foreach (var pair in JsonConvert.DeserializeObject<Dictionary<TimeID, List<DialogueData>>>(text.text)) lines[pair.Key] = pair.Value;
+                    foreach (var pair in JsonConvert.DeserializeObject<Dictionary<TimeID, List<DialogueData>>>(text.text))
+                    {
+                        // the lines are text keys of the localize table
+                        foreach (var line in pair.Value) line.Text = LocalizeManager.LocalizeText(line.Text);
+                        lines[pair.Key] = pair.Value;
+                    }
                 return _cache[characterID] = lines;
             }
         }

@@ -22,6 +22,17 @@ namespace Obmelia.PlayScene.Dialogue
             return list;
         }
 
+        // a housework talk and the lines of the housework body's choices (CharacterBodyBase.Interact, HouseworkCharacterBodyBase)
+        static List<DialogueData> HouseworkLines(string talkKey)
+        {
+            var lines = Lines(DialogueType.Talk, talkKey);
+            lines.AddRange(Lines(DialogueType.Dad1, "Takane.Talk.Housework"));
+            lines.AddRange(Lines(DialogueType.SlapOpen, "Takane.Talk.SlapOpen"));
+            lines.AddRange(Lines(DialogueType.SlapClose, "Takane.Talk.SlapClose"));
+            lines.AddRange(Lines(DialogueType.TalkPreConditionFail, "Takane.Talk.NotNow"));
+            return lines;
+        }
+
         public static readonly Dictionary<int, List<DialogueData>> TakaneGiftReactionDialogueDatas = new()
         {
             { 0, Lines(DialogueType.Talk, "Takane.Gift.Low") },
@@ -46,9 +57,9 @@ namespace Obmelia.PlayScene.Dialogue
 
         public static readonly Dictionary<HouseworkType, List<DialogueData>> TakaneHouseWorkTalkDialogueDatas = new()
         {
-            { HouseworkType.Cleaning, Lines(DialogueType.Talk, "Takane.HouseworkTalk.Cleaning") },
-            { HouseworkType.Cooking, Lines(DialogueType.Talk, "Takane.HouseworkTalk.Cooking") },
-            { HouseworkType.Laundry, Lines(DialogueType.Talk, "Takane.HouseworkTalk.Laundry") },
+            { HouseworkType.Cleaning, HouseworkLines("Takane.HouseworkTalk.Cleaning") },
+            { HouseworkType.Cooking, HouseworkLines("Takane.HouseworkTalk.Cooking") },
+            { HouseworkType.Laundry, HouseworkLines("Takane.HouseworkTalk.Laundry") },
         };
     }
 }
