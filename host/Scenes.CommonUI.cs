@@ -31,10 +31,6 @@ namespace Obmelia.Host
             common._settingUIButton = UIButton(hud, "SettingButton", "Setting");
             common._settingUIButton.onClick.AddListener(common.ShowSettingUI);
             common._bottomButtonUI = BottomBar(hud);
-            common._heroineSummaryUIPanel = Go(hud, "HeroineSummary");
-            common._heroineSummaryUiPanelRectTransform = common._heroineSummaryUIPanel.GetComponent<RectTransform>();
-            common._heroineSummaryUIs = new SerializedDictionary<CharacterID, HeroineSummaryUI>();
-            common._heroineSummaryUIPanel.SetActive(false);
 
             common._halfBodyUI = HalfBodyUI(t);
             HalfBodyPrefabs();
@@ -45,7 +41,7 @@ namespace Obmelia.Host
             common._settingUI = SettingUI(t);
             common._saveUI = SaveUI(t);
             common._optionUI = OptionUI(t);
-            common._heroineInfoUI = HeroineInfoUI(t);
+            common._heroineInfoUI = HeroineInfoUI(t, common);
             common._noticeUI = NoticeUI(t);
             common._heroineFavorPopup = HeroineFavorPopup(t);
             common._newContentUI = NewContentUI(t);
@@ -281,12 +277,30 @@ namespace Obmelia.Host
             return ui;
         }
 
-        static Obmelia.PlayScene.CommonUI.HeroineInfoUI HeroineInfoUI(Transform parent)
+        // The heroine info window: its panel is the heroine summary panel, one HeroineSummaryUI per heroine (favour text and
+        // bar, event bubble, portrait)
+        static Obmelia.PlayScene.CommonUI.HeroineInfoUI HeroineInfoUI(Transform parent, CommonUIManager common)
         {
             var ui = Add<Obmelia.PlayScene.CommonUI.HeroineInfoUI>(parent, "HeroineInfoUI");
-            ui._mainPanel = Go(ui.transform, "Panel");
+            ui._mainPanel = common._heroineSummaryUIPanel = Go(ui.transform, "Panel");
+            common._heroineSummaryUiPanelRectTransform = ui._mainPanel.GetComponent<RectTransform>();
+            common._heroineSummaryUIs = new SerializedDictionary<CharacterID, HeroineSummaryUI>();
             foreach (var id in new[] { CharacterID.Asami, CharacterID.Mio, CharacterID.Takane })
-                ui._favorTexts[id] = Label(ui._mainPanel.transform, id.ToString(), "");
+            {
+                var summary = Add<HeroineSummaryUI>(ui._mainPanel.transform, id.ToString());
+                summary._favorText = Label(summary.transform, "Favor", "");
+                summary._favorSlider = Add<Slider>(summary.transform, "FavorBar");
+                summary._portraitButton = UIButton(summary.transform, "Portrait", id.ToString());
+                summary._bubbleButton = Add<Button>(summary.transform, "BubbleButton");
+                summary._bubble = Add<HeroineEventBubble>(summary._bubbleButton.transform, "Bubble");
+                summary._bubble._image = summary._bubble.gameObject.AddComponent<Image>();
+                summary._bubble._typeObjects = new SerializedDictionary<CharacterBubbleType, GameObject>();
+                foreach (CharacterBubbleType type in System.Enum.GetValues(typeof(CharacterBubbleType)))
+                    summary._bubble._typeObjects[type] = Label(summary._bubble.transform, type.ToString(), type.ToString()).gameObject;
+                summary._bubble.gameObject.SetActive(false);
+                common._heroineSummaryUIs[id] = summary;
+                summary.Init(id);
+            }
             UIButton(ui._mainPanel.transform, "Close", "Close").onClick.AddListener(ui.OnCloseRequest);
             ui.gameObject.SetActive(false);
             return ui;

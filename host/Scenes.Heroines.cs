@@ -11,7 +11,8 @@ namespace Obmelia.Host
 {
     // The heroines of the play scene: the CharacterManager with Asami, Mio and Takane (each with her bubble, her bodies and
     // her schedule patterns; the schedule moves her from Canvas/Characters to her room), the heroine dialogue helper, the
-    // yes/no popup of an interaction and the gift window (handed to CommonUIManager, opened for Takane by Canvas/GiftButton).
+    // yes/no popup of an interaction, Takane's talk event and the gift window (handed to CommonUIManager; a heroine's bubble
+    // menu opens both).
     public static partial class Scenes
     {
         static partial void BuildHeroines(PlayParts parts)
@@ -97,15 +98,9 @@ namespace Obmelia.Host
             var gift = GiftUI(parts.Canvas);
             var common = parts.Root.GetComponentInChildren<CommonUIManager>(true);
             if (common != null && common._giftUI == null) common._giftUI = gift;
-            var giftButton = Add<Button>(parts.Canvas, "GiftButton");
-            Label(giftButton.transform, "Label", "Gift");
-            giftButton.onClick.AddListener(() => gift.SelectGift(CharacterID.Takane).Forget());
 
-            // Takane's talk event (answer buttons, favour gauge and hearts), started by Canvas/TalkButton
-            var talk = TalkEvent(parts.Canvas);
-            var talkButton = Add<Button>(parts.Canvas, "TalkButton");
-            Label(talkButton.transform, "Label", "Talk");
-            talkButton.onClick.AddListener(() => talk.Play(false).Forget());
+            // Takane's talk event (answer buttons, favour gauge and hearts), played from her bubble's menu
+            TalkEvent(parts.Canvas);
 
             parts.Manager._managers.Add(manager);
         }
@@ -167,7 +162,7 @@ namespace Obmelia.Host
             bubble._bubbleSpriteRenderer = bubble.gameObject.AddComponent<SpriteRenderer>();
             bubble._typeObjects = new SerializedDictionary<CharacterBubbleType, GameObject>();
             foreach (var type in new[] { CharacterBubbleType.TalkAble, CharacterBubbleType.GiftReaction, CharacterBubbleType.GameMission, CharacterBubbleType.Slap, CharacterBubbleType.DateSpecial })
-                bubble._typeObjects[type] = Go(bubble.transform, type.ToString());
+                bubble._typeObjects[type] = Label(bubble.transform, type.ToString(), type.ToString()).gameObject; // the bubble's picture
             bubble.EventBubble = Go(bubble.transform, "Event");
             bubble.EventBubble.SetActive(false);
             bubble.gameObject.SetActive(false);

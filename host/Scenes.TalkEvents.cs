@@ -1,4 +1,3 @@
-using Cysharp.Threading.Tasks;
 using GPM.DialogueView;
 using Obmelia.PlayScene.Event;
 using Obmelia.PlayScene.Presentation.Dialogue.Data.Asami.Talk;
@@ -9,7 +8,7 @@ using UnityEngine.UI;
 namespace Obmelia.Host
 {
     // The old-style heroine talks (TalkEventBase): the dialogue root with its answer buttons under Canvas/TalkEvents/Dialogue,
-    // and one talk per heroine, started by Canvas/TalkEvents/<Heroine>Talk (no game object starts them in the first commit)
+    // and one talk per heroine, played from her bubble's menu (Heroine.OpenInteraction)
     public static partial class Scenes
     {
         static partial void BuildTalkEvents(PlayParts parts)
@@ -28,20 +27,16 @@ namespace Obmelia.Host
             }
             root._panel.SetActive(false);
 
-            TalkButton(Add<AsamiTalkEvent1>(talks, "AsamiTalkEvent1"), EventID.AsamiTalkEvent1, view, "AsamiTalk");
-            TalkButton(Add<MioTalkEvent1>(talks, "MioTalkEvent1"), EventID.MioTalkEvent1, view, "MioTalk");
-            TalkButton(Add<TakaneTalkEvent1>(talks, "TakaneTalkEvent1"), EventID.TakaneTalkEvent1, view, "TakaneTalk");
+            Talk(Add<AsamiTalkEvent1>(talks, "AsamiTalkEvent1"), EventID.AsamiTalkEvent1, view, "AsamiTalk");
+            Talk(Add<MioTalkEvent1>(talks, "MioTalkEvent1"), EventID.MioTalkEvent1, view, "MioTalk");
+            Talk(Add<TakaneTalkEvent1>(talks, "TakaneTalkEvent1"), EventID.TakaneTalkEvent1, view, "TakaneTalk");
         }
 
-        static void TalkButton(TalkEventBase talk, EventID id, DialogueViewModel view, string name)
+        static void Talk(TalkEventBase talk, EventID id, DialogueViewModel view, string bgm)
         {
-            var parent = talk.transform.parent;
             talk.EventID = id;
             talk._dialogueView = view;
-            talk._bgm = new AudioClip { name = name };
-            var button = Add<Button>(parent, name);
-            Label(button.transform, "Label", name);
-            button.onClick.AddListener(() => talk.Play(false).Forget());
+            talk._bgm = new AudioClip { name = bgm };
         }
     }
 }

@@ -54,6 +54,10 @@ namespace Obmelia.Tests
         public void BeerStory_WaitsForAsamiAtTheTable_ThenTheyDrinkInTheKitchen()
         {
             var game = TestHost.StartPlay();
+            // Asami's place is her room now (sector 6 = RoomID.AsamiRoom, where she sleeps): the schedule moves her out first
+            for (int i = 0; i < 4 && CharacterManager.Instance.AsamiManager.AsamiBehavior == 6; i++) game.Run("click Main/Canvas/TimeUI/NextTime", "wait 2");
+            game.ReadScenario();
+            Assert.NotEqual(6, CharacterManager.Instance.AsamiManager.AsamiBehavior);
             Data.AsamiHeart3.Value = 0;
             Events.ActivateEvent(EventID.StoryAsamiBeer);
             Events.PlayEvent(EventID.StoryAsamiBeer).Forget();

@@ -125,7 +125,7 @@ namespace Obmelia.Tests
             game.Run($"click {UI}/HUD/BottomBar/Panel/Heroine");
             Assert.True(Common._heroineInfoUI.IsOpened);
             Assert.False(Common._bottomButtonUI._mainPanel.activeSelf);
-            Assert.Equal(SaveManager.Instance.GetFavor(CharacterID.Takane).ToString(), Common._heroineInfoUI._favorTexts[CharacterID.Takane].text);
+            Assert.Contains($"{UI}/HeroineInfoUI/Panel/Takane/Favor: 0 / 0", Host.Game.Look());
 
             game.Run($"click {UI}/HeroineInfoUI/Panel/Close");
             Assert.False(Common._heroineInfoUI.IsOpened);

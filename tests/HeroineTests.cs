@@ -81,35 +81,81 @@ namespace Obmelia.Tests
             Assert.Contains("HeroineDialogueUI/Panel/Text: " + LocalizeManager.LocalizeText("Asami.Talk.SlapOpen"), Host.Game.Look());
         }
 
-        [Fact]
-        public void TalkEvent_AnswerFillsTheGaugeAndRaisesFavour()
+        const string Menu = "Main/Canvas/CommonUI/BubbleInteractionUI/Panel";
+
+        // Goes to her, points at her (her bubble shows) and clicks the bubble: her menu opens
+        internal static void OpenMenu(Host.Game game, CharacterID id)
         {
-            var game = TestHost.StartPlay();
-            var before = Data.Favor;
-
-            game.Run("click Main/Canvas/TalkButton", "wait 2",
-                "click Main/Canvas/TakaneTalk/Module/Answers/TalkSelectionButton(Clone)/Two", "wait 5");
-
-            Assert.Equal(before + 1, Data.Favor);
-            Assert.Equal(1, Data.TodayTalkCount);
+            var path = Visit(game, id);
+            game.Run($"hover {path}", $"click {path}/Bubble", "wait 1");
         }
 
+        // Next time slots through the night to the next morning, reading the scenes the time starts
+        internal static void NextDay(Host.Game game)
+        {
+            var day = TimeManager.Instance.CurrentDay;
+            for (int i = 0; i < 8 && TimeManager.Instance.CurrentDay == day; i++) { game.Run(Next, "wait 3"); game.ReadScenario(); }
+            Assert.Equal(day + 1, TimeManager.Instance.CurrentDay);
+        }
+
+        // B7-2, B7-4: her bubble's menu plays her talk once a day; each answer fills the gauge anew and raises her favour,
+        // past three talks, as the heroine summary shows
         [Fact]
-        public void Gift_ConsumesTheItemRaisesFavourAndOnlyOncePerDay()
+        public void TalkEvent_FromHerMenuOnceADay_FavourRisesPastThreeInTheSummary()
         {
             var game = TestHost.StartPlay();
-            ItemManager.Instance.IncreaseIHave(ItemID.TeddyBear, 2);
+            for (int day = 1; day <= 4; day++)
+            {
+                game.Run(Next, "wait 2");
+                game.ReadScenario();
+                OpenMenu(game, CharacterID.Takane);
+                game.Run($"click {Menu}/Selections/Interaction.Talk", "wait 2",
+                    "click Main/Canvas/TakaneTalk/Module/Answers/TalkSelectionButton(Clone)/Two", "wait 5");
+                Assert.Equal(day, Data.Favor);
+                Assert.Equal(1, Data.TodayTalkCount);
+                if (day == 1)
+                {
+                    OpenMenu(game, CharacterID.Takane);
+                    game.Run($"click {Menu}/Selections/Interaction.Talk", "wait 2", $"click {Menu}/Dim", "wait 1");
+                    Assert.Equal((1, 1), (Data.Favor, Data.TodayTalkCount));
+                }
+                NextDay(game);
+            }
+
+            game.Run("click Main/Canvas/CommonUI/HUD/BottomBar/Panel/Heroine", "wait 1");
+            Assert.Contains("Main/Canvas/CommonUI/HeroineInfoUI/Panel/Takane/Favor: 4 / 4", Host.Game.Look());
+        }
+
+        // B7-3: with no gift held her gift window is empty; a bought teddy bear given raises her favour once a day
+        [Fact]
+        public void Gift_FromHerMenu_EmptyWithoutGifts_ThenTheBoughtBearRaisesFavourOncePerDay()
+        {
+            var game = TestHost.StartPlay();
+            game.Run(Next, "wait 2");
+            game.ReadScenario();
+            OpenMenu(game, CharacterID.Takane);
+            game.Run($"click {Menu}/Selections/Interaction.Gift", "wait 2");
+            Assert.Contains("Main/Canvas/GiftUI/Empty/Text", Host.Game.Look());
+            game.Run("click Main/Canvas/GiftUI/Close", "wait 1");
+
+            CostManager.Instance.SetCost(CostID.Gold, 1000);
+            game.Run("click Main/Canvas/MapButton", "click Main/Canvas/MapUI/ConvenienceStore", "wait 1", "click Main/Spots/ConvenienceStore/MainSector/Counter",
+                "wait 1", "click Main/Canvas/Shops/ConvenienceStore/Tabs/Gift", "wait 1", "click Main/Canvas/Shops/ConvenienceStore/Pages/Gift/List/TeddyBear",
+                "click Main/Canvas/Shops/ConvenienceStore/Pages/Gift/Counter/Plus", "click Main/Canvas/Shops/ConvenienceStore/Pages/Gift/Counter/Buy",
+                "click Main/Canvas/Shops/ConvenienceStore/Back", "wait 1");
+            Assert.Equal(2, DataRepositoryManager.Instance.GetItemData(ItemID.TeddyBear).IHave);
             var before = Data.Favor;
-            string[] gift = { "click Main/Canvas/GiftButton", "wait 2", "click Main/Canvas/GiftUI/Lines/GiftSlotLine(Clone)/Slot1", "click Main/Canvas/GiftUI/Info/Gift", "wait 2" };
+            string[] gift = { $"click {Menu}/Selections/Interaction.Gift", "wait 2", "click Main/Canvas/GiftUI/Lines/GiftSlotLine(Clone)/Slot1", "click Main/Canvas/GiftUI/Info/Gift", "wait 2" };
 
+            OpenMenu(game, CharacterID.Takane);
             game.Run(gift);
-
             Assert.Equal(before + ItemManager.Instance.GiftIncreaseAmount(ItemID.TeddyBear), Data.Favor);
             Assert.Equal(1, DataRepositoryManager.Instance.GetItemData(ItemID.TeddyBear).IHave);
-            Assert.Equal(1, Data.TodayGiftCount);
+            Assert.Contains("HeroineDialogueUI/Panel/Text: " + TakaneCharacter.CharacterBody.GiftReactionDialogueDatas[0].Text, Host.Game.Look());
 
+            game.Run("click Main/Canvas/CommonUI/HeroineDialogueUI/Panel", "wait 2");
+            OpenMenu(game, CharacterID.Takane);
             game.Run(gift);
-
             Assert.Equal(1, DataRepositoryManager.Instance.GetItemData(ItemID.TeddyBear).IHave);
             Assert.Equal(1, Data.TodayGiftCount);
         }

@@ -5,49 +5,50 @@ using Xunit;
 
 namespace Obmelia.Tests
 {
-    // The old-style heroine talks: the narration asks, an answer changes her favour and the player's vitality
+    // The old-style heroine talks (Asami's, Mio's), played from her bubble's menu: the narration asks, an answer changes her
+    // favour and the player's vitality
     public class TalkEventsTests
     {
         const string Talks = "Main/Canvas/TalkEvents";
         static int Favor(CharacterID id) => PlayManager.PlayData.HeroineData.Characters[id].Favor;
         static int Vitality => CostManager.Instance.GetHaveAmount(CostID.Vitality);
 
-        [Fact]
-        public void TakaneTalk_WarmAnswerRaisesFavourAndTiresThePlayer()
+        static Host.Game TalkTo(CharacterID id)
         {
             var game = TestHost.StartPlay();
-            var (favor, vitality) = (Favor(CharacterID.Takane), Vitality);
+            game.Run("click Main/Canvas/TimeUI/NextTime", "wait 2");
+            game.ReadScenario();
+            HeroineTests.OpenMenu(game, id);
+            game.Run("click Main/Canvas/CommonUI/BubbleInteractionUI/Panel/Selections/Interaction.Talk", "wait 3");
+            return game;
+        }
+
+        [Fact]
+        public void AsamiTalk_WarmAnswerRaisesFavourAndTiresThePlayer()
+        {
+            var game = TalkTo(CharacterID.Asami);
+            var (favor, vitality) = (Favor(CharacterID.Asami), Vitality);
             var warm = DialogueViewModel.Answers[0];
 
-            game.Run($"click {Talks}/TakaneTalk", "wait 3", $"click {Talks}/Dialogue/Panel/Answer1", "wait 2");
+            game.Run($"click {Talks}/Dialogue/Panel/Answer1", "wait 2");
 
-            Assert.Equal(favor + warm.Favor + TalkEventBase.BaseIncreaseFavor, Favor(CharacterID.Takane));
+            Assert.Equal(favor + warm.Favor + TalkEventBase.BaseIncreaseFavor, Favor(CharacterID.Asami));
             Assert.Equal(vitality + warm.Vitarity, Vitality);
-            Assert.Equal(EventState.Complete, EventManager.LoadState(EventID.TakaneTalkEvent1));
+            Assert.Equal(EventState.Complete, EventManager.LoadState(EventID.AsamiTalkEvent1));
+            Assert.Equal(1, PlayManager.PlayData.HeroineData.Characters[CharacterID.Asami].TodayTalkCount);
             Assert.False(Host.Game.Require($"{Talks}/Dialogue/Panel").activeSelf);
         }
 
         [Fact]
-        public void CurtAnswer_LeavesFavourAndVitality()
+        public void MioTalk_CurtAnswerLeavesFavourAndVitality()
         {
-            var game = TestHost.StartPlay();
-            var (favor, vitality) = (Favor(CharacterID.Takane), Vitality);
+            var game = TalkTo(CharacterID.Mio);
+            var (favor, vitality) = (Favor(CharacterID.Mio), Vitality);
 
-            game.Run($"click {Talks}/TakaneTalk", "wait 3", $"click {Talks}/Dialogue/Panel/Answer3", "wait 2");
+            game.Run($"click {Talks}/Dialogue/Panel/Answer3", "wait 2");
 
-            Assert.Equal(favor, Favor(CharacterID.Takane));
+            Assert.Equal(favor, Favor(CharacterID.Mio));
             Assert.Equal(vitality, Vitality);
-        }
-
-        [Fact]
-        public void AsamiTalk_WithoutClosingLinesStillEndsOnTheAnswer()
-        {
-            var game = TestHost.StartPlay();
-            var vitality = Vitality;
-
-            game.Run($"click {Talks}/AsamiTalk", "wait 3", $"click {Talks}/Dialogue/Panel/Answer2", "wait 2");
-
-            Assert.Equal(vitality + DialogueViewModel.Answers[1].Vitarity, Vitality);
             Assert.False(Host.Game.Require($"{Talks}/Dialogue/Panel").activeSelf);
         }
     }

@@ -1,10 +1,11 @@
+using Cysharp.Threading.Tasks;
 using UnityEngine;
 using UnityEngine.EventSystems;
 
 namespace Obmelia.PlayScene
 {
     // The heroine's bubble: its current type, the event bubble slot (holds a HighlightType when a couple choice waits) and the pointer state
-    public partial class CharacterBubble : IInitializable<CharacterID>, IPointerEnterHandler, IPointerExitHandler
+    public partial class CharacterBubble : IInitializable<CharacterID>, IPointerEnterHandler, IPointerExitHandler, IPointerClickHandler
     {
         [SerializeField] public GameObject EventBubble;
         public CharacterID _characterID;
@@ -49,5 +50,8 @@ namespace Obmelia.PlayScene
 
         public void OnPointerEnter(PointerEventData eventData) => _isMouseOver = true;
         public void OnPointerExit(PointerEventData eventData) => _isMouseOver = false;
+
+        // a click on the bubble opens the heroine's menu
+        public void OnPointerClick(PointerEventData eventData) => GetComponentInParent<Heroine>().OpenInteraction().Forget();
     }
 }

@@ -9,9 +9,9 @@ namespace Obmelia.PlayScene
 {
     public class HeroineEventBubble : MonoBehaviour, IInitializable<CharacterBubbleType>
     {
-        [SerializeField] private Image _image;
+        [SerializeField] public Image _image;
 
-        [SerializeField] private SerializedDictionary<CharacterBubbleType, GameObject> _typeObjects;
+        [SerializeField] public SerializedDictionary<CharacterBubbleType, GameObject> _typeObjects;
 
         private Sequence _sequence;
 

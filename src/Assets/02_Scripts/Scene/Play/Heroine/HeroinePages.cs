@@ -11,7 +11,7 @@ namespace Obmelia.PlayScene
         public void OpenUI(CharacterID characterID)
         {
             CurrentCharacterID = characterID;
-            UIManager.Find<HeroineInfoUI>()?.ShowUI();
+            UIManager.Find<HeroineInfoUI>().ShowUI();
         }
     }
 

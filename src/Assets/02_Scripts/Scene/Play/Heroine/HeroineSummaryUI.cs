@@ -14,12 +14,12 @@ namespace Obmelia.PlayScene
 {
     public class HeroineSummaryUI : MonoBehaviour, IInitializable<CharacterID>, IPlayDataApply
     {
-        [SerializeField] private Button _bubbleButton;
-        [SerializeField] private Button _portraitButton;
+        [SerializeField] public Button _bubbleButton;
+        [SerializeField] public Button _portraitButton;
 
-        [SerializeField] private HeroineEventBubble _bubble;
-        [SerializeField] private Text _favorText;
-        [SerializeField] private Slider _favorSlider;
+        [SerializeField] public HeroineEventBubble _bubble;
+        [SerializeField] public Text _favorText;
+        [SerializeField] public Slider _favorSlider;
 
         public CharacterID _characterID;
 

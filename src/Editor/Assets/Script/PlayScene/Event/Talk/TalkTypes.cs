@@ -35,10 +35,12 @@ namespace Obmelia.PlayScene.Event.Talk
         public const int BaseTalkFavor = 1;
         public const int TalkVitalityCost = 1;
 
-        // Asks, waits for an answer, fills the gauge, then gives the favour and counts today's talk
+        // Asks, waits for an answer, fills the gauge, then gives the favour (the heroine's menu counts today's talk)
         public override async UniTask Play(bool isGallery)
         {
             Activate();
+            // each talk fills the gauge anew: it has one end line per step (TalkEventModule.cs:182 reads EndDialogueDatas[step - 1])
+            _module.FavorGage = 0;
             await _module.Ready();
             await Ready();
             await UniTask.WaitUntil(() => _module._isSelected);
@@ -48,11 +50,7 @@ namespace Obmelia.PlayScene.Event.Talk
             _module.DecreaseVitality(Mathf.Max(0, TalkVitalityCost - BuffManager.Instance.Value(BuffID.HeroineTalkVitalityIncrease)));
             await ShowResult();
 
-            if (!isGallery && CharacterManager.Instance != null)
-            {
-                CharacterManager.Instance.IncreaseFavor(CharacterID, _module.HeartCount);
-                CharacterManager.Instance.IncreaseTodayTalkCount(CharacterID);
-            }
+            if (!isGallery) CharacterManager.Instance.IncreaseFavor(CharacterID, _module.HeartCount);
         }
     }
 }
