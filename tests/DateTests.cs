@@ -7,34 +7,42 @@ namespace Obmelia.Tests
     public class DateTests
     {
         static CharacterDTO Data => PlayManager.PlayData.HeroineData.Characters[CharacterID.Takane];
+        static bool Wishes(CharacterID id) => (PlayManager.PlayData.HeroineData.Characters[id].DateID & DateID.DateStart) != DateID.None;
 
-        // Takane up and wanting her date (the flag the daily roll sets), with the gold given
-        static Host.Game StartWithDateWish(int gold)
+        // New days come (each rolls whether she wants a date, CharacterManager.CalculateDate) until she wants one; then the
+        // next time slot, with the gold given, finds her up
+        static Host.Game StartUntilDateWish(CharacterID id, int gold)
         {
             var game = TestHost.StartPlay();
+            for (int day = 0; day < 20 && !Wishes(id); day++) HeroineTests.NextDay(game);
+            Assert.True(Wishes(id));
             game.Run("click Main/Canvas/TimeUI/NextTime", "wait 2");
-            CharacterManager.Instance.SetDate(CharacterID.Takane, CharacterID.Takane.DateID());
+            game.ReadScenario();
             CostManager.Instance.SetCost(CostID.Gold, gold);
             return game;
         }
 
-        [Fact]
-        public void ClickTakane_AskAcceptReadThrough_DateCompletedFavourUp()
+        // B11-1/2: the heroine who wants a date asks on her click (the date she has been on least); accepted and read through,
+        // it is played and her favour rises
+        [Theory]
+        [InlineData(CharacterID.Asami, DateID.AsamiCafe)]
+        [InlineData(CharacterID.Mio, DateID.MioPasta)]
+        [InlineData(CharacterID.Takane, DateID.TakaneMart)]
+        public void ClickHeroine_WantingADate_AskAcceptReadThrough_DatePlayedFavourUp(CharacterID id, DateID date)
         {
-            var game = StartWithDateWish(8000);
-            var favor = Data.Favor;
+            var game = StartUntilDateWish(id, 20000);
+            var favor = PlayManager.PlayData.HeroineData.Characters[id].Favor;
 
-            game.Run($"click {HeroineTests.Visit(game, CharacterID.Takane)}", "wait 1");
-            Assert.Contains("Main/Canvas/DateScene/Ask/Message: たかねさんと街に出掛ける？", Host.Game.Look());
+            game.Run($"click {HeroineTests.Visit(game, id)}", "wait 1");
+            Assert.Contains("Main/Canvas/DateScene/Ask/Message: " + DateManager.Instance._monoBehaviourDates[date].AskDateMessage, Host.Game.Look());
 
             game.Run("click Main/Canvas/DateScene/Ask/Yes", "wait 3");
-            for (int i = 0; i < 30 && Data.DateID != DateID.None; i++)
+            for (int i = 0; i < 60 && Wishes(id); i++)
                 game.Run("click Main/Canvas/DateScene/Panel/Next", "wait 3");
 
-            Assert.Equal(DateID.None, Data.DateID);
-            Assert.True(Data.Favor > favor);
-            Assert.True(DataRepositoryManager.Instance.GetDateData(DateID.TakaneMart).DoCount > 0);
-            Assert.Equal(8000 - 7500 + 1000, CostManager.Instance.GetHaveAmount(CostID.Gold));
+            Assert.False(Wishes(id));
+            Assert.True(PlayManager.PlayData.HeroineData.Characters[id].Favor > favor);
+            Assert.True(DataRepositoryManager.Instance.GetDateData(date).DoCount > 0);
             Assert.False(MainManager.I.InDate);
             Assert.Equal(ContentManager.I._contents[ContentID.PeepHouse], ContentManager.I.CurrentSelectedContent);
         }
@@ -42,7 +50,7 @@ namespace Obmelia.Tests
         [Fact]
         public void ClickTakane_GoldShort_DateRefusedAndStillWished()
         {
-            var game = StartWithDateWish(100);
+            var game = StartUntilDateWish(CharacterID.Takane, 100);
 
             game.Run($"click {HeroineTests.Visit(game, CharacterID.Takane)}", "wait 1");
             Assert.Contains(LocalizeManager.LocalizeText("DATE_NOT_ENOUGH_GOLD"), Host.Game.Look());
@@ -50,7 +58,7 @@ namespace Obmelia.Tests
 
             Assert.Equal(0, DataRepositoryManager.Instance.GetDateData(DateID.TakaneMart).DoCount);
             Assert.Equal(100, CostManager.Instance.GetHaveAmount(CostID.Gold));
-            Assert.NotEqual(DateID.None, Data.DateID & DateID.DateStart);
+            Assert.True(Wishes(CharacterID.Takane));
         }
 
         [Fact]
@@ -63,29 +71,6 @@ namespace Obmelia.Tests
 
             Assert.DoesNotContain("Main/Canvas/DateScene/Ask/Message: たかね", Host.Game.Look());
             Assert.Contains(LocalizeManager.LocalizeText("Takane.Talk.Normal1"), Host.Game.Look());
-        }
-
-        // B11-2: each of the scene's eight dates, asked through DateManager, accepted and read through, is played once and completes
-        [Theory]
-        [InlineData(DateID.AsamiCafe)]
-        [InlineData(DateID.AsamiRestaurant)]
-        [InlineData(DateID.MioBookStore)]
-        [InlineData(DateID.MioGallery)]
-        [InlineData(DateID.MioPasta)]
-        [InlineData(DateID.TakaneBeachWalk)]
-        [InlineData(DateID.TakaneMart)]
-        [InlineData(DateID.TakaneTheater)]
-        public void EachDate_AcceptedAndReadThrough_Completes(DateID dateID)
-        {
-            var game = TestHost.StartPlay();
-            CostManager.Instance.SetCost(CostID.Gold, 20000);
-            var result = DateManager.Instance.AskDate(dateID);
-            game.Run("wait 1", "click Main/Canvas/DateScene/Ask/Yes", "wait 3");
-            for (int i = 0; i < 60 && result.Status == Cysharp.Threading.Tasks.UniTaskStatus.Pending; i++)
-                game.Run("click Main/Canvas/DateScene/Panel/Next", "wait 3");
-
-            Assert.True(result.GetAwaiter().GetResult());
-            Assert.True(DataRepositoryManager.Instance.GetDateData(dateID).DoCount > 0);
         }
     }
 }

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using Cysharp.Threading.Tasks;
 using Obmelia.PlayScene.Date;
 
@@ -6,14 +7,17 @@ namespace Obmelia.PlayScene
 {
     public partial class DateManager : IPlayDataApply
     {
-        // A heroine clicked while she wants a date (CharacterManager's date flag, rolled daily) asks for it instead of talking.
-        // True: the click was hers; the flag is cleared once the date was played.
+        // A heroine clicked while she wants a date (CharacterManager's date flag, rolled daily) and her body can be set one
+        // (CharacterBodyBase.CanSetDate) asks for it instead of talking. True: the click was hers; the flag is cleared once
+        // the date was played. Of her dates she asks for the one she has been on least (no first-commit line chooses).
         public async UniTask<bool> AskDate(CharacterID characterID)
         {
             Dictionary<CharacterID, CharacterDTO> characters = PlayManager.PlayData.HeroineData.Characters;
-            if (CharacterManager.Instance.SetCharacterDataAction(characterID, ref characters) != CharacterManager.SetCharacterSpecialAction.Date)
+            if (CharacterManager.Instance.SetCharacterDataAction(characterID, ref characters) != CharacterManager.SetCharacterSpecialAction.Date
+                || !CharacterManager.Instance._characters[characterID].CharacterBody.CanSetDate)
                 return false;
-            DateID dateID = characters[characterID].DateID & ~DateID.DateStart;
+            DateID dateID = System.Enum.GetValues<DateID>().Where(id => id > DateID.DateStart && (characters[characterID].DateID & id) == id)
+                .OrderBy(id => DataRepositoryManager.Instance.GetDateData(id).DoCount).First();
             if (await AskDate(dateID))
                 CharacterManager.Instance.UnsetDate(characterID, DateID.DateStart | dateID);
             return true;

@@ -13,15 +13,18 @@ namespace Obmelia
         public static string GetIMname(this CharacterID id) => id.ToString();
         public static string CharacterName(this CharacterID id, bool localized) => localized ? LocalizeManager.LocalizeText($"CHARACTER_{id}") : id.ToString();
 
-        // the date a heroine asks the player for (DateStart: she asks when clicked), and the percent chance she wants it that day
+        // the dates a heroine may ask the player for (the scene's dates of hers, MonoBehaviourDateBase.DateCharacter; DateStart:
+        // she asks when clicked), and the percent chance she wants one that day
         public static DateID DateID(this CharacterID id) => id switch
         {
-            global::Obmelia.CharacterID.Mio => global::Obmelia.DateID.DateStart | global::Obmelia.DateID.MioPasta,
-            global::Obmelia.CharacterID.Takane => global::Obmelia.DateID.DateStart | global::Obmelia.DateID.TakaneMart,
+            global::Obmelia.CharacterID.Asami => global::Obmelia.DateID.DateStart | global::Obmelia.DateID.AsamiCafe | global::Obmelia.DateID.AsamiRestaurant,
+            global::Obmelia.CharacterID.Mio => global::Obmelia.DateID.DateStart | global::Obmelia.DateID.MioBookStore | global::Obmelia.DateID.MioGallery | global::Obmelia.DateID.MioPasta,
+            global::Obmelia.CharacterID.Takane => global::Obmelia.DateID.DateStart | global::Obmelia.DateID.TakaneBeachWalk | global::Obmelia.DateID.TakaneMart | global::Obmelia.DateID.TakaneTheater,
             global::Obmelia.CharacterID.Arian => global::Obmelia.DateID.Arian,
             _ => global::Obmelia.DateID.None,
         };
 
+        // no first-commit line gives this chance (CharacterManager.CalculateDate rolls it daily): kept at 30 %
         public static float DateProb(this CharacterID id) => id.DateID() == global::Obmelia.DateID.None ? 0f : 30f;
 
         // story-scene flag IDs of the favour stories (SaveManager.StorySceneFlag)

@@ -406,7 +406,7 @@ namespace Obmelia.PlayScene
 
         private static List<CharacterID> GetCanSetDateCharacter()
         {
-            return CharacterID.Takane.Return().ToList();
+            return Instance._characters.Keys.ToList();
         }
         
         public SetCharacterSpecialAction SetCharacterDataAction(CharacterID characterID, ref Dictionary<CharacterID, CharacterDTO> characterDatas)
