@@ -7,11 +7,11 @@ namespace Obmelia.Tests
     public class DateTests
     {
         static CharacterDTO Data => PlayManager.PlayData.HeroineData.Characters[CharacterID.Takane];
-        static bool Wishes(CharacterID id) => (PlayManager.PlayData.HeroineData.Characters[id].DateID & DateID.DateStart) != DateID.None;
+        internal static bool Wishes(CharacterID id) => (PlayManager.PlayData.HeroineData.Characters[id].DateID & DateID.DateStart) != DateID.None;
 
         // New days come (each rolls whether she wants a date, CharacterManager.CalculateDate) until she wants one; then the
         // next time slot, with the gold given, finds her up
-        static Host.Game StartUntilDateWish(CharacterID id, int gold)
+        internal static Host.Game StartUntilDateWish(CharacterID id, int gold)
         {
             var game = TestHost.StartPlay();
             for (int day = 0; day < 20 && !Wishes(id); day++) HeroineTests.NextDay(game);

@@ -160,18 +160,26 @@ namespace Obmelia.Tests
             Assert.Equal(1, Data.TodayGiftCount);
         }
 
+        // B7-7: Takane's mart date lifts her favour to its limit: a couple, her couple event waits in her event bubble and
+        // plays when she is clicked
         [Fact]
-        public void FavourAtTheLimit_MakesACouple()
+        public void Couple_FavourAtTheLimitAfterHerDate_HerCoupleEventPlaysOnHerClick()
         {
-            TestHost.StartPlay();
+            var game = DateTests.StartUntilDateWish(CharacterID.Takane, 20000);
             var manager = CharacterManager.Instance;
             Assert.False(manager.IsCouple(CharacterID.Takane));
+            game.Run($"click {Visit(game, CharacterID.Takane)}", "wait 1", "click Main/Canvas/DateScene/Ask/Yes", "wait 3");
+            for (int i = 0; i < 60 && DateTests.Wishes(CharacterID.Takane); i++) game.Run("click Main/Canvas/DateScene/Panel/Next", "wait 3");
 
-            var given = manager.IncreaseFavor(CharacterID.Takane, TakaneCharacter.FavorLimit + 50);
-
-            Assert.Equal(TakaneCharacter.FavorLimit, given);
+            Assert.Equal(TakaneCharacter.FavorLimit, Data.Favor);
             Assert.True(manager.IsCouple(CharacterID.Takane));
             Assert.Equal(1, manager.CoupleCount());
+            Assert.True(EventManager.Instance.IsActivated(EventID.HeroineCoupleEvent_ShioAndTakane));
+
+            game.Run($"click {Visit(game, CharacterID.Takane)}", "wait 2");
+            game.ReadScenario();
+            Assert.Equal(EventState.Complete, EventManager.LoadState(EventID.HeroineCoupleEvent_ShioAndTakane));
+            Assert.Equal(0, TakaneCharacter.Body._bubble.EventBubble.transform.childCount);
         }
 
         [Fact]

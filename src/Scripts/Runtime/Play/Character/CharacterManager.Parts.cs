@@ -15,13 +15,18 @@ namespace Obmelia.PlayScene
         public void SetCharacterSpot(CharacterID characterID, SpotID spotID, int sector, SetPointID setPoint) =>
             SetCharacterSpot(characterID, spotID, sector, (int)setPoint);
 
-        // the heroines show with the spot the player enters; a favour change updates the windows that show her
+        // the heroines show with the spot the player enters; a favour change updates the windows that show her, and a
+        // heroine whose favour reached her limit is offered her couple event
         // (Obmelia.Settings.UpdateHeroineEvent: "raised when a heroine's data (favor, state) changed")
         public void SubscribeObserver()
         {
             if (SpotManager.Instance != null)
                 SpotManager.Instance.OnSpotEnter.Subscribe(new Observer<SpotID> { _name = nameof(CharacterManager), _action = _ => ShowCharacter() });
-            _onFavorChanged.Subscribe(new Observer<CharacterID> { _name = nameof(CharacterManager), _action = id => Obmelia.Settings.EventDispatcher.Raise(new Obmelia.Settings.UpdateHeroineEvent { CharacterID = id }) });
+            _onFavorChanged.Subscribe(new Observer<CharacterID> { _name = nameof(CharacterManager), _action = id =>
+            {
+                Obmelia.Settings.EventDispatcher.Raise(new Obmelia.Settings.UpdateHeroineEvent { CharacterID = id });
+                if (IsCouple(id) && _characters[id] is Heroine heroine) heroine.OfferCoupleEvent();
+            } });
         }
 
         public void TimelyProcess()

@@ -91,17 +91,23 @@ namespace Obmelia.PlayScene
         }
     }
 
-    // A bubble that offers to move the couple somewhere (candidates); clicking it plays the couple scene
+    // What waits in a heroine's event bubble: her events (a couple event) that are activated; clicking her plays the first
     public class HighlightType : MonoBehaviour
     {
-        [SerializeField] public List<string> _candidates = new();
+        [SerializeField] public List<EventID> _candidates = new();
 
-        public int CandidateLength => _candidates.Count;
+        List<EventID> Waiting => _candidates.Where(EventManager.Instance.IsActivated).ToList();
+
+        public int CandidateLength => Waiting.Count;
 
         public async UniTask HandleResultCouple()
         {
-            if (_candidates.Count == 0) return;
-            await Managers.ScenePresentation.PlayAsync(_candidates[0]);
+            var waiting = Waiting;
+            if (waiting.Count == 0) return;
+            await EventManager.Instance.PlayEvent(waiting[0]);
+            if (Waiting.Count > 0) return;
+            GetComponentInParent<CharacterBubble>(true).HideEventBubble();
+            Destroy(gameObject);
         }
     }
 

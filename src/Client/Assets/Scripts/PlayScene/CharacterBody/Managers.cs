@@ -62,9 +62,14 @@ namespace Obmelia.PlayScene
             public T Load<T>(string path) where T : UnityEngine.Object => Resources.Load<T>(path);
         }
 
+        // The current scene under the name the heroine code gives it (Define.Scene): the play scene, loaded as
+        // Constants.SceneIndex.MAIN_SCENE, is its MainScene
         public class SceneService
         {
-            public UnityEngine.SceneManagement.Scene CurrentScene => SceneManager.GetActiveScene();
+            public readonly record struct SceneName(string name);
+
+            public SceneName CurrentScene => new(SceneManager.GetActiveScene().name == nameof(Constants.SceneIndex.MAIN_SCENE)
+                ? nameof(Define.Scene.MainScene) : SceneManager.GetActiveScene().name);
         }
 
         public class PresentationService
