@@ -135,7 +135,7 @@ namespace Obmelia.Tests
             game.Run(Next, "wait 2");
             Assert.Equal(MissionState.Running, MissionManager.GetState(MissionID.Mio_Find_Rabbit_1));
 
-            GameSystem.Instance.HeroineManager.Talk(CharacterID.Mio);
+            game.Run($"click {HeroineTests.Visit(game, CharacterID.Mio)}", "wait 1");
             Read(game, 2);
 
             Assert.True(Missions.HasFinished(MissionID.Mio_Find_Rabbit_1));

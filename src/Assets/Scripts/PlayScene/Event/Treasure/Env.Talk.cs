@@ -17,7 +17,7 @@ namespace Obmelia
                 // the talk's answer raises the heroine's favour (up to her limit)
                 public static UniTask SetFavor(CharacterID characterID, int amount)
                 {
-                    CharacterManager.Instance?.IncreaseFavor(characterID, amount);
+                    CharacterManager.Instance.IncreaseFavor(characterID, amount);
                     return UniTask.CompletedTask;
                 }
 

@@ -92,6 +92,9 @@ namespace Obmelia.PlayScene
             
             if (await DateManager.Instance.AskDate(CharacterID)) return;
             if (await Mission.HeroineNeedItemMission.HeroineNeedItemMission.HandOver(CharacterID)) return;
+            bool talkEvent = GameSystem.Instance.HeroineManager.HasEvent(CharacterID);
+            GameSystem.Instance.HeroineManager.Talk(CharacterID);
+            if (talkEvent) return;
             await Body.Interact();
         }
     }
