@@ -67,7 +67,7 @@ namespace Obmelia.Tests
             var game = TestHost.StartPlay();
             HeroineTests.NextUntil<NormalTakaneBody>(game, CharacterID.Takane);
             Assert.Equal(DateID.None, Data.DateID);
-            game.Run($"click {HeroineTests.Visit(game, CharacterID.Takane)}", "wait 3");
+            HeroineTests.ClickHer(game, CharacterID.Takane);
 
             Assert.DoesNotContain("Main/Canvas/DateScene/Ask/Message: たかね", Host.Game.Look());
             Assert.Contains(LocalizeManager.LocalizeText("Takane.Talk.Normal1"), Host.Game.Look());

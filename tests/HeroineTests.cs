@@ -56,6 +56,19 @@ namespace Obmelia.Tests
             return path;
         }
 
+        // Clicks her where she stands; a click that a mission's talk takes instead (GameSystem.Heroines.Talk) is read through and
+        // she is clicked again, until she answers (her line or her yes/no popup)
+        internal static void ClickHer(Host.Game game, CharacterID id)
+        {
+            for (int i = 0; i < 3; i++)
+            {
+                game.Run($"click {Visit(game, id)}", "wait 2");
+                var look = Host.Game.Look();
+                if (look.Contains("HeroineDialogueUI/Panel/Text") || look.Contains("InteractionSelectPopup/Yes")) return;
+                game.ReadScenario();
+            }
+        }
+
         // Next time slot until she shows a body of that kind (the schedule rolls her room and pattern)
         internal static void NextUntil<T>(Host.Game game, CharacterID id)
         {
@@ -70,12 +83,12 @@ namespace Obmelia.Tests
             var game = TestHost.StartPlay();
             NextUntil<NormalAsamiBody>(game, CharacterID.Asami);
             var line = LocalizeManager.LocalizeText($"Asami.Talk.{TimeManager.Instance.CurrentTime}");
-            game.Run($"click {Visit(game, CharacterID.Asami)}", "wait 2");
+            ClickHer(game, CharacterID.Asami);
             Assert.Contains("HeroineDialogueUI/Panel/Text: " + line, Host.Game.Look());
             game.Run("click Main/Canvas/CommonUI/HeroineDialogueUI/Panel", "wait 2");
 
             NextUntil<HouseworkAsamiBody>(game, CharacterID.Asami);
-            game.Run($"click {Visit(game, CharacterID.Asami)}", "wait 2");
+            ClickHer(game, CharacterID.Asami);
             Assert.DoesNotContain("HeroineDialogueUI/Panel/Text", Host.Game.Look());
             game.Run("click Main/Canvas/InteractionSelectPopup/Yes", "wait 2");
             Assert.Contains("HeroineDialogueUI/Panel/Text: " + LocalizeManager.LocalizeText("Asami.Talk.SlapOpen"), Host.Game.Look());

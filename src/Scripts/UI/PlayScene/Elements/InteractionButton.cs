@@ -62,7 +62,7 @@ namespace Obmelia.PlayScene
         public void Init(InteractionUIData data)
         {
             State.Data = data;
-            name = data.Name; // the menu's entries are told apart by their entry
+            name = System.Text.RegularExpressions.Regex.Replace(data.Name ?? "", @"[\s/]", "_"); // the menu's entries are told apart by their entry
             onPointerClick = null;
             Text = LocalizeManager.LocalizeText(data.Name);
             Interactable = data.Available;
