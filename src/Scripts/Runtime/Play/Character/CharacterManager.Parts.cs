@@ -15,11 +15,18 @@ namespace Obmelia.PlayScene
         public void SetCharacterSpot(CharacterID characterID, SpotID spotID, int sector, SetPointID setPoint) =>
             SetCharacterSpot(characterID, spotID, sector, (int)setPoint);
 
-        // the heroines show with the spot the player enters
+        // the heroines show with the spot the player enters; a favour change updates the windows that show her, and a
+        // heroine whose favour reached her limit is offered her couple event
+        // (Obmelia.Settings.UpdateHeroineEvent: "raised when a heroine's data (favor, state) changed")
         public void SubscribeObserver()
         {
             if (SpotManager.Instance != null)
                 SpotManager.Instance.OnSpotEnter.Subscribe(new Observer<SpotID> { _name = nameof(CharacterManager), _action = _ => ShowCharacter() });
+            _onFavorChanged.Subscribe(new Observer<CharacterID> { _name = nameof(CharacterManager), _action = id =>
+            {
+                Obmelia.Settings.EventDispatcher.Raise(new Obmelia.Settings.UpdateHeroineEvent { CharacterID = id });
+                if (IsCouple(id) && _characters[id] is Heroine heroine) heroine.OfferCoupleEvent();
+            } });
         }
 
         public void TimelyProcess()
@@ -29,7 +36,7 @@ namespace Obmelia.PlayScene
             foreach (var id in _characters.Keys.ToList())
             {
                 _dailyPatternHistory.TryAdd(id, new());
-                _currentCharacterSectorType[id] = RollSectorType();
+                _currentCharacterSectorType[id] = RollSectorType(id);
             }
             CalculateCharacterPattern();
             ApplyPlayData();
@@ -43,11 +50,13 @@ namespace Obmelia.PlayScene
             CalculateDate();
         }
 
-        // Night: asleep; else one of the rooms by their weights
-        public SetSectorType RollSectorType()
+        // Night: asleep; else one of the rooms by their weights, of those where she has a pattern not yet used today
+        // (SetTypedCharacterPattern takes no pattern twice a day)
+        public SetSectorType RollSectorType(CharacterID characterID)
         {
             if (TimeManager.Instance != null && TimeManager.Instance.CurrentTime == TimeID.Night) return SetSectorType.NoShow;
-            var rooms = SetSectorRandomDatas.Where(pair => pair.Key != SetSectorType.NoShow).ToList();
+            var left = _characters[characterID].CharacterPatterns.Where(pair => !_dailyPatternHistory[characterID].Contains(pair.Key)).Select(pair => pair.Value._setSectorType).ToList();
+            var rooms = SetSectorRandomDatas.Where(pair => pair.Key != SetSectorType.NoShow && left.Contains(pair.Key)).ToList();
             var roll = UnityEngine.Random.Range(0f, rooms.Sum(pair => pair.Value.Weight));
             foreach (var pair in rooms)
             {

@@ -62,9 +62,14 @@ namespace Obmelia.PlayScene
             public T Load<T>(string path) where T : UnityEngine.Object => Resources.Load<T>(path);
         }
 
+        // The current scene under the name the heroine code gives it (Define.Scene): the play scene, loaded as
+        // Constants.SceneIndex.MAIN_SCENE, is its MainScene
         public class SceneService
         {
-            public UnityEngine.SceneManagement.Scene CurrentScene => SceneManager.GetActiveScene();
+            public readonly record struct SceneName(string name);
+
+            public SceneName CurrentScene => new(SceneManager.GetActiveScene().name == nameof(Constants.SceneIndex.MAIN_SCENE)
+                ? nameof(Define.Scene.MainScene) : SceneManager.GetActiveScene().name);
         }
 
         public class PresentationService
@@ -112,7 +117,12 @@ namespace Obmelia.PlayScene
                 foreach (TimeID time in Enum.GetValues(typeof(TimeID))) lines[time] = new List<DialogueData>();
                 var text = Resources.Load<TextAsset>($"Dialogue/{_tableName}/{characterID}");
                 if (text != null && !string.IsNullOrEmpty(text.text))
-                    foreach (var pair in JsonConvert.DeserializeObject<Dictionary<TimeID, List<DialogueData>>>(text.text)) lines[pair.Key] = pair.Value;
+                    foreach (var pair in JsonConvert.DeserializeObject<Dictionary<TimeID, List<DialogueData>>>(text.text))
+                    {
+                        // the lines are text keys of the localize table
+                        foreach (var line in pair.Value) line.Text = LocalizeManager.LocalizeText(line.Text);
+                        lines[pair.Key] = pair.Value;
+                    }
                 return _cache[characterID] = lines;
             }
         }
