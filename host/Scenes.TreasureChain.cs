@@ -5,7 +5,7 @@ using UnityEngine;
 namespace Obmelia.Host
 {
     // The treasure nights after the first (TreasureEvent01_5 at the shrine, TreasureEvent02_1..4 on the shrine and garden
-    // stages): joined to the event driver; StoryEventStarter plays one a night, each after the one before it
+    // stages): joined to the event driver; StoryEventStarter plays them at bedtime as their own conditions allow
     public static partial class Scenes
     {
         static partial void BuildTreasureChain(PlayParts parts)

@@ -5,7 +5,7 @@ using UnityEngine;
 namespace Obmelia.Host
 {
     // The first treasure nights: the kitchen (TreasureEvent01_1) and the beach (TreasureEvent01_2), joined to the event
-    // driver; StoryEventStarter plays them at bedtime when the player is at their place
+    // driver; StoryEventStarter plays them at bedtime when the player is at their place (their own conditions)
     public static partial class Scenes
     {
         static partial void BuildTreasureEvents(PlayParts parts)

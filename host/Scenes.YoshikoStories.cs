@@ -7,7 +7,8 @@ using UnityEngine.UI;
 namespace Obmelia.Host
 {
     // The events the player is led to by highlights: meeting Yoshiko (day 21), her ring (day 22) and Takane's morning
-    // yoga at the shrine. Each has its scene objects and its wait-complete button; the event spot they light up stands
+    // yoga at the shrine. Each has its scene objects and its wait-complete button (on its stage, shown when the event's
+    // scenes have loaded and it waits for the player); the event spot they light up stands
     // on the town map; the starter (a play manager) activates them as the time and the place come.
     public static partial class Scenes
     {
@@ -22,7 +23,7 @@ namespace Obmelia.Host
             {
                 meet._eventShrine = Hidden(meet.transform, "Shrine");
                 meet._timelyRefreshes = new[] { Go(meet._eventShrine.transform, "Farm") };
-                meet._waitCompleteButton = Add<Button>(meet.transform, "Complete").gameObject;
+                meet._waitCompleteButton = Add<Button>(meet._eventShrine.transform, "Complete").gameObject;
             }
             var ring = StoryEvent<YoshikoGiveRing>(parent, EventID.YoshikoGiveRing);
             if (ring != null)
@@ -32,7 +33,7 @@ namespace Obmelia.Host
                 Go(ring._eventField.transform, "<new>");
                 ring._eventField.AddComponent<TimeSkip>();
                 ring._yoshiko = Go(ring.transform, "Yoshiko");
-                ring._waitCompleteButton = Add<Button>(ring.transform, "Complete").gameObject;
+                ring._waitCompleteButton = Add<Button>(ring._eventField.transform, "Complete").gameObject;
             }
             var yoga = StoryEvent<StoryTakaneYoga>(parent, EventID.StoryTakaneYoga);
             if (yoga != null)
@@ -40,7 +41,7 @@ namespace Obmelia.Host
                 yoga._yogaTakaneParent = yoga.transform;
                 yoga._yogaTakane = Go(yoga.transform, "YogaTakane");
                 yoga._eventLivingRoom = Hidden(yoga.transform, "LivingRoom");
-                yoga._waitCompleteButton = Add<Button>(yoga.transform, "Complete").gameObject;
+                yoga._waitCompleteButton = Add<Button>(yoga._eventLivingRoom.transform, "Complete").gameObject;
             }
 
             var camera = parts.Root.GetComponentInChildren<ProCamera2D>(true);

@@ -6,7 +6,7 @@ using Xunit;
 
 namespace Obmelia.Tests
 {
-    // The heroine mission events (start/end directions) and Asami's sleep event
+    // The heroine mission events (start/end directions) and Asami's sleep event (the first night, at bedtime)
     public class EventTests
     {
         const string Next = "click Main/Canvas/TimeUI/NextTime";
@@ -65,7 +65,6 @@ namespace Obmelia.Tests
             var game = TestHost.StartPlay();
             var time = TimeManager.Instance;
             var events = EventManager.Instance;
-            events.ActivateEvent(EventID.Sleeping_Normal);
             for (int i = 0; i < 10 && time.CurrentTime != TimeID.Night; i++) { game.Run(Next, "wait 2"); game.ReadScenario(1); }
             UnityEngine.Random.InitState(9); // she sleeps in her second pose (a touch phase, then touches that drop back when left alone)
             game.Run(Next, "wait 1");
@@ -91,9 +90,9 @@ namespace Obmelia.Tests
             game.ReadScenario(1);
 
             Assert.Equal(EventState.Complete, events.GetState(EventID.Sleeping_Normal));
-            Assert.False(events.IsEventMode);
             Assert.False(Host.Game.Require("Main/Canvas/AsamiSleep").GetComponent<GraphicRaycaster>().enabled);
-            game.Run("wait 4");
+            // the night's other events play on, then the morning comes
+            for (int i = 0; i < 30 && time.CurrentDay == 1; i++) { game.Run("wait 2"); game.ReadScenario(1); }
             Assert.Equal((2, TimeID.Morning), (time.CurrentDay, time.CurrentTime));
         }
     }

@@ -3,7 +3,8 @@ using Xunit;
 
 namespace Obmelia.Tests
 {
-    // The wishes at the shrine: Mio's (her favour at its height) raises her favour, the player's (vitality below half) restores vitality
+    // The wishes at the shrine: Mio's raises her favour, the player's restores vitality; their own conditions (favour level
+    // below 8, vitality level below 6: levels nothing raises yet) let them play at the first visit
     public class SinariEventsTests
     {
         static EventManager Events => EventManager.Instance;
@@ -20,41 +21,21 @@ namespace Obmelia.Tests
             game.Run("wait 6");
         }
 
-        static void SetFavor(CharacterID id, int favor)
-        {
-            var data = DataRepositoryManager.Instance.GetCharacterData(id);
-            data.Affection = favor;
-            DataRepositoryManager.Instance.UpdateCharacterData(data);
-        }
-
         [Fact]
-        public void MioWish_AtTheShrine_NeedsHerFavour_AndRaisesIt()
-        {
-            var game = TestHost.StartPlay();
-            SetFavor(CharacterID.Mio, 50);
-            EnterShrine(game);
-            Assert.Equal(EventState.None, Events.GetState(EventID.Mio_Wish));
-
-            SetFavor(CharacterID.Mio, 100);
-            EnterShrine(game);
-
-            Assert.Equal(EventState.Complete, Events.GetState(EventID.Mio_Wish));
-            Assert.Equal(103, DataRepositoryManager.Instance.GetCharacterData(CharacterID.Mio).Affection);
-        }
-
-        [Fact]
-        public void PlayerWish_AtTheShrine_WhenTired_RestoresVitality()
+        public void Wishes_PlayAtTheFirstShrineVisit_RaisingMiosFavourAndThePlayersVitality_Once()
         {
             var game = TestHost.StartPlay();
             var costs = CostManager.Instance;
-            costs.SetCost(CostID.Vitality, costs.GetMaxAmount(CostID.Vitality));
-            EnterShrine(game);
-            Assert.Equal(EventState.None, Events.GetState(EventID.playerwish));
-
             costs.SetCost(CostID.Vitality, 10);
+            int favor = DataRepositoryManager.Instance.GetCharacterData(CharacterID.Mio).Affection;
             EnterShrine(game);
 
+            Assert.Equal(EventState.Complete, Events.GetState(EventID.Mio_Wish));
             Assert.Equal(EventState.Complete, Events.GetState(EventID.playerwish));
+            Assert.Equal(favor + Obmelia.PlayScene.Event.Mio_Wish.IncreaseFavor, DataRepositoryManager.Instance.GetCharacterData(CharacterID.Mio).Affection);
+            Assert.Equal(10 + Obmelia.PlayScene.Event.Player_Wish.IncreaseVitality, costs.GetHaveAmount(CostID.Vitality));
+
+            EnterShrine(game);
             Assert.Equal(10 + Obmelia.PlayScene.Event.Player_Wish.IncreaseVitality, costs.GetHaveAmount(CostID.Vitality));
         }
     }

@@ -5,20 +5,28 @@ using Xunit;
 
 namespace Obmelia.Tests
 {
-    // Story events started by their moment: favour stories and treasure nights at bedtime, first visits and wishes on entering a spot
+    // Story events started by their moment when their own condition allows: favour stories, treasure nights and Asami
+    // asleep at bedtime, first visits and wishes on entering a spot
     public class StoryEventTests
     {
         const string Next = "click Main/Canvas/TimeUI/NextTime";
 
         static EventManager Events => EventManager.Instance;
 
-        // Next until the night, then once more to go to bed
-        static void Sleep(Host.Game game)
+        // Next until the night, then once more to go to bed; the night's events play out (Asami asleep wakes when
+        // touched enough, the scenes are read) until the morning; the morning's hotel help question is declined
+        public static void Sleep(Host.Game game)
         {
             var time = TimeManager.Instance;
-            for (int i = 0; i < 10 && time.CurrentTime != TimeID.Night; i++) { game.Run(Next, "wait 2"); game.ReadScenario(); }
-            game.Run(Next, "wait 4");
-            game.ReadScenario();
+            int day = time.CurrentDay;
+            for (int i = 0; i < 10 && time.CurrentTime != TimeID.Night; i++) { game.Run(Next, "wait 1"); if (ScenarioManager.Instance.IsPlaying) game.ReadScenario(1); }
+            game.Run(Next, "wait 1");
+            for (int i = 0; i < 60 && (time.CurrentDay == day || Events.ActivateEvents.Count > 0); i++)
+            {
+                if (Events.IsEventMode && Events._playingEventID == EventID.Sleeping_Normal) game.Run("click Main/Canvas/AsamiSleep/Pose1/Head", "wait 1");
+                game.ReadScenario(1);
+            }
+            if (Host.Game.Look().Contains("SimpleU_Panel/No")) game.Run("click Main/Canvas/SimpleU_Panel/No", "wait 1");
         }
 
         // The player goes to the spot by the town map (a spot the scene does not hold yet only announces the entry)
@@ -71,20 +79,23 @@ namespace Obmelia.Tests
         }
 
         [Fact]
-        public void TreasureNight_FollowsTheFixedEma_AndOnlyOneEventPlaysANight()
+        public void SleepEvents_PlayAtTheFirstBedtimeTheirConditionsAllow_EachOnce()
         {
             var game = TestHost.StartPlay();
-            Sleep(game);
-            Assert.Equal(EventState.None, Events.GetState(EventID.TreasureEvent01_3));
-
-            MissionManager.Instance.SetMissionState(MissionID.Treasure_Fix_Ema, MissionState.Clear);
-            SetFavor(CharacterID.Takane, 100);
-            Sleep(game);
-            var ids = new[] { EventID.TreasureEvent01_3, EventID.StoryTakaneFavor100 };
-            Assert.Single(ids, id => Events.GetState(id) == EventState.Complete);
+            var nights = new[] { EventID.TreasureEvent01_3, EventID.TreasureEvent01_5, EventID.TreasureEvent02_1, EventID.TreasureEvent02_2,
+                EventID.TreasureEvent02_3, EventID.TreasureEvent02_4, EventID.JULIA_JELLYFISH_TALK, EventID.Sleeping_Normal };
+            game.Run(Next, "wait 2");
+            Assert.All(nights, id => Assert.False(Events.IsActivated(id)));
 
             Sleep(game);
-            Assert.All(ids, id => Assert.Equal(EventState.Complete, Events.GetState(id)));
+            Assert.All(nights, id => Assert.Equal(EventState.Complete, Events.GetState(id)));
+            // the ones whose own condition does not hold wait: the kitchen night (the player is not in the kitchen), Takane's favour story
+            Assert.Equal(EventState.None, Events.GetState(EventID.TreasureEvent01_1));
+            Assert.Equal(EventState.None, Events.GetState(EventID.StoryTakaneFavor100));
+
+            Sleep(game);
+            Assert.Empty(Events.ActivateEvents);
+            Assert.Equal(3, TimeManager.Instance.CurrentDay);
         }
 
         [Fact]
@@ -146,10 +157,6 @@ namespace Obmelia.Tests
             Enter(game, SpotID.Beach);
             Assert.False(Events.IsEventMode);
             Assert.DoesNotContain("PlayerUI/Name", Host.Game.Look());
-
-            // Julia's jellyfish talk waits for the introduction, then plays at bedtime
-            Sleep(game);
-            Assert.Equal(EventState.Complete, Events.GetState(EventID.JULIA_JELLYFISH_TALK));
         }
 
         [Fact]
@@ -158,6 +165,7 @@ namespace Obmelia.Tests
             var game = TestHost.StartPlay();
             SetFavor(CharacterID.Takane, 50);
             Enter(game, SpotID.Shrine);
+            game.ReadScenario(6);
             Assert.Equal(EventState.None, Events.GetState(EventID.Takane_Wish));
 
             SetFavor(CharacterID.Takane, 100);

@@ -6,23 +6,15 @@ using Xunit;
 namespace Obmelia.Tests
 {
     // The first treasure nights: the kitchen one when the player goes to bed in the kitchen, the beach one (Khaenri's
-    // bottle with the map) when the player sleeps at the beach after the fourth night
+    // bottle with the map) when the player sleeps at the beach after four nights slept
     public class TreasureEventsTests
     {
         const string Next = "click Main/Canvas/TimeUI/NextTime";
 
         static EventManager Events => EventManager.Instance;
 
-        // Next until the night, then to bed; the night's event plays out before the morning
-        static void Sleep(Host.Game game)
-        {
-            var time = TimeManager.Instance;
-            for (int i = 0; i < 10 && time.CurrentTime != TimeID.Night; i++) { game.Run(Next, "wait 2"); game.ReadScenario(); }
-            var day = time.CurrentDay;
-            game.Run(Next);
-            for (int i = 0; i < 60 && time.CurrentDay == day; i++) { game.Run("wait 2"); game.ReadScenario(); }
-            game.Run("wait 2");
-        }
+        // Next until the night, then to bed; the night's events play out before the morning
+        static void Sleep(Host.Game game) => StoryEventTests.Sleep(game);
 
         static void Go(Host.Game game, string spot, RoomID room = RoomID.None)
         {
@@ -61,12 +53,10 @@ namespace Obmelia.Tests
         {
             var game = TestHost.StartPlay();
             Go(game, "Beach");
-            Sleep(game);
-            // three nights slept are not enough; the fourth night's sleep is
-            TimeManager.Instance.CurrentDay = 4;
-            Assert.False(Events._concreteEvents[EventID.TreasureEvent01_2].CanSet);
-            Sleep(game);
+            // four nights slept are not enough; the fifth night's sleep is
+            for (int night = 1; night <= 4; night++) Sleep(game);
             Assert.NotEqual(EventState.Complete, Events.GetState(EventID.TreasureEvent01_2));
+            Assert.Equal(Env.Category.CategoryID.Beach, Scroll.GetCurrentScrollId());
 
             Sleep(game);
 

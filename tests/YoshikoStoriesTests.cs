@@ -4,7 +4,8 @@ using Xunit;
 
 namespace Obmelia.Tests
 {
-    // The events led by highlights: meeting Yoshiko on day 21, her ring on day 22, Takane's morning yoga at the shrine
+    // The events led by highlights: meeting Yoshiko on day 21, her ring on day 22, Takane's morning yoga at the shrine;
+    // each ends with its wait-complete button, shown on its stage once the event's scenes are up
     public class YoshikoStoriesTests
     {
         const string Dialogue = "click Main/Canvas/CommonUI/DialogueUI";
@@ -29,7 +30,8 @@ namespace Obmelia.Tests
 
         static void ToShrine(Host.Game game) => Enter(game, SpotID.Shrine);
 
-        static string Complete(EventID id) => $"click {Host.Game.PathOf(Events._events[id].gameObject)}/Complete";
+        // the event's wait-complete button, on its stage
+        static string Complete(EventID id) => $"click {Host.Game.PathOf(Events._events[id]._waitCompleteButton)}";
 
         // The town map shows the event spot; a click on it starts the event's lines
         static void ClickEventSpot(Host.Game game) => game.Run("click Main/Canvas/MapButton", "wait 0.5", $"click {Marker}", "wait 1");
@@ -47,23 +49,52 @@ namespace Obmelia.Tests
             DataRepositoryManager.Instance.UpdateCharacterData(data);
         }
 
-        [Fact]
-        public void FirstMeetYoshiko_OnDay21TheShrineEventSpotPlaysItAndItCompletes()
+        // The first shrine visit: Yoshiko is seen from afar; the wishes that play there are read
+        static void VisitShrine(Host.Game game)
         {
-            var game = Start(21);
+            ToShrine(game);
+            game.ReadScenario(6);
+            while (Host.Game.Look().Contains("DialogueUI/Panel/Line/Text")) game.Run(Dialogue, "wait 0.5");
+            Enter(game, SpotID.Home);
+        }
+
+        static void SleepUntil(Host.Game game, int day)
+        {
+            while (TimeManager.Instance.CurrentDay < day) StoryEventTests.Sleep(game);
+        }
+
+        [Fact]
+        public void FirstMeetYoshiko_OnDay21AfterAShrineVisitPlaysFromTheEventSpot_TheRingNeverComes()
+        {
+            var game = TestHost.StartPlay();
+            VisitShrine(game);
+            SleepUntil(game, 20);
+            ToShrine(game);
+            Assert.False(Events.IsActivated(EventID.FirstMeetYoshiko));
+            SleepUntil(game, 21);
             ToShrine(game);
             Assert.True(Events.IsActivated(EventID.FirstMeetYoshiko));
+            var complete = Events._events[EventID.FirstMeetYoshiko]._waitCompleteButton;
+            Assert.False(complete.activeInHierarchy);
 
             ClickEventSpot(game);
             Assert.True(Host.Game.Require($"{Marker}/Highlight").activeSelf);
             Assert.Contains("Obmelia-2615", Host.Game.Look());
             Read(game, 6);
-            Assert.Equal(SpotID.Shrine, GameCache.Instance.HeroineSpotID);
-            Assert.Equal(SpotID.Shrine, GameCache.Instance.CharacterSpotData[CharacterID.Yoshiko].BackupSpotID);
+            game.Run("wait 4");
+            // the meeting's scenes load: the farm at night, Yoshiko there; the event waits for the player on its stage
+            Assert.True(complete.activeInHierarchy);
+            Assert.Equal(SpotID.Farm, GameCache.Instance.CharacterSpotData[CharacterID.Yoshiko].BackupSpotID);
+            Assert.Equal(TimeID.Night, TimeManager.Instance.CurrentTime);
 
             game.Run(Complete(EventID.FirstMeetYoshiko), "wait 1");
             Assert.Equal(EventState.Complete, Events.GetState(EventID.FirstMeetYoshiko));
             Assert.False(Events.IsActivated(EventID.FirstMeetYoshiko));
+
+            // her ring also waits for Takane showing the field (TakaneShowField), an event the code never holds
+            SleepUntil(game, 22);
+            ToShrine(game);
+            Assert.False(Events.IsActivated(EventID.YoshikoGiveRing));
         }
 
         [Fact]
@@ -74,30 +105,23 @@ namespace Obmelia.Tests
             EventManager.SaveState(EventID.TakaneShowField, EventState.Complete);
             ToShrine(game);
             Assert.True(Events.IsActivated(EventID.YoshikoGiveRing));
-            var time = TimeManager.Instance.CurrentTime;
 
             ClickEventSpot(game);
             Assert.Contains("Obmelia-2781", Host.Game.Look());
             Read(game, 6);
+            game.Run("wait 4");
 
-            Assert.Equal(time + 1, TimeManager.Instance.CurrentTime);
+            Assert.Equal(TimeID.Evening, TimeManager.Instance.CurrentTime);
             game.Run(Complete(EventID.YoshikoGiveRing), "wait 1");
             Assert.Equal(EventState.Complete, Events.GetState(EventID.YoshikoGiveRing));
         }
 
         [Fact]
-        public void YoshikoGiveRing_WaitsForTheMeetingWithYoshiko()
-        {
-            var game = Start(22);
-            EventManager.SaveState(EventID.TakaneShowField, EventState.Complete);
-            ToShrine(game);
-            Assert.False(Events.IsActivated(EventID.YoshikoGiveRing));
-        }
-
-        [Fact]
         public void StoryTakaneYoga_InTheMorningAtTheShrineWithFavour30PlaysAndSendsTakaneHome()
         {
-            var game = Start(2);
+            var game = TestHost.StartPlay();
+            VisitShrine(game);
+            StoryEventTests.Sleep(game);
             SetFavor(CharacterID.Takane, 30);
             ToShrine(game);
             Assert.True(Events.IsActivated(EventID.StoryTakaneYoga));
@@ -108,6 +132,7 @@ namespace Obmelia.Tests
             Read(game, 4);
             Assert.Contains("DB/Obmelia-487", Host.Game.Look());
             Read(game, 13);
+            game.Run("wait 4");
 
             game.Run(Complete(EventID.StoryTakaneYoga), "wait 1");
             Assert.Equal(EventState.Complete, Events.GetState(EventID.StoryTakaneYoga));

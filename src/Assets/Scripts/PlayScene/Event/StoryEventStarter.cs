@@ -6,27 +6,13 @@ using UnityEngine;
 
 namespace Obmelia.PlayScene.Event
 {
-    // Starts the auto-start events when their moment comes: going to sleep (ISleepStart) or entering a spot
-    // (ISpotEnterStart<T>). An event starts once: while it is not complete, its own condition (CanSet) holds
-    // and it lets itself be activated. Sleep events wait in the driver's list; TimeManager.Sleep plays them.
+    // Starts the events by their markers when their moment comes: going to sleep (ISleepStart) or entering a spot
+    // (ISpotEnterStart<T>). An event starts while it is not complete, its own condition (CanSet) holds and it lets
+    // itself be activated; every such event of the moment starts. Sleep events wait in the driver's list; TimeManager.Sleep plays them.
     public class StoryEventStarter : MonoBehaviour, IInitializable, ISubscriber
     {
-        // Sleep events whose own condition is always true wait for their step of the story
-        public static readonly Dictionary<EventID, Func<bool>> StoryConditions = new()
-        {
-            { EventID.TreasureEvent01_3, () => MissionManager.Instance != null && MissionManager.Instance.HasFinished(MissionID.Treasure_Fix_Ema) },
-            // the treasure nights follow one another, a night apart
-            { EventID.TreasureEvent01_5, () => EventManager.LoadState(EventID.TreasureEvent01_3) == EventState.Complete },
-            { EventID.TreasureEvent02_1, () => EventManager.LoadState(EventID.TreasureEvent01_5) == EventState.Complete },
-            { EventID.TreasureEvent02_2, () => EventManager.LoadState(EventID.TreasureEvent02_1) == EventState.Complete },
-            { EventID.TreasureEvent02_3, () => EventManager.LoadState(EventID.TreasureEvent02_2) == EventState.Complete },
-            { EventID.TreasureEvent02_4, () => EventManager.LoadState(EventID.TreasureEvent02_3) == EventState.Complete },
-            { EventID.Mio_Wish, () => GameSystem.Favors.Get(CharacterID.Mio) >= 100 },
-            { EventID.playerwish, () => CostManager.Instance != null && CostManager.Instance.GetHaveAmount(CostID.Vitality) * 2 < CostManager.Instance.GetMaxAmount(CostID.Vitality) },
-            { EventID.JULIA_JELLYFISH_TALK, () => EventManager.LoadState(EventID.JULIA_STARTED) == EventState.Complete },
-        };
-
-        // The general chore events: plain events that play once, the first time their chore's record says it is done
+        // The general chore events: plain events that play once their chore is done, as their own lines say
+        // ("……ふう。なかなかキレイになったわね。" DoLightHouseCleaning.cs:26, DoBeachCleaning.cs:26, DoShrineCleaning.cs:26)
         public static readonly Dictionary<EventID, (Func<EventBase> create, Func<bool> choreDone)> ChoreEvents = new()
         {
             { EventID.DoBeachCleaning, (() => new DoBeachCleaning(), () => DataRepositoryManager.Instance.GetBeachCleaningData().CleanCompleted) },
@@ -58,21 +44,19 @@ namespace Obmelia.PlayScene.Event
         static IEnumerable<KeyValuePair<EventID, IEvent>> Waiting<T>() =>
             Events == null || Events._concreteEvents == null
                 ? Enumerable.Empty<KeyValuePair<EventID, IEvent>>()
-                : Events._concreteEvents.Where(e => e.Value is T && e.Value is IAutoStartEvent && e.Value.State != EventState.Complete).ToList();
+                : Events._concreteEvents.Where(e => e.Value is T && e.Value.State != EventState.Complete).ToList();
 
-        static bool CanStart(EventID id, IEvent ev) =>
-            ev.CanSet && (!StoryConditions.TryGetValue(id, out var condition) || condition()) && ev.Activate();
+        static bool CanStart(IEvent ev) => ev.CanSet && ev.Activate();
 
-        // One sleep event a night: the first waiting one whose condition holds
+        // At bedtime every waiting sleep event whose condition holds is activated (Asami asleep, the nights, the favour stories)
         public void ActivateSleepEvent()
         {
-            if (this == null || Waiting<ISleepStart>().Any(e => Events.IsActivated(e.Key))) return;
+            if (this == null) return;
             foreach (var (id, ev) in Waiting<ISleepStart>())
             {
-                if (!CanStart(id, ev)) continue;
+                if (Events.IsActivated(id) || !CanStart(ev)) continue;
                 Events.AddActivated(id);
                 Debug.Log($"Sleep event waiting: {id}");
-                return;
             }
         }
 
@@ -86,7 +70,6 @@ namespace Obmelia.PlayScene.Event
                 if (ev.State == EventState.Complete || !chore.choreDone() || !ev.CanSet) continue;
                 Debug.Log($"Chore event: {id}");
                 await Events.PlayEvent(id);
-                return;
             }
         }
 
@@ -96,27 +79,26 @@ namespace Obmelia.PlayScene.Event
             if (this == null || Events == null) return;
             foreach (var id in Events.ActivateEvents.ToList())
             {
-                if (!Events._concreteEvents.TryGetValue(id, out var ev) || ev is not ISleepStart || ev is not IAutoStartEvent) continue;
+                if (!Events._concreteEvents.TryGetValue(id, out var ev) || ev is not ISleepStart) continue;
                 Events.RemoveActivated(id);
                 Events.ActivateEvent();
                 if (ev.State != EventState.Complete) await Events.CompleteEvent(id);
             }
         }
 
-        // The first entry into a spot plays its event; a played event is complete, so it never plays twice
+        // Entering a spot plays its events; a played event is complete, so it never plays twice
         public async UniTask PlaySpotEvent(SpotID spotID)
         {
             if (this == null) return;
-            foreach (var (id, ev) in Waiting<object>())
+            foreach (var (id, ev) in Waiting<IAutoStartEvent>())
             {
-                if (!EntersWith(ev, spotID) || !CanStart(id, ev)) continue;
+                if (!EntersWith(ev, spotID) || !CanStart(ev)) continue;
                 Debug.Log($"Spot event: {id}");
                 await Events.PlayEvent(id);
                 Events.ActivateEvent();
                 Events.RemoveActivated(id);
                 if (ev.State != EventState.Complete) await Events.CompleteEvent(id);
                 ev.Deactivate();
-                return;
             }
         }
 

@@ -12,10 +12,11 @@ namespace Obmelia.PlayScene
     // The mission classes by ID and the steps they go through: activate -> play (running) -> complete -> reward
     public partial class MissionManager
     {
-        // The shrine treasure story: each step starts when the one before it ends
+        // The shrine treasure story: each step starts when the one before it ends. Treasure_Talk_About_Obmelia_Shrine is
+        // the first step under another name (TreasureStart.cs:26 plays its talk too), so the talk plays once
         public static readonly MissionID[] TreasureChain =
         {
-            MissionID.Treasure_Start, MissionID.Treasure_Talk_About_Obmelia_Shrine, MissionID.Treasure_Meet_Haruko,
+            MissionID.Treasure_Start, MissionID.Treasure_Meet_Haruko,
             MissionID.Treasure_Fix_Ema, MissionID.Treasure_Noti_End_1,
         };
 

@@ -36,10 +36,13 @@ namespace Obmelia.PlayScene.Event
             MapUIManager.Instance.SetAlarm(spotID, Spots.Contains(spotID) || spot.HasAlarm);
         }
 
-        // The player clicks the event spot: the last event that put it there acts
+        // The player clicks the event spot: the last event that put it there acts; a story event played from it
+        // loads its scenes (GameCache.IsStoryEvent, read by FirstMeetYoshiko.cs:108 and StoryTakaneYoga.cs:145, whose
+        // branch holds the play's own ending, StoryTakaneYoga.cs:214)
         public static bool ClickEventSpot()
         {
             var highlight = EventSpot;
+            GameCache.Instance.IsStoryEvent = highlight != null;
             highlight?._action?.Invoke();
             return highlight != null;
         }
