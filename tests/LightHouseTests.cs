@@ -29,13 +29,13 @@ namespace Obmelia.Tests
         }
 
         [Fact]
-        public void MapMarker_ShowsCrobsBubbleOnHisDays()
+        public void MapMarker_CrobsBubbleStaysHidden_NothingGivesHimATurn()
         {
             var game = TestHost.StartPlay();
             game.Run("click Main/Canvas/MapButton", "wait 1");
 
             var marker = (LightHouseMapSpot)MapUIManager.Instance._spotMarkers[SpotID.LightHouse];
-            Assert.Equal(TimeManager.Instance.CurrentDay % 2 == 1, marker._crobBubble.gameObject.activeSelf);
+            Assert.False(marker._crobBubble.gameObject.activeSelf);
         }
 
         [Fact]

@@ -179,15 +179,10 @@ namespace Obmelia.Tests
             game.Run(Next, "wait 3", Next, "wait 3");
             Assert.Equal(MissionState.None, MissionManager.GetState(MissionID.Treasure_First_Enter_Obmelia_Shrine));
             Assert.Equal(MissionState.None, MissionManager.GetState(MissionID.Treasure_After_Pick_Wood_Fox));
-            // the spring walk waits for the spring
+            // the spring walk (the season is spring throughout) waits for the fixed ema and the fox night
+            var walk = Missions.GetMission(MissionID.Treasure_After_Meet_Kitsune);
             Done(MissionID.Treasure_After_Fix_Ema);
             EventManager.SaveState(EventID.TreasureEvent02_2, EventState.Complete);
-            var walk = Missions.GetMission(MissionID.Treasure_After_Meet_Kitsune);
-            int day = TimeManager.Instance.CurrentDay;
-            TimeManager.Instance.CurrentDay = ValvoMex.PlayScene.TimeManager.SeasonDays * 3 + 1;
-            Assert.Equal(TimeID.Winter, ValvoMex.PlayScene.TimeManager.instance.curTimeID);
-            Assert.False(walk.CanSet);
-            TimeManager.Instance.CurrentDay = day;
             Assert.True(walk.CanSet);
         }
     }

@@ -1,6 +1,6 @@
 namespace Obmelia.PlayScene
 {
-    // The game's state as the map reads it: the part of the day, and whose visit it is (the merchants take turns by day)
+    // The game's state as the map reads it: the part of the day, and whose visit it is (the merchants' turn)
     public class IntegratedGameInfo
     {
         public enum RotationType { None, Crob }
@@ -8,7 +8,8 @@ namespace Obmelia.PlayScene
 
         public static IntegratedGameInfo I { get; } = new();
 
-        public RotationType Rotation => TimeManager.Instance != null && TimeManager.Instance.CurrentDay % 2 == 1 ? RotationType.Crob : RotationType.None;
+        // No turn table of the merchants is in the code, so nothing gives Crob a turn (his map bubble stays hidden)
+        public RotationType Rotation = RotationType.None;
 
         public TimeStateType TimeState => TimeManager.Instance == null ? TimeStateType.Morning : TimeManager.Instance.CurrentTime switch
         {

@@ -15,7 +15,7 @@ namespace Obmelia.PlayScene.Event
         static TimeManager Clock => TimeManager.Instance;
         static SpotManager Spots => SpotManager.Instance;
 
-        // The day of the play (the first day is 1)
+        // The day of the play (the first day is 1); FirstMeetYoshiko.cs:19 and YoshikoGiveRing.cs:18 wait for days 21 and 22
         public int TimeCount => Clock != null ? Clock.CurrentDay : DataRepositoryManager.Instance.GetTimeData().Day;
 
         public TimeID TimeID

@@ -2,19 +2,16 @@ using Obmelia;
 
 namespace ValvoMex.PlayScene
 {
-    // The calendar of the play: 28-day seasons from spring on, and a rainy day every fifth day
+    // The season and weather the treasure missions read. The play keeps no calendar (TimeDTO holds the day and the time of
+    // day); the missions' season switches handle spring only (TreasureFirstEnterObmeliaShrine.cs:57, TreasureAfterMeetKitsune.cs:48,81),
+    // so the season is spring; no weather is kept, so it does not rain
     public class TimeManager
     {
-        public const int SeasonDays = 28;
-        static readonly TimeID[] Seasons = { TimeID.Spring, TimeID.SummerTime, TimeID.AutumnTime, TimeID.Winter };
-
         public static readonly TimeManager instance = new();
 
-        public static int Day => global::Obmelia.PlayScene.TimeManager.Instance != null ? global::Obmelia.PlayScene.TimeManager.Instance.CurrentDay : 1;
-
-        public TimeID curTimeID => Seasons[(System.Math.Max(Day, 1) - 1) / SeasonDays % Seasons.Length];
+        public TimeID curTimeID => TimeID.Spring;
         public TimeID CurTimeID => curTimeID;
 
-        public WeatherID weather => Day % 5 == 0 ? WeatherID.Rain : WeatherID.Sunny;
+        public WeatherID weather => WeatherID.Sunny;
     }
 }
