@@ -118,6 +118,31 @@ namespace Obmelia.Tests
         }
 
         [Fact]
+        public void Gallery_AfterARestartListsTheEventsSeenAndReplaysOne()
+        {
+            var path = TestHost.NewDataPath();
+            var game = TestHost.Start(path);
+            game.Run("key Return", "wait 6", "click Title/Canvas/Menu/NewGame", "type Title/Canvas/Popups/InputNamePopup/Panel/NameField Yuki",
+                "click Title/Canvas/Popups/InputNamePopup/Panel/Submit", "wait 3", "click Main/Canvas/TimeUI/NextTime", "wait 2");
+            game.ReadScenario(); // the treasure story begins: the talk about the shrine, then Haruko
+
+            game = TestHost.Start(path);
+            game.Run("key Return", "wait 6", "click Title/Canvas/Menu/Gallery", "wait 2");
+            const string Grid = "Gallery/Canvas/GalleryUI/View/Grid/";
+            var screen = Host.Game.Look();
+            Assert.Contains($"{Grid}Mission_Treasure_Talk_About_Obmelia_Shrine/Open/Title: The legend of Obmelia Shrine", screen);
+            Assert.Contains($"{Grid}Mission_Treasure_Meet_Haruko/Open/Title: Haruko of the shrine", screen);
+            Assert.Contains($"{Grid}StoryTakaneFavor100 [button]", screen);
+            Assert.DoesNotContain($"{Grid}StoryTakaneFavor100/Open", screen);
+
+            game.Run($"click {Grid}StoryTakaneFavor100");
+            Assert.Equal(Constants.SceneIndex.GALLERY_SCENE, Current);
+            game.Run($"click {Grid}Mission_Treasure_Meet_Haruko", "wait 2");
+            Assert.Equal(Constants.SceneIndex.SCENARIO_SCENE, Current);
+            Assert.Contains("Visitors? Nobody has come up these steps in years.", Host.Game.Look());
+        }
+
+        [Fact]
         public void Scenario_ShowsTheNameRunsItsCustomCommandsAndClicksAdvanceToTheEnd()
         {
             var game = TestHost.StartPlay("Yuki");

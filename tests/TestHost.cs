@@ -20,7 +20,6 @@ namespace Obmelia.Tests
                 if (type.BaseType is { IsGenericType: true } singleton && singleton.GetGenericTypeDefinition() == typeof(Singleton<>))
                     singleton.GetField("_instance").SetValue(null, null);
             Evlevex.PlayScene.RandomManager._generators.Clear();
-            foreach (var gallery in Utage.AdvScenarioData.Shared.Scenes.List) gallery.Enabled = false;
             var game = new Game(dataPath ?? NewDataPath());
             game.Boot();
             return game;

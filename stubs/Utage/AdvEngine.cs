@@ -179,7 +179,29 @@ namespace Utage
         public AdvTextField CharacterLabelTextField = new AdvTextField();
     }
 
-    public class AdvSystemSaveData { }
+    // Utage's system save: what stays across plays, here the gallery scenes seen; kept in a file of the player's data folder
+    public class AdvSystemSaveData
+    {
+        public AdvGallerySaveData GalleryData => AdvGallerySaveData.Current;
+    }
+
+    public class AdvGallerySaveData
+    {
+        public static readonly AdvGallerySaveData Current = new AdvGallerySaveData();
+
+        static string FilePath => System.IO.Path.Combine(Application.persistentDataPath, "utage_system_gallery.txt");
+
+        static HashSet<string> Read() => System.IO.File.Exists(FilePath) ? new HashSet<string>(System.IO.File.ReadAllLines(FilePath)) : new HashSet<string>();
+
+        public bool CheckSceneLabels(string label) => label != null && Read().Contains(label);
+
+        public void SetSceneLabel(string label, bool seen)
+        {
+            var labels = Read();
+            if (label == null || (seen ? !labels.Add(label) : !labels.Remove(label))) return;
+            System.IO.File.WriteAllLines(FilePath, labels);
+        }
+    }
 
     public class AdvDataManager
     {
@@ -199,7 +221,12 @@ namespace Utage
     public class AdvSceneGallerySettingData
     {
         public string ScenarioLabel, Category, Title;
-        public bool Enabled;
+        // unlocked: the system save holds the scene's label
+        public bool Enabled
+        {
+            get => AdvGallerySaveData.Current.CheckSceneLabels(ScenarioLabel);
+            set => AdvGallerySaveData.Current.SetSceneLabel(ScenarioLabel, value);
+        }
         internal string Sheet;
     }
 }

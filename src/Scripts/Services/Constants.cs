@@ -22,10 +22,27 @@ namespace Obmelia
             NARRATION_SCENE,
         }
 
-        // Gallery scenario label -> the event it replays
+        // Gallery scenario label -> the event it replays: the gallery names the events give (their GalleryName, or the
+        // label they unlock with EnableGalleryScene)
         public static readonly Dictionary<string, EventID> GalleryDicSetting = new()
         {
             { "GALLERY_EVENT", EventID.None },
+            // EventBase.GalleryName: EventID.Name()
+            { "EVENT_Mission_Treasure_Talk_About_Obmelia_Shrine", EventID.Mission_Treasure_Talk_About_Obmelia_Shrine },
+            { "EVENT_Mission_Treasure_Meet_Haruko", EventID.Mission_Treasure_Meet_Haruko },
+            { "EVENT_Mission_Treasure_Fix_Ema", EventID.Mission_Treasure_Fix_Ema },
+            { "EVENT_DoBeachCleaning", EventID.DoBeachCleaning },
+            { "EVENT_DoShrineCleaning", EventID.DoShrineCleaning },
+            { "EVENT_DoLightHouseCleaning", EventID.DoLightHouseCleaning },
+            { "마음을 담은 선물", EventID.StoryTakaneFavor100 },
+            { "주공 선풍기 수리", EventID.StoryTakaneFanFix },
+            { "01_Heroine7_LivingRoom", EventID.StoryTakaneFavor130 },
+            { "03_Heroine7_Kitchen", EventID.StoryTakaneFavor160 },
+            { "GALLERY_FAVOR_Takane_NAME", EventID.StoryTakaneYoga },
+            { Obmelia.UI.String.StringHelper.GetReplacedEliaString("あさみ", "５", "１００"), EventID.StoryAsamiFavor100 },
+            { Obmelia.UI.String.StringHelper.GetReplacedEliaString("あさみ", "５", "ビール"), EventID.StoryAsamiBeer },
+            // Env.Save.GallerySave.SetGalleryFlag: the event's ID
+            { nameof(EventID.TreasureEvent01_2), EventID.TreasureEvent01_2 },
         };
     }
 }
