@@ -19,6 +19,7 @@ namespace Obmelia.Host
 
         static partial void BuildAsamiStories(PlayParts parts)
         {
+            BuildAsamiHomeStories(parts);
             var events = parts.Root.GetComponentInChildren<EventManager>(true);
             var characters = parts.Root.GetComponentInChildren<CharacterManager>(true);
             if (events == null || characters == null) return;
@@ -77,6 +78,9 @@ namespace Obmelia.Host
             beer.PlayerSpot = Add<EventSpot>(beer.transform, "PlayerSpot");
             beer.PlayerSpot.Location = new SpotLocation { Spot = places[0], Sector = 0 };
         }
+
+        // Asami's home stories (Scenes.AsamiHomeStories.cs)
+        static partial void BuildAsamiHomeStories(PlayParts parts);
 
         static void SinariEvent(MonoBehaviourEventBase ev, GameObject map, GameObject overlay)
         {

@@ -1,3 +1,4 @@
+using System.Linq;
 using Cysharp.Threading.Tasks;
 using Obmelia.PlayScene;
 using Obmelia.PlayScene.Event;
@@ -6,7 +7,7 @@ using Xunit;
 
 namespace Obmelia.Tests
 {
-    // Asami's Sinari stories: the favour 100 story at bedtime, the beer in the kitchen
+    // Asami's Sinari stories: the favour 100 story at bedtime, the beer in the kitchen; her home stories (nap, search)
     public class AsamiStoriesTests
     {
         const string Next = "click Main/Canvas/TimeUI/NextTime";
@@ -14,13 +15,7 @@ namespace Obmelia.Tests
         static EventManager Events => EventManager.Instance;
         static Sinari.UI.PlayerData Data => BasicData.PlayerDataActive;
 
-        static void Sleep(Host.Game game)
-        {
-            var time = TimeManager.Instance;
-            for (int i = 0; i < 10 && time.CurrentTime != TimeID.Night; i++) { game.Run(Next, "wait 2"); game.ReadScenario(4); }
-            game.Run(Next, "wait 4");
-            game.ReadScenario(4);
-        }
+        static void Sleep(Host.Game game) => StoryEventTests.Sleep(game);
 
         [Fact]
         public void Favour100Story_PlaysAtBedtime_AndAsamiGoesBackToWork()
@@ -75,6 +70,33 @@ namespace Obmelia.Tests
             var figure = ev._character.GetChild(0).GetComponent<EventCharacter>();
             Assert.Equal((SpotID.Home, 4), (figure.MetaData.Area, figure.MetaData.Sector));
             Assert.Equal("4", Data.VolatileParam[6]);
+        }
+
+        // Nothing starts a heroine's story yet (her click and bubble come with the heroines), so the driver plays them:
+        // each narrates its lines in the dialogue window to the end, completes and opens its gallery scene
+        [Fact]
+        public void HomeStories_NapAndSearchNarrateTheirLinesToTheEnd()
+        {
+            var game = TestHost.StartPlay();
+            foreach (var (id, last) in new[] { (EventID.EventAsamiNap, "EventSE1"), (EventID.EventAsamiSearch, "EventSE15") })
+            {
+                Events.ActivateEvent(id);
+                bool done = false;
+                UniTask.Void(async () => { await Events.PlayEvent(id); done = true; });
+                string line = null;
+                for (int i = 0; i < 200 && !done; i++)
+                {
+                    var shown = Host.Game.Look().Split('\n').FirstOrDefault(l => l.StartsWith("Main/Canvas/CommonUI/DialogueUI/Panel/Line/Text: "));
+                    if (ScenarioManager.Instance.IsPlaying) game.Run("key Return");
+                    else if (shown != null) { line = shown; game.Run("click Main/Canvas/CommonUI/DialogueUI"); }
+                    else game.Run("wait 2");
+                }
+                Assert.True(done);
+                Assert.EndsWith(": " + last, line);
+                Assert.Equal(EventState.Complete, Events.GetState(id));
+                Assert.True(ScenarioManager.Instance.Engine.DataManager.SettingDataManager.Scenes.List.Single(g => g.Category == id.ToString()).Enabled);
+            }
+            Assert.Equal(Obmelia.PlayScene.ConfigData.VignetteIntensity.VeryDark, HomeController.Instance.Config.Vignette);
         }
     }
 }

@@ -41,6 +41,8 @@ namespace Obmelia
             { "GALLERY_FAVOR_Takane_NAME", EventID.StoryTakaneYoga },
             { Obmelia.UI.String.StringHelper.GetReplacedEliaString("あさみ", "５", "１００"), EventID.StoryAsamiFavor100 },
             { Obmelia.UI.String.StringHelper.GetReplacedEliaString("あさみ", "５", "ビール"), EventID.StoryAsamiBeer },
+            { Obmelia.PlayScene.Event.Texts.GalleryAsamiNap, EventID.EventAsamiNap },
+            { Obmelia.PlayScene.Event.Texts.GalleryAsamiSearch, EventID.EventAsamiSearch },
             // Env.Save.GallerySave.SetGalleryFlag: the event's ID
             { nameof(EventID.TreasureEvent01_2), EventID.TreasureEvent01_2 },
         };

@@ -260,3 +260,13 @@ public class GameManager : Singleton<GameManager>
         if (_handlers.TryGetValue(eventType, out var handler)) handler?.Invoke();
     }
 }
+
+namespace Obmelia
+{
+    // The game manager as code in the Obmelia namespace names it (Obmelia.GameManager): the same services, and the
+    // loading of addressed assets
+    public class GameManager : global::GameManager
+    {
+        public static UniTask<T> LoadAddressableAssetAsync<T>(string key) where T : Object => UniTask.FromResult(Resources.Load<T>(key));
+    }
+}

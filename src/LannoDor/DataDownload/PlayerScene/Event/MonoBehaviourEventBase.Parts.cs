@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using System.Threading;
 using Cysharp.Threading.Tasks;
 using UnityEngine;
 
@@ -146,10 +147,14 @@ namespace Obmelia.PlayScene.Event
         public static string NameStringValue(this EventID id) => id.Name();
     }
 
-    // The gallery replays events: completion there only checks whether all were seen
-    public static class GalleryController
+    // The gallery replays events: completion there only checks whether all were seen; leaving the gallery cancels a replay
+    public class GalleryController
     {
+        public static GalleryController Instance { get; } = new();
+
         public static bool AllEventCompleted { get; private set; }
+
+        public CancellationToken GetGalleryCts() => GallerySceneHandler.Instance != null ? GallerySceneHandler.Instance.destroyCancellationToken : CancellationToken.None;
 
         public static void CheckAllEventCompleted() =>
             AllEventCompleted = EventManager.Instance != null && EventManager.Instance._concreteEvents.Values.All(e => e.State == EventState.Complete);
