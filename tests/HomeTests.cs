@@ -238,7 +238,8 @@ namespace Obmelia.Tests
             Assert.True(Active($"{PlayerBed}/NormalPlayerBed"));
             Assert.False(Active($"{PlayerBed}/MessyPlayerBed"));
 
-            game.Run($"click {PlayerBed}/NormalPlayerBed", "wait 2", $"click {Choices}/Content/Buttons/Yes", "wait 10");
+            game.Run($"click {PlayerBed}/NormalPlayerBed", "wait 2", $"click {Choices}/Content/Buttons/Yes", "wait 2");
+            game.PlayNight(day);
             Assert.Equal(day + 1, TimeManager.Instance.CurrentDay);
             Assert.Equal(TimeID.Morning, TimeManager.Instance.CurrentTime);
         }

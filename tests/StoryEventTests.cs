@@ -13,21 +13,7 @@ namespace Obmelia.Tests
 
         static EventManager Events => EventManager.Instance;
 
-        // Next until the night, then once more to go to bed; the night's events play out (Asami asleep wakes when
-        // touched enough, the scenes are read) until the morning; the morning's hotel help question is declined
-        public static void Sleep(Host.Game game)
-        {
-            var time = TimeManager.Instance;
-            int day = time.CurrentDay;
-            for (int i = 0; i < 10 && time.CurrentTime != TimeID.Night; i++) { game.Run(Next, "wait 1"); if (ScenarioManager.Instance.IsPlaying) game.ReadScenario(1); }
-            game.Run(Next, "wait 1");
-            for (int i = 0; i < 60 && (time.CurrentDay == day || Events.ActivateEvents.Count > 0); i++)
-            {
-                if (Events.IsEventMode && Events._playingEventID == EventID.Sleeping_Normal) game.Run("click Main/Canvas/AsamiSleep/Pose1/Head", "wait 1");
-                game.ReadScenario(1);
-            }
-            if (Host.Game.Look().Contains("SimpleU_Panel/No")) game.Run("click Main/Canvas/SimpleU_Panel/No", "wait 1");
-        }
+        public static void Sleep(Host.Game game) => game.Sleep();
 
         // The player goes to the spot by the town map (a spot the scene does not hold yet only announces the entry)
         static void Enter(Host.Game game, SpotID spot)
@@ -89,6 +75,8 @@ namespace Obmelia.Tests
 
             Sleep(game);
             Assert.All(nights, id => Assert.Equal(EventState.Complete, Events.GetState(id)));
+            // the last treasure night hangs the fixed tablet: the empty frame is gone (the stage leaves the event driver once played)
+            Assert.False(Host.Game.Require("TreasureEvent02_4/Stage/Shrine/EmptyEma").activeSelf);
             // the ones whose own condition does not hold wait: the kitchen night (the player is not in the kitchen), Takane's favour story
             Assert.Equal(EventState.None, Events.GetState(EventID.TreasureEvent01_1));
             Assert.Equal(EventState.None, Events.GetState(EventID.StoryTakaneFavor100));

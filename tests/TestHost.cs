@@ -58,6 +58,30 @@ namespace Obmelia.Tests
             DataRepositoryManager.Instance.UpdateFishingData(fish);
         }
 
+        // Next until the night, then once more to go to bed; the night plays out
+        public static void Sleep(this Game game)
+        {
+            var time = PlayScene.TimeManager.Instance;
+            int day = time.CurrentDay;
+            for (int i = 0; i < 10 && time.CurrentTime != TimeID.Night; i++) { game.Run("click Main/Canvas/TimeUI/NextTime", "wait 1"); if (ScenarioManager.Instance.IsPlaying) game.ReadScenario(1); }
+            game.Run("click Main/Canvas/TimeUI/NextTime", "wait 1");
+            game.PlayNight(day);
+        }
+
+        // The night's events play out until the morning (Asami asleep wakes once touched enough, the scenes are read);
+        // the morning's hotel help question is declined
+        public static void PlayNight(this Game game, int day)
+        {
+            var time = PlayScene.TimeManager.Instance;
+            var events = PlayScene.EventManager.Instance;
+            for (int i = 0; i < 60 && (time.CurrentDay == day || events.ActivateEvents.Count > 0); i++)
+            {
+                if (events.IsEventMode && events._playingEventID == EventID.Sleeping_Normal) game.Run("click Main/Canvas/AsamiSleep/Pose1/Head", "wait 1");
+                game.ReadScenario(1);
+            }
+            if (Game.Look().Contains("SimpleU_Panel/No")) game.Run("click Main/Canvas/SimpleU_Panel/No", "wait 1");
+        }
+
         // Boot -> title -> New Game -> name -> play scene
         public static Game StartPlay(string name = "Yuki")
         {

@@ -24,8 +24,9 @@ namespace Obmelia.Tests
         {
             for (int i = 0; i < 10 && time.CurrentTime != TimeID.Night; i++) { game.Run(Next, "wait 2"); game.ReadScenario(); }
             Assert.Equal(TimeID.Night, time.CurrentTime);
-            game.Run(Next, "wait 4");
-            game.ReadScenario();
+            int day = time.CurrentDay;
+            game.Run(Next, "wait 1");
+            game.PlayNight(day);
         }
 
         [Fact]

@@ -60,7 +60,7 @@ namespace Obmelia.Tests
 
         static void SleepUntil(Host.Game game, int day)
         {
-            while (TimeManager.Instance.CurrentDay < day) StoryEventTests.Sleep(game);
+            for (int i = 0; i < 30 && TimeManager.Instance.CurrentDay < day; i++) StoryEventTests.Sleep(game);
         }
 
         [Fact]
