@@ -28,10 +28,7 @@ namespace Obmelia.Host
             fanFix._fanFixTakane = Go(fanFix.transform, "FanFixTakane");
             var fan = Add<FanFixHighlightable>(fanFix._eventLivingRoom.transform, "BrokenFan");
             fan._highlight = Hidden(fan.transform, "Highlight");
-            fan.gameObject.SetActive(false);
             fanFix._brokenFan = fan.gameObject;
-            Obmelia.PlayScene.GameSystem.Instance.SpotSystem.HighlightableDictionary[SectorHighlightableID.FanFix] = new(fan.gameObject);
-            Obmelia.PlayScene.GameSystem.Instance.SpotSystem.NextObjs[EventID.StoryTakaneFanFix] = fan.gameObject;
         }
     }
 }

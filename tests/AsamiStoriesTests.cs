@@ -1,5 +1,4 @@
 using System.Linq;
-using Cysharp.Threading.Tasks;
 using Obmelia.PlayScene;
 using Obmelia.PlayScene.Event;
 using Sinari.UI;
@@ -45,22 +44,36 @@ namespace Obmelia.Tests
             Assert.Equal(EventState.None, Events.GetState(EventID.StoryAsamiFavor100));
         }
 
+        // Her click plays what waits in her event bubble first: her stories whose condition holds (HeroineTests.ClickHer reads
+        // the others through)
+        static void ClickUntil(Host.Game game, EventID id)
+        {
+            for (int i = 0; i < 4 && !(HeroineTests.Story(CharacterID.Asami) != null && Events._playingEventID == id); i++)
+            {
+                HeroineTests.ReadStory(game, CharacterID.Asami);
+                game.Run($"click {HeroineTests.Visit(game, CharacterID.Asami)}", "wait 1");
+            }
+        }
+
         [Fact]
-        public void BeerStory_WaitsForAsamiAtTheTable_ThenTheyDrinkInTheKitchen()
+        public void BeerStory_OfferedInHerBubbleOnceItsConditionsHold_WaitsForAsamiAtTheTable_ThenTheyDrinkInTheKitchen()
         {
             var game = TestHost.StartPlay();
             // Asami's place is her room now (sector 6 = RoomID.AsamiRoom, where she sleeps): the schedule moves her out first
-            for (int i = 0; i < 4 && CharacterManager.Instance.AsamiManager.AsamiBehavior == 6; i++) game.Run("click Main/Canvas/TimeUI/NextTime", "wait 2");
+            for (int i = 0; i < 4 && CharacterManager.Instance.AsamiManager.AsamiBehavior == 6; i++) game.Run(Next, "wait 2");
             game.ReadScenario();
             Assert.NotEqual(6, CharacterManager.Instance.AsamiManager.AsamiBehavior);
-            Data.AsamiHeart3.Value = 0;
-            Events.ActivateEvent(EventID.StoryAsamiBeer);
-            Events.PlayEvent(EventID.StoryAsamiBeer).Forget();
-            game.Run("wait 1");
+            Assert.False(Events.IsActivated(EventID.StoryAsamiBeer));
+            Data.OwnGlobal._flags.Add(13);
+            Data.AsamiHeart3.Value = StoryAsamiBeer.NeedFavor;
+            game.Run(Next, "wait 2");
+            game.ReadScenario();
+            Assert.True(Events.IsActivated(EventID.StoryAsamiBeer));
+
+            ClickUntil(game, EventID.StoryAsamiBeer);
             game.ReadScenario(4);
             var ev = (StoryAsamiBeer)Events._events[EventID.StoryAsamiBeer];
             Assert.Equal(EventState.Complete, Events.GetState(EventID.StoryAsamiBeer));
-            Assert.Equal(1, Data.AsamiHeart3.Value);
             Assert.False(ev._playerSit.activeSelf);
 
             CharacterManager.Instance.AsamiManager.SetSpot(SpotID.Home_Kitchen, 6, 0);
@@ -76,30 +89,24 @@ namespace Obmelia.Tests
             Assert.Equal("4", Data.VolatileParam[6]);
         }
 
-        // Nothing starts a heroine's story yet (her click and bubble come with the heroines), so the driver plays them:
-        // each narrates its lines in the dialogue window to the end, completes and opens its gallery scene
+        // Her home stories wait in her event bubble from the first time slot (their CanSet always holds); each click on her
+        // plays one: it narrates its lines in the dialogue window to the end, completes and opens its gallery scene
         [Fact]
-        public void HomeStories_NapAndSearchNarrateTheirLinesToTheEnd()
+        public void HomeStories_WaitInHerBubble_HerClicksPlayNapAndSearchToTheirLastLines()
         {
             var game = TestHost.StartPlay();
+            Assert.False(Events.IsActivated(EventID.EventAsamiNap));
+            game.Run(Next, "wait 2");
+            game.ReadScenario();
             foreach (var (id, last) in new[] { (EventID.EventAsamiNap, "EventSE1"), (EventID.EventAsamiSearch, "EventSE15") })
             {
-                Events.ActivateEvent(id);
-                bool done = false;
-                UniTask.Void(async () => { await Events.PlayEvent(id); done = true; });
-                string line = null;
-                for (int i = 0; i < 200 && !done; i++)
-                {
-                    var shown = Host.Game.Look().Split('\n').FirstOrDefault(l => l.StartsWith("Main/Canvas/CommonUI/DialogueUI/Panel/Line/Text: "));
-                    if (ScenarioManager.Instance.IsPlaying) game.Run("key Return");
-                    else if (shown != null) { line = shown; game.Run("click Main/Canvas/CommonUI/DialogueUI"); }
-                    else game.Run("wait 2");
-                }
-                Assert.True(done);
-                Assert.EndsWith(": " + last, line);
+                game.Run($"click {HeroineTests.Visit(game, CharacterID.Asami)}", "wait 1");
+                Assert.Equal(id, Events._playingEventID);
+                Assert.EndsWith(": " + last, HeroineTests.ReadStory(game, CharacterID.Asami));
                 Assert.Equal(EventState.Complete, Events.GetState(id));
                 Assert.True(ScenarioManager.Instance.Engine.DataManager.SettingDataManager.Scenes.List.Single(g => g.Category == id.ToString()).Enabled);
             }
+            Assert.Equal(0, CharacterManager.Instance._characters[CharacterID.Asami].Body._bubble.EventBubble.transform.childCount);
             Assert.Equal(Obmelia.PlayScene.ConfigData.VignetteIntensity.VeryDark, HomeController.Instance.Config.Vignette);
         }
     }

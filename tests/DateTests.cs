@@ -33,7 +33,7 @@ namespace Obmelia.Tests
             var game = StartUntilDateWish(id, 20000);
             var favor = PlayManager.PlayData.HeroineData.Characters[id].Favor;
 
-            game.Run($"click {HeroineTests.Visit(game, id)}", "wait 1");
+            HeroineTests.ClickPastStories(game, id);
             Assert.Contains("Main/Canvas/DateScene/Ask/Message: " + DateManager.Instance._monoBehaviourDates[date].AskDateMessage, Host.Game.Look());
 
             game.Run("click Main/Canvas/DateScene/Ask/Yes", "wait 3");

@@ -56,13 +56,47 @@ namespace Obmelia.Tests
             return path;
         }
 
-        // Clicks her where she stands; a click that a mission's talk takes instead (GameSystem.Heroines.Talk) is read through and
-        // she is clicked again, until she answers (her line or her yes/no popup)
+        // Her story that her click plays from her event bubble (null when none plays)
+        internal static HighlightType Story(CharacterID id)
+        {
+            var story = CharacterManager.Instance._characters[id].Body._bubble.EventBubble.GetComponentInChildren<HighlightType>(true);
+            return story != null && story._playing ? story : null;
+        }
+
+        // Reads the story her click plays to its end: the scenario's lines (Return), the narrated ones (a click on the
+        // dialogue window); returns the last narrated line
+        internal static string ReadStory(Host.Game game, CharacterID id)
+        {
+            string line = null;
+            for (int i = 0; i < 300 && Story(id) != null; i++)
+            {
+                var shown = Host.Game.Look().Split('\n').FirstOrDefault(l => l.StartsWith("Main/Canvas/CommonUI/DialogueUI/Panel/Line/Text: "));
+                if (ScenarioManager.Instance.IsPlaying) game.Run("key Return");
+                else if (shown != null) { line = shown; game.Run("click Main/Canvas/CommonUI/DialogueUI"); }
+                else game.Run("wait 2");
+            }
+            return line;
+        }
+
+        // Clicks her where she stands; while her click plays a story of her event bubble, it is read through and she is clicked again
+        internal static void ClickPastStories(Host.Game game, CharacterID id)
+        {
+            game.Run($"click {Visit(game, id)}", "wait 2");
+            for (int i = 0; i < 4 && Story(id) != null; i++)
+            {
+                ReadStory(game, id);
+                game.Run($"click {Visit(game, id)}", "wait 2");
+            }
+        }
+
+        // Clicks her where she stands; a click that a mission's talk or a story in her event bubble takes instead
+        // (GameSystem.Heroines.Talk, HighlightType) is read through and she is clicked again, until she answers (her line or
+        // her yes/no popup)
         internal static void ClickHer(Host.Game game, CharacterID id)
         {
             for (int i = 0; i < 3; i++)
             {
-                game.Run($"click {Visit(game, id)}", "wait 2");
+                ClickPastStories(game, id);
                 var look = Host.Game.Look();
                 if (look.Contains("HeroineDialogueUI/Panel/Text") || look.Contains("InteractionSelectPopup/Yes")) return;
                 game.ReadScenario();
@@ -72,7 +106,12 @@ namespace Obmelia.Tests
         // Next time slot until she shows a body of that kind (the schedule rolls her room and pattern)
         internal static void NextUntil<T>(Host.Game game, CharacterID id)
         {
-            for (int i = 0; i < 10 && CharacterManager.Instance._characters[id].CharacterBody is not T; i++) { game.Run(Next, "wait 2"); game.ReadScenario(); }
+            for (int i = 0; i < 10 && CharacterManager.Instance._characters[id].CharacterBody is not T; i++)
+            {
+                var (day, night) = (TimeManager.Instance.CurrentDay, TimeManager.Instance.CurrentTime == TimeID.Night);
+                game.Run(Next, "wait 2");
+                if (night) game.PlayNight(day); else game.ReadScenario();
+            }
             Assert.IsAssignableFrom<T>(CharacterManager.Instance._characters[id].CharacterBody);
         }
 
@@ -107,7 +146,7 @@ namespace Obmelia.Tests
         internal static void NextDay(Host.Game game)
         {
             var day = TimeManager.Instance.CurrentDay;
-            for (int i = 0; i < 8 && TimeManager.Instance.CurrentDay == day; i++) { game.Run(Next, "wait 3"); game.ReadScenario(); }
+            game.Sleep();
             Assert.Equal(day + 1, TimeManager.Instance.CurrentDay);
         }
 

@@ -17,8 +17,12 @@ namespace Obmelia.Tests
                 else SpotManager.Instance._onSpotEnter.OnNext(spot);
                 game.Run("wait 1");
             }
-            for (int i = 0; i < 20 && ScenarioManager.Instance.IsPlaying; i++) game.Run("key Return", "wait 0.5");
-            game.Run("wait 6");
+            // both wishes play in turn: each one's scenes are read, then its effect plays out
+            for (int wish = 0; wish < 2; wish++)
+            {
+                for (int i = 0; i < 20 && ScenarioManager.Instance.IsPlaying; i++) game.Run("key Return", "wait 0.5");
+                game.Run("wait 6");
+            }
         }
 
         [Fact]

@@ -50,6 +50,36 @@ namespace Obmelia.Tests
             Assert.Equal(3, TimeManager.Instance.CurrentDay);
         }
 
+        // Takane's fan repair waits in her event bubble once her favour reaches 50; her click plays it: her lines, then the
+        // broken fan lit in the living room waits for the player's click
+        [Fact]
+        public void FanFixStory_InTakanesBubbleAtFavour50_HerClickPlaysIt_UntilTheLitFanIsClicked()
+        {
+            var game = TestHost.StartPlay();
+            SetFavor(CharacterID.Takane, 49);
+            game.Run(Next, "wait 2");
+            game.ReadScenario();
+            Assert.False(Events.IsActivated(EventID.StoryTakaneFanFix));
+            SetFavor(CharacterID.Takane, 50);
+            game.Run(Next, "wait 2");
+            game.ReadScenario();
+            Assert.True(Events.IsActivated(EventID.StoryTakaneFanFix));
+
+            game.Run($"click {HeroineTests.Visit(game, CharacterID.Takane)}", "wait 2");
+            Assert.Contains("the fan in the living room stopped again", Host.Game.Look());
+            game.ReadScenario();
+            game.ReadScenario();
+            const string Fan = "Main/Events/StoryTakaneFanFix/LivingRoom/BrokenFan";
+            Assert.True(Host.Game.Require($"{Fan}/Highlight").activeSelf);
+            Assert.NotNull(HeroineTests.Story(CharacterID.Takane));
+
+            game.Run($"click {Fan}", "wait 2");
+            Assert.Null(HeroineTests.Story(CharacterID.Takane));
+            Assert.False(Host.Game.Require($"{Fan}/Highlight").activeSelf);
+            Assert.Equal(EventState.Complete, Events.GetState(EventID.StoryTakaneFanFix));
+            Assert.True(GalleryOpen("주공 선풍기 수리"));
+        }
+
         [Fact]
         public void Favour130Story_NeedsItsGiftItemAsWell()
         {

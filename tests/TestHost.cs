@@ -79,6 +79,7 @@ namespace Obmelia.Tests
                 if (events.IsEventMode && events._playingEventID == EventID.Sleeping_Normal) game.Run("click Main/Canvas/AsamiSleep/Pose1/Head", "wait 1");
                 game.ReadScenario(1);
             }
+            for (int i = 0; i < 10 && time.IsGoingNextDay; i++) game.Run("wait 1"); // the morning comes in (the day change's picture)
             if (Game.Look().Contains("SimpleU_Panel/No")) game.Run("click Main/Canvas/SimpleU_Panel/No", "wait 1");
         }
 

@@ -117,12 +117,12 @@ namespace Obmelia.PlayScene
             DataRepositoryManager.Instance.UpdateEventData(dto);
         }
 
+        // The event mode hides the bottom bar and holds the time (its skip button follows)
         void SetEventUIVisible(bool isEventMode)
         {
             var ui = CommonUIManager.Instance;
-            if (ui == null) return;
-            ui.SetActiveBottomButton(!isEventMode);
-            ui.SetActiveTimeSkipButton(!isEventMode);
+            if (ui != null) ui.SetActiveBottomButton(!isEventMode);
+            TimeManager.UpdatePreventGoNextTime();
         }
     }
 }

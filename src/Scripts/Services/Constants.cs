@@ -23,17 +23,17 @@ namespace Obmelia
         }
 
         // Gallery scenario label -> the event it replays: the gallery names the events give (their GalleryName, or the
-        // label they unlock with EnableGalleryScene)
-        public static readonly Dictionary<string, EventID> GalleryDicSetting = new()
+        // label they unlock with EnableGalleryScene); read anew each time, as EventID.Name() reads the loaded texts
+        public static Dictionary<string, EventID> GalleryDicSetting => new()
         {
             { "GALLERY_EVENT", EventID.None },
             // EventBase.GalleryName: EventID.Name()
-            { "EVENT_Mission_Treasure_Talk_About_Obmelia_Shrine", EventID.Mission_Treasure_Talk_About_Obmelia_Shrine },
-            { "EVENT_Mission_Treasure_Meet_Haruko", EventID.Mission_Treasure_Meet_Haruko },
-            { "EVENT_Mission_Treasure_Fix_Ema", EventID.Mission_Treasure_Fix_Ema },
-            { "EVENT_DoBeachCleaning", EventID.DoBeachCleaning },
-            { "EVENT_DoShrineCleaning", EventID.DoShrineCleaning },
-            { "EVENT_DoLightHouseCleaning", EventID.DoLightHouseCleaning },
+            { EventID.Mission_Treasure_Talk_About_Obmelia_Shrine.Name(), EventID.Mission_Treasure_Talk_About_Obmelia_Shrine },
+            { EventID.Mission_Treasure_Meet_Haruko.Name(), EventID.Mission_Treasure_Meet_Haruko },
+            { EventID.Mission_Treasure_Fix_Ema.Name(), EventID.Mission_Treasure_Fix_Ema },
+            { EventID.DoBeachCleaning.Name(), EventID.DoBeachCleaning },
+            { EventID.DoShrineCleaning.Name(), EventID.DoShrineCleaning },
+            { EventID.DoLightHouseCleaning.Name(), EventID.DoLightHouseCleaning },
             { "마음을 담은 선물", EventID.StoryTakaneFavor100 },
             { "주공 선풍기 수리", EventID.StoryTakaneFanFix },
             { "01_Heroine7_LivingRoom", EventID.StoryTakaneFavor130 },

@@ -24,7 +24,7 @@ namespace Obmelia.PlayScene.Event
     // Markers: starts by itself when its condition holds / starts when the player goes to sleep / a heroine's story
     public interface IAutoStartEvent { }
     public interface ISleepStart { }
-    public interface IHeroineEvent { }
+    public interface IHeroineEvent { CharacterID HeroineID { get; } }
     // starts when the player enters the spot T
     public interface ISpotEnterStart<T> { }
 

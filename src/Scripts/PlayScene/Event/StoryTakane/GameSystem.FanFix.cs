@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using SH.Data;
 using UnityEngine;
 
@@ -11,7 +12,10 @@ namespace Obmelia.PlayScene
             public record Highlightable(GameObject GameObject);
 
             public readonly Dictionary<CharacterID, SpotID> CharacterSpots = new();
-            public readonly Dictionary<SectorHighlightableID, Highlightable> HighlightableDictionary = new();
+            // the scene's objects that can be lit up, by their ID (the scene holds them; the first of an ID)
+            public Dictionary<SectorHighlightableID, Highlightable> HighlightableDictionary =>
+                Object.FindObjectsByType<MonoBehaviour>(FindObjectsInactive.Include, FindObjectsSortMode.None).OfType<SH.UI.IHighlightable>()
+                    .GroupBy(h => h.HighlightableID).ToDictionary(g => g.Key, g => new Highlightable(((MonoBehaviour)g.First()).gameObject));
             public readonly Dictionary<EventID, GameObject> NextObjs = new();
 
             public void CharacterMove(CharacterID characterID, SpotID spotID) => CharacterSpots[characterID] = spotID;

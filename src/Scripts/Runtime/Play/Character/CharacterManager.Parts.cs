@@ -16,7 +16,8 @@ namespace Obmelia.PlayScene
             SetCharacterSpot(characterID, spotID, sector, (int)setPoint);
 
         // the heroines show with the spot the player enters; a favour change updates the windows that show her, and a
-        // heroine whose favour reached her limit is offered her couple event
+        // heroine whose favour reached her limit is offered her couple event; her stories are offered as their conditions
+        // come (a favour change, each time slot)
         // (Obmelia.Settings.UpdateHeroineEvent: "raised when a heroine's data (favor, state) changed")
         public void SubscribeObserver()
         {
@@ -25,7 +26,9 @@ namespace Obmelia.PlayScene
             _onFavorChanged.Subscribe(new Observer<CharacterID> { _name = nameof(CharacterManager), _action = id =>
             {
                 Obmelia.Settings.EventDispatcher.Raise(new Obmelia.Settings.UpdateHeroineEvent { CharacterID = id });
-                if (IsCouple(id) && _characters[id] is Heroine heroine) heroine.OfferCoupleEvent();
+                if (_characters[id] is not Heroine heroine) return;
+                if (IsCouple(id)) heroine.OfferCoupleEvent();
+                heroine.OfferHeroineEvents();
             } });
         }
 
@@ -41,6 +44,7 @@ namespace Obmelia.PlayScene
             CalculateCharacterPattern();
             ApplyPlayData();
             ShowCharacter();
+            foreach (var heroine in _characters.Values.OfType<Heroine>()) heroine.OfferHeroineEvents();
         }
 
         public void RefreshDaily()

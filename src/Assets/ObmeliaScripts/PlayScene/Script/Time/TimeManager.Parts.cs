@@ -68,7 +68,10 @@ namespace Obmelia.PlayScene
             if (events != null && events._concreteEvents != null && events.ActivateEvents != null)
                 foreach (var id in events.ActivateEvents.ToList())
                     if (events._concreteEvents.TryGetValue(id, out var ev) && ev is Event.ISleepStart)
+                    {
                         await events.PlayEvent(id);
+                        events.ActivateEvent(); // its play is over (a treasure night completes itself in event mode)
+                    }
             GoNextDay();
             await UniTask.WaitUntil(() => !IsGoingNextDay || PreventGoNextDay || this == null);
             _onEndSleep.OnNext();

@@ -91,10 +91,12 @@ namespace Obmelia.PlayScene
         }
     }
 
-    // What waits in a heroine's event bubble: her events (a couple event) that are activated; clicking her plays the first
+    // What waits in a heroine's event bubble: her events (a couple event, her stories) that are activated; clicking her
+    // plays the first, one at a time (while one plays, her click starts no other)
     public class HighlightType : MonoBehaviour
     {
         [SerializeField] public List<EventID> _candidates = new();
+        public bool _playing;
 
         List<EventID> Waiting => _candidates.Where(EventManager.Instance.IsActivated).ToList();
 
@@ -103,8 +105,10 @@ namespace Obmelia.PlayScene
         public async UniTask HandleResultCouple()
         {
             var waiting = Waiting;
-            if (waiting.Count == 0) return;
+            if (waiting.Count == 0 || _playing) return;
+            _playing = true;
             await EventManager.Instance.PlayEvent(waiting[0]);
+            _playing = false;
             if (Waiting.Count > 0) return;
             GetComponentInParent<CharacterBubble>(true).HideEventBubble();
             Destroy(gameObject);
