@@ -120,7 +120,7 @@ namespace Obmelia.Tests
             Assert.True(MissionManager.IsRunning(MissionID.Takane_Fish_Bowl));
 
             var mission = (TakaneFishBowlMission)missions.GetMission(MissionID.Takane_Fish_Bowl);
-            game.Run("click Main/Canvas/Characters/Takane", "wait 8");   // she takes the ruby from the bag and sees the ghost fish
+            game.Run($"click {HeroineTests.Visit(game, CharacterID.Takane)}", "wait 8");   // she takes the ruby from the bag and sees the ghost fish
             Assert.Empty(mission.RemainingItems);
 
             var ev = (TakaneFishBowlEnd)Events._events[EventID.Mission_Takane_Fishbowl_End];

@@ -16,15 +16,14 @@ namespace Obmelia.Tests
             game.Run("wait 2");
         }
 
-        // a new game: the hotel help missions start with the next time slot and play with the one after
+        // a new game: the player goes to the hotel and through the staff room back to the lobby; entering the lobby starts the
+        // hotel help missions (HotelLobby.RefreshDaily)
         static Host.Game StartHelp()
         {
             var game = TestHost.StartPlay();
             _shown = "";
-            game.Run(Next, "wait 2");
-            Read(game, 8);
-            game.Run(Next, "wait 2");
-            Read(game, 16);
+            game.Run("click Main/Canvas/MapButton", "click Main/Canvas/MapUI/Hotel", "wait 2",
+                $"click {Spot}/Lobby/StaffRoomDoor", "wait 2", $"click {Spot}/StaffRoom/LobbyDoor", "wait 2");
             return game;
         }
 
@@ -38,10 +37,12 @@ namespace Obmelia.Tests
         public void HotelHelp_TwoHotelMiniGamesCleared_CompleteItAndPlayEndHotelHelp()
         {
             var game = StartHelp();
+            Assert.True(MissionManager.GetState(MissionID.Hotel_Help) == MissionState.Activated, State(game));
+            game.Run(Next, "wait 2");
+            Read(game, 16);
             Assert.True(MissionManager.GetState(MissionID.Hotel_Help) == MissionState.Running, State(game));
             Assert.Contains("The hotel is short of hands today", _shown);
             game.Run("click Main/Canvas/CommonUI/HUD/BottomBar/Panel/Mission", "wait 1", "click Main/Canvas/MissionUI/Panel/Tabs/Hotel_HelpTab", "wait 1", "click Main/Canvas/MissionUI/Dim", "wait 1");
-            game.Run("click Main/Canvas/MapButton", "click Main/Canvas/MapUI/Hotel", "wait 1");
 
             game.Run($"click {Spot}/Lobby/Carrier/Messy", "wait 2");
             const string carrier = "Main/Canvas/HotelMiniGames/CleanCarrier/Content";
@@ -61,12 +62,26 @@ namespace Obmelia.Tests
             Assert.Equal(gold + 2000, CostManager.Instance.GetHaveAmount(CostID.Gold));   // the reward the popup showed
         }
     
+        // the daily help plays when the player talks to the staff: a "no" to the question lets the time go on, and the staff
+        // asks again at the next talk
         [Fact]
-        public void DailyHelp_YesToTheStaffAndTheTalks_GiveTheDailyGold()
+        public void DailyHelp_TheStaffAsks_NoThenYesAndTheTalks_GiveTheDailyGold()
         {
             var game = StartHelp();
+            Assert.True(MissionManager.GetState(MissionID.Hotel_Daily_Help) == MissionState.Activated, State(game));
+            game.Run(Next, "wait 2");
+            Read(game, 16);
+            Assert.DoesNotContain("SimpleU_Panel/Text", Host.Game.Look());
+
+            game.Run($"click {Spot}/Lobby/HotelStaff", "wait 1");
+            Read(game, 12);
+            Assert.Contains("SimpleU_Panel/Text: 需要協助清掃嗎？", Host.Game.Look());
+            var time = TimeManager.Instance.CurrentTime;
+            game.Run("click Main/Canvas/SimpleU_Panel/No", "wait 1", Next, "wait 2");
+            Read(game, 8);
+            Assert.NotEqual(time, TimeManager.Instance.CurrentTime);
+            game.Run($"click {Spot}/Lobby/HotelStaff", "wait 1");
             game.Run("click Main/Canvas/SimpleU_Panel/Yes", "wait 1", "click Main/Canvas/QuestPanel/Next", "wait 1");
-            game.Run("click Main/Canvas/MapButton", "click Main/Canvas/MapUI/Hotel", "wait 1");
             int gold = CostManager.Instance.GetHaveAmount(CostID.Gold);
 
             for (int talk = 0; talk < 3; talk++)

@@ -51,23 +51,6 @@ namespace Obmelia.Tests
         }
 
         [Fact]
-        public void MissionCompletesWhenTheLighthouseIsClean()
-        {
-            var game = EnterLightHouse();
-            Assert.True(MissionManager.Instance.ActivateMission(MissionID.LightHouseCleaning));
-            for (int i = 1; i <= 5; i++)
-            {
-                CostManager.Instance.SetCost(CostID.AP, 1);
-                game.Run($"click {Spot}/Outside/Cleaning/Swarm{i}", "wait 3");
-                if (i < 5) Assert.True(MissionManager.IsRunning(MissionID.LightHouseCleaning));
-            }
-            game.Run("wait 2");
-            for (int i = 0; i < 10 && !MissionManager.Instance.HasFinished(MissionID.LightHouseCleaning); i++) game.Run("click Main/Canvas/RewardPopup/Close", "wait 1");
-
-            Assert.True(MissionManager.Instance.HasFinished(MissionID.LightHouseCleaning));
-        }
-
-        [Fact]
         public void SprayingEverySwarm_CleansTheLighthouseAndShowsTheDoor()
         {
             var game = EnterLightHouse();

@@ -68,8 +68,7 @@ namespace Obmelia.Tests
             game.PlayNight(day);
         }
 
-        // The night's events play out until the morning (Asami asleep wakes once touched enough, the scenes are read);
-        // the morning's hotel help question is declined
+        // The night's events play out until the morning (Asami asleep wakes once touched enough, the scenes are read)
         public static void PlayNight(this Game game, int day)
         {
             var time = PlayScene.TimeManager.Instance;
@@ -79,7 +78,6 @@ namespace Obmelia.Tests
                 if (events.IsEventMode && events._playingEventID == EventID.Sleeping_Normal) game.Run("click Main/Canvas/AsamiSleep/Pose1/Head", "wait 1");
                 game.ReadScenario(1);
             }
-            if (Game.Look().Contains("SimpleU_Panel/No")) game.Run("click Main/Canvas/SimpleU_Panel/No", "wait 1");
         }
 
         // Boot -> title -> New Game -> name -> play scene

@@ -23,6 +23,12 @@ namespace Obmelia.PlayScene
         // Story steps that wait for the player (items to bring) before they end
         public static readonly MissionID[] StepsWithGoal = { MissionID.Treasure_Fix_Ema };
 
+        // Missions their spot starts, not the time: the hotel lobby activates the hotel help (HotelLobby.RefreshDaily, on
+        // entering the lobby and each new day); the daily help plays when the player talks to the staff (HotelHelpStaff),
+        // whose lines its talks are (HotelDailyHelpMission.StartTalk)
+        public static readonly MissionID[] SpotMissions = { MissionID.Hotel_Help, MissionID.Hotel_Daily_Help };
+        public static readonly MissionID[] TalkMissions = { MissionID.Hotel_Daily_Help };
+
         static readonly Dictionary<MissionID, Func<MissionBase>> Classes = new()
         {
             { MissionID.Treasure_Start, () => new TreasureStart() },
@@ -142,9 +148,9 @@ namespace Obmelia.PlayScene
         {
             // missions that started in an earlier slot begin now
             foreach (var pair in Missions)
-                if (GetState(pair.Key) == MissionState.Activated && !TreasureChain.Contains(pair.Key)) PlayMission(pair.Key).Forget();
+                if (GetState(pair.Key) == MissionState.Activated && !TreasureChain.Contains(pair.Key) && !TalkMissions.Contains(pair.Key)) PlayMission(pair.Key).Forget();
             foreach (var pair in Missions)
-                if (GetState(pair.Key) == MissionState.None && pair.Value.CanSet) ActivateMission(pair.Key);
+                if (GetState(pair.Key) == MissionState.None && pair.Value.CanSet && !SpotMissions.Contains(pair.Key)) ActivateMission(pair.Key);
             for (int i = 1; i < TreasureChain.Length; i++)
                 if (GetState(TreasureChain[i]) == MissionState.None && HasFinished(TreasureChain[i - 1])) ActivateMission(TreasureChain[i]);
             var step = TreasureChain.FirstOrDefault(id => GetState(id) == MissionState.Activated);

@@ -4,9 +4,12 @@ using UnityEngine.UI;
 
 namespace Obmelia.GUI.Panel.Simple
 {
-    // A yes/no question: Q is the yes button, A the no button; each runs its click action, then its next action
+    // A yes/no question: Q is the yes button, A the no button; each runs its click action, then its next action. A question
+    // answered no stays waiting for its yes: whoever asked it can ask again (Reopen)
     public class SimpleU_Panel : MonoBehaviour
     {
+        public bool IsWaiting { get; private set; }
+
         [SerializeField] public Text _text;
         [SerializeField] public Button _qButton;
         [SerializeField] public Button _aButton;
@@ -16,8 +19,11 @@ namespace Obmelia.GUI.Panel.Simple
             if (_text != null) _text.text = text;
             Bind(_qButton, onClickQ, nextQ);
             Bind(_aButton, onClickA, nextA);
+            IsWaiting = true;
             gameObject.SetActive(true);
         }
+
+        public void Reopen() => gameObject.SetActive(true);
 
         void Bind(Button button, Action onClick, Action next)
         {
@@ -25,6 +31,7 @@ namespace Obmelia.GUI.Panel.Simple
             button.onClick.AddListener(() =>
             {
                 Close();
+                if (button == _qButton) IsWaiting = false;
                 onClick?.Invoke();
                 next?.Invoke();
             });

@@ -11,7 +11,5 @@ namespace Obmelia.PlayScene.Mission
             Cleared = cleared;
             Total = total;
         }
-
-        public bool IsCleared => Total > 0 && Cleared >= Total;
     }
 }

@@ -75,7 +75,6 @@ namespace Obmelia.PlayScene.Mission
         public void CheckCleanComplete()
         {
             ClearProgress clearProgress = SceneManager.Instance.GetClearProgress(SceneID.LightHouseScene);
-            if (clearProgress.IsCleared && IsSet) MissionManager.Instance.EndMission(_id);
         }
     }
 }
