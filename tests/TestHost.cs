@@ -68,8 +68,7 @@ namespace Obmelia.Tests
             game.PlayNight(day);
         }
 
-        // The night's events play out until the morning (Asami asleep wakes once touched enough, the scenes are read);
-        // the morning's hotel help question is declined
+        // The night's events play out until the morning (Asami asleep wakes once touched enough, the scenes are read)
         public static void PlayNight(this Game game, int day)
         {
             var time = PlayScene.TimeManager.Instance;
@@ -80,7 +79,6 @@ namespace Obmelia.Tests
                 game.ReadScenario(1);
             }
             for (int i = 0; i < 10 && time.IsGoingNextDay; i++) game.Run("wait 1"); // the morning comes in (the day change's picture)
-            if (Game.Look().Contains("SimpleU_Panel/No")) game.Run("click Main/Canvas/SimpleU_Panel/No", "wait 1");
         }
 
         // Boot -> title -> New Game -> name -> play scene
