@@ -17,10 +17,11 @@ namespace Obmelia.Tests
         static bool SfxPlayed(string clip) =>
             SoundPooler.Instance.ActiveAudioSources[SoundType.SFX].Any(s => s.clip != null && s.clip.name == clip);
 
-        // The player walks to the spot on the map when the scene has the spot (its sectors show once entered)
+        // The player walks to the spot on the map when the scene has the spot (its sectors show once entered) and sees its events through
         static void Enter(Host.Game game, SpotID spot)
         {
             if (SpotManager.Instance != null && SpotManager.Instance._spots.ContainsKey(spot)) game.Run("click Main/Canvas/MapButton", $"click Main/Canvas/MapUI/{spot}", "wait 2");
+            game.ReadEvents();
         }
 
         static BeachCleaningDTO Cleaning => DataRepositoryManager.Instance.GetBeachCleaningData();
@@ -156,8 +157,7 @@ namespace Obmelia.Tests
             Assert.False(Object.FindObjectsOfType<ShrineCleaning>(true)[0].gameObject.activeInHierarchy);
 
             // the next time of day the player remarks on the clean shrine (the chore's event)
-            NextTime(game);
-            Assert.Contains("なかなかキレイになったわね", Host.Game.Look());
+            Assert.Contains("なかなかキレイになったわね", NextTime(game));
         }
 
         [Fact]
@@ -190,11 +190,13 @@ namespace Obmelia.Tests
             Assert.True(CostManager.Instance.GetHaveAmount(CostID.Gold) > gold);
         }
 
-        // The time of day goes on; the scenes it brings are read through
-        static void NextTime(Host.Game game)
+        // The time of day goes on; the scenes it brings are read through. Returns the screens seen meanwhile
+        static string NextTime(Host.Game game)
         {
             game.Run("click Main/Canvas/TimeUI/NextTime", "wait 2");
-            for (int i = 0; i < 30 && ScenarioManager.Instance.IsPlaying; i++) game.Run("key Return", "wait 0.5");
+            string seen = "";
+            for (int i = 0; i < 30 && ScenarioManager.Instance.IsPlaying; i++) { seen += Host.Game.Look(); game.Run("key Return", "wait 0.5"); }
+            return seen + Host.Game.Look();
         }
 
         static bool Active(string path) => Host.Game.Require(path).activeInHierarchy;

@@ -99,7 +99,9 @@ namespace Obmelia.Tests
         public void ShrinePeople_TheFoxStatueLightsUp_TheFoxGirlTalksThenRestsBeforeTalkingAgain()
         {
             var game = TestHost.StartPlay();
-            game.Run("click Main/Canvas/MapButton", "click Main/Canvas/MapUI/Shrine", "wait 2", $"hover {Shrine}/MainSector/FoxStatue");
+            game.Run("click Main/Canvas/MapButton", "click Main/Canvas/MapUI/Shrine", "wait 2");
+            game.ReadEvents();
+            game.Run($"hover {Shrine}/MainSector/FoxStatue");
             var statue = Find<ShrineFoxStatue>();
             Assert.Equal(statue._highlightSprites[TimeManager.Instance.CurrentTime], statue._spriteRenderer.sprite);
             game.Run($"hover {Shrine}/MainSector/Ema/EmptyEma");
