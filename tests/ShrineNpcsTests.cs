@@ -15,41 +15,31 @@ namespace Obmelia.Tests
         static T Find<T>() where T : Component => UnityEngine.Object.FindObjectsOfType<T>(true).First();
 
         [Fact]
-        public void ShrineMainSector_EnterJumpsThereAndShowsTheTownWayExitHidesIt()
+        public void ShrineSectors_TheWalkEntersAndLeavesThem_TheBackyardsObjectsWorkOnlyWhileInside()
         {
             var game = TestHost.StartPlay();
             var main = Find<ShrineMainSector>();
-            main.Enter().Forget();
-            game.Run("wait 1");
+            var yard = Find<ShrineBackyard>();
+            game.Run("click Main/Canvas/MapButton", "click Main/Canvas/MapUI/Shrine", "wait 2");
+            game.ReadEvents();
             Assert.True(main.gameObject.activeSelf);
             Assert.True(main._townMovePoint.gameObject.activeSelf && main._townMovePoint.Interactable);
             Assert.Equal(main.transform.position, main.ShrineController.JumpController.Position);
             Assert.True(InTheBackground.Instance._fireFlyParent.gameObject.activeSelf);
+            Assert.True(yard._spotObjects.All(o => !o.Interactable));
 
-            main.Exit().Forget();
-            game.Run("wait 1");
+            game.Run($"click {Shrine}/MainSector/BackyardMovePoint", "wait 8");
             Assert.False(main.gameObject.activeSelf);
             Assert.False(main._townMovePoint.gameObject.activeSelf);
             Assert.Equal(2, main.ShrineController.JumpController.JumpCount);
-        }
-
-        [Fact]
-        public void ShrineBackyard_EntersOnceAndItsObjectsWorkOnlyWhileInside()
-        {
-            var game = TestHost.StartPlay();
-            var yard = Find<ShrineBackyard>();
-            Assert.True(yard.CanEnter());
-            yard.Enter().Forget();
-            game.Run("wait 8");
             Assert.Equal(ShrineState.Active, yard.State);
-            Assert.False(yard.CanEnter());
             Assert.True(yard._spotObjects.All(o => o.Interactable));
-            Assert.False(yard.Enter().GetAwaiter().GetResult());
+            Assert.False(yard.CanEnter());   // in it already
 
-            yard.Exit().Forget();
-            game.Run("wait 8");
+            game.Run($"click {Shrine}/Backyard/MainSectorMovePoint", "wait 8");
             Assert.Equal(ShrineState.Inactive, yard.State);
             Assert.True(yard._spotObjects.All(o => !o.Interactable));
+            Assert.True(main.gameObject.activeSelf && main._townMovePoint.gameObject.activeSelf);
         }
 
         [Fact]

@@ -42,12 +42,15 @@ namespace Obmelia.Tests
             game.Run($"wait {settle}");
         }
 
-        // The events the moment started (a spot's on entering) play out: their lines are read until the last is complete
+        // The events the moment started (a spot's on entering) play out: their lines are read until none has played for a while
         public static void ReadEvents(this Game game)
         {
-            var events = PlayScene.EventManager.Instance;
-            bool Busy() => ScenarioManager.Instance.IsPlaying || events._concreteEvents.TryGetValue(events._playingEventID, out var ev) && ev.State != EventState.Complete;
-            for (int i = 0; i < 30 && Busy(); i++) game.ReadScenario(1);
+            bool Busy() => PlayScene.EventManager.Instance.IsEventMode || ScenarioManager.Instance.IsPlaying;
+            for (int i = 0; i < 30; i++)
+            {
+                if (!Busy()) { game.Run("wait 6"); if (!Busy()) break; }
+                game.ReadScenario(1);
+            }
         }
 
         // The bag holds this many of the item

@@ -17,6 +17,9 @@ namespace Obmelia.PlayScene.Shrine
     {
         public override IReadOnlyDictionary<int, Sector> Sectors => _sectors.ToDictionary(pair => (int)pair.Key, pair => (Sector)pair.Value);
 
+        // Enter only shows the current sector (Show) and Exit keeps it: the sectors' own Enter/Exit run by the player's walk
+        public override bool EntersSectors => true;
+
         // Where the player stands in the shrine; sectors move it when the player walks.
         [SerializeField] public GameObject DefaultIndicator;
         [SerializeField] public ClosableUI _uiShrineCleaning;

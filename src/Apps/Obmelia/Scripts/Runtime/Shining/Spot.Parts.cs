@@ -78,7 +78,7 @@ namespace Obmelia.PlayScene
         {
             if (!await Enter()) return;
             var sector = GetSector(CurrentSector);
-            if (sector != null && !sector.gameObject.activeSelf)
+            if (sector != null && (EntersSectors || !sector.gameObject.activeSelf))
             {
                 await sector.Enter();
                 // sectors whose Enter only starts their parts (the beach's) are shown here
@@ -89,7 +89,18 @@ namespace Obmelia.PlayScene
                 if (pair.Key != CurrentSector && pair.Value.gameObject.activeSelf) pair.Value.Hide();
         }
 
-        public void OnSpotExit() => Exit().Forget();
+        public void OnSpotExit() => ExitCurrentSector().Forget();
+
+        // Leaving the spot (or its sector: SpotManager.MoveSector leaves and enters the spot) leaves the sector the player stood in
+        public async UniTask ExitCurrentSector()
+        {
+            var sector = GetSector(CurrentSector);
+            if (await Exit() && EntersSectors && sector != null) await sector.Exit();
+        }
+
+        // A spot whose Enter only shows its current sector and whose Exit keeps it (the shrine's) has its sectors entered
+        // and left by the player's walk; the other spots enter their sectors themselves or leave them hidden until entered
+        public virtual bool EntersSectors => false;
 
         public void SetSpotVisualActive(bool isActive)
         {
