@@ -65,10 +65,11 @@ namespace Obmelia.PlayScene
 
         public class AccessState
         {
-            // one beach area more opens per cleared beach mission
+            // the beach's access level (BeachMainSector shows the bikini girls up to it); nothing in the first commit
+            // raises it, so a refresh keeps it (README)
             public int AccessLevel;
 
-            public void RefreshAccessLevel() => AccessLevel = Repo._missionRepository.data.Values.Count(m => m._isCleared);
+            public void RefreshAccessLevel() { }
         }
 
         public class ProjectorState
