@@ -64,6 +64,11 @@ namespace Obmelia.Tests
 
             game.Run("click Main/Canvas/BeachFishingResult/Panel/Card/Close", "wait 1");
             Assert.False(Host.Game.Require("Main/Canvas/BeachFishingResult/Panel").activeSelf);
+
+            // up from the chair the water throws nothing
+            game.Run(Exit, "wait 1", Water, "wait 2");
+            Assert.Equal(BaitState.NONE, Beach.State);
+            Assert.Equal(vitality - Fishing.NeedVitality, CostManager.Instance.GetHaveAmount(CostID.Vitality));
         }
 
         [Fact]
@@ -143,6 +148,10 @@ namespace Obmelia.Tests
             Assert.True(SceneManager.GetSceneByName(FishingTutorial.SceneName).isLoaded);
             ReadTutorial(game);
             Assert.Equal((int)SectorID.SideA, SpotManager.Instance.CurrentSector);
+
+            // home and back to the beach: the fishing sector the player left is entered again, with its tutorial
+            game.Run("click Main/Canvas/MapButton", "click Main/Canvas/MapUI/Home", "wait 2", "click Main/Canvas/MapButton", "click Main/Canvas/MapUI/Beach", "wait 2");
+            Assert.True(SceneManager.GetSceneByName(FishingTutorial.SceneName).isLoaded);
         }
 
         [Fact]

@@ -91,11 +91,14 @@ namespace Obmelia.PlayScene
 
         public void OnSpotExit() => ExitCurrentSector().Forget();
 
-        // Leaving the spot (or its sector: SpotManager.MoveSector leaves and enters the spot) leaves the sector the player stood in
+        // Leaving the spot (or its sector: SpotManager.MoveSector leaves and enters the spot) leaves the sector the player stood in:
+        // one the spot's Exit kept shown (the shrine's, the beach's) is left and hidden, so coming back enters it again
         public async UniTask ExitCurrentSector()
         {
             var sector = GetSector(CurrentSector);
-            if (await Exit() && EntersSectors && sector != null) await sector.Exit();
+            if (!await Exit() || sector == null || !sector.gameObject.activeSelf) return;
+            await sector.Exit();
+            if (sector.gameObject.activeSelf) sector.Hide();
         }
 
         // A spot whose Enter only shows its current sector and whose Exit keeps it (the shrine's) has its sectors entered

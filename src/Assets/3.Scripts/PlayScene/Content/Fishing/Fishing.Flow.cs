@@ -160,8 +160,10 @@ namespace Obmelia.PlayScene.Content.Fishing
             if (fish.State == FishState.Caught) Destroy(fish.gameObject);
         }
 
+        // the water answers while the fishing plays (ContentBase.IsEnd: PlayContent clears it, EndContent sets it)
         public void OnClickWater()
         {
+            if (IsEnd) return;
             switch (_state)
             {
                 case BaitState.NONE: ThrowBait(); break;
