@@ -69,6 +69,15 @@ namespace Obmelia.Tests
             game.Run("click Main/Canvas/CommonUI/HUD/BottomBar/Panel/Skill", "click Main/Canvas/SkillUI/Tabs/Player",
                 "click Main/Canvas/SkillUI/Trees/Player/Runner1", "click Main/Canvas/SkillUI/Info/Learn");
             Assert.Contains("Main/Canvas/CommonUI/HUD/Cost/Gold: 50", Host.Game.Look());
+
+            // skills that raise the limits: the HUD's max AP and max vitality follow
+            Costs.SetCost(CostID.Gold, 380);
+            int maxVitality = Costs.GetMaxAmount(CostID.Vitality);
+            game.Run("click Main/Canvas/SkillUI/Trees/Player/Bedding1", "click Main/Canvas/SkillUI/Info/Learn",
+                "click Main/Canvas/SkillUI/Trees/Player/HealthyBody", "click Main/Canvas/SkillUI/Info/Learn");
+            hud = Host.Game.Look();
+            Assert.Contains($"Main/Canvas/CommonUI/HUD/Cost/MaxVitality: {maxVitality + PlayScene.Skill.Bedding1.IncreaseVitalityAmount}", hud);
+            Assert.Contains($"Main/Canvas/CommonUI/HUD/Cost/MaxAP: {3 + PlayScene.Skill.HealthyBody.IncreaseMaxAPAmount}", hud);
         }
 
         [Fact]

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System;
 
 namespace Obmelia.PlayScene
@@ -33,6 +34,18 @@ namespace Obmelia.PlayScene
         public static CostManager I => Instance;
 
         public bool CanUseCost(CostID costID, int amount) => _concreteCosts.TryGetValue(costID, out var cost) && cost.HaveAmount >= amount;
+
+        // The max of a cost changed (CostBase.IncreaseLimit: a skill or buff); the HUD shows the new max (CommonUIManager.UpdateMaxApCost/UpdateMaxHpCost)
+        public readonly Dictionary<CostID, Observable<CostAmountModifyData>> _onCostLimitModified = new();
+
+        public IObservable<CostAmountModifyData> OnCostLimitModified(CostID costID) =>
+            _onCostLimitModified.TryGetValue(costID, out var subject) ? subject : _onCostLimitModified[costID] = new Observable<CostAmountModifyData>();
+
+        public void NotifyLimitModified(CostID costID, int prevMax, int max)
+        {
+            if (prevMax != max && _onCostLimitModified.TryGetValue(costID, out var subject))
+                subject.Value = new CostAmountModifyData(prevMax, max) { Type = costID };
+        }
 
         // Tells the observers of a cost when a time or day process changed it
         public void NotifyModified(CostID costID)

@@ -42,8 +42,10 @@ namespace Obmelia.PlayScene.Cost
             public bool IncreaseLimit(int amount)
             {
                 if (Limit + amount < 0) return false;
+                int prevMax = _owner.MaxAmount;
                 Limit += amount;
                 if (Amount > _owner.MaxAmount) Do(_owner.MaxAmount - Amount);
+                CostManager.Instance?.NotifyLimitModified(_id, prevMax, _owner.MaxAmount);
                 return true;
             }
         }

@@ -42,6 +42,8 @@ namespace Obmelia.PlayScene
             Subscribe(CostID.AP, UpdateApCost);
             Subscribe(CostID.Vitality, UpdateHpCost);
             Subscribe(CostID.Gold, UpdateGoldCost);
+            CostManager.Instance.OnCostLimitModified(CostID.AP).Subscribe(new Observer<CostAmountModifyData> { _name = nameof(CommonUIManager), _action = UpdateMaxApCost });
+            CostManager.Instance.OnCostLimitModified(CostID.Vitality).Subscribe(new Observer<CostAmountModifyData> { _name = nameof(CommonUIManager), _action = UpdateMaxHpCost });
 
             void Subscribe(CostID costID, Action<CostAmountModifyData> action)
                 => CostManager.Instance.OnCostAmountModified(costID).Subscribe(new Observer<CostAmountModifyData> { _name = nameof(CommonUIManager), _action = action });
