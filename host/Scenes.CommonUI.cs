@@ -68,6 +68,7 @@ namespace Obmelia.Host
         // The play camera follows with ProCamera2D; the wheel zooms it, the cursor sets its pan limits
         static void CameraRig(GameObject camera)
         {
+            camera.GetComponent<Camera>().orthographicSize = 7f;   // the home's view, where play starts (Home.cs:191): the zoom starts from it
             camera.AddComponent<ProCamera2D>();
             camera.AddComponent<ProCamera2DNumericBoundaries>().UseNumericBoundaries = false;
             var zoom = camera.AddComponent<ZoomableObject>();

@@ -267,10 +267,13 @@ namespace Obmelia.Tests
             // the look line: [camera] size S at (X, Y)
             float[] Seen() => System.Text.RegularExpressions.Regex.Match(Game.Look(), @"\[camera\] size ([-\d.]+) at \(([-\d.]+), ").Groups
                 .Cast<System.Text.RegularExpressions.Group>().Skip(1).Select(g => float.Parse(g.Value, System.Globalization.CultureInfo.InvariantCulture)).ToArray();
-            Scroll(1, 4);
-            Assert.InRange(Seen()[0], 2.5f, 4.9f);
+            Assert.Equal(7f, Seen()[0]);   // the home's view
+            Scroll(1, 1);
+            Assert.InRange(Seen()[0], 6f, 7f);   // a notch in goes on from that size
+            Scroll(1, 3);
+            Assert.InRange(Seen()[0], 3.5f, 6.9f);
             Scroll(-1, 8);
-            Assert.InRange(Seen()[0], 5.1f, 7.5f);
+            Assert.InRange(Seen()[0], 7.1f, 10.5f);
 
             var x = Seen()[1];
             var focus = new GameObject("Focus").transform;
