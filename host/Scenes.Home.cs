@@ -86,6 +86,7 @@ namespace Obmelia.Host
             room._fadeSkeletonAnimations = new List<Spine.Unity.SkeletonAnimation>();
             room._fadeRenderers = new List<SpriteRenderer>();
             room._bathRoomMovePoint = Door(room.transform, "BathRoomDoor", RoomID.BathRoom);
+            room._townMovePoint = Add<MovePoint>(room.transform, "TownDoor");   // the home's way to town: the town map opens
             room._2ndFloorMovePoint = Door(room.transform, "Stairs", RoomID.AsamiRoom);
             var lamp = Add<TimelyRefresh>(room._2ndFloorMovePoint.transform, "Lamp");
             (lamp._spriteRenderer, lamp._timeSprites, _) = PartSprites(lamp);

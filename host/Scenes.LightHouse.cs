@@ -76,7 +76,6 @@ namespace Obmelia.Host
             foreach (var name in new[] { "Glow1", "Glow2", "Sea", "Sky", "Rocks", "Beam" })
                 outside._fadeRenderers.Add(Add<SpriteRenderer>(outside.transform, name));
             outside._townMovePoint = Add<MovePoint>(outside.transform, "TownMovePoint");
-            outside._townMovePoint._targetSpot = SpotID.Home;
             outside._backyardMovePoint = SectorMovePoint(outside.transform, "BackyardMovePoint", SpotID.LightHouse, SectorID.Backyard);
 
             var cleaning = outside._cleaning = Add<LightHouseCleaning>(outside.transform, "Cleaning");

@@ -10,7 +10,7 @@ using UnityEngine.UI;
 namespace Obmelia.Host
 {
     // The spots of the play scene (the home and its rooms), the spot title with its sector buttons,
-    // and the town map window with a marker per spot (opened by Canvas/MapButton).
+    // and the town map window with a marker per spot (opened by a spot's way to town: the living room's TownDoor, a town arrow).
     public static partial class Scenes
     {
         static partial void BuildMap(PlayParts parts)
@@ -27,9 +27,6 @@ namespace Obmelia.Host
 
             var mapUIManager = Add<MapUIManager>(parts.Root.transform, "MapUIManager");
             mapUIManager._mapUI = MapUI(parts.Canvas, mapUIManager);
-            var mapButton = Add<Button>(parts.Canvas, "MapButton");
-            Label(mapButton.transform, "Label", "Map");
-            mapButton.onClick.AddListener(() => MapUIManager.Instance.ShowMapUI());
 
             // moves between spots wait for open popups (the common UI may have built the popup manager already)
             if (parts.Root.GetComponentInChildren<PopupManager>(true) == null) Add<PopupManager>(parts.Root.transform, "PopupManager");

@@ -29,7 +29,7 @@ namespace Obmelia.Tests
         // The player's way to the fishing sector: map, Beach, the sector button, the tutorial paged through (it plays on each visit)
         static void GoToFishingSector(Host.Game game, bool readTutorial = true)
         {
-            game.Run("click Main/Canvas/MapButton", "click Main/Canvas/MapUI/Beach", "wait 1", "click Main/Canvas/SpotUI/Sector1", "wait 2");
+            game.Run(TestHost.TownMap, "click Main/Canvas/MapUI/Beach", "wait 1", "click Main/Canvas/SpotUI/Sector1", "wait 2");
             if (readTutorial) ReadTutorial(game);
         }
 
@@ -150,7 +150,7 @@ namespace Obmelia.Tests
             Assert.Equal((int)SectorID.SideA, SpotManager.Instance.CurrentSector);
 
             // home and back to the beach: the fishing sector the player left is entered again, with its tutorial
-            game.Run("click Main/Canvas/MapButton", "click Main/Canvas/MapUI/Home", "wait 2", "click Main/Canvas/MapButton", "click Main/Canvas/MapUI/Beach", "wait 2");
+            game.Run(TestHost.TownMap, "click Main/Canvas/MapUI/Home", "wait 2", TestHost.TownMap, "click Main/Canvas/MapUI/Beach", "wait 2");
             Assert.True(SceneManager.GetSceneByName(FishingTutorial.SceneName).isLoaded);
         }
 

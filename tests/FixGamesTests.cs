@@ -22,7 +22,7 @@ namespace Obmelia.Tests
         static Host.Game StartElevatorRepair()
         {
             var game = TestHost.StartPlay();
-            game.Run("click Main/Canvas/MapButton", "click Main/Canvas/MapUI/Hotel", "wait 1",
+            game.Run(TestHost.TownMap, "click Main/Canvas/MapUI/Hotel", "wait 1",
                 "click Main/Spots/Hotel/Lobby/StreetElevator/Broken", "wait 2");
             return game;
         }
@@ -68,7 +68,7 @@ namespace Obmelia.Tests
         static Host.Game StartLaptopRepair()
         {
             var game = TestHost.StartPlay();
-            game.Run("click Main/Canvas/MapButton", "click Main/Canvas/MapUI/Home", "wait 1",
+            game.Run(TestHost.TownMap, "click Main/Canvas/MapUI/Home", "wait 1",
                 "click Main/Spots/Home/AsamiRoom/Laptop/DirtyLaptop", "wait 5");
             return game;
         }
@@ -109,7 +109,7 @@ namespace Obmelia.Tests
         public void WateringPot_OverflowingStopsByItselfAndFails()
         {
             var game = TestHost.StartPlay();
-            game.Run("click Main/Canvas/MapButton", "click Main/Canvas/MapUI/Home", "wait 1", "click Main/Spots/Home/MiniMap/SecondFloor", "wait 1",
+            game.Run(TestHost.TownMap, "click Main/Canvas/MapUI/Home", "wait 1", "click Main/Spots/Home/MiniMap/SecondFloor", "wait 1",
                 "click Main/Spots/Home/SecondFloor/LittlePot", "wait 2", $"click {Games}/WateringPot/Content/Kettle", "wait 3");
 
             var pot = (WateringPot)MiniGameManager.Instance._miniGames[MiniGameID.TakaneRoom_WateringPot];

@@ -25,7 +25,7 @@ namespace Obmelia.Tests
         public void Schedule_EachHeroineAsleepAtStart_ThenInTheRoomOfHerPatternEachSlot()
         {
             var game = TestHost.StartPlay();
-            game.Run("click Main/Canvas/MapButton", "click Main/Canvas/MapUI/Home", "wait 1");
+            game.Run(TestHost.TownMap, "click Main/Canvas/MapUI/Home", "wait 1");
             Assert.Equal("Main/Spots/Home/AsamiRoom/In/Asami/SleepBody", FigureOf(Host.Game.Look(), CharacterID.Asami));
             Assert.IsType<SleepMioBody>(CharacterManager.Instance._characters[CharacterID.Mio].CharacterBody);
             Assert.IsType<SleepTakaneBody>(TakaneCharacter.CharacterBody);
@@ -51,7 +51,7 @@ namespace Obmelia.Tests
         {
             var path = Host.Game.PathOf(CharacterManager.Instance._characters[id].gameObject);
             var at = path.Split('/');
-            game.Run("click Main/Canvas/MapButton", $"click Main/Canvas/MapUI/{at[2]}", "wait 2");
+            game.Run(TestHost.TownMap, $"click Main/Canvas/MapUI/{at[2]}", "wait 2");
             if (at[2] == "Home") game.Run($"click Main/Spots/Home/MiniMap/{at[3]}", "wait 2");
             return path;
         }
@@ -191,7 +191,7 @@ namespace Obmelia.Tests
             game.Run("click Main/Canvas/GiftUI/Close", "wait 1");
 
             CostManager.Instance.SetCost(CostID.Gold, 1000);
-            game.Run("click Main/Canvas/MapButton", "click Main/Canvas/MapUI/ConvenienceStore", "wait 1", "click Main/Spots/ConvenienceStore/MainSector/Counter",
+            game.Run(TestHost.TownMap, "click Main/Canvas/MapUI/ConvenienceStore", "wait 1", "click Main/Spots/ConvenienceStore/MainSector/Counter",
                 "wait 1", "click Main/Canvas/Shops/ConvenienceStore/Tabs/Gift", "wait 1", "click Main/Canvas/Shops/ConvenienceStore/Pages/Gift/List/TeddyBear",
                 "click Main/Canvas/Shops/ConvenienceStore/Pages/Gift/Counter/Plus", "click Main/Canvas/Shops/ConvenienceStore/Pages/Gift/Counter/Buy",
                 "click Main/Canvas/Shops/ConvenienceStore/Back", "wait 1");

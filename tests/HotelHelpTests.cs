@@ -22,7 +22,7 @@ namespace Obmelia.Tests
         {
             var game = TestHost.StartPlay();
             _shown = "";
-            game.Run("click Main/Canvas/MapButton", "click Main/Canvas/MapUI/Hotel", "wait 2",
+            game.Run(TestHost.TownMap, "click Main/Canvas/MapUI/Hotel", "wait 2",
                 $"click {Spot}/Lobby/StaffRoomDoor", "wait 2", $"click {Spot}/StaffRoom/LobbyDoor", "wait 2");
             return game;
         }
@@ -99,7 +99,7 @@ namespace Obmelia.Tests
         public void Staff_WithNoHelpTalkWaiting_OnlySaysTheyAreBusy()
         {
             var game = TestHost.StartPlay();
-            game.Run("click Main/Canvas/MapButton", "click Main/Canvas/MapUI/Hotel", "wait 1");
+            game.Run(TestHost.TownMap, "click Main/Canvas/MapUI/Hotel", "wait 1");
             var screen = game.Run($"click {Spot}/Lobby/HotelStaff", "look");
 
             Assert.Contains(LocalizeManager.LocalizeText("HotelStaff.Busy"), screen);

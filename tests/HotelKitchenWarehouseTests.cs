@@ -18,7 +18,7 @@ namespace Obmelia.Tests
 
         static Host.Game RideTo(Host.Game game, string floor, float wait = 3)
         {
-            game.Run("click Main/Canvas/MapButton", "click Main/Canvas/MapUI/Hotel", "wait 1",
+            game.Run(TestHost.TownMap, "click Main/Canvas/MapUI/Hotel", "wait 1",
                 $"click {Spot}/Lobby/ElevatorDoor", "wait 2", $"click {Elevator}/{floor}", $"wait {wait}");
             return game;
         }
@@ -97,7 +97,7 @@ namespace Obmelia.Tests
         public void CoffeeMachine_EmptyInTheEveningIsRefilledWithCapsules()
         {
             var game = StartEvening();
-            game.Run("click Main/Canvas/MapButton", "click Main/Canvas/MapUI/Hotel", "wait 1", $"click {Spot}/Lobby/StaffRoomDoor", "wait 2");
+            game.Run(TestHost.TownMap, "click Main/Canvas/MapUI/Hotel", "wait 1", $"click {Spot}/Lobby/StaffRoomDoor", "wait 2");
             Assert.True(Hotel.GetComponentInChildren<EmptyCoffeeMachine>(true).gameObject.activeInHierarchy);
 
             const string capsules = Games + "/RefillCoffeeCapsule/Content";

@@ -18,7 +18,7 @@ namespace Obmelia.Tests
         static Host.Game EnterHotel()
         {
             var game = TestHost.StartPlay();
-            game.Run("click Main/Canvas/MapButton", "click Main/Canvas/MapUI/Hotel", "wait 1");
+            game.Run(TestHost.TownMap, "click Main/Canvas/MapUI/Hotel", "wait 1");
             return game;
         }
 

@@ -14,7 +14,7 @@ namespace Obmelia.Tests
         const string StoreSector = "Main/Spots/ConvenienceStore/MainSector";
 
         // As a player: the map, the store marker, then the object in the store
-        static string[] AtStore(string obj) => new[] { "click Main/Canvas/MapButton", "click Main/Canvas/MapUI/ConvenienceStore", "wait 1", $"click {StoreSector}/{obj}" };
+        static string[] AtStore(string obj) => new[] { TestHost.TownMap, "click Main/Canvas/MapUI/ConvenienceStore", "wait 1", $"click {StoreSector}/{obj}" };
 
         static Host.Game Play(int gold = 0, int ap = 3, int vitality = 30)
         {

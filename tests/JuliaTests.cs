@@ -31,7 +31,7 @@ namespace Obmelia.Tests
         {
             Singleton<GameManager>._instance = null;
             var game = TestHost.StartPlay();
-            game.Run("click Main/Canvas/MapButton", "click Main/Canvas/MapUI/Beach", "wait 2");
+            game.Run(TestHost.TownMap, "click Main/Canvas/MapUI/Beach", "wait 2");
             _talkDraw.RemoveAll(entry => entry.index != talk);
             return game;
         }

@@ -16,7 +16,7 @@ namespace Obmelia.Tests
         static Host.Game EnterKitchen()
         {
             var game = TestHost.StartPlay();
-            game.Run("click Main/Canvas/MapButton", "click Main/Canvas/MapUI/Home", "wait 1", "click Main/Spots/Home/MiniMap/Kitchen", "wait 1");
+            game.Run(TestHost.TownMap, "click Main/Canvas/MapUI/Home", "wait 1", "click Main/Spots/Home/MiniMap/Kitchen", "wait 1");
             return game;
         }
 
@@ -89,7 +89,7 @@ namespace Obmelia.Tests
         public void SortHotelRefrigerator_WrongKindGoesBack_OnePairSortedIsNotYetAClear()
         {
             var game = TestHost.StartPlay();
-            game.Run("click Main/Canvas/MapButton", "click Main/Canvas/MapUI/Hotel", "wait 1", "click Main/Spots/Hotel/Lobby/ElevatorDoor", "wait 2",
+            game.Run(TestHost.TownMap, "click Main/Canvas/MapUI/Hotel", "wait 1", "click Main/Spots/Hotel/Lobby/ElevatorDoor", "wait 2",
                 "click Main/Canvas/HotelElevator/Content/Kitchen", "wait 3", "click Main/Spots/Hotel/Kitchen/Refrigerator/Opened", "wait 2");
             Assert.Equal(MiniGameID.Alcohol, Playing);
             const string shelf = Games + "/SortHotelRefrigerator/Content/Shelf";
@@ -108,7 +108,7 @@ namespace Obmelia.Tests
         public void SetPoolEnvironment_GaugeStopsAtZero_AReachedValueLocksItsButtons()
         {
             var game = TestHost.StartPlay();
-            game.Run("click Main/Canvas/MapButton", "click Main/Canvas/MapUI/Home", "wait 1", "click Main/Spots/Home/MiniMap/Toilet", "wait 3",
+            game.Run(TestHost.TownMap, "click Main/Canvas/MapUI/Home", "wait 1", "click Main/Spots/Home/MiniMap/Toilet", "wait 3",
                 "click Main/Spots/Home/Toilet/PoolMachine", "wait 1", "click Main/Canvas/CommonUI/DialogueUI", "wait 2");
             Assert.Equal(MiniGameID.SetPoolEnvironment, Playing);
             var pool = Game<SetPoolEnvironment>(MiniGameID.SetPoolEnvironment);

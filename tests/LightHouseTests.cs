@@ -12,7 +12,7 @@ namespace Obmelia.Tests
         static Host.Game EnterLightHouse()
         {
             var game = TestHost.StartPlay();
-            game.Run("click Main/Canvas/MapButton", "click Main/Canvas/MapUI/LightHouse", "wait 2");
+            game.Run(TestHost.TownMap, "click Main/Canvas/MapUI/LightHouse", "wait 2");
             return game;
         }
 
@@ -33,7 +33,7 @@ namespace Obmelia.Tests
         public void MapMarker_CrobsBubbleStaysHidden_NothingGivesHimATurn()
         {
             var game = TestHost.StartPlay();
-            game.Run("click Main/Canvas/MapButton", "wait 1");
+            game.Run(TestHost.TownMap, "wait 1");
 
             var marker = (LightHouseMapSpot)MapUIManager.Instance._spotMarkers[SpotID.LightHouse];
             Assert.False(marker._crobBubble.gameObject.activeSelf);

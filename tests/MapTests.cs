@@ -28,15 +28,15 @@ namespace Obmelia.Tests
             SpotID entered = SpotID.None;
             SpotManager.Instance._onSpotEnter.Subscribe(id => entered = id);
 
-            game.Run("click Main/Canvas/MapButton");
+            game.Run(TestHost.TownMap);
             Assert.True(MapWindow.activeSelf);
             game.Run($"click {MapUI}/Home", "wait 1");
             Assert.Equal(SpotID.None, entered);
             Assert.False(MapWindow.activeSelf);
             Assert.Equal(SpotID.Home, SpotManager.Instance.CurrentSpot);
-            Assert.True(Home._rooms[RoomID.AsamiRoom].gameObject.activeInHierarchy);
+            Assert.True(Home._rooms[RoomID.LivingRoom].gameObject.activeInHierarchy);
 
-            game.Run("click Main/Canvas/MapButton", $"click {MapUI}/Hotel", "wait 2");
+            game.Run(TestHost.TownMap, $"click {MapUI}/Hotel", "wait 2");
             Assert.Equal(SpotID.Hotel, entered);
             Assert.Equal(new[] { SpotID.Hotel }, Shown);
             Assert.DoesNotContain("Main/Spots/Home/", Game.Look());
@@ -50,7 +50,7 @@ namespace Obmelia.Tests
             PlayerPrefs.SetInt(Obmelia.PlayScene.Beach.FishingSector.PlayerPrefsKey.FishingTutorial, 1);
             foreach (var spot in new[] { SpotID.ConvenienceStore, SpotID.Beach, SpotID.Shrine })
             {
-                game.Run("click Main/Canvas/MapButton", $"click {MapUI}/{spot}", "wait 3");
+                game.Run(TestHost.TownMap, $"click {MapUI}/{spot}", "wait 3");
                 game.ReadScenario();
                 var arrow = SpotManager.Instance._spots[spot].GetComponentsInChildren<MovePoint>().Single(point => point.name == "TownMovePoint");
                 game.Run($"click {Game.PathOf(arrow.gameObject)}", "wait 1");
@@ -202,7 +202,7 @@ namespace Obmelia.Tests
         public void Map_EntersTheStoreAndLeavesItForHome()
         {
             var game = TestHost.StartPlay();
-            game.Run("click Main/Canvas/MapButton", $"click {MapUI}/ConvenienceStore", "wait 1");
+            game.Run(TestHost.TownMap, $"click {MapUI}/ConvenienceStore", "wait 1");
 
             Assert.Equal(SpotID.ConvenienceStore, SpotManager.Instance.CurrentSpot);
             Assert.True(Store.gameObject.activeSelf);
@@ -212,7 +212,7 @@ namespace Obmelia.Tests
             Assert.All(SpotUIManager.Instance._sectorButtons, button => Assert.False(button.gameObject.activeSelf));
             Assert.True(DataRepositoryManager.Instance.GetSpotData(SpotID.ConvenienceStore).Visited);
 
-            game.Run("click Main/Canvas/MapButton", $"click {MapUI}/Home", "wait 1");
+            game.Run(TestHost.TownMap, $"click {MapUI}/Home", "wait 1");
             Assert.Equal(SpotID.Home, SpotManager.Instance.CurrentSpot);
             Assert.False(Store.gameObject.activeSelf);
         }
@@ -222,7 +222,7 @@ namespace Obmelia.Tests
         {
             var game = TestHost.StartPlay();
             TimeManager.Instance.CurrentTime = TimeID.Night;
-            game.Run("click Main/Canvas/MapButton", $"click {MapUI}/ConvenienceStore", "wait 1");
+            game.Run(TestHost.TownMap, $"click {MapUI}/ConvenienceStore", "wait 1");
 
             Assert.NotEqual(SpotID.ConvenienceStore, SpotManager.Instance.CurrentSpot);
             Assert.False(Store.gameObject.activeSelf);
@@ -267,7 +267,7 @@ namespace Obmelia.Tests
         static Host.Game EnterBeach()
         {
             var game = TestHost.StartPlay();
-            game.Run("click Main/Canvas/MapButton", $"click {MapUI}/Beach", "wait 1");
+            game.Run(TestHost.TownMap, $"click {MapUI}/Beach", "wait 1");
             return game;
         }
 

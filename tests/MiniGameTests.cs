@@ -15,7 +15,7 @@ namespace Obmelia.Tests
         static Host.Game EnterHome(string room)
         {
             var game = TestHost.StartPlay();
-            game.Run("click Main/Canvas/MapButton", "click Main/Canvas/MapUI/Home", "wait 1", $"click {Rooms}/MiniMap/{room}", "wait 1");
+            game.Run(TestHost.TownMap, "click Main/Canvas/MapUI/Home", "wait 1", $"click {Rooms}/MiniMap/{room}", "wait 1");
             return game;
         }
 

@@ -20,7 +20,7 @@ namespace Obmelia.Tests
         // The player walks to the spot on the map when the scene has the spot (its sectors show once entered) and sees its events through
         static void Enter(Host.Game game, SpotID spot)
         {
-            if (SpotManager.Instance != null && SpotManager.Instance._spots.ContainsKey(spot)) game.Run("click Main/Canvas/MapButton", $"click Main/Canvas/MapUI/{spot}", "wait 2");
+            if (SpotManager.Instance != null && SpotManager.Instance._spots.ContainsKey(spot)) game.Run(TestHost.TownMap, $"click Main/Canvas/MapUI/{spot}", "wait 2");
             game.ReadEvents();
         }
 
@@ -86,7 +86,7 @@ namespace Obmelia.Tests
         public void BeachPeople_TheFishingOldManSaysHisLine_TheMisterWithoutABeachMissionIgnoresTheClick()
         {
             var game = TestHost.StartPlay();
-            game.Run("click Main/Canvas/MapButton", "click Main/Canvas/MapUI/Beach", "wait 2");
+            game.Run(TestHost.TownMap, "click Main/Canvas/MapUI/Beach", "wait 2");
             game.Run("click Main/Spots/Beach/MainSector/Mister", "wait 1");
             Assert.False(Active("Main/Spots/Beach/MainSector/Mister/Bubble"));
             Assert.Empty(GameManager.Instance.Play.MissionTransitioner.BeachMission.ClearedSunscreen);
@@ -105,7 +105,7 @@ namespace Obmelia.Tests
         {
             var game = TestHost.StartPlay();
             const string hotel = "Main/Spots/Hotel";
-            game.Run("click Main/Canvas/MapButton", "click Main/Canvas/MapUI/Hotel", "wait 2", $"hover {hotel}/Lobby/FrontMan", $"click {hotel}/Lobby/FrontMan", "wait 1");
+            game.Run(TestHost.TownMap, "click Main/Canvas/MapUI/Hotel", "wait 2", $"hover {hotel}/Lobby/FrontMan", $"click {hotel}/Lobby/FrontMan", "wait 1");
             Assert.False(Active($"{hotel}/Lobby/FrontMan/Bubble"));
             Assert.False(PopupManager.Instance.IsOpened);
 
@@ -122,7 +122,7 @@ namespace Obmelia.Tests
         {
             var game = TestHost.StartPlay();
             const string yard = "Main/Spots/LightHouse/Backyard";
-            game.Run("click Main/Canvas/MapButton", "click Main/Canvas/MapUI/LightHouse", "wait 2", "click Main/Spots/LightHouse/Outside/BackyardMovePoint", "wait 3");
+            game.Run(TestHost.TownMap, "click Main/Canvas/MapUI/LightHouse", "wait 2", "click Main/Spots/LightHouse/Outside/BackyardMovePoint", "wait 3");
             var outline = Object.FindObjectsOfType<Obmelia.PlayScene.LightHouse.Backyard.Ando>(true)[0]._spriteOutline;
             game.Run($"hover {yard}/Ando");
             Assert.True(outline.IsOn);

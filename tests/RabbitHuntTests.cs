@@ -17,7 +17,7 @@ namespace Obmelia.Tests
         static string PathOf<T>(string name = null) where T : Component =>
             Host.Game.PathOf(Object.FindObjectsOfType<T>(true).First(c => name == null || c.name == name).gameObject);
 
-        static void EnterMap(Host.Game game, SpotID spot) => game.Run("click Main/Canvas/MapButton", $"click Main/Canvas/MapUI/{spot}", "wait 5");
+        static void EnterMap(Host.Game game, SpotID spot) => game.Run(TestHost.TownMap, $"click Main/Canvas/MapUI/{spot}", "wait 5");
 
         // Mio's first request is done (her talk joins the play scene with her), the player is on the beach
         static Host.Game StartHunt()

@@ -39,7 +39,7 @@ namespace Obmelia.Tests
                 Assert.True(Missions.HasFinished(MissionID.Takane_Mackerel_Rice));
             }
             ItemManager.Instance.IncreaseIHave(ItemID.Detector, 1);
-            game.Run("click Main/Canvas/MapButton", "click Main/Canvas/MapUI/Home", "wait 3");
+            game.Run(TestHost.TownMap, "click Main/Canvas/MapUI/Home", "wait 3");
             return game;
         }
 

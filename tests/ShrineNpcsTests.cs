@@ -20,7 +20,7 @@ namespace Obmelia.Tests
             var game = TestHost.StartPlay();
             var main = Find<ShrineMainSector>();
             var yard = Find<ShrineBackyard>();
-            game.Run("click Main/Canvas/MapButton", "click Main/Canvas/MapUI/Shrine", "wait 2");
+            game.Run(TestHost.TownMap, "click Main/Canvas/MapUI/Shrine", "wait 2");
             game.ReadEvents();
             Assert.True(main.gameObject.activeSelf);
             Assert.True(main._townMovePoint.gameObject.activeSelf && main._townMovePoint.Interactable);
@@ -89,7 +89,7 @@ namespace Obmelia.Tests
         public void ShrinePeople_TheFoxStatueLightsUp_TheFoxGirlTalksThenRestsBeforeTalkingAgain()
         {
             var game = TestHost.StartPlay();
-            game.Run("click Main/Canvas/MapButton", "click Main/Canvas/MapUI/Shrine", "wait 2");
+            game.Run(TestHost.TownMap, "click Main/Canvas/MapUI/Shrine", "wait 2");
             game.ReadEvents();
             game.Run($"hover {Shrine}/MainSector/FoxStatue");
             var statue = Find<ShrineFoxStatue>();

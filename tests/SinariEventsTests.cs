@@ -13,7 +13,7 @@ namespace Obmelia.Tests
         {
             foreach (var spot in new[] { SpotID.Home, SpotID.Shrine })
             {
-                if (MapUIManager.Instance._spotMarkers.ContainsKey(spot)) game.Run("click Main/Canvas/MapButton", $"click Main/Canvas/MapUI/{spot}");
+                if (MapUIManager.Instance._spotMarkers.ContainsKey(spot)) game.Run(TestHost.TownMap, $"click Main/Canvas/MapUI/{spot}");
                 else SpotManager.Instance._onSpotEnter.OnNext(spot);
                 game.Run("wait 1");
             }

@@ -18,7 +18,7 @@ namespace Obmelia.Tests
         // The player goes to the spot by the town map (a spot the scene does not hold yet only announces the entry)
         static void Enter(Host.Game game, SpotID spot)
         {
-            if (MapUIManager.Instance._spotMarkers.ContainsKey(spot)) game.Run("click Main/Canvas/MapButton", $"click Main/Canvas/MapUI/{spot}");
+            if (MapUIManager.Instance._spotMarkers.ContainsKey(spot)) game.Run(TestHost.TownMap, $"click Main/Canvas/MapUI/{spot}");
             else SpotManager.Instance._onSpotEnter.OnNext(spot);
             game.Run("wait 1");
         }

@@ -23,7 +23,7 @@ namespace Obmelia.Tests
         static Host.Game EnterRoom(RoomID room, TimeID time = TimeID.Morning)
         {
             var game = TestHost.StartPlay();
-            game.Run("click Main/Canvas/MapButton", "click Main/Canvas/MapUI/Home", "wait 1", $"click {Rooms}/MiniMap/{room}", "wait 3");
+            game.Run(TestHost.TownMap, "click Main/Canvas/MapUI/Home", "wait 1", $"click {Rooms}/MiniMap/{room}", "wait 3");
             while (TimeManager.Instance.CurrentTime != time)
             {
                 game.Run("click Main/Canvas/TimeUI/NextTime", "wait 2");

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using Obmelia.Host;
 using UnityEngine;
 using Xunit;
@@ -27,11 +28,30 @@ namespace Obmelia.Tests
 
         public static string NewDataPath() => Path.Combine(Path.GetTempPath(), "obmelia-test-" + Guid.NewGuid().ToString("N"));
 
-        // Runs the commands one by one and returns what the last one printed
+        // Runs the commands one by one and returns what the last one printed (TownMap: the player's walk to the town map)
         public static string Run(this Game game, params string[] commands)
         {
             string output = "";
-            foreach (var command in commands) output = game.Execute(command);
+            foreach (var command in commands) output = command == TownMap ? game.OpenTownMap() : game.Execute(command);
+            return output;
+        }
+
+        public const string TownMap = "(walk to the town map)";
+
+        // The town map opened the player's way: the spot's way to town is clicked (the living room's town door at home, a town
+        // arrow or the hotel's street elevator elsewhere), walking first to the room or sector that holds it
+        public static string OpenTownMap(this Game game)
+        {
+            string output = "";
+            for (int i = 0; i < 6 && !PlayScene.MapUIManager.Instance._mapUI.gameObject.activeSelf; i++)
+            {
+                var spots = PlayScene.SpotManager.Instance;
+                var spot = spots._spots[spots.CurrentSpot];
+                var way = spot.GetComponentsInChildren<PlayScene.MovePoint>().FirstOrDefault(p => p.name is "TownDoor" or "TownMovePoint" && p.Interactable)?.gameObject
+                    ?? spot.GetComponentsInChildren<PlayScene.Hotel.Lobby.NormalElevator>().FirstOrDefault()?.gameObject;
+                string click = way != null ? Game.PathOf(way) : spot is PlayScene.Home.Home ? "Main/Spots/Home/MiniMap/LivingRoom" : "Main/Canvas/SpotUI/Sector1";
+                output = game.Run($"click {click}", "wait 2");
+            }
             return output;
         }
 

@@ -18,7 +18,7 @@ namespace Obmelia.Tests
 
         static void Go(Host.Game game, string spot, RoomID room = RoomID.None)
         {
-            game.Run("click Main/Canvas/MapButton", $"click Main/Canvas/MapUI/{spot}", "wait 4");
+            game.Run(TestHost.TownMap, $"click Main/Canvas/MapUI/{spot}", "wait 4");
             if (room != RoomID.None) game.Run($"click Main/Spots/Home/MiniMap/{room}", "wait 1");
         }
 

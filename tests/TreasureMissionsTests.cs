@@ -66,13 +66,13 @@ namespace Obmelia.Tests
             Assert.Contains(CommonSceneEventID.ShrineClean_2, EventManager.Instance.PlayedScenes);
             Assert.Equal(MissionState.Running, MissionManager.GetState(MissionID.Treasure_Clean_Shrine));
 
-            game.Run("click Main/Canvas/MapButton", "click Main/Canvas/MapUI/Shrine", "wait 3"); // the game starts at home
+            game.Run(TestHost.TownMap, "click Main/Canvas/MapUI/Shrine", "wait 3"); // the game starts at home
             var cleaning = DataRepositoryManager.Instance.GetShrineCleaningData();
             cleaning.CleanCompleted = true;
             DataRepositoryManager.Instance.UpdateShrineCleaningData(cleaning);
             game.Run("wait 1");
             Assert.Equal(MissionState.Running, MissionManager.GetState(MissionID.Treasure_Clean_Shrine));
-            game.Run("click Main/Canvas/MapButton", "click Main/Canvas/MapUI/Home", "wait 1");
+            game.Run(TestHost.TownMap, "click Main/Canvas/MapUI/Home", "wait 1");
             Read(game);
             Assert.True(Missions.HasFinished(MissionID.Treasure_Clean_Shrine));
             Assert.Contains(CharacterID.Natsume.LetterID(), MailManager.instance.Letters);

@@ -38,7 +38,7 @@ namespace Obmelia.Tests
         public void WateringGuide_ItsStarsGrowOneAfterTheOtherWhenTheGameShows()
         {
             var game = TestHost.StartPlay();
-            game.Run("click Main/Canvas/MapButton", "click Main/Canvas/MapUI/Home", "wait 1", "click Main/Spots/Home/MiniMap/SecondFloor", "wait 1",
+            game.Run(TestHost.TownMap, "click Main/Canvas/MapUI/Home", "wait 1", "click Main/Spots/Home/MiniMap/SecondFloor", "wait 1",
                 "click Main/Spots/Home/SecondFloor/LittlePot");
             var guide = Object.FindObjectsOfType<MiniGameGuideUI>(true).Single();
             Assert.NotNull(guide._sequence);
@@ -62,7 +62,7 @@ namespace Obmelia.Tests
         public void LivingRoomWindow_FadesToThePictureOfTheNextTimeOfDay()
         {
             var game = TestHost.StartPlay();
-            game.Run("click Main/Canvas/MapButton", "click Main/Canvas/MapUI/Home", "wait 1", "click Main/Spots/Home/MiniMap/LivingRoom", "wait 3");
+            game.Run(TestHost.TownMap, "click Main/Canvas/MapUI/Home", "wait 1", "click Main/Spots/Home/MiniMap/LivingRoom", "wait 3");
             var window = Object.FindObjectsOfType<FadeTimelyRefresh>(true).Single();
             Assert.Equal("Window" + TimeManager.Instance.CurrentTime, window._spriteRenderer.sprite.name);
             game.Run("click Main/Canvas/TimeUI/NextTime", "wait 0.5");

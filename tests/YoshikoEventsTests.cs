@@ -20,7 +20,7 @@ namespace Obmelia.Tests
         {
             var game = TestHost.StartPlay();
             if (SpotManager.Instance != null && SpotManager.Instance._spots.ContainsKey(SpotID.Shrine))
-                game.Run("click Main/Canvas/MapButton", "click Main/Canvas/MapUI/Shrine", "wait 2");
+                game.Run(TestHost.TownMap, "click Main/Canvas/MapUI/Shrine", "wait 2");
             return game;
         }
 

@@ -23,7 +23,7 @@ namespace Obmelia.Tests
         // By the town map; a spot the town does not hold yet only announces the entry
         static void Enter(Host.Game game, SpotID spot)
         {
-            if (MapUIManager.Instance._spotMarkers.ContainsKey(spot)) game.Run("click Main/Canvas/MapButton", $"click Main/Canvas/MapUI/{spot}");
+            if (MapUIManager.Instance._spotMarkers.ContainsKey(spot)) game.Run(TestHost.TownMap, $"click Main/Canvas/MapUI/{spot}");
             else SpotManager.Instance._onSpotEnter.OnNext(spot);
             game.Run("wait 2");
         }
@@ -34,7 +34,7 @@ namespace Obmelia.Tests
         static string Complete(EventID id) => $"click {Host.Game.PathOf(Events._events[id]._waitCompleteButton)}";
 
         // The town map shows the event spot; a click on it starts the event's lines
-        static void ClickEventSpot(Host.Game game) => game.Run("click Main/Canvas/MapButton", "wait 0.5", $"click {Marker}", "wait 1");
+        static void ClickEventSpot(Host.Game game) => game.Run(TestHost.TownMap, "wait 0.5", $"click {Marker}", "wait 1");
 
         static void Read(Host.Game game, int lines)
         {
@@ -150,7 +150,7 @@ namespace Obmelia.Tests
             SetFavor(CharacterID.Takane, 30);
             Enter(game, SpotID.Home);
             Assert.False(Events.IsActivated(EventID.StoryTakaneYoga));
-            game.Run("click Main/Canvas/MapButton", "wait 0.5");
+            game.Run(TestHost.TownMap, "wait 0.5");
             Assert.False(Host.Game.Require($"{Marker}/Highlight").activeSelf);
         }
 
