@@ -93,7 +93,7 @@ namespace Obmelia.Host
             return reply;
         }
 
-        // The "screen": the texts and buttons of the active objects, by path
+        // The "screen": the texts, buttons and sliders of the active objects, by path
         public static string Look()
         {
             var sb = new StringBuilder();
@@ -107,6 +107,7 @@ namespace Obmelia.Host
                 var input = go.GetComponent<InputField>();
                 if (input != null) sb.AppendLine($"{PathOf(go)} [input] {input.text}");
                 else if (go.GetComponent<Button>() != null || go.GetComponent<AdvButton>() != null) sb.AppendLine($"{PathOf(go)} [button]");
+                else if (go.GetComponent<Slider>() is Slider slider) sb.AppendLine($"{PathOf(go)} [slider] {slider.value:0.##}");
                 else if (!string.IsNullOrEmpty(text)) sb.AppendLine($"{PathOf(go)}: {text}");
             }
             return sb.ToString();
