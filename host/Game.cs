@@ -108,6 +108,8 @@ namespace Obmelia.Host
                 if (input != null) sb.AppendLine($"{PathOf(go)} [input] {input.text}");
                 else if (go.GetComponent<Button>() != null || go.GetComponent<AdvButton>() != null) sb.AppendLine($"{PathOf(go)} [button]");
                 else if (go.GetComponent<Slider>() is Slider slider) sb.AppendLine($"{PathOf(go)} [slider] {slider.value:0.##}");
+                else if (go.GetComponents<MonoBehaviour>().Any(c => c is UnityEngine.EventSystems.IPointerClickHandler or UnityEngine.EventSystems.IPointerDownHandler))
+                    sb.AppendLine($"{PathOf(go)} [object]");   // a scene object the pointer can click
                 else if (!string.IsNullOrEmpty(text)) sb.AppendLine($"{PathOf(go)}: {text}");
             }
             return sb.ToString();

@@ -98,6 +98,8 @@ namespace Obmelia.Host
             var backyard = Add<LightHouseBackyard>(spot, "Backyard");
             backyard.gameObject.SetActive(false);
             backyard._farmHandler = farm;
+            // the plots stand in the backyard: shown and clickable only there
+            if (farm != null) foreach (var plot in farm._farms.Values) plot.transform.SetParent(backyard.transform, false);
             backyard._outsideMovePoint = SectorMovePoint(backyard.transform, "OutsideMovePoint", SpotID.LightHouse, SectorID.Outside);
             var woman = Add<FarmOldWoman>(backyard.transform, "FarmOldWoman");
             woman._id = 1;

@@ -10,11 +10,14 @@ namespace Obmelia.Tests
         const string Bar = "Main/Canvas/CommonUI/HUD/BottomBar/Panel";
         const string Store = "Main/Canvas/Shops/ConvenienceStore";
         const string Fisher = "Main/Canvas/Shops/FisherHouse";
-        const string Plots = "Main/Objects/LightHouseBackyard";
+        const string Plots = "Main/Spots/LightHouse/Backyard";
         const string StoreSector = "Main/Spots/ConvenienceStore/MainSector";
 
         // As a player: the map, the store marker, then the object in the store
         static string[] AtStore(string obj) => new[] { TestHost.TownMap, "click Main/Canvas/MapUI/ConvenienceStore", "wait 1", $"click {StoreSector}/{obj}" };
+
+        // the walk to the lighthouse backyard, where the plots stand
+        static readonly string[] ToBackyard = { TestHost.TownMap, "click Main/Canvas/MapUI/LightHouse", "wait 2", "click Main/Spots/LightHouse/Outside/BackyardMovePoint", "wait 3" };
 
         static Host.Game Play(int gold = 0, int ap = 3, int vitality = 30)
         {
@@ -190,13 +193,14 @@ namespace Obmelia.Tests
         public void Farm_SeedsGrowsAndHarvests()
         {
             var game = Play(vitality: 20);
+            game.Run(ToBackyard);
             game.Run($"click {Plots}/Farm01");
             var plot = DataRepositoryManager.Instance.GetFarmData(FarmID.Farm01);
             Assert.Equal(FarmState.Seeded, plot.State);
             Assert.Equal(15, Cost(CostID.Vitality));
 
-            TimeManager.Instance.CurrentDay++;
-            FarmHandler.Instance.DailyGrowProcess();
+            game.Sleep();
+            game.Run(ToBackyard);
             game.Run($"click {Plots}/Farm01");
 
             Assert.True(Have(plot.CropID) >= 1);
@@ -207,6 +211,7 @@ namespace Obmelia.Tests
         public void Farm_GoldBuysTheNextPlotOnlyWhenEnough()
         {
             var game = Play(gold: 500);
+            game.Run(ToBackyard);
             game.Run($"click {Plots}/Farm02");
             Assert.False(FarmHandler.Instance.IsAvailable(FarmID.Farm02));
 
