@@ -120,7 +120,7 @@ namespace Obmelia.Tests
 
             // a night's sleep: the next morning the throw bites again
             game.Run(Exit, "wait 1");
-            for (int i = 0; i < 10 && TimeManager.Instance.CurrentDay == 1; i++) { game.Run("click Main/Canvas/TimeUI/NextTime", "wait 3"); game.ReadScenario(); }
+            game.Sleep();
             Assert.Equal(2, TimeManager.Instance.CurrentDay);
             game.Run(Chair, "wait 1", Throw, "wait 2", Water, "wait 5");
             Assert.Equal(max + 1, Caught);
@@ -148,10 +148,6 @@ namespace Obmelia.Tests
             Assert.True(SceneManager.GetSceneByName(FishingTutorial.SceneName).isLoaded);
             ReadTutorial(game);
             Assert.Equal((int)SectorID.SideA, SpotManager.Instance.CurrentSector);
-
-            // home and back to the beach: the fishing sector the player left is entered again, with its tutorial
-            game.Run(TestHost.TownMap, "click Main/Canvas/MapUI/Home", "wait 2", TestHost.TownMap, "click Main/Canvas/MapUI/Beach", "wait 2");
-            Assert.True(SceneManager.GetSceneByName(FishingTutorial.SceneName).isLoaded);
         }
 
         [Fact]

@@ -68,8 +68,7 @@ namespace Obmelia.Tests
         static Host.Game StartLaptopRepair()
         {
             var game = TestHost.StartPlay();
-            game.Run(TestHost.TownMap, "click Main/Canvas/MapUI/Home", "wait 1",
-                "click Main/Spots/Home/AsamiRoom/Laptop/DirtyLaptop", "wait 5");
+            game.Run("click Main/Spots/Home/MiniMap/AsamiRoom", "wait 1", "click Main/Spots/Home/AsamiRoom/Laptop/DirtyLaptop", "wait 5");
             return game;
         }
 

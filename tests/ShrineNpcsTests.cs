@@ -100,11 +100,12 @@ namespace Obmelia.Tests
             Assert.Contains("is hidden", game.Run($"click {Shrine}/MainSector/Ema/HangedEma"));
 
             game.Run($"click {Shrine}/MainSector/BackyardMovePoint", "wait 8", $"click {Shrine}/Backyard/FoxGirl", "wait 1");
-            Assert.Contains("DialogueUI/Panel/Line/Text: FoxGirl.Talk.Default", Host.Game.Look());
+            var lines = new[] { "FoxGirl.Talk.Default1", "FoxGirl.Talk.Default2" }.Select(key => "DialogueUI/Panel/Line/Text: " + LocalizeManager.LocalizeText(key)).ToArray();
+            Assert.Contains(lines, line => Host.Game.Look().Contains(line));
             game.Run("click Main/Canvas/CommonUI/DialogueUI", "wait 1", $"click {Shrine}/Backyard/FoxGirl", "wait 1");
-            Assert.DoesNotContain("FoxGirl.Talk", Host.Game.Look());   // she rests a while after a talk
+            Assert.DoesNotContain(lines, line => Host.Game.Look().Contains(line));   // she rests a while after a talk
             game.Run("wait 5", $"click {Shrine}/Backyard/FoxGirl", "wait 1");
-            Assert.Contains("DialogueUI/Panel/Line/Text: FoxGirl.Talk.Default", Host.Game.Look());
+            Assert.Contains(lines, line => Host.Game.Look().Contains(line));
         }
 
         [Fact]
