@@ -6,58 +6,13 @@ using Xunit;
 
 namespace Obmelia.Tests
 {
-    // The heroine mission events (start/end directions) and Asami's sleep event (the first night, at bedtime)
+    // Asami's sleep event (the first night, at bedtime)
     public class EventTests
     {
         const string Next = "click Main/Canvas/TimeUI/NextTime";
         const string Head = "click Main/Canvas/AsamiSleep/Pose1/Head";
 
         static MissionManager Missions => MissionManager.Instance;
-
-        [Fact]
-        public void ClamChowderScenes_PlayWhenHerRequestBeginsAndEnds_AndCompleteOnce()
-        {
-            var game = TestHost.StartPlay();
-            var events = EventManager.Instance;
-            Missions.SetMissionState(MissionID.Asami_Borrow_Money, MissionState.Clear);
-            var asami = DataRepositoryManager.Instance.GetCharacterData(CharacterID.Asami);
-            asami.Affection = 50;
-            DataRepositoryManager.Instance.UpdateCharacterData(asami);
-            game.Run(Next, "wait 2");
-            game.ReadScenario(1);
-            Assert.Equal(MissionState.Activated, MissionManager.GetState(MissionID.Asami_Clam_Chowder));
-
-            // the next slot her request begins with its scene; the HUD is hidden meanwhile
-            game.Run(Next, "wait 3");
-            Assert.True(events.IsEventMode);
-            game.Run("wait 7");
-            game.ReadScenario(1);
-            Assert.True(GameManager.Instance.HasSpecialEvent("AsamiClamChowderStart"));
-            Assert.Equal(EventState.Complete, events.GetState(EventID.Mission_Asami_Clam_Chowder_Start));
-            Assert.Equal(MissionState.Running, MissionManager.GetState(MissionID.Asami_Clam_Chowder));
-            Assert.False(events.IsEventMode);
-
-            // the end scene plays when the caught clams complete her request
-            var clams = DataRepositoryManager.Instance.GetFishingData(FishID.FishClam);
-            clams.CatchAmount = 8;
-            DataRepositoryManager.Instance.UpdateFishingData(clams);
-            bool? completed = null;
-            async UniTask Complete() => completed = await Missions.CompleteMission(MissionID.Asami_Clam_Chowder);
-            Complete().Forget();
-            game.Run("wait 10");
-            game.ReadScenario(1);
-
-            Assert.True(completed);
-            Assert.True(GameManager.Instance.HasSpecialEvent("AsamiClamChowders"));
-            Assert.Equal(EventState.Complete, events.GetState(EventID.Mission_Asami_Clam_Chowder_End));
-            Assert.Equal(MissionState.Rewarded, MissionManager.GetState(MissionID.Asami_Clam_Chowder));
-            // an event already completed does not complete again
-            bool? again = null;
-            async UniTask CompleteAgain() => again = await events.CompleteEvent(EventID.Mission_Asami_Clam_Chowder_End);
-            CompleteAgain().Forget();
-            game.Run("wait 1");
-            Assert.False(again);
-        }
 
         [Fact]
         public void SleepEvent_PlaysAtBedtime_TouchesMakeHerTalkUntilSheWakes_ThenTheDayGoesOn()

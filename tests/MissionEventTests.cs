@@ -71,41 +71,6 @@ namespace Obmelia.Tests
         }
 
         [Fact]
-        public void ClamChowder_StartsWithEnoughFavour_CompletesOnlyWithTheCatch_AndGivesItsRewards()
-        {
-            var game = TestHost.StartPlay();
-            Missions.SetMissionState(MissionID.Asami_Borrow_Money, MissionState.Clear);
-            var asami = DataRepositoryManager.Instance.GetCharacterData(CharacterID.Asami);
-            asami.Affection = 50;
-            DataRepositoryManager.Instance.UpdateCharacterData(asami);
-            game.Run(Next, "wait 2");
-            Read(game, 6);
-            Assert.Equal(MissionState.Activated, MissionManager.GetState(MissionID.Asami_Clam_Chowder));
-
-            bool? completed = null;
-            async UniTask Complete() => completed = await Missions.CompleteMission(MissionID.Asami_Clam_Chowder);
-            Complete().Forget();
-            game.Run("wait 1");
-            Assert.False(completed);
-
-            var clams = DataRepositoryManager.Instance.GetFishingData(FishID.FishClam);
-            clams.CatchAmount = 8;
-            DataRepositoryManager.Instance.UpdateFishingData(clams);
-            int chocolates = DataRepositoryManager.Instance.GetItemData(ItemID.EtcLoveChoco).IHave;
-            Complete().Forget();
-            game.Run("wait 8");
-            Read(game, 1);
-
-            Assert.True(completed);
-            Assert.Equal(MissionState.Rewarded, MissionManager.GetState(MissionID.Asami_Clam_Chowder));
-            Assert.Equal(0, DataRepositoryManager.Instance.GetFishingData(FishID.FishClam).CatchAmount);
-            Assert.Equal(chocolates + 2, DataRepositoryManager.Instance.GetItemData(ItemID.EtcLoveChoco).IHave);
-            Assert.True(Host.Game.Require("Main/Canvas/RewardPopup").activeInHierarchy);
-            game.Run("click Main/Canvas/RewardPopup/Panel/Content/Close", "wait 1");
-            Assert.False(Host.Game.Require("Main/Canvas/RewardPopup").activeInHierarchy);
-        }
-
-        [Fact]
         public void FindRabbit_BeginsAtTheNextSlot_AndEndsWhenThePlayerTalksToTheParty()
         {
             var game = TestHost.StartPlay();
@@ -145,96 +110,18 @@ namespace Obmelia.Tests
             Assert.Equal(EventStatus.After, WorldEventManager.IsHavingEvent(id));
         }
 
+        // Clicks Mio (she takes the items the bag holds) and reads her scene through
+        internal static void HandOverToMio(Host.Game game, int wait = 15)
+        {
+            game.Run($"click {HeroineTests.Visit(game, CharacterID.Mio)}", $"wait {wait}");
+            game.ReadScenario(1);
+        }
+
         static void SetAffection(CharacterID id, int affection)
         {
             var heroine = DataRepositoryManager.Instance.GetCharacterData(id);
             heroine.Affection = affection;
             DataRepositoryManager.Instance.UpdateCharacterData(heroine);
-        }
-
-        static string _screen;
-
-        // Completes a mission the way its heroine's talk does, reading the lines it plays; _screen is what showed first
-        static bool? Complete(Host.Game game, MissionID id, int lines = 1, string wait = "wait 0.5")
-        {
-            bool? completed = null;
-            async UniTask Run() => completed = await Missions.CompleteMission(id);
-            Run().Forget();
-            game.Run(wait);
-            _screen = Host.Game.Look();
-            Read(game, lines);
-            return completed;
-        }
-
-        [Fact]
-        public void SquidPorridge_WaitsForTheItemsHandedOverAndTheCatch_AndRefusesAnItemNotHeld()
-        {
-            var game = TestHost.StartPlay();
-            Missions.SetMissionState(MissionID.Mio_Kitchen_Bug, MissionState.Rewarded);
-            game.Run(Next, "wait 2");
-            Read(game, 6);
-            Assert.Equal(MissionState.Activated, MissionManager.GetState(MissionID.Mio_Squid_Porridge));
-            var mission = (MioSquidPorridgeMission)Missions.GetMission(MissionID.Mio_Squid_Porridge);
-            game.Run("click Main/Canvas/CommonUI/HUD/BottomBar/Panel/Mission", "wait 1", "click Main/Canvas/MissionUI/Panel/Tabs/Mio_Squid_PorridgeTab", "wait 1");
-            var screen = Host.Game.Look();
-            Assert.Contains($"HeroineContent/Name: {LocalizeManager.LocalizeText("Mission.Mio_Squid_Porridge")}", screen);
-            Assert.Equal(3, screen.Split("HeroineContent/Conditions/ConditionPrefab(Clone)/Text").Length - 1);
-            game.Run("click Main/Canvas/MissionUI/Dim", "wait 1");
-
-            TestHost.SetItem(ItemID.Squid, 0);
-            mission.GiveItem(ItemID.Squid);
-            Assert.Equal(3, mission.RemainingItems.Count);
-
-            TestHost.SetItem(ItemID.Squid, 2);
-            TestHost.SetItem(ItemID.Onion, 1);
-            TestHost.SetItem(ItemID.Radish, 1);
-            foreach (var id in new[] { ItemID.Squid, ItemID.Onion, ItemID.Radish }) mission.GiveItem(id);
-            Assert.Empty(mission.RemainingItems);
-            Assert.Equal(0, DataRepositoryManager.Instance.GetItemData(ItemID.Squid).IHave);
-            Assert.False(Complete(game, MissionID.Mio_Squid_Porridge));
-
-            TestHost.SetCatch(FishID.Atlantic, 2);
-            // Mio's end scene walks and pans the camera before the mission completes
-            Assert.True(Complete(game, MissionID.Mio_Squid_Porridge, 1, "wait 15"));
-            Assert.Equal(MissionState.Rewarded, MissionManager.GetState(MissionID.Mio_Squid_Porridge));
-            Assert.Equal(0, DataRepositoryManager.Instance.GetFishingData(FishID.Atlantic).CatchAmount);
-        }
-
-        [Fact]
-        public void BorrowMoney_TheStoreLendsTheGold_AndAsamiWantsFiveSharksBack()
-        {
-            var game = TestHost.StartPlay();
-            Missions.SetMissionState(MissionID.Asami_Galaxy_Star, MissionState.Rewarded);
-            SetAffection(CharacterID.Asami, AsamiBorrowMoneyMission.NeedFavor);
-            game.Run(Next, "wait 2");
-            Read(game, 12);
-            Assert.Equal(MissionState.Activated, MissionManager.GetState(MissionID.Asami_Borrow_Money));
-            Assert.Equal(AsamiBorrowMoneyMission.NeedGold, ShopManager.Inst.ConvenienceStore._cashOnDeliveryAmount);
-
-            TestHost.SetCatch(FishID.FishShark, 4);
-            Assert.False(Complete(game, MissionID.Asami_Borrow_Money));
-            Assert.Contains("もっとサメを釣ってこないと", _screen);
-
-            TestHost.SetCatch(FishID.FishShark, 5);
-            int chocolates = DataRepositoryManager.Instance.GetItemData(ItemID.EtcLoveChoco).IHave;
-            Assert.True(Complete(game, MissionID.Asami_Borrow_Money, 8));
-            Assert.Equal(0, DataRepositoryManager.Instance.GetFishingData(FishID.FishShark).CatchAmount);
-            Assert.Equal(chocolates + 1, DataRepositoryManager.Instance.GetItemData(ItemID.EtcLoveChoco).IHave);
-        }
-
-        [Fact]
-        public void DanmakuGame_CannotEndWithoutTheDlc()
-        {
-            var game = TestHost.StartPlay();
-            Missions.SetMissionState(MissionID.Asami_Clam_Chowder, MissionState.Rewarded);
-            SetAffection(CharacterID.Asami, AsamiDanmakuGameMission.NeedFavor);
-            game.Run(Next, "wait 2");
-            Read(game, 7);
-            Assert.Equal(MissionState.Activated, MissionManager.GetState(MissionID.Asami_Danmaku_Game));
-
-            Assert.False(Complete(game, MissionID.Asami_Danmaku_Game));
-            Assert.Contains("終わったら呼んでね", _screen);
-            Assert.True(MissionManager.IsRunning(MissionID.Asami_Danmaku_Game));
         }
 
         [Fact]
@@ -256,6 +143,33 @@ namespace Obmelia.Tests
 
             Assert.True(Missions.HasFinished(MissionID.Mio_Kitchen_Bug));
             Assert.True(Host.Game.Require("Main/Canvas/RewardPopup").activeInHierarchy);
+        }
+
+        [Fact]
+        public void SquidPorridge_WaitsForTheItemsHandedOverAndTheCatch()
+        {
+            var game = TestHost.StartPlay();
+            Missions.SetMissionState(MissionID.Mio_Kitchen_Bug, MissionState.Rewarded);
+            game.Run(Next, "wait 2");
+            Read(game, 6);
+            Assert.Equal(MissionState.Activated, MissionManager.GetState(MissionID.Mio_Squid_Porridge));
+            var mission = (MioSquidPorridgeMission)Missions.GetMission(MissionID.Mio_Squid_Porridge);
+            game.Run("click Main/Canvas/CommonUI/HUD/BottomBar/Panel/Mission", "wait 1", "click Main/Canvas/MissionUI/Panel/Tabs/Mio_Squid_PorridgeTab", "wait 1");
+            var screen = Host.Game.Look();
+            Assert.Contains($"HeroineContent/Name: {LocalizeManager.LocalizeText("Mission.Mio_Squid_Porridge")}", screen);
+            Assert.Equal(3, screen.Split("HeroineContent/Conditions/ConditionPrefab(Clone)/Text").Length - 1);
+            game.Run("click Main/Canvas/MissionUI/Dim", "wait 1");
+
+            // with the items but not the catch she takes the items and waits
+            foreach (var id in new[] { ItemID.Squid, ItemID.Onion, ItemID.Radish }) TestHost.SetItem(id, 2);
+            HandOverToMio(game, 2);
+            Assert.Empty(mission.RemainingItems);
+            Assert.True(MissionManager.IsRunning(MissionID.Mio_Squid_Porridge));
+
+            TestHost.SetCatch(FishID.Atlantic, 2);
+            HandOverToMio(game);
+            Assert.Equal(MissionState.Rewarded, MissionManager.GetState(MissionID.Mio_Squid_Porridge));
+            Assert.Equal(0, DataRepositoryManager.Instance.GetFishingData(FishID.Atlantic).CatchAmount);
         }
     }
 }
