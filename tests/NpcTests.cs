@@ -165,8 +165,7 @@ namespace Obmelia.Tests
         {
             var game = TestHost.StartPlay();
             Enter(game, SpotID.Shrine);   // by day: at night a spot not visited yet is too far
-            for (int i = 0; i < 4 && TimeManager.Instance.CurrentTime != TimeID.Night; i++) { TimeManager.Instance.GoNextTime(); game.Run("wait 3"); }
-            for (int i = 0; i < 30 && ScenarioManager.Instance.IsPlaying; i++) game.Run("key Return", "wait 0.5");
+            for (int i = 0; i < 4 && TimeManager.Instance.CurrentTime != TimeID.Night; i++) NextTime(game);   // the scenes the time starts are read
             game.Run($"click {PathOf<ShrineTrash>("Cans")}", "wait 1");
             Assert.False(Active(ShrineUI));
             Assert.Contains(LocalizeManager.LocalizeText("ShrineCleaning_Cleaning_Night"), Host.Game.Look());

@@ -112,7 +112,8 @@ namespace Obmelia.Tests
             Assert.Equal(EventState.None, Events.GetState(EventID.StoryTakaneFavor100));
 
             Sleep(game);
-            Assert.Empty(Events.ActivateEvents);
+            // no night plays again: what stays activated is only the stories waiting in the heroines' event bubbles
+            Assert.Equal(TestHost.InBubbles().OrderBy(id => id), Events.ActivateEvents.OrderBy(id => id));
             Assert.Equal(3, TimeManager.Instance.CurrentDay);
         }
 

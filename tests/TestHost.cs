@@ -104,13 +104,17 @@ namespace Obmelia.Tests
         {
             var time = PlayScene.TimeManager.Instance;
             var events = PlayScene.EventManager.Instance;
-            for (int i = 0; i < 60 && (time.CurrentDay == day || events.ActivateEvents.Count > 0); i++)
+            for (int i = 0; i < 60 && (time.CurrentDay == day || events.ActivateEvents.Except(InBubbles()).Any()); i++)
             {
                 if (events.IsEventMode && events._playingEventID == EventID.Sleeping_Normal) game.Run("click Main/Canvas/AsamiSleep/Pose1/Head", "wait 1");
                 game.ReadScenario(1);
             }
             for (int i = 0; i < 10 && time.IsGoingNextDay; i++) game.Run("wait 1"); // the morning comes in (the day change's picture)
         }
+
+        // The stories that wait in the heroines' event bubbles for her click (Heroine.Couple.cs)
+        public static EventID[] InBubbles() => PlayScene.CharacterManager.Instance._characters.Values
+            .SelectMany(c => c.Body._bubble.EventBubble.GetComponentsInChildren<PlayScene.HighlightType>(true)).SelectMany(s => s._candidates).ToArray();
 
         // Boot -> title -> New Game -> name -> play scene
         public static Game StartPlay(string name = "Yuki")

@@ -77,7 +77,7 @@ namespace UnityEngine
                 s_context.Run();
                 if (s_nextFrame.Count > 0) { var a = s_nextFrame.ToArray(); s_nextFrame.Clear(); foreach (var x in a) MonoBehaviour.Safe(x, null); }
                 var live = MonoBehaviour.s_live.ToArray();
-                foreach (var mb in live) if (!mb._started && mb.isActiveAndEnabled && mb._awoken) mb.RunStart();
+                foreach (var mb in live) if (!mb._started && mb._awoken && mb.isActiveAndEnabled) mb.RunStart(); // the cheap flags first
                 foreach (var mb in live) if (mb._started && mb._fixedUpdate != null && mb.isActiveAndEnabled) mb.RunFixedUpdate();
                 foreach (var mb in live) if (mb._started && mb._update != null && mb.isActiveAndEnabled) mb.RunUpdate();
                 RunInvokes();

@@ -23,7 +23,8 @@ namespace Obmelia.PlayScene.Mission
         // Waits until the player picks this mission in the mission panel; it becomes the current mission
         public async UniTask WaitMissionStartClick()
         {
-            await UniTask.WaitUntil(() => MissionUI is { } ui && ui._selectedMissionTabItem != null && ui._selectedMissionTabItem._data.MissionID == _id);
+            MissionUI ui = null; // looked up once found (a lookup each frame walks the whole UI)
+            await UniTask.WaitUntil(() => (ui ??= MissionUI) != null && ui._selectedMissionTabItem != null && ui._selectedMissionTabItem._data.MissionID == _id);
             MissionUtil.Current = this;
         }
 
