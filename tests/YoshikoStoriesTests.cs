@@ -20,12 +20,14 @@ namespace Obmelia.Tests
             return game;
         }
 
-        // By the town map; a spot the town does not hold yet only announces the entry
+        // By the town map; a spot the town does not hold yet only announces the entry; the events the entry plays (the
+        // shrine's wishes) are read through
         static void Enter(Host.Game game, SpotID spot)
         {
             if (MapUIManager.Instance._spotMarkers.ContainsKey(spot)) game.Run(TestHost.TownMap, $"click Main/Canvas/MapUI/{spot}");
             else SpotManager.Instance._onSpotEnter.OnNext(spot);
             game.Run("wait 2");
+            game.ReadEvents();
         }
 
         static void ToShrine(Host.Game game) => Enter(game, SpotID.Shrine);

@@ -6,7 +6,7 @@ namespace Obmelia.PlayScene.Event
     // Starts the events the player is led to by highlights: each time slot and spot entry, a waiting event whose condition holds
     // activates (it puts up its highlights; the player clicks the event spot to play it); an activated one whose
     // moment has passed deactivates. An event ends when its scene's wait-complete button has been clicked.
-    public class HighlightEventStarter : MonoBehaviour, IInitializable, ISubscriber, IPlayDataApply, ITimelyProcess
+    public class HighlightEventStarter : MonoBehaviour, IInitializable, ISubscriber, IPlayDataApply, ITimelyProcess, IDailyProcess
     {
         public static readonly EventID[] HighlightEvents = { EventID.FirstMeetYoshiko, EventID.YoshikoGiveRing, EventID.StoryTakaneYoga };
 
@@ -36,6 +36,9 @@ namespace Obmelia.PlayScene.Event
             Refresh();
             TimelyDispatcher.Dispatch();
         }
+
+        // a new day may bring an event's day (meeting Yoshiko on day 21), wherever the player wakes
+        public void DailyProcess() => Refresh();
 
         public void Refresh()
         {
