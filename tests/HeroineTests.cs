@@ -25,7 +25,7 @@ namespace Obmelia.Tests
         public void Schedule_EachHeroineAsleepAtStart_ThenInTheRoomOfHerPatternEachSlot()
         {
             var game = TestHost.StartPlay();
-            game.Run(TestHost.TownMap, "click Main/Canvas/MapUI/Home", "wait 1");
+            game.Run("click Main/Spots/Home/MiniMap/AsamiRoom", "wait 1");   // the player walks to her room
             Assert.Equal("Main/Spots/Home/AsamiRoom/In/Asami/SleepBody", FigureOf(Host.Game.Look(), CharacterID.Asami));
             Assert.IsType<SleepMioBody>(CharacterManager.Instance._characters[CharacterID.Mio].CharacterBody);
             Assert.IsType<SleepTakaneBody>(TakaneCharacter.CharacterBody);
