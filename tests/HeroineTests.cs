@@ -121,9 +121,11 @@ namespace Obmelia.Tests
         {
             var game = TestHost.StartPlay();
             NextUntil<NormalAsamiBody>(game, CharacterID.Asami);
-            var line = LocalizeManager.LocalizeText($"Asami.Talk.{TimeManager.Instance.CurrentTime}");
             ClickHer(game, CharacterID.Asami);
-            Assert.Contains("HeroineDialogueUI/Panel/Text: " + line, Host.Game.Look());
+            // her line of the time of day when she answers (a story of her bubble read first may have passed the time)
+            var line = LocalizeManager.LocalizeText($"Asami.Talk.{TimeManager.Instance.CurrentTime}");
+            var look = Host.Game.Look();
+            Assert.True(look.Contains("HeroineDialogueUI/Panel/Text: " + line), look);
             game.Run("click Main/Canvas/CommonUI/HeroineDialogueUI/Panel", "wait 2");
 
             NextUntil<HouseworkAsamiBody>(game, CharacterID.Asami);
