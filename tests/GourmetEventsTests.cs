@@ -22,24 +22,14 @@ namespace Obmelia.Tests
             game.Run("wait 2");
         }
 
-        static bool? Complete(Host.Game game, MissionID id)
-        {
-            bool? completed = null;
-            async UniTask Run() => completed = await Missions.CompleteMission(id);
-            Run().Forget();
-            game.Run("wait 20");
-            Read(game, 1);
-            return completed;
-        }
-
         [Fact]
         public void KitchenBugStart_PlaysWhenTheMissionBegins_AndThePlayerSeesTheBug()
         {
             var game = TestHost.StartPlay();
             Missions.SetMissionState(MissionID.Mio_Find_Rabbit_1, MissionState.Rewarded);
-            var mio = DataRepositoryManager.Instance.GetCharacterData(CharacterID.Mio);
-            mio.Affection = MioKitchenBugMission.NeedFavor;
-            DataRepositoryManager.Instance.UpdateCharacterData(mio);
+            game.Run(Next, "wait 2");
+            Read(game, 6);
+            MissionEventTests.GiveBears(game, CharacterID.Mio, MioKitchenBugMission.NeedFavor);
             game.Run(Next, "wait 2");
             Read(game, 6);
             game.Run(Next, "wait 15");
@@ -68,8 +58,8 @@ namespace Obmelia.Tests
 
             var mission = (MioRabbitFoodMission)Missions.GetMission(MissionID.Mio_Rabbit_Food);
             foreach (var need in mission.NeedItems) TestHost.SetItem(need.ItemID, need.Amount);
-            foreach (var need in mission.NeedItems) mission.GiveItem(need.ItemID);
-            Assert.True(Complete(game, MissionID.Mio_Rabbit_Food));
+            MissionEventTests.HandOverToMio(game);
+            Assert.True(Missions.HasFinished(MissionID.Mio_Rabbit_Food));
 
             var end = Scene<MioRabbitFoodEnd>();
             Assert.Equal(EventState.Complete, EventManager.Instance.GetState(EventID.Mission_Mio_Rabbit_Food_Complete));
@@ -84,10 +74,9 @@ namespace Obmelia.Tests
             Missions.SetMissionState(MissionID.Mio_Kitchen_Bug, MissionState.Rewarded);
             game.Run(Next, "wait 2");
             Read(game, 6);
-            var mission = (MioSquidPorridgeMission)Missions.GetMission(MissionID.Mio_Squid_Porridge);
-            foreach (var id in new[] { ItemID.Squid, ItemID.Onion, ItemID.Radish }) { TestHost.SetItem(id, 2); mission.GiveItem(id); }
+            foreach (var id in new[] { ItemID.Squid, ItemID.Onion, ItemID.Radish }) TestHost.SetItem(id, 2);
             TestHost.SetCatch(FishID.Atlantic, 2);
-            Assert.True(Complete(game, MissionID.Mio_Squid_Porridge));
+            MissionEventTests.HandOverToMio(game);
 
             var end = Scene<MioSquidPorridgeEnd>();
             Assert.Equal(EventState.Complete, EventManager.Instance.GetState(EventID.Mission_Mio_SquidPorridge_End));

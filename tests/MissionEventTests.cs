@@ -117,11 +117,27 @@ namespace Obmelia.Tests
             game.ReadScenario(1);
         }
 
-        static void SetAffection(CharacterID id, int affection)
+        static int Favor(CharacterID id) => DataRepositoryManager.Instance.GetCharacterData(id).Favor;
+
+        // Buys five teddy bears at the store and gives her one a day from her bubble menu (a gift raises her favour once a
+        // day), sleeping in between, until her favour reaches the amount
+        internal static void GiveBears(Host.Game game, CharacterID id, int favor)
         {
-            var heroine = DataRepositoryManager.Instance.GetCharacterData(id);
-            heroine.Affection = affection;
-            DataRepositoryManager.Instance.UpdateCharacterData(heroine);
+            const string shop = "Main/Canvas/Shops/ConvenienceStore";
+            CostManager.Instance.SetCost(CostID.Gold, 5 * 350);
+            game.Run(TestHost.TownMap, "click Main/Canvas/MapUI/ConvenienceStore", "wait 1", "click Main/Spots/ConvenienceStore/MainSector/Counter",
+                "wait 1", $"click {shop}/Tabs/Gift", "wait 1", $"click {shop}/Pages/Gift/List/TeddyBear");
+            for (int i = 1; i < 5; i++) game.Run($"click {shop}/Pages/Gift/Counter/Plus");
+            game.Run($"click {shop}/Pages/Gift/Counter/Buy", $"click {shop}/Back", "wait 1");
+            for (int day = 0; day < 5 && Favor(id) < favor; day++)
+            {
+                if (day > 0) HeroineTests.NextDay(game);
+                HeroineTests.OpenMenu(game, id);
+                game.Run("click Main/Canvas/CommonUI/BubbleInteractionUI/Panel/Selections/Interaction.Gift", "wait 2",
+                    "click Main/Canvas/GiftUI/Lines/GiftSlotLine(Clone)/Slot1", "click Main/Canvas/GiftUI/Info/Gift", "wait 2",
+                    "click Main/Canvas/CommonUI/HeroineDialogueUI/Panel", "wait 2");
+            }
+            Assert.True(Favor(id) >= favor);
         }
 
         [Fact]
@@ -129,13 +145,22 @@ namespace Obmelia.Tests
         {
             var game = TestHost.StartPlay();
             Missions.SetMissionState(MissionID.Mio_Find_Rabbit_1, MissionState.Rewarded);
-            SetAffection(CharacterID.Mio, MioKitchenBugMission.NeedFavor);
             game.Run(Next, "wait 2");
             Read(game, 6);
-            Assert.Equal(MissionState.Activated, MissionManager.GetState(MissionID.Mio_Kitchen_Bug));
-
-            MiniGameManager.Instance.StartMiniGame(MiniGameID.Spider).Forget();
-            game.Run("wait 2");
+            GiveBears(game, CharacterID.Mio, MioKitchenBugMission.NeedFavor);
+            // the bugs show when the player walks in while no heroine stands in the kitchen (BugFloor.Show hides them for good
+            // otherwise): time goes on till the kitchen is empty
+            const string floor = "Main/Spots/Home/Kitchen/BugFloor";
+            static bool InKitchen() => CharacterManager.Instance._characters.Values.Any(h => h.gameObject.activeSelf && Host.Game.PathOf(h.gameObject).StartsWith("Main/Spots/Home/Kitchen/"));
+            for (int i = 0; i < 12 && (i == 0 || InKitchen()); i++)
+            {
+                var (day, night) = (TimeManager.Instance.CurrentDay, TimeManager.Instance.CurrentTime == TimeID.Night);
+                game.Run(Next, "wait 2");
+                if (night) game.PlayNight(day); else game.ReadScenario();
+            }
+            game.Run(TestHost.TownMap, "click Main/Canvas/MapUI/Home", "wait 1", "click Main/Spots/Home/MiniMap/Kitchen", "wait 1");
+            Assert.True(MissionManager.HasStartEffective(MissionID.Mio_Kitchen_Bug));
+            game.Run($"click {floor}", "wait 1", "click Main/Canvas/CommonUI/Popups/SelectionPopup/Content/Buttons/Yes", "wait 2");
             for (int i = 1; i <= 3; i++) game.Run($"click Main/Canvas/MiniGames/ExterminationBug/Content/Bug{i}");
             game.Run("wait 8");
             for (int i = 0; i < 3; i++) game.Run("click Main/Canvas/CommonUI/DialogueUI", "wait 1");
