@@ -119,17 +119,18 @@ namespace Obmelia.Tests
 
         static int Favor(CharacterID id) => DataRepositoryManager.Instance.GetCharacterData(id).Favor;
 
-        // Buys five teddy bears at the store and gives her one a day from her bubble menu (a gift raises her favour once a
-        // day), sleeping in between, until her favour reaches the amount
+        // Buys the teddy bears she needs at the store and gives her one a day from her bubble menu (a gift raises her favour
+        // once a day), sleeping in between, until her favour reaches the amount
         internal static void GiveBears(Host.Game game, CharacterID id, int favor)
         {
             const string shop = "Main/Canvas/Shops/ConvenienceStore";
-            CostManager.Instance.SetCost(CostID.Gold, 5 * 350);
+            int bears = (favor - Favor(id) + 4) / ItemManager.Instance.GiftIncreaseAmount(ItemID.TeddyBear);
+            CostManager.Instance.SetCost(CostID.Gold, bears * 350);
             game.Run(TestHost.TownMap, "click Main/Canvas/MapUI/ConvenienceStore", "wait 1", "click Main/Spots/ConvenienceStore/MainSector/Counter",
                 "wait 1", $"click {shop}/Tabs/Gift", "wait 1", $"click {shop}/Pages/Gift/List/TeddyBear");
-            for (int i = 1; i < 5; i++) game.Run($"click {shop}/Pages/Gift/Counter/Plus");
+            for (int i = 1; i < bears; i++) game.Run($"click {shop}/Pages/Gift/Counter/Plus");
             game.Run($"click {shop}/Pages/Gift/Counter/Buy", $"click {shop}/Back", "wait 1");
-            for (int day = 0; day < 5 && Favor(id) < favor; day++)
+            for (int day = 0; day <= bears && Favor(id) < favor; day++)   // (a gift on a day she had one is refused)
             {
                 if (day > 0) HeroineTests.NextDay(game);
                 HeroineTests.OpenMenu(game, id);

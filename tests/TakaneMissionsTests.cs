@@ -9,22 +9,21 @@ namespace Obmelia.Tests
     {
         static MissionManager Missions => MissionManager.Instance;
 
-        // Clicks Takane (she takes the items the bag holds) and reads her scene through
+        // Clicks Takane (she takes the items the bag holds) and reads her scene through; on a day she wants a date her click
+        // asks it first (Heroine.OnPointerDown): the player goes on it and clicks her again
         static void HandOver(Host.Game game)
         {
+            for (int i = 0; i < 4 && DateTests.Wishes(CharacterID.Takane); i++)
+            {
+                game.Run($"click {HeroineTests.Visit(game, CharacterID.Takane)}", "wait 1", "click Main/Canvas/DateScene/Ask/Yes", "wait 3");
+                for (int j = 0; j < 60 && MainManager.I.InDate; j++) game.Run("click Main/Canvas/DateScene/Panel/Next", "wait 3");
+            }
             game.Run($"click {HeroineTests.Visit(game, CharacterID.Takane)}");
             for (int i = 0; i < 10; i++) game.Run("wait 0.5", "key Return");
             game.Run("wait 2");
         }
 
         const string Next = "click Main/Canvas/TimeUI/NextTime";
-
-        static void SetFavor(int favor)
-        {
-            var takane = DataRepositoryManager.Instance.GetCharacterData(CharacterID.Takane);
-            takane.Favor = favor;
-            DataRepositoryManager.Instance.UpdateCharacterData(takane);
-        }
 
         // Time goes on one slot; the scenes it brings are read and the reward popup closed
         static void NextTime(Host.Game game)
@@ -41,7 +40,7 @@ namespace Obmelia.Tests
             NextTime(game);
             Assert.Equal(MissionState.None, MissionManager.GetState(MissionID.Takane_LivingRoom_TV));
 
-            SetFavor(TakaneLivingRoomTVMission.NeedFavor);
+            MissionEventTests.GiveBears(game, CharacterID.Takane, TakaneLivingRoomTVMission.NeedFavor);
             NextTime(game);
             Assert.Equal(MissionState.Activated, MissionManager.GetState(MissionID.Takane_LivingRoom_TV));
             int gold = CostManager.Instance.GetHaveAmount(CostID.Gold);
@@ -60,8 +59,12 @@ namespace Obmelia.Tests
         [Fact]
         public void MackerelRice_AfterTheTV_WaitsForTheDishAndTheColdWaterFishHandedOver()
         {
-            var game = TestHost.StartPlay();
-            SetFavor(TakaneNeedMackerelRiceMission.NeedFavor);
+            // her date (asked on her click the day she wants one) lifts her favour to its limit; her couple story waits for her next click
+            var game = DateTests.StartUntilDateWish(CharacterID.Takane, 20000);
+            game.Run($"click {HeroineTests.Visit(game, CharacterID.Takane)}", "wait 1", "click Main/Canvas/DateScene/Ask/Yes", "wait 3");
+            for (int i = 0; i < 60 && DateTests.Wishes(CharacterID.Takane); i++) game.Run("click Main/Canvas/DateScene/Panel/Next", "wait 3");
+            game.Run($"click {HeroineTests.Visit(game, CharacterID.Takane)}", "wait 2");
+            game.ReadScenario();
             for (int slot = 0; slot < 3; slot++) NextTime(game);   // the TV request starts, plays and ends; hers comes next
             Assert.Equal(MissionState.Rewarded, MissionManager.GetState(MissionID.Takane_LivingRoom_TV));
             Assert.True(MissionManager.IsRunning(MissionID.Takane_Mackerel_Rice));
@@ -80,11 +83,9 @@ namespace Obmelia.Tests
 
             TestHost.SetCatch(FishID.Mackerel2, 1);
             TestHost.SetCatch(FishID.Blackfish, 1);
-            int favor = DataRepositoryManager.Instance.GetCharacterData(CharacterID.Takane).Favor;
             HandOver(game);
             Assert.Equal(MissionState.Rewarded, MissionManager.GetState(MissionID.Takane_Mackerel_Rice));
             Assert.Equal(0, DataRepositoryManager.Instance.GetFishingData(FishID.Mackerel2).CatchAmount);
-            Assert.True(DataRepositoryManager.Instance.GetCharacterData(CharacterID.Takane).Favor > favor);
         }
 
         static void Learn(Host.Game game, string tab, params SkillID[] skills)
