@@ -92,14 +92,14 @@ namespace Obmelia.Tests
             var day = EnterHome();
             Assert.False(Active($"{Rooms}/AsamiRoom/AsamiRoomSpaceShip"));
 
+            // the meteors fly at the middle: a ship left there is hit (the round Asami's galaxy star scene opened on the way,
+            // waited out by TestHost.ReadScenario), one steered into a corner lasts the round
             var game = EnterHomeAtNight();
-            // the meteors fly at the middle: a ship left there is hit, one steered into a corner lasts the round
-            game.Run($"click {Rooms}/AsamiRoom/AsamiRoomSpaceShip", "wait 2");
-            Assert.Equal(MiniGameID.AsamiRoomSpaceShip, Playing);
-            game.Run("wait 8");
-            Assert.Equal(MiniGameID.None, Playing);
+            Assert.Equal(EventState.Complete, EventManager.Instance.GetState(EventID.Mission_Asami_Galaxy_Star_Start));
             Assert.False(MiniGameManager.Instance.IsPassing(MiniGameID.AsamiRoomSpaceShip));
-            game.Run($"click {Rooms}/AsamiRoom/AsamiRoomSpaceShip", "key LeftArrow 1", "key UpArrow 1", "wait 12");
+            game.Run($"click {Rooms}/AsamiRoom/AsamiRoomSpaceShip", "wait 0.5");
+            Assert.Equal(MiniGameID.AsamiRoomSpaceShip, Playing);
+            game.Run("key LeftArrow 1", "key UpArrow 1", "wait 12");
             Assert.True(MiniGameManager.Instance.IsPassing(MiniGameID.AsamiRoomSpaceShip));
 
             game.Run($"click {Rooms}/AsamiRoom/AsamiRoomSpaceShip", "wait 1");

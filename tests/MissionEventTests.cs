@@ -197,5 +197,27 @@ namespace Obmelia.Tests
             Assert.Equal(MissionState.Rewarded, MissionManager.GetState(MissionID.Mio_Squid_Porridge));
             Assert.Equal(0, DataRepositoryManager.Instance.GetFishingData(FishID.Atlantic).CatchAmount);
         }
+
+        // Asami's first request opens with the game, begins with her star scene at the next slot and ends when the player
+        // plays her galaxy star at night (her room's star object)
+        [Fact]
+        public void GalaxyStar_BeginsWithHerScene_EndsWhenHerStarIsPlayedAtNight()
+        {
+            var game = TestHost.StartPlay();
+            game.Run(Next, "wait 2");
+            game.ReadScenario(1);
+            Assert.Equal(MissionState.Activated, MissionManager.GetState(MissionID.Asami_Galaxy_Star));
+            game.Run(Next, "wait 20");
+            game.ReadScenario(1);
+            Assert.Equal(EventState.Complete, EventManager.Instance.GetState(EventID.Mission_Asami_Galaxy_Star_Start));
+            Assert.Equal(MissionState.Running, MissionManager.GetState(MissionID.Asami_Galaxy_Star));
+
+            while (TimeManager.Instance.CurrentTime != TimeID.Night) { game.Run(Next, "wait 2"); game.ReadScenario(1); }
+            game.Run("click Main/Spots/Home/AsamiRoom/AsamiRoomGalaxyStar", "wait 5",
+                "click Main/Canvas/MiniGames/UFO/Content/Alien", "click Main/Canvas/MiniGames/UFO/Content/Alien", "wait 12");
+            game.ReadScenario(1);
+            Assert.Equal(EventState.Complete, EventManager.Instance.GetState(EventID.Mission_Asami_Galaxy_Star_End));
+            Assert.Equal(MissionState.Rewarded, MissionManager.GetState(MissionID.Asami_Galaxy_Star));
+        }
     }
 }

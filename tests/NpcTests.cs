@@ -195,6 +195,7 @@ namespace Obmelia.Tests
             game.Run("click Main/Canvas/TimeUI/NextTime", "wait 2");
             string seen = "";
             for (int i = 0; i < 30 && ScenarioManager.Instance.IsPlaying; i++) { seen += Host.Game.Look(); game.Run("key Return", "wait 0.5"); }
+            game.ReadScenario(0);   // a scene without lines (Asami's galaxy star) plays out
             return seen + Host.Game.Look();
         }
 

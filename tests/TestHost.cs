@@ -55,12 +55,17 @@ namespace Obmelia.Tests
             return output;
         }
 
-        // Reads a playing scenario through (Return on each line), then lets the game settle
+        // Reads a playing scenario through (Return on each line), then lets the game settle. Asami's galaxy star scene
+        // (AsamiGalaxyStarStart, her first request's start) is watched and the space ship game it opens is waited out
         public static void ReadScenario(this Game game, int settle = 2)
         {
             for (int i = 0; i < 30 && ScenarioManager.Instance.IsPlaying; i++) game.Run("key Return", "wait 0.5");
+            for (int i = 0; i < 40 && SpaceShipScene(); i++) { game.Run("wait 1"); if (!SpaceShipScene()) game.Run("wait 1"); }
             game.Run($"wait {settle}");
         }
+
+        static bool SpaceShipScene() => PlayScene.MiniGameManager.Instance?._playingMiniGame == MiniGameID.AsamiRoomSpaceShip
+            || (PlayScene.EventManager.Instance.IsEventMode && PlayScene.EventManager.Instance._playingEventID == EventID.Mission_Asami_Galaxy_Star_Start);
 
         // The events the moment started (a spot's on entering) play out: their lines are read until none has played for a while
         public static void ReadEvents(this Game game)

@@ -39,6 +39,7 @@ namespace Obmelia.PlayScene
             { MissionID.Asami_Clam_Chowder, () => new AsamiClamChowderMission() },
             { MissionID.Mio_Find_Rabbit_1, () => new Mission.MioFindRabbit1Mission.MioFindRabbit1Mission() },
             { MissionID.Mio_Find_Rabbit_2, () => new MioFindRabbit2Mission() },
+            { MissionID.Asami_Galaxy_Star, () => new AsamiGalaxyStarMission() },
             { MissionID.Asami_Borrow_Money, () => new AsamiBorrowMoneyMission() },
             { MissionID.Asami_Danmaku_Game, () => new AsamiDanmakuGameMission() },
             { MissionID.Mio_Kitchen_Bug, () => new MioKitchenBugMission { MiniGameID = MiniGameID.Spider } },
