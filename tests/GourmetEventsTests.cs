@@ -26,7 +26,7 @@ namespace Obmelia.Tests
         public void KitchenBugStart_PlaysWhenTheMissionBegins_AndThePlayerSeesTheBug()
         {
             var game = TestHost.StartPlay();
-            Missions.SetMissionState(MissionID.Mio_Find_Rabbit_1, MissionState.Rewarded);
+            MissionEventTests.FindRabbit(game);
             game.Run(Next, "wait 2");
             Read(game, 6);
             MissionEventTests.GiveBears(game, CharacterID.Mio, MioKitchenBugMission.NeedFavor);

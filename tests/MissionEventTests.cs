@@ -141,6 +141,17 @@ namespace Obmelia.Tests
             Assert.True(Favor(id) >= favor);
         }
 
+        // Mio's first request played through: at the second slot the player talks to her
+        internal static void FindRabbit(Host.Game game)
+        {
+            game.Run(Next, "wait 2");
+            Read(game, 6);
+            game.Run(Next, "wait 2");
+            game.Run($"click {HeroineTests.Visit(game, CharacterID.Mio)}", "wait 1");
+            Read(game, 2);
+            Assert.True(Missions.HasFinished(MissionID.Mio_Find_Rabbit_1));
+        }
+
         [Fact]
         public void KitchenBug_EndsAfterThePlayerSquashesTheBugs()
         {
