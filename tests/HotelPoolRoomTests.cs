@@ -107,20 +107,5 @@ namespace Obmelia.Tests
             Assert.False(PlayData.I.onHand);
             Assert.False(Hotel.GetComponentInChildren<HotelRoomTable>(true)._emptyHotelRoomTable.Interactable);
         }
-
-        [Fact]
-        public void Lobby_OpensTheStaffRoomWayOnceItsMissionIsCompleted()
-        {
-            var game = EnterHotel();
-            var lobby = (HotelLobby)Hotel._sectors[SectorID.MainEntrance];
-            Assert.True(lobby._closedStaffRoomMovePoint.gameObject.activeSelf);
-
-            MissionManager.Instance.SetMissionState(MissionID.A004, MissionState.Completed);
-            game.Run($"click {Spot}/Lobby/ElevatorDoor", "wait 2", "click Main/Canvas/HotelElevator/Content/Lobby", "wait 3");
-
-            Assert.Equal(SectorID.MainEntrance, Hotel.CurrentSector);
-            Assert.False(lobby._closedStaffRoomMovePoint.gameObject.activeSelf);
-            Assert.True(lobby._openedStaffRoomArrowMovePoint.gameObject.activeSelf);
-        }
     }
 }

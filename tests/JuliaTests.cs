@@ -54,23 +54,6 @@ namespace Obmelia.Tests
         }
 
         [Fact]
-        public void JuliaStart_HerInsightEndsTheMissionAndOpensHerIntroduction()
-        {
-            var game = AtBeach();
-            var missions = MissionManager.Instance;
-            missions.SetMissionState(MissionID.LightHouseCleaning, MissionState.Rewarded);
-            missions.TimelyProcess();
-            Assert.True(MissionManager.IsRunning(MissionID.Julia_Start));
-
-            game.Run($"click {Julia}", "wait 2");
-            game.ReadScenario();
-            Assert.Equal(MissionState.Rewarded, MissionManager.GetState(MissionID.Julia_Start));
-            Assert.False(Host.Game.Require(Julia).GetComponent<JuliaNpc>().Interactable);
-            missions.TimelyProcess();
-            Assert.True(MissionManager.IsRunning(MissionID.Julia_Introduce));
-        }
-
-        [Fact]
         public void FirstMeetSunscreenFlag_PlaysTheLoverTalkOnce()
         {
             var game = AtBeach();

@@ -19,11 +19,11 @@ namespace Obmelia.Tests
 
         static void EnterMap(Host.Game game, SpotID spot) => game.Run(TestHost.TownMap, $"click Main/Canvas/MapUI/{spot}", "wait 5");
 
-        // Mio's first request is done (her talk joins the play scene with her), the player is on the beach
+        // Mio's first request played (the player talks to her at the second slot), the player is on the beach
         static Host.Game StartHunt()
         {
             var game = TestHost.StartPlay();
-            MissionManager.Instance.SetMissionState(MissionID.Mio_Find_Rabbit_1, MissionState.Rewarded);
+            MissionEventTests.FindRabbit(game);
             EnterMap(game, SpotID.Beach);
             game.Run(Next, "wait 2");
             for (int i = 0; i < 8; i++) game.Run("wait 0.5", "key Return");
@@ -72,7 +72,8 @@ namespace Obmelia.Tests
             Assert.Contains("Beach_haruko_5", game.Run("look"));
             game.Run(AlertOk, "wait 1");
 
-            MissionManager.Instance.SetMissionState(MissionID.Treasure_Meet_Haruko, MissionState.Rewarded);
+            game.Run(Next, "wait 2");   // the treasure story's first step ends at the next slot and her step opens
+            game.ReadScenario();
             game.Run($"click {haruko}", "wait 1", Dialogue, "wait 1");
             game.Run($"click {Host.Game.PathOf(CommonUIManager.Instance._interactionUI.ActivateSelection[0].gameObject)}");
             game.Run("wait 2");

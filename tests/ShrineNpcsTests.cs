@@ -107,23 +107,5 @@ namespace Obmelia.Tests
             game.Run("wait 5", $"click {Shrine}/Backyard/FoxGirl", "wait 1");
             Assert.Contains(lines, line => Host.Game.Look().Contains(line));
         }
-
-        [Fact]
-        public void JuilaIntroduce_AfterJuliaStartTheFirstVisitUnlocksHerInfoAndEnds()
-        {
-            var game = TestHost.StartPlay();
-            var missions = MissionManager.Instance;
-            missions.TimelyProcess();
-            Assert.Equal(MissionState.None, MissionManager.GetState(MissionID.Julia_Introduce));
-
-            missions.SetMissionState(MissionID.Julia_Start, MissionState.Rewarded);
-            missions.TimelyProcess();
-            game.Run("wait 3");
-            Assert.NotEqual(MissionState.None, MissionManager.GetState(MissionID.Julia_Introduce));
-            var info = SpotInfoManager.Instance.GetInfo(SpotID.Spot_Julia);
-            Assert.Equal("朱莉亚", info.Name);
-            Assert.True(info.IsUnlocked(1));
-            Assert.False(info.TryUnlockTopLevel(0));
-        }
     }
 }

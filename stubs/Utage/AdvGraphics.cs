@@ -74,6 +74,7 @@ namespace Utage
     {
         public string Name;
         public AdvCharacterGraphic Graphic = new AdvCharacterGraphic();
+        internal bool WasShown;   // the scene already showed the object (a scene's person): it stays when the scenario leaves
     }
 
     public class AdvCharacterManager
@@ -84,16 +85,16 @@ namespace Utage
 
         internal void Show(string name, GameObject root)
         {
+            var ch = _characters.Find(c => c.Name == name);
+            if (ch == null) _characters.Add(ch = new AdvCharacter { Name = name, WasShown = root && root.activeSelf });
             if (!root) Debug.LogWarning($"Utage: no object for character '{name}'");
             else root.SetActive(true);
-            var ch = _characters.Find(c => c.Name == name);
-            if (ch == null) _characters.Add(ch = new AdvCharacter { Name = name });
             ch.Graphic.Root = root;
         }
 
         internal void Hide(string name)
         {
-            foreach (var c in _characters.Where(c => c.Name == name && c.Graphic.Root)) c.Graphic.Root.SetActive(false);
+            foreach (var c in _characters.Where(c => c.Name == name && c.Graphic.Root && !c.WasShown)) c.Graphic.Root.SetActive(false);
             _characters.RemoveAll(c => c.Name == name);
         }
 
