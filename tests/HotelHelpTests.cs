@@ -54,6 +54,7 @@ namespace Obmelia.Tests
             int gold = CostManager.Instance.GetHaveAmount(CostID.Gold);
             game.Run($"click {Spot}/Lobby/StaffRoomDoor", "wait 2", $"click {Spot}/StaffRoom/DishWasher/Opened", "wait 2");
             game.Run("click Main/Canvas/MiniGames/RunDishWasher/Content/Cover", "wait 15");
+            Assert.Contains("RewardPopup/Panel/Content/Slots/RewardSlotPrefab(Clone)/Amount: 2000", Host.Game.Look());   // the popup shows its reward
             game.Run("click Main/Canvas/RewardPopup/Panel/Content/Close", "wait 1");
             Read(game, 4);
 

@@ -56,8 +56,8 @@ namespace Obmelia.PlayScene
         {
             popup.gameObject.SetActive(true);
             popup.Init();
+            await popup.OpenUI();       // its OpenProcess returns the last popup's slots to the pool
             popup.Init(datas);
-            await popup.OpenUI();
         }
 
         public static void HidePopup(this RewardPopup popup) => popup.OnCloseRequest();
