@@ -16,14 +16,13 @@ namespace Obmelia.Tests
             game.Run("wait 2");
         }
 
-        // a new game: the player goes to the hotel and through the staff room back to the lobby; entering the lobby starts the
-        // hotel help missions (HotelLobby.RefreshDaily)
+        // a new game: the player goes to the hotel; entering its lobby from the map starts the hotel help missions
+        // (HotelLobby.Enter -> RefreshDaily)
         static Host.Game StartHelp()
         {
             var game = TestHost.StartPlay();
             _shown = "";
-            game.Run(TestHost.TownMap, "click Main/Canvas/MapUI/Hotel", "wait 2",
-                $"click {Spot}/Lobby/StaffRoomDoor", "wait 2", $"click {Spot}/StaffRoom/LobbyDoor", "wait 2");
+            game.Run(TestHost.TownMap, "click Main/Canvas/MapUI/Hotel", "wait 2");
             return game;
         }
 
@@ -94,17 +93,10 @@ namespace Obmelia.Tests
 
             Assert.True(MissionManager.GetState(MissionID.Hotel_Daily_Help) == MissionState.Rewarded, State(game));
             Assert.Equal(gold + 2000, CostManager.Instance.GetHaveAmount(CostID.Gold));
-        }
-    
-        [Fact]
-        public void Staff_WithNoHelpTalkWaiting_OnlySaysTheyAreBusy()
-        {
-            var game = TestHost.StartPlay();
-            game.Run(TestHost.TownMap, "click Main/Canvas/MapUI/Hotel", "wait 1");
-            var screen = game.Run($"click {Spot}/Lobby/HotelStaff", "look");
 
-            Assert.Contains(LocalizeManager.LocalizeText("HotelStaff.Busy"), screen);
-            Assert.Equal(EventState.None, EventManager.LoadState(EventID.HotelHelpMission));
+            // with no help talk waiting the staff only says they are busy
+            Assert.Contains(LocalizeManager.LocalizeText("HotelStaff.Busy"), game.Run($"click {Spot}/Lobby/HotelStaff", "look"));
+            Assert.Equal(gold + 2000, CostManager.Instance.GetHaveAmount(CostID.Gold));
         }
     }
 }

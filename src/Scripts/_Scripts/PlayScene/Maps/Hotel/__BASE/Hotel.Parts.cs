@@ -38,6 +38,9 @@ namespace Obmelia.PlayScene.Hotel
 
         public override IReadOnlyDictionary<int, Sector> Sectors => _sectors.ToDictionary(pair => (int)pair.Key, pair => (Sector)pair.Value);
 
+        // The lobby is shown from Init, not entered: coming in from the map enters the current sector (its Enter refreshes it)
+        public override bool EntersSectors => true;
+
         public SectorID GetSectorID(HotelSector sector) => _sectors.FirstOrDefault(pair => pair.Value == sector).Key;
 
         public void Warmup()
