@@ -182,6 +182,26 @@ namespace Obmelia.Tests
             Assert.True(Host.Game.Require("Main/Canvas/RewardPopup").activeInHierarchy);
         }
 
+        // The kitchen floor's bugs hide while a heroine stands in the kitchen, and show again when the player walks into it empty
+        [Fact]
+        public void BugFloor_HiddenWhileAHeroineIsInTheKitchen_ShowsAgainWhenItIsEmpty()
+        {
+            var game = TestHost.StartPlay();
+            const string floor = "Main/Spots/Home/Kitchen/BugFloor";
+            static bool InKitchen() => CharacterManager.Instance._characters.Values.Any(h => h.gameObject.activeSelf && Host.Game.PathOf(h.gameObject).StartsWith("Main/Spots/Home/Kitchen/"));
+            bool seenHidden = false;
+            for (int i = 0; i < 15 && !(seenHidden && !InKitchen()); i++)
+            {
+                var (day, night) = (TimeManager.Instance.CurrentDay, TimeManager.Instance.CurrentTime == TimeID.Night);
+                game.Run(Next, "wait 2");
+                if (night) game.PlayNight(day); else game.ReadScenario();
+                game.Run("click Main/Spots/Home/MiniMap/LivingRoom", "wait 1", "click Main/Spots/Home/MiniMap/Kitchen", "wait 1");
+                if (InKitchen()) { Assert.False(Host.Game.Require(floor).activeInHierarchy); seenHidden = true; }
+            }
+            Assert.True(seenHidden);
+            Assert.True(Host.Game.Require(floor).activeInHierarchy);
+        }
+
         [Fact]
         public void SquidPorridge_WaitsForTheItemsHandedOverAndTheCatch()
         {

@@ -48,6 +48,7 @@ namespace Obmelia.PlayScene.Home.Kitchen
                 return;
             }
 
+            base.Show();   // a floor hidden at an earlier entry comes back once the kitchen is empty
             BoxCollider2D.enabled = true;
             SkeletonGraphic.enabled = true;
 
