@@ -126,10 +126,11 @@ namespace Obmelia.PlayScene.LightHouse
         }
         public override async UniTask<bool> Exit()
         {
+            var sector = _sectors[CurrentSector]; // a sector move changes CurrentSector meanwhile
             if (await base.Exit() == false)
                 return false;
 
-            await _sectors[CurrentSector].Exit();
+            await sector.Exit();
 
             return true;
         }

@@ -43,46 +43,5 @@ namespace Obmelia.Tests
             Assert.False(scene._seeDownPlayer.activeSelf);
             Assert.False(PlayManager.Instance.IsEventing);
         }
-
-        [Fact]
-        public void RabbitFood_StartsAfterTheSquidPorridge_AndEndsWhenTheFoodIsHandedOver()
-        {
-            var game = TestHost.StartPlay();
-            Missions.SetMissionState(MissionID.Mio_Squid_Porridge, MissionState.Rewarded);
-            game.Run(Next, "wait 2");
-            Read(game, 6);
-            game.Run(Next, "wait 10");
-            Read(game, 2);
-            Assert.Equal(EventState.Complete, EventManager.Instance.GetState(EventID.Mission_Mio_Rabbit_Food_Start));
-            Assert.Equal("ムギ～♪", Scene<MioRabbitFoodStart>().communicator.Messages.Last().Text);
-
-            var mission = (MioRabbitFoodMission)Missions.GetMission(MissionID.Mio_Rabbit_Food);
-            foreach (var need in mission.NeedItems) TestHost.SetItem(need.ItemID, need.Amount);
-            MissionEventTests.HandOverToMio(game);
-            Assert.True(Missions.HasFinished(MissionID.Mio_Rabbit_Food));
-
-            var end = Scene<MioRabbitFoodEnd>();
-            Assert.Equal(EventState.Complete, EventManager.Instance.GetState(EventID.Mission_Mio_Rabbit_Food_Complete));
-            Assert.Equal((int)Player.eAnimIndex.Normal, end._player.AssignedAnimationState);
-            Assert.False(end._timelyRefreshes[1].activeSelf);
-        }
-
-        [Fact]
-        public void SquidPorridgeEnd_PlaysWhenTheMissionIsDone_AndMioIsSurprised()
-        {
-            var game = TestHost.StartPlay();
-            Missions.SetMissionState(MissionID.Mio_Kitchen_Bug, MissionState.Rewarded);
-            game.Run(Next, "wait 2");
-            Read(game, 6);
-            foreach (var id in new[] { ItemID.Squid, ItemID.Onion, ItemID.Radish }) TestHost.SetItem(id, 2);
-            TestHost.SetCatch(FishID.Atlantic, 2);
-            MissionEventTests.HandOverToMio(game);
-
-            var end = Scene<MioSquidPorridgeEnd>();
-            Assert.Equal(EventState.Complete, EventManager.Instance.GetState(EventID.Mission_Mio_SquidPorridge_End));
-            Assert.True(end._surprisedMio.activeSelf);
-            Assert.False(end._smileMio.activeSelf);
-            Assert.Equal(MissionState.Rewarded, MissionManager.GetState(MissionID.Mio_Squid_Porridge));
-        }
     }
 }

@@ -111,6 +111,10 @@ namespace Obmelia.Tests
 
             game.Run($"click {Spot}/Backyard/FarmOldWoman", "wait 1");
             Assert.Contains("vitality", game.Run("look"));
+
+            // and back: the outside with its way to town shows again
+            game.Run("click Main/Canvas/CommonUI/DialogueUI", "wait 1", $"click {Spot}/Backyard/OutsideMovePoint", "wait 3");
+            Assert.True(Host.Game.Require($"{Spot}/Outside/TownMovePoint").activeInHierarchy);
         }
     }
 }

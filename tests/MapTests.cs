@@ -63,6 +63,17 @@ namespace Obmelia.Tests
             Assert.Equal(new[] { SpotID.LightHouse }, Shown);
         }
 
+        // coming home from town after the second floor (three ways out) to the living room (two): the room's objects show
+        [Fact]
+        public void ComingHome_AfterARoomWithMoreWays_ShowsTheRoomsObjects()
+        {
+            var game = TestHost.StartPlay();
+            game.Run("click Main/Spots/Home/MiniMap/SecondFloor", "wait 1", TestHost.TownMap, $"click {MapUI}/Beach", "wait 3",
+                "click Main/Spots/Beach/MainSector/TownMovePoint", "wait 1", $"click {MapUI}/Home", "wait 3");
+            Assert.Equal(RoomID.LivingRoom, Home.CurrentRoom);
+            Assert.True(Game.Require("Main/Spots/Home/LivingRoom/TownDoor").activeInHierarchy);
+        }
+
         [Fact]
         public void EnteringHome_ShowsItsFirstRoomAndTheSpotTitle()
         {

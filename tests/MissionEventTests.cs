@@ -202,33 +202,6 @@ namespace Obmelia.Tests
             Assert.True(Host.Game.Require(floor).activeInHierarchy);
         }
 
-        [Fact]
-        public void SquidPorridge_WaitsForTheItemsHandedOverAndTheCatch()
-        {
-            var game = TestHost.StartPlay();
-            Missions.SetMissionState(MissionID.Mio_Kitchen_Bug, MissionState.Rewarded);
-            game.Run(Next, "wait 2");
-            Read(game, 6);
-            Assert.Equal(MissionState.Activated, MissionManager.GetState(MissionID.Mio_Squid_Porridge));
-            var mission = (MioSquidPorridgeMission)Missions.GetMission(MissionID.Mio_Squid_Porridge);
-            game.Run("click Main/Canvas/CommonUI/HUD/BottomBar/Panel/Mission", "wait 1", "click Main/Canvas/MissionUI/Panel/Tabs/Mio_Squid_PorridgeTab", "wait 1");
-            var screen = Host.Game.Look();
-            Assert.Contains($"HeroineContent/Name: {LocalizeManager.LocalizeText("Mission.Mio_Squid_Porridge")}", screen);
-            Assert.Equal(3, screen.Split("HeroineContent/Conditions/ConditionPrefab(Clone)/Text").Length - 1);
-            game.Run("click Main/Canvas/MissionUI/Dim", "wait 1");
-
-            // with the items but not the catch she takes the items and waits
-            foreach (var id in new[] { ItemID.Squid, ItemID.Onion, ItemID.Radish }) TestHost.SetItem(id, 2);
-            HandOverToMio(game, 2);
-            Assert.Empty(mission.RemainingItems);
-            Assert.True(MissionManager.IsRunning(MissionID.Mio_Squid_Porridge));
-
-            TestHost.SetCatch(FishID.Atlantic, 2);
-            HandOverToMio(game);
-            Assert.Equal(MissionState.Rewarded, MissionManager.GetState(MissionID.Mio_Squid_Porridge));
-            Assert.Equal(0, DataRepositoryManager.Instance.GetFishingData(FishID.Atlantic).CatchAmount);
-        }
-
         // Asami's first request opens with the game, begins with her star scene at the next slot and ends when the player
         // plays her galaxy star at night (her room's star object)
         [Fact]

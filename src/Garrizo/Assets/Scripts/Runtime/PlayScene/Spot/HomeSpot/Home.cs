@@ -182,7 +182,7 @@ namespace Obmelia.PlayScene.Home
             if (_prevRoom != RoomID.None)
             {
                 var moveDirection = GetMoveDirection(_prevRoom, _currentRoom);
-                for (int i = 0; i < _rooms[_prevRoom]._movePoints.Count; i++)
+                for (int i = 0; i < _rooms[CurrentRoom]._movePoints.Count; i++)
                 {
                     EntityManager.PlayerController.SetMovePreset(_rooms[CurrentRoom]._movePoints[i].transform.position, moveDirection);
                 }
