@@ -69,6 +69,15 @@ namespace Obmelia.Tests
             game.Run(Exit, "wait 1", Water, "wait 2");
             Assert.Equal(BaitState.NONE, Beach.State);
             Assert.Equal(vitality - Fishing.NeedVitality, CostManager.Instance.GetHaveAmount(CostID.Vitality));
+
+            // the catch is sold at the fisher house for its price
+            var item = FishingHandler.Instance.GetFishData(fish.ID).ItemID;
+            int gold = CostManager.Instance.GetHaveAmount(CostID.Gold);
+            const string sell = "Main/Canvas/Shops/FisherHouse/Pages/Sell";
+            game.Run("click Main/Canvas/FisherHouseButton", "wait 1",
+                $"click {sell}/List/{item}", $"click {sell}/Counter/Sell");
+            Assert.Equal(0, ItemManager.Instance._concreteItems[item].HaveCount);
+            Assert.Equal(gold + ItemManager.Instance.Price(item), CostManager.Instance.GetHaveAmount(CostID.Gold));
         }
 
         [Fact]

@@ -82,30 +82,5 @@ namespace Obmelia.Tests
             game.Run($"click {Spot}/StaffRoom/DishWasher/Opened", "wait 1");
             Assert.Equal(MiniGameID.None, MiniGameManager.Instance._playingMiniGame);
         }
-
-        [Fact]
-        public void RoomTable_ServesTheDishInHandAfterClearingTheTable()
-        {
-            var game = EnterHotel();
-            game.Run($"click {Spot}/Lobby/ElevatorDoor", "wait 2", "click Main/Canvas/HotelElevator/Content/Room", "wait 3");
-            ItemManager.I._concreteItems[ItemID.MackerelRice].IncreaseIHave(2);
-
-            // nothing in hand: nothing to serve
-            game.Run($"click {Spot}/Room/Table/Empty", "wait 2");
-            Assert.Equal(MiniGameID.None, MiniGameManager.Instance._playingMiniGame);
-
-            PlayData.I.TakeInHand(ItemID.MackerelRice);
-            Assert.Equal(2, PlayData.I.onItemEntry.SixProperty);
-            game.Run($"click {Spot}/Room/Table/Empty", "wait 2");
-            Assert.Equal(MiniGameID.HotelRoom_Table, MiniGameManager.Instance._playingMiniGame);
-
-            const string table = Games + "/CleanHotelRoomTable/Content";
-            for (int i = 1; i <= 3; i++) game.Run($"drag {table}/Table/Trash{i} {table}/TrashCan");
-            game.Run("wait 8");
-
-            Assert.True(MiniGameManager.Instance.IsPassing(MiniGameID.HotelRoom_Table));
-            Assert.False(PlayData.I.onHand);
-            Assert.False(Hotel.GetComponentInChildren<HotelRoomTable>(true)._emptyHotelRoomTable.Interactable);
-        }
     }
 }

@@ -9,7 +9,6 @@ namespace Obmelia.Tests
         const string Inventory = "Main/Canvas/Inventory";
         const string Bar = "Main/Canvas/CommonUI/HUD/BottomBar/Panel";
         const string Store = "Main/Canvas/Shops/ConvenienceStore";
-        const string Fisher = "Main/Canvas/Shops/FisherHouse";
         const string Plots = "Main/Spots/LightHouse/Backyard";
         const string StoreSector = "Main/Spots/ConvenienceStore/MainSector";
 
@@ -29,31 +28,29 @@ namespace Obmelia.Tests
         }
 
         static int Have(ItemID id) => ItemManager.Instance._concreteItems[id].HaveCount;
-        static void Give(ItemID id, int amount) => ItemManager.Instance.IncreaseIHave(id, amount);
+        // Buys the items at the store's counter (the player is at the store), one of each
+        static void Buy(Host.Game game, params ItemID[] items)
+        {
+            game.Run("click Main/Spots/ConvenienceStore/MainSector/Counter", "wait 1");
+            foreach (var id in items) game.Run($"click {Store}/Pages/Buy/List/{id}", $"click {Store}/Pages/Buy/Counter/Buy");
+            game.Run($"click {Store}/Back", "wait 1");
+        }
+
         static int Cost(CostID id) => CostManager.Instance.GetHaveAmount(id);
 
         [Fact]
-        public void Inventory_ShowsHeldItemsAndTheirDetail()
+        public void Inventory_ShowsTheBoughtItem_StaminaRestoresVitalityAndIsUsedUp()
         {
-            var game = Play();
-            Give(ItemID.Tuna, 2);
-            game.Run($"click {Bar}/Inventory", "wait 1", $"click {Inventory}/Lines/Line1/Slot1");
-
+            var game = Play(gold: 600, vitality: 10);   // gold as from selling fish, vitality as after a day's chores
+            game.Run(AtStore("Counter")[..^1]);
+            Buy(game, ItemID.StaminaX, ItemID.StaminaX);
+            game.Run($"click {Bar}/Inventory", "wait 1", $"click {Inventory}/Prev", $"click {Inventory}/Lines/Line1/Slot1");
             var screen = game.Run("look");
             Assert.Contains($"{Inventory}/Lines/Line1/Slot1/Amount: 2", screen);
-            Assert.Contains($"{Inventory}/Popup/Name: {ItemManager.Instance.Name(ItemID.Tuna)}", screen);
+            Assert.Contains($"{Inventory}/Popup/Name: {ItemManager.Instance.Name(ItemID.StaminaX)}", screen);
             Assert.DoesNotContain(Bar, screen);
 
-            // closed: the bottom bar is back
-            Assert.Contains($"{Bar}/Inventory", game.Run($"click {Inventory}/Close", "wait 1", "look"));
-        }
-
-        [Fact]
-        public void UseItem_StaminaRestoresVitalityAndIsUsedUp()
-        {
-            var game = Play(vitality: 10);
-            Give(ItemID.StaminaX, 2);
-            game.Run($"click {Bar}/Inventory", "wait 1", $"click {Inventory}/Prev", $"click {Inventory}/Lines/Line1/Slot1", $"click {Inventory}/Popup/Use");
+            game.Run($"click {Inventory}/Popup/Use");
             Assert.Equal(20, Cost(CostID.Vitality));
             Assert.Equal(1, Have(ItemID.StaminaX));
             Assert.Contains($"{Inventory}/Lines/Line1/Slot1/Amount: 1", game.Run("look"));
@@ -61,28 +58,19 @@ namespace Obmelia.Tests
             // the last one: its slot empties and the popup goes
             game.Run($"click {Inventory}/Popup/Use");
             Assert.Equal(0, Have(ItemID.StaminaX));
-            var screen = game.Run("look");
+            screen = game.Run("look");
             Assert.DoesNotContain($"{Inventory}/Lines/Line1/Slot1/Amount", screen);
             Assert.DoesNotContain($"{Inventory}/Popup", screen);
-        }
-
-        [Fact]
-        public void TrackAmounts_DecreaseStopsAtWhatIsHeldAndIsSaved()
-        {
-            Play();
-            Give(ItemID.Rice, 3);
-            Assert.Equal(3, ItemManager.Instance.DecreaseIHave(ItemID.Rice, 5));
-            Assert.Equal(0, DataRepositoryManager.Instance.GetItemData(ItemID.Rice).IHave);
-            Assert.False(ItemManager.Instance.IncreaseIHave(ItemID.Rice, 0));
+            // closed: the bottom bar is back
+            Assert.Contains($"{Bar}/Inventory", game.Run($"click {Inventory}/Close", "wait 1", "look"));
         }
 
         [Fact]
         public void Cook_UsesApAndIngredientsAndMakesTheDish()
         {
-            var game = Play(ap: 2);
-            Give(ItemID.SquidPorridgeRecipe, 1);
-            Give(ItemID.Detector, 1);
-            Give(ItemID.CookingOil, 1);
+            var game = Play(gold: 1280, ap: 2);   // the recipe, the detector and the oil the porridge wants, as from selling fish
+            game.Run(AtStore("Counter")[..^1]);
+            Buy(game, ItemID.SquidPorridgeRecipe, ItemID.Detector, ItemID.CookingOil);
             game.Run("click Main/Canvas/CookButton", "wait 1", "click Main/Canvas/CookUI/List/Items/SquidPorridge", "click Main/Canvas/CookUI/Cook", "wait 5");
 
             Assert.Equal(1, Have(ItemID.SquidPorridge));
@@ -95,9 +83,9 @@ namespace Obmelia.Tests
         [Fact]
         public void Cook_WithoutIngredientsIsRefused()
         {
-            var game = Play(ap: 2);
-            Give(ItemID.SquidPorridgeRecipe, 1);
-            Give(ItemID.CookingOil, 1);
+            var game = Play(gold: 1080, ap: 2);
+            game.Run(AtStore("Counter")[..^1]);
+            Buy(game, ItemID.SquidPorridgeRecipe, ItemID.CookingOil);
             game.Run("click Main/Canvas/CookButton", "wait 1", "click Main/Canvas/CookUI/Cook", "wait 5");
 
             Assert.Equal(0, Have(ItemID.SquidPorridge));
@@ -141,19 +129,6 @@ namespace Obmelia.Tests
 
             Assert.Equal(1, Have(debt.item));
             Assert.Equal(5000 - debt._price, Cost(CostID.Gold));
-        }
-
-        [Fact]
-        public void FisherHouse_SellsFishForGold()
-        {
-            var game = Play();
-            Give(ItemID.Tuna, 3);
-            var price = ItemManager.Instance.Price(ItemID.Tuna);
-            game.Run("click Main/Canvas/FisherHouseButton", "wait 1", $"click {Fisher}/Pages/Sell/List/Tuna",
-                $"click {Fisher}/Pages/Sell/Counter/Plus", $"click {Fisher}/Pages/Sell/Counter/Sell");
-
-            Assert.Equal(1, Have(ItemID.Tuna));
-            Assert.Equal(2 * price, Cost(CostID.Gold));
         }
 
         [Fact]

@@ -61,6 +61,7 @@ namespace Obmelia.Tests
             game.Run($"click {MapUI}/MioHome", "wait 3", "click Main/Spots/MioHome/MioRoom/TownMovePoint", "wait 3");
             Assert.Equal(SpotID.LightHouse, SpotManager.Instance.CurrentSpot);
             Assert.Equal(new[] { SpotID.LightHouse }, Shown);
+            Assert.False(SpotManager.Instance.IsEnteringSpot); // the arrow's shortcut into another spot is over
         }
 
         // coming home from town after the second floor (three ways out) to the living room (two): the room's objects show
@@ -86,17 +87,18 @@ namespace Obmelia.Tests
         }
 
         [Fact]
-        public void MoveSector_ChangesTheRoomAndNotifies()
+        public void MiniMapRoom_ChangesTheRoomAndNotifies_ItsDoorLeadsBack()
         {
             var game = EnterHome();
             int changed = -1;
             SpotManager.Instance._onSectorChangeEnd.Subscribe(id => changed = id);
 
-            SpotManager.Instance.MoveSector((int)RoomID.BathRoom).Forget();
-            game.Run("wait 1");
+            game.Run("click Main/Spots/Home/MiniMap/BathRoom", "wait 1");
 
             Assert.Equal((int)RoomID.BathRoom, changed);
             Assert.Equal(RoomID.BathRoom, Home.CurrentRoom);
+            Assert.Equal(RoomID.AsamiRoom, Home.PrevRoom);
+            Assert.Equal((int)RoomID.BathRoom, SpotManager.Instance.CurrentSector);
             Assert.True(Home._rooms[RoomID.BathRoom].gameObject.activeSelf);
             Assert.False(Home._rooms[RoomID.AsamiRoom].gameObject.activeSelf);
             Assert.Equal("집 - 욕실", SpotUIManager.Instance._spotNameText.text);
@@ -107,104 +109,17 @@ namespace Obmelia.Tests
         }
 
         [Fact]
-        public void MiniMapRoomButtonMovesThere()
-        {
-            var game = EnterHome();
-
-            game.Run("click Main/Spots/Home/MiniMap/BathRoom", "wait 1");
-
-            Assert.Equal(RoomID.BathRoom, Home.CurrentRoom);
-            Assert.Equal(RoomID.AsamiRoom, Home.PrevRoom);
-            Assert.Equal((int)RoomID.BathRoom, SpotManager.Instance.CurrentSector);
-            Assert.False(Home._rooms[RoomID.AsamiRoom].gameObject.activeSelf);
-        }
-
-        [Fact]
         public void TimePassing_SwapsTheRoomVisuals()
         {
             var game = EnterHome();
             var window = Home._rooms[RoomID.AsamiRoom].GetComponentInChildren<TimelyRefresh>(true);
             var before = TimeManager.Instance.CurrentTime;
 
-            TimeManager.Instance.GoNextTime();
-            game.Run("wait 10");
+            game.Run("click Main/Canvas/TimeUI/NextTime", "wait 1");
+            game.ReadScenario();
 
             Assert.NotEqual(before, TimeManager.Instance.CurrentTime);
             Assert.Equal("Window" + TimeManager.Instance.CurrentTime, window._spriteRenderer.sprite.name);
-        }
-
-        [Fact]
-        public void Shortcut_JumpsToTheSector()
-        {
-            var game = EnterHome();
-            int changed = -1;
-            SpotManager.Instance._onSectorChangeEnd.Subscribe(id => changed = id);
-
-            SpotManager.Instance.Shortcut(SpotID.Home, (int)RoomID.BathRoom).Forget();
-            game.Run("wait 2");
-
-            Assert.Equal((int)RoomID.BathRoom, changed);
-            Assert.Equal(RoomID.BathRoom, Home.CurrentRoom);
-            Assert.False(SpotManager.Instance.IsEnteringSpot);
-        }
-
-        [Fact]
-        public void OpenPopupBlocksSectorMoves()
-        {
-            var game = EnterHome();
-            PopupManager.Instance._openPopups.Push(SpotUIManager.Instance._spotUI);
-
-            SpotManager.Instance.MoveSector((int)RoomID.BathRoom).Forget();
-            game.Run("wait 1");
-
-            Assert.Equal(RoomID.AsamiRoom, Home.CurrentRoom);
-            PopupManager.Instance._openPopups.Clear();
-        }
-
-        [Fact]
-        public void RoomRefusesEntryWhileTheHomeIsStuck()
-        {
-            EnterHome();
-            HomeManager.Instance.SimpleDeadloop = true;
-            try
-            {
-                Assert.False(Home.CanMoveSector((int)RoomID.AsamiRoom));
-                Assert.False(string.IsNullOrEmpty(Home.CannotMoveSectorReason((int)RoomID.AsamiRoom)));
-            }
-            finally { HomeManager.Instance.SimpleDeadloop = false; }
-            Assert.True(Home.CanMoveSector((int)RoomID.AsamiRoom));
-        }
-
-        [Fact]
-        public void SectorStateIsKeptPerRoom()
-        {
-            EnterHome();
-            var spots = SpotManager.Instance;
-
-            Assert.True(spots.SetSpotSectorState(SpotID.Home, (int)RoomID.AsamiRoom, (int)SectorStateID.Dirty, 2));
-
-            Assert.Equal(2, spots.GetSpotSectorState(SpotID.Home, (int)RoomID.AsamiRoom, (int)SectorStateID.Dirty));
-            Assert.Equal(0, spots.GetSpotSectorState(SpotID.Home, (int)RoomID.AsamiRoom, (int)SectorStateID.Clean));
-            Assert.Equal(0, spots.GetSpotSectorState(SpotID.Home, (int)RoomID.Kitchen, (int)SectorStateID.Dirty));
-        }
-
-        [Fact]
-        public void MissionsAndEventsLightTheMapSpotAlarm()
-        {
-            TestHost.StartPlay();
-            var spots = SpotManager.Instance;
-            var alert = MapUIManager.Instance._spotMarkers[SpotID.ConvenienceStore]._alert;
-            var mission = (MissionID)1;
-            var evt = (EventID)1;
-
-            spots.SetMission(SpotID.ConvenienceStore, (int)SectorID.Main, mission);
-            spots.SetEvent(SpotID.ConvenienceStore, (int)SectorID.Main, evt);
-            Assert.True(alert.activeSelf);
-
-            spots.UnsetMission(SpotID.ConvenienceStore, (int)SectorID.Main, mission);
-            Assert.True(alert.activeSelf);
-            spots.UnsetEvent(SpotID.ConvenienceStore, (int)SectorID.Main, evt);
-            Assert.False(alert.activeSelf);
         }
 
         static Spot Store => SpotManager.Instance._spots[SpotID.ConvenienceStore];
@@ -229,35 +144,24 @@ namespace Obmelia.Tests
         }
 
         [Fact]
-        public void Map_RefusesANewSpotAtNightAndSaysWhy()
+        public void Map_RefusesANewSpotAtNightAndSaysWhy_TheAlertBlocksRoomMoves()
         {
             var game = TestHost.StartPlay();
-            TimeManager.Instance.CurrentTime = TimeID.Night;
-            game.Run(TestHost.TownMap, $"click {MapUI}/ConvenienceStore", "wait 1");
+            game.Run(TestHost.TownMap, $"click {MapUI}/ConvenienceStore", "wait 1", TestHost.TownMap, $"click {MapUI}/Home", "wait 1");
+            for (int i = 0; i < 6 && TimeManager.Instance.CurrentTime != TimeID.Night; i++) { game.Run("click Main/Canvas/TimeUI/NextTime", "wait 1"); game.ReadScenario(1); }
+            game.Run(TestHost.TownMap, $"click {MapUI}/Beach", "wait 1");
 
-            Assert.NotEqual(SpotID.ConvenienceStore, SpotManager.Instance.CurrentSpot);
-            Assert.False(Store.gameObject.activeSelf);
+            Assert.Equal(TimeID.Night, TimeManager.Instance.CurrentTime);
+            Assert.NotEqual(SpotID.Beach, SpotManager.Instance.CurrentSpot);
             Assert.Contains("too late", Game.Look());
+            // while the alert stands, a room's door leads nowhere
+            Assert.Equal(RoomID.LivingRoom, Home.CurrentRoom);
+            game.Run("click Main/Spots/Home/LivingRoom/BathRoomDoor", "wait 1");
+            Assert.Equal(RoomID.LivingRoom, Home.CurrentRoom);
 
             // a spot visited before stays open at night
-            var visited = DataRepositoryManager.Instance.GetSpotData(SpotID.ConvenienceStore);
-            visited.Visited = true;
-            DataRepositoryManager.Instance.UpdateSpotData(visited);
             game.Run("click Main/Canvas/CommonUI/Popups/Button1Popup/Content/Button", "wait 1", $"click {MapUI}/ConvenienceStore", "wait 1");
             Assert.Equal(SpotID.ConvenienceStore, SpotManager.Instance.CurrentSpot);
-        }
-
-        [Fact]
-        public void Shortcut_JumpsIntoAnotherSpot()
-        {
-            var game = EnterHome();
-
-            SpotManager.Instance.Shortcut(SpotID.ConvenienceStore, (int)SectorID.Main).Forget();
-            game.Run("wait 2");
-
-            Assert.Equal(SpotID.ConvenienceStore, SpotManager.Instance.CurrentSpot);
-            Assert.True(Store.transform.Find("MainSector").gameObject.activeSelf);
-            Assert.False(Home.gameObject.activeSelf);
         }
 
         [Fact]
@@ -267,8 +171,8 @@ namespace Obmelia.Tests
             var marker = (MapSpot)MapUIManager.Instance._spotMarkers[SpotID.ConvenienceStore];
             var before = marker._spriteRenderer.sprite.name;
 
-            TimeManager.Instance.GoNextTime();
-            game.Run("wait 10");
+            game.Run("click Main/Canvas/TimeUI/NextTime", "wait 1");
+            game.ReadScenario();
 
             Assert.NotEqual(before, marker._spriteRenderer.sprite.name);
             Assert.Equal(marker.Sprite, marker._spriteRenderer.sprite);

@@ -182,8 +182,12 @@ namespace Obmelia.Tests
             Assert.Contains(LocalizeManager.LocalizeText("Treasure.NeedDetector"), Host.Game.Look());
             Assert.Equal(gold, CostManager.Instance.GetHaveAmount(CostID.Gold));
 
-            ItemManager.Instance.IncreaseIHave(ItemID.Detector, 1);
-            game.Run("wait 3");
+            CostManager.Instance.SetCost(CostID.Gold, gold = 200);   // the detector's price, as earned by fishing and selling
+            game.Run(TestHost.TownMap, "click Main/Canvas/MapUI/ConvenienceStore", "wait 1", "click Main/Spots/ConvenienceStore/MainSector/Counter", "wait 1",
+                "click Main/Canvas/Shops/ConvenienceStore/Pages/Buy/List/Detector", "click Main/Canvas/Shops/ConvenienceStore/Pages/Buy/Counter/Buy",
+                "click Main/Canvas/Shops/ConvenienceStore/Back", "wait 1");
+            Assert.Equal(0, gold = CostManager.Instance.GetHaveAmount(CostID.Gold));
+            Enter(game, SpotID.Shrine);
             Random.InitState(1);   // a gold draw (the table's other rewards are another game's and reach no one)
             game.Run($"click {treasure}", "wait 1");
             Assert.True(CostManager.Instance.GetHaveAmount(CostID.Gold) > gold);
