@@ -263,8 +263,9 @@ namespace Obmelia.Tests
         public void PlayerBed_LeftMessyInTheDaytime()
         {
             var game = EnterHome(RoomID.PlayerRoom);
-            TimeManager.Instance.GoNextTime();
-            game.Run("wait 3", $"click {PlayerBed}/MessyPlayerBed", "wait 2");
+            game.Run("click Main/Canvas/TimeUI/NextTime", "wait 1");
+            game.ReadScenario();
+            game.Run($"click {PlayerBed}/MessyPlayerBed", "wait 2");
             Assert.Equal(MiniGameID.None, Playing);
             Assert.Contains("지금은 바빠", game.Run("look"));
         }

@@ -51,9 +51,12 @@ namespace Obmelia.Tests
         }
 
         [Fact]
-        public void SprayingEverySwarm_CleansTheLighthouseAndShowsTheDoor()
+        public void SprayingEverySwarm_CleansTheLighthouseAndShowsTheDoor_ALoadedGameKeepsItClean()
         {
-            var game = EnterLightHouse();
+            var path = TestHost.NewDataPath();
+            var game = TestHost.Start(path);
+            game.Run("key Return", "wait 6", "click Title/Canvas/Menu/NewGame", "type Title/Canvas/Popups/InputNamePopup/Panel/NameField Yuki",
+                "click Title/Canvas/Popups/InputNamePopup/Panel/Submit", "wait 3", TestHost.TownMap, "click Main/Canvas/MapUI/LightHouse", "wait 2");
             for (int i = 1; i <= 5; i++)
             {
                 CostManager.Instance.SetCost(CostID.AP, 1);
@@ -68,25 +71,12 @@ namespace Obmelia.Tests
             game.Run("click Main/Canvas/TimeUI/NextTime", "wait 2");
             for (int i = 0; i < 30 && ScenarioManager.Instance.IsPlaying; i++) game.Run("key Return", "wait 0.5");
             Assert.Equal(EventState.Complete, EventManager.Instance.GetState(EventID.DoLightHouseCleaning));
-        }
 
-        [Fact]
-        public void LoadedCleanLighthouse_HasNoSwarmsAndAShownDoor()
-        {
-            var path = TestHost.NewDataPath();
-            var game = TestHost.Start(path);
-            game.Run("key Return", "wait 6", "click Title/Canvas/Menu/NewGame", "type Title/Canvas/Popups/InputNamePopup/Panel/NameField Yuki",
-                "click Title/Canvas/Popups/InputNamePopup/Panel/Submit", "wait 3");
-            var data = DataRepositoryManager.Instance.GetLighthouseCleaningData();
-            data.LastCleanCount = 5;
-            data.CleanCompleted = true;
-            DataRepositoryManager.Instance.UpdateLighthouseCleaningData(data);
+            // saved and loaded: no swarms, the door shown
             const string ui = "Main/Canvas/CommonUI";
             game.Run($"click {ui}/HUD/SettingButton", $"click {ui}/SettingUI/Save", $"click {ui}/SaveUI/Panel/Slot1");
-
             game = TestHost.Start(path);
             game.Run("key Return", "wait 6", "click Title/Canvas/Menu/LoadGame", "click Title/Canvas/LoadUI/Panel/Slot1", "wait 3");
-
             Assert.False(LightHouse.transform.Find("Outside/Cleaning/Swarm1").gameObject.activeSelf);
             Assert.True(LightHouse.transform.Find("Outside/Door").gameObject.activeSelf);
         }

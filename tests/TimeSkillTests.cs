@@ -84,11 +84,13 @@ namespace Obmelia.Tests
         public void NextTime_IsBlockedWhileAnEventPlays()
         {
             var game = Start(out var time);
-            EventManager.Instance._isEventMode = true;
+            game.Run(Next, "wait 2");   // Asami's galaxy star scene starts
+            var slot = time.CurrentTime;
+            Assert.True(EventManager.Instance.IsEventMode);
 
             game.Run(Next, "wait 2");
 
-            Assert.Equal(TimeID.Morning, time.CurrentTime);
+            Assert.Equal(slot, time.CurrentTime);
             Assert.False(Host.Game.Require("Main/Canvas/TimeUI/NextTime").GetComponent<UnityEngine.UI.Button>().interactable);
         }
 
