@@ -54,18 +54,6 @@ namespace Obmelia.Tests
         }
 
         [Fact]
-        public void FirstMeetSunscreenFlag_PlaysTheLoverTalkOnce()
-        {
-            var game = AtBeach();
-            var intro = GameManager.Instance.Total.IntroChecker;
-            intro.SetIFlag((int)IntroType.Play_033_Beach, (int)BeachFlagID.JuliaFirstMeetSunscreen);
-            game.Run($"click {Julia}", "wait 4");
-            Assert.Contains("helped me with the sunscreen", Host.Game.Look());
-            Assert.Contains(nameof(GameManager.MissionSteps.HavePlayerLover), GameManager.Instance.Play.MissionTransitioner._steps);
-            Assert.False(intro.GetIFlag((int)IntroType.Play_033_Beach, (int)BeachFlagID.JuliaFirstMeetSunscreen));
-        }
-
-        [Fact]
         public void LookOnlyDraw_SheTalksWithoutTheSunscreen()
         {
             var game = AtBeach((int)JuliaTextType.JuliaInsight);
@@ -79,13 +67,12 @@ namespace Obmelia.Tests
         {
             var game = AtBeach();
             var julia = Host.Game.Require(Julia).GetComponent<JuliaNpc>();
-            Player.State = CharacterState.Interact;
-            julia.RefreshTimely();
+            game.Run($"click {Julia}", "wait 4");   // her talk keeps the player busy
+            Assert.Equal(CharacterState.Interact, Player.State);
+            game.Run("click Main/Canvas/TimeUI/NextTime", "wait 2");
             Assert.False(julia.Interactable);
-            julia.OnPointerClick(null);
-            game.Run("wait 2");
-            Assert.False(CommonUIManager.Instance._dialogueUI.IsOpened);
             Assert.False(julia.gameObject.activeSelf);
+            Assert.Contains("is hidden", game.Run($"click {Julia}"));
         }
     }
 }

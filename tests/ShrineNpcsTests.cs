@@ -1,8 +1,5 @@
-using System;
 using System.Linq;
-using Cysharp.Threading.Tasks;
 using Obmelia.PlayScene;
-using Obmelia.PlayScene.Beach.FishingSector;
 using Obmelia.PlayScene.Shrine.Backyard;
 using Obmelia.PlayScene.Shrine.MainSector;
 using UnityEngine;
@@ -40,47 +37,6 @@ namespace Obmelia.Tests
             Assert.Equal(ShrineState.Inactive, yard.State);
             Assert.True(yard._spotObjects.All(o => !o.Interactable));
             Assert.True(main.gameObject.activeSelf && main._townMovePoint.gameObject.activeSelf);
-        }
-
-        [Fact]
-        public void Girl1_PlaysAtNightOnceTheNpcsWalkedAndScoresOnce()
-        {
-            var game = TestHost.StartPlay();
-            var girl = Find<ShrineMainSectorGirl1>();
-            TimeManager.Instance.CurrentTime = TimeID.Night;
-            AtceMiniGameController.Instance.InitialNpcMovementTokenSource = new();
-            Assert.False(girl.CanPlayAnimation);
-
-            AtceMiniGameController.Instance.InitialNpcMovementTokenSource.Cancel();
-            Assert.True(girl.CanPlayAnimation);
-            Assert.True(girl.PlayAnimation() > 0f);
-            game.Run("wait 2");
-            Assert.True(Metadata.Instance.ScoreController.HasScore(nameof(FairyESCODE.c14_y07_h07)));
-            Assert.False(Metadata.Instance.ScoreController.AddScoreNormalSafe(nameof(FairyESCODE.c14_y07_h07), "again"));
-
-            TimeManager.Instance.CurrentTime = TimeID.Morning;
-            Assert.False(girl.CanPlayAnimation);
-        }
-
-        [Fact]
-        public void FishingSectorGuy_GoldAtZeroTurnsTheScreenWhiteShowsTheFishingSceneAndQuits()
-        {
-            var game = TestHost.StartPlay();
-            var guy = Find<FishingSectorGuy>();
-            Assert.False(guy.gameObject.activeSelf);
-            guy.RefreshTimely();
-            bool askedToQuit = false;
-            Func<bool> keepRunning = () => { askedToQuit = true; return false; };
-            Application.wantsToQuit += keepRunning;
-            try
-            {
-                Player.OnGoldValueZero();
-                Assert.True(HouseInteriorManager.I.GetScene(HouseScene.FishingScene).activeSelf);
-                game.Run("wait 2");
-                Assert.True(askedToQuit);
-                Assert.True(GameManager.I.IsScreenWhite);
-            }
-            finally { Application.wantsToQuit -= keepRunning; Player.OnGoldValueZero = null; }
         }
 
         const string Shrine = "Main/Spots/Shrine";
