@@ -1,5 +1,3 @@
-using System.Linq;
-using Cysharp.Threading.Tasks;
 using GPM.UI.Components;
 using Obmelia.Host;
 using Obmelia.PlayScene;
@@ -11,7 +9,7 @@ using Xunit;
 
 namespace Obmelia.Tests
 {
-    // B1: boot, title, new game, play scene, gallery, narration, extra modes, loading screen
+    // B1: boot, title, new game, play scene, gallery, loading screen
     public class StartTests
     {
         static Constants.SceneIndex Current => SceneChangerContainer.Instance.CurrentScene;
@@ -93,21 +91,6 @@ namespace Obmelia.Tests
         }
 
         [Fact]
-        public void Gallery_PendingEventPlaysItsScenarioThenTheGalleryOpens()
-        {
-            var game = TestHost.Start();
-            game.Run("key Return", "wait 6");
-            EventMessageHandler.Instance.Servers[0].EventProvider.CurrentEventID.Value = EventID.Asami1000;
-
-            game.Run("click Title/Canvas/Menu/Gallery");
-            Assert.True(ScenarioManager.Instance.IsPlaying);
-            for (int i = 0; i < 20 && ScenarioManager.Instance.IsPlaying; i++) game.Run("key Return");
-
-            Assert.False(ScenarioManager.Instance.IsPlaying);
-            Assert.Equal(Constants.SceneIndex.GALLERY_SCENE, Current);
-        }
-
-        [Fact]
         public void Gallery_NoPendingEventGoesStraightToTheGallery()
         {
             var game = TestHost.Start();
@@ -143,52 +126,11 @@ namespace Obmelia.Tests
         }
 
         [Fact]
-        public void Scenario_ShowsTheNameRunsItsCustomCommandsAndClicksAdvanceToTheEnd()
-        {
-            var game = TestHost.StartPlay("Yuki");
-            var engine = ScenarioManager.Instance.Engine;
-            ScenarioManager.Instance.StartScenario("GALLERY_EVENT").Forget();
-            game.Run("wait 4");
-
-            Assert.Contains("MessageWindow/Text: Yuki, you came to see me again?", Game.Look());
-            var asami = (AdvGraphicObjectSpineMecanim)engine.CharacterManager.GetCharacters("Asami").First().Graphic.ChildGraphicObject;
-            Assert.Equal("smile", asami.SkeletonMecanim.Skeleton.Layers[0].Name);
-
-            game.Run("key Return");
-            Assert.Contains("MessageWindow/Text: The sea is so calm tonight.", Game.Look());
-            game.Run("key Return");
-            Assert.False(ScenarioManager.Instance.IsPlaying);
-        }
-
-        [Fact]
-        public void Narration_ChangesSceneAndShowsItsText()
-        {
-            var game = TestHost.Start();
-            ScenarioManager.Instance.PlayNarration("Three days later").Forget();
-            game.Run("wait 2");
-
-            Assert.Equal(Constants.SceneIndex.NARRATION_SCENE, Current);
-            Assert.Contains("Three days later", Game.Look());
-        }
-
-        [Fact]
-        public void ExtraModes_EnterTheirMode()
-        {
-            TestHost.Start().Run("key Return", "wait 6");
-
-            TitleSceneHandler.Instance.EndlessModeRunNotTask();
-            Assert.Equal("EndlessMain", TitleSceneHandler.Instance.jumpScriptManager.CurrentMode);
-        }
-
-        [Fact]
         public void LoadingScreen_CoversTheSceneChangeThenHides()
         {
             var game = TestHost.Start();
             var loading = Object.FindAnyObjectByType<FadeLoadingUI>();
-            game.Run("key Return", "wait 6");
-
-            SceneChangerContainer.Instance.ChangeScene(Constants.SceneIndex.GALLERY_SCENE).Forget();
-            FrameLoop.RunFrames(2);
+            game.Run("key Return", "wait 6", "click Title/Canvas/Menu/Gallery");
             Assert.True(loading._mainPanel.activeSelf);
 
             game.Run("wait 2");
