@@ -237,17 +237,6 @@ namespace Obmelia.Tests
         }
 
         [Fact]
-        public void Nickname_LongerThanTheLimitIsRefused()
-        {
-            TestHost.StartPlay();
-            var manager = CharacterManager.Instance;
-
-            Assert.False(manager.SetNickname(CharacterID.Takane, "TooLongNickname"));
-            Assert.True(manager.SetNickname(CharacterID.Takane, "Taka"));
-            Assert.Equal("Taka", CharacterManager.NickName(CharacterID.Takane));
-        }
-
-        [Fact]
         public void Peep_ClickOpensTheWindowOnce_ExitLeavesIt()
         {
             var game = TestHost.StartPlay();

@@ -44,11 +44,14 @@ namespace Obmelia.Tests
             var game = Play(gold: 600, vitality: 10);   // gold as from selling fish, vitality as after a day's chores
             game.Run(AtStore("Counter")[..^1]);
             Buy(game, ItemID.StaminaX, ItemID.StaminaX);
+            var badge = CommonUIManager.Instance._bottomButtonUI._inventoryButton._badge;
+            Assert.True(badge.enabled);   // new items light the bag's badge until it is opened
             game.Run($"click {Bar}/Inventory", "wait 1", $"click {Inventory}/Prev", $"click {Inventory}/Lines/Line1/Slot1");
             var screen = game.Run("look");
             Assert.Contains($"{Inventory}/Lines/Line1/Slot1/Amount: 2", screen);
             Assert.Contains($"{Inventory}/Popup/Name: {ItemManager.Instance.Name(ItemID.StaminaX)}", screen);
             Assert.DoesNotContain(Bar, screen);
+            Assert.False(badge.enabled);
 
             game.Run($"click {Inventory}/Popup/Use");
             Assert.Equal(20, Cost(CostID.Vitality));

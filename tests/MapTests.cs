@@ -160,7 +160,10 @@ namespace Obmelia.Tests
             Assert.Equal(RoomID.LivingRoom, Home.CurrentRoom);
 
             // a spot visited before stays open at night
-            game.Run("click Main/Canvas/CommonUI/Popups/Button1Popup/Content/Button", "wait 1", $"click {MapUI}/ConvenienceStore", "wait 1");
+            game.Run("click Main/Canvas/CommonUI/Popups/Button1Popup/Content/Button", "wait 1");
+            Assert.False(PopupManager.Instance.IsOpened);
+            Assert.DoesNotContain("too late", Game.Look());
+            game.Run($"click {MapUI}/ConvenienceStore", "wait 1");
             Assert.Equal(SpotID.ConvenienceStore, SpotManager.Instance.CurrentSpot);
         }
 
