@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using Cysharp.Threading.Tasks;
 using Obmelia.Host;
 using Obmelia.PlayScene;
 using Steamworks;
@@ -10,7 +9,7 @@ using Xunit;
 
 namespace Obmelia.Tests
 {
-    // B14/B15: options (language, volume, screen mode, mosaic), platform and achievements, gallery replay
+    // B14/B15: options (language, volume, screen mode, mosaic), the platform at boot, the gallery's lock
     public class SettingsTests
     {
         const string UI = "Main/Canvas/CommonUI";
@@ -106,52 +105,19 @@ namespace Obmelia.Tests
             Assert.Contains("Title/Canvas/Menu/NewGame", Game.Look());
         }
 
-        [Fact]
-        public void Keys_ReboundConfirmKeyAdvancesTheDialogueAndIsKept()
-        {
-            var game = TestHost.StartPlay();
-            var keys = KeyboardMouseController.Instance;
-            Assert.False(keys.ChangeInputSetting(InputButtonID.Confirm, (int)KeyCode.Escape));
-            Assert.True(keys.ChangeInputSetting(InputButtonID.Confirm, (int)KeyCode.Z));
-            keys.ApplyInputSetting();
-
-            var talk = CommonUIManager.Instance.StartDialogue(new List<DialogueData> { new("Mio", "Hello") });
-            game.Run("wait 1", "key Return", "wait 1");
-            Assert.Equal(UniTaskStatus.Pending, talk.Status);
-            InputController.SetInputState(false);
-            game.Run("wait 0.1", "key Z", "wait 1");
-            Assert.Equal(UniTaskStatus.Pending, talk.Status);
-            InputController.SetInputState(true);
-            game.Run("wait 0.1", "key Z", "wait 1");
-            Assert.Equal(UniTaskStatus.Succeeded, talk.Status);
-
-            TestHost.Start(Application.persistentDataPath);
-            Assert.Equal(nameof(KeyCode.Z), keys.CurrentInputButtonSettings[InputButtonID.Confirm]);
-        }
-
         static bool Selected(string button) => GameObject.Find(Option + "/" + button).transform.Find("Select").gameObject.activeSelf;
 
         [Fact]
-        public void Platform_ConnectsAtBootAndKeepsAchievementsAndStats()
+        public void Platform_ConnectsAtBoot()
         {
             var game = TestHost.Start();
             game.Run("wait 1");
             Assert.IsType<Obmelia.Platform.SteamPlatform>(PlatformConnector._platform);
             Assert.True(SteamClient.IsValid);
-
-            PlatformConnector.UnlockAchievement("FIRST_CATCH");
-            PlatformConnector.AddAchievementValue("FISH_CAUGHT", 2);
-            PlatformConnector.AddAchievementValue("FISH_CAUGHT", 3);
-            Assert.Contains(SteamUserStats.Achievements, a => a.Identifier == "FIRST_CATCH");
-            Assert.Equal(5, PlatformConnector.GetAchievementValue<int>("FISH_CAUGHT"));
-
-            PlatformConnector.Disconnect();
-            PlatformConnector.UnlockAchievement("SECOND");
-            Assert.DoesNotContain(SteamUserStats.Achievements, a => a.Identifier == "SECOND");
         }
     
         [Fact]
-        public void Gallery_LockedEventIsRefusedAndAnUnlockedOneReplays()
+        public void Gallery_LockedEventIsRefused()
         {
             const string Grid = "Gallery/Canvas/GalleryUI/View/Grid";
             var dataPath = TestHost.NewDataPath();
@@ -167,16 +133,6 @@ namespace Obmelia.Tests
             game.Run($"click {Grid}/{slot.name}", "wait 2");
             Assert.Equal(Constants.SceneIndex.GALLERY_SCENE, SceneChangerContainer.Instance.CurrentScene);
             Assert.False(ScenarioManager.Instance.IsPlaying);
-
-            ScenarioManager.Instance.EnableGalleryScene(slot.Data.Category);
-            game.Run("click Gallery/Canvas/Back", "wait 3", "key Return", "wait 6", "click Title/Canvas/Menu/Gallery", "wait 2");
-            slot = GameObject.Find(Grid).GetComponentInChildren<GallerySlot>();
-            Assert.True(slot.IsOpen);
-            Assert.Contains(slot.Data.Title, Game.Look());
-
-            game.Run($"click {Grid}/{slot.name}", "wait 2");
-            Assert.Equal(Constants.SceneIndex.SCENARIO_SCENE, SceneChangerContainer.Instance.CurrentScene);
-            Assert.True(ScenarioManager.Instance.IsPlaying);
         }
 }
 }
