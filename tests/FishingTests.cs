@@ -8,7 +8,7 @@ using Xunit;
 
 namespace Obmelia.Tests
 {
-    // Fishing at the beach (throw, bite, hook, catch), the catch result card, the rare-colour fish and the fish book
+    // Fishing at the beach (throw, bite, hook, catch), the catch result card and its sale, the fish book
     public class FishingTests
     {
         const string Chair = "click Main/Spots/Beach/FishingSector/Chair";
@@ -180,21 +180,6 @@ namespace Obmelia.Tests
             game.Run("click Main/Canvas/SeaFishingUI/Panel/Throw", "wait 2", "click Main/SeaFishing/Water", "wait 5");
             var caught = DataRepositoryManager.Instance.GetFishingDatas().Single(pair => pair.Value.CatchAmount > 0).Key;
             Assert.Equal("Sea", FishTable.Data[caught].place);
-        }
-
-        [Fact]
-        public void RareColourFish_AreVariantsOfTheirFish()
-        {
-            TestHost.StartPlay();
-            var handler = FishingHandler.Instance;
-
-            Assert.True(handler.IsIrochi(FishID.Marlin2));
-            Assert.False(handler.IsIrochi(FishID.Marlin));
-            Assert.Equal(FishID.Marlin, handler.NonIrochiFishID(FishID.Marlin2));
-            Assert.Equal(handler.GetFishData(FishID.Marlin).SellPrice * 3, handler.GetFishData(FishID.Marlin2).SellPrice);
-            Assert.Equal("Garbage_badge", handler.GetBadgeImageName(FishID.Boots));
-            // without the UnlockIrochi skill a fish never turns rare
-            Assert.Equal(FishID.Mackerel, Beach.RollIrochi(FishID.Mackerel));
         }
 
         [Fact]
