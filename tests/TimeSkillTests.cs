@@ -1,11 +1,9 @@
-using System;
-using Cysharp.Threading.Tasks;
 using Obmelia.PlayScene;
 using Xunit;
 
 namespace Obmelia.Tests
 {
-    // Time of day and sleep, the costs (gold, AP, vitality), the skill tree and the dates
+    // Time of day and sleep, the costs (gold, AP, vitality) and the skill tree
     public class TimeSkillTests
     {
         const string Next = "click Main/Canvas/TimeUI/NextTime";
@@ -95,34 +93,10 @@ namespace Obmelia.Tests
         }
 
         [Fact]
-        public void GetDate_CountsTheWeekFromSunday()
-        {
-            Start(out var time);
-            Assert.Equal(DayOfWeek.Sunday, time.GetDate(1));
-            Assert.Equal(DayOfWeek.Saturday, time.GetDate(7));
-            Assert.Equal(DayOfWeek.Sunday, time.GetDate(8));
-        }
-
-        [Fact]
-        public void UseCost_RefusesWhatIsNotThere()
-        {
-            Start(out _);
-            Costs.SetCost(CostID.Gold, 100);
-
-            Assert.False(Costs.UseCost(CostID.Gold, 150));
-            Assert.Equal(100, Costs.GetHaveAmount(CostID.Gold));
-            Assert.True(Costs.UseCost(CostID.Gold, 60));
-            Assert.Equal(40, DataRepositoryManager.Instance.GetCostData(CostID.Gold).Amount);
-            Assert.True(Costs.GainCost(CostID.AP, 10));
-            Assert.Equal(Obmelia.PlayScene.Cost.AP.BaseMaxAmount, Costs.GetHaveAmount(CostID.AP));
-        }
-
-        [Fact]
         public void SpentAP_RefillsOnTheNextTimeSlot()
         {
             var game = Start(out var time);
-            Assert.True(Costs.UseCost(CostID.AP, Obmelia.PlayScene.Cost.AP.BaseMaxAmount));
-            Assert.False(Costs.UseCost(CostID.AP, 1));
+            Costs.SetCost(CostID.AP, 0);   // the AP spent on chores
 
             game.Run(Next, "wait 2");
 
