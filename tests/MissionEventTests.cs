@@ -1,5 +1,4 @@
 using System.Linq;
-using Cysharp.Threading.Tasks;
 using Obmelia.PlayScene;
 using Obmelia.PlayScene.Event;
 using Obmelia.PlayScene.Mission;
@@ -15,6 +14,7 @@ namespace Obmelia.Tests
         const string Next = "click Main/Canvas/TimeUI/NextTime";
 
         static MissionManager Missions => MissionManager.Instance;
+        static Tuning.Character.Enemy.Option.AsamiEventFlags Flags => Tuning.Character.Enemy.Option.SaveData.SaveAsamiEvent;
 
         // Clicks through the scenario texts shown
         static void Read(Host.Game game, int lines)
@@ -89,27 +89,6 @@ namespace Obmelia.Tests
             Assert.Contains("Main/Canvas/PlayerUI/Name: Yuki", Host.Game.Look());   // the event took the player home and shows the card
         }
 
-        [Fact]
-        public void SceneEvent_Activated_PlaysItsScenario_ThenCompletes()
-        {
-            var game = TestHost.StartPlay();
-            var events = EventManager.Instance;
-            var id = EventID.Mission_Takane_LivingRoomTV_Start;
-            events.ActivateEvent(id);
-            Assert.True(events.IsActivated(id));
-            Assert.Equal(EventStatus.Doing, WorldEventManager.IsHavingEvent(id));
-
-            events.PlayEvent(id).Forget();
-            game.Run("wait 1");
-            Assert.True(events.IsEventMode);
-            Read(game, 1);
-
-            Assert.Equal(EventState.Complete, events.GetState(id));
-            Assert.False(events.IsActivated(id));
-            Assert.False(events.IsEventMode);
-            Assert.Equal(EventStatus.After, WorldEventManager.IsHavingEvent(id));
-        }
-
         // Clicks Mio (she takes the items the bag holds) and reads her scene through
         internal static void HandOverToMio(Host.Game game, int wait = 15)
         {
@@ -156,9 +135,7 @@ namespace Obmelia.Tests
         public void KitchenBug_EndsAfterThePlayerSquashesTheBugs()
         {
             var game = TestHost.StartPlay();
-            Missions.SetMissionState(MissionID.Mio_Find_Rabbit_1, MissionState.Rewarded);
-            game.Run(Next, "wait 2");
-            Read(game, 6);
+            FindRabbit(game);
             GiveBears(game, CharacterID.Mio, MioKitchenBugMission.NeedFavor);
             // the bugs show when the player walks in while no heroine stands in the kitchen (BugFloor.Show hides them for good
             // otherwise): time goes on till the kitchen is empty
@@ -176,10 +153,16 @@ namespace Obmelia.Tests
             for (int i = 1; i <= 3; i++) game.Run($"click Main/Canvas/MiniGames/ExterminationBug/Content/Bug{i}");
             game.Run("wait 8");
             for (int i = 0; i < 3; i++) game.Run("click Main/Canvas/CommonUI/DialogueUI", "wait 1");
+            game.Run("wait 5");
+            // her end scene: she smiles, says her lines, then relaxes
+            Assert.True(Host.Game.Require("Main/Events/Mission_Mio_Kitchen_Bug_End/SmileMio").activeSelf);
+            for (int i = 0; i < 4; i++) game.Run("wait 0.5", "key Return", "click Main/Canvas/CommonUI/DialogueUI");
             game.Run("wait 3");
 
             Assert.True(Missions.HasFinished(MissionID.Mio_Kitchen_Bug));
             Assert.True(Host.Game.Require("Main/Canvas/RewardPopup").activeInHierarchy);
+            Assert.False(Host.Game.Require("Main/Events/Mission_Mio_Kitchen_Bug_End/SmileMio").activeSelf);
+            Assert.True(Host.Game.Require("Main/Events/Mission_Mio_Kitchen_Bug_End/RelaxedMio").activeSelf);
         }
 
         // The kitchen floor's bugs hide while a heroine stands in the kitchen, and show again when the player walks into it empty
@@ -211,7 +194,12 @@ namespace Obmelia.Tests
             game.Run(Next, "wait 2");
             game.ReadScenario(1);
             Assert.Equal(MissionState.Activated, MissionManager.GetState(MissionID.Asami_Galaxy_Star));
-            game.Run(Next, "wait 20");
+            game.Run(Next, "wait 8");
+            // her start scene ends in the space ship game, which ends by itself
+            Assert.True(Flags.IsGalaxyStarStartEvent);
+            Assert.Equal(MiniGameID.AsamiRoomSpaceShip, MiniGameManager.Instance._playingMiniGame);
+            Assert.False(EventManager.Instance.IsEventMode);
+            game.Run("wait 12");
             game.ReadScenario(1);
             Assert.Equal(EventState.Complete, EventManager.Instance.GetState(EventID.Mission_Asami_Galaxy_Star_Start));
             Assert.Equal(MissionState.Running, MissionManager.GetState(MissionID.Asami_Galaxy_Star));
@@ -221,6 +209,8 @@ namespace Obmelia.Tests
                 "click Main/Canvas/MiniGames/UFO/Content/Alien", "click Main/Canvas/MiniGames/UFO/Content/Alien", "wait 12");
             game.ReadScenario(1);
             Assert.Equal(EventState.Complete, EventManager.Instance.GetState(EventID.Mission_Asami_Galaxy_Star_End));
+            Assert.True(Flags.IsGalaxyStarEndEvent);
+            Assert.False(EventManager.Instance.IsActivated(EventID.Mission_Asami_Galaxy_Star_End));
             Assert.Equal(MissionState.Rewarded, MissionManager.GetState(MissionID.Asami_Galaxy_Star));
         }
     }

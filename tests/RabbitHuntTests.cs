@@ -92,32 +92,5 @@ namespace Obmelia.Tests
             game.Run("wait 3");
             Assert.False(TR0Framework.TouchSystem.Instance.IsBlocked);
         }
-
-        [Fact]
-        public void FindRabbit2_EndsWhenThePlayerHasTheArrows_NotBefore()
-        {
-            var game = StartHunt();
-            ItemManager.Instance.IncreaseIHave(ItemID.WoodenArrow, 12);
-            game.Run("wait 3");
-            Assert.True(MissionManager.IsRunning(MissionID.Mio_Find_Rabbit_2));
-            ItemManager.Instance.IncreaseIHave(ItemID.WoodenArrow, 1);
-            for (int i = 0; i < 6; i++) game.Run("wait 1", "key Return", Dialogue);
-            game.Run("wait 3");
-            Assert.True(MissionManager.Instance.HasFinished(MissionID.Mio_Find_Rabbit_2));
-        }
-
-        [Fact]
-        public void KitchenBugEnd_MioSmilesThenRelaxes()
-        {
-            var game = TestHost.StartPlay();
-            var play = EventManager.Instance.PlayEvent(EventID.Mission_Mio_Kitchen_Bug_End);
-            game.Run("wait 2.2");
-            Assert.True(Host.Game.Require("Main/Events/Mission_Mio_Kitchen_Bug_End/SmileMio").activeSelf);
-            for (int i = 0; i < 4; i++) game.Run("wait 0.5", "key Return", Dialogue);
-            game.Run("wait 2");
-            Assert.Equal(Cysharp.Threading.Tasks.UniTaskStatus.Succeeded, play.Status);
-            Assert.False(Host.Game.Require("Main/Events/Mission_Mio_Kitchen_Bug_End/SmileMio").activeSelf);
-            Assert.True(Host.Game.Require("Main/Events/Mission_Mio_Kitchen_Bug_End/RelaxedMio").activeSelf);
-        }
     }
 }

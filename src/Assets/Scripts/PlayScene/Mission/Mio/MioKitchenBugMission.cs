@@ -161,6 +161,7 @@ namespace Obmelia.PlayScene.Mission
         public async UniTask DelayComplete()
         {
             await UniTask.WaitForSeconds(2.0f, false);
+            await DialogueManager.Instance.Play(EndEvent);
             MissionManager.Instance.EndMission(_id);
         }
     }
