@@ -27,7 +27,7 @@ namespace Obmelia
         public int DailyNum = 0;
         public int TodayGiftCount = 0;
         public int TodayTalkCount = 0;
-        public int Favor = 0;
+        [JsonIgnore] public int Favor { get => Affection; set => Affection = value; }   // the first commit's callers (CharacterManager.IncreaseFavor) write Favor: one value with Affection
         public int FavorLimit = 0;
         public int FavorLimitLow = 0;
         public int Libido = 0;
@@ -63,7 +63,6 @@ namespace Obmelia
             dto.DailyNum = DailyNum;
             dto.TodayGiftCount = TodayGiftCount;
             dto.TodayTalkCount = TodayTalkCount;
-            dto.Favor = Favor;
             dto.FavorLimit = FavorLimit;
             dto.FavorLimitLow = FavorLimitLow;
             dto.Libido = Libido;
