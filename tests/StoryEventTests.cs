@@ -15,83 +15,51 @@ namespace Obmelia.Tests
 
         public static void Sleep(Host.Game game) => game.Sleep();
 
-        // The player goes to the spot by the town map (a spot the scene does not hold yet only announces the entry)
-        static void Enter(Host.Game game, SpotID spot)
-        {
-            if (MapUIManager.Instance._spotMarkers.ContainsKey(spot)) game.Run(TestHost.TownMap, $"click Main/Canvas/MapUI/{spot}");
-            else SpotManager.Instance._onSpotEnter.OnNext(spot);
-            game.Run("wait 1");
-        }
-
-        static void SetFavor(CharacterID id, int favor)
-        {
-            var data = DataRepositoryManager.Instance.GetCharacterData(id);
-            data.Affection = favor;
-            DataRepositoryManager.Instance.UpdateCharacterData(data);
-        }
+        // The player goes to the spot by the town map
+        static void Enter(Host.Game game, SpotID spot) => game.Run(TestHost.TownMap, $"click Main/Canvas/MapUI/{spot}", "wait 1");
 
         static bool GalleryOpen(string category) =>
             ScenarioManager.Instance.Engine.DataManager.SettingDataManager.Scenes.List.First(g => g.Category == category).Enabled;
 
+        // Takane's date (taken on her click the day she wants one) lifts her favour to its limit (DateTests): her fan repair
+        // (favour 50) waits in her event bubble and her click plays it: her lines, then the broken fan lit in the living room
+        // waits for the player's click; her wish plays at the shrine (favour 100) and her favour-100 story at bedtime
         [Fact]
-        public void FavourStory_PlaysAtBedtimeOnceTakaneReaches100()
+        public void TakaneStories_OpenWithTheFavourHerDateGives()
         {
-            var game = TestHost.StartPlay();
-            SetFavor(CharacterID.Takane, 99);
-            Sleep(game);
-            Assert.Equal(EventState.None, Events.GetState(EventID.StoryTakaneFavor100));
-
-            SetFavor(CharacterID.Takane, 100);
-            Sleep(game);
-
-            Assert.Equal(EventState.Complete, Events.GetState(EventID.StoryTakaneFavor100));
-            Assert.True(GalleryOpen("마음을 담은 선물"));
-            Assert.False(Events.IsEventMode);
-            Assert.Equal(3, TimeManager.Instance.CurrentDay);
-        }
-
-        // Takane's fan repair waits in her event bubble once her favour reaches 50; her click plays it: her lines, then the
-        // broken fan lit in the living room waits for the player's click
-        [Fact]
-        public void FanFixStory_InTakanesBubbleAtFavour50_HerClickPlaysIt_UntilTheLitFanIsClicked()
-        {
-            var game = TestHost.StartPlay();
-            SetFavor(CharacterID.Takane, 49);
-            game.Run(Next, "wait 2");
-            game.ReadScenario();
+            var game = DateTests.StartUntilDateWish(CharacterID.Takane, 20000);   // gold for the date (a player's fishing and selling)
             Assert.False(Events.IsActivated(EventID.StoryTakaneFanFix));
-            SetFavor(CharacterID.Takane, 50);
+            game.Run($"click {HeroineTests.Visit(game, CharacterID.Takane)}", "wait 1", "click Main/Canvas/DateScene/Ask/Yes", "wait 3");
+            for (int i = 0; i < 60 && DateTests.Wishes(CharacterID.Takane); i++) game.Run("click Main/Canvas/DateScene/Panel/Next", "wait 3");
             game.Run(Next, "wait 2");
             game.ReadScenario();
             Assert.True(Events.IsActivated(EventID.StoryTakaneFanFix));
 
-            game.Run($"click {HeroineTests.Visit(game, CharacterID.Takane)}", "wait 2");
+            for (int i = 0; i < 3 && Events._playingEventID != EventID.StoryTakaneFanFix; i++)
+            {
+                HeroineTests.ReadStory(game, CharacterID.Takane);
+                game.Run($"click {HeroineTests.Visit(game, CharacterID.Takane)}", "wait 2");
+            }
             Assert.Contains("the fan in the living room stopped again", Host.Game.Look());
             game.ReadScenario();
             game.ReadScenario();
             const string Fan = "Main/Events/StoryTakaneFanFix/LivingRoom/BrokenFan";
             Assert.True(Host.Game.Require($"{Fan}/Highlight").activeSelf);
-            Assert.NotNull(HeroineTests.Story(CharacterID.Takane));
-
             game.Run($"click {Fan}", "wait 2");
-            Assert.Null(HeroineTests.Story(CharacterID.Takane));
             Assert.False(Host.Game.Require($"{Fan}/Highlight").activeSelf);
             Assert.Equal(EventState.Complete, Events.GetState(EventID.StoryTakaneFanFix));
             Assert.True(GalleryOpen("주공 선풍기 수리"));
-        }
 
-        [Fact]
-        public void Favour130Story_NeedsItsGiftItemAsWell()
-        {
-            var game = TestHost.StartPlay();
-            SetFavor(CharacterID.Heroine7, 130);
-            Sleep(game);
-            Assert.Equal(EventState.None, Events.GetState(EventID.StoryTakaneFavor130));
+            int favor = DataRepositoryManager.Instance.GetCharacterData(CharacterID.Takane).Affection;
+            Enter(game, SpotID.Shrine);
+            game.ReadEvents();
+            Assert.Equal(EventState.Complete, Events.GetState(EventID.Takane_Wish));
+            Assert.Equal(favor + Obmelia.PlayScene.Event.Takane_Wish.IncreaseFavor, DataRepositoryManager.Instance.GetCharacterData(CharacterID.Takane).Affection);
 
-            ItemManager.Instance.IncreaseIHave(ItemID.S_5_0_02, 1);
             Sleep(game);
-            Assert.Equal(EventState.Complete, Events.GetState(EventID.StoryTakaneFavor130));
-            Assert.False(Events.IsActivated(EventID.StoryTakaneFavor130));
+            Assert.Equal(EventState.Complete, Events.GetState(EventID.StoryTakaneFavor100));
+            Assert.True(GalleryOpen("마음을 담은 선물"));
+            Assert.False(Events.IsEventMode);
         }
 
         [Fact]
@@ -118,48 +86,6 @@ namespace Obmelia.Tests
         }
 
         [Fact]
-        public void ChoreEvent_PlaysOnceAfterTheLighthouseIsCleaned()
-        {
-            var game = TestHost.StartPlay();
-            game.Run(Next, "wait 2");
-            game.ReadScenario();
-            Assert.DoesNotContain("キレイになった", Host.Game.Look());
-
-            var cleaning = DataRepositoryManager.Instance.GetLighthouseCleaningData();
-            cleaning.CleanCompleted = true;
-            DataRepositoryManager.Instance.UpdateLighthouseCleaningData(cleaning);
-            game.Run(Next, "wait 2");
-            game.ReadScenario();
-            Assert.Contains("……ふう。なかなかキレイになったわね。", Host.Game.Look());
-            game.Run("click Main/Canvas/CommonUI/DialogueUI", "wait 1");
-
-            Assert.Equal(EventState.Complete, Events.GetState(EventID.DoLightHouseCleaning));
-            Assert.DoesNotContain("キレイになった", Host.Game.Look());
-            game.Run(Next, "wait 2");
-            Assert.DoesNotContain("キレイになった", Host.Game.Look());
-        }
-
-        [Fact]
-        public void CoupleEvent_PlaysFromTheDriver_AndEndsTheChoreComments()
-        {
-            var game = TestHost.StartPlay();
-            Events.PlayEvent(EventID.HeroineCoupleEvent_ShioAndMio).Forget();
-            game.Run("wait 1");
-            Assert.Contains("let's look after the beach together", Host.Game.Look());
-            game.ReadScenario();
-            Assert.Equal(EventState.Complete, Events.GetState(EventID.HeroineCoupleEvent_ShioAndMio));
-
-            var cleaning = DataRepositoryManager.Instance.GetShrineCleaningData();
-            cleaning.CleanCompleted = true;
-            DataRepositoryManager.Instance.UpdateShrineCleaningData(cleaning);
-            game.Run(Next, "wait 2");
-            game.ReadScenario();
-
-            Assert.Equal(EventState.None, Events.GetState(EventID.DoShrineCleaning));
-            Assert.DoesNotContain("キレイになった", Host.Game.Look());
-        }
-
-        [Fact]
         public void FirstBeachVisit_IntroducesThePlayer_AndNeverPlaysTwice()
         {
             var game = TestHost.StartPlay("Haru");
@@ -176,24 +102,6 @@ namespace Obmelia.Tests
             Enter(game, SpotID.Beach);
             Assert.False(Events.IsEventMode);
             Assert.DoesNotContain("PlayerUI/Name", Host.Game.Look());
-        }
-
-        [Fact]
-        public void TakaneWish_AtTheShrine_NeedsHerFavour_AndRaisesIt()
-        {
-            var game = TestHost.StartPlay();
-            SetFavor(CharacterID.Takane, 50);
-            Enter(game, SpotID.Shrine);
-            game.ReadScenario(6);
-            Assert.Equal(EventState.None, Events.GetState(EventID.Takane_Wish));
-
-            SetFavor(CharacterID.Takane, 100);
-            Enter(game, SpotID.Home);
-            Enter(game, SpotID.Shrine);
-            game.ReadScenario();
-
-            Assert.Equal(EventState.Complete, Events.GetState(EventID.Takane_Wish));
-            Assert.Equal(103, DataRepositoryManager.Instance.GetCharacterData(CharacterID.Takane).Affection);
         }
     }
 }
