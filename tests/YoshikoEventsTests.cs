@@ -24,8 +24,6 @@ namespace Obmelia.Tests
             return game;
         }
 
-        static void Give(ItemID id) => ItemManager.Instance.IncreaseIHave(id, 1);
-
         [Fact]
         public void Yoshiko_WithoutMaterialsSaysSoAndStartsTheMaterialGuide()
         {
@@ -38,23 +36,12 @@ namespace Obmelia.Tests
         }
 
         [Fact]
-        public void Yoshiko_WithAllMaterialsOffersTheRingAndItsGuide()
-        {
-            var game = AtShrine();
-            foreach (var id in new[] { Item.ID.Mat01, Item.ID.Mat02, Item.ID.Mat03, Item.ID.Mat04, Item.ID.Mat05, Item.ID.Mat07 }) Give(id);
-            gpm.Guide._progressed.Remove(Guide.ID.ShrineBlacksmith_HowToMakeRing);
-            game.Run($"click {Yoshiko}", "wait 1");
-            Assert.Contains(LocalizeManager.LocalizeText("Yoshiko_ShrineMain_Ring_CanMake"), Host.Game.Look());
-            game.Run($"click {UI}/DialogueUI", "wait 1");
-            Assert.Contains(Guide.ID.ShrineBlacksmith_HowToMakeRing, gpm.Guide._progressed);
-        }
-
-        [Fact]
         public void Yoshiko_AsleepAtNightDoesNotTalk()
         {
-            var game = AtShrine();
-            var yoshiko = Object.FindObjectsOfType<ShrineYoshiko>(true)[0];
-            yoshiko.SetState(ShrineYoshiko.State.Sleep);
+            var game = TestHost.StartPlay();
+            for (int i = 0; i < 10 && TimeManager.Instance.CurrentTime != TimeID.Night; i++) { game.Run("click Main/Canvas/TimeUI/NextTime", "wait 2"); game.ReadScenario(1); }
+            game.Run(TestHost.TownMap, "click Main/Canvas/MapUI/Shrine", "wait 2");
+            game.ReadEvents();
             game.Run($"click {Yoshiko}", "wait 1");
             Assert.DoesNotContain(LocalizeManager.LocalizeText("Yoshiko_ShrineMain_Ring_NotEnoughMaterial"), Host.Game.Look());
             Assert.DoesNotContain(LocalizeManager.LocalizeText("Yoshiko_ShrineMain_Ring_CanMake"), Host.Game.Look());

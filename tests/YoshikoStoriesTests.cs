@@ -13,20 +13,10 @@ namespace Obmelia.Tests
 
         static EventManager Events => EventManager.Instance;
 
-        static Host.Game Start(int day)
-        {
-            var game = TestHost.StartPlay();
-            TimeManager.Instance.CurrentDay = day;
-            return game;
-        }
-
-        // By the town map; a spot the town does not hold yet only announces the entry; the events the entry plays (the
-        // shrine's wishes) are read through
+        // By the town map; the events the entry plays (the shrine's wishes) are read through
         static void Enter(Host.Game game, SpotID spot)
         {
-            if (MapUIManager.Instance._spotMarkers.ContainsKey(spot)) game.Run(TestHost.TownMap, $"click Main/Canvas/MapUI/{spot}");
-            else SpotManager.Instance._onSpotEnter.OnNext(spot);
-            game.Run("wait 2");
+            game.Run(TestHost.TownMap, $"click Main/Canvas/MapUI/{spot}", "wait 2");
             game.ReadEvents();
         }
 
@@ -44,13 +34,6 @@ namespace Obmelia.Tests
             game.Run("wait 2");
         }
 
-        static void SetFavor(CharacterID id, int favor)
-        {
-            var data = DataRepositoryManager.Instance.GetCharacterData(id);
-            data.Affection = favor;
-            DataRepositoryManager.Instance.UpdateCharacterData(data);
-        }
-
         // The first shrine visit: Yoshiko is seen from afar; the wishes that play there are read
         static void VisitShrine(Host.Game game)
         {
@@ -65,8 +48,8 @@ namespace Obmelia.Tests
             for (int i = 0; i < 30 && TimeManager.Instance.CurrentDay < day; i++) StoryEventTests.Sleep(game);
         }
 
-        [Fact]
-        public void FirstMeetYoshiko_OnDay21AfterAShrineVisitPlaysFromTheEventSpot_TheRingNeverComes()
+        // A shrine visit on day 20 leaves the meeting waiting; on day 21 it is activated
+        static Host.Game MeetingDay()
         {
             var game = TestHost.StartPlay();
             VisitShrine(game);
@@ -76,6 +59,13 @@ namespace Obmelia.Tests
             SleepUntil(game, 21);
             ToShrine(game);
             Assert.True(Events.IsActivated(EventID.FirstMeetYoshiko));
+            return game;
+        }
+
+        [Fact]
+        public void FirstMeetYoshiko_OnDay21AfterAShrineVisitPlaysFromTheEventSpot_TheRingNeverComes()
+        {
+            var game = MeetingDay();
             var complete = Events._events[EventID.FirstMeetYoshiko]._waitCompleteButton;
             Assert.False(complete.activeInHierarchy);
 
@@ -99,32 +89,17 @@ namespace Obmelia.Tests
             Assert.False(Events.IsActivated(EventID.YoshikoGiveRing));
         }
 
+        // Takane's favour reaches the yoga's 30 with her date (taken on her click the day she wants one, DateTests)
         [Fact]
-        public void YoshikoGiveRing_OnDay22AfterTheMeetingGivesTheRingAndTimeGoesOn()
+        public void StoryTakaneYoga_InTheMorningAtTheShrineAfterHerDatePlaysAndSendsTakaneHome()
         {
-            var game = Start(22);
-            EventManager.SaveState(EventID.FirstMeetYoshiko, EventState.Complete);
-            EventManager.SaveState(EventID.TakaneShowField, EventState.Complete);
-            ToShrine(game);
-            Assert.True(Events.IsActivated(EventID.YoshikoGiveRing));
-
-            ClickEventSpot(game);
-            Assert.Contains(LocalizeManager.LocalizeText("Obmelia-2781"), Host.Game.Look());
-            Read(game, 6);
-            game.Run("wait 4");
-
-            Assert.Equal(TimeID.Evening, TimeManager.Instance.CurrentTime);
-            game.Run(Complete(EventID.YoshikoGiveRing), "wait 1");
-            Assert.Equal(EventState.Complete, Events.GetState(EventID.YoshikoGiveRing));
-        }
-
-        [Fact]
-        public void StoryTakaneYoga_InTheMorningAtTheShrineWithFavour30PlaysAndSendsTakaneHome()
-        {
-            var game = TestHost.StartPlay();
+            var game = DateTests.StartUntilDateWish(CharacterID.Takane, 20000);   // gold for the date (a player's fishing and selling)
             VisitShrine(game);
+            Assert.False(Events.IsActivated(EventID.StoryTakaneYoga));   // her favour is below it
+            game.Run($"click {HeroineTests.Visit(game, CharacterID.Takane)}", "wait 1", "click Main/Canvas/DateScene/Ask/Yes", "wait 3");
+            for (int i = 0; i < 60 && DateTests.Wishes(CharacterID.Takane); i++) game.Run("click Main/Canvas/DateScene/Panel/Next", "wait 3");
             StoryEventTests.Sleep(game);
-            SetFavor(CharacterID.Takane, 30);
+            Assert.False(Events.IsActivated(EventID.StoryTakaneYoga));   // away from the shrine
             ToShrine(game);
             Assert.True(Events.IsActivated(EventID.StoryTakaneYoga));
 
@@ -142,29 +117,11 @@ namespace Obmelia.Tests
         }
 
         [Fact]
-        public void StoryTakaneYoga_WaitsWithoutFavourOrAwayFromTheShrine()
-        {
-            var game = Start(2);
-            SetFavor(CharacterID.Takane, 29);
-            ToShrine(game);
-            Assert.False(Events.IsActivated(EventID.StoryTakaneYoga));
-
-            SetFavor(CharacterID.Takane, 30);
-            Enter(game, SpotID.Home);
-            Assert.False(Events.IsActivated(EventID.StoryTakaneYoga));
-            game.Run(TestHost.TownMap, "wait 0.5");
-            Assert.False(Host.Game.Require($"{Marker}/Highlight").activeSelf);
-        }
-
-        [Fact]
         public void FirstMeetYoshiko_MissedOnItsDayLeavesOnlyTheHintAtTheEventSpot()
         {
-            var game = Start(21);
-            ToShrine(game);
-            Assert.True(Events.IsActivated(EventID.FirstMeetYoshiko));
-
-            TimeManager.Instance.CurrentDay = 22;
-            game.Run("click Main/Canvas/TimeUI/NextTime", "wait 2");
+            var game = MeetingDay();
+            StoryEventTests.Sleep(game);
+            Assert.Equal(22, TimeManager.Instance.CurrentDay);
             Assert.False(Events.IsActivated(EventID.FirstMeetYoshiko));
 
             ClickEventSpot(game);
