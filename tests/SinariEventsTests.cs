@@ -11,12 +11,7 @@ namespace Obmelia.Tests
 
         static void EnterShrine(Host.Game game)
         {
-            foreach (var spot in new[] { SpotID.Home, SpotID.Shrine })
-            {
-                if (MapUIManager.Instance._spotMarkers.ContainsKey(spot)) game.Run(TestHost.TownMap, $"click Main/Canvas/MapUI/{spot}");
-                else SpotManager.Instance._onSpotEnter.OnNext(spot);
-                game.Run("wait 1");
-            }
+            foreach (var spot in new[] { SpotID.Home, SpotID.Shrine }) game.Run(TestHost.TownMap, $"click Main/Canvas/MapUI/{spot}", "wait 1");
             // both wishes play in turn: each one's scenes are read, then its effect plays out
             for (int wish = 0; wish < 2; wish++)
             {
@@ -30,7 +25,7 @@ namespace Obmelia.Tests
         {
             var game = TestHost.StartPlay();
             var costs = CostManager.Instance;
-            costs.SetCost(CostID.Vitality, 10);
+            costs.SetCost(CostID.Vitality, 10);   // a tired player (vitality is spent by the day's work), so the wish's rise shows
             int favor = DataRepositoryManager.Instance.GetCharacterData(CharacterID.Mio).Affection;
             EnterShrine(game);
 
