@@ -38,10 +38,13 @@ namespace Obmelia.Tests
         [Fact]
         public void Yoshiko_AsleepAtNightDoesNotTalk()
         {
+            // the player walks to the shrine in the evening (the map takes no one to a new place at night) and stays till night
             var game = TestHost.StartPlay();
-            for (int i = 0; i < 10 && TimeManager.Instance.CurrentTime != TimeID.Night; i++) { game.Run("click Main/Canvas/TimeUI/NextTime", "wait 2"); game.ReadScenario(1); }
+            for (int i = 0; i < 10 && TimeManager.Instance.CurrentTime != TimeID.Evening; i++) { game.Run("click Main/Canvas/TimeUI/NextTime", "wait 2"); game.ReadScenario(1); }
             game.Run(TestHost.TownMap, "click Main/Canvas/MapUI/Shrine", "wait 2");
             game.ReadEvents();
+            game.Run("click Main/Canvas/TimeUI/NextTime", "wait 3");
+            Assert.Equal(TimeID.Night, TimeManager.Instance.CurrentTime);
             game.Run($"click {Yoshiko}", "wait 1");
             Assert.DoesNotContain(LocalizeManager.LocalizeText("Yoshiko_ShrineMain_Ring_NotEnoughMaterial"), Host.Game.Look());
             Assert.DoesNotContain(LocalizeManager.LocalizeText("Yoshiko_ShrineMain_Ring_CanMake"), Host.Game.Look());
