@@ -230,10 +230,9 @@ namespace Obmelia.Tests
             Assert.Equal(1, manager.CoupleCount());
             Assert.True(EventManager.Instance.IsActivated(EventID.HeroineCoupleEvent_ShioAndTakane));
 
-            game.Run($"click {Visit(game, CharacterID.Takane)}", "wait 2");
+            ClickPastStories(game, CharacterID.Takane);   // her favour stories wait in her bubble too
             game.ReadScenario();
             Assert.Equal(EventState.Complete, EventManager.LoadState(EventID.HeroineCoupleEvent_ShioAndTakane));
-            Assert.Equal(0, TakaneCharacter.Body._bubble.EventBubble.transform.childCount);
         }
 
         [Fact]

@@ -33,7 +33,7 @@ namespace Obmelia.Tests
                 TestHost.SetItem(ItemID.MackerelRice, 1);
                 TestHost.SetCatch(FishID.Mackerel2, 1);
                 TestHost.SetCatch(FishID.Blackfish, 1);
-                game.Run($"click {HeroineTests.Visit(game, CharacterID.Takane)}");
+                HeroineTests.ClickPastStories(game, CharacterID.Takane);   // her favour stories wait in her bubble first
                 Talk(game);
                 game.Run("click Main/Canvas/RewardPopup/Panel/Content/Close", "wait 1");
                 Assert.True(Missions.HasFinished(MissionID.Takane_Mackerel_Rice));
