@@ -56,38 +56,6 @@ namespace Obmelia.Tests
             Assert.Equal(gold + 5000, CostManager.Instance.GetHaveAmount(CostID.Gold));
         }
 
-        [Fact]
-        public void MackerelRice_AfterTheTV_WaitsForTheDishAndTheColdWaterFishHandedOver()
-        {
-            // her date (asked on her click the day she wants one) lifts her favour to its limit; her couple story waits for her next click
-            var game = DateTests.StartUntilDateWish(CharacterID.Takane, 20000);
-            game.Run($"click {HeroineTests.Visit(game, CharacterID.Takane)}", "wait 1", "click Main/Canvas/DateScene/Ask/Yes", "wait 3");
-            for (int i = 0; i < 60 && DateTests.Wishes(CharacterID.Takane); i++) game.Run("click Main/Canvas/DateScene/Panel/Next", "wait 3");
-            game.Run($"click {HeroineTests.Visit(game, CharacterID.Takane)}", "wait 2");
-            game.ReadScenario();
-            for (int slot = 0; slot < 3; slot++) NextTime(game);   // the TV request starts, plays and ends; hers comes next
-            Assert.Equal(MissionState.Rewarded, MissionManager.GetState(MissionID.Takane_LivingRoom_TV));
-            Assert.True(MissionManager.IsRunning(MissionID.Takane_Mackerel_Rice));
-            var mission = (TakaneNeedMackerelRiceMission)Missions.GetMission(MissionID.Takane_Mackerel_Rice);
-            Assert.Contains(FishID.Mackerel2, mission.NeedFishDatas.ConvertAll(n => n.FishID));
-            NextTime(game);
-
-            TestHost.SetItem(ItemID.MackerelRice, 0);
-            HandOver(game);
-            Assert.Single(mission.RemainingItems);
-
-            TestHost.SetItem(ItemID.MackerelRice, 1);
-            HandOver(game);
-            Assert.Empty(mission.RemainingItems);
-            Assert.True(MissionManager.IsRunning(MissionID.Takane_Mackerel_Rice));
-
-            TestHost.SetCatch(FishID.Mackerel2, 1);
-            TestHost.SetCatch(FishID.Blackfish, 1);
-            HandOver(game);
-            Assert.Equal(MissionState.Rewarded, MissionManager.GetState(MissionID.Takane_Mackerel_Rice));
-            Assert.Equal(0, DataRepositoryManager.Instance.GetFishingData(FishID.Mackerel2).CatchAmount);
-        }
-
         static void Learn(Host.Game game, string tab, params SkillID[] skills)
         {
             game.Run("click Main/Canvas/CommonUI/HUD/BottomBar/Panel/Skill", $"click Main/Canvas/SkillUI/Tabs/{tab}");

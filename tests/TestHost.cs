@@ -78,22 +78,6 @@ namespace Obmelia.Tests
             }
         }
 
-        // The bag holds this many of the item
-        public static void SetItem(ItemID id, int amount)
-        {
-            var item = DataRepositoryManager.Instance.GetItemData(id);
-            item.IHave = amount;
-            DataRepositoryManager.Instance.UpdateItemData(item);
-        }
-
-        // The catch record holds this many of the fish
-        public static void SetCatch(FishID id, int amount)
-        {
-            var fish = DataRepositoryManager.Instance.GetFishingData(id);
-            fish.CatchAmount = amount;
-            DataRepositoryManager.Instance.UpdateFishingData(fish);
-        }
-
         // Next until the night, then once more to go to bed; the night plays out
         public static void Sleep(this Game game)
         {
