@@ -212,6 +212,19 @@ namespace Obmelia.Tests
             game.Run(gift);
             Assert.Equal(1, DataRepositoryManager.Instance.GetItemData(ItemID.TeddyBear).IHave);
             Assert.Equal(1, Data.TodayGiftCount);
+
+            // the last bear the next day; the day after, her menu offers none and the gift button gives nothing
+            for (int day = 0; day < 2; day++)
+            {
+                NextDay(game);
+                before = Data.Favor;
+                OpenMenu(game, CharacterID.Takane);
+                game.Run(gift);
+                game.Run("click Main/Canvas/CommonUI/HeroineDialogueUI/Panel", "wait 2", "click Main/Canvas/GiftUI/Close", "wait 1");
+            }
+            Assert.Equal(0, DataRepositoryManager.Instance.GetItemData(ItemID.TeddyBear).IHave);
+            Assert.Equal(before, Data.Favor);
+            Assert.False(Host.Game.Require("Main/Canvas/GiftUI/Lines/GiftSlotLine(Clone)/Slot1").activeSelf);
         }
 
         // B7-7: Takane's mart date lifts her favour to its limit: a couple, her couple event waits in her event bubble and

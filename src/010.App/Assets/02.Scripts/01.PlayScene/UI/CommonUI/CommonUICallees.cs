@@ -67,6 +67,7 @@ namespace Obmelia.PlayScene
         {
             ui.gameObject.SetActive(true);
             ui.Init(characterID);
+            ui.Refresh();   // the slots of items no longer held are hidden
             await ui.OpenUI();
             await UniTask.WaitUntil(() => !ui.gameObject.activeInHierarchy);
             return ui.SelectGiftItem;

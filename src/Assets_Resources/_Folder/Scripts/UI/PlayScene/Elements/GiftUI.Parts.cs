@@ -54,13 +54,14 @@ namespace Obmelia.PlayScene
         public ItemID _itemID;
 
         // Shows the item's texts and the favour it would give; the gift button works only while today's gifts are not used up
+        // and the bag holds the item (the gift consumes it)
         public void RefreshText(ItemID itemID)
         {
             _itemID = itemID;
             var info = BattleScene.ItemInfoList.Instance.GetData(itemID);
             _itemNameText.text = info._itemLocalTable._name;
             _itemDescriptionText.text = info._itemLocalTable._description;
-            _giftButton.Interactable = _giftUI != null && _giftUI.CanGift;
+            _giftButton.Interactable = _giftUI != null && _giftUI.CanGift && DataRepositoryManager.Instance.GetItemData(itemID).IHave > 0;
         }
 
         public void FocusLine(GiftSlotLine line)
