@@ -38,7 +38,7 @@ namespace Obmelia.PlayScene
         }
 
         public int GetFavorLevel(CharacterID characterID) =>
-            (DataRepositoryManager.Instance.GetCharacterData(characterID)?.Favor ?? 0) / FavorPerLevel;
+            (DataRepositoryManager.Instance.GetCharacterData(characterID)?.Affection ?? 0) / FavorPerLevel;
 
         public int GetSetFavorLevel(int favor) => favor / FavorPerLevel;
 

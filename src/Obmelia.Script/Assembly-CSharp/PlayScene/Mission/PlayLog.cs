@@ -9,7 +9,7 @@ namespace Obmelia.PlayScene
     {
         public class FavorData
         {
-            public int GetFavor(CharacterID characterID) => DataRepositoryManager.Instance.GetCharacterData(characterID)?.Favor ?? 0;
+            public int GetFavor(CharacterID characterID) => DataRepositoryManager.Instance.GetCharacterData(characterID)?.Affection ?? 0;
         }
 
         public class BossData
