@@ -14,7 +14,9 @@ namespace Obmelia.Host
             if (events == null) return;
             SceneEvent<AsamiClamChowderStart>(events.EventParent, EventID.Mission_Asami_Clam_Chowder_Start);
             SceneEvent<AsamiClamChowderEnd>(events.EventParent, EventID.Mission_Asami_Clam_Chowder_End);
-            SceneEvent<AsamiBorrowMoneyStart>(events.EventParent, EventID.Mission_Asami_Borrow_Money_Start);
+            var borrow = SceneEvent<AsamiBorrowMoneyStart>(events.EventParent, EventID.Mission_Asami_Borrow_Money_Start);
+            borrow._headUpAsami = Go(borrow.transform, "HeadUpAsami");   // the two figures its Play switches
+            borrow._turnHeadAsami = Hidden(borrow.transform, "TurnHeadAsami");
             SceneEvent<AsamiBorrowMoneyEnd>(events.EventParent, EventID.Mission_Asami_Borrow_Money_End);
             BuildSleepEvent(parts);
         }

@@ -213,5 +213,56 @@ namespace Obmelia.Tests
             Assert.False(EventManager.Instance.IsActivated(EventID.Mission_Asami_Galaxy_Star_End));
             Assert.Equal(MissionState.Rewarded, MissionManager.GetState(MissionID.Asami_Galaxy_Star));
         }
+
+        // Asami's second request opens once her star was played and her favour (a bear and a talk a day) reaches its need:
+        // at the next slot her lend-me scene and her start scene play
+        [Fact]
+        public void BorrowMoney_OpensAfterHerStarAtThirtyFavour_HerScenesPlay()
+        {
+            var game = TestHost.StartPlay();
+            const string menu = "Main/Canvas/CommonUI/BubbleInteractionUI/Panel/Selections", gifts = "Main/Canvas/Shops/ConvenienceStore/Pages/Gift";
+            CostManager.Instance.SetCost(CostID.Gold, 2000);
+            game.Run(TestHost.TownMap, "click Main/Canvas/MapUI/ConvenienceStore", "wait 1", "click Main/Spots/ConvenienceStore/MainSector/Counter", "wait 1",
+                "click Main/Canvas/Shops/ConvenienceStore/Tabs/Gift", "wait 1", $"click {gifts}/List/TeddyBear");
+            for (int i = 0; i < 4; i++) game.Run($"click {gifts}/Counter/Plus");
+            game.Run($"click {gifts}/Counter/Buy", "click Main/Canvas/Shops/ConvenienceStore/Back", "wait 1", TestHost.TownMap, "click Main/Canvas/MapUI/Home", "wait 2");
+
+            game.Run(Next, "wait 2");
+            game.ReadScenario(1);
+            game.Run(Next, "wait 20");
+            game.ReadScenario(1);
+            while (TimeManager.Instance.CurrentTime != TimeID.Night) { game.Run(Next, "wait 2"); game.ReadScenario(1); }
+            game.Run("click Main/Spots/Home/MiniMap/AsamiRoom", "wait 2", "click Main/Spots/Home/AsamiRoom/AsamiRoomGalaxyStar", "wait 5",
+                "click Main/Canvas/MiniGames/UFO/Content/Alien", "click Main/Canvas/MiniGames/UFO/Content/Alien", "wait 12");
+            game.ReadScenario(1);
+
+            Assert.Equal(MissionState.Rewarded, MissionManager.GetState(MissionID.Asami_Galaxy_Star));
+
+            // each day, at the first slot she is up: a bear, then a talk
+            for (int day = 0; day < 6 && Favor(CharacterID.Asami) < AsamiBorrowMoneyMission.NeedFavor; day++)
+            {
+                HeroineTests.NextDay(game);
+                HeroineTests.OpenMenu(game, CharacterID.Asami);
+                for (int slot = 0; slot < 3 && !Host.Game.Look().Contains($"{menu}/Interaction.Gift"); slot++)
+                {
+                    game.Run(Next, "wait 2");
+                    game.ReadScenario(1);
+                    HeroineTests.OpenMenu(game, CharacterID.Asami);
+                }
+                game.Run($"click {menu}/Interaction.Gift", "wait 2", "click Main/Canvas/GiftUI/Lines/GiftSlotLine(Clone)/Slot1", "click Main/Canvas/GiftUI/Info/Gift",
+                    "wait 2", "click Main/Canvas/CommonUI/HeroineDialogueUI/Panel", "wait 2");
+                HeroineTests.OpenMenu(game, CharacterID.Asami);
+                game.Run($"click {menu}/Interaction.Talk", "wait 2", "click Main/Canvas/TalkEvents/Dialogue/Panel/Answer1", "wait 5");
+            }
+            Assert.True(Favor(CharacterID.Asami) >= AsamiBorrowMoneyMission.NeedFavor);
+            Assert.Equal(MissionState.None, MissionManager.GetState(MissionID.Asami_Borrow_Money));
+
+            game.Run(Next, "wait 2");
+            string shown = "";
+            for (int i = 0; i < 40; i++) { game.Run("wait 0.5"); shown += Host.Game.Look(); game.Run("key Return"); }
+            Assert.Contains("could you lend me some money?", shown);
+            Assert.Contains("Catch five sharks for me?", shown);
+            Assert.True(MissionManager.IsRunning(MissionID.Asami_Borrow_Money));
+        }
     }
 }
