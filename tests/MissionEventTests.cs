@@ -102,22 +102,34 @@ namespace Obmelia.Tests
         // once a day), sleeping in between, until her favour reaches the amount
         internal static void GiveBears(Host.Game game, CharacterID id, int favor)
         {
-            const string shop = "Main/Canvas/Shops/ConvenienceStore";
             int bears = (favor - Favor(id) + 4) / ItemManager.Instance.GiftIncreaseAmount(ItemID.TeddyBear);
+            BuyBears(game, bears);
+            for (int day = 0; day <= bears && Favor(id) < favor; day++)   // (a gift on a day she had one is refused)
+            {
+                if (day > 0) HeroineTests.NextDay(game);
+                GiveBear(game, id);
+            }
+            Assert.True(Favor(id) >= favor);
+        }
+
+        // The gold for them, as earned by fishing and selling; the bears bought at the store's gift tab
+        static void BuyBears(Host.Game game, int bears)
+        {
+            const string shop = "Main/Canvas/Shops/ConvenienceStore";
             CostManager.Instance.SetCost(CostID.Gold, bears * 350);
             game.Run(TestHost.TownMap, "click Main/Canvas/MapUI/ConvenienceStore", "wait 1", "click Main/Spots/ConvenienceStore/MainSector/Counter",
                 "wait 1", $"click {shop}/Tabs/Gift", "wait 1", $"click {shop}/Pages/Gift/List/TeddyBear");
             for (int i = 1; i < bears; i++) game.Run($"click {shop}/Pages/Gift/Counter/Plus");
             game.Run($"click {shop}/Pages/Gift/Counter/Buy", $"click {shop}/Back", "wait 1");
-            for (int day = 0; day <= bears && Favor(id) < favor; day++)   // (a gift on a day she had one is refused)
-            {
-                if (day > 0) HeroineTests.NextDay(game);
-                HeroineTests.OpenMenu(game, id);
-                game.Run("click Main/Canvas/CommonUI/BubbleInteractionUI/Panel/Selections/Interaction.Gift", "wait 2",
-                    "click Main/Canvas/GiftUI/Lines/GiftSlotLine(Clone)/Slot1", "click Main/Canvas/GiftUI/Info/Gift", "wait 2",
-                    "click Main/Canvas/CommonUI/HeroineDialogueUI/Panel", "wait 2");
-            }
-            Assert.True(Favor(id) >= favor);
+        }
+
+        // A bear from her bubble's menu
+        static void GiveBear(Host.Game game, CharacterID id)
+        {
+            HeroineTests.OpenMenu(game, id);
+            game.Run("click Main/Canvas/CommonUI/BubbleInteractionUI/Panel/Selections/Interaction.Gift", "wait 2",
+                "click Main/Canvas/GiftUI/Lines/GiftSlotLine(Clone)/Slot1", "click Main/Canvas/GiftUI/Info/Gift", "wait 2",
+                "click Main/Canvas/CommonUI/HeroineDialogueUI/Panel", "wait 2");
         }
 
         // Mio's first request played through: at the second slot the player talks to her
@@ -163,6 +175,11 @@ namespace Obmelia.Tests
             Assert.True(Host.Game.Require("Main/Canvas/RewardPopup").activeInHierarchy);
             Assert.False(Host.Game.Require("Main/Events/Mission_Mio_Kitchen_Bug_End/SmileMio").activeSelf);
             Assert.True(Host.Game.Require("Main/Events/Mission_Mio_Kitchen_Bug_End/RelaxedMio").activeSelf);
+
+            // her scene is over: the time goes on
+            var time = TimeManager.Instance.CurrentTime;
+            game.Run("click Main/Canvas/RewardPopup/Panel/Content/Close", "wait 1", Next, "wait 2");
+            Assert.NotEqual(time, TimeManager.Instance.CurrentTime);
         }
 
         // The kitchen floor's bugs hide while a heroine stands in the kitchen, and show again when the player walks into it empty
@@ -220,12 +237,9 @@ namespace Obmelia.Tests
         public void BorrowMoney_OpensAfterHerStarAtThirtyFavour_HerScenesPlay()
         {
             var game = TestHost.StartPlay();
-            const string menu = "Main/Canvas/CommonUI/BubbleInteractionUI/Panel/Selections", gifts = "Main/Canvas/Shops/ConvenienceStore/Pages/Gift";
-            CostManager.Instance.SetCost(CostID.Gold, 2000);
-            game.Run(TestHost.TownMap, "click Main/Canvas/MapUI/ConvenienceStore", "wait 1", "click Main/Spots/ConvenienceStore/MainSector/Counter", "wait 1",
-                "click Main/Canvas/Shops/ConvenienceStore/Tabs/Gift", "wait 1", $"click {gifts}/List/TeddyBear");
-            for (int i = 0; i < 4; i++) game.Run($"click {gifts}/Counter/Plus");
-            game.Run($"click {gifts}/Counter/Buy", "click Main/Canvas/Shops/ConvenienceStore/Back", "wait 1", TestHost.TownMap, "click Main/Canvas/MapUI/Home", "wait 2");
+            const string menu = "Main/Canvas/CommonUI/BubbleInteractionUI/Panel/Selections";
+            BuyBears(game, 5);
+            game.Run(TestHost.TownMap, "click Main/Canvas/MapUI/Home", "wait 2");
 
             game.Run(Next, "wait 2");
             game.ReadScenario(1);
@@ -249,8 +263,7 @@ namespace Obmelia.Tests
                     game.ReadScenario(1);
                     HeroineTests.OpenMenu(game, CharacterID.Asami);
                 }
-                game.Run($"click {menu}/Interaction.Gift", "wait 2", "click Main/Canvas/GiftUI/Lines/GiftSlotLine(Clone)/Slot1", "click Main/Canvas/GiftUI/Info/Gift",
-                    "wait 2", "click Main/Canvas/CommonUI/HeroineDialogueUI/Panel", "wait 2");
+                GiveBear(game, CharacterID.Asami);
                 HeroineTests.OpenMenu(game, CharacterID.Asami);
                 game.Run($"click {menu}/Interaction.Talk", "wait 2", "click Main/Canvas/TalkEvents/Dialogue/Panel/Answer1", "wait 5");
             }

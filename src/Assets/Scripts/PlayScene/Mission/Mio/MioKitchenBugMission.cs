@@ -161,7 +161,7 @@ namespace Obmelia.PlayScene.Mission
         public async UniTask DelayComplete()
         {
             await UniTask.WaitForSeconds(2.0f, false);
-            await DialogueManager.Instance.Play(EndEvent);
+            await GameSystem.Instance.EventViewerManager.Play(EndEvent);   // her end scene has no scenario of its own: it is completed once played
             MissionManager.Instance.EndMission(_id);
         }
     }
