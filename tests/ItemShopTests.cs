@@ -108,6 +108,25 @@ namespace Obmelia.Tests
             Assert.Equal(900, Cost(CostID.Gold));
         }
 
+        // The gift tab's five bears bought out one day are sold again the next (the store restocks each day)
+        [Fact]
+        public void Shop_SoldOutGoodsCanBeBoughtAgainTheNextDay()
+        {
+            var game = Play(gold: 3500);
+            string[] buy = { $"click {Store}/Tabs/Gift", "wait 1", $"click {Store}/Pages/Gift/List/TeddyBear", $"click {Store}/Pages/Gift/Counter/Plus",
+                $"click {Store}/Pages/Gift/Counter/Plus", $"click {Store}/Pages/Gift/Counter/Plus", $"click {Store}/Pages/Gift/Counter/Plus",
+                $"click {Store}/Pages/Gift/Counter/Buy", $"click {Store}/Back", "wait 1" };
+            game.Run(AtStore("Counter"));
+            game.Run(buy);
+            Assert.Equal(5, Have(ItemID.TeddyBear));
+
+            HeroineTests.NextDay(game);
+            game.Run(AtStore("Counter"));
+            game.Run(buy);
+            Assert.Equal(10, Have(ItemID.TeddyBear));
+            Assert.Equal(0, Cost(CostID.Gold));
+        }
+
         [Fact]
         public void Shop_NotEnoughGoldRefusesAndCloses()
         {

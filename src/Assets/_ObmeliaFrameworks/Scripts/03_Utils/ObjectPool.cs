@@ -130,8 +130,8 @@ namespace Obmelia
             T item = null;
             if (poolObjectList.Count > 0)
             {
-                item = poolObjectList[^1];
-                poolObjectList.RemoveAt(poolObjectList.Count - 1);
+                item = poolObjectList[0];   // the first given back: a list refilled in order gets each row its own object again
+                poolObjectList.RemoveAt(0);
                 unPoolObjectList.Add(item);
             }
             onFetch(item);

@@ -42,6 +42,7 @@ namespace Obmelia.PlayScene
             GameDefine.Reset();
             _convenienceStore._baseBuyTabShopItems = GameDefine.BaseBuyItems();
             _convenienceStore.Init(ShopID.Convenience);
+            _convenienceStore.ResetSubscribe();   // its lists show the new stock: sold-out marks go, the goods can be chosen again
         }
     }
 }
