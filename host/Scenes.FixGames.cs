@@ -12,7 +12,7 @@ namespace Obmelia.Host
 {
     // The repair games and the watering game (Main/Canvas/MiniGames/<Name>/Content): the hotel lobby's broken elevator
     // (FixElevator), Asami's dirty laptop (Main/Spots/Home/AsamiRoom/Laptop, FixLaptop) and the plant watering game,
-    // started by the rooms' pots (TakaneRoom Pot, SecondFloor LittlePot) with MiniGameID.TakaneRoom_WateringPot.
+    // started by the second floor's LittlePot with MiniGameID.Sawako_FurikoshiSatoru.
     public static partial class Scenes
     {
         static partial void BuildFixGames(PlayParts parts)
@@ -110,7 +110,7 @@ namespace Obmelia.Host
         // A kettle over the pot, the water gauge (the pot holds 10) and the water the plant needs
         static void BuildWateringPot(Transform layer)
         {
-            var game = MgGame<Watering.WateringPot>(layer, "WateringPot", MiniGameID.TakaneRoom_WateringPot);
+            var game = MgGame<Watering.WateringPot>(layer, "WateringPot", MiniGameID.Sawako_FurikoshiSatoru);
             var content = game._contentRectTransform;
             game._kettle = Add<Watering.Kettle>(content, "Kettle");
             game._kettle._image = game._kettle.gameObject.AddComponent<Image>();

@@ -21,7 +21,6 @@ using TV = Obmelia.PlayScene.MiniGame.FixTV;
 using Doll = Obmelia.PlayScene.MiniGame.RepairDoll;
 using Ship = Obmelia.PlayScene.MiniGame.SpaceShip;
 using Ufo = Obmelia.PlayScene.MiniGame.UFO;
-using PotInsect = Obmelia.PlayScene.MiniGame.ExterminationPotInsect;
 using Tube = Obmelia.PlayScene.MiniGame.FillTubeAir;
 using Bean = Obmelia.PlayScene.MiniGame.RefillBean;
 
@@ -49,7 +48,7 @@ namespace Obmelia.Host
             BuildExterminationBug(layer);
             BuildSunbed<Sunbed.CleanSunbed>(layer, "CleanSunbed", MiniGameID.HotelPool_Sun);
             BuildSunbed<Sunbed.CleanLivingRoomFloor>(layer, "CleanLivingRoomFloor", MiniGameID.LivingRoomDirtyFloor);
-            BuildSunbed<Sunbed.CleanSecondFloor>(layer, "CleanSecondFloor", MiniGameID.Butterfly);
+            BuildSunbed<Sunbed.CleanSecondFloor>(layer, "CleanSecondFloor", MiniGameID.Dust);
             BuildCleanBasin(layer);
             BuildWashingDish(layer);
             BuildTurnOffStove(layer);
@@ -63,10 +62,9 @@ namespace Obmelia.Host
             BuildRepairDoll(layer);
             BuildSpaceShip(layer);
             BuildUFO(layer);
-            BuildPotInsect(layer);
             BuildFillTubeAir(layer);
             BuildRefillBean(layer);
-            // the frame the scenario mini-games (pot insects, tube) are shown in
+            // the frame the scenario mini-games (the tube) are shown in
             var gimmick = Add<MasterData.GimmickUIController>(layer, "GimmickUI");
             gimmick._panel = Go(gimmick.transform, "Panel");
             gimmick._panel.SetActive(false);
@@ -552,22 +550,6 @@ namespace Obmelia.Host
             game._alien._animator = game._alien.gameObject.AddComponent<Animator>();
             game._alien.Init(game);
             game._alienPoints = new List<Transform> { Go(content, "AlienPoint").transform };
-        }
-
-        // Takane's pot: touch the insects that pop up
-        static void BuildPotInsect(Transform layer)
-        {
-            var game = MgGame<PotInsect.ExterminationPotInsect>(layer, "ExterminationPotInsect", MiniGameID.Dust);
-            var content = game._contentRectTransform;
-            game._insects = new List<PotInsect.PotInsect>();
-            for (int i = 1; i <= 3; i++)
-            {
-                var insect = Add<PotInsect.PotInsect>(content, "Insect" + i);
-                insect._image = insect.gameObject.AddComponent<Image>();
-                insect._rectTransform = insect.GetComponent<RectTransform>();
-                game._insects.Add(insect);
-            }
-            game._killInsectParticle = Go(content, "Kill").AddComponent<ParticleSystem>();
         }
 
         // The pool tube: pump the handle until the tube is full

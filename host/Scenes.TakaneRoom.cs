@@ -9,13 +9,12 @@ using UnityEngine;
 using UnityEngine.Rendering;
 using UnityEngine.UI;
 using Hang = Obmelia.PlayScene.MiniGame.HangFrame;
-using Insects = Obmelia.PlayScene.MiniGame.ExterminationInsect;
 
 namespace Obmelia.Host
 {
     // The home's upper rooms and the toilet (Main/Spots/Home/<Room>/<Object>, each with its mini-map button): Takane's
     // room (Frame, Pot, bookcase), the second floor hallway (dirty floor, fox statue, little pot), the toilet (pool
-    // machine); and the HangFrame and ExterminationInsect games (Main/Canvas/MiniGames/<Name>/Content).
+    // machine); and the HangFrame game (Main/Canvas/MiniGames/HangFrame/Content).
     public static partial class Scenes
     {
         static partial void BuildTakaneRoom(PlayParts parts)
@@ -31,7 +30,6 @@ namespace Obmelia.Host
             Toilet(home);
             var layer = parts.Canvas.Find("MiniGames");
             BuildHangFrame(layer);
-            BuildExterminationInsect(layer);
             // the room and its bookcase take their part in the play scene's phases (subscribe, apply play data)
             parts.Manager._managers.AddRange(new MonoBehaviour[] { takaneRoom, takaneRoom.GetComponentInChildren<TakaneRoomBookcase>(true) });
         }
@@ -152,23 +150,6 @@ namespace Obmelia.Host
                 frame._dragPoint = Go(frame.transform, "DragPoint");
                 game._frames.Add(i + 1, frame);
             }
-        }
-
-        // Insects crawling over the second floor: click each one
-        static void BuildExterminationInsect(Transform layer)
-        {
-            var game = MgGame<Insects.ExterminationInsect>(layer, "ExterminationInsect", MiniGameID.SecondFloor_ExterminationInsect);
-            var content = game._contentRectTransform;
-            game._insects = new List<Insects.Insect>();
-            for (int i = 1; i <= 4; i++)
-            {
-                var insect = Add<Insects.Insect>(content, "Insect" + i);
-                insect._rectTransform = insect.GetComponent<RectTransform>();
-                insect.gameObject.AddComponent<Image>();
-                game._insects.Add(insect);
-            }
-            game._killInsectParticle = Go(content, "Kill").AddComponent<ParticleSystem>();
-            game._killInsectAudioClip = new AudioClip { name = "KillInsect" };
         }
     }
 }

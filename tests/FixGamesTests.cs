@@ -111,12 +111,12 @@ namespace Obmelia.Tests
             game.Run(TestHost.TownMap, "click Main/Canvas/MapUI/Home", "wait 1", "click Main/Spots/Home/MiniMap/SecondFloor", "wait 1",
                 "click Main/Spots/Home/SecondFloor/LittlePot", "wait 2", $"click {Games}/WateringPot/Content/Kettle", "wait 3");
 
-            var pot = (WateringPot)MiniGameManager.Instance._miniGames[MiniGameID.TakaneRoom_WateringPot];
+            var pot = (WateringPot)MiniGameManager.Instance._miniGames[MiniGameID.Sawako_FurikoshiSatoru];
             Assert.False(pot._isWatering);
             Assert.Equal(1, pot._dieCount);
             game.Run("wait 8");
             Assert.Equal(MiniGameID.None, Playing);
-            Assert.False(Passed(MiniGameID.TakaneRoom_WateringPot));
+            Assert.False(Passed(MiniGameID.Sawako_FurikoshiSatoru));
         }
     }
 }

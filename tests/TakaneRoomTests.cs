@@ -34,9 +34,17 @@ namespace Obmelia.Tests
             return game;
         }
 
+        static void Wipe(Host.Game game)
+        {
+            const string floor = Games + "/CleanSecondFloor/Content";
+            for (int stroke = 0; stroke < 2; stroke++)
+                for (int i = 1; i <= 3; i++) game.Run($"drag {floor}/Towel {floor}/Dust{i}");
+            game.Run("wait 8");
+        }
+
         static void Water(Host.Game game)
         {
-            var pot = (WateringPot)MiniGameManager.Instance._miniGames[MiniGameID.TakaneRoom_WateringPot];
+            var pot = (WateringPot)MiniGameManager.Instance._miniGames[MiniGameID.Sawako_FurikoshiSatoru];
             game.Run($"click {Games}/WateringPot/Content/Kettle", $"wait {(pot._needWater / 4f - 1f).ToString(System.Globalization.CultureInfo.InvariantCulture)}",
                 $"click {Games}/WateringPot/Content/Kettle", "wait 8");
         }
@@ -76,15 +84,15 @@ namespace Obmelia.Tests
             Assert.Equal(MiniGameID.None, Playing);
         }
 
+        // the dry pot starts the second floor's games (Dust in the morning, Spider at noon): one game an ID
         [Fact]
-        public void DryPot_InTheMorningPlaysPotInsects_ClearWatersTheSunObjective()
+        public void DryPot_InTheMorningPlaysDust_ClearWatersTheSunObjective()
         {
             var game = EnterRoom(RoomID.TakaneRoom);
             game.Run($"click {Rooms}/TakaneRoom/Pot/DryPot", "wait 2");
             Assert.Equal(MiniGameID.Dust, Playing);
             Assert.Contains("Oh, you'll look after my pot?", game.Run("look"));
-            for (int i = 1; i <= 3; i++) game.Run($"click {Games}/ExterminationPotInsect/Content/Insect{i}");
-            game.Run("wait 8");
+            Wipe(game);
 
             var mission = PublicDataModel.instance.UserData.CurrentMission;
             Assert.True(Passed(MiniGameID.Dust));
@@ -114,9 +122,9 @@ namespace Obmelia.Tests
         {
             var game = EnterRoom(RoomID.SecondFloor);
             game.Run($"click {Rooms}/SecondFloor/LittlePot", "wait 2");
-            Assert.Equal(MiniGameID.TakaneRoom_WateringPot, Playing);
+            Assert.Equal(MiniGameID.Sawako_FurikoshiSatoru, Playing);
             Water(game);
-            Assert.True(Passed(MiniGameID.TakaneRoom_WateringPot));
+            Assert.True(Passed(MiniGameID.Sawako_FurikoshiSatoru));
             Assert.False(Host.Game.Require($"{Rooms}/SecondFloor/LittlePot").activeSelf);
 
             var noon = EnterRoom(RoomID.SecondFloor, TimeID.Noon);
@@ -125,33 +133,24 @@ namespace Obmelia.Tests
             Assert.Contains("let me sleep a bit more", noon.Run("look"));
         }
 
+        // the first commit's IDs: Dust (the wiping game, CleanSecondFloor) in the morning, Spider (the bug game) at noon
         [Fact]
-        public void SecondDirtyFloor_InTheMorningPlaysCleanSecondFloor()
+        public void SecondDirtyFloor_InTheMorningPlaysDust_AtNoonSpider()
         {
             var game = EnterRoom(RoomID.SecondFloor);
-            const string floor = Games + "/CleanSecondFloor/Content";
             game.Run($"click {Rooms}/SecondFloor/SecondDirtyFloor", "wait 2");
-            Assert.Equal(MiniGameID.Butterfly, Playing);
-            for (int stroke = 0; stroke < 2; stroke++)
-                for (int i = 1; i <= 3; i++) game.Run($"drag {floor}/Towel {floor}/Dust{i}");
-            game.Run("wait 8");
-
-            Assert.True(Passed(MiniGameID.Butterfly));
+            Assert.Equal(MiniGameID.Dust, Playing);
+            Wipe(game);
+            Assert.True(Passed(MiniGameID.Dust));
             Assert.True(PublicDataModel.instance.UserData.CurrentMission.CleanSecondFloorObjective.IsCompleted);
             Assert.False(Host.Game.Require($"{Rooms}/SecondFloor/SecondDirtyFloor").GetComponent<SpotObject>().Interactable);
-        }
 
-        [Fact]
-        public void SecondDirtyFloor_AtNoonPlaysExterminationInsect()
-        {
-            var game = EnterRoom(RoomID.SecondFloor, TimeID.Noon);
-            game.Run($"click {Rooms}/SecondFloor/SecondDirtyFloor", "wait 2");
-            Assert.Equal(MiniGameID.SecondFloor_ExterminationInsect, Playing);
-            for (int i = 1; i <= 3; i++) game.Run($"click {Games}/ExterminationInsect/Content/Insect{i}");
-            game.Run("wait 2");
-            Assert.Equal(MiniGameID.SecondFloor_ExterminationInsect, Playing);
-            game.Run($"click {Games}/ExterminationInsect/Content/Insect4", "wait 8");
-            Assert.True(Passed(MiniGameID.SecondFloor_ExterminationInsect));
+            var noon = EnterRoom(RoomID.SecondFloor, TimeID.Noon);
+            noon.Run($"click {Rooms}/SecondFloor/SecondDirtyFloor", "wait 4");
+            Assert.Equal(MiniGameID.Spider, Playing);
+            for (int i = 1; i <= 3; i++) noon.Run($"click {Games}/ExterminationBug/Content/Bug{i}");
+            noon.Run("wait 8");
+            Assert.True(Passed(MiniGameID.Spider));
         }
 
         [Fact]

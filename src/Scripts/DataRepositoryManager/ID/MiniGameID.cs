@@ -11,9 +11,9 @@ namespace Obmelia
         TV, Table, TonkMinigame, UnidentifiedBloodFromDoor,
         HotelLobby_Carrier, PlayerRoomPuzzle,
         HotelKitchen_DishWasher,
-        HotelLobby_Elevator, AsamiRoomRedDot__FixLaptop, TakaneRoom_WateringPot,
+        HotelLobby_Elevator, AsamiRoomRedDot__FixLaptop,
         SetPoolEnvironment,
         HotelWarehouse_Clean, HotelWarehouse_Bulb, HotelStaffRoom_CoffeeCapsule,
-        TakaneRoom_HangFrame, SecondFloor_ExterminationInsect,
+        TakaneRoom_HangFrame,
     }
 }

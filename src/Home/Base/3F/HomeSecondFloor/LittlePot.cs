@@ -22,7 +22,7 @@ namespace Obmelia.PlayScene.Home.SecondFloor
         public Sprite HighlightSprite => _highlightSprites[_home.CurrentTime];
         
         public bool NeedClean => _home.CurrentTime == TimeID.Night
-                                 && MiniGameDataSaveLoader.Instance.IsClear(MiniGameID.TakaneRoom_WateringPot) == false;
+                                 && MiniGameDataSaveLoader.Instance.IsClear(MiniGameID.Sawako_FurikoshiSatoru) == false;
 
         public bool _interactable;
 
@@ -60,7 +60,7 @@ namespace Obmelia.PlayScene.Home.SecondFloor
         {
             switch (miniGameID)
             {
-                case MiniGameID.TakaneRoom_WateringPot:
+                case MiniGameID.Sawako_FurikoshiSatoru:
                     Hide();
                     break;
             }

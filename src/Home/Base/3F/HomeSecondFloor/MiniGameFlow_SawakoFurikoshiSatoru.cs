@@ -9,6 +9,6 @@ namespace Obmelia.GameComponent
         public static MiniGameFlow_SawakoFurikoshiSatoru Instance { get; } = new();
 
         public async UniTask<bool> Execute() =>
-            MiniGameManager.Instance != null && await MiniGameManager.Instance.StartMiniGame(MiniGameID.TakaneRoom_WateringPot);
+            MiniGameManager.Instance != null && await MiniGameManager.Instance.StartMiniGame(MiniGameID.Sawako_FurikoshiSatoru);
     }
 }

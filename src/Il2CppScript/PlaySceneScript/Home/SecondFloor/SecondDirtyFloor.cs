@@ -64,7 +64,7 @@ namespace Obmelia.PlayScene.Home.SecondFloor
 
         void OnCompletedMiniGameHnadler(MiniGameID miniGameID)
         {
-            if (miniGameID == MiniGameID.Dust || miniGameID == MiniGameID.SecondFloor_ExterminationInsect || miniGameID == MiniGameID.Butterfly)
+            if (miniGameID == MiniGameID.Dust || miniGameID == MiniGameID.Spider || miniGameID == MiniGameID.Butterfly)
             {
                 Interactable = false;
             }
@@ -113,10 +113,10 @@ namespace Obmelia.PlayScene.Home.SecondFloor
 
             MiniGameID miniGameID = PublicDataModel.instance.UserData.CurrentTime switch
             {
-                TimeID.NightTime => MiniGameID.Butterfly,
-                TimeID.SpringTime => MiniGameID.Butterfly,
-                TimeID.SummerTime => MiniGameID.SecondFloor_ExterminationInsect,
-                TimeID.AutumnTime => MiniGameID.SecondFloor_ExterminationInsect,
+                TimeID.NightTime => MiniGameID.Dust,
+                TimeID.SpringTime => MiniGameID.Dust,
+                TimeID.SummerTime => MiniGameID.Spider,
+                TimeID.AutumnTime => MiniGameID.Spider,
                 _ => throw new ArgumentOutOfRangeException()
             };
             await MiniGamePopup.OpenLeaveGuestRoomMiniGameAsync(miniGameID);
