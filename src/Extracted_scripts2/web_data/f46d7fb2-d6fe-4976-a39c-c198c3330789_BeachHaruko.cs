@@ -143,7 +143,7 @@ namespace Obmelia.PlayScene.Beach.MainSector
                 await tween1_2.PlayTask();
                 if (await popup1.WaitSelect())
                 {
-                    await SpotManager.Instance.Shortcut(SpotID.Beach, (int)SectorID.SideA);
+                    GameManager.Instance.ChangeScene(Constants.Scenes.FISHING_MIDDLE_BACK_SCENE_INDEX);
                 }
             }
         }

@@ -10,6 +10,9 @@ namespace Obmelia
         public static class Scenes
         {
             public static int BEACH_SCENE_INDEX => global::Obmelia.PlayScene.SpotManager.Instance != null && global::Obmelia.PlayScene.SpotManager.Instance._spots.TryGetValue(SpotID.Beach, out var beach) ? beach.gameObject.scene.buildIndex : -2;
+
+            // The shore behind the beach where Haruko sends the player gathering: the beach's fishing sector (GameManager.ChangeScene)
+            public const int FISHING_MIDDLE_BACK_SCENE_INDEX = 100;
         }
 
         // Scene names, as SceneManager knows them

@@ -236,6 +236,19 @@ public class GameManager : Singleton<GameManager>
 
     public bool SaveGame() => SaveManager.Save(SaveSlotID);
 
+    // The places a scene index names: each stands in the play scene as a spot's sector
+    public static readonly Dictionary<int, (SpotID spot, SectorID sector)> ScenePlaces = new()
+    {
+        { Obmelia.Constants.Scenes.FISHING_MIDDLE_BACK_SCENE_INDEX, (SpotID.Beach, SectorID.SideA) },
+    };
+
+    // Takes the player to the place the scene index names
+    public void ChangeScene(int sceneIndex)
+    {
+        var (spot, sector) = ScenePlaces[sceneIndex];
+        Obmelia.PlayScene.SpotManager.Instance.Shortcut(spot, (int)sector).Forget();
+    }
+
     // A white screen transition: the action runs once the screen is white (half the duration); keepEffect leaves it white.
     public bool IsScreenWhite { get; set; }
     public async void ScreenTransitionWhite(Action onWhite, float duration = 1f, bool keepEffect = false)
