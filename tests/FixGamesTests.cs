@@ -19,6 +19,9 @@ namespace Obmelia.Tests
         static int Vitality => CostManager.Instance.GetHaveAmount(CostID.Vitality);
         static bool Passed(MiniGameID id) => MiniGameManager.Instance.IsPassing(id);
 
+        // the HUD's vitality line (it follows the cost's change notice)
+        static string Hud(int vitality) => $"Main/Canvas/CommonUI/HUD/Cost/Vitality: {vitality}";
+
         static Host.Game StartElevatorRepair()
         {
             var game = TestHost.StartPlay();
@@ -53,6 +56,7 @@ namespace Obmelia.Tests
             var time = RepairMiniGameBase.RemainTime;
             game.Run($"click {Games}/FixElevator/Content/Complete");
             Assert.Equal(vitality - 1, Vitality);
+            Assert.Contains(Hud(vitality - 1), game.Run("look"));
             Assert.True(RepairMiniGameBase.RemainTime < time - elevator.MissTimeSpend);
             Assert.Equal(MiniGameID.HotelLobby_Elevator, Playing);
 
@@ -94,11 +98,13 @@ namespace Obmelia.Tests
             game.Run($"click {Key(1)}", $"click {Key(3)}");
 
             Assert.Equal(vitality - 1, Vitality);
+            Assert.Contains(Hud(vitality - 1), game.Run("look"));
             Assert.Equal(1, Laptop._missCount);
-            Assert.Equal(1, Laptop.GetNextNumber());
             Assert.True(Laptop._isConnecting);
             game.Run("wait 4");
             Assert.False(Laptop._isConnecting);
+            Assert.Equal(1, Laptop.GetNextNumber());
+            Assert.Contains($"{Key(1)}/Number: 1", game.Run("look"));
             Assert.Equal(MiniGameID.AsamiRoomRedDot__FixLaptop, Playing);
         }
 

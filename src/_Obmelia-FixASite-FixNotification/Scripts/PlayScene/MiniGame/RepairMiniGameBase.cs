@@ -41,10 +41,11 @@ namespace Obmelia.PlayScene.MiniGame
 
             public class Repairer
             {
+                // taken or given as the game's other costs are (UseCost/GainCost), so the HUD hears of the change
                 public void AddHp(int amount)
                 {
-                    var costs = CostManager.Instance;
-                    costs.SetCost(CostID.Vitality, Mathf.Clamp(costs.GetHaveAmount(CostID.Vitality) + amount, 0, costs.GetMaxAmount(CostID.Vitality)));
+                    if (amount < 0) CostManager.Instance.UseCost(CostID.Vitality, -amount);
+                    else CostManager.Instance.GainCost(CostID.Vitality, amount);
                 }
             }
         }

@@ -31,7 +31,11 @@ namespace Obmelia.PlayScene.MiniGame.FixLaptop
         public void Press(FixLaptopButton button)
         {
             if (!Interactable || _isConnecting) return;
-            if (ClickButton(button) && !Refresh()) return;
+            if (ClickButton(button))
+            {
+                PressButton(button);
+                if (!Refresh()) return;
+            }
             Submit();
         }
 
@@ -51,6 +55,7 @@ namespace Obmelia.PlayScene.MiniGame.FixLaptop
             _loadingPanel.SetActive(true);
             RestartLoading();
             await UniTask.WaitWhile(() => _isLoading);
+            ShowNumbers();
             ShowButtons();
             _isConnecting = false;
         }

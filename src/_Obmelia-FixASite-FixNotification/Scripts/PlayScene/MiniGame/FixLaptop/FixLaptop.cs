@@ -128,12 +128,17 @@ namespace Obmelia.PlayScene.MiniGame.FixLaptop
             UISoundConfig.SetConfig(_audioSource, _click1AudioClip);
             _audioSource.PlayOneShot(_click1AudioClip);
             button.Init(this);
-            PressButton(button);
             return true;
         }
         
         public bool Refresh()
         {
+            foreach (var button in _buttons)
+            {
+                if (!ClickButton(button))
+                    break;
+            }
+
             return _needNumber == 0;
         }
         
@@ -155,7 +160,6 @@ namespace Obmelia.PlayScene.MiniGame.FixLaptop
                 button.Init(list[index]);
                 list.RemoveAt(index);
             }
-            ShowNumbers();
         }
         #endregion
 
