@@ -11,7 +11,7 @@ namespace Obmelia.Host
 {
     // Fishing: the fish prefabs (one per row of FishTable) held by FishingHandler, the beach fishing content
     // (water, bait, fishing window, result card) started from the chair (Main/Spots/Beach/FishingSector/Chair), the sea fishing
-    // content, and the fish book opened by Canvas/FishBookButton. The fishing tutorial is its own scene.
+    // content, and the fish book opened by the bottom bar's FishBook button. The fishing tutorial is its own scene.
     public static partial class Scenes
     {
         static partial void BuildFishingAndShops(PlayParts parts)
@@ -56,9 +56,6 @@ namespace Obmelia.Host
             sector._spotObjects.Add(pier);
 
             var book = FishBook(parts.Canvas);
-            var bookButton = Add<Button>(parts.Canvas, "FishBookButton");
-            Label(bookButton.transform, "Label", "Fish Book");
-            bookButton.onClick.AddListener(book.ShowUI);
             var common = parts.Root.GetComponentInChildren<CommonUIManager>(true);
             if (common != null && common._fishIllustration == null) common._fishIllustration = book;
 

@@ -189,7 +189,7 @@ namespace Obmelia.Tests
             game.Run(Throw, "wait 2", Water, "wait 5", "click Main/Canvas/BeachFishingResult/Panel/Card/Close", "wait 1");
             var fish = DataRepositoryManager.Instance.GetFishingDatas().Single(pair => pair.Value.CatchAmount > 0).Key;
 
-            game.Run("click Main/Canvas/FishBookButton", "wait 1");
+            game.Run("click Main/Canvas/CommonUI/HUD/BottomBar/Panel/FishBook", "wait 1");
             Assert.Contains($"1 / {FishingHandler.Instance._fishes.Count}", Host.Game.Look());
 
             // the caught fish fills the first slot of the line; the others are empty and show nothing when pressed

@@ -13,7 +13,8 @@ namespace Obmelia.PlayScene
 
         public class SystemSaveData
         {
-            public bool IsActiveFishIllustrationButton;
+            // the bottom bar shows its fish-book button from the start: nothing in the game turns it on later
+            public bool IsActiveFishIllustrationButton = true;
         }
 
         public class WorldData
