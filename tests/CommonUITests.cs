@@ -92,13 +92,26 @@ namespace Obmelia.Tests
             return game;
         }
 
+        // the error lines logged while the commands run
+        static System.Collections.Generic.List<string> Errors(Game game, params string[] commands)
+        {
+            var errors = new System.Collections.Generic.List<string>();
+            System.Action<string, LogType> onLog = (text, type) => { if (type is LogType.Error or LogType.Exception) errors.Add(text); };
+            Debug.Logged += onLog;
+            try { game.Run(commands); }
+            finally { Debug.Logged -= onLog; }
+            return errors;
+        }
+
         [Fact]
         public void Save_FromSettingsWritesThePickedSlot()
         {
             var game = TestHost.StartPlay("Mika");
             Assert.Null(SaveManager.GetSaveSlotData(1));
 
-            game.Run($"click {UI}/HUD/SettingButton", $"click {UI}/SettingUI/Save", $"click {UI}/SaveUI/Panel/Slot2");
+            // the empty slots are shown empty, with no read error
+            Assert.Empty(Errors(game, $"click {UI}/HUD/SettingButton", $"click {UI}/SettingUI/Save"));
+            game.Run($"click {UI}/SaveUI/Panel/Slot2");
 
             var slot = SaveManager.GetSaveSlotData(1);
             Assert.Equal("Mika", slot.Name);
@@ -128,7 +141,8 @@ namespace Obmelia.Tests
         public void Load_EmptySlotStaysOnTheTitle()
         {
             var game = TestHost.Start();
-            game.Run("key Return", "wait 6", "click Title/Canvas/Menu/LoadGame", "click Title/Canvas/LoadUI/Panel/Slot2", "wait 3");
+            Assert.Empty(Errors(game, "key Return", "wait 6", "click Title/Canvas/Menu/LoadGame"));
+            game.Run("click Title/Canvas/LoadUI/Panel/Slot2", "wait 3");
             Assert.Null(PlayManager.Instance);
             Assert.Contains("Title/Canvas/LoadUI/Panel/Slot2", Game.Look());
         }

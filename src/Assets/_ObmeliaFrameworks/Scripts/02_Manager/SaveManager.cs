@@ -29,7 +29,7 @@ namespace Obmelia
         {
             JObject saveData = null;
 
-            string savedDataJson = PlatformConnector.Load(string.Format(SaveFileFormat, saveSlotID));
+            string savedDataJson = File.ReadAllText(string.Format(SaveFileFormat, saveSlotID));
             if (string.IsNullOrEmpty(savedDataJson))
             {
                 Debug.LogError("파일 읽기를 실패하였습니다.");
@@ -43,7 +43,10 @@ namespace Obmelia
 
         public static SaveSlotData GetSaveSlotData(int saveSlotID)
         {
-            var json = LoadSaveData(saveSlotID);
+            // a slot with no file is empty (the load list's slot shows its empty panel): only a saved slot is read
+            var savedDataJson = PlatformConnector.Load(string.Format(SaveFileFormat, saveSlotID));
+            if (string.IsNullOrEmpty(savedDataJson)) return null;
+            var json = JsonConvert.DeserializeObject(savedDataJson) as JObject;
             if (json == null) return null;
             var player = RepositoryJson.Read<PlayerDTO>(json[DataRepositoryManager.DataKey.PlayerData]);
             var time = RepositoryJson.Read<TimeDTO>(json[DataRepositoryManager.DataKey.TimeData]);
