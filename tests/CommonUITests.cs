@@ -125,8 +125,9 @@ namespace Obmelia.Tests
         {
             var path = TestHost.NewDataPath();
             var game = NewGameIn(path, "Mika");
-            CostManager.Instance.GainCost(CostID.Gold, 777);   // gold as earned by fishing and selling
-            var gold = CostManager.Instance.GetHaveAmount(CostID.Gold);
+            game.Run("click Main/Canvas/TimeUI/NextTime");   // the player moves the day on before saving
+            game.ReadScenario();
+            var time = PlayScene.TimeManager.Instance.CurrentTime;
             game.Run($"click {UI}/HUD/SettingButton", $"click {UI}/SettingUI/Save", $"click {UI}/SaveUI/Panel/Slot1");
 
             game = TestHost.Start(path);
@@ -134,7 +135,8 @@ namespace Obmelia.Tests
 
             Assert.True(PlayManager.Instance.IsReady);
             Assert.Equal("Mika", DataRepositoryManager.Instance.GetPlayerData().Name);
-            Assert.Equal(gold, CostManager.Instance.GetHaveAmount(CostID.Gold));
+            Assert.Equal(time, PlayScene.TimeManager.Instance.CurrentTime);
+            Assert.NotEqual(TimeID.Morning, time);
         }
 
         [Fact]
