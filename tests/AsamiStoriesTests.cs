@@ -13,7 +13,7 @@ namespace Obmelia.Tests
         static EventManager Events => EventManager.Instance;
 
         // Her home stories wait in her event bubble from the first time slot (their CanSet always holds); each click on her
-        // plays one: it narrates its lines in the dialogue window to the end, completes and opens its gallery scene
+        // plays one: it narrates its readable lines in the dialogue window to the end, completes and opens its gallery scene
         [Fact]
         public void HomeStories_WaitInHerBubble_HerClicksPlayNapAndSearchToTheirLastLines()
         {
@@ -21,7 +21,8 @@ namespace Obmelia.Tests
             Assert.False(Events.IsActivated(EventID.EventAsamiNap));
             game.Run(Next, "wait 2");
             game.ReadScenario();
-            foreach (var (id, last) in new[] { (EventID.EventAsamiNap, "EventSE1"), (EventID.EventAsamiSearch, "EventSE15") })
+            foreach (var (id, last) in new[] { (EventID.EventAsamiNap, "The rain is still falling quietly."),
+                         (EventID.EventAsamiSearch, "The night goes on, and the rain keeps falling.") })
             {
                 game.Run($"click {HeroineTests.Visit(game, CharacterID.Asami)}", "wait 1");
                 Assert.Equal(id, Events._playingEventID);
