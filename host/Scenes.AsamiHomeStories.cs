@@ -56,7 +56,7 @@ namespace Obmelia.Host
                 HomeStory(search);
                 search._searchingAsamiParent = Go(layer, "PlayerRoomStage").transform;
                 search._searchingAsami = Go(search._searchingAsamiParent, "SearchingAsami");
-                Add<CircleNoiseSurround>(search._searchingAsami.transform, "Noise");
+                search._searchingAsami.AddComponent<CircleNoiseSurround>(); // her noise ring: the figure's own part, read while she is still hidden
                 search._eventPlayerRoom = Hidden(search.transform, "EventPlayerRoom");
                 search._bgm = new AudioClip { name = "AsamiSearch" };
             }

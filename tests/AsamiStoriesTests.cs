@@ -13,7 +13,8 @@ namespace Obmelia.Tests
         static EventManager Events => EventManager.Instance;
 
         // Her home stories wait in her event bubble from the first time slot (their CanSet always holds); each click on her
-        // plays one: it narrates its readable lines in the dialogue window to the end, completes and opens its gallery scene
+        // plays one: it narrates its readable lines in the dialogue window to the end (no error on the way), completes and
+        // opens its gallery scene
         [Fact]
         public void HomeStories_WaitInHerBubble_HerClicksPlayNapAndSearchToTheirLastLines()
         {
@@ -21,6 +22,9 @@ namespace Obmelia.Tests
             Assert.False(Events.IsActivated(EventID.EventAsamiNap));
             game.Run(Next, "wait 2");
             game.ReadScenario();
+            string errors = "";
+            System.Action<string, UnityEngine.LogType> onLog = (text, _) => { if (text.Contains("Exception")) errors += text; };
+            UnityEngine.Debug.Logged += onLog;
             foreach (var (id, last) in new[] { (EventID.EventAsamiNap, "The rain is still falling quietly."),
                          (EventID.EventAsamiSearch, "The night goes on, and the rain keeps falling.") })
             {
@@ -30,6 +34,8 @@ namespace Obmelia.Tests
                 Assert.Equal(EventState.Complete, Events.GetState(id));
                 Assert.True(ScenarioManager.Instance.Engine.DataManager.SettingDataManager.Scenes.List.Single(g => g.Category == id.ToString()).Enabled);
             }
+            UnityEngine.Debug.Logged -= onLog;
+            Assert.Equal("", errors); // the search's noise ring is found on her hidden figure
             Assert.Equal(0, CharacterManager.Instance._characters[CharacterID.Asami].Body._bubble.EventBubble.transform.childCount);
             Assert.Equal(Obmelia.PlayScene.ConfigData.VignetteIntensity.VeryDark, HomeController.Instance.Config.Vignette);
         }
