@@ -216,6 +216,11 @@ namespace Obmelia.Host
         {
             var root = Root(FishingTutorial.SceneName);
             var canvas = Canvas(root.transform, "Canvas");
+            // its canvas covers the play scene and takes the pointer until the last page closes it
+            canvas.GetComponent<Canvas>().sortingOrder = 50;
+            canvas.gameObject.AddComponent<Image>().color = Color.clear;
+            var rect = (RectTransform)canvas;
+            (rect.anchorMin, rect.anchorMax) = (Vector2.zero, Vector2.one);
             var tutorial = Add<FishingTutorial>(canvas, "Tutorial");
             tutorial._pageText = Label(tutorial.transform, "Page", "");
             tutorial._nextButton = Add<Button>(tutorial.transform, "Next");

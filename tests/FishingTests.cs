@@ -145,6 +145,8 @@ namespace Obmelia.Tests
             GoToFishingSector(game, readTutorial: false);
             Assert.True(SceneManager.GetSceneByName(FishingTutorial.SceneName).isLoaded);
             Assert.Contains(LocalizeManager.LocalizeText(FishingTutorial.PageKeys[0]), Host.Game.Look());
+            // it covers the play scene: the sector can't be left (nor a story line clicked on) before its last page
+            Assert.StartsWith("blocked", game.Run("click Main/Canvas/SpotUI/Sector1"));
 
             ReadTutorial(game);
             Assert.False(SceneManager.GetSceneByName(FishingTutorial.SceneName).isLoaded);
