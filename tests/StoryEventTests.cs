@@ -66,7 +66,7 @@ namespace Obmelia.Tests
         public void SleepEvents_PlayAtTheFirstBedtimeTheirConditionsAllow_EachOnce()
         {
             var game = TestHost.StartPlay();
-            var nights = new[] { EventID.TreasureEvent01_3, EventID.TreasureEvent01_5, EventID.TreasureEvent02_1, EventID.TreasureEvent02_2,
+            var nights = new[] { EventID.TreasureEvent01_3, EventID.TreasureEvent02_1, EventID.TreasureEvent02_2,
                 EventID.TreasureEvent02_3, EventID.TreasureEvent02_4, EventID.JULIA_JELLYFISH_TALK, EventID.Sleeping_Normal };
             game.Run(Next, "wait 2");
             Assert.All(nights, id => Assert.False(Events.IsActivated(id)));
@@ -77,6 +77,7 @@ namespace Obmelia.Tests
             Assert.False(Host.Game.Require("TreasureEvent02_4/Stage/Shrine/EmptyEma").activeSelf);
             // the ones whose own condition does not hold wait: the kitchen night (the player is not in the kitchen), Takane's favour story
             Assert.Equal(EventState.None, Events.GetState(EventID.TreasureEvent01_1));
+            Assert.Equal(EventState.None, Events.GetState(EventID.TreasureEvent01_5)); // no start marker: no shrine bell at bedtime
             Assert.Equal(EventState.None, Events.GetState(EventID.StoryTakaneFavor100));
 
             Sleep(game);

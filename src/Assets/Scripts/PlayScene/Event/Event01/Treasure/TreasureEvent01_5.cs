@@ -8,7 +8,7 @@ using UnityEngine;
 
 namespace Obmelia.PlayScene.Event
 {
-    public class TreasureEvent01_5 : MonoBehaviourEventBase, ISleepStart, IAutoStartEvent
+    public class TreasureEvent01_5 : MonoBehaviourEventBase
     {
         #region UnityEditor
 
