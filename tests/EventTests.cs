@@ -42,6 +42,7 @@ namespace Obmelia.Tests
             game.Run("wait 12");
             for (int i = 0; i < 10; i++) game.Run(Head);
             game.Run("wait 15");
+            Assert.Contains("MessageWindow/Text: Asami sleeps soundly.", Host.Game.Look()); // her sleep's closing line names her
             game.ReadScenario(1);
 
             Assert.Equal(EventState.Complete, events.GetState(EventID.Sleeping_Normal));
