@@ -105,7 +105,7 @@ namespace Obmelia.Host
             var conditions = Go(t, "Conditions").transform;
             var condition = Add<MissionConditionItem>(pool, "ConditionPrefab");
             condition._normalPanel = Go(condition.transform, "Normal");
-            condition._donePanel = Go(condition.transform, "Done");
+            condition._donePanel = Label(condition.transform, "Done", "Done").gameObject; // the done mark
             condition._texts = new[] { Label(condition.transform, "Text", "") };
             var rewardPanel = Go(t, "Rewards");
             var rewardText = Label(rewardPanel.transform, "Title", "Reward");

@@ -229,6 +229,11 @@ namespace Obmelia.Tests
             Assert.True(Flags.IsGalaxyStarEndEvent);
             Assert.False(EventManager.Instance.IsActivated(EventID.Mission_Asami_Galaxy_Star_End));
             Assert.Equal(MissionState.Rewarded, MissionManager.GetState(MissionID.Asami_Galaxy_Star));
+            // the mission window marks it done: its condition's mark and its tab's done background
+            game.Run("click Main/Canvas/CommonUI/HUD/BottomBar/Panel/Mission", "wait 1", "click Main/Canvas/MissionUI/Panel/Tabs/Asami_Galaxy_StarTab", "wait 2");
+            Assert.Contains("HeroineContent/Conditions/ConditionPrefab(Clone)/Done: Done", Host.Game.Look());
+            var tab = Host.Game.Require("Main/Canvas/MissionUI/Panel/Tabs/Asami_Galaxy_StarTab").GetComponent<Obmelia.PlayScene.CommonUI.MissionTabItem>();
+            Assert.Equal(tab._heroineBGSprite, tab._bgImage.sprite);
         }
 
         // Asami's second request opens once her star was played and her favour (a bear and a talk a day) reaches its need:

@@ -10,9 +10,11 @@ namespace Obmelia.PlayScene.CommonUI
 {
     public static class MissionUtils
     {
-        // A mission of the list: started, and not a hidden story step
+        // A mission of the list: started and not yet done, and not a hidden story step (a done one keeps its tab, marked done
+        // by MissionTabItem.UpdateBG)
         public static bool IsStandardMission(MissionDTO dto) =>
-            dto != null && dto.State != MissionState.None && !(MissionManager.Instance.GetMission(dto.ID) is INoShowInMissionUI);
+            dto != null && (dto.State is MissionState.Activated or MissionState.Running or MissionState.Doing)
+            && !(MissionManager.Instance.GetMission(dto.ID) is INoShowInMissionUI);
     }
 
     public static class MissionObserver
