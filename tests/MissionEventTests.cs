@@ -236,6 +236,27 @@ namespace Obmelia.Tests
             Assert.Equal(tab._heroineBGSprite, tab._bgImage.sprite);
         }
 
+        // Mio's click offers her game mission's step once: the journal line and her bug scene, then her plain talk
+        [Fact]
+        public void MioGameMission_HerClickOffersItsStepOnce()
+        {
+            var game = StartStory();
+            HeroineTests.NextUntil<NormalMioBody>(game, CharacterID.Mio);
+            string Click()
+            {
+                string shown = "";
+                HeroineTests.ClickHer(game, CharacterID.Mio); // a mission's talk that takes her click is read first
+                for (int i = 0; i < 8; i++) { shown += Host.Game.Look(); game.Run("key Return", "wait 0.5"); }
+                return shown;
+            }
+            var first = Click();
+            Assert.Contains("MessageWindow/Text: A new mission is added to the mission journal.", first);
+            Assert.Contains("there's a bug in the kitchen!", first);
+            var second = Click();
+            Assert.DoesNotContain("mission journal", second);
+            Assert.Contains("Can you help me search?", second);
+        }
+
         // Asami's second request opens once her star was played and her favour (a bear and a talk a day) reaches its need:
         // at the next slot her lend-me scene and her start scene play
         [Fact]

@@ -21,6 +21,8 @@ namespace Obmelia.Tests
                 if (type.BaseType is { IsGenericType: true } singleton && singleton.GetGenericTypeDefinition() == typeof(Singleton<>))
                     singleton.GetField("_instance").SetValue(null, null);
             Evlevex.PlayScene.RandomManager._generators.Clear();
+            foreach (var id in PlayScene.CharacterData.Heroines) PlayScene.CharacterData.Characters[id] = new PlayScene.CharacterData(id); // their game mission steps
+            PlayScene.Managers.GameMission.CurrentGameMissionStep = new();
             var game = new Game(dataPath ?? NewDataPath());
             game.Boot();
             return game;

@@ -158,6 +158,8 @@ namespace Obmelia.PlayScene
                             Debug.Assert(false);
                             return;
                     }
+                    // the offered step is taken: it becomes the current one, and her next click offers the one after it
+                    Managers.GameMission.CurrentGameMissionStep = Managers.GameMission.GameMissionDTO.GetItemByCharacterIDAndMissionStepCount(data.CharacterID, ++data.GameMissionStep);
                 }
                 else
                 {
