@@ -74,8 +74,11 @@ namespace Obmelia.Tests
             var item = FishingHandler.Instance.GetFishData(fish.ID).ItemID;
             int gold = CostManager.Instance.GetHaveAmount(CostID.Gold);
             const string sell = "Main/Canvas/Shops/FisherHouse/Pages/Sell";
-            game.Run("click Main/Canvas/FisherHouseButton", "wait 1",
-                $"click {sell}/List/{item}", $"click {sell}/Counter/Sell");
+            game.Run("click Main/Canvas/FisherHouseButton", "wait 1", $"click {sell}/List/{item}");
+            var shown = Host.Game.Look();
+            Assert.Contains("Main/Canvas/Shops/FisherHouse/Tabs/Sell/Label: Sell", shown);
+            Assert.Contains($"{sell}/Counter/Description: {LocalizeManager.LocalizeText($"FISH_{fish.ID}_DESC")}", shown);
+            game.Run($"click {sell}/Counter/Sell");
             Assert.Equal(0, ItemManager.Instance._concreteItems[item].HaveCount);
             Assert.Equal(gold + ItemManager.Instance.Price(item), CostManager.Instance.GetHaveAmount(CostID.Gold));
         }
@@ -201,6 +204,7 @@ namespace Obmelia.Tests
 
             game.Run($"click {line}/Slot1", "wait 1");
             var look = Host.Game.Look();
+            Assert.Contains($"Popup/Name: {LocalizeManager.LocalizeText($"FISH_{fish}")}", look);
             Assert.Contains(FishingHandler.Instance.GetFishData(fish).Size.ToString(), look);
             Assert.Contains($"{FishingHandler.Instance.GetFishData(fish).SellPrice:N0} G", look);
         }

@@ -65,6 +65,7 @@ namespace Obmelia.Tests
             game.Run($"click {Spot}/Lobby/ElevatorDoor", "wait 2", $"click {Elevator}/BossRoom", "wait 8");
             Assert.Equal(SectorID.BossRoom, Hotel.CurrentSector);
             Assert.True(Hotel._sectors[SectorID.BossRoom].gameObject.activeInHierarchy);
+            Assert.Contains("Main/Canvas/SpotUI/SpotName: Hotel - Boss Room", game.Run("look"));
 
             game.Run($"click {Spot}/BossRoom/ElevatorDoor", "wait 3");
             Assert.Equal(SectorID.Elevator, Hotel.CurrentSector);

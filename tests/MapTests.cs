@@ -24,7 +24,7 @@ namespace Obmelia.Tests
         {
             var game = TestHost.StartPlay();
             Assert.Equal(new[] { SpotID.Home }, Shown);
-            Assert.Contains("Main/Canvas/SpotUI/SpotName: 집 - Asami's Room", Game.Look());
+            Assert.Contains("Main/Canvas/SpotUI/SpotName: Home - Asami's Room", Game.Look());
             SpotID entered = SpotID.None;
             SpotManager.Instance._onSpotEnter.Subscribe(id => entered = id);
 
@@ -39,6 +39,7 @@ namespace Obmelia.Tests
             game.Run(TestHost.TownMap, $"click {MapUI}/Hotel", "wait 2");
             Assert.Equal(SpotID.Hotel, entered);
             Assert.Equal(new[] { SpotID.Hotel }, Shown);
+            Assert.Contains("Main/Canvas/SpotUI/SpotName: Hotel - Lobby", Game.Look());
             Assert.DoesNotContain("Main/Spots/Home/", Game.Look());
             Assert.Contains("is hidden", game.Run("click Main/Spots/Home/MiniMap/Kitchen"));
         }
@@ -48,10 +49,11 @@ namespace Obmelia.Tests
         {
             var game = TestHost.StartPlay();
             PlayerPrefs.SetInt(Obmelia.PlayScene.Beach.FishingSector.PlayerPrefsKey.FishingTutorial, 1);
-            foreach (var spot in new[] { SpotID.ConvenienceStore, SpotID.Beach, SpotID.Shrine })
+            foreach (var (spot, name) in new[] { (SpotID.ConvenienceStore, "Convenience Store - Store"), (SpotID.Beach, "Beach"), (SpotID.Shrine, "Shrine - Main") })
             {
                 game.Run(TestHost.TownMap, $"click {MapUI}/{spot}", "wait 3");
                 game.ReadScenario();
+                Assert.Contains($"Main/Canvas/SpotUI/SpotName: {name}\n", Game.Look());
                 var arrow = SpotManager.Instance._spots[spot].GetComponentsInChildren<MovePoint>().Single(point => point.name == "TownMovePoint");
                 game.Run($"click {Game.PathOf(arrow.gameObject)}", "wait 1");
                 Assert.True(MapWindow.activeSelf);
@@ -82,7 +84,7 @@ namespace Obmelia.Tests
 
             Assert.Equal(RoomID.AsamiRoom, Home.CurrentRoom);
             Assert.True(Home._rooms[RoomID.AsamiRoom].gameObject.activeSelf);
-            Assert.Equal("집 - Asami's Room", SpotUIManager.Instance._spotNameText.text);
+            Assert.Equal("Home - Asami's Room", SpotUIManager.Instance._spotNameText.text);
             Assert.Contains("Asami's Room", game.Run("look"));
         }
 
@@ -101,7 +103,7 @@ namespace Obmelia.Tests
             Assert.Equal((int)RoomID.BathRoom, SpotManager.Instance.CurrentSector);
             Assert.True(Home._rooms[RoomID.BathRoom].gameObject.activeSelf);
             Assert.False(Home._rooms[RoomID.AsamiRoom].gameObject.activeSelf);
-            Assert.Equal("집 - 욕실", SpotUIManager.Instance._spotNameText.text);
+            Assert.Equal("Home - Bathroom", SpotUIManager.Instance._spotNameText.text);
 
             game.Run("click Main/Spots/Home/BathRoom/Door", "wait 1");
             Assert.Equal(RoomID.AsamiRoom, Home.CurrentRoom);
@@ -134,7 +136,7 @@ namespace Obmelia.Tests
             Assert.True(Store.gameObject.activeSelf);
             Assert.True(Store.transform.Find("MainSector").gameObject.activeSelf);
             Assert.False(MapWindow.activeSelf);
-            Assert.Contains("마트 내부", SpotUIManager.Instance._spotNameText.text);
+            Assert.Equal("Convenience Store - Store", SpotUIManager.Instance._spotNameText.text);
             Assert.All(SpotUIManager.Instance._sectorButtons, button => Assert.False(button.gameObject.activeSelf));
             Assert.True(DataRepositoryManager.Instance.GetSpotData(SpotID.ConvenienceStore).Visited);
 

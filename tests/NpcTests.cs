@@ -184,8 +184,10 @@ namespace Obmelia.Tests
 
             CostManager.Instance.SetCost(CostID.Gold, gold = 200);   // the detector's price, as earned by fishing and selling
             game.Run(TestHost.TownMap, "click Main/Canvas/MapUI/ConvenienceStore", "wait 1", "click Main/Spots/ConvenienceStore/MainSector/Counter", "wait 1",
-                "click Main/Canvas/Shops/ConvenienceStore/Pages/Buy/List/Detector", "click Main/Canvas/Shops/ConvenienceStore/Pages/Buy/Counter/Buy",
-                "click Main/Canvas/Shops/ConvenienceStore/Back", "wait 1");
+                "click Main/Canvas/Shops/ConvenienceStore/Pages/Buy/List/Detector");
+            Assert.Contains("Buy/Counter/Name: Detector", Host.Game.Look()); // its row names and describes it (was a kitchen knife's)
+            Assert.Contains("Buy/Counter/Description: Needed to dig up buried treasure.", Host.Game.Look());
+            game.Run("click Main/Canvas/Shops/ConvenienceStore/Pages/Buy/Counter/Buy", "click Main/Canvas/Shops/ConvenienceStore/Back", "wait 1");
             Assert.Equal(0, gold = CostManager.Instance.GetHaveAmount(CostID.Gold));
             Enter(game, SpotID.Shrine);
             Random.InitState(1);   // a gold draw (the table's other rewards are another game's and reach no one)

@@ -5,7 +5,7 @@ namespace Obmelia.PlayScene.Item
 {
 	public abstract class VitalityFishItem : FishItem, IUseItem
 	{
-		public override string Description => "飼育してる魚に使うと、たまに稀少な子を出産・成長させられるかも。";
+		public override string Description => $"FISH_{FishID}_DESC";
 
 		public virtual int IncreaseVitalityAmount => 10;
 		

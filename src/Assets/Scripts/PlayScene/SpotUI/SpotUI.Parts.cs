@@ -29,20 +29,22 @@ namespace Obmelia.PlayScene
             SpotManager.Instance._onSectorChangeEnd.Subscribe(_ => Refresh());
         }
 
-        // Shows the current spot's name (and sector) and the buttons to its other sectors.
+        // Shows the current spot's name (its localized name, as the game's tooltips name a spot) and sector, and the buttons to
+        // its other sectors; a sector's name is looked up in the localize table
         public void Refresh()
         {
             var spotManager = SpotManager.Instance;
             var spot = spotManager._spots[spotManager.CurrentSpot];
-            var sectorName = spot.GetSectorName(spot.CurrentSector);
-            SetCurrentSpotText(string.IsNullOrEmpty(sectorName) || sectorName == spot.Name ? spot.Name : $"{spot.Name} - {sectorName}");
+            var spotName = spotManager.CurrentSpot.ToLocalization();
+            var sectorName = LocalizeManager.LocalizeText(spot.GetSectorName(spot.CurrentSector));
+            SetCurrentSpotText(string.IsNullOrEmpty(sectorName) || sectorName == spotName ? spotName : $"{spotName} - {sectorName}");
             SetSectorUIDatas(spot is ISectorUIProvider provider ? provider.GetSectorUIDatas() : SectorButtons(spot));
             ShowSpotUI();
         }
 
         // A button per other sector of the spot; a closed one tells why when chosen.
         static List<ButtonUIData> SectorButtons(Spot spot) => spot.Sectors.Keys.Where(id => id != spot.CurrentSector)
-            .Select(id => new ButtonUIData(spot.GetSectorName(id), () => MoveSector(spot, id), spot.CanMoveSector(id))).ToList();
+            .Select(id => new ButtonUIData(LocalizeManager.LocalizeText(spot.GetSectorName(id)), () => MoveSector(spot, id), spot.CanMoveSector(id))).ToList();
 
         static void MoveSector(Spot spot, int sectorID)
         {

@@ -5,8 +5,8 @@ namespace Obmelia.PlayScene.Item
     /// </summary>
     public class Detector : ItemBase
     {
-        public override string Name => "식칼";
-        public override string Description => "요리에 사용할 수 있다";
+        public override string Name => "ITEM_Detector";
+        public override string Description => "ITEM_Detector_DESCRIPTION";
         public override ItemType ItemType => ItemType.Cook;
         public override string IconName => "Detector";
     }

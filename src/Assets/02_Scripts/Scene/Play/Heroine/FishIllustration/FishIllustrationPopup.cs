@@ -77,6 +77,7 @@ namespace Obmelia.PlayScene
 
             // 販売額.
             _sellPriceText.text = fishData.SellPrice.ToPriceExpression();
+            _nameText.text = LocalizedAssetLoader.LocalizeText(fishData.NameKey);
         }
 
         public async UniTask ApplyLocalizeData()

@@ -7,7 +7,7 @@ namespace Obmelia.PlayScene.Item
     {
         public override FishID FishID => FishID.Boots;
 
-        public override string Description => "고등어를 주워왔다";
+        public override string Description => $"FISH_{FishID}_DESC";
         public override string IconName => "Boots";
     }
 }
