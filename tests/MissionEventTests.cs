@@ -229,6 +229,32 @@ namespace Obmelia.Tests
             Assert.True(Flags.IsGalaxyStarEndEvent);
             Assert.False(EventManager.Instance.IsActivated(EventID.Mission_Asami_Galaxy_Star_End));
             Assert.Equal(MissionState.Rewarded, MissionManager.GetState(MissionID.Asami_Galaxy_Star));
+            // the mission window marks it done: its condition's mark and its tab's done background
+            game.Run("click Main/Canvas/CommonUI/HUD/BottomBar/Panel/Mission", "wait 1", "click Main/Canvas/MissionUI/Panel/Tabs/Asami_Galaxy_StarTab", "wait 2");
+            Assert.Contains("HeroineContent/Conditions/ConditionPrefab(Clone)/Done: Done", Host.Game.Look());
+            var tab = Host.Game.Require("Main/Canvas/MissionUI/Panel/Tabs/Asami_Galaxy_StarTab").GetComponent<Obmelia.PlayScene.CommonUI.MissionTabItem>();
+            Assert.Equal(tab._heroineBGSprite, tab._bgImage.sprite);
+        }
+
+        // Mio's click offers her game mission's step once: the journal line and her bug scene, then her plain talk
+        [Fact]
+        public void MioGameMission_HerClickOffersItsStepOnce()
+        {
+            var game = StartStory();
+            HeroineTests.NextUntil<NormalMioBody>(game, CharacterID.Mio);
+            string Click()
+            {
+                string shown = "";
+                HeroineTests.ClickHer(game, CharacterID.Mio); // a mission's talk that takes her click is read first
+                for (int i = 0; i < 8; i++) { shown += Host.Game.Look(); game.Run("key Return", "wait 0.5"); }
+                return shown;
+            }
+            var first = Click();
+            Assert.Contains("MessageWindow/Text: A new mission is added to the mission journal.", first);
+            Assert.Contains("there's a bug in the kitchen!", first);
+            var second = Click();
+            Assert.DoesNotContain("mission journal", second);
+            Assert.Contains("Can you help me search?", second);
         }
 
         // Asami's second request opens once her star was played and her favour (a bear and a talk a day) reaches its need:
