@@ -63,9 +63,9 @@ namespace Obmelia.Tests
         }
     
         // the daily help plays when the player talks to the staff: a "no" to the question lets the time go on, and the staff
-        // asks again at the next talk
+        // asks again at the next talk; the next day it is asked and paid again
         [Fact]
-        public void DailyHelp_TheStaffAsks_NoThenYesAndTheTalks_GiveTheDailyGold()
+        public void DailyHelp_TheStaffAsks_NoThenYesAndTheTalks_GiveTheDailyGold_AgainTheNextDay()
         {
             var game = StartHelp();
             Assert.True(MissionManager.GetState(MissionID.Hotel_Daily_Help) == MissionState.Activated, State(game));
@@ -81,22 +81,34 @@ namespace Obmelia.Tests
             Read(game, 8);
             Assert.NotEqual(time, TimeManager.Instance.CurrentTime);
             game.Run($"click {Spot}/Lobby/HotelStaff", "wait 1");
-            game.Run("click Main/Canvas/SimpleU_Panel/Yes", "wait 1", "click Main/Canvas/QuestPanel/Next", "wait 1");
             int gold = CostManager.Instance.GetHaveAmount(CostID.Gold);
+            Help(game);
+            Assert.Equal(gold + 2000, CostManager.Instance.GetHaveAmount(CostID.Gold));
 
+            // with no help talk waiting the staff only says they are busy
+            Assert.Contains(LocalizeManager.LocalizeText("HotelStaff.Busy"), game.Run($"click {Spot}/Lobby/HotelStaff", "look"));
+            Assert.Equal(gold + 2000, CostManager.Instance.GetHaveAmount(CostID.Gold));
+
+            // the next day the staff asks again and pays again (HotelLobby.RefreshDaily)
+            game.Sleep();
+            game.Run($"click {Spot}/Lobby/HotelStaff", "wait 1");
+            Read(game, 12);
+            Assert.Contains("SimpleU_Panel/Text: 需要協助清掃嗎？", Host.Game.Look());
+            Help(game);
+            Assert.Equal(gold + 4000, CostManager.Instance.GetHaveAmount(CostID.Gold));
+        }
+
+        // a yes to the staff's question, the three talks and the reward
+        static void Help(Host.Game game)
+        {
+            game.Run("click Main/Canvas/SimpleU_Panel/Yes", "wait 1", "click Main/Canvas/QuestPanel/Next", "wait 1");
             for (int talk = 0; talk < 3; talk++)
             {
                 game.Run($"click {Spot}/Lobby/HotelStaff", "wait 1");
                 Read(game, 6);
             }
             game.Run("click Main/Canvas/RewardPopup/Panel/Content/Close", "wait 1");
-
             Assert.True(MissionManager.GetState(MissionID.Hotel_Daily_Help) == MissionState.Rewarded, State(game));
-            Assert.Equal(gold + 2000, CostManager.Instance.GetHaveAmount(CostID.Gold));
-
-            // with no help talk waiting the staff only says they are busy
-            Assert.Contains(LocalizeManager.LocalizeText("HotelStaff.Busy"), game.Run($"click {Spot}/Lobby/HotelStaff", "look"));
-            Assert.Equal(gold + 2000, CostManager.Instance.GetHaveAmount(CostID.Gold));
         }
     }
 }

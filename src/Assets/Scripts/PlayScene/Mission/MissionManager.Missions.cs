@@ -74,7 +74,9 @@ namespace Obmelia.PlayScene
         public bool ActivateMission(MissionID missionID)
         {
             var mission = GetMission(missionID);
-            if (mission == null || GetState(missionID) != MissionState.None) return false;
+            // a daily mission (IDailyProcess) rewarded on an earlier day opens again
+            bool again = mission is IDailyProcess && GetState(missionID) == MissionState.Rewarded && GetMissionDTO(missionID).CompleteDay < TimeManager.Instance.CurrentDay;
+            if (mission == null || (GetState(missionID) != MissionState.None && !again)) return false;
             if (!mission.Activate()) return false;
             SetMissionState(missionID, MissionState.Activated);
             CommonUIManager.Instance?.SetActiveMissionBadge(true);

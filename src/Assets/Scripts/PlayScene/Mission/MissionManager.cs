@@ -33,6 +33,7 @@ namespace Obmelia.PlayScene
             var data = DataRepositoryManager.Instance.GetMissionData(missionID);
             if (data == null || data.State == state) return;
             data.State = state;
+            if (state == MissionState.Rewarded && TimeManager.Instance != null) data.CompleteDay = TimeManager.Instance.CurrentDay;
             DataRepositoryManager.Instance.UpdateMissionData(data);
             UpdateMissionKeyAction?.Invoke((missionID, state));
         }
