@@ -227,10 +227,10 @@ namespace Obmelia.Tests
             Assert.False(Host.Game.Require("Main/Canvas/GiftUI/Lines/GiftSlotLine(Clone)/Slot1").activeSelf);
         }
 
-        // B7-7: Takane's mart date lifts her favour to its limit: a couple, her couple event waits in her event bubble and
-        // plays when she is clicked
+        // B7-7: Takane's mart date lifts her favour to its limit: a couple, her couple event waits in her event bubble; the
+        // game saved and loaded from the title, it waits there again from the next time slot and plays when she is clicked
         [Fact]
-        public void Couple_FavourAtTheLimitAfterHerDate_HerCoupleEventPlaysOnHerClick()
+        public void Couple_FavourAtTheLimitAfterHerDate_SavedAndLoaded_HerCoupleEventPlaysOnHerClick()
         {
             var game = DateTests.StartUntilDateWish(CharacterID.Takane, 20000);
             var manager = CharacterManager.Instance;
@@ -243,6 +243,11 @@ namespace Obmelia.Tests
             Assert.Equal(1, manager.CoupleCount());
             Assert.True(EventManager.Instance.IsActivated(EventID.HeroineCoupleEvent_ShioAndTakane));
 
+            const string ui = "Main/Canvas/CommonUI";
+            game.Run($"click {ui}/HUD/SettingButton", $"click {ui}/SettingUI/Save", $"click {ui}/SaveUI/Panel/Slot1", $"click {ui}/SaveUI/Close",
+                $"click {ui}/HUD/SettingButton", $"click {ui}/SettingUI/GoTitle", "wait 6", "key Return", "wait 6",
+                "click Title/Canvas/Menu/LoadGame", "click Title/Canvas/LoadUI/Panel/Slot1", "wait 3", Next, "wait 2");
+            game.ReadScenario();
             ClickPastStories(game, CharacterID.Takane);   // her favour stories wait in her bubble too
             game.ReadScenario();
             Assert.Equal(EventState.Complete, EventManager.LoadState(EventID.HeroineCoupleEvent_ShioAndTakane));

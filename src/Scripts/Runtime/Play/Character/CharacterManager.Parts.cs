@@ -44,7 +44,8 @@ namespace Obmelia.PlayScene
             CalculateCharacterPattern();
             ApplyPlayData();
             ShowCharacter();
-            foreach (var heroine in _characters.Values.OfType<Heroine>()) heroine.OfferHeroineEvents();
+            // her couple event too: after a load her favour stays at its limit with no change to offer it again
+            foreach (var heroine in _characters.Values.OfType<Heroine>()) { if (heroine.IsCouple) heroine.OfferCoupleEvent(); heroine.OfferHeroineEvents(); }
         }
 
         public void RefreshDaily()
