@@ -80,6 +80,19 @@ namespace Obmelia.Tests
             Assert.Equal(gold + ItemManager.Instance.Price(item), CostManager.Instance.GetHaveAmount(CostID.Gold));
         }
 
+        // the card up, the player leaves the chair by the sector button: the fishing ends and its card goes with it
+        [Fact]
+        public void CatchCardShown_TheSectorButton_EndsTheFishingAndClosesTheCard()
+        {
+            var game = StartFishing(1f);
+            game.Run(Throw, "wait 2", Water, "wait 5");
+            Assert.True(Host.Game.Require("Main/Canvas/BeachFishingResult/Panel").activeSelf);
+
+            game.Run("click Main/Canvas/SpotUI/Sector1", "wait 2");
+            Assert.False(Host.Game.Require("Main/Canvas/BeachFishingResult/Panel").activeSelf);
+            Assert.False(Host.Game.Require("Main/Canvas/BeachFishingUI/Panel").activeSelf);
+        }
+
         [Fact]
         public void HookMissedByRank_TheFishEscapes()
         {

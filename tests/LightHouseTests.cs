@@ -66,6 +66,7 @@ namespace Obmelia.Tests
             Assert.True(DataRepositoryManager.Instance.GetLighthouseCleaningData().CleanCompleted);
             Assert.True(LightHouse.transform.Find("Outside/Door").gameObject.activeSelf);
             Assert.False(LightHouse.transform.Find("Outside/Cleaning/Swarm1").gameObject.activeSelf);
+            Assert.False(LightHouse.transform.Find("Outside/Cleaning/Swarm5").gameObject.activeSelf);   // the last one sprayed too
 
             // time passing after the chore plays its event (DoLightHouseCleaning)
             game.Run("click Main/Canvas/TimeUI/NextTime", "wait 2");

@@ -1,5 +1,6 @@
 using System.Linq;
 using Obmelia.PlayScene;
+using Obmelia.PlayScene.Beach.FishingSector;
 using Obmelia.PlayScene.Beach.MainSector;
 using Obmelia.PlayScene.MioHome.MioRoom;
 using UnityEngine;
@@ -63,7 +64,7 @@ namespace Obmelia.Tests
         }
 
         [Fact]
-        public void Haruko_BeforeHerStoryOnlyAnAlert_ThenSendsThePlayerForaging()
+        public void Haruko_BeforeHerStoryOnlyAnAlert_ThenSendsThePlayerForaging_HerChoiceEndsOnASectorChange()
         {
             var game = TestHost.StartPlay();
             EnterMap(game, SpotID.Beach);
@@ -74,7 +75,11 @@ namespace Obmelia.Tests
 
             game.Run(Next, "wait 2");   // the treasure story's first step ends at the next slot and her step opens
             game.ReadScenario();
-            game.Run($"click {haruko}", "wait 1", Dialogue, "wait 1");
+            // her choice ends when the player changes sector; back, she asks again
+            game.Run($"click {haruko}", "wait 1", Dialogue, "wait 1", "click Main/Canvas/SpotUI/Sector1", "wait 2");
+            Assert.False(CommonUIManager.Instance._interactionUI._mainPanel.activeSelf);
+            foreach (var _ in FishingTutorial.PageKeys) game.Run($"click {FishingTutorial.SceneName}/Canvas/Tutorial/Next");
+            game.Run("wait 1", "click Main/Canvas/SpotUI/Sector1", "wait 2", $"click {haruko}", "wait 1", Dialogue, "wait 1");
             game.Run($"click {Host.Game.PathOf(CommonUIManager.Instance._interactionUI.ActivateSelection[0].gameObject)}");
             game.Run("wait 2");
             Assert.Equal(SpotID.Beach, SpotManager.Instance.CurrentSpot);

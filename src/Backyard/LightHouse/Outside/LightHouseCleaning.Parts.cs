@@ -25,6 +25,7 @@ namespace Obmelia.PlayScene.LightHouse.Outside
             data.CleanedSwarmIDs.Clear();
             for (int i = 0; i < _swarms.Length; i++) data.CleanedSwarmIDs.Add(i);
             DataRepositoryManager.Instance.UpdateLighthouseCleaningData(data);
+            ApplyPlayData();   // the swarm left goes: a cleaned lighthouse shows none
             foreach (var outside in GetComponentsInParent<LightHouseOutside>(true)) outside.RefreshTimely();
             Mission.SceneManager.Instance.EndScene();
         }

@@ -97,6 +97,10 @@ namespace Obmelia.PlayScene
                 {
                     new(Yes, () => Selected = true), new(No, () => Selected = false),
                 }).ContinueWith(() => Selected ??= false).Forget();
+                // the choice belongs to its place: a sector change ends it unanswered (CommonUIManager.EndInteraction)
+                var spots = SpotManager.Instance;
+                var at = (spots.CurrentSpot, spots.CurrentSector);
+                UniTask.WaitUntil(() => Selected.HasValue || (spots.CurrentSpot, spots.CurrentSector) != at).ContinueWith(() => { if (!Selected.HasValue) CommonUIManager.Instance.EndInteraction(); }).Forget();
                 return UniTask.CompletedTask;
             }
 

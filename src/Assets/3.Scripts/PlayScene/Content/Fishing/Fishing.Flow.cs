@@ -87,6 +87,10 @@ namespace Obmelia.PlayScene.Content.Fishing
             BaitProcess();
             _showAndHideSequence.Restart();
             _fishingUI.OpenUI().Forget();
+            // leaving the sector ends the fishing as its Exit button does (FishingUI.OnCloseRequest)
+            var spots = SpotManager.Instance;
+            var at = (spots.CurrentSpot, spots.CurrentSector);
+            UniTask.WaitUntil(() => IsEnd || (spots.CurrentSpot, spots.CurrentSector) != at).ContinueWith(() => { if (!IsEnd) _fishingUI.OnCloseRequest(); }).Forget();
         }
 
         // fills the pond up to its fish count; a fish may come in its rare colour
@@ -227,6 +231,7 @@ namespace Obmelia.PlayScene.Content.Fishing
         {
             if (_state != BaitState.NONE) ReturnBait();
             _fishingUI.CloseUI().Forget();
+            if (_fishingResultUI._mainPanel.activeSelf) _fishingResultUI.CloseUI().Forget();   // the catch's card goes with it
             _fishParent.SetActive(false);
             _bait.gameObject.SetActive(false);
             EndContent();
