@@ -15,6 +15,7 @@ namespace Obmelia.Host
             {
                 if (line.Trim() == "quit") break;
                 Console.Write(game.Execute(line));
+                if (UnityEngine.Application.IsQuitRequested) break;   // the game asked to quit (its quit callbacks have run)
             }
             return 0;
         }

@@ -123,6 +123,25 @@ namespace Obmelia.Tests
             game.Run($"click {Grid}Mission_Treasure_Meet_Haruko", "wait 2");
             Assert.Equal(Constants.SceneIndex.SCENARIO_SCENE, Current);
             Assert.Contains("Visitors? Nobody has come up these steps in years.", Host.Game.Look());
+
+            game.ReadScenario(3); // read to its end, the replay goes back to the gallery
+            Assert.Equal(Constants.SceneIndex.GALLERY_SCENE, Current);
+            Assert.Contains($"{Grid}Mission_Treasure_Meet_Haruko [button]", Host.Game.Look());
+        }
+
+        [Fact]
+        public void Exit_EndsTheProgram()
+        {
+            TestHost.Reset();
+            var output = new System.IO.StringWriter();
+            var stdout = System.Console.Out;
+            System.Console.SetIn(new System.IO.StringReader("key Return\nwait 6\nclick Title/Canvas/Menu/Exit\nlook\n"));
+            System.Console.SetOut(output);
+            try { Program.Main(new[] { TestHost.NewDataPath() }); }
+            finally { System.Console.SetOut(stdout); }
+
+            Assert.True(Application.IsQuitRequested);
+            Assert.DoesNotContain("Title/Canvas/Menu/Exit [button]", output.ToString()); // the look after Exit is never read
         }
 
         [Fact]

@@ -14,6 +14,14 @@ namespace Obmelia.Tests
     {
         public static Game Start(string dataPath = null)
         {
+            Reset();
+            var game = new Game(dataPath ?? NewDataPath());
+            game.Boot();
+            return game;
+        }
+
+        public static void Reset()
+        {
             FrameLoop.Reset();
             FrameLoop.InstallContext(); // as in the player: async void handlers capture the frame loop's context, not the runner's
             // as in a new process: the plain singletons (data, dialogue, missions, ...) start empty
@@ -21,9 +29,6 @@ namespace Obmelia.Tests
                 if (type.BaseType is { IsGenericType: true } singleton && singleton.GetGenericTypeDefinition() == typeof(Singleton<>))
                     singleton.GetField("_instance").SetValue(null, null);
             Evlevex.PlayScene.RandomManager._generators.Clear();
-            var game = new Game(dataPath ?? NewDataPath());
-            game.Boot();
-            return game;
         }
 
         public static string NewDataPath() => Path.Combine(Path.GetTempPath(), "obmelia-test-" + Guid.NewGuid().ToString("N"));
@@ -65,7 +70,7 @@ namespace Obmelia.Tests
         }
 
         static bool SpaceShipScene() => PlayScene.MiniGameManager.Instance?._playingMiniGame == MiniGameID.AsamiRoomSpaceShip
-            || (PlayScene.EventManager.Instance.IsEventMode && PlayScene.EventManager.Instance._playingEventID == EventID.Mission_Asami_Galaxy_Star_Start);
+            || (PlayScene.EventManager.Instance?.IsEventMode == true && PlayScene.EventManager.Instance._playingEventID == EventID.Mission_Asami_Galaxy_Star_Start);
 
         // The events the moment started (a spot's on entering) play out: their lines are read until none has played for a while
         public static void ReadEvents(this Game game)
