@@ -76,7 +76,9 @@ namespace Obmelia
         public void OnGalleryItemClick(UtageUguiSceneGalleryItem item)
         {
             if (item is GallerySlot { IsOpen: false } || !Constants.GalleryDicSetting.TryGetValue(item.Data.Category, out var eventID)) return;
-            if (GallerySceneHandler.Instance != null) GallerySceneHandler.Instance.PlayGallery(eventID).Forget();
+            // read to its end, the replay goes back to the gallery (as PlaySceneHandler.EventCheck after its event)
+            if (GallerySceneHandler.Instance != null) GallerySceneHandler.Instance.PlayGallery(eventID)
+                .ContinueWith(() => SceneChangerContainer.Instance.ChangeScene(Constants.SceneIndex.GALLERY_SCENE)).Forget();
             else if (Obmelia.PlayScene.EventManager.Instance != null) Obmelia.PlayScene.EventManager.Instance.PlayGallery(eventID).Forget();
         }
     }
