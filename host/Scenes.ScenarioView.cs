@@ -13,6 +13,13 @@ namespace Obmelia.Host
             engine.languageManager = ScriptableObject.CreateInstance<CustomLanguageManager>();
             engine.uiManager = engine.gameObject.AddComponent<AdvUguiManager>();
             var window = Add<AdvUguiMessageWindow>(engine.transform, "MessageWindow");
+            // while it shows a line, the window covers the screen on Utage's canvas over the scenes and takes the pointer
+            window.gameObject.AddComponent<Canvas>().sortingOrder = 100;
+            window.gameObject.AddComponent<UnityEngine.UI.GraphicRaycaster>();
+            window.gameObject.AddComponent<UnityEngine.UI.Image>().color = Color.clear;
+            window.RectTransform.anchorMin = Vector2.zero;
+            window.RectTransform.anchorMax = Vector2.one;
+            window.gameObject.SetActive(false);
             var namePanel = window.gameObject.AddComponent<AdvNameTextPanel>();
             namePanel._panelGameObject = Go(window.transform, "NamePanel");
             window.nameText = Add<UguiNovelText>(window.transform, "Name");

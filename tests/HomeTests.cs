@@ -312,13 +312,14 @@ namespace Obmelia.Tests
             var game = EnterHome(RoomID.PlayerRoom);
             game.Run($"click {PlayerBed}/MessyPlayerBed", "wait 2");
             for (int i = 1; i <= 3; i++) game.Run($"drag {Games}/CleanPlayerRoomBed/Content/Table/Trash{i} {Games}/CleanPlayerRoomBed/Content/TrashCan");
-            game.Run("wait 8", "click Main/Canvas/TimeUI/NextTime");
+            game.Run("wait 8", "click Main/Canvas/TimeUI/NextTime", "wait 3");
+            game.ReadScenario(); // the noon's story covers the bed until read
             var costs = PlayScene.CostManager.Instance;
             costs.UseCost(CostID.Vitality, 40);
             var before = costs.GetHaveAmount(CostID.Vitality);
             var day = TimeManager.Instance.CurrentDay;
 
-            game.Run("wait 3", $"click {PlayerBed}/NormalPlayerBed", "wait 2");
+            game.Run($"click {PlayerBed}/NormalPlayerBed", "wait 2");
             Nap(game);
             Assert.Equal(before + PlayScene.Home.PlayerRoom.NormalPlayerBed.BaseIncreaseVitalityByNap, costs.GetHaveAmount(CostID.Vitality));
             Assert.Contains($"Main/Canvas/CommonUI/HUD/Cost/Vitality: {before + PlayScene.Home.PlayerRoom.NormalPlayerBed.BaseIncreaseVitalityByNap}", game.Run("look"));

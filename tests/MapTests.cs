@@ -58,6 +58,7 @@ namespace Obmelia.Tests
                 Assert.Equal(new[] { spot }, Shown);
             }
 
+            game.ReadScenario(); // the shrine's wish line covers the map until read
             game.Run($"click {MapUI}/MioHome", "wait 3", "click Main/Spots/MioHome/MioRoom/TownMovePoint", "wait 3");
             Assert.Equal(SpotID.LightHouse, SpotManager.Instance.CurrentSpot);
             Assert.Equal(new[] { SpotID.LightHouse }, Shown);
@@ -109,13 +110,15 @@ namespace Obmelia.Tests
         }
 
         [Fact]
-        public void TimePassing_SwapsTheRoomVisuals()
+        public void TimePassing_SwapsTheRoomVisuals_ItsStoryLineCoversTheMiniMap()
         {
             var game = EnterHome();
             var window = Home._rooms[RoomID.AsamiRoom].GetComponentInChildren<TimelyRefresh>(true);
             var before = TimeManager.Instance.CurrentTime;
 
             game.Run("click Main/Canvas/TimeUI/NextTime", "wait 1");
+            Assert.Contains("blocked", game.Run("click Main/Spots/Home/MiniMap/BathRoom")); // the message window takes the pointer
+            Assert.Equal(RoomID.AsamiRoom, Home.CurrentRoom);
             game.ReadScenario();
 
             Assert.NotEqual(before, TimeManager.Instance.CurrentTime);

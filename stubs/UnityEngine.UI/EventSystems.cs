@@ -210,6 +210,11 @@ namespace UnityEngine.EventSystems
         {
             if (go == null || !go.activeInHierarchy || !GroupsAllow(go, false)) return false;
             var canvas = go.GetComponentInParent<Canvas>();
+            // a raycast-target graphic stretched over the screen on a canvas sorted above takes the pointer first (as Unity's raycast)
+            foreach (var g in Object.FindObjectsOfType<Graphic>())
+                if (g.raycastTarget && g.isActiveAndEnabled && g.rectTransform.anchorMin == Vector2.zero && g.rectTransform.anchorMax == Vector2.one
+                    && g.canvas is Canvas over && over != canvas && (canvas == null || over.sortingOrder > canvas.sortingOrder)
+                    && over.GetComponent<GraphicRaycaster>() is { isActiveAndEnabled: true } && GroupsAllow(g.gameObject, false)) return false;
             if (canvas != null)
             {
                 var gr = canvas.GetComponent<GraphicRaycaster>();

@@ -63,10 +63,12 @@ namespace Utage
         public virtual void OnInit(AdvMessageWindowManager windowManager) => _messageWindowManager = windowManager;
         public virtual void UpdateCurrent() => gameObject.SetActive(true);
 
+        // the scenario's end empties and closes the window (a text opens it again)
         public virtual void Clear()
         {
             if (text) text.text = "";
             if (nameText) nameText.text = "";
+            gameObject.SetActive(false);
         }
 
         public void OnPointerClick(PointerEventData eventData)
