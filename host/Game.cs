@@ -48,8 +48,13 @@ namespace Obmelia.Host
             {
                 switch (parts[0])
                 {
-                    case "click":
-                        if (!PointerInput.Click(Reach(parts[1]))) reply = $"blocked: {parts[1]} can't be reached by the pointer\n";
+                    case "click":   // repeated presses come 20 a second, as a quick mouse
+                        int presses = parts.Length > 2 ? int.Parse(parts[2], CultureInfo.InvariantCulture) : 1;
+                        for (int i = 0; i < presses && reply == ""; i++)
+                        {
+                            if (i > 0) FrameLoop.RunSeconds(0.05f);
+                            if (!PointerInput.Click(Reach(parts[1]))) reply = $"blocked: {parts[1]} can't be reached by the pointer\n";
+                        }
                         break;
                     case "hover":
                         if (!PointerInput.Hover(Reach(parts[1]))) reply = $"blocked: {parts[1]} can't be reached by the pointer\n";

@@ -9,7 +9,7 @@ namespace Obmelia.Host
         {
             var game = new Game(args.Length > 0 ? args[0] : null);
             game.Boot();
-            Console.WriteLine("Commands: click <path> | drag <path> <target> | type <path> <text> | key <KeyCode> | scroll <dy> | mouse <x> <y> | wait <seconds> | look | quit");
+            Console.WriteLine("Commands: click <path> [count] | drag <path> <target> | type <path> <text> | key <KeyCode> | scroll <dy> | mouse <x> <y> | wait <seconds> | look | quit");
             string line;
             while ((line = Console.ReadLine()) != null)
             {

@@ -105,7 +105,7 @@ namespace Obmelia.Tests
         }
 
         [Fact]
-        public void SetPoolEnvironment_GaugeStopsAtZero_AReachedValueLocksItsButtons()
+        public void SetPoolEnvironment_GaugeStopsAtZero_AReachedValueLocksItsButtons_RepeatedClicksClearItInTime()
         {
             var game = TestHost.StartPlay();
             game.Run(TestHost.TownMap, "click Main/Canvas/MapUI/Home", "wait 1", "click Main/Spots/Home/MiniMap/Toilet", "wait 3",
@@ -116,13 +116,17 @@ namespace Obmelia.Tests
             game.Run($"click {gauge}/Minus");
             Assert.Equal(0, pool.ProfitEnvironmentValues[PoolEnvironmentID.Temperature]);
 
-            game.SettleSeconds = 0.05f;
             var wanted = int.Parse(pool._profitEnvironmentValueTexts[PoolEnvironmentID.Temperature].text);
-            for (int n = 0; n < wanted; n++) game.Run($"click {gauge}/Plus");
-            game.Run($"click {gauge}/Plus");
+            game.Run($"click {gauge}/Plus {wanted + 1}");
             Assert.Equal(wanted, pool.ProfitEnvironmentValues[PoolEnvironmentID.Temperature]);
             Assert.False(pool._poolEnvironmentItems[PoolEnvironmentID.Temperature]._increaseButton.interactable);
             Assert.Equal(MiniGameID.SetPoolEnvironment, Playing);
+
+            // the other gauges, pressed quickly, reach their values within the game's clock: the machine gives a coin
+            foreach (var id in new[] { PoolEnvironmentID.PH, PoolEnvironmentID.Chlorine })
+                game.Run($"click {Games}/SetPoolEnvironment/Content/{id}/Plus {pool._profitEnvironmentValueTexts[id].text}");
+            Assert.Contains("プールマシンからコインが出てきた！", game.Run("wait 3", "look"));
+            Assert.NotEqual(MiniGameID.SetPoolEnvironment, Playing);
         }
     }
 }
