@@ -64,7 +64,10 @@ namespace Obmelia.Host
             var spotManager = parts.Root.GetComponentInChildren<SpotManager>(true);
             spotManager._spots.Add(SpotID.Hotel, hotel);
             var mapUIManager = parts.Root.GetComponentInChildren<MapUIManager>(true);
-            MapMarker(mapUIManager, mapUIManager._mapUI.transform, SpotID.Hotel);
+            var marker = (HotelMapSpot)MapMarker(mapUIManager, mapUIManager._mapUI.transform, SpotID.Hotel);
+            marker._hotelWorkBubble = Add<InteractBubble>(marker.transform, "WorkBubble");   // hotel work can be set
+            marker._hotelWorkBubble._text = Label(marker._hotelWorkBubble.transform, "Text", "Work");
+            marker._hotelWorkBubble.gameObject.SetActive(false);
 
             // the hotel and its sectors subscribe and localize with the play scene's managers
             parts.Manager._managers.Add(hotel);

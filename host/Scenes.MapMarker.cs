@@ -9,7 +9,8 @@ namespace Obmelia.Host
         // A spot's marker on the town map: its sprites by time of day (locked / normal / highlighted), name bubble and alarm dot
         internal static MapSpot MapMarker(MapUIManager manager, Transform map, SpotID spotID)
         {
-            var marker = spotID == SpotID.LightHouse ? Add<LightHouseMapSpot>(map, spotID.ToString()) : Add<MapSpot>(map, spotID.ToString());
+            var marker = spotID == SpotID.LightHouse ? Add<LightHouseMapSpot>(map, spotID.ToString())
+                : spotID == SpotID.Hotel ? Add<HotelMapSpot>(map, spotID.ToString()) : Add<MapSpot>(map, spotID.ToString());
             marker._targetSpot = spotID;
             marker._spriteRenderer = marker.gameObject.AddComponent<SpriteRenderer>();
             marker._swapSpriteRenderer = Add<SpriteRenderer>(marker.transform, "Swap");

@@ -53,9 +53,10 @@ namespace Obmelia.Tests
         }
 
         [Fact]
-        public void Tube_StartsFillTubeAirAndIsPumpedUp()
+        public void Tube_StartsFillTubeAirAndIsPumpedUp_TheHotelsMapMarkerThenOffersWork()
         {
             var game = GoToPool();
+            Assert.False(((HotelMapSpot)MapUIManager.Instance._spotMarkers[SpotID.Hotel])._hotelWorkBubble.gameObject.activeSelf);
             game.Run($"click {Spot}/Pool/Tube/Messy", "wait 2");
             Assert.Equal(MiniGameID.HotelPool_Beach, MiniGameManager.Instance._playingMiniGame);
 
@@ -64,6 +65,12 @@ namespace Obmelia.Tests
 
             Assert.True(MiniGameManager.Instance.IsPassing(MiniGameID.HotelPool_Beach));
             Assert.False(Hotel.GetComponentInChildren<TubeDummy>(true)._messyTubeDummy.gameObject.activeSelf);
+
+            // a hotel job reached, the town map's hotel shows its work bubble from the next time of day
+            game.Run("click Main/Canvas/TimeUI/NextTime", "wait 3");
+            game.ReadScenario();
+            game.Run($"click {Spot}/Pool/ElevatorDoor", "wait 2", "click Main/Canvas/HotelElevator/Content/Lobby", "wait 3");
+            Assert.Contains("Main/Canvas/MapUI/Hotel/WorkBubble/Text: Work", game.Run(TestHost.TownMap, "look"));
         }
 
         [Fact]
