@@ -144,7 +144,7 @@ namespace Obmelia.Host
             module._vitalitySlider.maxValue = 10;
             module._vitality = 10;
             module._vitalityDeltaText = Label(panel, "VitalityDelta", "");
-            module._endButton = Add<Button>(panel, "End");
+            module._endButton = Add<Button>(module.transform, "End");   // shown when the panel hides at the talk's end
             Label(module._endButton.transform, "Label", "End");
             module._endButton.gameObject.SetActive(false);
             module._heartPrefab = Resources.CreatePrefab("Heart", null, typeof(SpriteRenderer)).GetComponent<SpriteRenderer>();
@@ -153,6 +153,7 @@ namespace Obmelia.Host
             module._increaseClip = new AudioClip { name = "TalkFavor" };
             module._heartClip = new AudioClip { name = "TalkHeart" };
             Add<TalkCharacterView>(module.transform, "HalfBody").SkeletonAnimation = Go(module.transform, "Skeleton").AddComponent<SkeletonAnimation>();
+            talk.gameObject.SetActive(false);   // her talk's screen shows while she talks
             return talk;
         }
 

@@ -153,7 +153,7 @@ namespace Obmelia.Tests
         }
 
         // B7-2, B7-4: her bubble's menu plays her talk once a day; each answer fills the gauge anew and raises her favour,
-        // past three talks, as the heroine summary shows
+        // past three talks, as the heroine summary shows; End closes the talk
         [Fact]
         public void TalkEvent_FromHerMenuOnceADay_FavourRisesPastThreeInTheSummary()
         {
@@ -164,7 +164,8 @@ namespace Obmelia.Tests
                 game.ReadScenario();
                 OpenMenu(game, CharacterID.Takane);
                 game.Run($"click {Menu}/Selections/Interaction.Talk", "wait 2",
-                    "click Main/Canvas/TakaneTalk/Module/Answers/TalkSelectionButton(Clone)/Two", "wait 5");
+                    "click Main/Canvas/TakaneTalk/Module/Answers/TalkSelectionButton(Clone)/Two", "wait 5", "click Main/Canvas/TakaneTalk/Module/End", "wait 1");
+                Assert.DoesNotContain("TakaneTalk", Host.Game.Look()); // End closes her talk
                 Assert.Equal(day, Data.Favor);
                 Assert.Equal(1, Data.TodayTalkCount);
                 if (day == 1)

@@ -38,6 +38,7 @@ namespace Obmelia.PlayScene.Event.Talk
         // Asks, waits for an answer, fills the gauge, then gives the favour (the heroine's menu counts today's talk)
         public override async UniTask Play(bool isGallery)
         {
+            gameObject.SetActive(true);
             Activate();
             // each talk fills the gauge anew: it has one end line per step (TalkEventModule.cs:182 reads EndDialogueDatas[step - 1])
             _module.FavorGage = 0;
@@ -51,6 +52,14 @@ namespace Obmelia.PlayScene.Event.Talk
             await ShowResult();
 
             if (!isGallery) CharacterManager.Instance.IncreaseFavor(CharacterID, _module.HeartCount);
+
+            // the End button (NewTalkEventModule.End shows it) closes her talk's screen
+            bool closed = false;
+            _module._endButton.onClick.RemoveAllListeners();
+            _module._endButton.onClick.AddListener(() => closed = true);
+            await UniTask.WaitUntil(() => closed);
+            _module._endButton.gameObject.SetActive(false);
+            gameObject.SetActive(false);
         }
     }
 }
