@@ -62,6 +62,13 @@ namespace Obmelia.Host
             asami.skeletonMecanim.skeletonDataAsset = ScriptableObject.CreateInstance<Spine.Unity.SkeletonDataAsset>();
             asami.skeletonMecanim.skeletonDataAsset.GetSkeletonData(true).Animations.Add(new Spine.Animation("smile", 1.5f));
             asami.spineAnimationDatas = new() { new SpineAnimationData { name = "smile" } };
+            foreach (var name in new[] { "Mio", "Haruko" })   // the scenarios' other figures that no scene holds while they speak
+            {
+                var figure = Add<AdvGraphicObjectSpineMecanim>(engine.transform, name);
+                figure.skeletonMecanim = figure.gameObject.AddComponent<Spine.Unity.SkeletonMecanim>();
+                figure.skeletonMecanim.skeletonDataAsset = ScriptableObject.CreateInstance<Spine.Unity.SkeletonDataAsset>();
+                figure.gameObject.SetActive(false);
+            }
             root.AddComponent<ScenarioManager>()._advEngine = engine;
             BuildScenarioView(engine);
             root.SetActive(true);

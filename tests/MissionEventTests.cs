@@ -42,6 +42,7 @@ namespace Obmelia.Tests
 
             Assert.True(Missions.HasFinished(MissionID.Treasure_Start));
             Assert.True(Missions.HasFinished(MissionID.Treasure_Meet_Haruko));
+            Assert.DoesNotContain(TestHost.Warnings, w => w.Contains("no object for character")); // Haruko stands in her scene
             var gallery = ScenarioManager.Instance.Engine.DataManager.SettingDataManager.Scenes.List;
             Assert.True(gallery.First(g => g.Category == EventID.Mission_Treasure_Meet_Haruko.Name()).Enabled);
             // the next step waits for Ema to join the party, which nothing in the game makes her do (README)

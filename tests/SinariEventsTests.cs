@@ -30,6 +30,7 @@ namespace Obmelia.Tests
             EnterShrine(game);
 
             Assert.Equal(EventState.Complete, Events.GetState(EventID.Mio_Wish));
+            Assert.DoesNotContain(TestHost.Warnings, w => w.Contains("no object for character")); // Mio stands in her wish's scene
             Assert.Equal(EventState.Complete, Events.GetState(EventID.playerwish));
             Assert.Equal(favor + Obmelia.PlayScene.Event.Mio_Wish.IncreaseFavor, DataRepositoryManager.Instance.GetCharacterData(CharacterID.Mio).Affection);
             Assert.Equal(10 + Obmelia.PlayScene.Event.Player_Wish.IncreaseVitality, costs.GetHaveAmount(CostID.Vitality));

@@ -20,8 +20,13 @@ namespace Obmelia.Tests
             return game;
         }
 
+        // The warnings logged since the program started (Debug.LogWarning)
+        public static readonly System.Collections.Generic.List<string> Warnings = new();
+        static TestHost() => Application.logMessageReceived += (text, _, type) => { if (type == LogType.Warning) Warnings.Add(text); };
+
         public static void Reset()
         {
+            Warnings.Clear();
             FrameLoop.Reset();
             FrameLoop.InstallContext(); // as in the player: async void handlers capture the frame loop's context, not the runner's
             // as in a new process: the plain singletons (data, dialogue, missions, ...) start empty
