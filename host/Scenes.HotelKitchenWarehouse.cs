@@ -32,7 +32,7 @@ namespace Obmelia.Host
                 s._sortableObjects = new List<SortingGroup> { Add<SortingGroup>(s.transform, "Counter") };
                 s._fadeRenderers = new List<SpriteRenderer>();
                 s._elevatorMovePoint = HotelMovePoint(s.transform, "ElevatorDoor", SectorID.Elevator);
-                s._spotObjects = new List<SpotObject> { KitchenPan(s.transform), KitchenRefrigerator(s.transform) };
+                s._spotObjects = new List<SpotObject> { KitchenPan(s.transform), KitchenRefrigerator(s.transform), KitchenDishWasher(s.transform) };
                 s._knife = KitchenThing(s.transform, "Knife");
                 s._onion = KitchenThing(s.transform, "Onion");
                 s._dirtyPot01 = KitchenThing(s.transform, "DirtyPot01");

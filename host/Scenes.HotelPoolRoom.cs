@@ -7,7 +7,6 @@ using Obmelia.PlayScene.Hotel.Kitchen;
 using Obmelia.PlayScene.Hotel.Lobby;
 using Obmelia.PlayScene.Hotel.Pool;
 using Obmelia.PlayScene.Hotel.Room;
-using Obmelia.PlayScene.Hotel.StaffRoom;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.Rendering;
@@ -36,9 +35,6 @@ namespace Obmelia.Host
             var sunBed = PoolSunBed(pool.transform);
             var tube = PoolTube(pool.transform);
 
-            var staffRoom = (HotelStaffRoom)hotel._sectors[SectorID.StaffRoom];
-            var dishWasher = StaffRoomDishWasher(staffRoom.transform);
-            staffRoom._spotObjects.Add(dishWasher);
             BuildRunDishWasher(parts.Canvas.Find("MiniGames"));
 
             var room = (HotelRoom)hotel._sectors[SectorID.Room];
@@ -91,9 +87,10 @@ namespace Obmelia.Host
             return tube;
         }
 
-        static DishWasher StaffRoomDishWasher(Transform staffRoom)
+        // The hotel kitchen's dish washer (Hotel.Kitchen.DishWasher, HotelKitchen_DishWasher)
+        static DishWasher KitchenDishWasher(Transform kitchen)
         {
-            var washer = Add<DishWasher>(staffRoom, "DishWasher");
+            var washer = Add<DishWasher>(kitchen, "DishWasher");
             washer._workMiniGameID = MiniGameID.HotelKitchen_DishWasher;
             washer.Interactable = true;
             washer._normalDishWasher = Add<NormalDishWasher>(washer.transform, "Normal");
@@ -160,6 +157,9 @@ namespace Obmelia.Host
             lobby._closedStaffRoomMovePoint.Disable();
             lobby._openedStaffRoomMovePoint = t.Find("StaffRoomDoor").GetComponent<MovePoint>();
             lobby._openedStaffRoomArrowMovePoint = HotelMovePoint(t, "StaffRoomArrow", SectorID.StaffRoom);
+            // the staff room's way is closed until HotelLobby.RefreshTimely opens it (mission A004)
+            lobby._openedStaffRoomMovePoint.gameObject.SetActive(false);
+            lobby._openedStaffRoomArrowMovePoint.gameObject.SetActive(false);
             lobby._beachMoveSpriteRenderer = Add<SpriteRenderer>(t, "BeachWay");
         }
     }

@@ -51,7 +51,7 @@ namespace Obmelia.Tests
             Assert.True(help.DTO.MissionProcess == 1, State(game));
 
             int gold = CostManager.Instance.GetHaveAmount(CostID.Gold);
-            game.Run($"click {Spot}/Lobby/StaffRoomDoor", "wait 2", $"click {Spot}/StaffRoom/DishWasher/Opened", "wait 2");
+            game.Run($"click {Spot}/Lobby/ElevatorDoor", "wait 2", "click Main/Canvas/HotelElevator/Content/Kitchen", "wait 3", $"click {Spot}/Kitchen/DishWasher/Opened", "wait 2");
             game.Run("click Main/Canvas/MiniGames/RunDishWasher/Content/Cover", "wait 15");
             Assert.Contains("RewardPopup/Panel/Content/Slots/RewardSlotPrefab(Clone)/Amount: 2000", Host.Game.Look());   // the popup shows its reward
             game.Run("click Main/Canvas/RewardPopup/Panel/Content/Close", "wait 1");
@@ -89,6 +89,7 @@ namespace Obmelia.Tests
                 game.Run($"click {Spot}/Lobby/HotelStaff", "wait 1");
                 Read(game, 6);
             }
+            game.ReadScenario(); // the hotel help's line over the reward
             game.Run("click Main/Canvas/RewardPopup/Panel/Content/Close", "wait 1");
 
             Assert.True(MissionManager.GetState(MissionID.Hotel_Daily_Help) == MissionState.Rewarded, State(game));

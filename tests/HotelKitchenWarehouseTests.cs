@@ -94,24 +94,6 @@ namespace Obmelia.Tests
         }
 
         [Fact]
-        public void CoffeeMachine_EmptyInTheEveningIsRefilledWithCapsules()
-        {
-            var game = StartEvening();
-            game.Run(TestHost.TownMap, "click Main/Canvas/MapUI/Hotel", "wait 1", $"click {Spot}/Lobby/StaffRoomDoor", "wait 2");
-            Assert.True(Hotel.GetComponentInChildren<EmptyCoffeeMachine>(true).gameObject.activeInHierarchy);
-
-            const string capsules = Games + "/RefillCoffeeCapsule/Content";
-            game.Run($"click {Spot}/StaffRoom/CoffeeMachine/Empty", "wait 3");
-            Assert.Equal(MiniGameID.HotelStaffRoom_CoffeeCapsule, MiniGameManager.Instance._playingMiniGame);
-            game.Run($"drag {capsules}/Espresso {capsules}/SlotLatte", "wait 1");
-            Assert.Equal(MiniGameID.HotelStaffRoom_CoffeeCapsule, MiniGameManager.Instance._playingMiniGame);
-            foreach (var kind in new[] { "Espresso", "Latte", "Mocha" }) game.Run($"drag {capsules}/{kind} {capsules}/Slot{kind}");
-            game.Run("wait 8");
-            Assert.True(MiniGameManager.Instance.IsPassing(MiniGameID.HotelStaffRoom_CoffeeCapsule));
-            Assert.True(Hotel.GetComponentInChildren<NormalCoffeeMachine>(true).gameObject.activeSelf);
-        }
-
-        [Fact]
         public void BackRoomChores_WaitForTheEvening()
         {
             var game = RideTo(TestHost.StartPlay(), "Warehouse", 5);

@@ -77,7 +77,7 @@ namespace Obmelia.Tests
         public void DishWasher_RunsItsProgramOnceADay()
         {
             var game = EnterHotel();
-            game.Run($"click {Spot}/Lobby/StaffRoomDoor", "wait 2", $"click {Spot}/StaffRoom/DishWasher/Opened", "wait 2");
+            game.Run($"click {Spot}/Lobby/ElevatorDoor", "wait 2", "click Main/Canvas/HotelElevator/Content/Kitchen", "wait 3", $"click {Spot}/Kitchen/DishWasher/Opened", "wait 2");
             Assert.Equal(MiniGameID.HotelKitchen_DishWasher, MiniGameManager.Instance._playingMiniGame);
 
             game.Run($"click {Games}/RunDishWasher/Content/Cover", "wait 15");
@@ -86,7 +86,7 @@ namespace Obmelia.Tests
             Assert.False(PlayDataProxy.Instance.NeedDishWasherRun.Value);
 
             // washed already: the washer only talks
-            game.Run($"click {Spot}/StaffRoom/DishWasher/Opened", "wait 1");
+            game.Run($"click {Spot}/Kitchen/DishWasher/Opened", "wait 1");
             Assert.Equal(MiniGameID.None, MiniGameManager.Instance._playingMiniGame);
         }
     }

@@ -2,7 +2,6 @@ using Obmelia.PlayScene;
 using Obmelia.PlayScene.Hotel;
 using Obmelia.PlayScene.Hotel.Lobby;
 using Obmelia.PlayScene.Hotel.Room;
-using StaffRoom = Obmelia.PlayScene.Hotel.StaffRoom;
 using Xunit;
 
 namespace Obmelia.Tests
@@ -101,25 +100,15 @@ namespace Obmelia.Tests
             Assert.Null(Hotel.GetComponentInChildren<DirtyHotelRoomBed>(true)._spriteRenderer.sprite);
         }
 
+        // the staff room's way opens only once mission A004 is completed (HotelLobby.RefreshTimely), which nothing runs
         [Fact]
-        public void StaffRoom_TableAndWaterPurifierStartTheirMiniGames()
+        public void StaffRoom_ItsDoorStaysClosed()
         {
             var game = EnterHotel();
-            game.Run($"click {Spot}/Lobby/StaffRoomDoor", "wait 2");
-            Assert.Equal(SectorID.StaffRoom, Hotel.CurrentSector);
-            Assert.True(Hotel._sectors[SectorID.StaffRoom].gameObject.activeInHierarchy);
-
-            const string games = "Main/Canvas/MiniGames";
-            game.Run($"click {Spot}/StaffRoom/Table/Dirty", "wait 2");
-            Assert.Equal(MiniGameID.DishesSorting, MiniGameManager.Instance._playingMiniGame);
-            for (int i = 1; i <= 3; i++) game.Run($"drag {games}/CleanStaffRoomTable/Content/Table/Trash{i} {games}/CleanStaffRoomTable/Content/TrashCan");
-            game.Run("wait 8");
-            Assert.True(MiniGameManager.Instance.IsPassing(MiniGameID.DishesSorting));
-            Assert.Null(Hotel.GetComponentInChildren<StaffRoom.DirtyStaffRoomTable>(true)._spriteRenderer.sprite);
-
-            game.Run($"click {Spot}/StaffRoom/WaterPurifier/Empty", "wait 2",
-                $"click {games}/RefillWaterPurifier/Content/EmptyBarrel", $"click {games}/RefillWaterPurifier/Content/WaterBarrel", "wait 8");
-            Assert.True(MiniGameManager.Instance.IsPassing(MiniGameID.FillingWater));
+            Assert.Contains("is hidden", game.Run($"click {Spot}/Lobby/StaffRoomDoor"));
+            Assert.Contains("is hidden", game.Run($"click {Spot}/Lobby/StaffRoomArrow"));
+            game.Run($"click {Spot}/Lobby/ClosedStaffRoomDoor", "wait 2");
+            Assert.Equal(SectorID.MainEntrance, Hotel.CurrentSector);
         }
 
         [Fact]
