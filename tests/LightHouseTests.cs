@@ -68,6 +68,7 @@ namespace Obmelia.Tests
             Assert.False(LightHouse.transform.Find("Outside/Cleaning/Swarm1").gameObject.activeSelf);
 
             // time passing after the chore plays its event (DoLightHouseCleaning)
+            game.ReadScenario(); // the last swarm's line is read
             game.Run("click Main/Canvas/TimeUI/NextTime", "wait 2");
             for (int i = 0; i < 30 && ScenarioManager.Instance.IsPlaying; i++) game.Run("key Return", "wait 0.5");
             Assert.Equal(EventState.Complete, EventManager.Instance.GetState(EventID.DoLightHouseCleaning));

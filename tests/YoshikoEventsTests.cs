@@ -21,6 +21,7 @@ namespace Obmelia.Tests
             var game = TestHost.StartPlay();
             if (SpotManager.Instance != null && SpotManager.Instance._spots.ContainsKey(SpotID.Shrine))
                 game.Run(TestHost.TownMap, "click Main/Canvas/MapUI/Shrine", "wait 2");
+            game.ReadEvents(); // the first visit's wishes are read
             return game;
         }
 
