@@ -53,9 +53,10 @@ namespace Obmelia.Tests
         }
 
         [Fact]
-        public void Tube_StartsFillTubeAirAndIsPumpedUp()
+        public void Tube_StartsFillTubeAirAndIsPumpedUp_TheHotelsMapMarkerThenOffersWork()
         {
             var game = GoToPool();
+            Assert.False(((HotelMapSpot)MapUIManager.Instance._spotMarkers[SpotID.Hotel])._hotelWorkBubble.gameObject.activeSelf);
             game.Run($"click {Spot}/Pool/Tube/Messy", "wait 2");
             Assert.Equal(MiniGameID.HotelPool_Beach, MiniGameManager.Instance._playingMiniGame);
 
@@ -64,13 +65,19 @@ namespace Obmelia.Tests
 
             Assert.True(MiniGameManager.Instance.IsPassing(MiniGameID.HotelPool_Beach));
             Assert.False(Hotel.GetComponentInChildren<TubeDummy>(true)._messyTubeDummy.gameObject.activeSelf);
+
+            // a hotel job reached, the town map's hotel shows its work bubble from the next time of day
+            game.Run("click Main/Canvas/TimeUI/NextTime", "wait 3");
+            game.ReadScenario();
+            game.Run($"click {Spot}/Pool/ElevatorDoor", "wait 2", "click Main/Canvas/HotelElevator/Content/Lobby", "wait 3");
+            Assert.Contains("Main/Canvas/MapUI/Hotel/WorkBubble/Text: Work", game.Run(TestHost.TownMap, "look"));
         }
 
         [Fact]
         public void DishWasher_RunsItsProgramOnceADay()
         {
             var game = EnterHotel();
-            game.Run($"click {Spot}/Lobby/StaffRoomDoor", "wait 2", $"click {Spot}/StaffRoom/DishWasher/Opened", "wait 2");
+            game.Run($"click {Spot}/Lobby/ElevatorDoor", "wait 2", "click Main/Canvas/HotelElevator/Content/Kitchen", "wait 3", $"click {Spot}/Kitchen/DishWasher/Opened", "wait 2");
             Assert.Equal(MiniGameID.HotelKitchen_DishWasher, MiniGameManager.Instance._playingMiniGame);
 
             game.Run($"click {Games}/RunDishWasher/Content/Cover", "wait 15");
@@ -79,7 +86,7 @@ namespace Obmelia.Tests
             Assert.False(PlayDataProxy.Instance.NeedDishWasherRun.Value);
 
             // washed already: the washer only talks
-            game.Run($"click {Spot}/StaffRoom/DishWasher/Opened", "wait 1");
+            game.Run($"click {Spot}/Kitchen/DishWasher/Opened", "wait 1");
             Assert.Equal(MiniGameID.None, MiniGameManager.Instance._playingMiniGame);
         }
     }

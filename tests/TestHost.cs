@@ -14,6 +14,19 @@ namespace Obmelia.Tests
     {
         public static Game Start(string dataPath = null)
         {
+            Reset();
+            var game = new Game(dataPath ?? NewDataPath());
+            game.Boot();
+            return game;
+        }
+
+        // The warnings logged since the program started (Debug.LogWarning)
+        public static readonly System.Collections.Generic.List<string> Warnings = new();
+        static TestHost() => Application.logMessageReceived += (text, _, type) => { if (type == LogType.Warning) Warnings.Add(text); };
+
+        public static void Reset()
+        {
+            Warnings.Clear();
             FrameLoop.Reset();
             FrameLoop.InstallContext(); // as in the player: async void handlers capture the frame loop's context, not the runner's
             // as in a new process: the plain singletons (data, dialogue, missions, ...) start empty
@@ -23,9 +36,6 @@ namespace Obmelia.Tests
             Evlevex.PlayScene.RandomManager._generators.Clear();
             foreach (var id in PlayScene.CharacterData.Heroines) PlayScene.CharacterData.Characters[id] = new PlayScene.CharacterData(id); // their game mission steps
             PlayScene.Managers.GameMission.CurrentGameMissionStep = new();
-            var game = new Game(dataPath ?? NewDataPath());
-            game.Boot();
-            return game;
         }
 
         public static string NewDataPath() => Path.Combine(Path.GetTempPath(), "obmelia-test-" + Guid.NewGuid().ToString("N"));
@@ -67,7 +77,7 @@ namespace Obmelia.Tests
         }
 
         static bool SpaceShipScene() => PlayScene.MiniGameManager.Instance?._playingMiniGame == MiniGameID.AsamiRoomSpaceShip
-            || (PlayScene.EventManager.Instance.IsEventMode && PlayScene.EventManager.Instance._playingEventID == EventID.Mission_Asami_Galaxy_Star_Start);
+            || (PlayScene.EventManager.Instance?.IsEventMode == true && PlayScene.EventManager.Instance._playingEventID == EventID.Mission_Asami_Galaxy_Star_Start);
 
         // The events the moment started (a spot's on entering) play out: their lines are read until none has played for a while
         public static void ReadEvents(this Game game)
