@@ -126,7 +126,7 @@ namespace Obmelia.Tests
             var path = TestHost.NewDataPath();
             var game = NewGameIn(path, "Mika");
             game.Run("click Main/Canvas/TimeUI/NextTime");   // the player moves the day on before saving
-            game.ReadScenario();
+            game.ReadEvents();
             var time = PlayScene.TimeManager.Instance.CurrentTime;
             game.Run($"click {UI}/HUD/SettingButton", $"click {UI}/SettingUI/Save", $"click {UI}/SaveUI/Panel/Slot1");
 
