@@ -24,6 +24,7 @@ namespace Obmelia.Host
             }
             marker._bubble = Add<InteractBubble>(marker.transform, "Bubble");
             marker._nameText = marker._bubble._text = Label(marker._bubble.transform, "Name", spotID.ToString());
+            marker._nameKey = $"SPOT_{spotID}";
             marker._alert = Go(marker.transform, "Alert");
             marker._alert.SetActive(false);
             manager._spotMarkers[spotID] = marker;

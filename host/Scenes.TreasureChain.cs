@@ -5,8 +5,8 @@ using UnityEngine;
 namespace Obmelia.Host
 {
     // The treasure nights after the first (TreasureEvent01_5 at the shrine, TreasureEvent02_1..4 on the shrine and garden
-    // stages): joined to the event driver; StoryEventStarter plays them at bedtime as their own conditions allow (01_5 has no
-    // start marker, README)
+    // stages): joined to the event driver with their stages; none has a start marker or a caller in the first commit, so
+    // StoryEventStarter never plays them (README)
     public static partial class Scenes
     {
         static partial void BuildTreasureChain(PlayParts parts)

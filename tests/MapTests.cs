@@ -30,6 +30,7 @@ namespace Obmelia.Tests
 
             game.Run(TestHost.TownMap);
             Assert.True(MapWindow.activeSelf);
+            Assert.Contains($"{MapUI}/ConvenienceStore/Bubble/Name: Convenience Store\n", Game.Look());
             game.Run($"click {MapUI}/Home", "wait 1");
             Assert.Equal(SpotID.None, entered);
             Assert.False(MapWindow.activeSelf);

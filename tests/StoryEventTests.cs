@@ -66,23 +66,24 @@ namespace Obmelia.Tests
         public void SleepEvents_PlayAtTheFirstBedtimeTheirConditionsAllow_EachOnce()
         {
             var game = TestHost.StartPlay();
-            var nights = new[] { EventID.TreasureEvent01_3, EventID.TreasureEvent02_1, EventID.TreasureEvent02_2,
-                EventID.TreasureEvent02_3, EventID.TreasureEvent02_4, EventID.JULIA_JELLYFISH_TALK, EventID.Sleeping_Normal };
+            var nights = new[] { EventID.TreasureEvent01_3, EventID.JULIA_JELLYFISH_TALK, EventID.Sleeping_Normal };
+            var unmarked = new[] { EventID.TreasureEvent01_5, EventID.TreasureEvent02_1, EventID.TreasureEvent02_2,
+                EventID.TreasureEvent02_3, EventID.TreasureEvent02_4 };
             game.Run(Next, "wait 2");
             Assert.All(nights, id => Assert.False(Events.IsActivated(id)));
 
             Sleep(game);
             Assert.All(nights, id => Assert.Equal(EventState.Complete, Events.GetState(id)));
-            // the last treasure night hangs the fixed tablet: the empty frame is gone (the stage leaves the event driver once played)
-            Assert.False(Host.Game.Require("TreasureEvent02_4/Stage/Shrine/EmptyEma").activeSelf);
             // the ones whose own condition does not hold wait: the kitchen night (the player is not in the kitchen), Takane's favour story
             Assert.Equal(EventState.None, Events.GetState(EventID.TreasureEvent01_1));
-            Assert.Equal(EventState.None, Events.GetState(EventID.TreasureEvent01_5)); // no start marker: no shrine bell at bedtime
             Assert.Equal(EventState.None, Events.GetState(EventID.StoryTakaneFavor100));
+            // no start marker: no shrine bell, shining shrine, fox or fixed tablet at bedtime
+            Assert.All(unmarked, id => Assert.Equal(EventState.None, Events.GetState(id)));
 
             Sleep(game);
             // no night plays again: what stays activated is only the stories waiting in the heroines' event bubbles
             Assert.Equal(TestHost.InBubbles().OrderBy(id => id), Events.ActivateEvents.OrderBy(id => id));
+            Assert.All(unmarked, id => Assert.Equal(EventState.None, Events.GetState(id)));
             Assert.Equal(3, TimeManager.Instance.CurrentDay);
         }
 

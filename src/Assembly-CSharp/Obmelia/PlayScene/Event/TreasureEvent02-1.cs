@@ -6,7 +6,7 @@ using UnityEngine;
 
 namespace Obmelia.PlayScene.Event
 {
-    public class TreasureEvent02_1 : MonoBehaviourEventBase, ISleepStart, IAutoStartEvent
+    public class TreasureEvent02_1 : MonoBehaviourEventBase
     {
         [SerializeField] public GameObject _eventShrine;
 

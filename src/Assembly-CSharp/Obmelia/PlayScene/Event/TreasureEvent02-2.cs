@@ -6,7 +6,7 @@ using UnityEngine;
 
 namespace Obmelia.PlayScene.Event
 {
-    public class TreasureEvent02_2 : MonoBehaviourEventBase, ISleepStart, IAutoStartEvent
+    public class TreasureEvent02_2 : MonoBehaviourEventBase
     {
         [SerializeField] public GameObject _eventShrine;
         [SerializeField] public GameObject _standPlayer;

@@ -5,7 +5,7 @@ using UnityEngine;
 
 namespace Obmelia.PlayScene.Event
 {
-    public class TreasureEvent02_3 : MonoBehaviourEventBase, ISleepStart, IAutoStartEvent
+    public class TreasureEvent02_3 : MonoBehaviourEventBase
     {
         [SerializeField] public GameObject _eventPlayerHome;
         [SerializeField] public GameObject _fox;

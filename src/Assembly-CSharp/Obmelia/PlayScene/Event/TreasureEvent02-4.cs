@@ -4,7 +4,7 @@ using UnityEngine;
 
 namespace Obmelia.PlayScene.Event
 {
-    public class TreasureEvent02_4 : MonoBehaviourEventBase, ISleepStart, IAutoStartEvent
+    public class TreasureEvent02_4 : MonoBehaviourEventBase
     {
         [SerializeField] public GameObject _eventShrine;
 

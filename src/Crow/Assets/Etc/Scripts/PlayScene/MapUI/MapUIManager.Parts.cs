@@ -3,7 +3,7 @@ using Cysharp.Threading.Tasks;
 
 namespace Obmelia.PlayScene
 {
-    public partial class MapUIManager : IInitializable, ISubscriber, IPlayDataApply
+    public partial class MapUIManager : IInitializable, ISubscriber, IPlayDataApply, ILocalizable
     {
         // The spot markers on the town map; clicking one enters its spot.
         [SerializeField] public SerializedDictionary<SpotID, MovePoint> _spotMarkers = new();
@@ -25,6 +25,12 @@ namespace Obmelia.PlayScene
                 mapSpot.Init(id);
                 mapSpot._action = () => EnterSpot(id);
             }
+        }
+
+        // The markers' names in the current language (MovePoint._nameKey)
+        public async UniTask ApplyLocalizeData()
+        {
+            foreach (var marker in _spotMarkers.Values) await marker.ApplyLocalizeData();
         }
 
         // A spot chosen on the map: entered when the map marker and the spot allow it, else the reason is shown.
