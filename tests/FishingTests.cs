@@ -84,6 +84,35 @@ namespace Obmelia.Tests
         }
 
         // the card up, the player leaves the chair by the sector button: the fishing ends and its card goes with it
+        // the saved fish of a slot's file
+        static int CaughtIn(int slotID)
+        {
+            var json = Newtonsoft.Json.Linq.JObject.Parse(PlatformConnector.Load(string.Format(SaveManager.SaveFileFormat, slotID)));
+            return Newtonsoft.Json.Linq.JObject.Parse((string)json[DataRepositoryManager.DataKey.FishData]).Properties().Sum(fish => (int)fish.Value["CatchAmount"]);
+        }
+
+        [Fact]
+        public void Catch_SavesTheGameIntoTheSlotItWasLoadedFrom_AndNoOther()
+        {
+            var path = TestHost.NewDataPath();
+            var game = TestHost.StartPlay("Yuki", path);
+            GoToFishingSector(game);
+            game.Run(Chair, "wait 1", Throw, "wait 2", Water, "wait 5");
+            Assert.Equal(1, Caught);
+            Assert.Null(SaveManager.GetSaveSlotData(0)); // a new game has no slot of its own yet
+            game.Run("click Main/Canvas/BeachFishingResult/Panel/Card/Close", "click Main/Canvas/CommonUI/HUD/SettingButton",
+                "click Main/Canvas/CommonUI/SettingUI/Save", "click Main/Canvas/CommonUI/SaveUI/Panel/Slot1", "click Main/Canvas/CommonUI/SaveUI/Panel/Slot2");
+            var slot1 = PlatformConnector.Load(string.Format(SaveManager.SaveFileFormat, 0));
+
+            game = TestHost.Start(path);
+            game.Run("key Return", "wait 6", "click Title/Canvas/Menu/LoadGame", "click Title/Canvas/LoadUI/Panel/Slot2", "wait 3");
+            GoToFishingSector(game);
+            game.Run(Chair, "wait 1", Throw, "wait 2", Water, "wait 5");
+            Assert.Equal(2, Caught);
+            Assert.Equal(2, CaughtIn(1));
+            Assert.Equal(slot1, PlatformConnector.Load(string.Format(SaveManager.SaveFileFormat, 0)));
+        }
+
         [Fact]
         public void CatchCardShown_TheSectorButton_EndsTheFishingAndClosesTheCard()
         {

@@ -36,7 +36,12 @@ namespace Obmelia.Tests
             Evlevex.PlayScene.RandomManager._generators.Clear();
             foreach (var id in PlayScene.CharacterData.Heroines) PlayScene.CharacterData.Characters[id] = new PlayScene.CharacterData(id); // their game mission steps
             PlayScene.Managers.GameMission.CurrentGameMissionStep = new();
+            // the fishing chances and today's catches, as the program starts with them
+            foreach (var (rank, rate) in s_catchRates) PlayScene.Content.Fishing.Fishing.CatchRates[rank] = rate;
+            PlayScene.PlayData.TodayClearFishingCount = 0;
         }
+
+        static readonly System.Collections.Generic.Dictionary<PlayScene.FishRank, float> s_catchRates = new(PlayScene.Content.Fishing.Fishing.CatchRates);
 
         public static string NewDataPath() => Path.Combine(Path.GetTempPath(), "obmelia-test-" + Guid.NewGuid().ToString("N"));
 
@@ -118,9 +123,9 @@ namespace Obmelia.Tests
             .SelectMany(c => c.Body._bubble.EventBubble.GetComponentsInChildren<PlayScene.HighlightType>(true)).SelectMany(s => s._candidates).ToArray();
 
         // Boot -> title -> New Game -> name -> play scene
-        public static Game StartPlay(string name = "Yuki")
+        public static Game StartPlay(string name = "Yuki", string dataPath = null)
         {
-            var game = Start();
+            var game = Start(dataPath);
             game.Run("key Return", "wait 6", "click Title/Canvas/Menu/NewGame", $"type Title/Canvas/Popups/InputNamePopup/Panel/NameField {name}",
                 "click Title/Canvas/Popups/InputNamePopup/Panel/Submit", "wait 3");
             return game;

@@ -232,9 +232,10 @@ public class GameManager : Singleton<GameManager>
     public TotalData Total { get; } = new();
     public TodayData CurrentPlayData { get; } = new();
 
-    public int SaveSlotID { get; set; }
+    // The slot the game was loaded from or last saved to; a new game has none (-1) until the player saves
+    public int SaveSlotID { get; set; } = -1;
 
-    public bool SaveGame() => SaveManager.Save(SaveSlotID);
+    public bool SaveGame() => SaveSlotID >= 0 && SaveManager.Save(SaveSlotID);
 
     // The places a scene index names: each stands in the play scene as a spot's sector
     public static readonly Dictionary<int, (SpotID spot, SectorID sector)> ScenePlaces = new()

@@ -35,6 +35,7 @@ namespace Obmelia
             }
             else
                 DataRepositoryManager.Instance.LoadSaveData(LoadSlotID);
+            GameManager.Instance.SaveSlotID = LoadSlotID;
             LoadSlotID = -1;
 
             await SaveManager.Init();

@@ -38,6 +38,7 @@ namespace Obmelia.PlayScene
         public bool SaveToSlot(int slotID)
         {
             bool saved = SaveManager.Save(slotID);
+            if (saved) GameManager.Instance.SaveSlotID = slotID;
             if (saved) RefreshSlot(slotID);
             return saved;
         }
