@@ -84,14 +84,6 @@ namespace Obmelia.Tests
 
         }
 
-        static Game NewGameIn(string dataPath, string name)
-        {
-            var game = TestHost.Start(dataPath);
-            game.Run("key Return", "wait 6", "click Title/Canvas/Menu/NewGame", $"type Title/Canvas/Popups/InputNamePopup/Panel/NameField {name}",
-                "click Title/Canvas/Popups/InputNamePopup/Panel/Submit", "wait 3");
-            return game;
-        }
-
         // the error lines logged while the commands run
         static System.Collections.Generic.List<string> Errors(Game game, params string[] commands)
         {
@@ -124,7 +116,7 @@ namespace Obmelia.Tests
         public void Load_FromTheTitleRestoresTheSavedGame()
         {
             var path = TestHost.NewDataPath();
-            var game = NewGameIn(path, "Mika");
+            var game = TestHost.StartPlay("Mika", path);
             game.Run("click Main/Canvas/TimeUI/NextTime");   // the player moves the day on before saving
             game.ReadEvents();
             var time = PlayScene.TimeManager.Instance.CurrentTime;

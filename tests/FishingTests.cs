@@ -83,7 +83,6 @@ namespace Obmelia.Tests
             Assert.Equal(gold + ItemManager.Instance.Price(item), CostManager.Instance.GetHaveAmount(CostID.Gold));
         }
 
-        // the card up, the player leaves the chair by the sector button: the fishing ends and its card goes with it
         // the saved fish of a slot's file
         static int CaughtIn(int slotID)
         {
@@ -113,6 +112,7 @@ namespace Obmelia.Tests
             Assert.Equal(slot1, PlatformConnector.Load(string.Format(SaveManager.SaveFileFormat, 0)));
         }
 
+        // the card up, the player leaves the chair by the sector button: the fishing ends and its card goes with it
         [Fact]
         public void CatchCardShown_TheSectorButton_EndsTheFishingAndClosesTheCard()
         {
