@@ -48,7 +48,7 @@ namespace Obmelia.Host
             bathRoom._fadeRenderers = new List<SpriteRenderer> { Add<SpriteRenderer>(bathRoom.transform, "DayLight"), Add<SpriteRenderer>(bathRoom.transform, "NightLight") };
             bathRoom._livingRoomMovePoint = Add<MovePoint>(bathRoom.transform, "Door");
             bathRoom._livingRoomMovePoint._targetSpot = SpotID.Home;
-            bathRoom._livingRoomMovePoint._targetSector = (int)RoomID.AsamiRoom;
+            bathRoom._livingRoomMovePoint._targetSector = (int)RoomID.LivingRoom;
             Room(home, RoomID.BathRoom, bathRoom, "Bathroom");
             BathRoomObjects(bathRoom);
 

@@ -108,8 +108,8 @@ namespace Obmelia.Tests
             Assert.Equal("Home - Bathroom", SpotUIManager.Instance._spotNameText.text);
 
             game.Run("click Main/Spots/Home/BathRoom/Door", "wait 1");
-            Assert.Equal(RoomID.AsamiRoom, Home.CurrentRoom);
-            Assert.Equal((int)RoomID.AsamiRoom, changed);
+            Assert.Equal(RoomID.LivingRoom, Home.CurrentRoom);
+            Assert.Equal((int)RoomID.LivingRoom, changed);
         }
 
         [Fact]
