@@ -237,6 +237,7 @@ namespace Obmelia.PlayScene
 
             _heroineSummaryUIPanel.SetActive ( true );
 
+            _heroineSummaryShowHideSequence?.Kill ();
             DOTween.Kill ( _heroineSummaryUiPanelRectTransform );
             _heroineSummaryShowHideSequence = DOTween.Sequence ();
             _heroineSummaryShowHideSequence.Append ( _heroineSummaryUiPanelRectTransform.DOAnchorPos ( HeroineSummaryShowPosition , 0.75f ).SetEase ( Ease.OutCubic ) );
@@ -602,6 +603,7 @@ namespace Obmelia.PlayScene
         {
             _newContentUI.HideUI ();
             _newContentUI.gameObject.SetActive ( false );
+            PlayGlobalSetting._instance.ActionInput ();
         }
 
         #endregion
