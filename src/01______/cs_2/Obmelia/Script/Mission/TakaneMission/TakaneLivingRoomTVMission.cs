@@ -81,7 +81,7 @@ namespace Obmelia.PlayScene.Mission
                     ShiningObjectHandler.SetAvailable(shiningObject, false);
                     ShiningObjectHandler.SetClickFunction(shiningObject, () =>
                         {
-                            if (!IsCompleted) ShowShiningObjects(index + 1);
+                            if (!IsCompleted) ShowShiningObjects(OnStockShiningObjects.IndexOf(shiningObject) + 1);
                             return !IsCompleted;
                         });
                 }
