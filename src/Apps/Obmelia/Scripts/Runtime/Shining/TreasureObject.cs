@@ -11,6 +11,8 @@ namespace Obmelia.PlayScene
 
         [SerializeField]
         public GameObject _bubble;
+
+        private Material _defaultMaterial;
         #endregion // Fields
 
         #region Properties
@@ -24,8 +26,20 @@ namespace Obmelia.PlayScene
             {
                 if (value)
                 {
+                    if (_defaultMaterial == null)
+                    {
+                        _defaultMaterial = GetComponent<Renderer>().sharedMaterial;
+                    }
                     GetComponent<Renderer>().material = ObmeliaAppAssetHubModel.MaterialOutlineBaseGet();
                     _bubble.SetActive(true);
+                }
+                else
+                {
+                    if (_defaultMaterial != null)
+                    {
+                        GetComponent<Renderer>().sharedMaterial = _defaultMaterial;
+                    }
+                    _bubble.SetActive(false);
                 }
 
                 base.Interactable = value;
