@@ -165,7 +165,7 @@ namespace Obmelia.PlayScene.Beach
             await _beachPanel.Exit(immediately: true);
             await UniTask.WaitForEndOfFrame();
 
-            _sectors[(SectorID)sectorID].Enter();
+            await _sectors[(SectorID)sectorID].Enter();
             _beachPanel.ShowPanel();
         }
 
