@@ -112,6 +112,11 @@ namespace Obmelia.PlayScene.Beach.FishingSector
         public override async UniTask<bool> Exit()
         {
             VisualManager.I.Setup(false);
+            _spotObjects.ForEach(spotObject =>
+            {
+                spotObject.OnSelected -= Effects.ShowEffect;
+                spotObject.OnDeselected -= Effects.HideEffect;
+            });
             _sortableObjects.ForEach(sortableObject => sortableObject.enabled = false);
             return true;
         }
