@@ -18,6 +18,7 @@ namespace Obmelia.PlayScene.Beach
         public void SetCover(float alpha, bool withEffect)
         {
             if (_cover == null) return;
+            _cover.DOKill();
             _cover.blocksRaycasts = alpha > 0f;
             if (withEffect) _cover.DOFade(alpha, _fadeDuration);
             else _cover.alpha = alpha;
