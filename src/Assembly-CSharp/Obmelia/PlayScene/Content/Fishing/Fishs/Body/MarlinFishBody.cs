@@ -108,7 +108,7 @@ namespace Obmelia.PlayScene.Content.Fishing
             for (int i = 1; i < _segmentCount; i++)
             {
                 Vector3 currentRotation = new Vector3(0, segmentAngle * i, 0);
-                _segmentPositions[i - 1] = Quaternion.Euler(currentRotation) * _segmentPositions[i - 1];
+                _segmentPositions[i - 1] = _head.position + Quaternion.Euler(currentRotation) * (_segmentPositions[i - 1] - _head.position);
             }
             _lineRenderer.SetPositions(_segmentPositions);
 
