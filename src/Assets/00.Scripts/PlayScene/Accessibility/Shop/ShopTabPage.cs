@@ -58,13 +58,6 @@ namespace Obmelia.PlayScene.Shop
             var tabItems = _shop.GetTabItems(_tabID);
             var itemCount = tabItems.Length;
 
-            if (itemCount == 0)
-            {
-                _emptyCounterText.text = _shop.EmptyText;
-                _emptyCounter.SetActive(true);
-                return;
-            }
-
             void OnSortListItem(ShopListItem listItem)
             {
                 listItem.transform.SetParent(_listItemPoolParent, false);
@@ -83,6 +76,13 @@ namespace Obmelia.PlayScene.Shop
             }
             ActiveListItems.Clear();
 
+            if (itemCount == 0)
+            {
+                _emptyCounterText.text = _shop.EmptyText;
+                _emptyCounter.SetActive(true);
+                return;
+            }
+
             for (var i = 0; i < itemCount; ++i)
             {
                 ListItemPool.Fetch((listItem) =>
@@ -93,6 +93,7 @@ namespace Obmelia.PlayScene.Shop
                         _listItem.gameObject.SetActive(true);
                         _listItem.transform.localPosition = Vector3.zero;
 
+                        _listItem.onClick.RemoveAllListeners();
                         _listItem.onClick.AddListener(UniTask.UnityAction(async () =>
                         {
                             _shop.RequestBuySell(_listItem);
