@@ -17,6 +17,7 @@ namespace Obmelia.PlayScene.Shop
         [SerializeField] public ShopTabPage[] _tabPages;
 
         public Sequence _sequence;
+        private float? _dimImageAlpha;
 
         //[------------------------]
         //[          Init          ]
@@ -66,7 +67,7 @@ namespace Obmelia.PlayScene.Shop
         #region UI CONTROL
         public override async UniTask OpenUI()
         {
-            var originalDimImageAlpha = _dimImage.color.a;
+            var originalDimImageAlpha = _dimImageAlpha ?? _dimImage.color.a;
 
             _sequence?.Pause();
             _sequence = GetOpenSequence();
@@ -132,7 +133,8 @@ namespace Obmelia.PlayScene.Shop
             var sequence = DOTween.Sequence();
             sequence.Pause();
             sequence.AppendCallback(() => _canvasGroup.interactable = false);
-            var originalDimImageAlpha = _dimImage.color.a;
+            if (_dimImageAlpha == null) _dimImageAlpha = _dimImage.color.a;
+            var originalDimImageAlpha = _dimImageAlpha.Value;
             sequence.Join(_dimImage.DOFade(originalDimImageAlpha, .1f * 2));
             sequence.Append(_tabPages[_tabController.Index].transform.DOScale(Vector3.zero, .1f)
                 .From()
