@@ -125,6 +125,8 @@ namespace Obmelia.PlayScene.MiniGame.FixTV
 				.OrderBy(x => UnityEngine.Random.value)
 				.ToList();
 
+			this._tvEndLines.Clear();
+
 			for (int i = 0; i < endLines.Count; i++)
 			{
 				TVEndLine endLine = endLines[i];
@@ -133,6 +135,7 @@ namespace Obmelia.PlayScene.MiniGame.FixTV
 				LineColor endLineColor = this._tvStartLines.ElementAt(i).Value.Color;
 				endLine.Init(this, endLineID);
 				endLine.Init(endLineColor);
+				this._tvEndLines[endLineID] = endLine;
 
 				endLine.transform.SetSiblingIndex(i);
 			}
