@@ -251,7 +251,7 @@ namespace Obmelia.PlayScene.MiniGame.HangFrame
 			// draggin frame and frameSlot is same frameID, return frameSlot
 			foreach (var val in uIentries.frameSlots)
 			{
-				if (this._draggingFrame.FrameID == val.FrameID)
+				if (this._draggingFrame != null && this._draggingFrame.FrameID == val.FrameID)
 				{
 					return new List<FrameSlot> { val };
 				}
