@@ -41,6 +41,11 @@ namespace Obmelia.PlayScene.MiniGame.RefillBean
 		/// </summary>
 		public Sequence _beanSequence;
 
+		/// <summary>
+		/// 비누 바운스 시퀀스
+		/// </summary>
+		private Sequence _beanBounceSequence;
+
 		public override string Name
 		{
 			get { return string.Empty; }
@@ -165,7 +170,7 @@ namespace Obmelia.PlayScene.MiniGame.RefillBean
 				}))
 				.SetLoops(-1);
 
-			this._beanSequence = frameSequence;
+			this._beanBounceSequence = frameSequence;
 		}
 
 		public Sequence CreateBeanSequence()
@@ -173,7 +178,7 @@ namespace Obmelia.PlayScene.MiniGame.RefillBean
 			Sequence beanSequence = DOTween.Sequence();
 			beanSequence.Pause()
 				.AppendInterval(0.05f)
-				.AppendCallback(() => this.ResetBeanSequence())
+				.AppendCallback(() => this.OnRefillComplete())
 				.OnComplete(() =>
 				{
 					this.OnRefillComplete();
@@ -209,6 +214,12 @@ namespace Obmelia.PlayScene.MiniGame.RefillBean
 			{
 				this._beanSequence.Kill();
 				this._beanSequence = null;
+			}
+
+			if (this._beanBounceSequence != null)
+			{
+				this._beanBounceSequence.Kill();
+				this._beanBounceSequence = null;
 			}
 
 			//원래 위치로 복구
