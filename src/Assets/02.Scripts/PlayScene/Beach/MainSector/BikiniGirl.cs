@@ -30,7 +30,7 @@ namespace Obmelia.PlayScene.Beach.MainSector
             if (Interactable)
                 Show();
             else
-                Hide(); 
+                base.Hide(); 
         }
         
         public override void Show()
