@@ -222,6 +222,8 @@ namespace Obmelia.PlayScene
                     ActiveSlotLines.Add(newLine);
                 }
                 var line = ActiveSlotLines[l];
+                line.gameObject.SetActive(true);
+                line.transform.SetAsLastSibling();
 
                 // スロットの初期化
                 line.Init(this, qureyList);
