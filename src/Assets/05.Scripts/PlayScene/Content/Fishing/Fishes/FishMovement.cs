@@ -25,9 +25,10 @@ namespace Obmelia.PlayScene.Content.Fishing
             while (DOTween.IsTweening(_sequence))
             {
                 float angle = transform.rotation.eulerAngles.z;
-                if (IsSwimming()) // 방향 되돌리기
+                int newDirection = pcd();
+                if (IsSwimming() && newDirection != fishToDestDirection) // 방향 되돌리기
                 {
-                    fishToDestDirection = pcd();
+                    fishToDestDirection = newDirection;
                     _sequence.Kill();
                     _sequence = Rotate((float)fishToDestDirection - angle);
                 }
