@@ -182,7 +182,7 @@ namespace Obmelia.PlayScene.Content.Fishing
             var fish = (Fish)_target;
             _hookedFish = fish;
             fish.State = FishState.Catch;
-            State = BaitState.NONE;
+            State = BaitState.DETECT_BAIT_RANGE_FISH;
             _target = null;
             fish._result = FishingResult.FAIL;
             await StartTouch(fish);
@@ -214,6 +214,7 @@ namespace Obmelia.PlayScene.Content.Fishing
             _bait.ResetBait();
             _bait._isInWater = false;
             _fishingUI._effect.SetActive(false);
+            State = BaitState.NONE;
             OnStateChanged();
         }
 
