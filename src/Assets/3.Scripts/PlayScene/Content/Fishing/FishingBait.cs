@@ -199,7 +199,7 @@ namespace Obmelia.PlayScene.Content.Fishing
                 _waveEffect.material.SetColor("_Color", new(255f / 255f, 255f / 255f, 255f / 255f, x));
             }, 0.8f, 0.5f));
 
-            sequence.onComplete += () =>
+            sequence.onStepComplete += () =>
             {
                 _waveEffectAnimator.enabled = true;
             };
