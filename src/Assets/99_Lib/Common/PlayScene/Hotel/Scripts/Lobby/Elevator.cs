@@ -190,6 +190,11 @@ namespace Obmelia.PlayScene.Hotel.Lobby
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void OnPointerClick(PointerEventData eventData)
         {
+            if (!Interactable)
+            {
+                return;
+            }
+
             _hotel.Scene(SceneID.Street, MiniGameID.Undefined);
         }
     }
