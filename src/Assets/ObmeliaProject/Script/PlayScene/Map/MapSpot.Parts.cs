@@ -64,7 +64,7 @@ namespace Obmelia.PlayScene
 
         extension(GameObject gameObject)
         {
-            public Animator _animator => gameObject.GetComponent<Animator>() ?? gameObject.AddComponent<Animator>();
+            public Animator _animator => gameObject.TryGetComponent<Animator>(out var animator) ? animator : gameObject.AddComponent<Animator>();
         }
     }
 }
