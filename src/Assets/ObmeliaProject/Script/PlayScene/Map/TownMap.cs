@@ -64,7 +64,10 @@ namespace Obmelia.PlayScene
 
             _lightHouseAnimator.enabled = false;
 
-            DOTween.KillAll(true, _fadeRenderers);
+            foreach (var spriteRenderer in _fadeRenderers)
+            {
+                spriteRenderer.DOKill(true);
+            }
 
             await ScreenUI.WaitHideAsync(ScreenID.clearance, true);
 
@@ -98,7 +101,10 @@ namespace Obmelia.PlayScene
             _sequence.Kill();
             _lightHouseAnimator.enabled = false;
 
-            DOTween.KillAll(true, _fadeRenderers);
+            foreach (var spriteRenderer in _fadeRenderers)
+            {
+                spriteRenderer.DOKill(true);
+            }
 
             _sequence = CreateHideSequence();
             _sequence.Join(_cloudAnimator.GetComponent<SpriteRenderer>()?.DOFade(0.0f,0.5f));
