@@ -40,7 +40,7 @@ namespace Obmelia.PlayScene
                 spriteRenderer.color = new Color(spriteRenderer.color.r, spriteRenderer.color.g, spriteRenderer.color.b, 0.0f);
             }
 
-            DOTween.KillAll(true, _fadeRenderers);
+            foreach (var spriteRenderer in _fadeRenderers) DOTween.Kill(spriteRenderer, true);
 
             await UI.WaitHideAsync(ScreenID.clearance, true);
 
@@ -59,7 +59,7 @@ namespace Obmelia.PlayScene
 
             _sequence.Kill();
 
-            DOTween.KillAll(true, _fadeRenderers);
+            foreach (var spriteRenderer in _fadeRenderers) DOTween.Kill(spriteRenderer, true);
 
             _sequence = CreateHideSequence();
             _sequence.SetLink(gameObject);
