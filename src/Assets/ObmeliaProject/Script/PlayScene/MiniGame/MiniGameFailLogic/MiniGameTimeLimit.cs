@@ -31,7 +31,7 @@ namespace Obmelia.PlayScene
         {
             StopBounce();
 
-            _value = 0.0f;
+            _value = _timeLimit;
             _maxValue = _timeLimit;
 
             _slider.minValue = 0;
