@@ -65,7 +65,7 @@ namespace Obmelia.PlayScene.MiniGame.RunDishWasher
         {
             base.Init(miniGameID);
 
-            _cover.OnClick.AddListener(OpenCover);
+            _cover.OnClick.AddListener(CloseCover);
         }
 
         /************************************************************/
