@@ -47,6 +47,7 @@ namespace Obmelia.PlayScene
                 IsInteractable = true;
             }
             onEnd?.Invoke();
+            if (_eventQueue.Count > 0) await Play(_eventQueue.Dequeue());
         }
     }
 }
