@@ -209,7 +209,6 @@ namespace Obmelia.PlayScene
             ShowNextData();
 
             await UniTask.Yield();
-            Next();
         }
 
         public void ShowNextData()
