@@ -330,7 +330,7 @@ public class StoryAsamiSearch : MonoBehaviourEventBase, IHeroineEvent
                 await UniTask.Delay(TimeSpan.FromSeconds(1.5f), cancellationToken: cts);
                 hc.CameraControl(Vector2.zero, true, true);
 
-                T(aud => aud.volume = 0.5f, H(1.0f, 0.5f, 4.0f));
+                T(vol => aud.volume = vol, H(1.0f, 0.5f, 4.0f));
 
                 await W(hc.HorimiyaNarration(Texts.EventSE15, renderSettings, searchStoryConfig));
                 
@@ -381,7 +381,9 @@ public class StoryAsamiSearch : MonoBehaviourEventBase, IHeroineEvent
         PlaySceneController.Instance.StopDMW();
 
         T(light => renderSettings.fogDensity = light, H(renderSettings.fogDensity, 0.05f, 1.5f));
-        T(aud => aud.volume = 1.0f, H(0.5f, 1.0f, 1.5f));
+        var hc = HomeController.Instance;
+        var aud = hc.Conf.PlayerName.StartsWith("あさみ") ? hc.GetAudio(PlaySceneController.AudioType.Asami) : hc.GetAudio(PlaySceneController.AudioType.AsamiMout);
+        T(vol => aud.volume = vol, H(0.5f, 1.0f, 1.5f));
         
         T(nt => HomeController.Instance.RainPitch = nt, H(1.0f, 1.0f, 1.0f));
     }
