@@ -107,6 +107,8 @@ namespace Cysharp.Threading.Tasks
 
         public UniTaskStatus Status => promise?.Status ?? UniTaskStatus.Succeeded;
         public Awaiter GetAwaiter() => new(promise);
+        // a task here can be awaited more than once already
+        public UniTask Preserve() => this;
 
         public readonly struct Awaiter : ICriticalNotifyCompletion
         {

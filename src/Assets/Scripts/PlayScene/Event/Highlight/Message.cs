@@ -13,7 +13,7 @@ namespace Obmelia.PlayScene.Event
         // A new play scene starts with no lines waiting
         public static void Reset() => _shown = UniTask.CompletedTask;
 
-        public static UniTask Show(string[] lines) => _shown = ShowAfter(_shown, lines);
+        public static UniTask Show(string[] lines) => _shown = ShowAfter(_shown, lines).Preserve();
 
         static async UniTask ShowAfter(UniTask previous, string[] lines)
         {
