@@ -156,9 +156,11 @@ namespace Obmelia.PlayScene.Mission
             if (needItemData != null)
             {
                 int iHave = Inventory.Instance.GetItemCountByID(needItemData.ItemID);
+                needItemData.ItemCache = iHave;
                 if (iHave >= needItemData.NeedCount)
                 {
-                    needItemData.ItemCache = Inventory.Instance.GetItemCountByID(needItemData.ItemID);
+                    PlayCompleteTalk().Forget();
+                    Inventory.Instance.OnItemChanged -= OnItemChanged;
                 }
             }
         }
