@@ -59,6 +59,9 @@ namespace Obmelia.PlayScene
 
         Dictionary<MissionID, IMission> _missions;
 
+        // Missions whose panel goal line was built here from HasFinished (rebuilt on each view)
+        readonly HashSet<MissionID> _builtGoalMissions = new();
+
         public IReadOnlyDictionary<MissionID, IMission> Missions => _missions ??= Classes.ToDictionary(p => p.Key, p =>
         {
             var mission = p.Value();
@@ -134,8 +137,11 @@ namespace Obmelia.PlayScene
             var summary = mission?.SummaryData ?? new MissionSummaryData($"Mission.{missionID}");
             summary._kind = DataManager.Mission.TableDict.TryGetValue(missionID, out var row) ? row.Type : MissionType.Collect;
             if (mission is Mission.HeroineNeedItemMission.HeroineNeedItemMission need) summary.ProgressDatas = need.ItemProgress();
-            if (summary.ProgressDatas == null || summary.ProgressDatas.Count == 0)
+            if (summary.ProgressDatas == null || summary.ProgressDatas.Count == 0 || _builtGoalMissions.Contains(missionID))
+            {
                 summary.ProgressDatas = new List<MissionProgressData> { new($"Mission.{missionID}.Goal", HasFinished(missionID), 0) };
+                _builtGoalMissions.Add(missionID);
+            }
             if (summary.RewardData.Length == 0 && mission?.Rewards != null) summary.RewardData = mission.Rewards;
             return summary;
         }
