@@ -152,7 +152,7 @@ namespace Obmelia.PlayScene
             _sequence.Join(_contentRectTransform.DOAnchorPosY(0, 0.5f).SetEase(Ease.OutExpo));
             _sequence.OnKill(() =>
             {
-                _contentRectTransform.anchoredPosition = originalPosition;
+                _contentRectTransform.anchoredPosition = new Vector2(originalPosition.x, 0f);
             });
 
             JingleManager.ForcePlay(_openAudioClip);
