@@ -6,6 +6,7 @@ namespace UnityEngine.EventSystems
 {
     public class UIBehaviour : MonoBehaviour
     {
+        protected virtual void Awake() { }
         public virtual bool IsActive() => isActiveAndEnabled;
     }
 

@@ -18,6 +18,10 @@ namespace Obmelia.PlayScene
     {
         public Action onPressed;
 
-        public ThrowingButton() => onClick.AddListener(() => onPressed?.Invoke());
+        protected override void Awake()
+        {
+            base.Awake();
+            onClick.AddListener(() => onPressed?.Invoke());
+        }
     }
 }
