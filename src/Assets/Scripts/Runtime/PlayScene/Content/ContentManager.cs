@@ -102,7 +102,7 @@ namespace Obmelia.PlayScene
 
             MainManager.I.RecoverGlucoseAsync(PlayScenePopUpManager.I._smallPinkLoadingPopUpID, "콘텐츠 변경").Forget();
 
-            foreach(IContent content in _contents.Values)
+            if(_contents.TryGetValue(contentID, out IContent content))
                 content.ResetContent();
 
             return true;
