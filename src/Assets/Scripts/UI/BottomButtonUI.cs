@@ -22,6 +22,8 @@ namespace Obmelia.PlayScene.CommonUI
             _inventoryButton.Init();
             _heroineInfoButton.Init();
             _missionButton.Init();
+            _skillButton.Init();
+            _fishIllustrationButton.Init();
 
             _inventoryButton.Button.onClick.AddListener(() =>
             {
