@@ -29,7 +29,7 @@ namespace Obmelia
         {
             JObject saveData = null;
 
-            string savedDataJson = File.ReadAllText(string.Format(SaveFileFormat, saveSlotID));
+            string savedDataJson = PlatformConnector.Load(string.Format(SaveFileFormat, saveSlotID));
             if (string.IsNullOrEmpty(savedDataJson))
             {
                 Debug.LogError("파일 읽기를 실패하였습니다.");
