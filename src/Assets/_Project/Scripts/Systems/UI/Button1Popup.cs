@@ -100,7 +100,9 @@ public class Button1Popup : ClosableUI, IInitializable, IInitializable<Button1Po
             return;
         if (_state is State.Showing) _sequence?.Kill();
         _state = State.Hiding;
-        await Hide1PopupAnimation().AsyncWaitForCompletion();
+        var hideSequence = Hide1PopupAnimation();
+        await hideSequence.AsyncWaitForCompletion();
+        if (_sequence != hideSequence) return;
         SetUIEnable(false);
         _state = State.Idle;
     }
