@@ -88,6 +88,7 @@ namespace Obmelia.PlayScene.MiniGame.EnterPassword
                                     _correctPanel.SetActive(true);
                                 });
 
+                            await UniTask.WaitUntil(() => _correctPanel.activeSelf);
                             await UniTask.WaitUntil(() => !_correctPanel.activeSelf);
 
                             KISignal.SendWithParameters("BackGround", ("IsSuccess", true));
@@ -105,6 +106,7 @@ namespace Obmelia.PlayScene.MiniGame.EnterPassword
                                     _wrongPanel.SetActive(true);
                                 });
 
+                            await UniTask.WaitUntil(() => _wrongPanel.activeSelf);
                             await UniTask.WaitUntil(() => !_wrongPanel.activeSelf);
                             Refresh();
                         }
