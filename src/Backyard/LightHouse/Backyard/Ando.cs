@@ -37,7 +37,7 @@ namespace Obmelia.PlayScene.LightHouse.Backyard
         {
             bool yesClicked = false;
             DialogueManager.Instance.IsInteractable = false;
-            await DialogueManager.Instance.PlayAfterDialogueWithEndAsync(((BackyardData)StorySystem.Data.SceneDatas[(int)SectorID.Backyard]).Ando.TalkDialogueDatas, null);
+            await DialogueManager.Instance.PlayAfterDialogueWithEndAsync(TalkDialogueDatas, null);
 
             if (StorySystem.Data.SceneDatas[(int)SectorID.Backyard].PlayCount == 0)
             {
@@ -47,7 +47,7 @@ namespace Obmelia.PlayScene.LightHouse.Backyard
             
             if(yesClicked)
             {
-                await StorySystem.ShouldPlayAsync((StorySystem.Current.Data.SceneDatas[(int)SectorID.Backyard] as BackyardData).Ando.ExpandAskDialogueDatas);
+                await StorySystem.ShouldPlayAsync(ExpandAskDialogueDatas);
             }
         }
     }
