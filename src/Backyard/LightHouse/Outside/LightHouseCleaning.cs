@@ -79,7 +79,7 @@ namespace Obmelia.PlayScene.LightHouse.Outside
                 
                 _lightHouse.CircleData.AP -= NeedAP;
 
-                if (!isLastSwarmClear) swarm.SetActive(false);
+                if (!isLastSwarmClear) { swarm.SetActive(false); _onDoCleaning.Notify(); }
                 else
                 {
                     _swarms[index]._interactable = false;
