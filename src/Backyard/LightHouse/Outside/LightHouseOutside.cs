@@ -72,9 +72,9 @@ namespace Obmelia.PlayScene.LightHouse.Outside
                                         originalPosition = transform.position;
                                         moveDirection = CameraController.Angle.normalized;
                                     })
-                                   .Append(transform.DOMove(originalPosition + moveDirection.To3DXZ() * 0.25f, 0.5f)
+                                   .Append(DOVirtual.Float(0f, 1f, 0.5f, t => transform.position = originalPosition + moveDirection.To3DXZ() * 0.25f * t)
                                                     .SetEase(Ease.InOutQuad))
-                                   .Append(transform.DOMove(originalPosition, 1f)
+                                   .Append(DOVirtual.Float(1f, 0f, 1f, t => transform.position = originalPosition + moveDirection.To3DXZ() * 0.25f * t)
                                                     .SetEase(Ease.InOutQuad))
                                    .SetLoops(-1)
                                    .SetLink(gameObject))
