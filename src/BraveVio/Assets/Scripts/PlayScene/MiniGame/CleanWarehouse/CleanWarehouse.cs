@@ -82,7 +82,7 @@ namespace Obmelia.PlayScene.MiniGame.CleanWarehouse
             }
             
             DOTween.Sequence()
-                .Join(RectTransform.DOSizeDelta(Vector2.zero, 0.2f))
+                .Join(_draggingWarehouseTrash.RectTransform.DOSizeDelta(Vector2.zero, 0.2f))
                 .Join(_draggingWarehouseTrash.RectTransform.DOScale(Vector3.zero, 0.2f))
                 .OnComplete(() => _draggingWarehouseTrash._dragPoint.SetActive(false));
             IsInBoxes[_draggingWarehouseTrash.ID] = true;
