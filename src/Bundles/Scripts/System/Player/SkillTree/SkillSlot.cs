@@ -39,10 +39,15 @@ namespace Obmelia.PlayScene
             set
             {
                 _skillID = value;
-                if (SkillDataLoader.Data == null)
-                    _ = SkillDataLoader.LoadAsync();
-                _skillIconImage.sprite = SkillDataLoader.Data.ID2Data[_skillID].Image;
+                SetSkillIcon();
             }
+        }
+
+        private async void SetSkillIcon()
+        {
+            if (SkillDataLoader.Data == null)
+                await SkillDataLoader.LoadAsync();
+            _skillIconImage.sprite = SkillDataLoader.Data.ID2Data[_skillID].Image;
         }
 
         public Sprite SlotSprite
