@@ -63,6 +63,7 @@ namespace Spine
         public Skeleton(SkeletonData data) => Data = data;
 
         public void SetSkin(Skin skin) => Skin = skin;
+        public void SetSkin(string skinName) => SetSkin(Data?.FindSkin(skinName) ?? new Skin(skinName));
         public void SetSlotsToSetupPose() => Attachments.Clear();
         public void SetAttachment(string slotName, string attachmentName) => Attachments[slotName] = attachmentName;
         public void SetColor(Color c) { R = c.r; G = c.g; B = c.b; A = c.a; }

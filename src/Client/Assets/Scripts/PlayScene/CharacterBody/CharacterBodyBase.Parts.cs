@@ -16,8 +16,14 @@ namespace Obmelia.PlayScene
 
         public void PlayClipImmediately(string skinName, string animationName, bool loop, int trackIndex)
         {
+            bool skinChanged = skinName != CurrentSkin;
             CurrentSkin = skinName;
             CurrentAnimation = animationName;
+            if (_skeletonAnimation != null && skinChanged)
+            {
+                _skeletonAnimation.Skeleton.SetSkin(skinName);
+                _skeletonAnimation.Skeleton.SetSlotsToSetupPose();
+            }
             if (_skeletonAnimation != null) _skeletonAnimation.AnimationState.SetAnimation(trackIndex, animationName, loop);
         }
 
