@@ -25,7 +25,7 @@ namespace Obmelia.PlayScene
                 entry.OnClick = picked =>
                 {
                     onClick?.Invoke(picked);
-                    EndInteraction();
+                    if (_interactionDone == done) EndInteraction();
                 };
                 wrapped.Add(entry);
             }
