@@ -79,6 +79,7 @@ namespace Obmelia.PlayScene
         public void Init(List<InteractionUIData> datas)
         {
             SelectionPool.DestroyAllFromSceneAfterClear();
+            ActivateSelection.Clear();
 
             foreach (var data in datas)
             {
