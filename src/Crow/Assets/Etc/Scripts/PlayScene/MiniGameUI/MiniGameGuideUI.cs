@@ -16,6 +16,8 @@ namespace Obmelia.PlayScene
 
         public Sequence _sequence;
 
+        private Vector3[] _originalLocalScales;
+
 
         #region MonoBehaviour
         public void OnEnable()
@@ -36,9 +38,16 @@ namespace Obmelia.PlayScene
         #region Methods
         public Sequence CreateUpAndDownSequence()
         {
-            var originalStar1LocalScale = _star1.transform.localScale;
-            var originalStar2LocalScale = _star2.transform.localScale;
-            var originalStar3LocalScale = _star3.transform.localScale;
+            if (_originalLocalScales == null)
+            {
+                _originalLocalScales = new[] { _star1.transform.localScale, _star2.transform.localScale, _star3.transform.localScale };
+            }
+            var originalStar1LocalScale = _originalLocalScales[0];
+            var originalStar2LocalScale = _originalLocalScales[1];
+            var originalStar3LocalScale = _originalLocalScales[2];
+            _star1.transform.localScale = originalStar1LocalScale;
+            _star2.transform.localScale = originalStar2LocalScale;
+            _star3.transform.localScale = originalStar3LocalScale;
 
             var originalStar1Rotation = _star1.transform.localEulerAngles;
             var originalStar2Rotation = _star2.transform.localEulerAngles;
