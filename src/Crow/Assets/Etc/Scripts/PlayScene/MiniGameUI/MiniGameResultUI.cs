@@ -33,6 +33,8 @@ namespace Obmelia.PlayScene
 
         public Sequence _sequence;
 
+        private Vector2? _originalFailTextPosition;
+
         #region Init
         public void Init()
         {
@@ -98,7 +100,7 @@ namespace Obmelia.PlayScene
 
         public Sequence CreateShowFailSequence()
         {
-            var originalFailTextPosition = _failText.rectTransform.anchoredPosition;
+            var originalFailTextPosition = _originalFailTextPosition ??= _failText.rectTransform.anchoredPosition;
 
             var sequence = DOTween.Sequence();
 
@@ -111,7 +113,7 @@ namespace Obmelia.PlayScene
             });
 
             sequence.Join(_failText.rectTransform.DOAnchorPos(originalFailTextPosition, 0.25f).From(originalFailTextPosition - new Vector2(0, 720)).SetEase(Ease.OutCirc));
-            sequence.Join(_failText.DOColor(Color.white.Transparent(), 0.2f).From().SetEase(Ease.Linear));
+            sequence.Join(_failText.DOColor(Color.white, 0.2f).From(Color.white.Transparent()).SetEase(Ease.Linear));
 
             sequence.Append(_canvasGroup.DOFade(1, 0.25f).SetEase(Ease.Linear));
 
