@@ -19,8 +19,8 @@ namespace Obmelia.PlayScene
                 });
             sequence.Append(_coverImage.rectTransform
                 .DOAnchorPos(new Vector2(
-                    originalCoverAnchoredPosition.x - 200f,
-                    originalCoverAnchoredPosition.y),
+                    -200f,
+                    0f),
                     0.8f)
                 .SetRelative(true)
                 .SetEase(Ease.InOutElastic));
