@@ -32,7 +32,7 @@ namespace Obmelia.Tests
             MissionEventTests.GiveBears(game, CharacterID.Mio, MioKitchenBugMission.NeedFavor);
             game.Run(Next, "wait 2");
             Read(game, 6);
-            game.Run(Next, "wait 15");
+            game.Run(Next, "wait 20");
             Read(game, 2);
 
             var scene = Scene<MioKitchenBugStart>();

@@ -96,7 +96,7 @@ namespace Obmelia.PlayScene.Event
 
             #region 見つける
             {
-                WalkPlayerAndMio();
+                await WalkPlayerAndMio();
 
                 await UniTask.Delay(1000);
                 
