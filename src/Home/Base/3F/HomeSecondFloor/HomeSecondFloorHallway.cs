@@ -160,7 +160,8 @@ namespace Obmelia.PlayScene.Home.SecondFloor
                 sequence.Join(spriteRenderer.DOFade(0, AnimationConfig.Default_Duration));
                 sequence.Join(spriteRenderer.transform
                     .DOLocalMoveY(originalPosition.y - .1f, AnimationConfig.Default_Duration)
-                    .SetEase(AnimationConfig.OutExpo));
+                    .SetEase(AnimationConfig.OutExpo)
+                    .OnComplete(() => spriteRenderer.transform.localPosition = originalPosition));
             }
 
             _sequence = sequence;
