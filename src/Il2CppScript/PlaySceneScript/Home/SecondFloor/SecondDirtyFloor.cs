@@ -108,6 +108,11 @@ namespace Obmelia.PlayScene.Home.SecondFloor
 
         public async void OnPointerClick(PointerEventData eventData)
         {
+            if (_interactable == false)
+            {
+                return;
+            }
+
             _interactable = false;
             _bubble.Hide();
 
@@ -119,7 +124,10 @@ namespace Obmelia.PlayScene.Home.SecondFloor
                 TimeID.AutumnTime => MiniGameID.Spider,
                 _ => throw new ArgumentOutOfRangeException()
             };
-            await MiniGamePopup.OpenLeaveGuestRoomMiniGameAsync(miniGameID);
+            if (await MiniGamePopup.OpenLeaveGuestRoomMiniGameAsync(miniGameID) == false)
+            {
+                _interactable = true;
+            }
 
             EnvironmentManager.instance.ActiveMiniGame.StateMachine.RequestStateChange(MiniGameState.GameOver);
 
