@@ -89,6 +89,11 @@ namespace Obmelia.PlayScene.Home.TakaneRoom
 
         public async void OnPointerClick(PointerEventData eventData)
         {
+            if (_interactable == false)
+            {
+                return;
+            }
+
             _interactable = false;
             _bubble.Hide();
             _pot.ShowText(0);
@@ -101,7 +106,10 @@ namespace Obmelia.PlayScene.Home.TakaneRoom
                 TimeID.AutumnTime => MiniGameID.Spider,
                 _ => throw new ArgumentOutOfRangeException()
             };
-            await MiniGamePopup.OpenLeaveGuestRoomMiniGameAsync(miniGameID);
+            if (await MiniGamePopup.OpenLeaveGuestRoomMiniGameAsync(miniGameID) == false)
+            {
+                _interactable = true;
+            }
 
             EnvironmentManager.instance.ActiveMiniGame.StateMachine.RequestStateChange(MiniGameState.GameOver);
 
