@@ -45,6 +45,7 @@ namespace Obmelia.PlayScene.Home.TakaneRoom
                     GameClock.Instance.RegisterRefreshGroup(RefreshGroupType.Hour, this);
                     break;
                 case RoomID.TakaneRoom:
+                    GameClock.Instance.RegisterRefreshGroup(RefreshGroupType.Hour, this);
                     break;
                 default:
                     GameClock.Instance.RegisterRefreshGroup(RefreshGroupType.Hour, this);
@@ -234,7 +235,7 @@ namespace Obmelia.PlayScene.Home.TakaneRoom
             _sequence?.Kill();
             _sequence = DOTween.Sequence();
 
-            _sequence.Append(_rootRect.DOMoveX(_rootRect.anchoredPosition.x - 150f, 0.3f));
+            _sequence.Append(_rootRect.DOAnchorPosX(_rootRect.anchoredPosition.x - 150f, 0.3f));
             _sequence.Join(DOTween.To(() => _blackMask.color,
                 x => _blackMask.color = x,
                 Color.black,
@@ -273,7 +274,7 @@ namespace Obmelia.PlayScene.Home.TakaneRoom
             _sequence?.Kill();
             _sequence = DOTween.Sequence();
 
-            _sequence.Append(_rootRect.DOMoveX(_rootRect.anchoredPosition.x + 150f, 0.3f));
+            _sequence.Append(_rootRect.DOAnchorPosX(_rootRect.anchoredPosition.x + 150f, 0.3f));
             _sequence.Join(DOTween.To(() => _blackMask.color,
                 x => _blackMask.color = x,
                 Color.clear,
