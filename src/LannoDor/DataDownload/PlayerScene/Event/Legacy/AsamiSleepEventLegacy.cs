@@ -231,17 +231,17 @@ namespace Obmelia.PlayScene.Event
 
                             _touchCount = 0;
 
-                            async UniTask task()
+                            async UniTask task(CancellationToken token)
                             {
-                                await _animation1CanvasGroup.DOFade(0f, 2.5f).SetEase(Ease.InOutCubic);
-                                await _animation2CanvasGroup.DOFade(1f, 2.5f).SetEase(Ease.InOutCubic);
+                                await _animation1CanvasGroup.DOFade(0f, 2.5f).SetEase(Ease.InOutCubic).ToUniTask(cancellationToken: token);
+                                await _animation2CanvasGroup.DOFade(1f, 2.5f).SetEase(Ease.InOutCubic).ToUniTask(cancellationToken: token);
                             }
 
                             _touchCount = 0;
 
                             while (_touchCount + (UnityEngine.Random.value * 3f) < 9f)
                             {
-                                async UniTask dropAndReset()
+                                async UniTask dropAndReset(CancellationToken token)
                                 {
                                     int touched = _touchCount;
                                     await UniTask.SwitchToMainThread();
@@ -252,20 +252,24 @@ namespace Obmelia.PlayScene.Event
                                         MasterAudio.SoundGroupByName("코우_수면2").Volume = 0f;
                                     }
 
-                                    await UniTask.WaitForSeconds(1f, cancellationToken: _ct);
+                                    await UniTask.WaitForSeconds(1f, cancellationToken: token);
                                     await UniTask.SwitchToMainThread();
-                                    await DOTween.To((v) => MasterAudio.SoundGroupByName("코우_수면2").Volume = v, 0f, 1f, 0.25f).SetEase(Ease.InOutCubic).ToUniTask(cancellationToken: _ct);
+                                    await DOTween.To((v) => MasterAudio.SoundGroupByName("코우_수면2").Volume = v, 0f, 1f, 0.25f).SetEase(Ease.InOutCubic).ToUniTask(cancellationToken: token);
 
-                                    await _animation1CanvasGroup.DOFade(1f, 0.5f).SetEase(Ease.InOutCubic);
-                                    await _animation2CanvasGroup.DOFade(0f, 0.5f).SetEase(Ease.InOutCubic);
-                                    await UniTask.WaitForSeconds(2.35f, cancellationToken: _ct);
+                                    await _animation1CanvasGroup.DOFade(1f, 0.5f).SetEase(Ease.InOutCubic).ToUniTask(cancellationToken: token);
+                                    await _animation2CanvasGroup.DOFade(0f, 0.5f).SetEase(Ease.InOutCubic).ToUniTask(cancellationToken: token);
+                                    await UniTask.WaitForSeconds(2.35f, cancellationToken: token);
 
                                     // left alone meanwhile, she settles back
                                     if (_touchCount == touched) _touchCount = 0;
                                 }
 
                                 if (_ct.IsCancellationRequested) return;
-                                await UniTask.WhenAny(task(), dropAndReset());
+                                using (var passCts = CancellationTokenSource.CreateLinkedTokenSource(_ct))
+                                {
+                                    await UniTask.WhenAny(task(passCts.Token), dropAndReset(passCts.Token));
+                                    passCts.Cancel();
+                                }
                             }
 
                             _raycasters.ForEach(rayCaster => rayCaster.enabled = false);
