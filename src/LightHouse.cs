@@ -161,7 +161,7 @@ namespace Obmelia.PlayScene.LightHouse
                 _sectors[prevSectorID].gameObject.SetActive(false);
                 _sectors[prevSectorID].Hide();
 
-                _ = _sectors[sectorIDEnum].FadeAsync(Fade.Out);
+                _ = _sectors[prevSectorID].FadeAsync(Fade.Out);
                 
                 CurrentSector = sectorIDEnum;
 
