@@ -73,7 +73,8 @@ namespace Obmelia.PlayScene.Home.Kitchen
 
             Interactable = false;
 
-            Assert.IsTrue(await GlobalFadeManager.Instance.StartSequence(() => MiniGameUtility.StartGame(MiniGameID.MINI_PAN, _pan)));
+            var started = await GlobalFadeManager.Instance.StartSequence(() => MiniGameUtility.StartGame(MiniGameID.MINI_PAN, _pan));
+            Assert.IsTrue(started);
 
             Interactable = true;
         }
