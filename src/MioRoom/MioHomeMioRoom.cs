@@ -75,7 +75,8 @@ namespace Obmelia.PlayScene.MioHome.MioRoom
         }
         public override async UniTask<bool> Exit()
         {
-            base.Exit();
+            if (await base.Exit() == false)
+                return false;
 
             _sequence = DOTween.Sequence().Append(_spotRootPC.DOMove(_floorEnterPoint, 0.75f))
                                           .Join(mioRoomL2D.transform.DOMove(_floorEnterPoint + new Vector3(24, 2, 0), 0.75f));
