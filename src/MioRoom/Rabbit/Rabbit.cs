@@ -12,6 +12,8 @@ namespace Obmelia.PlayScene.MioHome.MioRoom.Rabbit
     {
         public override NpcID ID => NpcID.Rabbit;
 
+        private Vector3? _baseSpineScale;
+
         public override void ApplyPlayData()
         {
             var equipData = gamePlayData.MioHome.OutfitEquips[ID];
@@ -37,7 +39,8 @@ namespace Obmelia.PlayScene.MioHome.MioRoom.Rabbit
             gamePlayTouch.TouchBlocksAdd(this);
             DOTween.Kill(transform);
             DOTween.Sequence().SetDelay(2).OnComplete(() => gamePlayTouch.TouchBlocksRemove(this));
-            _spine.transform.localScale *= 0.1f;
+            if (_baseSpineScale == null) _baseSpineScale = _spine.transform.localScale;
+            _spine.transform.localScale = _baseSpineScale.Value * 0.1f;
             _spine.skeleton.SetSlotsToSetupPose();
             _devil.gameObject.SetActive(false);
         }
