@@ -119,7 +119,6 @@ namespace Obmelia.PlayScene
             ShowNextData();
 
             await UniTask.Yield();
-            Next();
         }
 
         public void ShowNextData()
