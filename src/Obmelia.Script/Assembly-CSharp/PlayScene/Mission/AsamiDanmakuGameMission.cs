@@ -112,8 +112,6 @@ namespace Obmelia.PlayScene.Mission
             MiniGameID = PlayLog._BossData._miniGameID;
             if (MiniGameID == MiniGameID.ExMiniGame)
             {
-                await DialogueManager.Inst.ExecuteEvent(EndEvent);
-                
                 runws<MiniGameEvent>.ModifyEvent += OnMiniGameComplete;
                 runws<MiniGameEvent>.ModifyEvent += DoingTalk;
 
