@@ -65,6 +65,7 @@ namespace Obmelia.PlayScene.Shop.ConvenienceStore
             
             allData.AddRange(_baseBuyTabShopItems); 
             allData.AddRange(PlayLogData.SubscribedData._unlockCardNameIds
+                .Where(cardNameID => GameDefine.CardTradeTable.Any(data => data.Value.cardNameID == cardNameID))
                 .Select(cardNameID =>
                 {
                     var cardName = GameDefine.CardTradeTable.First(data => data.Value.cardNameID == cardNameID);
@@ -84,7 +85,7 @@ namespace Obmelia.PlayScene.Shop.ConvenienceStore
             MainGoldModel.Where(amount => IsActivate).Subscribe(_ => UpdateInteractable()).AddTo(_viewCTS.Token);
             StockChangedModel.Where(_ => IsActivate).Subscribe(_ => ResetSubscribe()).AddTo(_viewCTS.Token);
             
-            MainGoldModel.Where(_ => IsActivate == false).Subscribe(_ => _goldText.text = _tabContext[TabID.Buy].GetOwnMoney().ToString());
+            MainGoldModel.Where(_ => IsActivate == false).Subscribe(_ => _goldText.text = _tabContext[TabID.Buy].GetOwnMoney().ToString()).AddTo(_viewCTS.Token);
             _viewCTS.RegisterRaiseCancelOnDestroy(this);
         }
 
