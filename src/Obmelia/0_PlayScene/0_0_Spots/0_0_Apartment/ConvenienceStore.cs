@@ -140,6 +140,7 @@ namespace Obmelia.PlayScene.ConvenienceStore
             foreach (var spriteRenderer in _fadeRenderers)
             {
                 spriteRenderer.color = new(1f, 1f, 1f, 0f);
+                spriteRenderer.transform.localPosition -= new Vector3(0f, 0.1f, 0f);
 
                 var sequence = DOTween.Sequence();
 
