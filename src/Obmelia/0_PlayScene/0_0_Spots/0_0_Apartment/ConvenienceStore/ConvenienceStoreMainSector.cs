@@ -37,6 +37,8 @@ namespace Obmelia.PlayScene.ConvenienceStore.MainSector
         public Sequence _sequence;
         public Sequence _townMoveSpriteSequence;
 
+        private readonly Dictionary<SpriteRenderer, Vector3> _fadeOriginalPositions = new();
+
         public override string Name => "마트 내부";
 
         public override IReadOnlyDictionary<int, Transform> SetPoints => _setPoints.ToDictionary(keyValuePair => (int)keyValuePair.Key, keyValuePair => keyValuePair.Value);
@@ -94,6 +96,15 @@ namespace Obmelia.PlayScene.ConvenienceStore.MainSector
 
             foreach (var spriteRenderer in _fadeRenderers)
             {
+                if (_fadeOriginalPositions.TryGetValue(spriteRenderer, out var originalPosition))
+                {
+                    spriteRenderer.transform.localPosition = originalPosition;
+                }
+                else
+                {
+                    _fadeOriginalPositions[spriteRenderer] = spriteRenderer.transform.localPosition;
+                }
+
                 spriteRenderer.color = new(1f, 1f, 1f, 0f);
 
                 var sequence = DOTween.Sequence();
