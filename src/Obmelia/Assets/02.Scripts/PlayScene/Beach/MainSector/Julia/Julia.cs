@@ -80,6 +80,7 @@ namespace Obmelia.PlayScene.Beach.MainSector.Julia
                 GameManager.Instance.Total.IntroChecker.SetIFlag((int)IntroType.Play_053_Beach_Main_SpecialTalk, (int)DataID);
                 
                 TalkDialogueData = DataManager.Instance.Obj.Julia.Get(DataID).DialogueData;
+                GameManager.Instance.Play.Player.InteractTo((int)DataID, penaltyTime: 0.0f);
             }
             else
             {
