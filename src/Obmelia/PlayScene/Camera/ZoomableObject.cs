@@ -92,7 +92,7 @@ namespace Obmelia.PlayScene
                 _zoomStarted = true;
 
                 if(_zoomAmount > _maxZoomInAmount)
-                    CancelZoom();
+                    _zoomAmount = _maxZoomInAmount;
 
                 UpdateCurrentFollowSmoothness();
 
@@ -118,7 +118,7 @@ namespace Obmelia.PlayScene
                 _zoomStarted = true;
 
                 if(_zoomAmount < -_maxZoomOutAmount)
-                    CancelZoom();
+                    _zoomAmount = -_maxZoomOutAmount;
 
                 UpdateCurrentFollowSmoothness();
 
