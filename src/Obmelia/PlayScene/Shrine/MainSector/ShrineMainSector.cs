@@ -131,6 +131,7 @@ namespace Obmelia.PlayScene.Shrine.MainSector
 
             _animationTaskCancellationTokenSource
                 .Cancel();
+            _animationTaskCancellationTokenSource = new CancellationTokenSource();
             _animationTaskCancellationTokenSource
                 .CancelAfterSlim(TimeSpan.FromSeconds(5));
 
