@@ -57,6 +57,8 @@ namespace Obmelia.PlayScene.Home.Pool
 
         public async void OnPointerClick(PointerEventData eventData)
         {
+            if (!Interactable) return;
+
             if (MultiverseSystem.CurrentMultiverse.TryGetTimeline(TimeID.Present, out var presentTimeline))
             {
                 var result = await HomeManager.Instance.GetGameStateGroup<HomeRoomGameState>().PopupImageText("ねぇ！それ見て！かわいいの咥えてるー！", "{Nanami}ナナミ");
