@@ -13,7 +13,7 @@ namespace Obmelia.PlayScene.Hotel.StaffRoom
         [SerializeField]
         public DirtyStaffRoomTable _dirtyStaffRoomTable;
 
-        public bool NeedClean { get; } = true;
+        public bool NeedClean { get; private set; } = true;
         public override bool Interactable { get; set; }
 
         public override void Init()
@@ -26,7 +26,10 @@ namespace Obmelia.PlayScene.Hotel.StaffRoom
             Observer.Subscribe(MiniGameEvent.Complete, this, (MiniGameID miniGameID) =>
             {
                 if (miniGameID == MiniGameID.DishesSorting)
+                {
+                    NeedClean = false;
                     Hide();
+                }
             });
         }
 
