@@ -28,7 +28,7 @@ namespace ADV
 
         public class InputState
         {
-            public bool _isDraged => Input.GetMouseButton(0) && Input.mousePosition != Vector3.zero;
+            public bool _isDraged => Input.GetMouseButton(0) && (Input.GetAxis("Mouse X") != 0f || Input.GetAxis("Mouse Y") != 0f);
             public bool _isTouched => Input.GetMouseButton(0);
             public Vector2 _Direction => new(Input.GetAxis("Horizontal"), Input.GetAxis("Vertical"));
         }
