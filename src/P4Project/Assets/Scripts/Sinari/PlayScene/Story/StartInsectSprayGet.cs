@@ -152,7 +152,7 @@ namespace Obmelia.PlayScene.Event
             this._mister.transform.SetParent(Map.transform);
             this._mister.transform.localPosition = this.RightUpPosition;
 
-            this._sequence = this.CreateCompleteSequence();
+            this._sequence = this.CreateCompleteSequence().Pause();
         }
 
         public Sequence CreateCompleteSequence()
