@@ -83,11 +83,14 @@ namespace Obmelia.PlayScene.Event
             
             await playScope.WaitWhileRunningAsync();
             
-            AsamiSecondFloor asamiSecondFloor = this._eventSecondFloor.GetComponentInChildren<AsamiSecondFloor>(true);
-            
-            asamiSecondFloor.transform.SetParent(Map.transform.GetChild(0).GetComponent<AsamiManager>().transform);
-            
-            BasicData.PlayerDataActive.AsamiHeart3.Value++;
+            if (!isGallery)
+            {
+                AsamiSecondFloor asamiSecondFloor = this._eventSecondFloor.GetComponentInChildren<AsamiSecondFloor>(true);
+                
+                asamiSecondFloor.transform.SetParent(Map.transform.GetChild(0).GetComponent<AsamiManager>().transform);
+                
+                BasicData.PlayerDataActive.AsamiHeart3.Value++;
+            }
 
             await playScope.PlayEndingAsync();
         }
