@@ -143,7 +143,7 @@ namespace Obmelia.PlayScene
                 .Append(_breadRectTransform.DOAnchorPos(new Vector2(1600f, 0f), 0.5f).SetEase(Easing.InExpo))
             .Join(_breadRectTransform.DOLocalRotate(new Vector3(0f, 0f, 10f), 0.5f).SetEase(Easing.InExpo))
             
-            .Prepend(_sealBack.transform.DOScale(new Vector2(0f, 0f), 0.15f).From(new Vector2(1f, 1f)).SetEase(Easing.InExpo))
+            .Append(_sealBack.transform.DOScale(new Vector2(0f, 0f), 0.15f).From(new Vector2(1f, 1f)).SetEase(Easing.InExpo))
             .Join(_breadRectTransform.DOAnchorPos(Vector2.zero, 0.25f).From(new Vector2(-900f, 0f)).SetEase(Easing.InExpo).SetDelay(0.25f))
             .Join(_breadRectTransform.DOLocalRotate(new Vector3(0f, 0f, 10f), 0.25f).From(new Vector2(0f, 0f)).SetEase(Easing.InExpo).SetDelay(0.25f))
 
@@ -255,7 +255,7 @@ namespace Obmelia.PlayScene
             .Append(_breadRectTransform.DOAnchorPos(new Vector2(1600f, 0f), 0.5f).SetEase(Easing.InExpo))
             .Join(_breadRectTransform.DOLocalRotate(new Vector3(0f, 0f, 10f), 0.5f).SetEase(Easing.InExpo))
             
-            .Prepend(_sealBack.transform.DOScale(new Vector2(0f, 0f), 0.15f).From(new Vector2(1f, 1f)).SetEase(Easing.InExpo))
+            .Append(_sealBack.transform.DOScale(new Vector2(0f, 0f), 0.15f).From(new Vector2(1f, 1f)).SetEase(Easing.InExpo))
             .Join(_breadRectTransform.DOAnchorPos(Vector2.zero, 0.25f).From(new Vector2(-900f, 0f)).SetEase(Easing.InExpo).SetDelay(0.25f))
             .Join(_breadRectTransform.DOLocalRotate(new Vector3(0f, 0f, 10f), 0.25f).From(new Vector2(0f, 0f)).SetEase(Easing.InExpo).SetDelay(0.25f))
 
