@@ -94,7 +94,7 @@ namespace Obmelia.PlayScene.Hotel.StaffRoom
                 return;
 
             _coffeeMachine._normalDisplay.Show();
-            _coffeeMachine.Interactable = true;
+            _coffeeMachine.Interactable = false;
         }
 
         #endregion
