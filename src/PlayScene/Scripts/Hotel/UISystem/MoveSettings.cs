@@ -8,6 +8,7 @@ namespace Obmelia.UISystem
         [SerializeField] public Transform _castleMovementDestination;
         [SerializeField] public Destination _elevatorDestination = new();
 
+        [System.Serializable]
         public class Destination
         {
             public Transform _point;
