@@ -172,6 +172,7 @@ namespace Obmelia.PlayScene.Home.LivingRoom
                 foreach (var fadeSkeletonAnimation in _fadeSkeletonAnimations)
                 {
                     fadeSkeletonAnimation.AnimationState.SetAnimation(0,  TimeUtility.IsPeople ? "peoples" : "empty", true);
+                    fadeSkeletonAnimation.skeleton.SetColor(new Color(1, 1, 1, TimeUtility.IsPeople ? 1 : 0));
                 }
 
                 foreach (var fadeRenderer in _fadeRenderers)
