@@ -165,6 +165,7 @@ namespace Obmelia
         public async UniTask PlayBGM(AudioClip clip, float fadeDuration = 0f, bool loop = true, bool smooth = false, CancellationToken token = default)
         {
             var pooler = SoundPooler.Instance;
+            var alreadyPlaying = false;
             if (pooler.ActiveAudioSources.TryGetValue(SoundType.BGM, out var sources))
                 foreach (var source in sources.ToArray())
                     if (source.isPlaying && source.clip != clip)
@@ -172,11 +173,12 @@ namespace Obmelia
                         _prevBgm = source.clip;
                         Stop(SoundType.BGM, source.clip, smooth);
                     }
+                    else if (source.isPlaying) alreadyPlaying = true;
 
             if (fadeDuration > 0f)
                 await UniTask.Delay(TimeSpan.FromSeconds(fadeDuration), cancellationToken: token);
 
-            Play(SoundType.BGM, clip, loop);
+            if (!alreadyPlaying) Play(SoundType.BGM, clip, loop);
         }
 
         public static void PlaySfx(AudioClip clip) => Instance.Play(SoundType.SFX, clip);
