@@ -107,6 +107,7 @@ public class Button2Popup : ClosableUI, IInitializable, IInitializable<Button2Po
 
                 _contentPanel.SetActive(true);
 
+                _dimImageButton.onClick.RemoveAllListeners();
                 _dimImageButton.onClick.AddListener(() => OnClose());
 
                 void OnClose()
