@@ -140,6 +140,7 @@ public class InputFieldPopup : ClosableUI, IInitializable, IInitializable<InputF
 
                 _contentPanel.SetActive(true);
 
+                _dimImageButton.onClick.RemoveAllListeners();
                 _dimImageButton.onClick.AddListener(OnClose);
 
                 void OnClose()
