@@ -111,7 +111,10 @@ public class SelectionPopup : ClosableUI, IInitializable, IInitializable<Selecti
     {
         foreach (GeneralAdvButton button in ActiveButtons)
             if (button.ButtonData.Text.Contains("취소"))
-                button.ButtonData.OnClick();
+            {
+                button.ButtonData.OnClick?.Invoke();
+                CloseUI().Forget();
+            }
     }
 
     [MethodImpl(MethodImplOptions.AggressiveInlining)]
@@ -123,6 +126,7 @@ public class SelectionPopup : ClosableUI, IInitializable, IInitializable<Selecti
             {
                 _state = State.Idle;
 
+                _dimImageButton.onClick.RemoveAllListeners();
                 _dimImageButton.onClick.AddListener(OnClose);
 
                 void OnClose()
