@@ -114,7 +114,7 @@ namespace Obmelia.PlayScene
         {
             Spot spot = _spots[spotID];
 
-            if (CurrentSpot == SpotID.Game && spot.CanExit() == false)
+            if (CurrentSpot == SpotID.Game && _spots[CurrentSpot].CanExit() == false)
             {
                 return false;
             }
@@ -136,9 +136,9 @@ namespace Obmelia.PlayScene
         {
             Spot spot = _spots[spotID];
 
-            if (CurrentSpot == SpotID.Game && spot.CanExit() == false)
+            if (CurrentSpot == SpotID.Game && _spots[CurrentSpot].CanExit() == false)
             {
-                return spot.CannotExitReason();
+                return _spots[CurrentSpot].CannotExitReason();
             }
 
             if (spot.CanEnter(sectorID) == false)
