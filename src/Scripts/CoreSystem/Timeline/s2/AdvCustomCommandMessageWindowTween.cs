@@ -116,6 +116,7 @@ namespace Utage
                     rectTransform.DOMove(
                         new Vector3(argValues["x"], argValues["y"], argValues["z"]) + rectTransform.position,
                         argValues["time"])
+                        .From()
                         .SetDelay(argValues["delay"]);
                     break;
                 case MoveTo:
@@ -160,7 +161,8 @@ namespace Utage
                     rectTransform.DORotate(
                         new Vector3(argValues["x"], argValues["y"], argValues["z"]) + rectTransform.rotation.eulerAngles,
                         argValues["time"],
-                        RotateMode.WorldAxisAdd)
+                        RotateMode.FastBeyond360)
+                        .From()
                         .SetDelay(argValues["delay"]);
                     break;
                 case RotateTo:
@@ -179,6 +181,7 @@ namespace Utage
                     break;
                 case ScaleFrom:
                     rectTransform.DOScale(argValues["z"] + rectTransform.localScale.x, argValues["time"])
+                        .From()
                         .SetDelay(argValues["delay"]);
                     break;
                 case ScaleTo:
@@ -203,7 +206,7 @@ namespace Utage
             }
 
             //Asyncを指定していたら、終了を待たずでコマンド終了
-            if (_waitType == AdvCommandWaitType.None || _waitType == AdvCommandWaitType.Wait)
+            if (_waitType != AdvCommandWaitType.Wait)
             {
                 JumpToProceed(engine);
             }
