@@ -70,7 +70,7 @@ namespace Utage
             if (IsWaitAdvCommandWaitBootLoading(engine) && Time.time < _waitEndTime) return true;
 
             BaseCore core = engine.GetComponent<BaseCore>();
-            return data.async == false || core.IsNowLoading;
+            return data.async == false && core.IsNowLoading;
         }
     }
 }
