@@ -215,7 +215,7 @@ namespace Utage
                 }
             }
             //Asyncを指定していたら、終了を待たずでコマンド終了
-            if (_waitType == AdvCommandWaitType.None || _waitType == AdvCommandWaitType.Wait)
+            if (_waitType != AdvCommandWaitType.Wait)
             {
                 JumpToProceed(engine);
             }
