@@ -50,7 +50,7 @@ namespace Utage
             //IDに応じたCustomCommandを生成する
             switch (id)
             {
-                case "debugLog":  //Debug.Logを用いた処理
+                case "log":  //Debug.Logを用いた処理
                     command = new SampleAdvCommandDebugLog();
                     break;
 
