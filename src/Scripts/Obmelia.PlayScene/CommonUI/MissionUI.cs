@@ -119,6 +119,9 @@ namespace Obmelia.PlayScene.CommonUI
             _selectedMissionTabItem = tabItem;
             _selectedMissionTabItem?.Select();
 
+            if (tabItem == null)
+                return;
+
             var missionData = DataManager.Mission.TableDict[tabItem._data.MissionID];
 
             _treasureContentPanel.gameObject.SetActive(false);
