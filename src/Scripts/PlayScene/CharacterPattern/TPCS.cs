@@ -30,7 +30,7 @@ namespace Obmelia.PlayScene.CharacterPattern
         public static void OffCrystalPanties() => TakeOff("CrystalPanties");
 
         public static void AfterShower() => Wet = true;
-        public static void AfterSleep() => BedHair = false;
+        public static void AfterSleep() => BedHair = true;
 
         // she talks about the show once she has watched the held time (in hours)
         public static async UniTask ApplyTVCommentaryLate(float hold)
