@@ -78,8 +78,7 @@ namespace Obmelia.PlayScene.Event
         // メイン
         public async UniTask PlayMain()
         {
-            await _standAsami.transform.position.x
-                .To(1381f, 0.5f);
+            await _standAsami.transform.To(_standAsami.transform.position.SetX(1381f), 0.5f);
 
             Option.SaveData.SaveAsamiEvent.IsGalaxyStarEndEvent = true;
 
@@ -93,8 +92,8 @@ namespace Obmelia.PlayScene.Event
             Camera.CancelFollowHorizontal();
             Camera.CancelFollowVertical();
 
-            await Camera.transform.position.To(new Vector3(1347, 330.75f, -10), 4);
-            await Camera.transform.position.y.To(362, 1.4f);
+            await Camera.transform.To(new Vector3(1347, 330.75f, -10), 4);
+            await Camera.transform.To(new Vector3(1347, 362, -10), 1.4f);
 
             // シーン遷移
             await Waiter.Second(0.4f);
