@@ -94,7 +94,7 @@ namespace Obmelia.PlayScene.Event
             Camera.CancelFollowHorizontal();
             Camera.CancelFollowVertical();
 
-            Camera.transform.position.SetX(100000);
+            Camera.transform.position = Camera.transform.position.SetX(100000);
 
             await Player.StateMachine.Handle(PlayerTransition.ToMoveObject);
 
@@ -123,7 +123,7 @@ namespace Obmelia.PlayScene.Event
             await Waiter.Second(0.5f);
 
             DewScene2AsamiRabbitStairGimmick.LastInstance._blk.SetActive(true);
-            DewScene2AsamiRabbitStairGimmick.LastInstance._blk.transform.position.SetX(100000);
+            DewScene2AsamiRabbitStairGimmick.LastInstance._blk.transform.position = DewScene2AsamiRabbitStairGimmick.LastInstance._blk.transform.position.SetX(100000);
 
             Player.StateMachine.Handle(PlayerTransition.Meta);
             await Waiter.Second(2);
