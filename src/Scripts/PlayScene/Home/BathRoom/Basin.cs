@@ -99,7 +99,7 @@ namespace Obmelia.PlayScene.Home.BathRoom
 
                 #region local methods
                 bool IsTrue(TimeID time) => currentTime.HasFlag(time);
-                bool IsTimeZoneMet(TimeID timeID) => _normalSprites.AsTable().Keys.Cast<TimeID>().Any(IsTrue);
+                bool IsTimeZoneMet(TimeID timeID) => _normalSprites.AsTable().Keys.Cast<TimeID>().Contains(timeID);
                 #endregion
 
                 return _normalSprites[
@@ -116,7 +116,7 @@ namespace Obmelia.PlayScene.Home.BathRoom
 
                 #region local methods
                 bool IsTrue(TimeID time) => currentTime.HasFlag(time);
-                bool IsTimeZoneMet(TimeID timeID) => _highlightSprites.AsTable().Keys.Cast<TimeID>().Any(IsTrue);
+                bool IsTimeZoneMet(TimeID timeID) => _highlightSprites.AsTable().Keys.Cast<TimeID>().Contains(timeID);
                 #endregion
 
                 return _highlightSprites[
