@@ -32,7 +32,7 @@ namespace Obmelia.PlayScene.Home.Kitchen
 
                 #region local methods
                 bool IsTrue(TimeID time) => currentTime.HasFlag(time);
-                bool IsTimeZoneMet(TimeID timeID) => _normalSprites.AsTable().Keys.Cast<TimeID>().Any(IsTrue);
+                bool IsTimeZoneMet(TimeID timeID) => _normalSprites.AsTable().Keys.Cast<TimeID>().Contains(timeID);
                 #endregion
 
                 return _normalSprites[
@@ -49,7 +49,7 @@ namespace Obmelia.PlayScene.Home.Kitchen
 
                 #region local methods
                 bool IsTrue(TimeID time) => currentTime.HasFlag(time);
-                bool IsTimeZoneMet(TimeID timeID) => _highlightSprites.AsTable().Keys.Cast<TimeID>().Any(IsTrue);
+                bool IsTimeZoneMet(TimeID timeID) => _highlightSprites.AsTable().Keys.Cast<TimeID>().Contains(timeID);
                 #endregion
 
                 return _highlightSprites[
@@ -75,8 +75,8 @@ namespace Obmelia.PlayScene.Home.Kitchen
         #endregion
 
         #region Show and Hide
-        public void Show() => _spriteRenderer.sprite = NormalSprite;
-        public void Hide() => _spriteRenderer.sprite = NormalSprite;
+        public void Show() { gameObject.SetActive(true); _spriteRenderer.sprite = NormalSprite; }
+        public void Hide() => gameObject.SetActive(false);
         #endregion
 
         #region Event
@@ -174,7 +174,7 @@ namespace Obmelia.PlayScene.Home.Kitchen
         {
             _normalKitchenTable.Show();
 
-            if (NeedClean) { _dirtyKitchenTable.Show(); }
+            if (NeedClean) { _dirtyKitchenTable.Show(); } else { _dirtyKitchenTable.Hide(); }
         }
 
         public override void Hide()
