@@ -28,7 +28,7 @@ namespace Obmelia.PlayScene.Home.Kitchen
 
                 #region local methods
                 bool IsTrue(TimeID time) => currentTime.HasFlag(time);
-                bool IsTimeZoneMet(TimeID timeID) => _normalSprites.AsTable().Keys.Cast<TimeID>().Any(IsTrue);
+                bool IsTimeZoneMet(TimeID timeID) => _normalSprites.AsTable().Keys.Cast<TimeID>().Contains(timeID);
                 #endregion
 
                 return _normalSprites[IsTimeZoneMet(currentTime) ? currentTime : _normalSprites.AsTable().Keys.ToArray().First(IsTrue)];
@@ -43,7 +43,7 @@ namespace Obmelia.PlayScene.Home.Kitchen
 
                 #region local methods
                 bool IsTrue(TimeID time) => currentTime.HasFlag(time);
-                bool IsTimeZoneMet(TimeID timeID) => _highlightSprites.AsTable().Keys.Cast<TimeID>().Any(IsTrue);
+                bool IsTimeZoneMet(TimeID timeID) => _highlightSprites.AsTable().Keys.Cast<TimeID>().Contains(timeID);
                 #endregion
 
                 return _highlightSprites[IsTimeZoneMet(currentTime) ? currentTime : _highlightSprites.AsTable().Keys.ToArray().First(IsTrue)];
