@@ -29,7 +29,7 @@ namespace Obmelia.PlayScene.Home.Kitchen
 
                 if (B.GetCurrentEventID() == GoEventID.KitchenClean) { value = false; }
 
-                if (IsUsingRefrigerator && value) { _openedRefrigerator.Interactable = true; return; }
+                if (IsUsingRefrigerator) { _openedRefrigerator.Interactable = value; if (value) { return; } }
 
                 _normalRefrigerator.Interactable = value;
             }
