@@ -39,7 +39,7 @@ namespace Obmelia.PlayScene.Home.Kitchen
 
                 #region local methods
                 bool IsTrue(TimeID time) => currentTime.HasFlag(time);
-                bool IsTimeZoneMet(TimeID timeID) => _normalSprites.AsTable().Keys.Cast<TimeID>().Any(IsTrue);
+                bool IsTimeZoneMet(TimeID timeID) => _normalSprites.AsTable().Keys.Cast<TimeID>().Contains(timeID);
                 #endregion
 
                 return _normalSprites[
@@ -56,7 +56,7 @@ namespace Obmelia.PlayScene.Home.Kitchen
 
                 #region local methods
                 bool IsTrue(TimeID time) => currentTime.HasFlag(time);
-                bool IsTimeZoneMet(TimeID timeID) => _highlightSprites.AsTable().Keys.Cast<TimeID>().Any(IsTrue);
+                bool IsTimeZoneMet(TimeID timeID) => _highlightSprites.AsTable().Keys.Cast<TimeID>().Contains(timeID);
                 #endregion
 
                 return _highlightSprites[
