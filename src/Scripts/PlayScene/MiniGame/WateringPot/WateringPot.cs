@@ -121,7 +121,8 @@ namespace Obmelia.PlayScene.MiniGame.WateringPot
         {
             var needWaterAmount = Mathf.RoundToInt(_waterSlider.value);
             
-            _waterSlider.value = 0;
+            if (_isWatering == false)
+                _waterSlider.value = 0;
             _miniGameManager.WaterTC = needWaterAmount;
             
             if (_isWatering == false)
@@ -145,6 +146,7 @@ namespace Obmelia.PlayScene.MiniGame.WateringPot
                 _dieCount++;
                 PlayerContents.Ins.Die();
             }
+            _waterSlider.value = 0;
 
             SetCapability(false);
             EndMiniGame();
