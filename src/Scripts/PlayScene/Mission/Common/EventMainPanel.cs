@@ -13,7 +13,7 @@ namespace Obmelia.PlayScene.UI
         {
             DialogueUI = dialogueUI;
             var panel = dialogueUI != null && dialogueUI._mainPanel != null ? dialogueUI._mainPanel : new GameObject("EventPanel");
-            TranslucentBackgroundImage = panel.GetComponent<Image>() ?? panel.AddComponent<Image>();
+            TranslucentBackgroundImage = panel.GetComponent<Image>() != null ? panel.GetComponent<Image>() : panel.AddComponent<Image>();
         }
     }
 }
