@@ -7,7 +7,7 @@ namespace Obmelia.PlayScene.Shrine
 
         // The shrine's controller (on the shrine spot), made there on first use.
         public Score.ShrineController ShrineController => _shrine == null ? null
-            : _shrine.GetComponent<Score.ShrineController>() ?? _shrine.gameObject.AddComponent<Score.ShrineController>();
+            : _shrine.TryGetComponent(out Score.ShrineController controller) ? controller : _shrine.gameObject.AddComponent<Score.ShrineController>();
 
         // Readied when it first wakes (Shrine.Init shows its sectors once for this; the backyard wakes when first entered):
         // the sector joins the shrine it stands in and refreshes with it (Shrine.Show, MoveSector); the backyard builds its walk-in sequence.
