@@ -39,9 +39,10 @@ public class CharacterLoadingUI : LoadingUIBase
         _mainSequence = DOTween.Sequence();
 
         _mainSequence.Join(_canvasGroup.FadeIn(duration))
-            .Join(_centerCanvasGroup.FadeIn(_centerCanvasGroup.alpha, 1f, duration))
-            .Join(CharacterChangeSequence())
-            .Join(TextSequence());
+            .Join(_centerCanvasGroup.FadeIn(_centerCanvasGroup.alpha, 1f, duration));
+
+        CharacterChangeSequence();
+        TextSequence();
 
         await _mainSequence.AsyncWaitForCompletion();
     }
@@ -63,6 +64,8 @@ public class CharacterLoadingUI : LoadingUIBase
             {
                 _mainPanel.SetActive(false);
                 _bgRectTransform.position = originalBGPosition;
+                _characterSequence?.Kill();
+                _textSequence?.Kill();
             });
 
         await _mainSequence.AsyncWaitForCompletion();
