@@ -35,7 +35,7 @@ public class StarLoadingUI : LoadingUIBase
 
         _mainSequence = DOTween.Sequence();
 
-        _mainSequence.Join(StarRotationSequence());
+        _mainSequence.Join(StarRotationSequence()).SetLoops(-1);
 
         await _mainSequence.AsyncWaitForCompletion();
     }
