@@ -9,6 +9,8 @@ namespace Obmelia.PlayScene.Home.BathRoom
         [SerializeField] public NormalWasher _normalWasher;
         [SerializeField] public DirtyWasher _dirtyWasher;
 
+        private bool _cleaned;
+
         public bool NeedClean => _dirtyWasher.gameObject.activeSelf;
 
         public bool IsUsingWasher => false;
@@ -37,15 +39,19 @@ namespace Obmelia.PlayScene.Home.BathRoom
         {
             MiniGameManager._observer.Subscribe(MiniGameID.DirtyWasher, miniGameID =>
             {
+                _cleaned = false;
                 _normalWasher.Hide();
                 _dirtyWasher.Show();
             });
-            MiniGameManager.Publisher.OnMiniGameClearedEvent.Subscribe(id => { if (this != null && id == MiniGameID.DirtyWasher) { _dirtyWasher.Hide(); _normalWasher.Show(); } });
+            MiniGameManager.Publisher.OnMiniGameClearedEvent.Subscribe(id => { if (this != null && id == MiniGameID.DirtyWasher) { _cleaned = true; _dirtyWasher.Hide(); _normalWasher.Show(); } });
         }
 
         public override void Show()
         {
-            _dirtyWasher.Show();
+            if (_cleaned)
+                _normalWasher.Show();
+            else
+                _dirtyWasher.Show();
         }
 
         public override void Hide()
