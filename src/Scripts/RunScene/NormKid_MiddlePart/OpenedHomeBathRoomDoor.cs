@@ -5,7 +5,7 @@ using UnityEngine.EventSystems;
 namespace Obmelia.PlayScene.Home.BathRoom
 {
     [AddComponentMenu("HomeOpenedBathRoomDoor")]
-    public class OpenedDoor : MonoBehaviour, IShowable, IInitializable<Door>
+    public class OpenedDoor : MonoBehaviour, IShowable, IInitializable<Door>, IPointerEnterHandler, IPointerExitHandler, IPointerClickHandler
     {
         [SerializeField] public SpriteRenderer _spriteRenderer;
         [SerializeField] public SerializedDictionary<TimeID, Sprite> _normalSprites;
