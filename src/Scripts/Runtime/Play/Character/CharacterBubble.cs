@@ -87,7 +87,7 @@ namespace Obmelia.PlayScene
             if(!gameObject.activeSelf) return;
             gameObject.SetActive(false);
             
-            _sequence?.Kill();
+            _sequence?.Kill(true);
             _sequence = TweenExtension.GetDefaultSequence();
 
             var originalLocalPosition = _bubbleSpriteRenderer.transform.localPosition;
@@ -139,7 +139,7 @@ namespace Obmelia.PlayScene
 
         public void OnDisable()
         {
-            _sequence?.Kill();
+            _sequence?.Kill(true);
         }
     }
 }
