@@ -68,7 +68,7 @@ namespace Obmelia.PlayScene
                 if (roll < pair.Value.Weight) return pair.Key;
                 roll -= pair.Value.Weight;
             }
-            return rooms[^1].Key;
+            return rooms.Count > 0 ? rooms[^1].Key : SetSectorType.NoShow;
         }
     }
 }
