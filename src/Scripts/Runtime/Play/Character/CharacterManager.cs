@@ -332,7 +332,7 @@ namespace Obmelia.PlayScene
                         
                         SetTypedCharacterPattern(characterId, type, GetCharacterSectorType(characterId));
                         SetCharacterOrder(characterAndCharacterData.Key, characterAndCharacterData.Value.Order);
-                        SetCharacterBody(characterAndCharacterData.Key, _characterPatterns[_currentCharacterPattern[characterId]].CharacterBody);
+                        SetCharacterBody(characterAndCharacterData.Key, _characterPatterns[GetCharacterPattern(characterId)].CharacterBody);
                     }
                 );
         }
