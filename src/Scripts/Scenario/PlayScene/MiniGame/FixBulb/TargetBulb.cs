@@ -31,7 +31,7 @@ namespace Obmelia.PlayScene.MiniGame.FixBulb
             set { _bulbID = value; }
         }
         public Image Image => _image;
-        public bool IsEmpty => !_image.enabled || !_silhouetteImage.enabled;
+        public bool IsEmpty => !_image.enabled;
         public void Init(FixBulb fixBulb, int id)
         {
             _fixBulb = fixBulb;
