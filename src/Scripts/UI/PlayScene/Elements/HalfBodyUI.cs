@@ -131,7 +131,9 @@ namespace Obmelia.PlayScene
 
         public async UniTask ShowHalfBody(HalfBodyPosition position, string name, HalfBodyEmotion emotion, float duration)
         {
-            _currentHalfBodies[position] = new(name, await GameManager.ResourceCache.Generate<HalfBodyBase>($"Assets_Resources/_Folder/Prefabs/UI/PlayScene/HalfBody/{name}_{emotion}", _halfBodyParents[position]));
+            var generatedHalfBody = await GameManager.ResourceCache.Generate<HalfBodyBase>($"Assets_Resources/_Folder/Prefabs/UI/PlayScene/HalfBody/{name}_{emotion}", _halfBodyParents[position]);
+            generatedHalfBody.gameObject.SetActive(false);
+            _currentHalfBodies[position] = new(name, generatedHalfBody);
             
             
             _sequence?.Kill();
