@@ -61,7 +61,7 @@ namespace Obmelia.PlayScene.Hotel.Warehouse
 
         public override void Show()
         {
-            _normalBulb.Show();
+            RefreshBulb(default(MiniGameID));
         }
 
         public override void Hide()
