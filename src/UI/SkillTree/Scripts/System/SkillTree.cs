@@ -59,7 +59,7 @@ namespace Obmelia.PlayScene
             
             var title = _skillUI._skillTreePanel._skillTabs[skillTabID]._text;
             title.alignment = TextAnchor.UpperLeft;
-            _skillTreeSlider.Init((int)Mathf.Ceil(LearnSkillCount / 5f * 5));
+            _skillTreeSlider.Init((int)Mathf.Ceil(LearnSkillCount / 5f) * 5);
             _skillTreeSlider.SetValue(LearnSkillCount);
         }
         
@@ -101,7 +101,7 @@ namespace Obmelia.PlayScene
 
             var title = _skillUI._skillTreePanel._skillTabs[_skillUI._skillTreePanel._skillTrees.First(pair => pair.Value == this).Key]._text;
             title.alignment = TextAnchor.UpperLeft;
-            _skillTreeSlider.Init((int)Mathf.Ceil(LearnSkillCount / 5f * 5));
+            _skillTreeSlider.Init((int)Mathf.Ceil(LearnSkillCount / 5f) * 5);
             _skillTreeSlider.SetValue(LearnSkillCount);
         }
         
