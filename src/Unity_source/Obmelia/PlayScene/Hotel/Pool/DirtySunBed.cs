@@ -132,7 +132,7 @@ namespace Obmelia.PlayScene.Hotel.Pool
 
             _sunBed.CurrentDirty = false;
 
-            Show();
+            Hide();
         }
 
         #endregion
