@@ -76,7 +76,7 @@ namespace Obmelia.PlayScene.Hotel.Pool
                     if (notifyData is TimeID timeID)
                     {
                         GameObject todaySetGuest = TodaySetGuests[(int)timeID];
-                        foreach (GameObject guest in _guests)
+                        foreach (GameObject guest in TodaySetGuests)
                             if (guest == todaySetGuest)
                                 guest.SetActive(true);
                             else
