@@ -88,7 +88,7 @@ namespace Obmelia.PlayScene.Hotel.Room
 
         private void UpdateStateBasedOnTime(TimeID timeID, bool isPlayerEntered = false)
         {
-            if (!HotelRoom || HotelRoom.CurrentSetPoint != (int)SetPointID.HotelLeft)
+            if (!HotelRoom || HotelRoom.CurrentSetPoint == (int)SetPointID.HotelLeft)
                 return;
 
             _emptyHotelRoomTable.Interactable = _normalHotelRoomTable.Interactable = HotelRoom.Interactable =
