@@ -212,12 +212,14 @@ namespace Obmelia.PlayScene.MiniGame.FixElevator
                 return false;
             }
 
-            _draggingStartLine.SetConnect(true);
-            _targetEndLine.SetConnect(true);
+            var connectedStartLine = _draggingStartLine;
+            var connectedEndLine   = _targetEndLine;
             _audioSource.PlayOneShot(_connectAudioClip);
             
-            ConnectedIDs.Add(_draggingStartLine.ID, _targetEndLine.ID);
+            ConnectedIDs.Add(connectedStartLine.ID, connectedEndLine.ID);
             ResetDraggingStartLine();
+            connectedStartLine.SetConnect(true);
+            connectedEndLine.SetConnect(true);
             return true;
         }
 
@@ -228,8 +230,7 @@ namespace Obmelia.PlayScene.MiniGame.FixElevator
                 if (startLine.Color == LineColor.Gray) continue;
 
                 var rect = startLine.GetComponent<RectTransform>();
-                var targetEnd = FindObjectOfType<ElevatorEndLine>();
-                if (targetEnd == null) continue;
+                if (!_elevatorEndLines.TryGetValue(startLine.ID, out var targetEnd) || targetEnd == null) continue;
 
                 var rect2 = targetEnd.GetComponent<RectTransform>();
                 float distance = Vector2.Distance(
@@ -310,12 +311,12 @@ namespace Obmelia.PlayScene.MiniGame.FixElevator
                 {
                     if (unconnectInfoList[i].type == UnconnectInfo.Next)
                     {
-                        if (_elevatorEndLines[unconnectedID + 1].Color == LineColor.Gray)
+                        if (_elevatorEndLines.TryGetValue(unconnectedID + 1, out var nextEndLine) && nextEndLine.Color == LineColor.Gray)
                         {
                             unconnectInfoList.RemoveAt(i);
                             i--;
                         }
-                        else if (_elevatorEndLines[unconnectedID - 1].Color == LineColor.Gray)
+                        else if (_elevatorEndLines.TryGetValue(unconnectedID - 1, out var prevEndLine) && prevEndLine.Color == LineColor.Gray)
                         {
                             unconnectInfoList.RemoveAt(i);
                             i--;
