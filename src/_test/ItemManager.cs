@@ -235,7 +235,7 @@ namespace Obmelia.PlayScene
                 ItemManager.I.DecreaseIHave(data.ItemID, data.Amount * amount);
             }
 
-            var item = _concreteItems[cookItemID] as Item.ICookItem;
+            var item = _concreteItems[IsRecipeItem(cookItemID) ? GetRecipeCookItem(cookItemID) : cookItemID] as Item.ICookItem;
 
             return item.MakeCookItem(amount);
         }
