@@ -104,7 +104,7 @@ namespace Obmelia.PlayScene.Beach.MainSector
             if (SceneManager.GetActiveScene().buildIndex == Constants.Scenes.BEACH_SCENE_INDEX)
             {
                 SoundManager.SoundPlay("UI_npc_접촉");
-                if (StoryManager.Chapter < 2 || StoryManager.StoryProgress < 3)
+                if (StoryManager.Chapter < 2 || StoryManager.Chapter == 2 && StoryManager.StoryProgress < 3)
                 {
                 }
                 else
