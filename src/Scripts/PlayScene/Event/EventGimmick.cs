@@ -11,7 +11,7 @@ namespace Constants.Gimmick
         public bool AddedMode;
 
         public GimmickFlow flow => Flow;
-        public SkeletonAnimation Anim => GetComponent<SkeletonAnimation>() ?? gameObject.AddComponent<SkeletonAnimation>();
+        public SkeletonAnimation Anim => TryGetComponent(out SkeletonAnimation anim) ? anim : gameObject.AddComponent<SkeletonAnimation>();
 
         public void ToAddedMode() => AddedMode = true;
     }
