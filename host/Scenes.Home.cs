@@ -87,7 +87,7 @@ namespace Obmelia.Host
             room._fadeRenderers = new List<SpriteRenderer>();
             room._bathRoomMovePoint = Door(room.transform, "BathRoomDoor", RoomID.BathRoom);
             room._townMovePoint = Add<MovePoint>(room.transform, "TownDoor");   // the home's way to town: the town map opens
-            room._2ndFloorMovePoint = Door(room.transform, "Stairs", RoomID.AsamiRoom);
+            room._2ndFloorMovePoint = Door(room.transform, "Stairs", RoomID.SecondFloor);
             var lamp = Add<TimelyRefresh>(room._2ndFloorMovePoint.transform, "Lamp");
             (lamp._spriteRenderer, lamp._timeSprites, _) = PartSprites(lamp);
             room._2ndFloorMovePoint._objectInArea = lamp;
@@ -150,7 +150,7 @@ namespace Obmelia.Host
             room._sortableObjects = new List<SortingGroup>();
             room._spotObjects = new List<SpotObject>();
             room._fadeRenderers = new List<SpriteRenderer>();
-            room._secondFloorHallwayMovePoint = Door(room.transform, "HallwayDoor", RoomID.AsamiRoom);
+            room._secondFloorHallwayMovePoint = Door(room.transform, "HallwayDoor", RoomID.SecondFloor);
             Room(home, RoomID.PlayerRoom, room, "My Room");
 
             var bed = Add<PlayerBed>(room.transform, "PlayerBed");
