@@ -39,7 +39,7 @@ namespace Obmelia.PlayScene.Hotel.Room
 
         public void OnPointerEnter(PointerEventData eventData)
         {
-            if (!_hotelRoomBed.Interactable)
+            if (!_hotelRoomBed.Interactable || _spriteRenderer.sprite == null)
                 return;
 
             if (_highlightSprite != null && _spriteRenderer.sprite != _highlightSprite)
@@ -47,7 +47,7 @@ namespace Obmelia.PlayScene.Hotel.Room
         }
         public void OnPointerExit(PointerEventData eventData)
         {
-            if (!_hotelRoomBed.Interactable)
+            if (!_hotelRoomBed.Interactable || _spriteRenderer.sprite == null)
                 return;
 
             if (_spriteRenderer.sprite != _normalSprite)
