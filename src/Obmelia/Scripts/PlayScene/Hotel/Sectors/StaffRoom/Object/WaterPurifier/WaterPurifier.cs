@@ -13,7 +13,7 @@ namespace Obmelia.PlayScene.Hotel.StaffRoom
         [SerializeField]
         public EmptyWaterPurifier _emptyWaterPurifier;
 
-        public bool NeedRefill { get; } = true;
+        public bool NeedRefill { get; private set; } = true;
         public override bool Interactable { get; set; }
 
         public override void Init()
@@ -26,7 +26,10 @@ namespace Obmelia.PlayScene.Hotel.StaffRoom
             Observer.Subscribe(MiniGameEvent.Complete, this, (MiniGameID miniGameID) =>
             {
                 if (miniGameID == MiniGameID.FillingWater)
+                {
+                    NeedRefill = false;
                     Hide();
+                }
             });
         }
 
