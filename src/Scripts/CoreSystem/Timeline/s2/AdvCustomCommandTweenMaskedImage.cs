@@ -128,6 +128,7 @@ namespace Utage
                         tmpRectTransform.DOMove(
                             new Vector3(argValues["x"], argValues["y"], argValues["z"]) + tmpRectTransform.position,
                             argValues["time"])
+                            .From()
                             .SetDelay(argValues["delay"]);
                         break;
                     case MoveTo:
@@ -172,7 +173,8 @@ namespace Utage
                         tmpRectTransform.DORotate(
                             new Vector3(argValues["x"], argValues["y"], argValues["z"]) + tmpRectTransform.rotation.eulerAngles,
                             argValues["time"],
-                            RotateMode.WorldAxisAdd)
+                            RotateMode.FastBeyond360)
+                            .From()
                             .SetDelay(argValues["delay"]);
                         break;
                     case RotateTo:
@@ -191,6 +193,7 @@ namespace Utage
                         break;
                     case ScaleFrom:
                         tmpRectTransform.DOScale(argValues["z"] + tmpRectTransform.localScale.x, argValues["time"])
+                            .From()
                             .SetDelay(argValues["delay"]);
                         break;
                     case ScaleTo:
