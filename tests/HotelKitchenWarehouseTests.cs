@@ -65,7 +65,11 @@ namespace Obmelia.Tests
             game.Run($"click {keypad}/Wrong", "wait 1");
             Assert.Equal("", password._password);
             foreach (var digit in password._correctPassword) game.Run($"click {keypad}/Key{digit}");
-            game.Run("wait 1", $"click {keypad}/Correct", "wait 8");
+            // the right code opens the OK panel: the game is not cleared until it is clicked
+            game.Run("wait 2");
+            Assert.False(MiniGameManager.Instance.IsPassing(MiniGameID.Maintenance));
+            Assert.Contains($"{keypad}/Correct/Text: OK", game.Run("look"));
+            game.Run($"click {keypad}/Correct", "wait 8");
             Assert.True(MiniGameManager.Instance.IsPassing(MiniGameID.Maintenance));
             Assert.False(Hotel.GetComponentInChildren<RedPasswordPlate>(true).gameObject.activeSelf);
 
