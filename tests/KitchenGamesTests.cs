@@ -74,6 +74,10 @@ namespace Obmelia.Tests
             var game = EnterKitchen();
             game.Run($"click {Kitchen}/BugFloor", "wait 1", "click Main/Canvas/CommonUI/Popups/SelectionPopup/Content/Buttons/No", "wait 2");
             Assert.Equal(MiniGameID.None, Playing);
+            // a tap on the dim is the cancel: the popup closes and nothing is played
+            game.Run($"click {Kitchen}/BugFloor", "wait 1", "click Main/Canvas/CommonUI/Popups/SelectionPopup/Dim", "wait 1");
+            Assert.False(Active("Main/Canvas/CommonUI/Popups/SelectionPopup"));
+            Assert.Equal(MiniGameID.None, Playing);
 
             game.Run($"click {Kitchen}/BugFloor", "wait 1", $"click {Yes}", "wait 2");
             Assert.Equal(MiniGameID.Spider, Playing);
