@@ -83,6 +83,22 @@ namespace Obmelia.Tests
             Assert.Equal(gold + ItemManager.Instance.Price(item), CostManager.Instance.GetHaveAmount(CostID.Gold));
         }
 
+        // the water clicked again while the hooked fish is pulled in throws nothing: the fishing comes back to rest and the next throw bites
+        [Fact]
+        public void WaterClickedAgainDuringTheCatch_ThrowsNothing_AndTheNextThrowBites()
+        {
+            var game = StartFishing(1f);
+            var vitality = CostManager.Instance.GetHaveAmount(CostID.Vitality);
+
+            game.Run(Throw, "wait 2", Water, "wait 0.5", Water, "wait 5", "click Main/Canvas/BeachFishingResult/Panel/Card/Close", "wait 1");
+            Assert.Equal(1, Caught);
+            Assert.Equal(BaitState.NONE, Beach.State);
+            Assert.Equal(vitality - Fishing.NeedVitality, CostManager.Instance.GetHaveAmount(CostID.Vitality));
+
+            game.Run(Throw, "wait 2");
+            Assert.Equal(BaitState.STOP_NEAR_TARGET, Beach.State);
+        }
+
         // the saved fish of a slot's file
         static int CaughtIn(int slotID)
         {
