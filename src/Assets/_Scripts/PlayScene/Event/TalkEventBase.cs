@@ -71,7 +71,7 @@ namespace Obmelia.PlayScene.Event
 
 
             await UniTask.Yield();
-            await nmv();
+            await OpenDialogue();
 
             await UniTask.Yield();
 
@@ -124,7 +124,7 @@ namespace Obmelia.PlayScene.Event
             }
 
             await UniTask.Yield();
-            await nmv();
+            await OpenDialogue();
             await UniTask.Yield();
 
 
@@ -159,10 +159,10 @@ namespace Obmelia.PlayScene.Event
         {
            
         }
-        public async UniTask nmv()
+        public async UniTask OpenDialogue()
         {
 
-            DialogueData[] tal = EndDialogueDatas?.ToArray() ?? new DialogueData[0];
+            DialogueData[] endDialogues = EndDialogueDatas?.ToArray() ?? new DialogueData[0];
             DialogueData[] narrationData = new DialogueData[]
            {
               new DialogueData(Narration,CharacterID.None ,HalfBody)
@@ -170,7 +170,7 @@ namespace Obmelia.PlayScene.Event
             await Env.Game.View.Title.TitleLogoDownAnim.DOLocalMoveY(-750,0.7f).SetEase(Ease.OutSine);
             await Env.Game.View.Title.TitleLogoRootCanvasGroup.DOFade(0,0.7f);
 
-            _dialogueView = Env.Game.View.Dialogue.DialogueRoot.Instance.GetComponent<GPM.DialogueView.DialogueViewModel>().Bind(tal, narrationData);
+            _dialogueView = Env.Game.View.Dialogue.DialogueRoot.Instance.GetComponent<GPM.DialogueView.DialogueViewModel>().Bind(endDialogues, narrationData);
             
             
             await _dialogueView.Open();
@@ -193,7 +193,7 @@ namespace Obmelia.PlayScene.Event
             Env.Game.Cut.SetCutState(CutState.Default);
 
         }
-        public void nmx()
+        public void ShowNotifyGroup()
         {
             Env.Game.View.PlayScene.NotifyGroup.Instance.IsShown = true;
         }

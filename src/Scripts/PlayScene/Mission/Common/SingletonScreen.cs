@@ -10,13 +10,13 @@ namespace PelleTec.UI.Screen
         public static bool IsDimmed { get; private set; }
 
         // the dim shows or hides over a few frames of the given step
-        public static async UniTask UIBlock(ScreenEffect_1 effect, float deltaTime)
+        public static async UniTask UIBlock(ScreenEffect effect, float deltaTime)
         {
             IsDimmed = true;
             await UniTask.Delay(System.TimeSpan.FromSeconds(Mathf.Max(DimSeconds, deltaTime)));
-            IsDimmed = effect == ScreenEffect_1.ShowDim;
+            IsDimmed = effect == ScreenEffect.ShowDim;
         }
 
-        public static UniTask UIBlock_Inner(ScreenEffect_1 effect) => UIBlock(effect, Time.deltaTime);
+        public static UniTask UIBlock_Inner(ScreenEffect effect) => UIBlock(effect, Time.deltaTime);
     }
 }

@@ -155,7 +155,7 @@ namespace Obmelia.PlayScene.Content.Fishing
             _fishinData.RollPlayingPattern();
             var touching = fish.Touching(_bait);
             await UniTask.WaitUntil(() => _target != fish ||
-                (fish._currentFishBody.animator.GetBool(FishAnimParameter.Eat) && (Vector2)fish.transform.position == (Vector2)_bait.pcz));
+                (fish._currentFishBody.animator.GetBool(FishAnimParameter.Eat) && (Vector2)fish.transform.position == (Vector2)_bait.HookPoint));
             if (_target == fish && _state == BaitState.MOVE_TO_TARGET) State = BaitState.STOP_NEAR_TARGET;
             await UniTask.WaitUntil(() => !fish._currentFishBody.animator.GetBool(FishAnimParameter.Eat) || _target != fish);
             if (_target == fish && _state == BaitState.STOP_NEAR_TARGET) ReturnBait();
@@ -275,7 +275,7 @@ namespace Obmelia.PlayScene.Content.Fishing
     public static class FishingExtensions
     {
         // a corner of the water, in the space the fish moves in
-        public static Vector3 pcy(this Transform corner, Transform fish) =>
+        public static Vector3 ToFishSpace(this Transform corner, Transform fish) =>
             fish.parent != null ? fish.parent.InverseTransformPoint(corner.position) : corner.position;
 
         extension<T>(IEnumerable<T> source)

@@ -2,16 +2,16 @@ using UnityEngine;
 
 namespace Obmelia.PlayScene.Content.Fishing
 {
-    // The bait as the fish see it: the hook point (pcz), how long a fish nibbles, and whether it is in the water
+    // The bait as the fish see it: the hook point, how long a fish nibbles, and whether it is in the water
     public partial class FishingBait
     {
         public BaitData _baitData = new();
         public bool _isInWater;
         public bool _isCaught;
 
-        public Vector3 pcz => _baitSpriteRenderer != null ? _baitSpriteRenderer.transform.position : transform.position;
+        public Vector3 HookPoint => _baitSpriteRenderer != null ? _baitSpriteRenderer.transform.position : transform.position;
 
-        public bool pdd() => _isInWater;
+        public bool IsInWater() => _isInWater;
 
         // a fish took the hook: the bait comes out of the water with it
         public void CatchBait()

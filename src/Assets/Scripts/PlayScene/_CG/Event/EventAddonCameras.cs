@@ -1,10 +1,10 @@
 namespace Obmelia.GameSystem
 {
-    // The add-on cameras of the event camera; nib releases their visible lock
+    // The add-on cameras of the event camera; ReleaseVisibleLock releases their visible lock
     public class EventAddonCameras
     {
         public bool VisibleLocked = true;
 
-        public void nib() => VisibleLocked = false;
+        public void ReleaseVisibleLock() => VisibleLocked = false;
     }
 }

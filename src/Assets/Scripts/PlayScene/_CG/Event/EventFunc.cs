@@ -11,19 +11,19 @@ namespace Obmelia.GameSystem
         public static readonly HashSet<int> UnlockedCharacters = new();
         public static readonly HashSet<int> UnlockedMaps = new();
 
-        public static async UniTask nhu(CancellationToken token)
+        public static async UniTask ShowEnd(CancellationToken token)
         {
             await UniTask.NextFrame(token);
             EndShown = true;
         }
 
-        public static async UniTask ngp(List<int> characterIds)
+        public static async UniTask UnlockCharacters(List<int> characterIds)
         {
             await UniTask.NextFrame();
             UnlockedCharacters.UnionWith(characterIds);
         }
 
-        public static async UniTask ngq(List<int> mapIds)
+        public static async UniTask UnlockMaps(List<int> mapIds)
         {
             await UniTask.NextFrame();
             UnlockedMaps.UnionWith(mapIds);

@@ -3,13 +3,13 @@ using UnityEngine;
 
 namespace Obmelia.GameSystem
 {
-    // The canvas the event rooms open on; nsn closes a room and keeps it in the closed list
+    // The canvas the event rooms open on; CloseRoom closes a room and keeps it in the closed list
     [System.Serializable]
     public class GameEventCanvas
     {
         public readonly List<GameObject> ClosedRooms = new();
 
-        public void nsn(GameObject room)
+        public void CloseRoom(GameObject room)
         {
             if (room == null) return;
             room.SetActive(false);

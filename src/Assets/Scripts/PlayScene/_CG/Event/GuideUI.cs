@@ -11,20 +11,20 @@ namespace Obmelia.GameSystem
         public static bool IsOpen;
         public static object Explanation;
 
-        public static async UniTask ng()
+        public static async UniTask Open()
         {
             IsOpen = true;
             await UniTask.NextFrame();
         }
 
         // The explanation panel (null: the event's default one)
-        public static async UniTask nfz(object explanation)
+        public static async UniTask ShowExplanation(object explanation)
         {
             Explanation = explanation;
             await UniTask.NextFrame();
         }
 
-        public static async UniTask nga(string text, bool wait, bool log)
+        public static async UniTask ShowLine(string text, bool wait, bool log)
         {
             Lines.Add(text);
             CommonUIManager.Instance?.ShowNotice(text);
@@ -33,7 +33,7 @@ namespace Obmelia.GameSystem
         }
 
         // Fades the window out
-        public static async UniTask nfv(float seconds)
+        public static async UniTask FadeOut(float seconds)
         {
             await UniTask.Delay(System.TimeSpan.FromSeconds(seconds));
             IsOpen = false;

@@ -12,7 +12,7 @@ namespace Obmelia.GameSystem
         public TalkUICellId Id;
         public float Duration;
 
-        public void nfy(Sprite image) => CharacterImage = image;
+        public void SetCharacterImage(Sprite image) => CharacterImage = image;
 
         public void SetData(string name, string text, TalkUICellId id, float duration)
         {
@@ -23,6 +23,6 @@ namespace Obmelia.GameSystem
         }
 
         // Shows the bubble
-        public void nfv() => gameObject.SetActive(true);
+        public void Show() => gameObject.SetActive(true);
     }
 }

@@ -125,7 +125,7 @@ namespace Obmelia.PlayScene.Event
         {
             await ProCamera2DInitLimitBox.Default.TransitionEnterToAsync();
             await UniTask.Delay(500, cancellationToken: this.GetCancellationTokenOnDestroy());
-            PlayersScene.Instance.PlayersBehavior.Nze();
+            PlayersScene.Instance.PlayersBehavior.LockControl();
         }
 
         /// <summary>
@@ -214,7 +214,7 @@ namespace Obmelia.PlayScene.Event
         {
             await ProCamera2DInitLimitBox.Default.TransitionExitAsync();
             await UniTask.Delay(500, cancellationToken: this.GetCancellationTokenOnDestroy());
-            PlayersScene.Instance.PlayersBehavior.Nzj();
+            PlayersScene.Instance.PlayersBehavior.UnlockControl();
         }
 
         public Sequence SequenceEffect2()

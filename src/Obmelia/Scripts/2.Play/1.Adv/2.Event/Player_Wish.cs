@@ -100,7 +100,7 @@ namespace Obmelia.PlayScene.Event
         {
             await ProCamera2DInitLimitBox.Default.TransitionEnterToAsync();
             await UniTask.Delay(500, cancellationToken: this.GetCancellationTokenOnDestroy());
-            PlayersScene.Instance.PlayersBehavior.Nze();
+            PlayersScene.Instance.PlayersBehavior.LockControl();
         }
 
         /// <summary>
@@ -180,7 +180,7 @@ namespace Obmelia.PlayScene.Event
         {
             await ProCamera2DInitLimitBox.Default.TransitionExitAsync();
             await UniTask.Delay(500, cancellationToken: this.GetCancellationTokenOnDestroy());
-            PlayersScene.Instance.PlayersBehavior.Nzj();
+            PlayersScene.Instance.PlayersBehavior.UnlockControl();
             Character.CharacterDataTable.GetByCharacterId(CharacterID.Player).VitalityLevel += 1;
 
             // 画面刷新

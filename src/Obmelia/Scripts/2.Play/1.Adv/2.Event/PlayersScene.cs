@@ -15,8 +15,8 @@ namespace Obmelia.PlayScene.Event
             public bool CanControl { get; private set; } = true;
 
             // hold the player's control / give it back
-            public void Nze() => CanControl = false;
-            public void Nzj() => CanControl = true;
+            public void LockControl() => CanControl = false;
+            public void UnlockControl() => CanControl = true;
         }
 
         public class Role

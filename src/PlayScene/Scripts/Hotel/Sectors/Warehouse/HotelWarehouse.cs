@@ -113,23 +113,23 @@ namespace Obmelia.PlayScene.Hotel.Warehouse
 
         public Sequence PlayEnterSequence()
         {
-            Vector3 originalPosition = hfo.Player.CharacterAnimation.Position;
-            Vector2 moveDirection = hfo.Player.CharacterAnimation.MainSkeletonGraphic.Skeleton.ScaleX == 1 ? Vector2.left : Vector2.right;
+            Vector3 originalPosition = HotelField.Player.CharacterAnimation.Position;
+            Vector2 moveDirection = HotelField.Player.CharacterAnimation.MainSkeletonGraphic.Skeleton.ScaleX == 1 ? Vector2.left : Vector2.right;
 
             return Global.Player.PlayCharacterMove(PartyMemberID.J, moveDirection.normalized, false, GetCharacterSetPoint((int)SetPointID.In), 1f, 0.2f, 0.5f)
                 .AppendCallback(() => PlayScene.CameraController.Offset = moveDirection * 2.25f)
                 .AppendCallback(() => Global.Player.GetCharacter(PartyMemberID.J).CharacterAnimation.FlipX(!moveDirection.Equals(Vector2.left)))
-                .Append(Global.Player.PlayCharacterMove(PartyMemberID.J, moveDirection.normalized, false, hfo._moveSettings._castleMovementDestination, 0.5f, 0f))
-                .Join(DOVirtual.DelayedCall(0.2f, () => hfo.Player.CharacterAnimation.PlayEnterElevatorAnimation(hfo._moveSettings._castleMovementDestination.position)))
+                .Append(Global.Player.PlayCharacterMove(PartyMemberID.J, moveDirection.normalized, false, HotelField._moveSettings._castleMovementDestination, 0.5f, 0f))
+                .Join(DOVirtual.DelayedCall(0.2f, () => HotelField.Player.CharacterAnimation.PlayEnterElevatorAnimation(HotelField._moveSettings._castleMovementDestination.position)))
                 .JoinCallback(() => PlayScene.HotelMain.Fog.DOWeight(1, 1f))
                 .SetEase(Ease.OutQuad)
-                .JoinCallback(() => hfo._moveSettings._castleMovementDestination.GetComponent<MovePoint>().StartMove())
-                .Join(hfo._moveSettings._castleMovementDestination.GetComponent<MovePoint>().DOMove())
+                .JoinCallback(() => HotelField._moveSettings._castleMovementDestination.GetComponent<MovePoint>().StartMove())
+                .Join(HotelField._moveSettings._castleMovementDestination.GetComponent<MovePoint>().DOMove())
                 .AppendCallback(() => PlayScene.CameraController.Offset = Vector2.zero)
                 .Append(_sortableObjects.DOFade(0, 0.5f)
                     .JoinCallback(() =>
                     {
-                        PlayScene.HotelMain.Fog.transform.position = hfo.Player.CharacterAnimation.Position;
+                        PlayScene.HotelMain.Fog.transform.position = HotelField.Player.CharacterAnimation.Position;
                         PlayScene.HotelMain.Fog.gameObject.SetActive(true);
                         PlayScene.BackCrop.DOFade(0, 0.5f);
                         
@@ -143,9 +143,9 @@ namespace Obmelia.PlayScene.Hotel.Warehouse
                             spotObject.gameObject.SetActive(false);
                         }
                         
-                        hfo.MoveSettings._elevatorDestination.PointID = (int)SetPointID.Out;
-                        hfo.Player.CharacterAnimation.transform.position = hfo.MoveSettings._elevatorDestination.Position;
-                        hfo.Player.CharacterAnimation.FlipX(true);
+                        HotelField.MoveSettings._elevatorDestination.PointID = (int)SetPointID.Out;
+                        HotelField.Player.CharacterAnimation.transform.position = HotelField.MoveSettings._elevatorDestination.Position;
+                        HotelField.Player.CharacterAnimation.FlipX(true);
                         
                         foreach (SpriteRenderer fadeRenderer in _fadeRenderers)
                         {
@@ -156,18 +156,18 @@ namespace Obmelia.PlayScene.Hotel.Warehouse
 
         public Sequence PlayExitSequence()
         {
-            Vector3 originalPosition = hfo.Player.CharacterAnimation.Position;
+            Vector3 originalPosition = HotelField.Player.CharacterAnimation.Position;
 
             foreach (SpotObject spotObject in _spotObjects)
             {
                 spotObject.gameObject.SetActive(true);
             }
             
-            hfo.MoveSettings._elevatorDestination.PointID = (int)SetPointID.In;
-            hfo.Player.CharacterAnimation.transform.position = hfo.MoveSettings._elevatorDestination.Position;
-            hfo.Player.CharacterAnimation.FlipX(true);
+            HotelField.MoveSettings._elevatorDestination.PointID = (int)SetPointID.In;
+            HotelField.Player.CharacterAnimation.transform.position = HotelField.MoveSettings._elevatorDestination.Position;
+            HotelField.Player.CharacterAnimation.FlipX(true);
 
-            return DOVirtual.DelayedCall(0.2f, () => hfo.Player.CharacterAnimation.PlayEnterElevatorAnimation(originalPosition + Vector3.right * 2.25f))
+            return DOVirtual.DelayedCall(0.2f, () => HotelField.Player.CharacterAnimation.PlayEnterElevatorAnimation(originalPosition + Vector3.right * 2.25f))
                 .Join(_sortableObjects.DOFade(1, 1f)
                     .JoinCallback(() =>
                     {
@@ -181,7 +181,7 @@ namespace Obmelia.PlayScene.Hotel.Warehouse
                     }))
                 .Join(Global.Player.PlayCharacterMove(PartyMemberID.J, Vector2.left, false, GetCharacterSetPoint((int)SetPointID.Out), 0.5f, 1f))
                 .AppendCallback(() => PlayScene.CameraController.Offset = Vector2.left * 2.25f)
-                .Append(Global.Player.PlayCharacterMove(PartyMemberID.J, Vector2.left, false, hfo._moveSettings._castleMovementDestination, 1f, 0.2f));
+                .Append(Global.Player.PlayCharacterMove(PartyMemberID.J, Vector2.left, false, HotelField._moveSettings._castleMovementDestination, 1f, 0.2f));
         }
         
         #endregion

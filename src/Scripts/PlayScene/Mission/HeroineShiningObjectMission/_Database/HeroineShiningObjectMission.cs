@@ -133,7 +133,7 @@ public abstract partial class HeroineShiningObjectMission : MissionBase, IHeroin
                     missionUI.DailyMissionPanel.SetActive(false);
 
                     AreaDesignerService.Controller.FadeInCurrAreaView();               
-                    await SingletonScreen.UIBlock(ScreenEffect_1.HideDim, UI.ManagedUpdateBehaviour_UI.LowestFrameDT);
+                    await SingletonScreen.UIBlock(ScreenEffect.HideDim, UI.ManagedUpdateBehaviour_UI.LowestFrameDT);
                 }
             });
         });

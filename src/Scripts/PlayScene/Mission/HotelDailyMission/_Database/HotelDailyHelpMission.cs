@@ -309,12 +309,12 @@ public class HotelDailyHelpMission : MissionBase, IDailyProcess
 
                 async void Payout()
                 {
-                    await SingletonScreen.UIBlock(ScreenEffect_1.ShowDim, ManagedUpdateBehaviour_UI.DeltaTime);
+                    await SingletonScreen.UIBlock(ScreenEffect.ShowDim, ManagedUpdateBehaviour_UI.DeltaTime);
                     if(AutoSaveManager.Instance.Start) await UniTask.WaitUntil(()=>AutoSaveManager.Instance.Start ==false);
                     
                     clickYes_ = true;
                     ScreenController.OpenScreen(ScreenID.Menu);
-                    SingletonScreen.UIBlock_Inner(ScreenEffect_1.HideDim).Forget();
+                    SingletonScreen.UIBlock_Inner(ScreenEffect.HideDim).Forget();
                 }
         });
 

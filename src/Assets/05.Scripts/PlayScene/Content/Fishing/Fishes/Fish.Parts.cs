@@ -31,13 +31,13 @@ namespace Obmelia.PlayScene.Content.Fishing
         }
 
         // direction (degrees) from the fish to its destination
-        public int pcd() => (int)FishingBait.GetAngle(transform.localPosition, _destination);
+        public int DestinationDirection() => (int)FishingBait.GetAngle(transform.localPosition, _destination);
 
         // the bait this fish is heading for, or null once the fishing targets another fish
-        public FishingBait pce() => _fishing != null && ReferenceEquals(_fishing.Target, this) ? _fishing._bait : null;
+        public FishingBait TargetBait() => _fishing != null && ReferenceEquals(_fishing.Target, this) ? _fishing._bait : null;
 
         // the water the fish swims in
-        public Collider2D pfm() => _fishing._baitArea.GetComponent<Collider2D>();
+        public Collider2D SwimArea() => _fishing._baitArea.GetComponent<Collider2D>();
 
         // the hooked fish is pulled up out of the water
         public Sequence StartHoodAnimation()

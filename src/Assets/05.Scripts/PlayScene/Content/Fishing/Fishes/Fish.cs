@@ -163,8 +163,8 @@ namespace Obmelia.PlayScene.Content.Fishing
                         _nextMoveTime = Time.time + UnityEngine
                             .Random.Range(2, 4);
                         Vector2 localPosition = transform.localPosition;
-                        Vector3 rightTop = _fishing._terrianRT.pcy(transform);
-                        Vector3 leftBottom = _fishing._terrianLB.pcy(transform);
+                        Vector3 rightTop = _fishing._terrianRT.ToFishSpace(transform);
+                        Vector3 leftBottom = _fishing._terrianLB.ToFishSpace(transform);
                         // 이동 할 수 있는 구역에서 랜덤 위치를 결정
                         _destination = new Vector3(
                             UnityEngine.Random.Range(leftBottom.x - localPosition.x, rightTop.x - localPosition.x),

@@ -41,7 +41,7 @@ namespace Obmelia.PlayScene.Content.Fishing
             }
 
             // the fish takes the hook (its rank's catch rate)
-            public bool pcz() => Random.value < Fishing.GetCatchRate(id.rank);
+            public bool RollHook() => Random.value < Fishing.GetCatchRate(id.rank);
         }
     }
 }

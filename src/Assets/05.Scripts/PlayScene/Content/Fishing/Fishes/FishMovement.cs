@@ -17,7 +17,7 @@ namespace Obmelia.PlayScene.Content.Fishing
             _sequence = CreateBiteSequence();
             await _sequence.AsyncWaitForKill();
 
-            int fishToDestDirection = pcd();
+            int fishToDestDirection = DestinationDirection();
             transform.DOKill();
             _sequence = Rotate((float)fishToDestDirection - transform.rotation.eulerAngles.z);
 
@@ -25,7 +25,7 @@ namespace Obmelia.PlayScene.Content.Fishing
             while (DOTween.IsTweening(_sequence))
             {
                 float angle = transform.rotation.eulerAngles.z;
-                int newDirection = pcd();
+                int newDirection = DestinationDirection();
                 if (IsSwimming() && newDirection != fishToDestDirection) // 방향 되돌리기
                 {
                     fishToDestDirection = newDirection;
@@ -33,7 +33,7 @@ namespace Obmelia.PlayScene.Content.Fishing
                     _sequence = Rotate((float)fishToDestDirection - angle);
                 }
 
-                if (_isInside && pce() == null) // 세부 목적지도 없을 때
+                if (_isInside && TargetBait() == null) // 세부 목적지도 없을 때
                 {
                     StopBait();
                     CreateBiteSequence();
@@ -60,7 +60,7 @@ namespace Obmelia.PlayScene.Content.Fishing
                 sequence.AppendCallback(() => { _currentFishBody.animator.SetBool(FishAnimParameter.Eat, true); });
 
                 // 미끼 끝으로 이동
-                sequence.Append(transform.DOMove(bait.pcz, 2f).SetEase(Ease.OutCubic));
+                sequence.Append(transform.DOMove(bait.HookPoint, 2f).SetEase(Ease.OutCubic));
                 // 시간은 입질 비율
                 sequence.AppendInterval(bait._baitData.LutFIntakeRatio);
                 sequence.Append(transform.DOLocalRotate(new Vector3(0, 0, Random.Range(-10f, 10f)), 1.5f)
@@ -114,8 +114,8 @@ namespace Obmelia.PlayScene.Content.Fishing
             await Task.Delay(TimeSpan.FromSeconds(1f));
 
             if (Random.Range(0, 10) > 0) return;
-            bool hooked = ID.pcz();
-            if (fishingRod.pdd())
+            bool hooked = ID.RollHook();
+            if (fishingRod.IsInWater())
             {
                 void onTraumaComplete()
                 {
@@ -191,7 +191,7 @@ namespace Obmelia.PlayScene.Content.Fishing
                     hasCaughtAny = true,
                     maxLength = ID.length,
                     maxWeight = ID.weight,
-                    dateTime = MinigameService._instance.pbo()
+                    dateTime = MinigameService._instance.Now()
                 });
             }
 
@@ -256,8 +256,8 @@ namespace Obmelia.PlayScene.Content.Fishing
                     Vector3 localScale = transform.localScale;
                     float fishLeftRight = ((localScale.x > 0) ? 0f : 180f) * 0.0174532924f; // 물고기가 보는 회전 축
                     Vector3 matrixY = new Vector3(
-                        (_fishing._terrianRT.pcy(transform).x - localPosition.x) * Mathf.Cos(fishLeftRight),
-                        (_fishing._terrianRT.pcy(transform).y - localPosition.y) * Mathf.Sin(fishLeftRight),
+                        (_fishing._terrianRT.ToFishSpace(transform).x - localPosition.x) * Mathf.Cos(fishLeftRight),
+                        (_fishing._terrianRT.ToFishSpace(transform).y - localPosition.y) * Mathf.Sin(fishLeftRight),
                         0);
                     _moveDirection = -matrixY.normalized;
                     transform.localPosition = localPosition;
@@ -283,7 +283,7 @@ namespace Obmelia.PlayScene.Content.Fishing
                 // 기존 이동구간 하나로 처리했을 때
                 if (!_isInside)
                 {
-                    Bounds bounds = pfm().bounds;
+                    Bounds bounds = SwimArea().bounds;
 
                     transform.localPosition = new Vector3(
                         Mathf.Clamp(localPosition.x + _moveDirection.normalized.x * _moveSpeed * Time.deltaTime,
@@ -310,8 +310,8 @@ namespace Obmelia.PlayScene.Content.Fishing
                 }
 
                 localPosition = transform.localPosition;
-                Vector3 fishRightTop = _fishing._terrianRT.pcy(transform);
-                Vector3 fishLeftDown = _fishing._terrianLB.pcy(transform);
+                Vector3 fishRightTop = _fishing._terrianRT.ToFishSpace(transform);
+                Vector3 fishLeftDown = _fishing._terrianLB.ToFishSpace(transform);
 
                 if (Mathf.Abs(localPosition.x - fishRightTop.x) <= 10f)
                 {

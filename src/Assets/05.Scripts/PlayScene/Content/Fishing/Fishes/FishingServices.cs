@@ -25,6 +25,6 @@ namespace Obmelia.PlayScene.Content.Fishing
     {
         public static readonly MinigameService _instance = new();
 
-        public DateTime pbo() => DateTime.Now;
+        public DateTime Now() => DateTime.Now;
     }
 }

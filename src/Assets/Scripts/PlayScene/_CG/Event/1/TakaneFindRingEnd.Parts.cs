@@ -5,7 +5,7 @@ namespace Obmelia.PlayScene.Event
     public partial class TakaneFindRingEnd
     {
         // The ring is handed over: the event is done unless replayed in the gallery
-        public async UniTask nfy()
+        public async UniTask CompleteUnlessGallery()
         {
             await UniTask.NextFrame();
             var events = EventManager.Instance;

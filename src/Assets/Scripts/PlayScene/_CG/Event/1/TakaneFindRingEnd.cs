@@ -88,9 +88,9 @@ namespace Obmelia.PlayScene.Event
                 //近づいてcalm説明画像を出す
                 PlayThanksTalk().Forget();
 
-                await GuideUI.nfz(null); //calm説明
+                await GuideUI.ShowExplanation(null); //calm説明
 
-                nfy().Forget();
+                CompleteUnlessGallery().Forget();
 
                 //前進する
                 WalkPlayerLeft().Forget();
@@ -100,9 +100,9 @@ namespace Obmelia.PlayScene.Event
 
                 //引き渡し分岐のノベル再生 --
                 await FunctionUtility.DelayFrame();
-                await GuideUI.nga(AppManager.Instance.GetTextID(100, 5200, 6), false, true);
-                await GuideUI.nga(AppManager.Instance.GetTextID(100, 5200, 7), false, true);
-                await GuideUI.nga(AppManager.Instance.GetTextID(100, 5200, 8), false, true);
+                await GuideUI.ShowLine(AppManager.Instance.GetTextID(100, 5200, 6), false, true);
+                await GuideUI.ShowLine(AppManager.Instance.GetTextID(100, 5200, 7), false, true);
+                await GuideUI.ShowLine(AppManager.Instance.GetTextID(100, 5200, 8), false, true);
 
                 // ログ
                 LogUiManager.Instance.Add("#r7" + AppManager.Instance.GetTextID(100, 5200, 6)); //"タカネ“ありがとっ”と御主人様の両手を掴む"
@@ -113,13 +113,13 @@ namespace Obmelia.PlayScene.Event
                 TimeTicker.SetTime(-2.0f);
 
                 // 「おわり」出力
-                EventFunc.nhu(cts.Token).Forget();
+                EventFunc.ShowEnd(cts.Token).Forget();
 
                 // 「登場キャラ解放」出力
-                EventFunc.ngp(AppManager.Instance.GetCharacterIdList(20, 4111, 0, 0, 20104111, 0)).Forget();
+                EventFunc.UnlockCharacters(AppManager.Instance.GetCharacterIdList(20, 4111, 0, 0, 20104111, 0)).Forget();
 
                 // 「マップ情報解放」出力
-                EventFunc.ngq(AppManager.Instance.GetMapIdList(20, 20000, 0, 20020000, 6)).Forget();
+                EventFunc.UnlockMaps(AppManager.Instance.GetMapIdList(20, 20000, 0, 20020000, 6)).Forget();
 
                 await UniTask.DelayFrame(90);
 
@@ -174,7 +174,7 @@ namespace Obmelia.PlayScene.Event
             }
             else
             {
-                AppManager.Instance._gameEventCanvas.nsn(_eventTakaneRoom);
+                AppManager.Instance._gameEventCanvas.CloseRoom(_eventTakaneRoom);
             }
 
             //Playerの動作を止める
@@ -202,16 +202,16 @@ namespace Obmelia.PlayScene.Event
         {
             await WaitForEventObjectPlaying(AppAudioSource.Enums.VoiceNumber.Voice8);
 
-            GuideUI.ng().Forget();
+            GuideUI.Open().Forget();
 
-            await GuideUI.nfz(null); //calm説明
+            await GuideUI.ShowExplanation(null); //calm説明
 
             GameObject gameObject = AppManager.Instance._rootUI.GetTalkObject(TalkUICellId.NfB);
             if (gameObject != null)
             {
                 TalkUICell talkUICell = gameObject.GetComponent<TalkUICell>();
 
-                talkUICell.nfy(AppManager.Instance._rootUI._scenarioAssetCaches.SprCharacterImageSDictionary["Sp_Active/BodyNormalD_1"]);
+                talkUICell.SetCharacterImage(AppManager.Instance._rootUI._scenarioAssetCaches.SprCharacterImageSDictionary["Sp_Active/BodyNormalD_1"]);
 
                 ScenarioData scenarioData = new ScenarioData
                 {
@@ -222,7 +222,7 @@ namespace Obmelia.PlayScene.Event
                 };
 
                 talkUICell.SetData(scenarioData.Name, scenarioData.Text, TalkUICellId.NfB, 0.6f);
-                talkUICell.nfv();
+                talkUICell.Show();
 
                 LogUiManager.Instance.Add(scenarioData.Text, scenarioData.Name);
             }
@@ -243,7 +243,7 @@ namespace Obmelia.PlayScene.Event
                 };
 
                 talkUICell.SetData(scenarioData.Name, scenarioData.Text, TalkUICellId.NgB, 0.6f);
-                talkUICell.nfv();
+                talkUICell.Show();
 
                 LogUiManager.Instance.Add(scenarioData.Text, scenarioData.Name);
             }
@@ -252,7 +252,7 @@ namespace Obmelia.PlayScene.Event
 
             AppManager.Instance.SoundManager.StopSystemSe(AppAudioSource.Enums.SystemSeType.Demo_event_001_Loop, 1.0f);
 
-            GuideUI.nfv(1.2f).Forget();
+            GuideUI.FadeOut(1.2f).Forget();
         }
 
         /// <summary>
@@ -262,9 +262,9 @@ namespace Obmelia.PlayScene.Event
         {
             await UniTask.DelayFrame(160);
 
-            SoundUtility.nia(AppAudioSource.Enums.SystemSeType.Event_Walk_000, AppAudioSource.Enums.SystemSeType.None, 0.6f);
+            SoundUtility.PlayLoop(AppAudioSource.Enums.SystemSeType.Event_Walk_000, AppAudioSource.Enums.SystemSeType.None, 0.6f);
             AppManager.Instance._rootUI.GetPlayerCharacter.DashMove(DirectionType.Left, 0.5f, true);
-            SoundUtility.nic().Forget();
+            SoundUtility.StopLoop().Forget();
             
             await UniTask.DelayFrame(220);
             

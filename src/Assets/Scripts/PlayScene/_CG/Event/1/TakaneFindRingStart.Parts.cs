@@ -6,14 +6,14 @@ namespace Obmelia.PlayScene.Event
     public partial class TakaneFindRingStart
     {
         // The event's image log is obtained
-        public async UniTask nfb()
+        public async UniTask ObtainImageLog()
         {
             await UniTask.NextFrame();
             AppUser.Instance.ImageLogs.Add(eventID);
         }
 
         // The event has happened: done unless replayed in the gallery
-        public async UniTask nfv()
+        public async UniTask CompleteUnlessGallery()
         {
             await UniTask.NextFrame();
             var events = EventManager.Instance;

@@ -92,10 +92,10 @@ namespace Obmelia.PlayScene.Event
                 ShowFindingTakane().Forget();
 
                 //画像ログの入手
-                nfb().Forget();
+                ObtainImageLog().Forget();
                 
                 //イベント発生.
-                nfv().Forget();
+                CompleteUnlessGallery().Forget();
                 
                 await ShowLookUpTakane();
 
@@ -112,7 +112,7 @@ namespace Obmelia.PlayScene.Event
             }
             else
             {
-                AppManager.Instance._gameEventCanvas.nsn(_eventTakaneRoom);
+                AppManager.Instance._gameEventCanvas.CloseRoom(_eventTakaneRoom);
             }
             
             _turnHeadTakane.SetActive(false);

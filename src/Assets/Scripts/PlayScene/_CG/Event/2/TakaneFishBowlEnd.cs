@@ -81,7 +81,7 @@ namespace Obmelia.PlayScene.Event
             }
             else
             {
-                AppManager.Instance._gameEventCanvas.nsn(_eventTakaneRoom);
+                AppManager.Instance._gameEventCanvas.CloseRoom(_eventTakaneRoom);
             }
 
             await FunctionUtility.DelayFrame();
@@ -110,7 +110,7 @@ namespace Obmelia.PlayScene.Event
         {
             await UniTask.DelayFrame(150);
             
-            AppManager.Instance._gameEventCanvas.nsn(_eventTakaneRoom);
+            AppManager.Instance._gameEventCanvas.CloseRoom(_eventTakaneRoom);
         }
         
         #endregion   

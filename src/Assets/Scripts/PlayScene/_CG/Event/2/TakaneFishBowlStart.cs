@@ -96,7 +96,7 @@ namespace Obmelia.PlayScene.Event
         public async UniTask TurnTakaneHead()
         {
             //Visibleの解除
-            EventCameraController.Instance.ProCamera2DAddonCameras.nib();
+            EventCameraController.Instance.ProCamera2DAddonCameras.ReleaseVisibleLock();
 
             //左を正面にして、それっぽく後ろを引かれる
             AppManager.Instance._rootUI.GetPlayerCharacter.StandUp(DirectionType.Left);
