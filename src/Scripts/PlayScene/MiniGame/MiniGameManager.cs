@@ -54,7 +54,7 @@ namespace Obmelia.PlayScene
         
         public int HouseWorkMiniGameCount => (int)(BaseHouseWorkMiniGameCount * ParameterManager.Instance.HouseWorkMiniGameCountMul);
 
-        public int HotelWorkNeedVitality => (int)(BaseHotelWorkNeedVitality);
+        public int HotelWorkNeedVitality => BaseHotelWorkNeedVitality;
 
         public void Init()
         {

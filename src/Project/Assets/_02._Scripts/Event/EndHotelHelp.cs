@@ -51,7 +51,7 @@ namespace Obmelia.PlayScene.Event
             await UniTask.WaitUntil(() => PlayerCharacter.Instance.UnitController.Transform.position.x < (double)Fields.findLeftWall_X - 1.0);
             PlayerCharacter.Instance.UnitController.Translate(new Vector2((float)Fields.findLeftWall_X, 0.0f));
             ObmeliaCutscene.BlackEnd();
-            PlayerCharacter.Instance.CutsceneSequence = (Sequence)null;
+            PlayerCharacter.Instance.CutsceneSequence = null;
             CommonAction.TriggerGalleryNotification(SituationID.StartWaiting);
         }
 

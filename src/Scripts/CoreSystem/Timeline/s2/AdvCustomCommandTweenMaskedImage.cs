@@ -246,7 +246,7 @@ namespace Utage
                     ChangeTransformData(ref a);
                     break;
                 default:
-                    argValues[a.arg] = (float)-31;
+                    argValues[a.arg] = -31;
                     break;
             }
         }

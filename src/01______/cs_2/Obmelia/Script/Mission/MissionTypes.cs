@@ -191,7 +191,7 @@ namespace Obmelia.PlayScene
         public string Detail;
         public string SubDetail;
 
-        public MissionSummaryData() : this((string)null) { }
+        public MissionSummaryData() : this(null) { }
 
         public MissionSummaryData(string summaryText)
         {

@@ -19,7 +19,7 @@ namespace Obmelia.PlayScene.Content.Fishing
 
             int fishToDestDirection = DestinationDirection();
             transform.DOKill();
-            _sequence = Rotate((float)fishToDestDirection - transform.rotation.eulerAngles.z);
+            _sequence = Rotate(fishToDestDirection - transform.rotation.eulerAngles.z);
 
             // 히트 중일때
             while (DOTween.IsTweening(_sequence))
@@ -30,7 +30,7 @@ namespace Obmelia.PlayScene.Content.Fishing
                 {
                     fishToDestDirection = newDirection;
                     _sequence.Kill();
-                    _sequence = Rotate((float)fishToDestDirection - angle);
+                    _sequence = Rotate(fishToDestDirection - angle);
                 }
 
                 if (_isInside && TargetBait() == null) // 세부 목적지도 없을 때

@@ -21,9 +21,8 @@ namespace Obmelia.PlayScene
             foreach (var (spotID, marker) in _spotMarkers)
             {
                 if (marker is not MapSpot mapSpot) continue;
-                var id = spotID;
-                mapSpot.Init(id);
-                mapSpot._action = () => EnterSpot(id);
+                mapSpot.Init(spotID);
+                mapSpot._action = () => EnterSpot(spotID);
             }
         }
 

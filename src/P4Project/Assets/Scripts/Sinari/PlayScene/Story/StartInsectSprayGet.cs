@@ -277,7 +277,7 @@ namespace Obmelia.PlayScene.Event
                 {
                     for (int n = 0; n <= 6; n++)
                     {
-                        int value5 = BasicData.SpotToIDLoad(n, (int) l);
+                        int value5 = BasicData.SpotToIDLoad(n, l);
                         copyStates[value5] = BasicData.PlayerDataActive.AsamiActionHandle.LocationDataArray[value5].ActionState;
                     }
                 }

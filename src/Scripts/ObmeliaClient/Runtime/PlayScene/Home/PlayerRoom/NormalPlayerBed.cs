@@ -46,7 +46,7 @@ namespace Obmelia.PlayScene.Home.PlayerRoom
             if (_interactable == false)
                 return;
 
-            var dialogData = DialogFactory.GetSingleConditionData(Data.TableGroupID.CharacterPlayer, (DialogID)DialogID.HomeNap, (interactValue) => (TimeID)interactValue == AppTime.CurrentTimeID);
+            var dialogData = DialogFactory.GetSingleConditionData(Data.TableGroupID.CharacterPlayer, DialogID.HomeNap, (interactValue) => (TimeID)interactValue == AppTime.CurrentTimeID);
             var yesClicked = false;
             var dialog = UIWindowFactory.GetYesOrNoDialog(DialogFactory.GetText(dialogData), null, () => yesClicked = true);
             await dialog.ActivateUntilHidden();
@@ -63,7 +63,7 @@ namespace Obmelia.PlayScene.Home.PlayerRoom
             
             gpmUi.Hide();
 
-            dialogData = DialogFactory.GetSingleConditionData(Data.TableGroupID.CharacterPlayer, (DialogID)DialogID.HomeNap, (interactValue) => (TimeID)interactValue == AppTime.CurrentTimeID, false);
+            dialogData = DialogFactory.GetSingleConditionData(Data.TableGroupID.CharacterPlayer, DialogID.HomeNap, (interactValue) => (TimeID)interactValue == AppTime.CurrentTimeID, false);
             var result = UIWindowFactory.GetDialog(DialogFactory.GetText(dialogData));
             result.Activate();
             await UniTask.WaitForSeconds(0.5f);
