@@ -179,7 +179,7 @@ public class StoryAsamiNap : MonoBehaviourEventBase, IHeroineEvent
                 T(slp);
                 await hc.FadeInFromBlack();
 
-                hc.SetSector(SpotID.Home, 6, playAudio: false);
+                hc.SetSector(SpotID.Home, EventSector1, playAudio: false);
                 await UniTask.Delay(TimeSpan.FromSeconds(5.0f), cancellationToken: cts);
 
                 await W(hc.Narration(Texts.EventSA0, Heroine1, rain: rain, ap: hc.AsamiPlayerConfig, tp: hc.TakanePlayerConfig));
@@ -217,7 +217,7 @@ public class StoryAsamiNap : MonoBehaviourEventBase, IHeroineEvent
                     hc.Gachi(0.0f, Texts.EventSA5_1);
                 });
                 
-                F(() => hc.SetSector(SpotID.Home, 6, playAudio: false));
+                F(() => hc.SetSector(SpotID.Home, EventSector1, playAudio: false));
                 await UniTask.Delay(TimeSpan.FromSeconds(10.5f), cancellationToken: cts);
 
                 await W(hc.Narration(Texts.EventSA6, Heroine1, rain: rain, ap: hc.AsamiPlayerConfig, tp: hc.TakanePlayerConfig));

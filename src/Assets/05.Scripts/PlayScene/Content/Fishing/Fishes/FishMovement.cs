@@ -254,7 +254,7 @@ namespace Obmelia.PlayScene.Content.Fishing
                 {
                     // 이동의 끝점 다시 계산
                     Vector3 localScale = transform.localScale;
-                    float fishLeftRight = ((localScale.x > 0) ? 0f : 180f) * 0.0174532924f; // 물고기가 보는 회전 축
+                    float fishLeftRight = ((localScale.x > 0) ? 0f : 180f) * Mathf.Deg2Rad; // 물고기가 보는 회전 축
                     Vector3 matrixY = new Vector3(
                         (_fishing._terrianRT.ToFishSpace(transform).x - localPosition.x) * Mathf.Cos(fishLeftRight),
                         (_fishing._terrianRT.ToFishSpace(transform).y - localPosition.y) * Mathf.Sin(fishLeftRight),
