@@ -46,9 +46,6 @@ namespace Obmelia.PlayScene.Event
 
         public Tween T(Action<float> set, Span span) => DOVirtual.Float(span.From, span.To, span.Seconds, value => set(value));
 
-        // the heroine's voice takes the change once the span has passed
-        public void T(Action<AudioSource> set, Span span) => F(() => set(HomeController.Instance.GetAudio(PlaySceneController.AudioType.Asami)), span.Seconds);
-
         // the story's full-screen image
         public void T(Action<Component> onImage, float alpha) => onImage(_fadeImage);
 

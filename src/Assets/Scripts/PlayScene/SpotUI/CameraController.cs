@@ -37,7 +37,7 @@ namespace Obmelia.PlayScene
             return DOTween.To(() => camera.orthographicSize, value => camera.orthographicSize = value, size, duration);
         }
 
-        // The house view: the camera back to its default, then the caller's settings
+        // The house view: the caller's settings for it (callers that want the default pass c => c.SetDefault())
         public void SetHouseCamera(Action<CameraController> setup) => setup?.Invoke(this);
 
         public void SetDefault()

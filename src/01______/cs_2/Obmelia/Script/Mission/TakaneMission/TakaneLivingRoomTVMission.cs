@@ -72,7 +72,6 @@ namespace Obmelia.PlayScene.Mission
         {
             for (int i = 0; i < ShiningObjectSpotSectors.Count; i++)
             {
-                var index = i;
                 var spotSector = ShiningObjectSpotSectors[i];
                 var shiningObject = ShiningObjectHandler.OnStockShiningObjects(spotSector.situation, spotSector.sector).FirstOrDefault();
                 if (shiningObject != null)

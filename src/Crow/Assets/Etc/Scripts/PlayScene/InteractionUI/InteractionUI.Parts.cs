@@ -30,7 +30,6 @@ namespace Obmelia.PlayScene
                 wrapped.Add(entry);
             }
 
-            ActivateSelection.Clear();
             Init(wrapped);
 
             SetDimImageButtonInteractable(dimImageButtonInteractable);
