@@ -84,6 +84,15 @@ namespace Obmelia.Tests
         }
 
         [Fact]
+        public void FirstTreasure_StaysClosedWhileTheSwarmsAreThere()
+        {
+            var game = EnterLightHouse();
+            game.Run("wait 6", "click Main/Canvas/TimeUI/NextTime", "wait 3");
+
+            Assert.False(LightHouse.transform.Find("Outside/Treasure0").GetComponent<TreasureObject>().Interactable);
+        }
+
+        [Fact]
         public void WithoutAP_TheSwarmStays()
         {
             var game = EnterLightHouse();

@@ -177,7 +177,7 @@ namespace Obmelia.PlayScene.LightHouse.Outside
                                                        spt.SetPoint = point;
                                                },
                                     GetCharacterSetPoint((int)SetPointID.ToTownEntry));
-            CustomEvent.Trigger(gameObject, EventTrigger.TriggerType.OnCleanComplete);
+            if (_cleaning.CleanCompleted()) CustomEvent.Trigger(gameObject, EventTrigger.TriggerType.OnCleanComplete);
         }
 
         #endregion
