@@ -64,6 +64,7 @@ namespace Obmelia.PlayScene.Event
                     AudioManager.Instance.PlayTreasureEventSE();
             }
 
+            await TreasureUtility.TreasureEvent02_ShineShrineTask(_eventShrine, isGallery);
             _eventShrine.SetActive(false);
 
             HideEmptyEma();
