@@ -77,7 +77,6 @@ namespace Obmelia.PlayScene.Mission
             }
 
           
-            OrdinaryItem.instance.item.Amount(ItemID.WoodFoxHead, -1);
             HideHideObject(SpotID.Village_10, HideObjectID.WoodFox);
 
             SelectionUI.instance.Show(new List<SelectionData>()
@@ -89,6 +88,7 @@ namespace Obmelia.PlayScene.Mission
                     {
                         // 핵심 플래그
                         flag.Value = true;
+                        OrdinaryItem.instance.item.Amount(ItemID.WoodFoxHead, -1);
                     
                         CompleteProcessInMission().Forget();
                     
