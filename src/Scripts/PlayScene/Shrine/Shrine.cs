@@ -75,8 +75,8 @@ namespace Obmelia.PlayScene.Shrine
 
         public override int Distance(int from, int to)
         {
-            int from_toMax = this.Distance(to, (int)DirectionID.ToHaniwa);
-            int from_toMin = this.Distance(to, (int)DirectionID.Concert);
+            int from_toMax = Mathf.Abs(to - (int)DirectionID.ToHaniwa);
+            int from_toMin = Mathf.Abs(to - (int)DirectionID.Concert);
             return Mathf.Min(from_toMax, from_toMin);
         }
 
