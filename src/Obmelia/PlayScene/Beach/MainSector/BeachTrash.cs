@@ -22,7 +22,6 @@ namespace Obmelia.PlayScene.Beach.MainSector
             Hide();
             if (_cleaning.CleanCompleted)
             {
-                base.Show();
                 return;
             }
             base.Show();
