@@ -1,3 +1,4 @@
+using System.Linq;
 using Obmelia.PlayScene;
 using Xunit;
 
@@ -134,6 +135,22 @@ namespace Obmelia.Tests
             game.Run("click Main/Canvas/SkillUI/Trees/Work/Invest2", "click Main/Canvas/SkillUI/Info/Learn");
             Assert.False(SkillManager.Instance.IsLearned(SkillID.Invest2));
             Assert.Equal(5000, Costs.GetHaveAmount(CostID.Gold));
+        }
+
+        // every skill of a tree, each after its parent: the last one left is learned too
+        [Fact]
+        public void Learn_TheLastUnlearnedSkillOfATree()
+        {
+            var game = Start(out _);
+            Costs.SetCost(CostID.Gold, 5000);
+            var skills = SkillDataLoader.Table.Where(t => t.tab == SkillTabID.Player).SelectMany(t => t.family).ToList();
+
+            game.Run("click Main/Canvas/CommonUI/HUD/BottomBar/Panel/Skill", "click Main/Canvas/SkillUI/Tabs/Player");
+            foreach (var (id, _) in skills)
+                game.Run($"click Main/Canvas/SkillUI/Trees/Player/{id}", "click Main/Canvas/SkillUI/Info/Learn");
+
+            Assert.True(SkillManager.Instance.IsLearned(skills[^1].id));
+            Assert.Equal(5000 - skills.Sum(s => s.price), Costs.GetHaveAmount(CostID.Gold));
         }
     }
 }

@@ -81,7 +81,7 @@ namespace Obmelia.PlayScene
             var slotCount = _skillSlots.Sum(slot => skillDatas[slot.Key].Learned == false ? 1 : 0);
             var coolDownMask = skillDatas[skillSlot.SkillID].Cooldown > 0;
             var needGold = SkillDataLoader.Data.ID2Data[skillSlot.SkillID].NeedPrice;
-            return skillSlot.IsLinkedSlotLearn && coolDownMask == false && needGold <= gold && slotCount > 1 && CanOpen;
+            return skillSlot.IsLinkedSlotLearn && coolDownMask == false && needGold <= gold && slotCount > 0 && CanOpen;
         }
         
         public void SelectSlot(SkillSlot skillSlot)
