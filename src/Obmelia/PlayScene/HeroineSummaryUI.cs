@@ -109,7 +109,7 @@ namespace Obmelia.PlayScene
         public void UpdateFavor()
         {
             var playerDataSheet = GameManager.PlayData.HeroineSheet;
-            int currentFavor = playerDataSheet.GetFavorRequire(_characterID);
+            int currentFavor = PlayManager.PlayData.HeroineData.Characters.LookUp(_characterID).Favor;
             _favorText.text = $"{currentFavor} / {playerDataSheet.GetFavorRequire(_characterID)}";
             _favorSlider.normalizedValue = (float)currentFavor / playerDataSheet.GetFavorRequire(playerDataSheet.MasterData.GetLastLevelCharacter());
         }
