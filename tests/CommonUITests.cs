@@ -30,7 +30,7 @@ namespace Obmelia.Tests
             game.Run($"click {UI}/HUD/BottomBar/Panel/Heroine");
             Assert.True(Common._heroineInfoUI.IsOpened);
             Assert.False(Common._bottomButtonUI._mainPanel.activeSelf);
-            Assert.Contains($"{UI}/HeroineInfoUI/Panel/Takane/Favor: 0 / 0", Host.Game.Look());
+            Assert.Contains($"{UI}/HeroineInfoUI/Panel/Takane/Favor: 0 / {CharacterManager.Instance._characters[CharacterID.Takane].FavorLimit}", Host.Game.Look());
 
             game.Run($"click {UI}/HeroineInfoUI/Panel/Close");
             Assert.False(Common._heroineInfoUI.IsOpened);

@@ -25,7 +25,7 @@ namespace Obmelia.PlayScene
         public HeroinePageSet HeroinePage { get; } = new();
     }
 
-    // The heroines' favour as the summaries read it; the leading heroine sets the scale of the favour bars
+    // The favour each heroine requires (her favour limit) as the summaries read it; the leading heroine's sets the scale of the favour bars
     public partial class HeroineSheet
     {
         public class Master
@@ -37,7 +37,7 @@ namespace Obmelia.PlayScene
 
         public Master MasterData { get; } = new();
 
-        public int GetFavorRequire(CharacterID characterID) => characterID == CharacterID.None ? 1 : Favor(characterID);
+        public int GetFavorRequire(CharacterID characterID) => characterID == CharacterID.None ? 1 : PlayManager.PlayData.HeroineData.Characters.LookUp(characterID).FavorLimit;
 
         static int Favor(CharacterID characterID) => PlayManager.PlayData.HeroineData.Characters.LookUp(characterID)?.Favor ?? 0;
     }
