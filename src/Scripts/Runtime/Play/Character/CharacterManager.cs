@@ -465,10 +465,7 @@ namespace Obmelia.PlayScene
             {
                 return currentSectorType;
             }
-            if (SetSectorRandomDatas[_currentCharacterSectorType[characterID]].Random(out var sectorType))
-            {
-                _currentCharacterSectorType[characterID] = sectorType;
-            }
+            _currentCharacterSectorType[characterID] = RollSectorType(characterID);
             return _currentCharacterSectorType[characterID];
         }
 
