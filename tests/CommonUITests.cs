@@ -63,6 +63,14 @@ namespace Obmelia.Tests
         }
 
         [Fact]
+        public void Buttons_AClickSoundStillPlayingIsNotPlayedAgain()
+        {
+            var game = TestHost.StartPlay();
+            game.Run("look", $"click {UI}/HUD/SettingButton 2");
+            Assert.Contains("[sounds] HoverSE, ClickSE\n", Game.Look().Replace("\r", ""));
+        }
+
+        [Fact]
         public void Camera_WheelZoomsWithinItsLimits()
         {
             var game = TestHost.StartPlay();

@@ -71,7 +71,7 @@ namespace Obmelia
 
             if (emptySource == null)
             {
-                if (pool.Resizable)
+                if (pool.Resizable && (pool.PlayOption != LimitedSoundPlayOption.Ignore || GetPlayingSource(soundType, audioClip) == null))
                 {
                     AddAudioSource(pool.SoundType);
                     emptySource = 
@@ -107,7 +107,7 @@ namespace Obmelia
 
             if (emptySource == null)
             {
-                if (pool.Resizable)
+                if (pool.Resizable && (pool.PlayOption != LimitedSoundPlayOption.Ignore || GetPlayingSource(soundType, audioClip) == null))
                 {
                     AddAudioSource(pool.SoundType);
                     emptySource = 
@@ -146,12 +146,17 @@ namespace Obmelia
                         .GetComponentsInChildren<AudioSource>()
                         .LastOrDefault(x => x.clip == audioClip && x.isPlaying);
                     if (emptySource != null) return null;
+                    emptySource = pool.AttachObject
+                        .GetComponentsInChildren<AudioSource>()
+                        .LastOrDefault(x => x.isPlaying == false);
                     break;
                 
                 case LimitedSoundPlayOption.ForcePlay:
                     emptySource = pool.AttachObject
                         .GetComponentsInChildren<AudioSource>()
                         .LastOrDefault(x => x.isPlaying == false);
+                    if (emptySource == null && !pool.Resizable)
+                        emptySource = pool.AttachObject.GetComponentsInChildren<AudioSource>().FirstOrDefault();
                     break;
                 
                 default:
@@ -270,7 +275,7 @@ namespace Obmelia
                 AudioSourceSequences[source].Append(source.
                     DOFade(tweenerSetOption.Item2, tweenerSetOption.Item1));
 
-                if(tweenerSetOption.Item2 < originalVolume)
+                if(tweenerSetOption.Item2 <= 0f)
                     AudioSourceSequences[source].AppendCallback(() => 
                     { 
                         source.Stop();
