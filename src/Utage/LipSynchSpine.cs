@@ -10,7 +10,7 @@ namespace Utage
     /// LipSynch for Spine
     /// </summary>
     [AddComponentMenu("Utage/Lib/UI/LipSynchSpine")]
-    public class LipSynchSpineMecanim : LipSynch2d
+    public class LipSynchSpine : LipSynch2d
     {
         //スケルトン
         public SkeletonMecanim skeletonMecanim = default;
