@@ -75,7 +75,6 @@ namespace Obmelia
         {
             if( _prevZoomAmount != _zoomAmount ) {
                 _prevZoomAmount = _zoomAmount;
-                _proCamera2D.CameraTargetFrameSize = Mathf.SmoothDamp( _proCamera2D.CameraTargetFrameSize, _zoomAmount, ref _zoomVelocity, _zoomDuration, _zoomSpeed, Time.deltaTime );
                 RestoreFollowSmoothness();
                 _onMaxZoom = false;
                 _onMinZoom = false;
@@ -85,6 +84,7 @@ namespace Obmelia
                 _onMaxZoom = true;
                 _onMinZoom = true;
             }
+            _proCamera2D.CameraTargetFrameSize = Mathf.SmoothDamp( _proCamera2D.CameraTargetFrameSize, _zoomAmount, ref _zoomVelocity, _zoomDuration, _zoomSpeed, Time.deltaTime );
             
             if( _proCamera2D.CameraTargetFrameSize <= _initialCamSize + _maxZoomInAmount ) {
                 _proCamera2D.CameraTargetFrameSize = _initialCamSize + _maxZoomInAmount;
