@@ -51,5 +51,18 @@ namespace Obmelia.Tests
             for (int i = 0; i < 30 && time.CurrentDay == 1; i++) { game.Run("wait 2"); game.ReadScenario(1); }
             Assert.Equal((2, TimeID.Morning), (time.CurrentDay, time.CurrentTime));
         }
+
+        [Fact]
+        public void SleepEvent_HerSleepsThirdDraw_OpensATouchPhaseToo()
+        {
+            var game = TestHost.StartPlay();
+            for (int i = 0; i < 10 && TimeManager.Instance.CurrentTime != TimeID.Night; i++) { game.Run(Next, "wait 2"); game.ReadScenario(1); }
+            UnityEngine.Random.InitState(2); // the weighted draw picks its third bucket
+            game.Run(Next, "wait 1");
+            Assert.True(EventManager.Instance.IsEventMode);
+            Assert.True(Host.Game.Require("Main/Canvas/AsamiSleep").GetComponent<GraphicRaycaster>().enabled);
+            game.PlayNight(1); // touched until she wakes, the night ends
+            Assert.Equal(EventState.Complete, EventManager.Instance.GetState(EventID.Sleeping_Normal));
+        }
     }
 }

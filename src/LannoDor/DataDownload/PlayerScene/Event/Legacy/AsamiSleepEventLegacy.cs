@@ -110,6 +110,7 @@ namespace Obmelia.PlayScene.Event
                 switch (randomValue)
                 {
                     case 0:
+                    case 2:
                         {
                             MasterAudio.SoundGroupByName("코우_수면1").Volume = 1f;
                             _asamiBreatheSource.Play();
