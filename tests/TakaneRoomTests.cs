@@ -154,6 +154,17 @@ namespace Obmelia.Tests
         }
 
         [Fact]
+        public void Toilet_ShownBeforeItsLightFadesIn()
+        {
+            var game = EnterRoom(RoomID.TakaneRoom);
+            var toilet = Host.Game.Require(Rooms).transform.Find("Toilet").gameObject;
+            game.SettleSeconds = 0.05f;
+            game.Run($"click {Rooms}/MiniMap/Toilet");
+            for (int i = 0; i < 100 && !toilet.activeSelf; i++) game.Run("wait 0.05");
+            Assert.True(Host.Game.Require($"{Rooms}/Toilet/Light").GetComponent<UnityEngine.SpriteRenderer>().color.a < 0.5f);
+        }
+
+        [Fact]
         public void PoolMachine_InTheToiletNavigatesToSetPoolEnvironment()
         {
             var game = EnterRoom(RoomID.Toilet);

@@ -107,10 +107,10 @@ namespace Obmelia.PlayScene.Home.Toilet
 
         public override async UniTask<bool> Enter()
         {
-            await Appear().AsyncWaitForCompletion();
             {
                 gameObject.SetActive(true); // the home has left the previous room and made this one current
             }
+            await Appear().AsyncWaitForCompletion();
             return await UniTask.FromResult(true);
         }
         public override async UniTask<bool> Exit()
