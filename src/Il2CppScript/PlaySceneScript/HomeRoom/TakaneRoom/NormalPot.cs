@@ -9,7 +9,7 @@ namespace Obmelia.PlayScene.Home.TakaneRoom
 
         public void Show()
         {
-            transform.localScale = Vector3.zero;
+            transform.localScale = Vector3.one;
         }
 
         public void Hide()
