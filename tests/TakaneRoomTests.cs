@@ -118,6 +118,15 @@ namespace Obmelia.Tests
         }
 
         [Fact]
+        public void DryPot_LostRound_TakaneDoesNotThankThePlayer()
+        {
+            var game = EnterRoom(RoomID.TakaneRoom, TimeID.Noon);
+            game.Run($"click {Rooms}/TakaneRoom/Pot/DryPot", "wait 2", "wait 35");
+            Assert.Equal(MiniGameID.None, Playing);
+            Assert.DoesNotContain("It looks much better.", game.Run("look"));
+        }
+
+        [Fact]
         public void LittlePot_WateredInTheMorning_AsamiTooSleepyAtNoon()
         {
             var game = EnterRoom(RoomID.SecondFloor);

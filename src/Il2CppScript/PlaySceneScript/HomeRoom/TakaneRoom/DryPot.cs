@@ -109,6 +109,7 @@ namespace Obmelia.PlayScene.Home.TakaneRoom
             if (await MiniGamePopup.OpenLeaveGuestRoomMiniGameAsync(miniGameID) == false)
             {
                 _interactable = true;
+                return;
             }
 
             EnvironmentManager.instance.ActiveMiniGame.StateMachine.RequestStateChange(MiniGameState.GameOver);
