@@ -120,10 +120,10 @@ namespace Obmelia.PlayScene.MioHome
         
         public override async UniTask MoveSector(int sectorID)
         {
-            var moveDirection = GetMoveDirection(PrevRoom, CurrentRoom);
             PrevRoom = CurrentRoom;
             MovePlayerSector(sectorID);
             CurrentRoom = LeadDatas.First(leadPair => leadPair.Value.Sector == sectorID).Key;
+            var moveDirection = GetMoveDirection(PrevRoom, CurrentRoom);
 
             await DOTween.Sequence()
             .Join(DOTween.Sequence()
