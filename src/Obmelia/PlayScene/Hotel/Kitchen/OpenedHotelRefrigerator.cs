@@ -29,9 +29,9 @@ namespace Obmelia.PlayScene.Hotel.Kitchen
                 }
                 else
                 {
-                    _interactable = false;
-
                     OnPointerExit(null);
+
+                    _interactable = false;
                 }
             }
         }
