@@ -118,6 +118,21 @@ namespace Obmelia.Tests
         }
 
         [Fact]
+        public void GalaxyStar_ExplodedMeteorsComeBackASecondLater_EachOnce()
+        {
+            var game = EnterHomeAtNight();
+            game.Run($"click {Rooms}/AsamiRoom/AsamiRoomGalaxyStar", "wait 2");
+            var ufo = (Obmelia.PlayScene.MiniGame.UFO.UFO)MiniGameManager.Instance._miniGames[MiniGameID.AsamiRoomGalaxyStar];
+            // the three first meteors reach the end of their paths together and explode
+            var flying = ufo.AliveMeteors.ToList();
+            for (int i = 0; i < 40 && ufo.AliveMeteors.Count == 3; i++) game.Run("wait 0.1");
+            Assert.DoesNotContain(flying, meteor => meteor._image.gameObject.activeSelf);
+
+            game.Run("wait 1");
+            Assert.Equal(3, ufo.AliveMeteors.Distinct().Count());
+        }
+
+        [Fact]
         public void Washer_ClickPlaysRunWasher_ClearedWasherIsClean()
         {
             var game = EnterHome(RoomID.BathRoom);

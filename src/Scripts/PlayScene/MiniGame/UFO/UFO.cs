@@ -146,14 +146,14 @@ namespace Obmelia.PlayScene.MiniGame.UFO
             _alien.HP -= 1;
         }
 
-        //일정 경로의 운석이 활성화 되어 있지 않다면, 활성화할 경로의 운석 호출하고 1초 뒤에 실행한다.
+        // A second after a meteor is gone, the meteor of a free path is picked and launched.
         private async UniTask EnableMeteorAsyncAction()
         {
-            //경로 1개 뽑기
-            var randomMeteor = RandomMeteor();
-            
             //1초 뒤에 운석 활성화
             await UniTask.WaitForSeconds(1f);
+            
+            //경로 1개 뽑기
+            var randomMeteor = RandomMeteor();
             randomMeteor.Init(true);
             
             AliveMeteors.Add(randomMeteor);
