@@ -178,23 +178,9 @@ namespace Obmelia.Tests
             }
 
             game.Run("click Main/Canvas/CommonUI/HUD/BottomBar/Panel/Heroine", "wait 1");
-            Assert.Contains($"Main/Canvas/CommonUI/HeroineInfoUI/Panel/Takane/Favor: 4 / {TakaneCharacter.FavorLimit}", Host.Game.Look());
-        }
-
-        // her summary shows her favour over the favour she requires (her limit), and its bar that share
-        [Fact]
-        public void Summary_AfterATalk_ShowsHerFavourOverHerLimit()
-        {
-            var game = TestHost.StartPlay();
-            game.Run(Next, "wait 2");
-            game.ReadScenario();
-            OpenMenu(game, CharacterID.Takane);
-            game.Run($"click {Menu}/Selections/Interaction.Talk", "wait 2", "click Main/Canvas/TakaneTalk/Module/Answers/TalkSelectionButton(Clone)/Two",
-                "wait 5", "click Main/Canvas/TakaneTalk/Module/End", "wait 1", "click Main/Canvas/CommonUI/HUD/BottomBar/Panel/Heroine", "wait 1");
-
             var look = Host.Game.Look();
-            Assert.Contains($"HeroineInfoUI/Panel/Takane/Favor: 1 / {TakaneCharacter.FavorLimit}", look);
-            Assert.Contains($"HeroineInfoUI/Panel/Takane/FavorBar [slider] {1f / TakaneCharacter.FavorLimit:0.##}", look);
+            Assert.Contains($"Main/Canvas/CommonUI/HeroineInfoUI/Panel/Takane/Favor: 4 / {TakaneCharacter.FavorLimit}", look);
+            Assert.Contains($"HeroineInfoUI/Panel/Takane/FavorBar [slider] {4f / TakaneCharacter.FavorLimit:0.##}", look);
         }
 
         // B7-3: with no gift held her gift window is empty; a bought teddy bear given raises her favour once a day
