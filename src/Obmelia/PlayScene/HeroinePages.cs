@@ -37,7 +37,7 @@ namespace Obmelia.PlayScene
 
         public Master MasterData { get; } = new();
 
-        public int GetFavorRequire(CharacterID characterID) => characterID == CharacterID.None ? 1 : PlayManager.PlayData.HeroineData.Characters.LookUp(characterID).FavorLimit;
+        public int GetFavorRequire(CharacterID characterID) => characterID == CharacterID.None ? 1 : CharacterManager.Instance.FavorLimit(characterID);
 
         static int Favor(CharacterID characterID) => PlayManager.PlayData.HeroineData.Characters.LookUp(characterID)?.Favor ?? 0;
     }
